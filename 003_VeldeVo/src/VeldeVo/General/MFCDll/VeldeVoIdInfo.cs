@@ -1,0 +1,104 @@
+namespace VeldeVo.General.MFCDll
+{
+    using ATL;
+    using System;
+    using System.Runtime.CompilerServices;
+
+    public partial class VeldeVoIdInfo : IDisposable
+    {
+        /// <summary>
+        /// Null until native data is attached; every query below checks for null first.
+        /// </summary>
+        internal unsafe CVeldeVoInfo* m_pData;
+
+        public unsafe VeldeVoIdInfo()
+        {
+            this.m_pData = null;
+        }
+
+        /// <summary>
+        /// Returns false when no native data is attached, so false can mean either no privilege or
+        /// not loaded.
+        /// </summary>
+        public unsafe bool IsMokuaiHasPrivilege(int iMokuaiPos)
+        {
+            CVeldeVoInfo* t = this.m_pData;
+            if (t == null)
+            {
+                return false;
+            }
+
+            return Module1.bool__thiscall_CVeldeVoInfo__IsMokuaiHasPrivilege_int_(t, iMokuaiPos);
+        }
+
+        /// <summary>
+        /// Clears the module rights first, then re-runs the base initialisation on the same object
+        /// with 0. This keeps the order native code expects after a clear. Does nothing when no
+        /// data is attached.
+        /// </summary>
+        public unsafe void ClearAllMokuaiPrivilege()
+        {
+            CVeldeVoInfo* t = this.m_pData;
+            if (t != null)
+            {
+                Module1.void__thiscall_CVeldeVoInfo__ClearAllMokuaiPrivilege_void_(t);
+                Module1.void__thiscall_CSoftInfoBase__BaseInit_int_((CSoftInfoBase*)this.m_pData, 0);
+            }
+        }
+
+        /// <summary>
+        /// Like the other queries, reports false rather than throwing when m_pData is null.
+        /// </summary>
+        public unsafe bool ZZUserHasValidSubModuleAuthorizeInfo()
+        {
+            CVeldeVoInfo* t = this.m_pData;
+            if (t == null)
+            {
+                return false;
+            }
+
+            return Module1.bool__thiscall_CVeldeVoInfo__ZZUserHasValidSubModuleAuthorizeInfo_bool_(t);
+        }
+
+        public unsafe bool LockHasValidSubModuleAuthorizeInfo()
+        {
+            CVeldeVoInfo* t = this.m_pData;
+            if (t == null)
+            {
+                return false;
+            }
+
+            return Module1.bool__thiscall_CVeldeVoInfo__LockHasValidSubModuleAuthorizeInfo_void_(t);
+        }
+
+        /// <summary>
+        /// iModuleId goes to the native side unchecked; out-of-range ids are handled there.
+        /// </summary>
+        public unsafe bool LockHasModuleAuthorizeInfo(int iModuleId)
+        {
+            CVeldeVoInfo* t = this.m_pData;
+            if (t == null)
+            {
+                return false;
+            }
+
+            return Module1.bool__thiscall_CVeldeVoInfo__LockHasModuleAuthorizeInfo_int_(t, iModuleId);
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                // Native teardown happens only on explicit disposal; a finaliser call with false
+                // frees nothing.
+                this.Dtor();
+            }
+        }
+
+        public void Dispose()
+        {
+            this.Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+    }
+}

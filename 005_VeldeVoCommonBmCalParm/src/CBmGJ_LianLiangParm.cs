@@ -1,0 +1,52 @@
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+namespace VeldeVo.Common.BmCalParm
+{
+	public partial class CBmGJ_LianLiangParm : CBmGJ_EntParm
+	{
+		protected void Init()
+		{
+			base.Init();
+		}
+
+		/// <summary>
+		/// Returns the base result unchanged, marshalled as a one-byte bool; this type adds no
+		/// fields to the record.
+		/// </summary>
+		[return: MarshalAs(UnmanagedType.U1)]
+		protected unsafe override bool SerializeImp(CGJ_EntParm* pParm)
+		{
+			bool result;
+			if (base.SerializeImp(pParm))
+			{
+				result = true;
+			}
+			else
+			{
+				result = false;
+			}
+			return result;
+		}
+
+		[HandleProcessCorruptedStateExceptions]
+		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (!disposing)
+			{
+				base.Dispose(false);
+			}
+			else
+			{
+				try
+				{
+					this.ReleaseManaged();
+				}
+				finally
+				{
+					// In finally so base cleanup still runs if releasing managed members throws.
+					base.Dispose(true);
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,40 @@
+namespace VeldeVo.Common.BmCalParm
+{
+    public partial class CBmGJ_RailingBoardParm : CBmGJ_EntParm
+    {
+        protected void Init()
+        {
+            base.Init();
+        }
+
+        /// <summary>
+        /// Returns the base result unchanged; this class writes no extra fields.
+        /// </summary>
+        protected override unsafe bool SerializeImp(CGJ_EntParm* pParm)
+        {
+            if (base.SerializeImp(pParm))
+            {
+                return true;
+            }
+
+            return false;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            // The finally runs base disposal even if clearsign throws; the finalizer path skips
+            // clearsign.
+            if (disposing)
+            {
+                // 释放托管资源
+                try { clearsign(); }
+                finally { base.Dispose(true); }
+            }
+            else
+            {
+                // 释放非托管资源
+                base.Dispose(false);
+            }
+        }
+    }
+}

@@ -1,0 +1,60 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using VeldeVo.Common.CADBase;
+
+namespace VeldeVo.Common.BmCalParm
+{
+    /// <summary>
+    /// 称筋布置需要的模型信息结构
+    /// </summary>
+    public partial class CBmGJ_ChengJin_FBParm : CBmGJ_EntParm
+    {
+        /// <summary>
+        /// 撑筋布置的板体句柄
+        /// </summary>
+        private List<UInt64> m_hdlsChengJin_FB = new List<UInt64>();
+
+        /// <summary>
+        /// 撑筋构件句柄的集合
+        /// </summary>
+        public List<UInt64> HdlsChengJin_FB
+        {
+            get { return m_hdlsChengJin_FB; }
+            set { m_hdlsChengJin_FB = value; }
+        }
+
+        /// <summary>
+        /// Only the base fields are filled here. The handle list stays empty until it is assigned.
+        /// </summary>
+        protected void Init()
+        {
+            base.Init();
+        }
+
+        #region IDisposable Members
+
+        [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)]Boolean disposing)
+        {
+            if (disposing)
+            {
+                try
+                {
+                    DisposeManaged();
+                }
+                finally
+                {
+                    base.Dispose(true);
+                }
+            }
+            else 
+            {
+                base.Dispose(false);
+            }
+        }
+
+
+        #endregion
+    }
+}

@@ -1,0 +1,26 @@
+namespace VeldeVo.Common.BmCalParm
+{
+    using global::System;
+    using global::System.Runtime.CompilerServices;
+    using global::System.Runtime.InteropServices;
+    
+    /// <summary>
+    /// Adds no fields, so its native serialization is exactly the base class's.
+    /// </summary>
+    public class CBmGJ_LineComParm : CBmGJ_EntParm
+    {
+        protected void Init()
+        {
+            base.Init();
+        }
+
+        /// <summary>
+        /// The result is marshalled as a one-byte boolean to match the native signature.
+        /// </summary>
+        [return: MarshalAsAttribute(UnmanagedType.U1)]
+        protected unsafe override bool SerializeImp(CGJ_EntParm* pParm)
+        {
+            return base.SerializeImp(pParm);
+        }
+    }
+}

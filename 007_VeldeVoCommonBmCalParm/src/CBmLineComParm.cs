@@ -1,0 +1,23 @@
+namespace VeldeVo.Common.BmCalParm
+{
+    using global::System;
+    using global::VeldeVo.Common.CADBase;
+    using global::System.Runtime.CompilerServices;
+    using global::System.Runtime.InteropServices;
+    
+    /// <summary>
+    /// Holds one polyline. Init does not fill it, so callers must set it.
+    /// </summary>
+    public class CBmLineComParm : CBmEntParm
+    {
+        /// <summary>
+        /// Runs only the base setup. This class reads no native fields of its own.
+        /// </summary>
+        protected void Init()
+        {
+            base.Init();
+        }
+
+        public CPolyline Poly { get; set; }
+    }
+}

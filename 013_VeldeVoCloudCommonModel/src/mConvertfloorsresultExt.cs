@@ -1,0 +1,13 @@
+using System;
+using VeldeVo.Common;
+
+namespace VeldeVo.CloudCommon.Model
+{
+    /// <summary>
+    /// 扩展类
+    /// </summary>
+    [Serializable]
+    public class mConvertfloorsresultExt : mConvertfloorsresult
+	{
+	}
+}

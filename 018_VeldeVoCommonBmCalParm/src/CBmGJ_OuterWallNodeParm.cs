@@ -1,0 +1,37 @@
+using VeldeVo.Common.CADBase;
+using VeldeVo.Common.MGDS;
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
+using System.Xml.XPath;
+
+namespace VeldeVo.Common.BmCalParm {
+    public partial class CBmGJ_OuterWallNodeParm : CBmGJ_EntParm {
+
+        protected void Init() {
+            base.Init();
+        }
+
+        /// <summary>
+        /// Saving adds no fields of its own; the base fills the caller's CGJ_EntParm through the
+        /// ref.
+        /// </summary>
+        protected override Boolean SerializeImp(ref CGJ_EntParm pParm) {
+            return base.SerializeImp(ref pParm);
+        }
+
+        [HandleProcessCorruptedStateExceptions]
+        protected override void Dispose(Boolean disposing) {
+            // When disposing is false, only the base runs and Destroy is skipped.
+            if (disposing) {
+                try {
+                    Destroy();
+                } finally {
+                    // The base is disposed with true even if Destroy throws.
+                    base.Dispose(true);
+                }
+            } else
+                base.Dispose(false);
+        }
+    }
+} // End of namespace VeldeVo.Common.BmCalParm

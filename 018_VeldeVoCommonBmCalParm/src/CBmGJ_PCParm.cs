@@ -1,0 +1,38 @@
+using VeldeVo.Common.CADBase;
+using VeldeVo.Common.MGDS;
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
+using System.Xml.XPath;
+
+namespace VeldeVo.Common.BmCalParm {
+    public partial class CBmGJ_PCParm : CBmGJ_EntParm {
+
+        protected void Init() {
+            base.Init();
+        }
+
+        /// <summary>
+        /// Saving adds no fields of its own; the base writes into the caller's CGJ_EntParm through
+        /// the ref.
+        /// </summary>
+        protected override Boolean SerializeImp(ref CGJ_EntParm pParm) {
+            return base.SerializeImp(ref pParm);
+        }
+
+        [HandleProcessCorruptedStateExceptions]
+        protected override void Dispose(Boolean disposing) {
+            // Destroy is called only when disposing is true; the other path disposes only the
+            // base.
+            if (disposing) {
+                try {
+                    Destroy();
+                } finally {
+                    // The base is disposed with true even when Destroy throws.
+                    base.Dispose(true);
+                }
+            } else
+                base.Dispose(false);
+        }
+    }
+} // End of namespace VeldeVo.Common.BmCalParm

@@ -1,0 +1,46 @@
+using VeldeVo.Common.CADBase;
+namespace VeldeVo.Common.BmCalParm
+{
+    #region CBmGJ_TiBanParm
+    /// <summary>
+    /// 归集解 - 梯板
+    /// </summary>
+    public partial class CBmGJ_TiBanParm : CBmGJ_EntParm
+    {
+        /// <summary>
+        /// 初始化
+        /// </summary>
+        protected void Init()
+        {
+            // Only the base initialisation runs; this type keeps no extra fields.
+            base.Init();
+        }
+
+        /// <summary>
+        /// pParm goes straight to the base, so the base layout is written as it is.
+        /// </summary>
+        protected override unsafe bool SerializeImp(CGJ_EntParm* pParm)
+        {
+            return base.SerializeImp(pParm);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                // The finally block still runs base.Dispose if ReleaseManaged throws.
+                try
+                {
+                    ReleaseManaged();
+                }
+                finally
+                {
+                    base.Dispose(disposing);
+                }
+            }
+            else
+                base.Dispose(disposing);
+        }
+    }
+    #endregion
+}

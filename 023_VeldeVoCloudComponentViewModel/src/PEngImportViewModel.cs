@@ -1,0 +1,318 @@
+using VeldeVo.CloudClient.BLL;
+using VeldeVo.CloudClient.Model;
+using VeldeVo.CloudClient.ViewModel;
+using VeldeVo.CloudCommon.Model;
+using VeldeVo.TorroRel;
+using VeldeVo.Log;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Threading.Tasks;
+using System.Windows;
+
+namespace VeldeVo.CloudComponent.ViewModel
+{
+    /// <summary>
+    /// Builds the same tree as the cloud view, with one difference. A revision with several file
+    /// nodes, or any revision under software 123, gets its own folder node holding all of them.
+    /// </summary>
+    public class PEngImportViewModel : INotifyPropertyChanged
+    {
+        private bool _Busy;
+        private ObservableCollection<foldTreeNode> _appList;
+        public event PropertyChangedEventHandler PropertyChanged;
+        /// <summary>
+        /// 项目列表
+        /// </summary>
+        public ObservableCollection<mClientProjectExt> ItemSource { get; set; }
+
+        protected virtual void OnPropertyChanged(string propertyName)
+        {
+            if (PropertyChanged != null)
+            {
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+
+        /// <summary>
+        /// 获取当前用户权限
+        /// </summary>
+        public mUserPower UserPower { get; set; }
+
+        /// <summary>
+        /// 获取当前项目ID
+        /// </summary>
+        public Guid ProjectId { get; set; }
+
+        public bool Busy
+        {
+            get { return _Busy; }
+            set
+            {
+                _Busy = value;
+                OnPropertyChanged("Busy");
+            }
+        }
+
+        /// <summary>
+        /// 当前树节点下载地址
+        /// </summary>
+        public string downloadPath { get; set; }
+
+        /// <summary>
+        /// 当前选中可操作数据
+        /// </summary>
+        public mNodeExt selectedModel { get; set; }
+
+        /// <summary>
+        /// 当前软件ID
+        /// </summary>
+        public int? AppID { get; set; } = 0;
+
+        /// <summary>
+        /// 树目录数据
+        /// </summary>
+        public ObservableCollection<foldTreeNode> appList
+        {
+            get { return _appList; }
+            set
+            {
+                _appList = value;
+                this.OnPropertyChanged("appList");
+            }
+        }
+
+        //默认构造
+        public PEngImportViewModel()
+        {
+            // Loading starts in the constructor. With this constructor AppID keeps its default of
+            // 0.
+            this.LoadProjectAsync();
+        }
+
+        public PEngImportViewModel(int softId)
+        {
+            // AppID is set before loading because the project query reads it.
+            this.AppID = softId;
+            this.LoadProjectAsync();
+        }
+
+        /// <summary>
+        /// 绑定项目
+        /// </summary>
+        public async void LoadProjectAsync()
+        {
+            try
+            {
+                if (ItemSource == null)
+                    ItemSource = new ObservableCollection<mClientProjectExt>();
+                else
+                    ItemSource.Clear();
+
+                // A null AppID falls back to software ID 230.
+                List<mClientProjectExt> projectList = ProjectBll.Instance.GetProjectList(AppID ?? 230);
+                foreach (var item in projectList)
+                {
+                    ItemSource.Add(item);
+                }
+
+                // The first project becomes the current one. An empty list leaves ProjectId
+                // unchanged.
+                if (ItemSource != null && ItemSource.Count != 0)
+                {
+                    ProjectId = ItemSource[0].ProjectID ?? Guid.Empty;
+                }
+            }
+            catch (Exception ex)
+            {
+                // Errors are logged and swallowed. ItemSource keeps whatever was added before the
+                // failure.
+                PmLog.Instance.Error(typeof(ProjectBll), ex.Message);
+            }
+        }
+
+        public async void LoadDataAsync()
+        {
+            // The old tree is emptied at once. The new collection replaces it only after the
+            // worker finishes.
+            if (appList != null)
+                appList.Clear();
+
+            // LoadData reads ProjectId and UserPower, so set them before calling this.
+            var result = await Task.Run(() => LoadData());
+            this.appList = result;
+        }
+
+        /// <summary>
+        /// 获取树目录
+        /// </summary>
+        /// <returns></returns>
+        public ObservableCollection<foldTreeNode> LoadData()
+        {
+            this.Busy = true;
+            ObservableCollection<foldTreeNode> searchList = new ObservableCollection<foldTreeNode>();
+            List<TextValueAndMajor> list = new List<TextValueAndMajor>();
+            // Every category except 230 is listed whatever AppID holds. Here AppID affects only
+            // the project list.
+            list = GlobalClientObject.Session.AppDic.FindAll(y => y.AppType == 0 && (y.SoftId != 230));
+
+            foreach (var tv in list)
+            {
+                // Categories the user cannot manage are left out together with all their
+                // sub-projects.
+                if (HasProfessional_initialization(this.UserPower, tv.SoftId))
+                {
+                    mNodeExt tempNode = new mNodeExt()
+                    {
+                        NodeID = Guid.Empty,
+                        AppID = tv.SoftId,
+                        AppName = tv.Text,
+                        NodeName = tv.Text,
+                    };
+
+                    foldTreeNode t = new foldTreeNode(tempNode)
+                    {
+                        nodeName = tv.Text,
+                    };
+
+                    searchList.Add(t);
+                }
+            }
+
+            //分部工程
+            Dictionary<Int32?, List<SubProjectViewModel>> nodedic = SubProjectViewModel.GetProjectFile(this.ProjectId);
+
+            // Sub-projects are grouped by software ID. A category with no entry gets no children.
+            foreach (foldTreeNode item in searchList)
+            {
+                if (item.Node.AppID != null && nodedic.ContainsKey(item.Node.AppID))
+                {
+                    List<SubProjectViewModel> tempnode = nodedic[item.Node.AppID];
+
+                    //分部工程数据
+                    foreach (SubProjectViewModel v in tempnode)
+                    {
+                        mNodeExt tempNode = new mNodeExt()
+                        {
+                            NodeID = Guid.Empty,
+                            AppID = item.Node.AppID,
+                            ProjectID = v.ProjectId,
+                            SubProjectID = v.SubProjectId,
+                            NodeName = v.SubProjectName,
+                        };
+
+                        foldTreeNode t = new foldTreeNode(tempNode)
+                        {
+                            nodeName = v.SubProjectName,
+                        };
+
+                        item.childrenNode.Add(t);
+
+                        //分部工程版本
+                        Visibility cls = Visibility.Collapsed;
+                        // SubProjectId and ProjectId must have values, since .Value is read here
+                        // and below.
+                        var ver = SubProjectRevisionBll.Instance.GetList(v.SubProjectId.Value, cls);
+                        foreach (mClientSubProjectRevisionExt vc in ver)
+                        {
+                            //获取子节点
+                            var chilist = NodeBll.Instance.GetSubProjectFiles(v.SubProjectId.Value
+                                , v.ProjectId.Value
+                                , null
+                                , string.Format("{0},{1}", 101, 111));
+
+                            // A revision without any file node adds nothing to the tree.
+                            if (chilist.Count > 0)
+                            {
+                                //bim5d施工资料多级目录处理
+                                if ((chilist.Count > 1) || (item.Node.AppID == 123))
+                                {
+                                    // The folder node takes SubProjectID from the revision and
+                                    // sets no ProjectID or real NodeID.
+                                    mNodeExt tempNode1 = new mNodeExt
+                                    {
+                                        NodeID = Guid.Empty,
+                                        AppID = item.Node.AppID,
+                                        SubProjectID = vc.SubProjectID
+                                    };
+
+                                    tempNode1.NodeName = string.Format("版本{0}", vc.SubProjectRevisionId.ToString());
+
+                                    foldTreeNode t1 = new foldTreeNode(tempNode1)
+                                    {
+                                        nodeName = tempNode1.NodeName,
+                                    };
+
+                                    for (int k = 0; k < chilist.Count; k++)
+                                    {
+                                        foldTreeNode t2 = new foldTreeNode(chilist[k])
+                                        {
+                                            nodeName = chilist[k].NodeAlias,
+                                        };
+
+                                        t1.childrenNode.Add(t2);
+                                    }
+
+                                    t.childrenNode.Add(t1);
+                                }
+                                else
+                                {
+                                    if (chilist.Count > 0)
+                                    {
+                                        string name = string.Format("版本{0}", vc.SubProjectRevisionId.ToString());
+                                        foldTreeNode tcc = new foldTreeNode(chilist[0])
+                                        {
+                                            nodeName = name,
+                                        };
+
+                                        t.childrenNode.Add(tcc);
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+
+            // Busy is cleared only when the build finishes without an exception.
+            this.Busy = false;
+            return searchList;
+        }
+
+        /// <summary>
+        /// 是否存在专业启动（针对当前用户）
+        /// </summary>
+        /// <param name="Power"></param>
+        /// <param name="appid"></param>
+        /// <returns></returns>
+        public static bool HasProfessional_initialization(mUserPower Power, int? appid)
+        {
+            // Without a power object the user has no rights.
+            if (Power == null)
+                return false;
+
+            //个人设置的分部工程权限
+            string[] strs = GlobalClientObject.SubProjectConfig.AllowUploadSubProjectType.Split('|');
+
+            //0,全部|111,建模工程资料|123,建筑施工进度资料|229,浏览下载用1|294,机电模型资料|295,机电进度资料|299,设计变更治理资料
+            for (int i = 2; i + 1 < strs.Length; i += 2)
+            {
+                string name = strs[i + 1].Trim().ToLower();
+
+                // Project managers and super admins pass for every category. Each other flag
+                // unlocks exactly one software ID. The first pass decides the result.
+                if (Power.isProjectManager || Power.isProjectSuperAdmin) return true;
+                if (Power.isBimSgChManager && appid == 299) return true;
+                if (Power.isCadTjslManager && appid == 3) return true;
+                if (Power.isCadAzslManager && appid == 115) return true;
+                if (Power.isBim5DSgManager && appid == 123) return true;
+                if (Power.isBim5DZxManager && appid == 128) return true;
+                if (Power.isBimJsjManager && appid == 295) return true;
+                if (Power.isBimMbManager && appid == 294) return true;
+                if (Power.isRevitAzslManager && appid == 122) return true;
+            }
+            return false;
+        }
+    }
+}

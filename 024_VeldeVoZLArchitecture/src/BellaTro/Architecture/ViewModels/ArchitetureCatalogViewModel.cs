@@ -1,0 +1,138 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GalaSoft.MvvmLight;
+using System.Windows;
+using BellaTro.Entity.Constant;
+using BellaTro.Architecture.Model;
+using GalaSoft.MvvmLight.Messaging;
+using BellaTro.Library;
+using BellaTro.Library.CommonParam;
+using BellaTro.Library.CommonParam.TemplateTagFormat;
+using BellaTro.Objects.Convert;
+using BellaTro.Library.CommonEnums;
+using BellaTro.Entity.Entities.Project;
+using BellaTro.Entity.Entities.Template;
+using BellaTro.Objects;
+using BellaTro.Service;
+using BellaTro.Entity.EntityFrameworkBase.Repository;
+using BellaTro.Service.Language;
+using BellaTro.DbUtility;
+using BellaTro.Service.Project;
+using BellaTro.Core;
+using BellaTro.Architecture.Views;
+using BellaTro.Service.Template;
+using BellaTro.Entity.Entities.Logic.Base;
+using BellaTro.Entity.EntityFrameworkBase.Entity;
+using DevExpress.Xpf.Printing;
+using DevExpress.XtraPrinting;
+using BellaTro.DBSqlite.DbContexts;
+using BellaTro.SelfLogicService.Enum.Interactive;
+using BellaTro.Entity.Entities.Logic.Interactive;
+using BellaTro.PMZL.Controls.CommonControls.DXSplashScreen;
+using DevExpress.Xpf.Core;
+using BellaTro.Entity.Entity.Logic.Interactive;
+using BellaTro.Service.Project.BuildAttachment;
+using BellaTro.PMZL.Controls.CommonControls.NotiService;
+
+namespace BellaTro.Architecture.ViewModels
+{
+    public partial class ArchitetureCatalogViewModel : ViewModelBase
+    {
+        #region 功能函数
+        /// <summary>
+        /// 设计单元工作台-合并计划测试功能
+        /// </summary>
+        private void DoPlanCreateCell()
+        {
+            var SectionClassify = WindowsLoadManager.CreateWindow<PlanCreateCellView>(View);
+            var CurSelectSection = GetSelectModel(SelectedNode);
+            // The dialog is seeded with the full tree, every project part and the selected node
+            // lifted to its owning section, so it opens on that section.
+            SectionClassify.ViewModel.InitLoadFromArchitecture(ProjectTree, ProjectPart, CurSelectSection);
+            bool? dialogResult = SectionClassify.ShowDialog();
+            // ShowDialog returns null or false when cancelled; only an explicit true goes on to
+            // start the workbench.
+            if (dialogResult == true)
+            {
+                var ExcludeSameIsCheck = SectionClassify.ViewModel.ExcludeSameIsCheck;
+                var CreatedPSAuditIsCheck = SectionClassify.ViewModel.CreatedPSAuditIsCheck;
+                BellaTro.Architecture.Model.SubentryCollectSelectDto model = SectionClassify.ViewModel.CurSelectSection;
+                if (model != null)
+                {
+                    //为了避免打开其他的视图，这里将当前的模块隐藏并且调用打开界面
+                    View.Hide();
+                    //打开设计单元工作台开始合并计划测试
+                    //发送参数列表
+                    var treePro = ProjectTree?.FirstOrDefault(m => m.Id == model.SubAttriButeId);
+                    // Parts are matched to the chosen section by SubentryPartId; with no tree or
+                    // no matches the list is empty and the message still carries an empty array.
+                    var plist = ProjectPart?.Where(m => m.SubentryPartId == model.SubAttriButeId)?.ToList() ?? new List<Part>();
+                    List<PlanCreateCellInfo> planCreateCellInfo = new List<PlanCreateCellInfo>();
+                    foreach (var item in plist)
+                    {
+                        // PartTemplateId must parse as a Guid, or the Guid constructor throws; a
+                        // part with no matching node still gets sent with null template ids.
+                        var treeNodeInfo = ProjectTree.FirstOrDefault(m => m.Id == new Guid(item.PartTemplateId));
+
+                        PlanCreateCellInfo planInfo = new PlanCreateCellInfo
+                        {
+                            PartTemplateId = treeNodeInfo?.TemplateNodeId.ToString(),
+                            TemplatePackId = treeNodeInfo?.TemplatePackId.ToString(),
+                            PartName = item.PartName,
+                            CapacityJson = item.CapacityJson,
+                            Capacity = item.Capacity//必须传递对应的单元技术条件，不然无法查询
+                        };
+                        planCreateCellInfo.Add(planInfo);
+                    }
+                    // The list travels as JSON text, and only listeners registered on
+                    // StartPlanCreateCellToken receive it; the sender does not wait for a reply.
+                    Messenger.Default.Send<Library.CommonParam.PlanCreateCellMessage>(new Library.CommonParam.PlanCreateCellMessage()
+                    {
+                        planCreateCellMessage =  Converter<List<PlanCreateCellInfo>>.JsonSerialize(planCreateCellInfo),
+                        ProjectId = treePro.TemplateNodeId.ToString(),
+                        ExcludeSameIsCheck = ExcludeSameIsCheck,
+                        CreatedPSAuditIsCheck = CreatedPSAuditIsCheck
+                    }, Constant.MessageTokens.StartPlanCreateCellToken);
+                    // The window is already hidden before sending, and it closes only after the
+                    // send returns.
+                    View.Close();
+                }
+            }
+        }
+
+        /// <summary>
+        /// 获取选中的model，如果为空 获取其上级的model
+        /// </summary>
+        /// <param name="model"></param>
+        /// <returns></returns>
+        private ArchitectureCatalogModel GetSelectModel(ArchitectureCatalogModel model)
+        {
+            // A null node is returned as null, with no lookup.
+            if (model != null)
+            {
+                // Nodes of types 31, 489 and 33 are not taken as the selection; the search climbs
+                // to the parent and repeats until it reaches another type or finds no parent.
+                if (model.TypeId == 31 || model.TypeId == 489 ||
+                    model.TypeId == 33)
+                {
+                    var pNode = ProjectTree.FirstOrDefault(m => m.Id == model.ParentNodeTempId);
+                    return this.GetSelectModel(pNode);
+                }
+            }
+            return model;
+        }
+
+        /// <summary>
+        /// 获取项目部件
+        /// </summary>
+        /// <param name="m"></param>
+        /// <returns></returns>
+        private bool GetParts(Part m)
+        {
+            // Keeps only parts whose Index equals _startIndex.
+            return m.Index == _startIndex;
+        }
+        #endregion
+    }
+}

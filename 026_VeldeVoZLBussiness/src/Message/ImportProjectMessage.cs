@@ -1,0 +1,9 @@
+namespace VeldeVo.ZL.Bussiness.Message
+{
+    /// <summary>
+    /// Carries no data. It only announces an import request.
+    /// </summary>
+    public class ImportProjectMessage
+    {
+    }
+}

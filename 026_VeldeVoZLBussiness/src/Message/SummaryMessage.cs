@@ -1,0 +1,12 @@
+namespace VeldeVo.ZL.Bussiness.Message
+{
+    /// <summary>
+    /// Carries no data; only its type signals receivers.
+    /// </summary>
+    public class SummaryMessage
+    {
+        public SummaryMessage()
+        {
+        }
+    }
+}

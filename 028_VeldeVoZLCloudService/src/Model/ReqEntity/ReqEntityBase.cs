@@ -1,0 +1,3 @@
+namespace VeldeVo.ZL.CloudService.Model.ReqEntity
+{
+}

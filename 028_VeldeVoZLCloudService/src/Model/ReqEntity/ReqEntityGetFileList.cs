@@ -1,0 +1,21 @@
+namespace VeldeVo.ZL.CloudService.Model.ReqEntity
+{
+    /// <summary>
+    /// 获取文件列表
+    /// </summary>
+    public class ReqEntityGetFileList: ReqEntityBase
+    {
+        /// <summary>
+        /// 分页页码
+        /// </summary>
+        public int pageNum { get; set; }
+        /// <summary>
+        /// 分页条数
+        /// </summary>
+        public int pageSize { get; set; }
+        /// <summary>
+        /// 服务端工程ID
+        /// </summary>
+        public int pjId { get; set; }
+    }
+}

@@ -1,0 +1,21 @@
+using VeldeVo.ZL.Entity.Entities.Project;
+
+namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
+{
+    /// <summary>
+    /// Pack info for the project, used to tell cloud projects from local ones.
+    /// </summary>
+    public interface IProjectPackInfoMge : ITableOperationBase<string, DbProjectPackInfo>, IProjectTrigger
+    {
+        bool IsCloudProject();
+
+        /// <summary>
+        /// Version of the template pack the project was built from.
+        /// </summary>
+        int GetPackVersion();
+
+        string GetPackGuid();
+
+        string GetPackName();
+    }
+}

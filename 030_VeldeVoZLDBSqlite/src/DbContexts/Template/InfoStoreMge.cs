@@ -1,0 +1,18 @@
+namespace VeldeVo.ZL.DBSqlite.DbContexts.Template
+{
+    using System;
+    using System.Data.Entity;
+    using System.Linq;
+    using VeldeVo.ZL.Entity.Entities.Template;
+
+    /// <summary>
+    /// Data access for saved info records keyed by string, with no operations beyond the base
+    /// class.
+    /// </summary>
+    public class InfoStoreMge : DbOperationBase<String, DbTemplateInfoStore>, IInfoStore
+    {
+        public InfoStoreMge(IQueryable<DbTemplateInfoStore> infoStore, DbContext context) : base(infoStore, context)
+        {
+        }
+    }
+}

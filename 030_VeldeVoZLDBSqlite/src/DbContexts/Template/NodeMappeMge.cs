@@ -1,0 +1,16 @@
+namespace VeldeVo.ZL.DBSqlite.DbContexts.Template
+{
+    using System.Data.Entity;
+    using System.Linq;
+    using VeldeVo.ZL.Entity.Entities.Template;
+
+    /// <summary>
+    /// Data access for node mappings keyed by int; all operations come from the base class.
+    /// </summary>
+    public class NodeMappeMge : DbOperationBase<int, DbTemplateNodeMappe>, INodeMappe
+    {
+        public NodeMappeMge(IQueryable<DbTemplateNodeMappe> nodeMappe, DbContext context) : base(nodeMappe, context)
+        {
+        }
+    }
+}

@@ -1,0 +1,16 @@
+namespace VeldeVo.ZL.DBSqlite.DbContexts.Template
+{
+    using System.Data.Entity;
+    using System.Linq;
+    using VeldeVo.ZL.Entity.Entities.Template;
+
+    /// <summary>
+    /// Data access for node types keyed by int, using only base operations.
+    /// </summary>
+    public class NodeTypeMge : DbOperationBase<int, DbTemplateNodeType>, INodeType
+    {
+        public NodeTypeMge(IQueryable<DbTemplateNodeType> nodeType, DbContext context) : base(nodeType, context)
+        {
+        }
+    }
+}

@@ -1,0 +1,16 @@
+namespace VeldeVo.ZL.DBSqlite.DbContexts.Template
+{
+    using System.Data.Entity;
+    using System.Linq;
+    using VeldeVo.ZL.Entity.Entities.Template;
+
+    /// <summary>
+    /// Data access for package info keyed by int, using only base operations.
+    /// </summary>
+    public class PackInfoMge : DbOperationBase<int, DbTemplatePackInfo>, IPackInfo
+    {
+        public PackInfoMge(IQueryable<DbTemplatePackInfo> packInfo, DbContext context) : base(packInfo, context)
+        {
+        }
+    }
+}

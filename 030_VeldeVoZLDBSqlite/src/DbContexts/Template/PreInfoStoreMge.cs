@@ -1,0 +1,17 @@
+namespace VeldeVo.ZL.DBSqlite.DbContexts.Template
+{
+    using System.Data.Entity;
+    using System.Linq;
+    using VeldeVo.ZL.Entity.Entities.Template;
+    using System;
+    /// <summary>
+    /// Data access for pre-filled info records keyed by string, with no operations beyond the base
+    /// class.
+    /// </summary>
+    public class PreInfoStoreMge : DbOperationBase<String, DbTemplatePreInfoStore>, IPreInfoStore
+    {
+        public PreInfoStoreMge(IQueryable<DbTemplatePreInfoStore> preInfoStore, DbContext context) : base(preInfoStore, context)
+        {
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using System.Data.Entity;
+using VeldeVo.ZL.DBSqlite.EntityFrameworkBase.Configuration;
+using VeldeVo.ZL.Entity.Entities.CellConfig;
+
+namespace VeldeVo.ZL.DBSqlite.Mappers.CellConfig
+{
+    /// <summary>
+    /// Maps DbAssConfig with an int key into the cell configuration database.
+    /// </summary>
+    public class AssConfigMapper : EntityConfigurationBase<DbAssConfig, int>
+    {
+        /// <summary>
+        /// Binds this table to CellConfigDbContext, separate from the project database.
+        /// </summary>
+        public override Type DbContextType => typeof(DbContexts.CellConfig.CellConfigDbContext);
+    }
+}

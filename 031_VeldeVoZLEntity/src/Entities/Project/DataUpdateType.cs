@@ -1,0 +1,17 @@
+namespace VeldeVo.ZL.Entity.Entities.Project
+{
+    /// <summary>
+    /// Members other than DutNone are distinct powers of two, so values can be combined with
+    /// bitwise OR; the byte base leaves room for at most eight single-bit members.
+    /// </summary>
+    public enum DataUpdateType : byte
+    {
+        DutNone = 0,
+        DutAuditCell = 0x10,
+        DutCapacity = 2,
+        DutGerenal = 1,
+        DutLearningData = 0x20,
+        DutNumber = 4,
+        DutPart = 8
+    }
+}

@@ -1,0 +1,38 @@
+namespace VeldeVo.ZL.Entity.Entities.Project
+{
+    using VeldeVo.ZL.Entity.EntityFrameworkBase.Entity;
+    using System.Collections.Concurrent;
+    using System.ComponentModel.DataAnnotations;
+    using System.ComponentModel.DataAnnotations.Schema;
+
+    [Table("PackInfo")]
+    public class DbProjectPackInfo : EntityBase<string>
+    {
+        /// <summary>
+        /// The key is a string taken from EntityBase, not PackGuid.
+        /// </summary>
+        [MaxLength(500)]
+        public string PackName { get; set; }
+
+        [MaxLength(36)]
+        public string PackGuid { get; set; }
+
+        public int SpecId { get; set; }
+
+        public int AreaId { get; set; }
+
+        public int SoftId { get; set; }
+
+        public int PackVersion { get; set; }
+
+        /// <summary>
+        /// 0xff is 255 characters.
+        /// </summary>
+        [MaxLength(0xff)]
+        public string NumberCode { get; set; }
+
+        public short ProjectType { get; set; }
+
+        public short StructType { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+namespace VeldeVo.ZL.Entity.Enum
+{
+    using System;
+    using System.Runtime.CompilerServices;
+
+    /// <summary>
+    /// There is no zero member, so a default-initialised value names neither button.
+    /// </summary>
+    public enum MessageBoxDefaultButtonType
+    {
+        CancelButton = 2,
+        OkButton = 1
+    }
+}

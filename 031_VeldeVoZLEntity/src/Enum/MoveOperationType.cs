@@ -1,0 +1,15 @@
+namespace VeldeVo.ZL.Entity.Enum
+{
+    using System;
+    using System.Runtime.CompilerServices;
+
+    /// <summary>
+    /// UnKnow is -1, so the default value zero is not a named member either.
+    /// </summary>
+    public enum MoveOperationType
+    {
+        Modify = 1,
+        Move = 2,
+        UnKnow = -1
+    }
+}

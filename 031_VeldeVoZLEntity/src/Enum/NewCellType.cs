@@ -1,0 +1,15 @@
+namespace VeldeVo.ZL.Entity.Enum
+{
+    using System;
+    using System.Runtime.CompilerServices;
+
+    /// <summary>
+    /// There is no zero member, so a default-initialised value matches no creation path.
+    /// </summary>
+    public enum NewCellType
+    {
+        ProjectNew = 1,
+        QuickNew = 2,
+        TemplateNew = 3
+    }
+}

@@ -1,0 +1,20 @@
+namespace VeldeVo.ZL.Entity.Enum
+{
+    using System;
+    using System.Runtime.CompilerServices;
+
+    /// <summary>
+    /// Values 1 to 6 run from main project down to subentry, so a higher number means a finer
+    /// level.
+    /// </summary>
+    public enum SummaryType
+    {
+        None = 0,
+        SummaryMainProject = 1,
+        SummaryProject = 2,
+        SummarySection = 4,
+        SummarySubentry = 6,
+        SummarySubProject = 3,
+        SummarySubSection = 5
+    }
+}

@@ -1,0 +1,15 @@
+namespace VeldeVo.ZL.Entity.Enum
+{
+    using System;
+    using System.Runtime.CompilerServices;
+
+    /// <summary>
+    /// There is no zero member, so a default-initialised value matches no result.
+    /// </summary>
+    public enum TaskExecuteResult
+    {
+        TerCancel = 3,
+        TerFail = 2,
+        TerSuccess = 1
+    }
+}

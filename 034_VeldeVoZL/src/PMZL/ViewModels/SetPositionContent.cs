@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace VeldeVo.ZL.PMZL.ViewModels
+{
+    /// <summary>
+    /// Receives the list of strings to place at the current position.
+    /// </summary>
+    public delegate void SetPositionContent(List<string> pasts);
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace VeldeVo.ZL.PMZL.ViewModels
+{
+    /// <summary>
+    /// Same shape as SetPositionContent, used for generator-produced position content.
+    /// </summary>
+    public delegate void SetPositionGeneratorContent(List<string> pasts);
+}

@@ -1,0 +1,7 @@
+namespace VeldeVo.ZL.PMZL.ViewModels
+{
+    /// <summary>
+    /// Passes a single special character string to insert.
+    /// </summary>
+    public delegate void SetSpecialChar(string specialchar);
+}

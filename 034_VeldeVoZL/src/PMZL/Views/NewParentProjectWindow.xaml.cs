@@ -1,0 +1,77 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Controls;
+using VeldeVo.ZL.Bussiness;
+using VeldeVo.ZL.Entity.Enum;
+using VeldeVo.ZL.Entity.Models;
+using DevExpress.Xpf.Editors;
+using VeldeVo.ZL.PMZL.Controls;
+using VeldeVo.ZL.PMZL.ViewModels;
+
+namespace VeldeVo.ZL.PMZL.Views
+{
+    public partial class NewParentProjectWindow : BaseWindow
+    {
+        private readonly NewProjectViewModel _dataContext;
+
+        public List<ProjectTreeModel> Projects
+        {
+            get { return _dataContext.AllProjects; }
+            set { _dataContext.AllProjects = value; }
+        }
+
+        public ProjectTreeModel SelectedProjectTreeModel
+        {
+            get { return _dataContext.SelectedProjectTreeModel; }
+            set { _dataContext.SelectedProjectTreeModel = value; }
+        }
+
+        public ObservableCollection<string> NewProjects
+        {
+            get
+            {
+                return _dataContext.NewProjects;
+            }
+        }
+
+        public DataSourceType DataSourceType { get { return _dataContext.DataSourceType; } }
+        public NewParentProjectWindow()
+        {
+            InitializeComponent();
+            _dataContext = this.DataContext as NewProjectViewModel;
+        }
+
+        private void ButtonBase_OnClick(object sender, RoutedEventArgs e)
+        {
+            // Takes the first TextEdit found in the visual tree, so special characters always go
+            // into the first project name row, whichever row's button was clicked.
+            var editor = Functions.FindVisualChild<TextEdit>(this);
+            if (editor == null)
+            {
+                return;
+            }
+            var view = SpecialCharView.Instance(this);
+            view.Init();
+            ((SpecialCharViewModel)view.DataContext).DoSetSpecialChar += specialchar =>
+            {
+                Dispatcher.BeginInvoke(
+                    new System.Action(
+                        () =>
+                        {
+                            var caretIndex = editor.CaretIndex;
+                            // Text is assumed non-null here; the caret position is read before the
+                            // change because assigning Text moves it.
+                            editor.Text = editor.Text.Insert(editor.CaretIndex, specialchar);
+                            editor.Focus();
+                            editor.CaretIndex = caretIndex + 1;
+                        }), System.Windows.Threading.DispatcherPriority.Input);
+            };
+            view.Show();
+            // This dialog never re-centres itself; the character window is simply placed against
+            // its right edge.
+            view.Left = this.Left + this.ActualWidth;
+            view.Top = this.Top;
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using VeldeVo.ZL.PMZL.Controls;
+using VeldeVo.ZL.PMZL.ViewModels;
+
+namespace VeldeVo.ZL.PMZL.Views
+{
+    public partial class NewProjectStepOneView : BaseWindow
+    {
+        public NewProjectStepOneView()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Forwards the file chosen in the view model, so callers can read it after the dialog
+        /// closes.
+        /// </summary>
+        public string ProjectFile
+        {
+            get
+            {
+                return ViewModel.ProjectFile;
+            }
+        }
+    }
+}

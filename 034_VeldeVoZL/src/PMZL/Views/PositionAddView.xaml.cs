@@ -1,0 +1,20 @@
+using VeldeVo.ZL.PMZL.Controls;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace VeldeVo.ZL.PMZL.Views
+{
+    /// <summary>
+    /// PositionAddView.xaml 的交互逻辑
+    /// </summary>
+    public partial class PositionAddView : BaseWindow
+    {
+        /// <summary>
+        /// Dialog for adding a position. All of its content is defined in the XAML.
+        /// </summary>
+        public PositionAddView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using VeldeVo.ZL.Authority;
+
+namespace VeldeVo.ZL.PMZL.Controls.AuthorisedControls
+{
+    /// <summary>
+    /// Split button that is enabled by editing rights. Its visibility is still governed by Allow.
+    /// </summary>
+    public class EditorAuthorityBarSplitButtonItem : AuthorityBarSplitButtonItem, IEditorAuthority
+    {
+        private bool _editorAvailable;
+
+        #region 属性
+
+        public bool EditorAvailable
+        {
+            get => _editorAvailable;
+            set { _editorAvailable = value; IsEnabled = value; }
+        } 
+        #endregion
+    }
+}

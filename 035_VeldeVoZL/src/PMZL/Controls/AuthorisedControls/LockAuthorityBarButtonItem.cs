@@ -1,0 +1,21 @@
+using VeldeVo.ZL.Authority;
+
+namespace VeldeVo.ZL.PMZL.Controls.AuthorisedControls
+{
+    /// <summary>
+    /// Bar button that is enabled by lock state. Its visibility is still governed by Allow.
+    /// </summary>
+    public class LockAuthorityBarButtonItem : AuthorityBarButtonItem, ILockAuthority
+    {
+        private bool _lockAvailable;
+
+        #region 属性
+
+        public bool LockAvailable
+        {
+            get => _lockAvailable;
+            set { _lockAvailable = value; IsEnabled = value; }
+        } 
+        #endregion
+    }
+}

@@ -1,0 +1,25 @@
+namespace VeldeVo.Common.CloudLink.Models
+{
+    /// <summary>
+    /// 界面命令
+    /// </summary>
+    public enum UICommand
+    {
+        /// <summary>
+        /// 打开文件
+        /// </summary>
+        OpenFile,
+        /// <summary>
+        /// 下载完成
+        /// </summary>
+        DownloadFinish,
+        /// <summary>
+        /// 开始同步
+        /// </summary>
+        StartSync,
+        /// <summary>
+        /// 结束同步
+        /// </summary>
+        FinishSync
+    }
+}

@@ -1,0 +1,63 @@
+using System;
+using System.Diagnostics;
+using System.Windows.Forms;
+using Autodesk.Revit.UI;
+using VeldeVo.Common.Controls.ProgressBar;
+using VeldeVo.Common.Controls.RevitMethod;
+using VeldeVo.MainModel.EntData;
+
+namespace CyreFen
+{
+    public class BimMepExport : CToolCmd
+    {
+        public BimMepExport(ExternalCommandData revit) : base(revit)
+        {
+        }
+
+        protected override bool Analyse()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// Returns false when family type mapping fails or the dialog is cancelled, and true
+        /// otherwise, including after an exception.
+        /// </summary>
+        protected override bool DoUI()
+        {
+            try
+            {
+                Forms.MepExportFrm exportForm = new Forms.MepExportFrm(m_revit);
+                if (!exportForm.FamilyTypeMaping(null, null))
+                {
+                    return false;
+                }
+                if (exportForm.ShowDialog() != DialogResult.OK)
+                {
+                    return false;
+                }
+                FenleVio.EorrShowFrm errorForm = new FenleVio.EorrShowFrm(m_app);
+                RevitHandle owner = new RevitHandle(Process.GetCurrentProcess().MainWindowHandle);
+                errorForm.IsShowErrorTextOnly = false;
+                // The error list is shown modeless and owned by Revit's main window, so it stays
+                // open after the command returns.
+                errorForm.Show(owner);
+                return true;
+            }
+            catch (Exception)
+            {
+                return true;
+            }
+            finally
+            {
+                // The progress display is closed on every exit path, including early returns and
+                // exceptions.
+                ProgressBarUtils.Instance.CloseProgressInfo();
+            }
+        }
+
+        protected override void Reset()
+        {
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace CyreFen.Interface
+{
+
+    public interface IFilePath
+    {
+        /// <summary>
+        /// Returns the path this implementer supplies.
+        /// </summary>
+        string RetrunFilePath();
+    }
+
+
+
+}

@@ -1,0 +1,16 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace VeldeVo.TORMEZO.Old.HoopsShow.Views {
+    /// <summary>
+    /// LoadingWnd.xaml 的交互逻辑
+    /// </summary>
+    public partial class LoadingWnd : Window {
+        /// <summary>
+        /// Holds only a WaitIndicator; this class sets no progress or text.
+        /// </summary>
+        public LoadingWnd() {
+            InitializeComponent();
+        }
+    }
+}

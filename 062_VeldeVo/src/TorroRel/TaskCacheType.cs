@@ -1,0 +1,13 @@
+namespace VeldeVo.TorroRel
+{
+    /// <summary>
+    /// 缓存任务类型
+    /// </summary>
+    public enum TaskCacheType
+    {
+        /// <summary>
+        /// UnknownCache is pinned to int.MaxValue; the others are 0 to 7 in order.
+        /// </summary>
+        UploadCache,DownloadCache,SilentDownloadCache,ResultDownloadCache,DeleteCache,SyncCache,MulitProjectFileCache,DeflateFile,UnknownCache=int.MaxValue
+    }
+}
