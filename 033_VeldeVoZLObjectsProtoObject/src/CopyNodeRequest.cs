@@ -1,3 +1,4 @@
+using VeldeVo.ZL.Objects.Enu;
 using System.Collections.Generic;
 
 namespace VeldeVo.ZL.Objects.ProtoObject

@@ -1,3 +1,4 @@
+using VeldeVo.ZL.Objects.Enu;
 using System;
 using System.Collections.Generic;
 

@@ -1,4 +1,3 @@
-using VeldeVo.ZL.Objects.Report;
 using System.Collections.Generic;
 
 namespace VeldeVo.ZL.Objects.ProtoObject

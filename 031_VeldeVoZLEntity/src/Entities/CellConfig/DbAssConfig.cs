@@ -150,7 +150,7 @@ public class DbAssConfig : EntityBase<int>
     /// StringLength(50) sets the column width. Entity Framework validation rejects a longer value
     /// when SaveChanges is called, so the scoring mode text must fit in 50 characters.
     /// </summary>
-    [System.ComponentModel.DataAnnotations.StringLength(50)]
+    [global::System.ComponentModel.DataAnnotations.StringLength(50)]
     public string GBGoodRate
     {
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

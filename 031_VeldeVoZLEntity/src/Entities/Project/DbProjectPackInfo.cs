@@ -1,9 +1,9 @@
 namespace VeldeVo.ZL.Entity.Entities.Project
 {
     using VeldeVo.ZL.Entity.EntityFrameworkBase.Entity;
-    using System.Collections.Concurrent;
-    using System.ComponentModel.DataAnnotations;
-    using System.ComponentModel.DataAnnotations.Schema;
+    using global::System.Collections.Concurrent;
+    using global::System.ComponentModel.DataAnnotations;
+    using global::System.ComponentModel.DataAnnotations.Schema;
 
     [Table("PackInfo")]
     public class DbProjectPackInfo : EntityBase<string>

@@ -1,10 +1,10 @@
 namespace VeldeVo.ZL.Entity.Entities.Project
 {
     using VeldeVo.ZL.Entity.EntityFrameworkBase.Entity;
-    using System;
-    using System.Collections.Concurrent;
-    using System.ComponentModel.DataAnnotations;
-    using System.ComponentModel.DataAnnotations.Schema;
+    using global::System;
+    using global::System.Collections.Concurrent;
+    using global::System.ComponentModel.DataAnnotations;
+    using global::System.ComponentModel.DataAnnotations.Schema;
 
     [Table("PreInfoStore")]
     public class DbProjectPreInfoStore : EntityBase<string>

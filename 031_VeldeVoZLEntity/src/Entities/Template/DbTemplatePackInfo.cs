@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using VeldeVo.ZL.Entity.EntityFrameworkBase.Entity;
-using VeldeVo.ZL.Entity.EntityTypeConfiguration;
 
 namespace VeldeVo.ZL.Entity.Entities.Template
 {

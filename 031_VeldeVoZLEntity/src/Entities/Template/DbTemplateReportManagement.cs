@@ -8,7 +8,7 @@ namespace VeldeVo.ZL.Entity.Entities.Template
     /// Rows live in the ReportManagement table; EntityBase&lt;string&gt; supplies the string key
     /// type.
     /// </summary>
-    [System.ComponentModel.DataAnnotations.Schema.Table("ReportManagement")]
+    [global::System.ComponentModel.DataAnnotations.Schema.Table("ReportManagement")]
     public class DbTemplateReportManagement : EntityBase<string>
     {
         public string Name { get; set; }

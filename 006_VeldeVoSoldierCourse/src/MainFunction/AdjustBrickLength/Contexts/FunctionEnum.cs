@@ -1,4 +1,3 @@
-using VeldeVo.Common.RevitClass.ObjectModel;
 using VeldeVo.SoldierCourse.MainFunction.AdjustBrickLength.ViewModels;
 using VeldeVo.SoldierCourse.MainFunction.Functions.Export;
 

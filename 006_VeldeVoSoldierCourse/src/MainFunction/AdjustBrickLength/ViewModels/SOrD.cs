@@ -1,5 +1,3 @@
-using VeldeVo.Common.RevitClass.ObjectModel;
-using VeldeVo.SoldierCourse.MainFunction.MVVM;
 using System.Windows;
 
 namespace VeldeVo.SoldierCourse.MainFunction.AdjustBrickLength.ViewModels
