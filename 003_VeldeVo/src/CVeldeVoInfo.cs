@@ -214,7 +214,7 @@ internal struct CWinApp
 }
 
 [StructLayout(LayoutKind.Sequential, Size=232), NativeCppClass]
-internal struct CWnd
+internal partial struct CWnd
 {
     private long data;
 }

@@ -40,8 +40,8 @@ namespace VeldeVo.MainModel.StartUI
 
             // 以下判断ProgramData
             strDesktop = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
-            // Keeps only the drive letter and colon, e.g. "C:\Program Files" gives "C:".
-            strDesktop = strDesktop.Substring(0, 2);
+            // Keeps only the drive letter and colon, e.g. "C:\Program Files" gives "C:" (Mono has none: "").
+            strDesktop = strDesktop.Substring(0, Math.Min(2, strDesktop.Length));
 
             strFold = strDesktop + @"\ProgramData\Autodesk\Revit\Addins\" + strRevitNum;
             if (Directory.Exists(strFold)) {
@@ -285,7 +285,7 @@ namespace VeldeVo.MainModel.StartUI
 
             strFold = Environment.GetFolderPath(Environment.SpecialFolder.CommonStartMenu);
             // CommonStartMenu is used here only for its drive letter.
-            strFold = strFold.Substring(0, 2);
+            strFold = strFold.Substring(0, Math.Min(2, strFold.Length));
             strFold = strFold + @"\ProgramData\Autodesk\Revit\Addins\" + strRevitNum;
             if (Directory.Exists(strFold)) {
                 revitPaths.Add(strFold);

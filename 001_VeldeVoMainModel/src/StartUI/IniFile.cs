@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Text;
@@ -62,8 +64,21 @@ namespace VeldeVo.MainModel.StartUI
         /// <param name="size">字节大小</param>
         /// <param name="filePath">文件路径</param>
         /// <returns></returns>
-        [DllImport("kernel32")]
-        private static extern int GetPrivateProfileStringA(string segName, string keyName, string sDefault, StringBuilder buffer, int nSize, string fileName);
+        private static int GetPrivateProfileStringA(string segName, string keyName, string sDefault, StringBuilder buffer, int nSize, string fileName)
+        {
+            string value = sDefault;
+            List<string> lines = ReadLines(fileName, out _);
+            int start = FindSection(lines, segName);
+            int row = start < 0 ? -1 : FindKey(lines, start, keyName);
+            if (row >= 0)
+            {
+                value = lines[row].Substring(lines[row].IndexOf('=') + 1).Trim();
+                if (value.Length > 1 && value[0] == '"' && value[value.Length - 1] == '"') { value = value.Substring(1, value.Length - 2); }
+            }
+            value = value.Length < nSize ? value : value.Substring(0, nSize - 1);
+            buffer.Clear().Append(value);
+            return value.Length;
+        }
 
         /// <summary>
         /// 读INI文件指定
@@ -75,8 +90,14 @@ namespace VeldeVo.MainModel.StartUI
         /// <param name="size">字节长度</param>
         /// <param name="filePath">文件路径</param>
         /// <returns></returns>
-        [DllImport("kernel32")]
-        private static extern int GetPrivateProfileSectionA(string segName, StringBuilder buffer, int nSize, string fileName);
+        private static int GetPrivateProfileSectionA(string segName, StringBuilder buffer, int nSize, string fileName)
+        {
+            List<string> lines = ReadLines(fileName, out _);
+            int start = FindSection(lines, segName);
+            string items = start < 0 ? "" : string.Join("\0", lines.GetRange(start + 1, SectionEnd(lines, start) - start - 1).Where(x => x.Trim() != ""));
+            buffer.Clear().Append(items.Length < nSize ? items : items.Substring(0, nSize - 1));
+            return buffer.Length;
+        }
         #endregion
 
         #region INI文件写入操作有关的声明
@@ -88,8 +109,19 @@ namespace VeldeVo.MainModel.StartUI
         /// <param name="lpString">关键词的值</param>
         /// <param name="lpFileName">.INI文件名</param>
         /// <returns></returns>
-        [DllImport("kernel32")]
-        private static extern int WritePrivateProfileSectionA(string segName, string sValue, string fileName);
+        private static int WritePrivateProfileSectionA(string segName, string sValue, string fileName)
+        {
+            return ChangeLines(fileName, lines =>
+            {
+                int start = FindSection(lines, segName);
+                if (start >= 0) { lines.RemoveRange(start, SectionEnd(lines, start) - start); }
+                if (sValue != null)
+                {
+                    lines.Insert(start < 0 ? lines.Count : start, "[" + segName + "]");
+                    lines.InsertRange((start < 0 ? lines.Count - 1 : start) + 1, sValue.Split('\0').Where(x => x != ""));
+                }
+            });
+        }
         #endregion
 
         #region ini安据类型读取定义的方法
@@ -101,8 +133,28 @@ namespace VeldeVo.MainModel.StartUI
         /// <param name="lpString">关键词的值。</param>
         /// <param name="lpFileName">.INI文件名。</param>
         /// <returns></returns>
-        [DllImport("kernel32")]
-        private static extern int WritePrivateProfileStringA(string segName, string keyName, string sValue, string fileName);
+        private static int WritePrivateProfileStringA(string segName, string keyName, string sValue, string fileName)
+        {
+            return ChangeLines(fileName, lines =>
+            {
+                int start = FindSection(lines, segName);
+                if (start < 0 && sValue == null) { return; }
+                if (start < 0)
+                {
+                    lines.Add("[" + segName + "]");
+                    start = lines.Count - 1;
+                }
+                int row = FindKey(lines, start, keyName);
+                if (sValue == null) { if (row >= 0) { lines.RemoveAt(row); } }
+                else if (row >= 0) { lines[row] = keyName + "=" + sValue; }
+                else
+                {
+                    int end = SectionEnd(lines, start);
+                    while (end > start + 1 && lines[end - 1].Trim() == "") { end--; }
+                    lines.Insert(end, keyName + "=" + sValue);
+                }
+            });
+        }
 
         /// <summary>
         /// 读INI文件，返回NAme中所有节点名称
@@ -111,8 +163,14 @@ namespace VeldeVo.MainModel.StartUI
         /// <param name="nSize">内存大小（characters）</param>
         /// <param name="lpFileName">Initialization (.ini) file名称</param>
         /// <returns></returns>
-        [DllImport("kernel32")]
-        private static extern int GetPrivateProfileSectionNamesA(Byte[] buffer, int iLen, string fileName);
+        private static int GetPrivateProfileSectionNamesA(Byte[] buffer, int iLen, string fileName)
+        {
+            byte[] names = Encoding.Default.GetBytes(string.Concat(ReadLines(fileName, out _).Select(x => x.Trim())
+                .Where(x => x.StartsWith("[") && x.EndsWith("]")).Select(x => x.Substring(1, x.Length - 2) + "\0")));
+            int nLen = Math.Min(names.Length, iLen);
+            Array.Copy(names, buffer, nLen);
+            return nLen;
+        }
         #endregion
 
         #region 自定义方法
@@ -124,8 +182,10 @@ namespace VeldeVo.MainModel.StartUI
         /// <param name="section">节点名称</param>
         /// <param name="items">节点键值对</param>
         /// <returns></returns>
-        [DllImport("kernel32.dll", CharSet = CharSet.Auto)]
-        private static extern bool WritePrivateProfileSection(string lpAppName, string lpString, string lpFileName);
+        private static bool WritePrivateProfileSection(string lpAppName, string lpString, string lpFileName)
+        {
+            return WritePrivateProfileSectionA(lpAppName, lpString, lpFileName) != 0;
+        }
         /// <summary>
         /// items holds '\0'-separated "key=value" pairs and replaces the section's existing keys.
         /// Empty arguments throw before the call.
@@ -153,8 +213,10 @@ namespace VeldeVo.MainModel.StartUI
         /// <param name="key">键</param>
         /// <param name="value">值</param>
         /// <returns></returns>
-        [DllImport("kernel32.dll", CharSet = CharSet.Auto, SetLastError = true)]
-        private static extern bool WritePrivateProfileString(string lpAppName, string lpKeyName, string lpString, string lpFileName);
+        private static bool WritePrivateProfileString(string lpAppName, string lpKeyName, string lpString, string lpFileName)
+        {
+            return WritePrivateProfileStringA(lpAppName, lpKeyName, lpString, lpFileName) != 0;
+        }
         ///PrivateProfileHelper.INIWriteValue("config_section_name", "keyname", "value")
         public bool INIWriteValue(string section, string key, string value)
         {
@@ -412,6 +474,63 @@ namespace VeldeVo.MainModel.StartUI
         }
 
 
+        #endregion
+
+
+        #region 托管的INI读写（代替kernel32的PrivateProfile函数，Mono下也能运行）
+        // 读出全部行；文件带BOM时记下其编码，写回时沿用
+        private static List<string> ReadLines(string fileName, out Encoding encoding)
+        {
+            List<string> lines = new List<string>();
+            encoding = Encoding.Default;
+            lock (_lock)
+            {
+                if (!File.Exists(fileName)) { return lines; }
+                using (StreamReader reader = new StreamReader(fileName, Encoding.Default, true))
+                {
+                    string line;
+                    while ((line = reader.ReadLine()) != null) { lines.Add(line); }
+                    encoding = reader.CurrentEncoding;
+                }
+            }
+            return lines;
+        }
+
+        // 读、改、写在同一把锁内，多个线程同时写也不会丢值
+        private static int ChangeLines(string fileName, Action<List<string>> change)
+        {
+            lock (_lock)
+            {
+                Encoding encoding;
+                List<string> lines = ReadLines(fileName, out encoding);
+                change(lines);
+                File.WriteAllLines(fileName, lines, encoding);
+            }
+            return 1;
+        }
+
+        // 节点名和键名不区分大小写
+        private static int FindSection(List<string> lines, string segName)
+        {
+            return lines.FindIndex(x => string.Equals(x.Trim(), "[" + segName + "]", StringComparison.OrdinalIgnoreCase));
+        }
+
+        private static int SectionEnd(List<string> lines, int start)
+        {
+            int end = lines.FindIndex(start + 1, x => x.TrimStart().StartsWith("["));
+            return end < 0 ? lines.Count : end;
+        }
+
+        private static int FindKey(List<string> lines, int start, string keyName)
+        {
+            int end = SectionEnd(lines, start);
+            for (int i = start + 1; i < end; i++)
+            {
+                int nPos = lines[i].IndexOf('=');
+                if (nPos > 0 && string.Equals(lines[i].Substring(0, nPos).Trim(), keyName, StringComparison.OrdinalIgnoreCase)) { return i; }
+            }
+            return -1;
+        }
         #endregion
 
 

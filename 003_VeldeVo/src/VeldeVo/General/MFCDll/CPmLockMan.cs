@@ -66,6 +66,50 @@ namespace VeldeVo.General.MFCDll
         }
 
         /// <summary>
+        /// This and the members below ask the key reader (getKRMan).
+        /// </summary>
+        public bool HasModulePrivilegeCommon(int softId, int moduleId, int areaId, bool isOldNet, bool bFlag)
+        {
+            return PMKernelRockey.CPMKernelRockeyManager.getKRMan().HasModulePrivilege(softId, moduleId, areaId, isOldNet, bFlag);
+        }
+
+        //按软件标识信息里设置的每个标识询问加密锁
+        public bool HasModulePrivilege(VeldeVoIdInfo info)
+        {
+            foreach (int[] id in info.m_vecRockeyId)
+            {
+                if (this.HasModulePrivilegeCommon(id[1], id[2], 0, id[0] == 2))
+                    return true;
+            }
+            return false;
+        }
+
+        public bool CheckLoginRockey(string strUserId, string strToken, VeldeVoIdInfo info, string strUserName)
+        {
+            return PMKernelRockey.CPMKernelRockeyManager.getKRMan().CheckLoginRockey(strUserId, strToken, strUserName);
+        }
+
+        public bool CheckLoginComponentIdRockey(int softId, int moduleId, string strUserId, string strToken, string strCompanyId, ref string strResult)
+        {
+            return PMKernelRockey.CPMKernelRockeyManager.getKRMan().CheckLoginComponentIdRockey(softId, moduleId, strUserId, strToken, strCompanyId, ref strResult);
+        }
+
+        public bool TryUpdateLock()
+        {
+            return PMKernelRockey.CPMKernelRockeyManager.getKRMan().TryUpdateLock();
+        }
+
+        public int GetRockeyType()
+        {
+            return PMKernelRockey.CPMKernelRockeyManager.getKRMan().GetRockeyType();
+        }
+
+        public string GetRockeyName()
+        {
+            return PMKernelRockey.CPMKernelRockeyManager.getKRMan().GetRockeyName();
+        }
+
+        /// <summary>
         /// Both hardware-key calls go through the shared native manager returned by getKRMan, not
         /// through this instance.
         /// </summary>

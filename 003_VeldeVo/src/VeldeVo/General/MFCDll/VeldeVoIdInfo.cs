@@ -2,6 +2,7 @@ namespace VeldeVo.General.MFCDll
 {
     using ATL;
     using System;
+    using System.Collections.Generic;
     using System.Runtime.CompilerServices;
 
     public partial class VeldeVoIdInfo : IDisposable
@@ -83,6 +84,51 @@ namespace VeldeVo.General.MFCDll
             }
 
             return Module1.bool__thiscall_CVeldeVoInfo__LockHasModuleAuthorizeInfo_int_(t, iModuleId);
+        }
+
+        /// <summary>
+        /// The soft ids CPmLockMan asks the key about, one {kind, softId, prmId} per Set call below;
+        /// kind 2 is the old net key.
+        /// </summary>
+        internal List<int[]> m_vecRockeyId = new List<int[]>();
+
+        public void SetSimRockeyId(int softId, int prmId, List<int> vecAuthorId)
+        {
+            this.m_vecRockeyId.Add(new int[] { 0, softId, prmId });
+        }
+
+        public void SetNetUserRockeyId(int softId, int prmId, List<int> vecAuthorId)
+        {
+            this.m_vecRockeyId.Add(new int[] { 1, softId, prmId });
+        }
+
+        public void SetOldNetRockeyId(int softId, int prmId, List<int> vecAuthorId)
+        {
+            this.m_vecRockeyId.Add(new int[] { 2, softId, prmId });
+        }
+
+        /// <summary>
+        /// Module entries are part of the native key data; with none attached there is no entry.
+        /// </summary>
+        public RefModuleAuthorizeInfo GetModuleAuthorize(int iModuleId)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Like the queries above: false while no native data is attached.
+        /// </summary>
+        public bool IsNeedUserLive(ref string strUrl)
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// Nothing native is attached in this build, so there is nothing to free.
+        /// </summary>
+        private unsafe void Dtor()
+        {
+            this.m_pData = null;
         }
 
         protected virtual void Dispose(bool disposing)

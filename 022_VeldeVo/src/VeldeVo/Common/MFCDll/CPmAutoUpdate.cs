@@ -6,8 +6,7 @@ namespace VeldeVo.Common.MFCDll
     public class CPmAutoUpdate : IDisposable
     {
         /// <summary>
-        /// Never assigned here, so GetCurrentFileVersion returns null unless something else sets
-        /// it.
+        /// Set by StartAutoUploadTool from the file version of the assembly it is given.
         /// </summary>
         static string kCurrentVersion = null;
 
@@ -30,6 +29,14 @@ namespace VeldeVo.Common.MFCDll
         //获取当前版本
         public static String GetCurrentFileVersion() { 
             return kCurrentVersion; 
+        }
+
+        //启动自动更新程序(与sAssemblyPath同目录)；程序不在时返回false
+        public static bool StartAutoUploadTool(IntPtr hWnd, string sAssemblyPath)
+        {
+            kCurrentVersion = System.Diagnostics.FileVersionInfo.GetVersionInfo(sAssemblyPath).FileVersion;
+            string sExe = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(sAssemblyPath), "PmAutoUpdate.exe");
+            return Module1.StartExe(sExe, string.Format("{0} \"{1}\" {2}", hWnd.ToInt64(), sAssemblyPath, kCurrentVersion));
         }
 
         //获取加密锁名称

@@ -51,6 +51,13 @@ namespace VeldeVo.Common.MFCDll
             }
         }
         #region !构造函数
+        private CRevitModelCheck(bool isHiBIM)
+        {
+            m_bIsHiBIM = isHiBIM;
+            //DoCheckPmRevit和HasSoftModulePrivilege都要用到新旧两个软件标识信息
+            m_HiBimSoftInfo = new VeldeVoIdInfo();
+            m_HiBimSoftInfoNew = new VeldeVoIdInfo();
+        }
 
         public static CRevitModelCheck Instance(bool isHiBIM)
         {
