@@ -1,4 +1,3 @@
-using VeldeVo.Common.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -40,10 +40,10 @@ namespace VeldeVo.TORMEZO.Data
                     _dbHelper.GetParam("@dibg",DbType.String)};
             arrParms[0].Value = obj.comid;
             // A null string is sent as DBNull so the column is stored as SQL NULL.
-            arrParms[1].Value = obj.cadhandle??DBNull.Value;
+            arrParms[1].Value = (object)obj.cadhandle??DBNull.Value;
             arrParms[2].Value = obj.floorid;
-            arrParms[3].Value = obj.dingbg??DBNull.Value;
-            arrParms[4].Value = obj.dibg??DBNull.Value;
+            arrParms[3].Value = (object)obj.dingbg??DBNull.Value;
+            arrParms[4].Value = (object)obj.dibg??DBNull.Value;
             return arrParms;
         }
         #region 查询数据

@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using System.Text;
 using System.Data.Common;
+using VeldeVo.TORMEZO.Data;
 using System.Data.SQLite;
 namespace VeldeVo.TORMEZO.Old.Data
 {

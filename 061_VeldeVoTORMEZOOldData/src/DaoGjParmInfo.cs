@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Text;
-using Model;
+using VeldeVo.TORMEZO.Data;
 
 namespace VeldeVo.TORMEZO.Old.Data
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
+using VeldeVo.TORMEZO.Data;
 using System.Data.SQLite;
 using System.Linq;
 using System.Text;

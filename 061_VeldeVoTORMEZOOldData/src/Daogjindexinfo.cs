@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Text;
 using System.Data.Common;
+using VeldeVo.TORMEZO.Data;
 
 namespace VeldeVo.TORMEZO.Old.Data
 {

@@ -4,7 +4,7 @@ using System.Data;
 using System.Data.Common;
 using System.Linq;
 using System.Text;
-using Model;
+using VeldeVo.TORMEZO.Data;
 
 namespace VeldeVo.TORMEZO.Old.Data
 {

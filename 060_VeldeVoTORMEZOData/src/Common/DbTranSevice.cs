@@ -2,7 +2,7 @@ using System;
 using System.Data.Common;
 using System.Data.SQLite;
 
-namespace VeldeVo.TORMEZO.Old.Data.Common
+namespace VeldeVo.TORMEZO.Data.Common
 {
     public class DbTranSevice : IDisposable
     {

@@ -1,6 +1,6 @@
 using System;
 
-namespace VeldeVo.TORMEZO.Old.Data
+namespace VeldeVo.TORMEZO.Data
 {
     /// <summary>
     /// ComParmsSetBase

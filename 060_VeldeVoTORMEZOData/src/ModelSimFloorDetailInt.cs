@@ -1,0 +1,17 @@
+using System;
+
+namespace VeldeVo.TORMEZO.Data
+{
+    /// <summary>
+    /// A row of SimFloor_Detail_{floor} joined with its SimFloor_Detail_Int_{floor} value.
+    /// </summary>
+    [Serializable]
+    public class ModelSimFloorDetailInt
+    {
+        public int ID { get; set; }
+        public int ObjID { get; set; }
+        public int Key { get; set; }
+        public int ValueID { get; set; }
+        public int IntValue { get; set; }
+    }
+}
