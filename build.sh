@@ -16,9 +16,10 @@ dotnet build VeldeVo.sln -nologo -v:q -clp:ErrorsOnly || { echo "0 passed, 1 fai
 runner=$(ls "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
 mkdir -p test-results
 passed=0; failed=0
-for dll in tests/*/bin/Debug/*.Tests.dll; do
-  name=$(basename "$dll" .dll)
-  (cd "$(dirname "$dll")" && timeout 1200 xvfb-run -a mono "$runner" "$(basename "$dll")" -noshadow -parallel none -xml "../../../../test-results/$name.xml")
+for proj in $(grep -o '"tests[\\/][^"]*\.csproj"' VeldeVo.sln | tr -d '"' | tr '\\' /); do
+  name=$(basename "$proj" .csproj)
+  dll="$(dirname "$proj")/bin/Debug/$name.dll"
+  (cd "$(dirname "$dll")" && timeout 900 xvfb-run -a mono "$runner" "$(basename "$dll")" -noshadow -parallel none -xml "../../../../test-results/$name.xml")
   rc=$?
   xml="test-results/$name.xml"
   if [ -f "$xml" ]; then

@@ -90,16 +90,14 @@ namespace VeldeVo.Common.BmCalParm
         private string m_axisPos;
         private Dictionary<int, int> m_dictRuleToSGD;
         /// <summary>
-        /// This points at the native parameter object; it is null until a subclass attaches one,
-        /// and DestroyImp releases it.
+        /// This points at the native parameter object, which Serialize writes and Init reads;
+        /// DestroyImp releases it.
         /// </summary>
         internal unsafe CPmEntParm* m_pImp;
 
         public unsafe CBmEntParm()
         {
-            // Starting as null means Serialize and DestroyImp act on a null pointer until a native
-            // object is attached.
-            this.m_pImp = null;
+            this.m_pImp = Module1.ParmConstruct((CPmEntParm*) Module1.@new(8UL));
         }
 
         /// <summary>

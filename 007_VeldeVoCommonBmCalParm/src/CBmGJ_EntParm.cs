@@ -50,14 +50,13 @@ namespace VeldeVo.Common.BmCalParm
         private string m_axisPos;
 
         /// <summary>
-        /// This is null until a native object is attached; DestroyImp frees whatever object it
-        /// points to.
+        /// The native parameter object, which Serialize writes and Init reads; DestroyImp frees it.
         /// </summary>
         internal unsafe CGJ_EntParm* m_pImp;
 
         public unsafe CBmGJ_EntParm()
         {
-            this.m_pImp = null;
+            this.m_pImp = Module1.ParmConstruct((CGJ_EntParm*) Module1.@new(8UL));
         }
 
         /// <summary>

@@ -3,6 +3,7 @@ namespace VeldeVo.Common.BmCalParm
     using global::System;
     using global::System.Runtime.CompilerServices;
     using global::System.Runtime.InteropServices;
+    using global::System.Runtime.ExceptionServices;
     
     /// <summary>
     /// Adds no fields, so its native serialization is exactly the base class's.
@@ -21,6 +22,28 @@ namespace VeldeVo.Common.BmCalParm
         protected unsafe override bool SerializeImp(CGJ_EntParm* pParm)
         {
             return base.SerializeImp(pParm);
+        }
+
+        /// <summary>
+        /// Corrupted-state exceptions from native cleanup can reach this method.
+        /// </summary>
+        [HandleProcessCorruptedStateExceptions]
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        {
+            if (A_0)
+            {
+                // ReleaseImp runs only on explicit dispose, and base disposal always runs after
+                // it.
+                try
+                {
+                    ReleaseImp();
+                }
+                finally { base.Dispose(true); }
+            }
+            else
+            {
+                base.Dispose(false);
+            }
         }
     }
 }

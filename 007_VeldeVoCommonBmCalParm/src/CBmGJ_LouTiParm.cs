@@ -3,6 +3,7 @@ namespace VeldeVo.Common.BmCalParm
     using global::System;
     using global::System.Runtime.CompilerServices;
     using global::System.Runtime.InteropServices;
+    using global::System.Runtime.ExceptionServices;
     
     /// <summary>
     /// Adds no fields, so its native serialization is exactly the base class's.
@@ -21,6 +22,27 @@ namespace VeldeVo.Common.BmCalParm
         protected unsafe override bool SerializeImp(CGJ_EntParm* pParm)
         {
             return base.SerializeImp(pParm);
+        }
+
+        [HandleProcessCorruptedStateExceptions]
+        protected override void Dispose(bool disposing)
+        {
+            // The finalizer path skips ReleaseParm entirely.
+            if (disposing)
+            {
+                try
+                {
+                    ReleaseParm();
+                }
+                finally
+                {
+                    base.Dispose(disposing);
+                }
+            }
+            else
+            {
+                base.Dispose(disposing);
+            }
         }
     }
 }

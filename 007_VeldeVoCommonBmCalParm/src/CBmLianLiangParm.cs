@@ -3,6 +3,7 @@ namespace VeldeVo.Common.BmCalParm
     using global::System;
     using global::System.Runtime.CompilerServices;
     using global::System.Runtime.InteropServices;
+    using global::System.Runtime.ExceptionServices;
     
     /// <summary>
     /// Adds no fields, so its serialization uses the CPmEntParm block exactly as the base class
@@ -22,6 +23,32 @@ namespace VeldeVo.Common.BmCalParm
         protected unsafe override bool SerializeImp(CPmEntParm* pParm)
         {
             return base.SerializeImp(pParm);
+        }
+
+        /// <summary>
+        /// Same dispose order as the other wrappers: free this wrapper's native settings first,
+        /// then let the base clean up.
+        /// </summary>
+        [HandleProcessCorruptedStateExceptions]
+        protected override void Dispose(bool disposing)
+        {
+            // With disposing false this runs from the finalizer, where only the base cleanup is
+            // done.
+            if (disposing)
+            {
+                try
+                {
+                    ReleaseParm();
+                }
+                finally
+                {
+                    base.Dispose(disposing);
+                }
+            }
+            else
+            {
+                base.Dispose(disposing);
+            }
         }
     }
 }

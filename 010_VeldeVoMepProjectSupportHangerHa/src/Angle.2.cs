@@ -6,7 +6,7 @@ namespace VeldeVo.MepProject.SupportHanger.HangerCalc.Calculate.Valid.RigidWeldi
 	/// 角钢
 	/// 
 	/// </summary>
-	public class Angle : AbstractWeldingDataFactory
+	public partial class Angle : AbstractWeldingDataFactory
     {
         /// <summary>
         /// 计算数据

@@ -8,7 +8,7 @@ namespace VeldeVo.MepProject.SupportHanger.HangerCalc.Calculate.Valid.RigidWeldi
     /// <summary>
     /// 角盐角焊缝强度校验数据
     /// </summary>
-    public class Angle : AbstractWeldingDataFactory
+    public partial class Angle : AbstractWeldingDataFactory
     {
         /// <summary>
         /// Returns -1 for check points 1 and 2 and +1 for every other point; the forces argument is

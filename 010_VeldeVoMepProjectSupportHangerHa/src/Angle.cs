@@ -6,11 +6,9 @@ namespace VeldeVo.MepProject.SupportHanger.HangerCalc.Calculate.Valid.RigidWeldi
     /// Weld-group geometry for an angle-steel member; GetSectionx1x2 must run before GetSectionIy,
     /// which reads CData.x1.
     /// </summary>
-    public class Angle :AbstractWeldingDataFactory
+    public partial class Angle :AbstractWeldingDataFactory
     {
-        public AngleSteelCalcData CData { get; set; }
-
-        protected override void GetSectionIy(WeldData welddata)
+        protected override void GetSectionIy(Data.WeldData welddata)
         {
             NumExp he = (NumExp)CData.He;
             NumExp hf = (NumExp)CData.Hf;
@@ -49,7 +47,7 @@ namespace VeldeVo.MepProject.SupportHanger.HangerCalc.Calculate.Valid.RigidWeldi
         /// <summary>
         /// 根据当前式子对新的型钢类型需要手动添加
         /// </summary>
-        protected override void GetSectionx1x2(WeldData welddata)
+        protected override void GetSectionx1x2(Data.WeldData welddata)
         {
             NumExp he = (NumExp)CData.He;
             NumExp hf = (NumExp)CData.Hf;

@@ -1,8 +1,6 @@
-using Aspose.Words;
 using VeldeVo.MepProject.EntData.HangerTableData;
 using VeldeVo.MepProject.SupportHanger.HangerCalc.Calculate.Valid.Expression;
 using VeldeVo.MepProject.SupportHanger.HangerCalc.CalcBook;
-using VeldeVo.MepProject.SupportHanger.HangerCalc.Interface;
 using System;
 
 namespace VeldeVo.MepProject.SupportHanger.HangerCalc.Calculate.Valid.RigidWelding.WeldData.Factorys

@@ -10,7 +10,7 @@ using VeldeVo.Log;
 
 namespace VeldeVo.Common
 {
-    public class FilePubfun
+    public static class FilePubfun
     {
         /// <summary>
         /// invalid MD5 hash value
@@ -232,7 +232,7 @@ namespace VeldeVo.Common
         /// <param name="fileMd5A">A文件md5</param>
         /// <param name="fileMd5B">B文件md5</param>
         /// <returns>true相同，false不相同</returns>
-        public static bool IsSameFileMd5(string fileMd5A, string fileMd5B)
+        public static bool IsSameFileMd5(this string fileMd5A, string fileMd5B)
         {
             return string.Equals(fileMd5A, fileMd5B, StringComparison.OrdinalIgnoreCase);
         }
@@ -254,7 +254,7 @@ namespace VeldeVo.Common
         /// <param name="fileNameA">A文件名称</param>
         /// <param name="fileNameB">B文件名称</param>
         /// <returns>true相同，false不相同</returns>
-        public static bool IsSameFileName(string fileNameA, string fileNameB)
+        public static bool IsSameFileName(this string fileNameA, string fileNameB)
         {
             return string.Equals(fileNameA, fileNameB, StringComparison.OrdinalIgnoreCase);
         }

@@ -139,7 +139,22 @@ namespace VeldeVo.CloudCommon.Model
         /// <summary>
         /// 没有加入任何企业
         /// </summary>
-        没有加入任何企业=116
+        没有加入任何企业=116,
+        Ok = 0,
+        Exception = 1,
+        参数错误 = 21,
+        User_Validation = 22,
+        Unauthorized = 23,
+        无此工程 = 29,
+        开启同步失败 = 33,
+        ServerError = 41,
+        同步失败 = 44,
+        CloudClientLoginAuth_BeKicked = 103,
+        Company_Active_Invalid = 106,
+        CloudClientLoginAuth_Initiative = 111,
+        Enterprise_Default_Is_NotSet = 115,
+        Company_No_Access = 116,
+        Multi_User_Admin = 117
     }
     /// <summary>
     /// 服务调用渠道枚举
@@ -181,6 +196,10 @@ namespace VeldeVo.CloudCommon.Model
         Error,//出错
         Success,//成功
         Finished,//完成
+        Canceled = Cancel,
+        Stoped = Stop,
+        FileIsBeCanceled = Cancel,
+        ProjectFileOperate = 6,//子项目文件操作自行完成
     }
     /// <summary>
     /// 登录结果
@@ -272,7 +291,19 @@ namespace VeldeVo.CloudCommon.Model
         /// <summary>
         /// UnknownFileType and UnknownNode use 65535, the largest ushort, as the unknown marker.
         /// </summary>
-        UnknownFileType = 65535
+        UnknownFileType = 65535,
+        其他 = Other,
+        二维零件 = ImageFile,
+        Img = ImageFile,
+        SubProjectImageFile = ImageFile,
+        PMSCHZ = ImageFile,
+        三维模型 = ModelFile,
+        Mod = ModelFile,
+        主模型文件 = ModelFile,
+        ProjectOwnedFile = ModelFile,
+        卫星附属文件 = ProjectAttachFile,
+        PCREPORT = Report,
+        HBIM = ProfessionalDataFile
     }
     /// <summary>
     /// The Description texts are the display labels. The numbers 0 to 3 are the stored status.
@@ -337,6 +368,19 @@ namespace VeldeVo.CloudCommon.Model
         /// range (100 to 107).
         /// </summary>
         UnknownNode = 65535,
+        ProjectNode = RootNode,
+        SubProject = SubProjectNode,
+        ProjectDirectory = DirectoryNode,
+        ProjectFile = FileNode,
+        FILE = FileNode,
+        文件 = FileNode,
+        工程文件 = FileNode,
+        FileInSubProject = FileNode,
+        FileModel = ModelNode,
+        FileInVirtualSubProject = ModelNode,
+        VirtualDir = ModelDirectoryNode,
+        草图 = CADNode,
+        LinkFile = 108,
     }
    /// <summary>
    /// SSOInterfaceNumber values are the interface numbers of the SSO service.
@@ -395,7 +439,8 @@ namespace VeldeVo.CloudCommon.Model
        CloudClient = 0,
        Web = 1,
        Phone = 2,
-       Unknown = 65535
+       Unknown = 65535,
+       本地 = CloudClient
    }
    /// <summary>
    /// FileUpload is 0, so an unset TempFileType reads as a file upload.
@@ -403,7 +448,8 @@ namespace VeldeVo.CloudCommon.Model
    public enum TempFileType
    {
        FileUpload = 0,
-       SubProjectSync = 1
+       SubProjectSync = 1,
+       上传 = FileUpload
    }
    //员工状态
    public enum UserStatus
@@ -472,6 +518,8 @@ namespace VeldeVo.CloudCommon.Model
        SuperManager,
        //企业人力
        EnterpriseManager,
+       Manager = SuperManager,
+       Staff = Employee,
    }
     /// <summary>
     /// 项目分组成员权限
@@ -532,6 +580,11 @@ namespace VeldeVo.CloudCommon.Model
         Sync,
         Zip,
         UnZip,
+        UploadFile = Upload,
+        DownloadFile = Download,
+        DeleteFile = Delete,
+        SyncFile = Sync,
+        SubProjectSync = Sync,
     }
     public enum eOrgType
     {

@@ -97,28 +97,28 @@ namespace VeldeVo.CloudAccess
             cloudModel.RandNum = (BitConverter.ToUInt32(randomBytes, 0) % 1000000).ToString();
             cloudModel.Timestamp = BaseLib.DateTimeToInt(DateTime.Now);
 
-            string[] strArr = { "SIGNATURE_TOKEN_PLACEHOLDER", cloudModel.Timestamp.ToString(), cloudModel.RandNum };
+            string[] strArr = { GlobalClientObject.CloudClientConfig.SignatureToken, cloudModel.Timestamp.ToString(), cloudModel.RandNum };
             Array.Sort(strArr);
             cloudModel.Signature = BaseLib.HashCode(string.Join("", strArr), "SHA1");
         }
 
         protected string MakeEncryptGeneralResult<T>(string userName, string userId, int softId,
-            string operateId, int operateResult) where T:class, new()
+            string operateId, int operateResult = (int)ErrorInfoCode.Success) where T:class, new()
         {
             var data = new T() as GeneralResultModel;
             data.OperateResult = operateResult;
             data.OpereateId = operateId;
             data.ResultMsg = CloudCommonFun.OperateResultDescription(operateResult);
-            return MakeEncryptGeneralResult<T>(userName, userId, softId, data);
+            return MakeEncryptGeneralResult(userName, userId, softId, data);
         }
 
         internal protected string MakeEncryptGeneralResult<T>(string userName, string userId, int softId, 
-            GeneralResultModel data) where T : class, new()
+            T data) where T : GeneralResultModel
         {
             FillOperateModel(data, userName, userId, softId);
             return RSAHelper.EncryptString(JsonConvert
                 .SerializeObject(data as T),
-                @"<RSAKeyValue><Modulus>z8xo8AVXIB0lCHAHHGLYuHZ9hx+SY40kEnEob7IWi74prTFSlZREXc7dwzP9ib35J7sl/XeBZrbsjgk5Yhq0hM4L7QwniKDBBhdqzVX6+SHCnId4kXecEohL8umvhrF1b3UFNtp1EtwhFNbU0aR1ns6wrCvKWAVYmVdbIkUpImU=</Modulus><Exponent>AQAB</Exponent></RSAKeyValue>");
+                GlobalClientObject.CloudClientConfig.AuthorizePublicKey1);
         }
 
         protected bool ParseOperateParam<T>(string param, out T operateModel)
@@ -126,8 +126,7 @@ namespace VeldeVo.CloudAccess
             operateModel = default(T);
             try
             {
-                var cloudModelStr = RSAHelper.DecryptString(param,
-                    @"RSA_PRIVATE_KEY_XML_PLACEHOLDER");
+                var cloudModelStr = RSAHelper.DecryptString(param, GlobalClientObject.CloudClientConfig.AuthorizePrivateKey2);
 
                 if (cloudModelStr == param)
                 {

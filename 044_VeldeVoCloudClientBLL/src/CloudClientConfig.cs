@@ -12,12 +12,29 @@ namespace VeldeVo.CloudClient.BLL
         /// <summary>
         /// 正版魔方公钥
         /// </summary>
-        public const string AuthorizePublicKey1 = @"<RSAKeyValue><Modulus>z8xo8AVXIB0lCHAHHGLYuHZ9hx+SY40kEnEob7IWi74prTFSlZREXc7dwzP9ib35J7sl/XeBZrbsjgk5Yhq0hM4L7QwniKDBBhdqzVX6+SHCnId4kXecEohL8umvhrF1b3UFNtp1EtwhFNbU0aR1ns6wrCvKWAVYmVdbIkUpImU=</Modulus><Exponent>AQAB</Exponent></RSAKeyValue>";
+        public string AuthorizePublicKey1 => Config.GetString(AuthorizeSection, "AuthorizePublicKey1", "");
 
         /// <summary>
         /// 正版魔方私钥
         /// </summary>
-        public const string AuthorizePrivateKey2 = @"<RSAKeyValue>PRIVATE_KEY_PLACEHOLDER</RSAKeyValue>";
+        public string AuthorizePrivateKey2 => Config.GetString(AuthorizeSection, "AuthorizePrivateKey2", "");
+
+        /// <summary>
+        /// 登录服务器公钥（DER Base64），加密登录信息
+        /// </summary>
+        public string LoginPublicKey => Config.GetString(AuthorizeSection, "LoginPublicKey", "");
+
+        /// <summary>
+        /// 客户端私钥（DER Base64），解密登录服务器的应答
+        /// </summary>
+        public string LoginPrivateKey => Config.GetString(AuthorizeSection, "LoginPrivateKey", "");
+
+        /// <summary>
+        /// 给插件的结果签名用的令牌
+        /// </summary>
+        public string SignatureToken => Config.GetString(AuthorizeSection, "SignatureToken", "");
+
+        private const string AuthorizeSection = "Authorize";
 
         public override void ChangeLoginServerAddress()
         {

@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Threading;
 using VeldeVo.Log;
-using VeldeVo.CloudClient.Apis;
 
 namespace VeldeVo.CloudClient.BLL
 {

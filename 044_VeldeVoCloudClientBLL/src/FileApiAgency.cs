@@ -99,7 +99,7 @@ namespace VeldeVo.CloudClient.BLL
             var l = "?ParentID=" + parentNodeId + "&ProjectID=" + projectid;
             StringBuilder sbNodeList = new StringBuilder();
             sbNodeList.Append(l);
-            sbNodeList.Append($"&NodeTypes={(int)NodeType.DirectoryFile},{(int)NodeType.File}");
+            sbNodeList.Append($"&NodeTypes={(int)eNodeType.DirectoryNode},{(int)eNodeType.FileNode}");
             // A single page of up to 10000 nodes is requested; nodes past that are not returned,
             // so existence checks only see the first page.
             sbNodeList.Append("&PageSize=10000");

@@ -131,7 +131,7 @@ namespace VeldeVo.CloudClient.BLL
                     // Percentage of bytes read, e.g. 10 MB of a 40 MB file gives 25.
                     fileCheckProgressArgs.Value = (int)Math.Round((double)fileStream.Position / fileStream.Length * 100);
                     handler?.Invoke(fileStream, fileCheckProgressArgs);
-                } while (BlockRead > 0);
+                } while (BlockRead == bRead.Length);
 
                 var hash = BitConverter.ToString(md5.Hash).Replace("-", "");
                 fileCheckProgressArgs.FileMd5 = hash;

@@ -1,5 +1,4 @@
 using VeldeVo.CloudClient.Model;
-using VeldeVo.CloudClient.Common;
 using VeldeVo.Log;
 
 namespace VeldeVo.CloudClient.BLL

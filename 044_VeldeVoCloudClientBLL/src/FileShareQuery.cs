@@ -1,4 +1,3 @@
-using VeldeVo.CloudClient.Common;
 using VeldeVo.CloudClient.Model;
 using VeldeVo.CloudCommon.Model;
 using System;

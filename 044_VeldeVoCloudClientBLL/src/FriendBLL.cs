@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using VeldeVo.Log;
 using VeldeVo.CloudCommon.Model;
-using VeldeVo.CloudClient.Apis;
 using VeldeVo.CloudClient.Model;
 
 namespace VeldeVo.CloudClient.BLL

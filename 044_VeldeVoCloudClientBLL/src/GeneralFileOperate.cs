@@ -1,9 +1,6 @@
 using ICSharpCode.SharpZipLib.Core;
-using VeldeVo.CloudClient.Model.FastDev;
 using VeldeVo.CloudCommon;
-using VeldeVo.CloudCommon.Common;
 using VeldeVo.CloudCommon.Model;
-using VeldeVo.FastDev;
 using VeldeVo.TorroRel;
 using VeldeVo.Log;
 using System;
@@ -715,8 +712,8 @@ namespace VeldeVo.CloudClient.BLL
                             OperateID = Guid.Parse(TaskArgs.OperateId),
                             FileBucket = FileOperate.UploadResult.FileBucket,
                             FileKey = FileOperate.UploadResult.FileKey,
-                            TempType = (int) TempType.Upload,
-                            Source = (int) FileTempSource.Client
+                            TempType = (int) TempFileType.FileUpload,
+                            Source = (int) TempFileSource.CloudClient
                         });
                     }
 
@@ -780,6 +777,11 @@ namespace VeldeVo.CloudClient.BLL
 
 
         protected virtual void InnerDelete()
+        {
+            FileOperateResult = 0;
+        }
+
+        protected virtual void InnerSync()
         {
             FileOperateResult = 0;
         }

@@ -8,9 +8,6 @@ namespace VeldeVo.CloudClient.BLL
     public delegate void TaskManStateChange(object sender, bool isRunning);
 
     [Serializable]
-    public delegate void FileCheckProgressHandler(object obj, FileCheckProgressArgs args);
-
-    [Serializable]
     public enum FileTaskOperateState
     {
         /// <summary>

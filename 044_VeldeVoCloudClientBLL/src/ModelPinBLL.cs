@@ -1,6 +1,5 @@
 using System;
 using VeldeVo.Log;
-using VeldeVo.CloudClient.Apis;
 using VeldeVo.CloudClient.Model;
 
 namespace VeldeVo.CloudClient.BLL

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using VeldeVo.Log;
-using VeldeVo.CloudClient.Apis;
 using VeldeVo.CloudClient.Model;
 using VeldeVo.CloudCommon.Model;
 

@@ -9,7 +9,6 @@ using VeldeVo.CloudClient.Model;
 using VeldeVo.CloudCommon.Model;
 using VeldeVo.Common;
 using VeldeVo.Common.Extension;
-using VeldeVo.Common.Utility;
 using VeldeVo.Log;
 
 namespace VeldeVo.CloudClient.BLL

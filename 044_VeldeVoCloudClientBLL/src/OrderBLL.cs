@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using VeldeVo.Log;
-using VeldeVo.CloudClient.Apis;
 using VeldeVo.CloudClient.Model;
+using VeldeVo.CloudCommon.Model;
 
 namespace VeldeVo.CloudClient.BLL
 {

@@ -1,11 +1,9 @@
 using System;
 using VeldeVo.Log;
-using VeldeVo.CloudClient.Apis;
 using VeldeVo.CloudClient.Model;
 using System.Net.Http;
 using VeldeVo.Common.Extension;
 using VeldeVo.CloudCommon.Model;
-using VeldeVo.CloudCommon.Enums;
 
 namespace VeldeVo.CloudClient.BLL
 {

@@ -5,8 +5,6 @@ namespace VeldeVo.CloudClient.BLL {
   using VeldeVo.CloudClient.Model;
   using VeldeVo.Common;
   using VeldeVo.Common.Extension;
-  using VeldeVo.Common.AliyunOss.OssModel;
-  using VeldeVo.Common.FtpClient;
   using System.Collections.Generic;
   using System.Data;
   using System.Diagnostics;
@@ -18,16 +16,10 @@ namespace VeldeVo.CloudClient.BLL {
   using Newtonsoft.Json;
   using Newtonsoft.Json.Linq;
   using ICSharpCode.SharpZipLib.Zip;
-  using ICSharpCode.SharpZipLib.Checksums;
   using ICSharpCode.SharpZipLib;
-  using VeldeVo.CloudCommon.Helper;
   using VeldeVo.Log;
-  using VeldeVo.Common.EncryptHelper;
   using System.Collections.Concurrent;
-  using VeldeVo.CloudClient.BLL.Events;
   using VeldeVo.TorroRel;
-  using VeldeVo.CloudClient.BLL.CustomException;
-  using VeldeVo.CloudCommon.Trans;
  
 
 

@@ -1,12 +1,8 @@
 using VeldeVo.CloudClient.Model;
-using VeldeVo.Common.Log;
-using VeldeVo.Common.ResultModel;
-using VeldeVo.CloudClient.Common;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using Newtonsoft.Json;
 using VeldeVo.CloudCommon.Model;
-using VeldeVo.CloudClient.API;
 
 namespace VeldeVo.CloudClient.BLL
 {

@@ -9,7 +9,6 @@ using System.Xml.Serialization;
 
 using VeldeVo.Common;
 using VeldeVo.CloudClient.Model;
-using VeldeVo.CloudCommon.Helper;
 using VeldeVo.CloudCommon.Model;
 using VeldeVo.TorroRel;
 using VeldeVo.Log;

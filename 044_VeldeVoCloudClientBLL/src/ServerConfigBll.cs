@@ -1,6 +1,5 @@
 using System;
 using VeldeVo.Log;
-using VeldeVo.CloudClient.Apis;
 using VeldeVo.CloudCommon.Model;
 
 namespace VeldeVo.CloudClient.BLL

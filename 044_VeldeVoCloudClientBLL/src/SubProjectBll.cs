@@ -1,15 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Windows;
-using VeldeVo.CloudClient.Agency;
 using VeldeVo.CloudClient.Model;
 using VeldeVo.Common;
 using VeldeVo.Log;
 using VeldeVo.CloudCommon;
-using VeldeVo.CloudCommon.Common.Log;
 using VeldeVo.CloudCommon.Model;
-using VeldeVo.CloudCommon.Service.v2._0;
-using VeldeVo.Env;
 using System.Net.Http;
 using System.Linq;
 
@@ -615,7 +611,7 @@ namespace VeldeVo.CloudClient.BLL
                 model.ReturnAppID = true;
                 // A page size of 10000 is meant to fetch all matching nodes in a single request.
                 model.PageSize = 10000;
-                var res = VeldeVo.CloudClient.Agency.NodeApiAgency.GetList(model);
+                var res = NodeApiAgency.GetList(model);
                 // Returns null when the response has no items as well as after an exception.
                 var lstNode = res.Items?.ToList();
                 return lstNode;
@@ -635,7 +631,7 @@ namespace VeldeVo.CloudClient.BLL
         {
             try
             {
-                var res = VeldeVo.CloudClient.Agency.SubProjectApiAgency.GetLastUpdateTime(subProjectId.ToString());
+                var res = SubProjectApiAgency.GetLastUpdateTime(subProjectId.ToString());
                 if (res.Success)
                 {
                     string str = res.Item;

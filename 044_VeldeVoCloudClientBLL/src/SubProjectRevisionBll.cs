@@ -1,6 +1,5 @@
 using VeldeVo.CloudCommon.Model;
 using VeldeVo.CloudClient.Model;
-using VeldeVo.CloudClient.ApiAgency;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,8 +1,6 @@
 using System;
-using VeldeVo.CloudClient.Apis;
 using VeldeVo.CloudCommon.Model;
 using VeldeVo.TorroRel;
-using VeldeVo.CloudCommon.Enums;
 using VeldeVo.Log;
 
 namespace VeldeVo.CloudClient.BLL

@@ -7,16 +7,10 @@ using System.Net.Http;
 using VeldeVo.Common;
 
 using VeldeVo.CloudClient.Model;
-using VeldeVo.CloudClient.Model.SP;
 using VeldeVo.CloudCommon;
 using VeldeVo.CloudCommon.Model;
 
-using VeldeVo.Common.Model;
-using VeldeVo.Common.BllBase;
-using VeldeVo.DataAccess.Base;
-using VeldeVo.CloudCommon.Model.SP;
 using System.Linq.Expressions;
-using VeldeVo.CloudCommon.UserRight.Enum;
 using System.Web;
 using System.Net;
 using VeldeVo.Common.Helper;
@@ -24,6 +18,7 @@ using System.Net.Http.Headers;
 using System.Net.NetworkInformation;
 using Newtonsoft.Json;
 using System.Diagnostics;
+using Debugger = System.Diagnostics.Debugger;
 using System.Security.Cryptography;
 using VeldeVo.Common.Extension;
 using VeldeVo.Log;
@@ -215,11 +210,13 @@ namespace VeldeVo.CloudClient.BLL
                     //客户端保存Token
                     GlobalClientObject.Session.Token = result.Item.AccessToken;
                     GlobalClientObject.Session.CurrentLoginUser.UserGuid = result.Item.UserId;
+                    GlobalClientObject.Session.CurrentLoginUser.Account = result.Item.UserName;
                     GlobalClientObject.Session.CurrentLoginUser.UserTrueName = context.UserName;
                     IsRaisedUnauthorizad = false;
                 }
                 else
                 {
+                    context.OperateResult = (int)result.Code;
                     // With no server message the code number becomes the text, and a failed user
                     // validation is given a readable message instead.
                     if (string.IsNullOrWhiteSpace(result.Msg))
@@ -263,8 +260,7 @@ namespace VeldeVo.CloudClient.BLL
             AuthSession.ModuleId = context.ModuleId;
             AuthSession.AreaId = context.AreaId;
             AuthSession.UserName = context.UserName;
-            AuthSession.PublicKey =
-                "<RSAKeyValue><Modulus>z8xo8AVXIB0lCHAHHGLYuHZ9hx+SY40kEnEob7IWi74prTFSlZREXc7dwzP9ib35J7sl/XeBZrbsjgk5Yhq0hM4L7QwniKDBBhdqzVX6+SHCnId4kXecEohL8umvhrF1b3UFNtp1EtwhFNbU0aR1ns6wrCvKWAVYmVdbIkUpImU=</Modulus><Exponent>AQAB</Exponent></RSAKeyValue>";
+            AuthSession.PublicKey = GlobalClientObject.CloudClientConfig.AuthorizePublicKey1;
             AuthSession.Token = GlobalClientObject.Session.Token;
             // Runs last, once the tokens and AuthSession values are in place.
             ReInitValindateKeep();

@@ -9,7 +9,6 @@ using System.Threading.Tasks;
 using VeldeVo.CloudClient.Model;
 using VeldeVo.CloudCommon;
 using VeldeVo.CloudCommon.Model;
-using VeldeVo.CloudCommon.Model.DataModel;
 using VeldeVo.Common;
 using VeldeVo.Common.Extension;
 using VeldeVo.Log;
@@ -90,6 +89,7 @@ namespace VeldeVo.CloudClient.BLL
                         //这个登录操作
                         UserApiAgency.Logout();
                         context.HasPower = false;
+                        context.OperateResult = (int)eResultCode.权限不足;
                         context.LoginResultMessage = e.Message;
                         PmLog.Instance.Error(GetType(),$"Failed to CheckUserSoftPower in Login,SoftId:{context.SoftId},message:{e}");
                         return false;
@@ -485,8 +485,8 @@ namespace VeldeVo.CloudClient.BLL
                         var pro = new mClientProjectExt()
                         {
                             ProjectName = $"{GlobalClientObject.Session.CurrentLoginUser.UserTrueName}的体验项目",
-                            ProjectType = (int)ProEnum.StudyProject,
-                            BusinessType = (int) BusinessType.Default
+                            ProjectType = (int)ProjectType.StudyProject,
+                            BusinessType = (int) ProjectBusinessType.Personal
                         };
                         //添加体验项目
                         ProjectBll.Instance.SaveProject(pro);

@@ -32,8 +32,8 @@ namespace VeldeVo.CloudClient.BLL
 
         #region old sign
 
-        protected static string _authorizePrivateKey2;
-        protected static string _authorizePublicKey1;
+        protected static string _authorizePrivateKey2 => GlobalClientObject.CloudClientConfig.LoginPrivateKey;
+        protected static string _authorizePublicKey1 => GlobalClientObject.CloudClientConfig.LoginPublicKey;
 
         #endregion
 
@@ -48,11 +48,6 @@ namespace VeldeVo.CloudClient.BLL
         /// </summary>
         public static int HeatBeatDiff { get; set; }
 
-        static WebApiAgencyBase()
-        {
-            _authorizePrivateKey2 = "<AUTHORIZE_PRIVATE_KEY>";
-            _authorizePublicKey1 = "MIGfMA0GCSlZPDe9KUMTFAHSM1HHZUNOwGWNpAIpUCnz4/UclyqMChQYIBmySU6h\r\nxQkWrK/hulVvLttuCR2Fi7+YU4pss8wA0XL0d6VcgrdP5OfKT03I/JSdhelLr1O6\r\nM6kV8+Sjc+LbPZ57KWJj94i0EYKBinikxLcRk1uREyMam+xtiEKMQY/DdbhiuAcV\r\n2m60uUTCGsAzg3Z8UjPSOFQY";
-        }
 
         protected static volatile bool IsRaisedUnauthorizad = false;
 
@@ -170,7 +165,7 @@ namespace VeldeVo.CloudClient.BLL
                     return false;
                 }
 
-                string key = @"<RSAKeyValue><Modulus>z8xo8AVXIB0lCHAHHGLYuHZ9hx+SY40kEnEob7IWi74prTFSlZREXc7dwzP9ib35J7sl/XeBZrbsjgk5Yhq0hM4L7QwniKDBBhdqzVX6+SHCnId4kXecEohL8umvhrF1b3UFNtp1EtwhFNbU0aR1ns6wrCvKWAVYmVdbIkUpImU=</Modulus><Exponent>AQAB</Exponent></RSAKeyValue>";
+                string key = GlobalClientObject.CloudClientConfig.AuthorizePublicKey1;
                 AuthorizeCommon common = new AuthorizeCommon(key, softId);
                 mAuthModelEncrypt auth = common.MakeEncryptAuthModel(uid, moduleId, areaId);
                 var result = Client("api").PostAsJsonAsync("NormalAuth", auth);
@@ -193,7 +188,7 @@ namespace VeldeVo.CloudClient.BLL
                 }
                 string EncryptAuthInfo = resultTask.Result.Item.EncryptAuthInfo;
 
-                string DecryptAuthInfo = RSAHelper.DecryptString(EncryptAuthInfo, "<RSA_PRIVATE_KEY_XML>");
+                string DecryptAuthInfo = RSAHelper.DecryptString(EncryptAuthInfo, GlobalClientObject.CloudClientConfig.AuthorizePrivateKey2);
                 if (DecryptAuthInfo == EncryptAuthInfo)
                     return false;// 解密失败则表示验证失败 判断是否加密数据和传过来的数据一致
                 mAuthModel authModel = JsonConvert.DeserializeObject<mAuthModel>(DecryptAuthInfo);
@@ -304,6 +299,7 @@ namespace VeldeVo.CloudClient.BLL
             where U : class
         {
             Task<HttpResponseMessage> task = null;
+            if (method == null && handle == null) method = HttpMethod.Get;
             if (method != null)
             {
                 switch (method.Method)

@@ -6,6 +6,8 @@ namespace VeldeVo.CloudClient.BLL
     public enum e5DFileType
     {
         ConstructionEdition= 0,
-        ConsultingEdition = 1 
+        ConsultingEdition = 1,
+        V60 = ConstructionEdition,
+        CorcetTestEdition = ConsultingEdition
     }
 }

@@ -5,14 +5,11 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using System.Windows.Input;
-using Common;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using VeldeVo.Common;
 using VeldeVo.Common.Helper;
-using VeldeVo.Common.ViewModel;
 using VeldeVo.CloudCommon.Model;
-using VeldeVo.CloudCommon.LocalCommon;
 
 namespace VeldeVo.CloudClient.Model
 {
@@ -330,7 +327,7 @@ namespace VeldeVo.CloudClient.Model
                 var lite = db.GetCollection<T>(typeof(T).Name);
                 try
                 {
-                    return lite.Delete(predicate);
+                    return lite.DeleteMany(predicate);
                 }
                 catch (LiteDB.LiteException)
                 {

@@ -10,7 +10,7 @@ namespace VeldeVo.CloudCommon
         /// <summary>
         /// 服务器端配置
         /// </summary>
-        private IniFileHelp Config { get; set; }
+        protected IniFileHelp Config { get; set; }
 
         /// <summary>
         /// Section names in the INI file; renaming either makes every getter fall back to its

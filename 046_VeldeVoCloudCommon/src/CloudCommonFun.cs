@@ -20,7 +20,7 @@ namespace VeldeVo.CloudCommon
         /// </summary>
         /// <param name="operateResult">操作结果枚举</param>
         /// <returns>返回</returns>
-        public static string OperateResultDescription(int operateResult)
+        public static string OperateResultDescription(this int operateResult)
         {
             // Only public static fields are checked, which for an enum are its members.
             FieldInfo[] fs = typeof(OperateResult).GetFields(BindingFlags.Static | BindingFlags.Public);

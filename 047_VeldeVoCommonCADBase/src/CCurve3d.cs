@@ -86,7 +86,7 @@ namespace VeldeVo.Common.CADBase
         /// <summary>
         /// Stores the pointer as given. Ownership stays with the subclass.
         /// </summary>
-        protected unsafe CCurve3d(AcGeCurve3d* pImp)
+        private protected unsafe CCurve3d(AcGeCurve3d* pImp)
         {
             m_pImp = pImp;
         }

@@ -328,5 +328,12 @@ END;";
         /// 数据集访问实例
         /// </summary>
         public IQueryable<TEntity> Entities => _Entities;
+
+        /// <summary>
+        /// 数据表名称: the name in the entity's Table attribute, else the class name.
+        /// </summary>
+        protected string TableName =>
+            (global::System.Attribute.GetCustomAttribute(typeof(TEntity), typeof(global::System.ComponentModel.DataAnnotations.Schema.TableAttribute)) as global::System.ComponentModel.DataAnnotations.Schema.TableAttribute)?.Name
+            ?? typeof(TEntity).Name;
     }
 }

@@ -8,8 +8,10 @@ namespace VeldeVo.ZL.Entity.Enum
     /// </summary>
     public enum MoveOperationType
     {
+        None = 0,
         Modify = 1,
         Move = 2,
-        UnKnow = -1
+        UnKnow = -1,
+        UpdateOrderId = 4
     }
 }

@@ -1,5 +1,4 @@
 using VeldeVo.CloudClient.Model;
-using VeldeVo.Common.Const;
 using VeldeVo.Common.Extension;
 using VeldeVo.CloudCommon.Model;
 using System.Net.Http;

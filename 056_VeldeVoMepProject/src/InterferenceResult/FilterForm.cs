@@ -138,10 +138,10 @@ namespace VeldeVo.MepProject.InterferenceResult
             // Only "Or" splits the text into entries, so text joined by "And" stays inside one
             // entry. For example, "A Or B And C" gives ["A", "B And C"] after trimming.
             List<string> conditions = this.txt_condition.Text.Split(new string[] { "Or" }, StringSplitOptions.None).ToList();
-            Catch.conditionData = conditions.Select(x => x.Trim()).ToList(); ;
-
             Close();
             Dispose();
+            // Set after Close, whose FormClosed handler clears the conditions.
+            Catch.conditionData = conditions.Select(x => x.Trim()).ToList(); ;
             this.baseForm.Activate();
             this.baseForm.Enabled = true;
         }

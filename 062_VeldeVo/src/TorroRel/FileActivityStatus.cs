@@ -8,6 +8,7 @@ namespace VeldeVo.TorroRel
         /// <summary>
         /// Values are numbered 0 to 5 in this order.
         /// </summary>
-        Wait,Start,Stop,Success,Cancel,Error
+        Wait,Start,Stop,Success,Cancel,Error,
+        NotStart = Wait, Started = Start, Stoped = Stop, Completed = Success, Canceled = Cancel
     }
 }

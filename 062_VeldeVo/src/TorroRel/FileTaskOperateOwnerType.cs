@@ -16,6 +16,11 @@ namespace VeldeVo.TorroRel
         GeneralBimResultFileBowser,//查看BIM结果文件
         FileConversion,//文件转换模块
         UnknownOwnerType = 65535,
-        UploadHistoryWindow=2730
+        UploadHistoryWindow=2730,
+        NativePlugin = CloudAccessDll,
+        CloudPlugin = FileConversion + 1,
+        CloudClient,
+        MobileUploadOther,
+        FastDev
     }
 }

@@ -11,6 +11,7 @@ namespace VeldeVo.TorroRel
     using System;
     using System.Collections.Generic;
     using System.Diagnostics;
+    using Debugger = System.Diagnostics.Debugger;
     using System.IO;
     using System.Linq;
     using System.Linq.Expressions;

@@ -8,6 +8,7 @@ namespace VeldeVo.TorroRel
         /// <summary>
         /// UnknownCache is pinned to int.MaxValue; the others are 0 to 7 in order.
         /// </summary>
-        UploadCache,DownloadCache,SilentDownloadCache,ResultDownloadCache,DeleteCache,SyncCache,MulitProjectFileCache,DeflateFile,UnknownCache=int.MaxValue
+        UploadCache,DownloadCache,SilentDownloadCache,ResultDownloadCache,DeleteCache,SyncCache,MulitProjectFileCache,DeflateFile,UnknownCache=int.MaxValue,
+        Upload = UploadCache, Download = DownloadCache, Result = ResultDownloadCache, Other = DeflateFile + 1, Received, Error, AlwaysCached, NoCache, Temp
     }
 }

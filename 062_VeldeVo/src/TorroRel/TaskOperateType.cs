@@ -14,7 +14,15 @@ namespace VeldeVo.TorroRel
         SubProjectFile = 16,
         MulitProjectFile = 32,
         MulitProjectFileToNode =64,
-        MulitProjectFileDir = 128
+        MulitProjectFileDir = 128,
+        None = 0,
+        Upload = SubProjectFile,
+        NormalFS = 256,
+        SingleDel = 512,
+        DirectoryDel = 1024,
+        DownLoad_Task = 2048,
+        EditorXmlUpdate = 4096,
+        FastDevDownload = 8192
     }
     
 }

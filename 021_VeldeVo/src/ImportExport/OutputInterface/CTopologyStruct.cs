@@ -157,7 +157,7 @@ namespace VeldeVo.ImportExport.OutputInterface
     }
 
 
-    public class CTopologyFace : CTopologyStruct
+    public partial class CTopologyFace : CTopologyStruct
     {
         private List<CTopologyWire> m_boundingWires;
 

@@ -6,7 +6,7 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.CellConfig
 {
     public class PreConfigMge : DbOperationBase<int, DbPreConfig>, IPreConfigMge
     {
-        public PreConfigMge(IQueryable<DbPreConfig> datas, System.Data.Entity.DbContext context) : base(datas, context) { }
+        public PreConfigMge(IQueryable<DbPreConfig> datas, global::System.Data.Entity.DbContext context) : base(datas, context) { }
 
         public DbPreConfig GetByItemName(string itemName)
         {

@@ -6,7 +6,7 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.CellConfig
 {
     public class VarConfigMge : DbOperationBase<int, DbVarConfig>, IVarConfigMge
     {
-        public VarConfigMge(IQueryable<DbVarConfig> datas, System.Data.Entity.DbContext context) : base(datas, context) { }
+        public VarConfigMge(IQueryable<DbVarConfig> datas, global::System.Data.Entity.DbContext context) : base(datas, context) { }
 
         public DbVarConfig GetById(int Id)
         {

@@ -16,11 +16,11 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
 
         public  void CreateTrigger()
         {
-            CreateTrigger(this.DTableName);
+            CreateTrigger(this.TableName);
         }
         public  void DropTrigger()
         {
-            DropTrigger(this.DTableName);
+            DropTrigger(this.TableName);
         }
 
   

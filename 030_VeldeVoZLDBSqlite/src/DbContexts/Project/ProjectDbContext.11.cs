@@ -157,7 +157,7 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
         /// <returns></returns>
         public int DeleteProjectInfoStore(string projectId)
         {
-            return InfoStoreMge.Delete(_ => _.ProjectId == projectId);
+            return InfoStoreMge.Entities.Where(_ => _.ProjectId == projectId).Delete();
         }
 
         #endregion
@@ -180,7 +180,7 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
             // table.
             if (PackInfoMge.IsCloudProject())
             {
-                SaveSyncData(id, TableDataOperType.Update, MoveOperationType.NoMove);
+                SaveSyncData(id, TableDataOperType.Modify, MoveOperationType.None);
             }
 
             return 1;
@@ -198,7 +198,7 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
 
             if (PackInfoMge.IsCloudProject())
             {
-                SaveSyncData(id, TableDataOperType.Update, MoveOperationType.NoMove);
+                SaveSyncData(id, TableDataOperType.Modify, MoveOperationType.None);
             }
 
             return 1;
@@ -219,7 +219,7 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
 
             if (PackInfoMge.IsCloudProject())
             {
-                SaveSyncData(id, TableDataOperType.Update, MoveOperationType.NoMove);
+                SaveSyncData(id, TableDataOperType.Modify, MoveOperationType.None);
             }
 
             return 1;

@@ -94,7 +94,7 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
 
                             string nodeId = item.NodeId;
 
-                            int operType = (int)TableSyncOperType.Edit;
+                            int operType = (int)TableDataOperType.Modify;
 
                             int moveOper = (int)MoveOperationType.UpdateOrderId;
 

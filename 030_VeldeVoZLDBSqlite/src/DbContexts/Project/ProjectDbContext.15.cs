@@ -54,5 +54,19 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
             List<DbProjectTreeNode> t2 = t1.Concat(ts).ToList();
             return t2;
         }
+
+        /// <summary>
+        /// The ancestors of node, nearest first, found by following ParentId to the node whose
+        /// NodeId it holds.
+        /// </summary>
+        private IEnumerable<DbProjectTreeNode> SelectParentNodes(DbProjectTreeNode node)
+        {
+            var parent = string.IsNullOrEmpty(node.ParentId) ? null : GetTreeNodeByNodeId(node.ParentId);
+            while (parent != null)
+            {
+                yield return parent;
+                parent = string.IsNullOrEmpty(parent.ParentId) ? null : GetTreeNodeByNodeId(parent.ParentId);
+            }
+        }
     }
 }

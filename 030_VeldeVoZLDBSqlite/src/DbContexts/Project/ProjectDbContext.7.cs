@@ -3,13 +3,13 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
     using VeldeVo.ZL.DBSqlite.EntityFrameworkBase.Context;
     using VeldeVo.ZL.DBSqlite.EntityFrameworkBase.Mgr;
     using VeldeVo.ZL.Entity.Entities.Project;
-    using System;
-    using System.Collections.Generic;
-    using System.Data.Entity;
-    using System.Data.Entity.Infrastructure;
-    using System.Data.SQLite;
-    using System.Linq;
-    using System.Runtime.CompilerServices;
+    using global::System;
+    using global::System.Collections.Generic;
+    using global::System.Data.Entity;
+    using global::System.Data.Entity.Infrastructure;
+    using global::System.Data.SQLite;
+    using global::System.Linq;
+    using global::System.Runtime.CompilerServices;
     using Z.EntityFramework.Plus;
 
     public partial class ProjectDbContext : SqliteContextBase, IProjectMge

@@ -157,14 +157,6 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
         /// </summary>  
         private readonly IProjectArchitecturePartsMge _architecturePartsMge;
         /// <summary>
-        /// 工程简易包打开后，标记当前数据库打开的模型目录路径  
-        /// </summary>  
-        private readonly IProjectSyncDataMge _syncDataMge;
-        /// <summary>
-        /// 数据附件  
-        /// </summary>  
-        private readonly IProjectDataAttachMge _dataAttachMge;
-        /// <summary>
         /// 工程简易包目录  
         /// </summary>  
         private string _projPackPath;

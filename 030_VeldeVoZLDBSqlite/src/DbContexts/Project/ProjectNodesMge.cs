@@ -319,5 +319,34 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
                 $" BEGIN UPDATE DataVersions SET Version = Version+1 WHERE DataVersions.TableName='{dTableName}'; END;";
             Context.Database.ExecuteSqlCommand(sql);
         }
+
+        /// <summary>
+        /// 创建删除触发器若DataVersions表无数据
+        /// </summary>
+        /// <param name="triggerName">触发器名称</param>
+        /// <param name="dTableName">删除数据的表名</param>
+        protected override void CreateDeleteTriggerForNoData(string triggerName, string dTableName)
+        {
+            PerformDropTrigger(triggerName);
+            // Same as the insert trigger: seeds the counter while DataVersions is empty.
+            var sql =
+                $"CREATE TRIGGER {triggerName} AFTER DELETE ON {dTableName} WHEN (SELECT count(*) FROM DataVersions) = 0" +
+                $" BEGIN INSERT INTO DataVersions(TableName,Version) VALUES('{dTableName}',1); END;";
+            Context.Database.ExecuteSqlCommand(sql);
+        }
+
+        /// <summary>
+        /// 创建删除触发器若有数据
+        /// </summary>
+        /// <param name="triggerName">触发器名称</param>
+        /// <param name="dTableName">删除数据的表名</param>
+        protected override void CreateDeleteTriggerForExistData(string triggerName, string dTableName)
+        {
+            PerformDropTrigger(triggerName);
+            var sql =
+                $"CREATE TRIGGER {triggerName} AFTER DELETE ON {dTableName} WHEN (SELECT count(*) FROM DataVersions WHERE DataVersions.TableName ='{dTableName}') >0" +
+                $" BEGIN UPDATE DataVersions SET Version = Version+1 WHERE DataVersions.TableName='{dTableName}'; END;";
+            Context.Database.ExecuteSqlCommand(sql);
+        }
     }
 }

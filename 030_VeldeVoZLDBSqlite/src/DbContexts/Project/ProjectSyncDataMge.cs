@@ -43,8 +43,8 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
                 DbProjectSyncData data = new DbProjectSyncData();
                 data.Id = id;
                 data.TableName = tableName;
-                data.OptType = (int)EOptType.Update;
-                data.MoveOper = (int)ESyncMoveOperate.Normal;
+                data.OptType = (int)VeldeVo.ZL.Entity.Enum.TableDataOperType.Modify;
+                data.MoveOper = (int)VeldeVo.ZL.Entity.Enum.MoveOperationType.None;
 
                 this.Add(data);
                 // True means a new record was queued; false means one already existed.

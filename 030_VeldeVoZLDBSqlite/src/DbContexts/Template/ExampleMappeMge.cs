@@ -1,8 +1,8 @@
 namespace VeldeVo.ZL.DBSqlite.DbContexts.Template
 {
-    using System;
-    using System.Data.Entity;
-    using System.Linq;
+    using global::System;
+    using global::System.Data.Entity;
+    using global::System.Linq;
     using EntityFrameworkBase.BulkExtensions;
     using Entity.Entities.Template;
 

@@ -3,9 +3,9 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Template
     using VeldeVo.ZL.DBSqlite.EntityFrameworkBase.BulkExtensions;
     using VeldeVo.ZL.Entity.Entities.Template;
     using VeldeVo.ZL.Entity.Enum;
-    using System;
-    using System.Data.Entity;
-    using System.Linq;
+    using global::System;
+    using global::System.Data.Entity;
+    using global::System.Linq;
 
 
     /// <summary>

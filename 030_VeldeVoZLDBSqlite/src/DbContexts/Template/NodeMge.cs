@@ -1,10 +1,10 @@
 namespace VeldeVo.ZL.DBSqlite.DbContexts.Template
 {
-    using System.Data.Entity;
-    using System.Linq;
+    using global::System.Data.Entity;
+    using global::System.Linq;
     using VeldeVo.ZL.Entity.Entities.Template;
-    using System;
-    using System.Linq.Expressions;
+    using global::System;
+    using global::System.Linq.Expressions;
 
     /// <summary>
     /// Data access for template tree nodes, whose own keys are strings while ParentId is compared

@@ -1,7 +1,7 @@
 namespace VeldeVo.ZL.DBSqlite.DbContexts.Template
 {
-    using System.Data.Entity;
-    using System.Linq;
+    using global::System.Data.Entity;
+    using global::System.Linq;
     using VeldeVo.ZL.Entity.Entities.Template;
 
     /// <summary>

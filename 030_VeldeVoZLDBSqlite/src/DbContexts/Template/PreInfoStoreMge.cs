@@ -1,9 +1,9 @@
 namespace VeldeVo.ZL.DBSqlite.DbContexts.Template
 {
-    using System.Data.Entity;
-    using System.Linq;
+    using global::System.Data.Entity;
+    using global::System.Linq;
     using VeldeVo.ZL.Entity.Entities.Template;
-    using System;
+    using global::System;
     /// <summary>
     /// Data access for pre-filled info records keyed by string, with no operations beyond the base
     /// class.

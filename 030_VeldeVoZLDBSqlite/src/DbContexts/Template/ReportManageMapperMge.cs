@@ -1,8 +1,8 @@
 namespace VeldeVo.ZL.DBSqlite.DbContexts.Template
 {
-    using System.Collections.Generic;
-    using System.Data.Entity;
-    using System.Linq;
+    using global::System.Collections.Generic;
+    using global::System.Data.Entity;
+    using global::System.Linq;
     using DbInterface.Template;
     using VeldeVo.ZL.Entity.Entities.Template;
 

@@ -1,8 +1,8 @@
 namespace VeldeVo.ZL.DBSqlite.DbContexts.Template
 {
     using VeldeVo.ZL.Entity.Entities.Template;
-    using System.Data.Entity;
-    using System.Linq;
+    using global::System.Data.Entity;
+    using global::System.Linq;
 
     /// <summary>
     /// Data access for architecture parts keyed by string; all operations come from the base class.

@@ -272,6 +272,7 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Template
         /// </summary>
         protected override void Initialize(DbModelBuilder modelBuilder)
         {
+            Database.SetInitializer(new DBSqlite.Initializers.TemplateDbInitializer(modelBuilder));
         }
 
         public List<DbTemplateExample> GetExamplePath(string nodeId)

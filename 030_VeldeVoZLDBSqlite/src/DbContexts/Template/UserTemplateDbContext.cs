@@ -1,13 +1,13 @@
 namespace VeldeVo.ZL.DBSqlite.DbContexts.Template
 {
-    using System;
-    using System.Collections.Generic;
-    using System.Data;
-    using System.Data.Common;
-    using System.Data.Entity;
-    using System.Data.SQLite;
-    using System.Diagnostics;
-    using System.Linq;
+    using global::System;
+    using global::System.Collections.Generic;
+    using global::System.Data;
+    using global::System.Data.Common;
+    using global::System.Data.Entity;
+    using global::System.Data.SQLite;
+    using global::System.Diagnostics;
+    using global::System.Linq;
     using DBSqlite.EntityFrameworkBase.Context;
     using DBSqlite.Initializers;
     using DBSqlite.Mappers.Template;

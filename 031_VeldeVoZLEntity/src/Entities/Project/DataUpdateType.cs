@@ -12,6 +12,8 @@ namespace VeldeVo.ZL.Entity.Entities.Project
         DutGerenal = 1,
         DutLearningData = 0x20,
         DutNumber = 4,
-        DutPart = 8
+        DutPart = 8,
+        Edit = 0x40,
+        UpdateFont = 0x80
     }
 }

@@ -8,7 +8,7 @@ namespace VeldeVo.ZL.Entity.Entities.Project
     /// <summary>
     /// 项目资料实体
     /// </summary>
-    [Table("Datas")]
+    [Table("DbProjectDatas")]
     public class DbProjectDatas : EntityBase<string>
     {
         /// <summary>

@@ -10,7 +10,7 @@ namespace VeldeVo.ZL.Entity.Entities.Project
     /// Non-unique indexes on NodeId, TemplateId, ParentId and TypeId allow several rows to share a
     /// value, so lookups by these columns can return more than one row.
     /// </summary>
-    [Table("Nodes")]
+    [Table("DbProjectNodes")]
     public class DbProjectNodes : EntityBase<string>
     {
         /// <summary>

@@ -5,7 +5,7 @@ namespace VeldeVo.ZL.Entity.Entities.Project
     using global::System.ComponentModel.DataAnnotations;
     using global::System.ComponentModel.DataAnnotations.Schema;
 
-    [Table("PackInfo")]
+    [Table("PackBaseInfo")]
     public class DbProjectPackInfo : EntityBase<string>
     {
         /// <summary>

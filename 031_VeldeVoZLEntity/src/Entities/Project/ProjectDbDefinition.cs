@@ -111,9 +111,20 @@ namespace VeldeVo.ZL.Entity.Entities.Project
     /// <summary>
     /// 同步数据
     /// </summary>
-    [Table("SyncData")]
+    [Table("DbProjectSyncData")]
     public class DbProjectSyncData : VeldeVo.ZL.Entity.EntityFrameworkBase.Entity.EntityBase<String>
     {
+        /// <summary>
+        /// 节点Id
+        /// </summary>
+        [MaxLength(36)]
+        public string NodeId
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
         /// <summary>
         /// 表名
         /// </summary>

@@ -14,13 +14,13 @@ namespace VeldeVo.ZL.Entity.Entities.Template
         /// <summary>
         /// 节点ID
         /// </summary>
-        [Index("IX_ExampleMappe_NodeId")]
+        [Index("IX_Nodes_NodeId")]
         public Int32 NodeId { get; set; }
 
         /// <summary>
         /// 父节点ID
         /// </summary>
-        [Index("IX_ExampleMappe_ParentId")]
+        [Index("IX_Nodes_ParentId")]
         public Int32 ParentId { get; set; }
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace VeldeVo.ZL.Entity.Entities.Template
         /// <summary>
         /// 节点类型:柱子；文件...
         /// </summary>
-        [Index("IX_ExampleMappe_TypeId")]
+        [Index("IX_Nodes_TypeId")]
         public Int32 TypeId { get; set; }
 
         /// <summary>

@@ -9,7 +9,7 @@ namespace VeldeVo.ZL.Entity.Entities.Template
     /// No property is indexed or length-limited, so PackGuid is free text and lookups by it or by
     /// TypeId scan the table.
     /// </summary>
-    [Table("PackInfo")]
+    [Table("PackBaseInfo")]
     public class DbTemplatePackInfo : EntityBase<Int32>
     {
         /// <summary>

@@ -1,0 +1,14 @@
+using System;
+using VeldeVo.ZL.DBSqlite.EntityFrameworkBase.Configuration;
+using VeldeVo.ZL.Entity.Entities.Project;
+
+namespace VeldeVo.ZL.DBSqlite.Mappers.Project
+{
+    /// <summary>
+    /// Maps DbProjectArchitectureParts with a string key into the ProjectDbContext.
+    /// </summary>
+    public class ProjectArchitecturePartsMapper : EntityConfigurationBase<DbProjectArchitectureParts, string>
+    {
+        public override Type DbContextType => typeof(DbContexts.Project.ProjectDbContext);
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using VeldeVo.ZL.DBSqlite.EntityFrameworkBase.Configuration;
+using VeldeVo.ZL.Entity.Entities.System;
+
+namespace VeldeVo.ZL.DBSqlite.Mappers.System
+{
+    /// <summary>
+    /// Maps DbSystemPositionNode with an int key into the UserConfigDbContext.
+    /// </summary>
+    public class SystemPositionNodeMapper : EntityConfigurationBase<DbSystemPositionNode, int>
+    {
+        public override Type DbContextType => typeof(DbContexts.System.UserConfigDbContext);
+    }
+}

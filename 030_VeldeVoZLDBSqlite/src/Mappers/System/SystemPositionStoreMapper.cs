@@ -1,0 +1,14 @@
+using System;
+using VeldeVo.ZL.DBSqlite.EntityFrameworkBase.Configuration;
+using VeldeVo.ZL.Entity.Entities.System;
+
+namespace VeldeVo.ZL.DBSqlite.Mappers.System
+{
+    /// <summary>
+    /// Maps DbSystemPositionStore with an int key into the UserConfigDbContext.
+    /// </summary>
+    public class SystemPositionStoreMapper : EntityConfigurationBase<DbSystemPositionStore, int>
+    {
+        public override Type DbContextType => typeof(DbContexts.System.UserConfigDbContext);
+    }
+}

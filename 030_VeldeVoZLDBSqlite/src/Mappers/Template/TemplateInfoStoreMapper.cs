@@ -1,0 +1,14 @@
+using System;
+using VeldeVo.ZL.DBSqlite.EntityFrameworkBase.Configuration;
+using VeldeVo.ZL.Entity.Entities.Template;
+
+namespace VeldeVo.ZL.DBSqlite.Mappers.Template
+{
+    /// <summary>
+    /// Maps DbTemplateInfoStore with a string key into the TemplateDbContext.
+    /// </summary>
+    public class TemplateInfoStoreMapper : EntityConfigurationBase<DbTemplateInfoStore, string>
+    {
+        public override Type DbContextType => typeof(DbContexts.Template.TemplateDbContext);
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using VeldeVo.ZL.DBSqlite.EntityFrameworkBase.Configuration;
+using VeldeVo.ZL.Entity.Entities.Template;
+
+namespace VeldeVo.ZL.DBSqlite.Mappers.Template
+{
+    /// <summary>
+    /// Maps DbTemplateNodeMappe with an int key into the TemplateDbContext.
+    /// </summary>
+    public class TemplateNodeMappeMapper : EntityConfigurationBase<DbTemplateNodeMappe, int>
+    {
+        public override Type DbContextType => typeof(DbContexts.Template.TemplateDbContext);
+    }
+}

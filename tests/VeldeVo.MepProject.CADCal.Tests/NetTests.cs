@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+using VeldeVo.MepProject.CADCal;
+using Xunit;
+
+namespace VeldeVo.MepProject.CADCal.Tests
+{
+    public class NetTests
+    {
+        [Fact]
+        public void GetLinkedPipeFindsThePipesOfAnEquipment()
+        {
+            var net = new NetWaterSystemData
+            {
+                PipeDatas = new List<NetWaterPipeData>
+                {
+                    new NetWaterPipeData { Guid = 1, Name = "a" },
+                    new NetWaterPipeData { Guid = 2, Name = "b" },
+                    new NetWaterPipeData { Guid = 3, Name = "c" },
+                }
+            };
+            // 0 means no link and 9 is no pipe of the net
+            var equip = new NetEquipData { LinkedWaterPipeSegGuidArr = new List<int> { 3, 0, 9, 1 } };
+            var found = net.GetLinkedPipe(equip);
+            Assert.Equal(new[] { "c", "a" }, found.ConvertAll(p => p.Name));
+            Assert.Null(net.GetLinkedPipe(new NetEquipData()));
+        }
+    }
+}

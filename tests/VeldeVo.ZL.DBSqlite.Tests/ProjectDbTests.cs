@@ -1,0 +1,100 @@
+using System;
+using System.Linq;
+using VeldeVo.ZL.DBSqlite.DbContexts.Project;
+using VeldeVo.ZL.Entity.Entities.Project;
+using VeldeVo.ZL.Entity.Enum;
+using Xunit;
+
+namespace VeldeVo.ZL.DBSqlite.Tests
+{
+    public class ProjectDbTests
+    {
+        private static DbProjectNodes Node(string id, string parentId, int orderId, int typeId = 30) =>
+            new DbProjectNodes { Id = id, NodeId = id, ParentId = parentId, NodeName = id, OrderId = orderId, TypeId = typeId, ProjectId = "p" };
+
+        [Fact]
+        public void NodeTree_IsStoredReadBackRenamedAndMoved()
+        {
+            using (var db = new ProjectDbContext(TestDb.NewFile()))
+            {
+                db.NodesMge.Add(Node("root", null, 0, 1));
+                db.NodesMge.AddRange(new[] { Node("a", "root", 2), Node("b", "root", 1) });
+                db.DatasMge.Add(new DbProjectDatas { Id = "d", NodeId = "a", CellPath = "a.cll", DataName = "table a" });
+
+                var children = db.GetCldTreeNodes("root");
+                Assert.Equal(new[] { "b", "a" }, children.Select(c => c.Id));
+                Assert.Equal("d", children[1].DataId);
+                Assert.Equal("a.cll", children[1].CellPath);
+                Assert.Equal(Guid.Empty.ToString(), children[0].DataId);
+                Assert.True(db.GetTreeNode("root").HasChildren);
+                Assert.False(children[0].HasChildren);
+
+                db.UpdateProjectNode("a", "renamed");
+                db.UpdateProjectNodeOrderId("a", 0);
+                Assert.Equal(new[] { "renamed", "b" }, db.GetCldTreeNodes("root").Select(c => c.NodeName));
+                // A local project (no pack version) keeps no sync records.
+                Assert.Empty(db.SyncDataMge.Get(s => true));
+
+                var b = db.NodesMge.Get("b");
+                b.ParentId = "a";
+                db.NodesMge.Update(b);
+                Assert.Equal(new[] { "b" }, db.NodesMge.GetChildNodes("a").Select(n => n.Id));
+                Assert.Equal(new[] { "b", "a", "root" }, db.GetParentNodes("b").Select(n => n.Id));
+            }
+        }
+
+        [Fact]
+        public void NodeChangesOfACloudProject_AreRecordedOncePerNode()
+        {
+            using (var db = new ProjectDbContext(TestDb.NewFile()))
+            {
+                db.PackInfoMge.Add(new DbProjectPackInfo { Id = "pack", PackVersion = 3 });
+                db.NodesMge.Add(Node("a", "root", 1));
+
+                db.UpdateProjectNode("a", "first");
+                db.UpdateProjectNodeBindingNode("a", "binding");
+
+                var sync = db.SyncDataMge.Get(s => true).Single();
+                Assert.Equal("a", sync.Id);
+                Assert.Equal("DbProjectNodes", sync.TableName);
+                Assert.Equal((int)TableDataOperType.Modify, sync.OptType);
+                Assert.Equal("binding", db.NodesMge.Get("a").BindingNode);
+            }
+        }
+
+        [Fact]
+        public void BatchUpdateAndDelete_ChangeExactlyTheMatchingRows()
+        {
+            using (var db = new ProjectDbContext(TestDb.NewFile()))
+            {
+                db.NodesMge.AddRange(new[] { Node("1", "r", 1, 1), Node("2", "r", 2, 2), Node("3", "r", 3, 2), Node("4", "r", 4, 3) });
+
+                db.NodesMge.Update(n => n.TypeId == 2, n => new DbProjectNodes { Print = true, NodeName = "printed" });
+                Assert.Equal(new[] { "2", "3" }, db.NodesMge.Get(n => n.Print).Select(n => n.Id).OrderBy(i => i));
+                Assert.Equal(new[] { "1", "4" }, db.NodesMge.Get(n => n.NodeName != "printed").Select(n => n.Id).OrderBy(i => i));
+
+                db.NodesMge.Delete(n => n.TypeId == 2);
+                Assert.Equal(new[] { "1", "4" }, db.NodesMge.Get(n => true).Select(n => n.Id).OrderBy(i => i));
+            }
+        }
+
+        [Fact]
+        public void NodeSyncTriggers_CountChangesInDataVersions()
+        {
+            using (var db = new ProjectDbContext(TestDb.NewFile()))
+            {
+                Func<long> version = () => db.Database.SqlQuery<long>("SELECT Version FROM DataVersions WHERE TableName = 'DbProjectNodes'").SingleOrDefault();
+                db.NodesMge.CreateTrigger();
+                db.NodesMge.Add(Node("a", "r", 1));
+                Assert.Equal(1, version());
+                db.NodesMge.Add(Node("b", "r", 2));
+                db.NodesMge.Delete("a");
+                Assert.Equal(3, version());
+
+                db.NodesMge.DropTrigger();
+                db.NodesMge.Add(Node("c", "r", 3));
+                Assert.Equal(3, version());
+            }
+        }
+    }
+}
