@@ -6,6 +6,7 @@ using VeldeVo.Log;
 using VeldeVo.TORMEZO.CloudSynchronous.DotNetty.Model;
 using VeldeVo.TORMEZO.CloudSynchronous.EnumObject;
 using VeldeVo.TORMEZO.CloudSynchronous.WebAPI;
+using VeldeVo.TORMEZO.CloudCommon.EnumObject;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
@@ -103,7 +104,7 @@ namespace VeldeVo.TORMEZO.CloudSynchronous
                         DataResolveBasic.ImportUploadPrograssHandle += ImportUploadPrograssResolve;
                         
                         //1：将数据库文件上传到服务器上；
-                        var import = dataService.ProImport(serverRootPath, userID, token, proGuid, version, clientPackageVer, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), dbPath);
+                        var import = dataService.ProImport(serverRootPath, userID, token, proGuid, version, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), new HashSet<string> { dbPath });
 
                         PmLog.Instance.Info(typeof(CloudService), "第一次同步上传业务库：Finished!");
                         PmLog.Instance.Info(typeof(CloudService), "第一次同步服务器业务数据同步：Start!");

@@ -171,7 +171,7 @@ namespace VeldeVo.TORMEZO.CloudSynchronous
                         {
                             if (tsk.IsCompleted && tsk.Result.OperResult == OperResult.Success)
                             {
-                                var execStatus = tsk.Result.ExecStatus;
+                                var execStatus = tsk.Result.execStatus;
 
                                 // Only Failed is treated as an error; every other status is
                                 // returned so the caller can keep polling.

@@ -50,5 +50,28 @@ namespace VeldeVo.TORMEZO.CloudSynchronous
             if (string.IsNullOrEmpty(str)) return default(T);
             return JsonConvert.DeserializeObject<T>(str);
         }
+
+        /// <summary>
+        /// Protobuf序列化对象
+        /// </summary>
+        public static byte[] ProtoSerialize<T>(T obj)
+        {
+            using (var ms = new System.IO.MemoryStream())
+            {
+                ProtoBuf.Serializer.Serialize(ms, obj);
+                return ms.ToArray();
+            }
+        }
+
+        /// <summary>
+        /// Protobuf反序列化对象
+        /// </summary>
+        public static T ProtoDeserializeData<T>(byte[] data)
+        {
+            using (var ms = new System.IO.MemoryStream(data))
+            {
+                return ProtoBuf.Serializer.Deserialize<T>(ms);
+            }
+        }
     }
 }

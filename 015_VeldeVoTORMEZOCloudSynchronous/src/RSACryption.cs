@@ -56,6 +56,17 @@ namespace VeldeVo.TORMEZO.CloudSynchronous
         }
 
         /// <summary>
+        /// 获取公钥
+        /// </summary>
+        /// <param name="publicKey"></param>
+        /// <returns></returns>
+        private static AsymmetricKeyParameter ReadPublicKey(string publicKey)
+        {
+            publicKey = publicKey.Replace("\r", "").Replace("\n", "").Replace(" ", "");
+            return PublicKeyFactory.CreateKey(Convert.FromBase64String(publicKey));
+        }
+
+        /// <summary>
         /// 加密字符串
         /// </summary>
         /// <param name="publicKey"></param>

@@ -151,11 +151,14 @@ namespace VeldeVo.TORMEZO.CloudSynchronous
                     dal.StartConnection(FormalDbPath);
                     PmLog.Instance.Debug(typeof(ResolveSocket), $"打开连接：{FormalDbPath}");
                 }
-                // When neither side has changes, the connection is closed and the sync reports
-                // Nothing with full progress (1 of 1). No further requests are sent.
+                // When neither side has changes, the connections are closed, the waiting caller is
+                // released and the sync reports Nothing with full progress (1 of 1). No further
+                // requests are sent.
                 if (localUpdateTableList.Count < 1 && serverUpdateTableList.Count < 1)
                 {
                     TryClose();
+                    Context.CloseAsync();
+                    _SynchHandle.Set();
                     SynchProgressHandle ?.Invoke(1, 1);
                     SynchResultHandle?.Invoke(SynchResult.Nothing, localVer);
                     return;
