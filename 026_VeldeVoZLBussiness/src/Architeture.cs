@@ -34,7 +34,7 @@ namespace VeldeVo.ZL.Bussiness
         /// <param name="moduleFolder"></param>
         public Architeture(string moduleFolder)
         {
-            VeldeVo.ZL.PMZL.Controls.CommonControls.DXSplashScreen.WaitingView.Show("请稍后...");
+            VeldeVo.ZL.GARTEREL.Controls.CommonControls.DXSplashScreen.WaitingView.Show("请稍后...");
             try
             {
                 AggregateCatalog catlog = new AggregateCatalog();
@@ -50,7 +50,7 @@ namespace VeldeVo.ZL.Bussiness
             }
             finally
             {
-                VeldeVo.ZL.PMZL.Controls.CommonControls.DXSplashScreen.WaitingView.Close();
+                VeldeVo.ZL.GARTEREL.Controls.CommonControls.DXSplashScreen.WaitingView.Close();
             }
         }
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VeldeVo.ZL.PMZL.Pack;
+using VeldeVo.ZL.GARTEREL.Pack;
 using VeldeVo.ZL.Service.Configuration.UserConfigService;
 using VeldeVo.ZL.Entity.Entities.CellConfig;
 using VeldeVo.ZL.Cell.WinCell.Base;

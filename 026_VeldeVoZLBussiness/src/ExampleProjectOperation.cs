@@ -46,18 +46,18 @@ namespace VeldeVo.ZL.Bussiness
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public ExampleProjectOperation(IProjectMge context, VeldeVo.ZL.PMZL.Pack.INodeTree<ProjectTreeNode> nodeTree)
+        public ExampleProjectOperation(IProjectMge context, VeldeVo.ZL.GARTEREL.Pack.INodeTree<ProjectTreeNode> nodeTree)
         {
             _projectMge = context;
             _nodeTree = nodeTree;
         }
 
-        private VeldeVo.ZL.PMZL.Pack.INodeTree<ProjectTreeNode> _nodeTree;
+        private VeldeVo.ZL.GARTEREL.Pack.INodeTree<ProjectTreeNode> _nodeTree;
 
         /// <summary>
         /// 工程树，用来加载树型菜单
         /// </summary>
-        public VeldeVo.ZL.PMZL.Pack.INodeTree<ProjectTreeNode> ProjectTree
+        public VeldeVo.ZL.GARTEREL.Pack.INodeTree<ProjectTreeNode> ProjectTree
         { 
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => _nodeTree;

@@ -9,7 +9,7 @@ using VeldeVo.ZL.DBSqlite.DbContexts.Project;
 using VeldeVo.ZL.Entity.Entities.Project;
 using VeldeVo.ZL.Entity.Enum;
 using VeldeVo.ZL.Entity.Models;
-using VeldeVo.ZL.PMZL.Pack;
+using VeldeVo.ZL.GARTEREL.Pack;
 using VeldeVo.ZL.Service.TreeListOper;
 
 namespace VeldeVo.ZL.Bussiness

@@ -23,7 +23,7 @@ using VeldeVo.ZL.Library.Compressor;
 using VeldeVo.ZL.Library.IO;
 using VeldeVo.ZL.Library.Json;
 using VeldeVo.ZL.Objects.Convert;
-using VeldeVo.ZL.PMZL.Pack.ConfigOper;
+using VeldeVo.ZL.GARTEREL.Pack.ConfigOper;
 using VeldeVo.ZL.Service;
 using VeldeVo.ZL.Service.Mediator.Bussiness;
 using VeldeVo.ZL.Service.Mediator.Project;

@@ -19,7 +19,7 @@ using VeldeVo.ZL.Entity.Models.FileHistory;
 using VeldeVo.ZL.Entity.Models.UserConfig;
 using VeldeVo.ZL.Library.IO;
 using VeldeVo.ZL.Library.Xml;
-using VeldeVo.ZL.PMZL.Pack;
+using VeldeVo.ZL.GARTEREL.Pack;
 using VeldeVo.ZL.Service.TreeListOper;
 
 namespace VeldeVo.ZL.Bussiness

@@ -1,6 +1,6 @@
 using DevExpress.Xpf.Grid;
 using VeldeVo.ZL.Architecture.Model;
-using VeldeVo.ZL.PMZL.Pack.TreeListOper;
+using VeldeVo.ZL.GARTEREL.Pack.TreeListOper;
 using System;
 using System.Windows.Media;
 
@@ -30,7 +30,7 @@ namespace VeldeVo.ZL.Architecture.Converter
                                 || model.TypeId == (int)TreeNodeType.InspectionLot)
             {
                 // TypeId is cast to int here, while the other selector passes it directly.
-                return VeldeVo.ZL.PMZL.Pack.TreeListOper.Functions.GetNodeImgeByTypeId((int)model.TypeId);
+                return VeldeVo.ZL.GARTEREL.Pack.TreeListOper.Functions.GetNodeImgeByTypeId((int)model.TypeId);
             }
 
             return null;
@@ -60,7 +60,7 @@ namespace VeldeVo.ZL.Architecture.Converter
                                 || model.TypeId == (int)TreeNodeType.Subentry
                                 || model.TypeId == (int)TreeNodeType.InspectionLot)
             {
-                return VeldeVo.ZL.PMZL.Pack.TreeListOper.Functions.GetNodeImgeByTypeId(model.TypeId);
+                return VeldeVo.ZL.GARTEREL.Pack.TreeListOper.Functions.GetNodeImgeByTypeId(model.TypeId);
             }
 
             return null;

@@ -4,7 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Media;
 using System.Windows.Media.Effects;
-using VeldeVo.ZL.PMZL.Pack.TreeListOper;
+using VeldeVo.ZL.GARTEREL.Pack.TreeListOper;
 using VeldeVo.ZL.Architecture.Model;
 
 namespace VeldeVo.ZL.Architecture.Converter
@@ -31,7 +31,7 @@ namespace VeldeVo.ZL.Architecture.Converter
                                     || typeId == (int)TreeNodeType.UnitProject
                                     || typeId == (int)TreeNodeType.SubUnitProject)
                     {
-                        return VeldeVo.ZL.PMZL.Pack.TreeListOper.Functions.GetNodeImgeByTypeId(typeId);
+                        return VeldeVo.ZL.GARTEREL.Pack.TreeListOper.Functions.GetNodeImgeByTypeId(typeId);
                     }
                 }
                 catch

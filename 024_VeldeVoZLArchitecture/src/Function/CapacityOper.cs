@@ -4,12 +4,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using Expressive.Functions.String;
-using VeldeVo.ZL.PMZL.Controls.CommonWindow.Views;
+using VeldeVo.ZL.GARTEREL.Controls.CommonWindow.Views;
 using VeldeVo.ZL.Core;
 using VeldeVo.ZL.Service;
 using VeldeVo.ZL.Architecture.Model;
 using VeldeVo.ZL.Objects.Convert;
-using VeldeVo.ZL.PMZL.Controls.CommonWindow.Model;
+using VeldeVo.ZL.GARTEREL.Controls.CommonWindow.Model;
 
 namespace VeldeVo.ZL.Architecture.Function
 {

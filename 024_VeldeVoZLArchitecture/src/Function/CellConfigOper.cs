@@ -1,11 +1,11 @@
 using VeldeVo.ZL.Entity.Entities.CellConfig;
 using VeldeVo.ZL.Objects.Convert;
 using VeldeVo.ZL.Service;
-using VeldeVo.ZL.PMZL.Pack;
+using VeldeVo.ZL.GARTEREL.Pack;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VeldeVo.ZL.PMZL.Pack.TreeListOper;
+using VeldeVo.ZL.GARTEREL.Pack.TreeListOper;
 using VeldeVo.ZL.IModule;
 using VeldeVo.ZL.Core.AOP;
 using VeldeVo.ZL.Cell.WinCell.Base;
@@ -77,7 +77,7 @@ namespace VeldeVo.ZL.Architecture.Function
             }
 
             var tempCsGroupList =
-                VeldeVo.ZL.PMZL.Pack.TreeListOper.TemplateFormulaManager.GetTemplateFormulaByPackId(packId).ToList();
+                VeldeVo.ZL.GARTEREL.Pack.TreeListOper.TemplateFormulaManager.GetTemplateFormulaByPackId(packId).ToList();
             foreach (string item in dbCsGroupList)
             {
                 if (!string.IsNullOrEmpty(item))

@@ -6,7 +6,7 @@ using VeldeVo.ZL.Architecture.Function;
 using VeldeVo.ZL.DBSqlite.DbContexts.Project;
 using VeldeVo.ZL.Entity.Entities.Project;
 using VeldeVo.ZL.Entity.Enum;
-using VeldeVo.ZL.PMZL.Pack.TreeListOper;
+using VeldeVo.ZL.GARTEREL.Pack.TreeListOper;
 using VeldeVo.ZL.Architecture.Model;
 using GalaSoft.MvvmLight;
 using DevExpress.Xpf.Grid;

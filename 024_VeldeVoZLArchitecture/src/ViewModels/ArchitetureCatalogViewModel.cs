@@ -17,8 +17,8 @@ using VeldeVo.ZL.Entity.Entity.ProInfo;
 using VeldeVo.ZL.Entity.Entity.TMinfo;
 using VeldeVo.ZL.Entity.Entity.UnitProject;
 using VeldeVo.ZL.Library.CommonParam;
-using VeldeVo.ZL.PMZL.Pack;
-using VeldeVo.ZL.PMZL.Pack.TreeListOper;
+using VeldeVo.ZL.GARTEREL.Pack;
+using VeldeVo.ZL.GARTEREL.Pack.TreeListOper;
 
 namespace VeldeVo.ZL.Architecture.ViewModels
 {

@@ -2,7 +2,7 @@ using VeldeVo.ZL.Entity.Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VeldeVo.ZL.PMZL.Pack;
+using VeldeVo.ZL.GARTEREL.Pack;
 using VeldeVo.ZL.Entity.Entities.CellConfig;
 using VeldeVo.ZL.Service;
 using VeldeVo.ZL.Bussiness.Aeration;

@@ -13,9 +13,9 @@ using VeldeVo.ZL.Library.Helper;
 using VeldeVo.ZL.Library.Inequation;
 using VeldeVo.ZL.Library.StaticModelFactory;
 using VeldeVo.ZL.Objects.Convert;
-using VeldeVo.ZL.PMZL.Pack;
-using VeldeVo.ZL.PMZL.Pack.TreeListOper;
-using VeldeVo.ZL.PMZL.Window.WindowOper;
+using VeldeVo.ZL.GARTEREL.Pack;
+using VeldeVo.ZL.GARTEREL.Pack.TreeListOper;
+using VeldeVo.ZL.GARTEREL.Window.WindowOper;
 using VeldeVo.ZL.Service;
 using VeldeVo.ZL.Utility.APPHelper;
 

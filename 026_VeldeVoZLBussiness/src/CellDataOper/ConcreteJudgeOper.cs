@@ -3,7 +3,7 @@ using System.Linq;
 using System.Collections.Generic;
 using VeldeVo.ZL.Objects.Convert;
 using VeldeVo.ZL.Cell.WinCell.Base;
-using VeldeVo.ZL.PMZL.Pack;
+using VeldeVo.ZL.GARTEREL.Pack;
 using VeldeVo.ZL.Objects.ProtoObject;
 using VeldeVo.ZL.Entity.Entities.CellConfig;
 using VeldeVo.ZL.Service.Configuration.ConfigModel;

@@ -12,7 +12,7 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper
         /// <summary>
         /// 单元格包
         /// </summary>
-        VeldeVo.ZL.PMZL.Pack.CellPack _cellPack { get; set; }
+        VeldeVo.ZL.GARTEREL.Pack.CellPack _cellPack { get; set; }
 
         /// <summary>
         /// 更新变量配置

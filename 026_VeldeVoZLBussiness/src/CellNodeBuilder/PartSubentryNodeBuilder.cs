@@ -7,21 +7,21 @@ using VeldeVo.ZL.Entity.Entities.Project;
 using VeldeVo.ZL.Entity.Entities.Template;
 using VeldeVo.ZL.Library.IO;
 using VeldeVo.ZL.Objects.File;
-using VeldeVo.ZL.PMZL.Core.ProgressBar;
+using VeldeVo.ZL.GARTEREL.Core.ProgressBar;
 using VeldeVo.ZL.Service;
 using VeldeVo.ZL.Service.TreeListOper;
 using DevExpress.XtraPrinting.Native;
-using VeldeVo.ZL.PMZL.Controls.View;
+using VeldeVo.ZL.GARTEREL.Controls.View;
 using System.IO;
-using Common = VeldeVo.ZL.PMZL.Pack.StaticCommon;
+using Common = VeldeVo.ZL.GARTEREL.Pack.StaticCommon;
 using AutoMapper;
 using VeldeVo.ZL.EdtInstance;
 using System.Windows;
 using VeldeVo.ZL.Core.Log;
-using VeldeVo.ZL.PMZL.Pack.ConfigOper;
+using VeldeVo.ZL.GARTEREL.Pack.ConfigOper;
 using VeldeVo.ZL.Objects.Convert;
 using VeldeVo.ZL.DBSqlite.DbContexts.Project.Impl;
-using VeldeVo.ZL.PMZL.Controls.View.Template;
+using VeldeVo.ZL.GARTEREL.Controls.View.Template;
 
 namespace VeldeVo.ZL.Bussiness.CellNodeBuilder
 {

@@ -8,7 +8,7 @@ using System.Linq;
 using DevExpress.XtraPrinting.Native;
 using VeldeVo.ZL.DBSqlite.DbContexts.Template;
 using VeldeVo.ZL.Entity.Entities.Template;
-using VeldeVo.ZL.PMZL.Pack.ConfigOper;
+using VeldeVo.ZL.GARTEREL.Pack.ConfigOper;
 using VeldeVo.ZL.Service;
 using VeldeVo.ZL.Core.Log;
 namespace VeldeVo.ZL.Bussiness.CellNodeBuilder

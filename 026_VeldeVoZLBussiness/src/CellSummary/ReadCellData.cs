@@ -2,10 +2,10 @@ using System.Collections.Generic;
 using VeldeVo.ZL.Entity.Entities.Project;
 using System.Windows.Forms;
 using VeldeVo.ZL.Cell.WinCell.Base;
-using VeldeVo.ZL.PMZL.Controls.CellViews;
+using VeldeVo.ZL.GARTEREL.Controls.CellViews;
 using VeldeVo.ZL.DBSqlite.DbContexts.Project;
 using System.Linq;
-using VeldeVo.ZL.PMZL.Pack;
+using VeldeVo.ZL.GARTEREL.Pack;
 using VeldeVo.ZL.Entity.Enum;
 using VeldeVo.ZL.Bussiness.ConfigOper;
 

@@ -20,7 +20,7 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
         /// <summary>
         /// 表格的载体
         /// </summary>
-        public VeldeVo.ZL.PMZL.Pack.CellPack CellPack;
+        public VeldeVo.ZL.GARTEREL.Pack.CellPack CellPack;
 
         /// <summary>
         /// 节点名称

@@ -18,7 +18,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using VeldeVo.ZL.Entity.EntityFrameworkBase.Entity;
 using VeldeVo.ZL.Bussiness.CellNodeBuilder;
-using VeldeVo.ZL.PMZL.Pack;
+using VeldeVo.ZL.GARTEREL.Pack;
 using VeldeVo.ZL.Bussiness.Message;
 using VeldeVo.ZL.Core.Log;
 
@@ -1036,7 +1036,7 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                                 }
                                 datas.ForEach(item =>
                                 {
-                                    VeldeVo.ZL.PMZL.Pack.ProjectOper.DeleteDataFile(VeldeVo.ZL.Service.ProjectOper.GetDataPath(ProjectMge.DbFile, item.CellPath));
+                                    VeldeVo.ZL.GARTEREL.Pack.ProjectOper.DeleteDataFile(VeldeVo.ZL.Service.ProjectOper.GetDataPath(ProjectMge.DbFile, item.CellPath));
                                 });
                                 ProjectMge.DeleteInforWithNodeId(remaind[i].Id.ToString());
                             }

@@ -15,8 +15,8 @@ using VeldeVo.ZL.Entity.Entities.Project;
 using VeldeVo.ZL.Library.Convert;
 using VeldeVo.ZL.Objects;
 using VeldeVo.ZL.Objects.Convert;
-using VeldeVo.ZL.PMZL.Pack;
-using VeldeVo.ZL.PMZL.Pack.ConfigOper;
+using VeldeVo.ZL.GARTEREL.Pack;
+using VeldeVo.ZL.GARTEREL.Pack.ConfigOper;
 using VeldeVo.ZL.Service;
 
 namespace VeldeVo.ZL.Bussiness.CellSummary

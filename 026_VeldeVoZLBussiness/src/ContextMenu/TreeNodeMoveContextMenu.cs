@@ -1,7 +1,7 @@
 using DevExpress.Data.TreeList;
 using DevExpress.Xpf.Grid;
-using VeldeVo.ZL.PMZL.Controls.AuthorisedControls;
-using VeldeVo.ZL.PMZL.Pack;
+using VeldeVo.ZL.GARTEREL.Controls.AuthorisedControls;
+using VeldeVo.ZL.GARTEREL.Pack;
 using VeldeVo.ZL.Service.TreeListOper;
 using System;
 using System.Collections.Generic;
@@ -10,11 +10,11 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using VeldeVo.ZL.Library;
-using VeldeVo.ZL.PMZL.NodeControl;
+using VeldeVo.ZL.GARTEREL.NodeControl;
 using VeldeVo.ZL.Entity.Entities.Project;
-using VeldeVo.ZL.PMZL.Service;
-using VeldeVo.ZL.PMZL.Messages;
-using VeldeVo.ZL.PMZL.Pack.Enum;
+using VeldeVo.ZL.GARTEREL.Service;
+using VeldeVo.ZL.GARTEREL.Messages;
+using VeldeVo.ZL.GARTEREL.Pack.Enum;
 using VeldeVo.ZL.Win32.TanSen;
 
 namespace VeldeVo.ZL.Bussiness.ContextMenu

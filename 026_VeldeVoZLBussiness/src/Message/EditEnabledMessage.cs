@@ -1,6 +1,6 @@
 namespace VeldeVo.ZL.Bussiness.Message
 {
-    using global::VeldeVo.ZL.PMZL.Pack;
+    using global::VeldeVo.ZL.GARTEREL.Pack;
     using global::VeldeVo.ZL.Service.Model;
 
     /// <summary>

@@ -1,6 +1,6 @@
 namespace VeldeVo.ZL.Bussiness.Message
 {
-    using global::VeldeVo.ZL.PMZL.Pack.ConfigOper;
+    using global::VeldeVo.ZL.GARTEREL.Pack.ConfigOper;
     using global::VeldeVo.ZL.Service.TreeListOper;
 
     /// <summary>

@@ -1,4 +1,4 @@
-using VeldeVo.ZL.PMZL.Pack;
+using VeldeVo.ZL.GARTEREL.Pack;
 
 namespace VeldeVo.ZL.Bussiness.Message
 {

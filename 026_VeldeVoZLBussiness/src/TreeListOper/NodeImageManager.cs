@@ -82,7 +82,7 @@ namespace VeldeVo.ZL.Bussiness.TreeListOper
                 PmLogFactory.Instance.Fatal(e.Message, e);
                 // A bad icon path is logged and replaced by the empty icon, so one broken row does
                 // not stop the rest from loading.
-                return new BitmapImage(new Uri(@"pack://application:,,,/VeldeVo.ZL.PMZL.Res;component/Images/Project/Empty.png"));
+                return new BitmapImage(new Uri(@"pack://application:,,,/VeldeVo.ZL.GARTEREL.Res;component/Images/Project/Empty.png"));
             }
         }
 

@@ -14,7 +14,7 @@ using VeldeVo.ZL.Library.Helper;
 using VeldeVo.ZL.Library.Inequation;
 using VeldeVo.ZL.Objects.Convert;
 using VeldeVo.ZL.Objects.ProtoObject;
-using VeldeVo.ZL.PMZL.Pack;
+using VeldeVo.ZL.GARTEREL.Pack;
 using VeldeVo.ZL.Service;
 using VeldeVo.ZL.Service.Configuration.UserConfigService;
 

@@ -6,8 +6,8 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
 /// </summary>
 public class DefaultJudge:IJudgeCell
 {
- private VeldeVo.ZL.PMZL.Pack.CellPack _cellPackValue;
- public VeldeVo.ZL.PMZL.Pack.CellPack _cellPack
+ private VeldeVo.ZL.GARTEREL.Pack.CellPack _cellPackValue;
+ public VeldeVo.ZL.GARTEREL.Pack.CellPack _cellPack
  {
  [MethodImpl(MethodImplOptions.NoInlining)]
  get

@@ -9,7 +9,7 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
         /// <summary>
         /// 单元格包
         /// </summary>
-        VeldeVo.ZL.PMZL.Pack.CellPack _cellPack { get; set; }
+        VeldeVo.ZL.GARTEREL.Pack.CellPack _cellPack { get; set; }
 
         /// <summary>
         /// isJudge is passed separately from the message and can change how the call behaves.

@@ -20,12 +20,12 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
     /// </summary>
     public class NewGBJudge : IJudgeCell
     {
-        VeldeVo.ZL.PMZL.Pack.CellPack _celPack;
+        VeldeVo.ZL.GARTEREL.Pack.CellPack _celPack;
 
         /// <summary>
         /// 统一加载配置
         /// </summary>
-        public VeldeVo.ZL.PMZL.Pack.CellPack _cellPack
+        public VeldeVo.ZL.GARTEREL.Pack.CellPack _cellPack
         {
             get
             {
@@ -608,7 +608,7 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
                 }
                 List<DbPreConfig> configsT = new List<DbPreConfig>();
 
-                VeldeVo.ZL.PMZL.Pack.ICellOper cellOper = VeldeVo.ZL.PMZL.Pack.CellOperFactory.GetCellOper(message.TempNode.TemplateMge.DbFile, message.TempNode.CellPath);
+                VeldeVo.ZL.GARTEREL.Pack.ICellOper cellOper = VeldeVo.ZL.GARTEREL.Pack.CellOperFactory.GetCellOper(message.TempNode.TemplateMge.DbFile, message.TempNode.CellPath);
 
                 ICellConfigOper configOperT = new CellConfigOper();
                 configOperT._cellPack = cellOper.PmPack;
@@ -818,7 +818,7 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
 
             List<DbPreConfig> configs = new List<DbPreConfig>();
 
-            VeldeVo.ZL.PMZL.Pack.CellPack _pack = new VeldeVo.ZL.PMZL.Pack.CellPack();
+            VeldeVo.ZL.GARTEREL.Pack.CellPack _pack = new VeldeVo.ZL.GARTEREL.Pack.CellPack();
 
             // A separate instance is opened from the data file only to read the bounds from
             // config. Cells are still read and written through the live _cellOper.

@@ -5,14 +5,14 @@ using VeldeVo.ZL.Entity.Entities.System;
 using VeldeVo.ZL.Entity.Entities.Project;
 using VeldeVo.ZL.Entity.Enum;
 using VeldeVo.ZL.Entity.Models;
-using VeldeVo.ZL.PMZL.Bussiness;
+using VeldeVo.ZL.GARTEREL.Bussiness;
 using System;
 using VeldeVo.ZL.Service.TreeListOper;
 using VeldeVo.ZL.Entity.Entities.Template;
 using VeldeVo.ZL.Service.Configuration.UserConfiguration;
 using VeldeVo.ZL.Service.Configuration.ConfigModel;
 
-namespace VeldeVo.ZL.PMZL.Bussiness
+namespace VeldeVo.ZL.GARTEREL.Bussiness
 {
     /// <summary>
     /// 模型配置

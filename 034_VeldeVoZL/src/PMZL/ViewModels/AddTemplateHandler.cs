@@ -1,4 +1,4 @@
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     /// <summary>
     /// Raised before a template is added, carrying the pending template details.

@@ -11,8 +11,8 @@ using VeldeVo.ZL.Entity.Entities.Template;
 using VeldeVo.ZL.Entity.Enum;
 using VeldeVo.ZL.Entity.Models;
 using VeldeVo.ZL.Objects.Convert;
-using VeldeVo.ZL.PMZL.Bussiness;
-using VeldeVo.ZL.PMZL.Pack;
+using VeldeVo.ZL.GARTEREL.Bussiness;
+using VeldeVo.ZL.GARTEREL.Pack;
 using VeldeVo.ZL.Service.TreeListOper;
 using System;
 using System.Collections.Generic;
@@ -21,7 +21,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     /// <summary>
     /// 建设依据

@@ -11,20 +11,20 @@ using GalaSoft.MvvmLight.Messaging;
 using VeldeVo.ZL.Library.StaticModelFactory;
 using VeldeVo.ZL.Cell.WinCell.Base;
 using VeldeVo.ZL.Library.IO;
-using VeldeVo.ZL.PMZL.Bussiness;
-using VeldeVo.ZL.PMZL.Document;
-using VeldeVo.ZL.PMZL.Enums;
-using VeldeVo.ZL.PMZL.Pack;
-using VeldeVo.ZL.PMZL.Views;
+using VeldeVo.ZL.GARTEREL.Bussiness;
+using VeldeVo.ZL.GARTEREL.Document;
+using VeldeVo.ZL.GARTEREL.Enums;
+using VeldeVo.ZL.GARTEREL.Pack;
+using VeldeVo.ZL.GARTEREL.Views;
 using VeldeVo.ZL.Core;
 using System.Threading.Tasks;
 using VeldeVo.ZL.Bussiness;
 using VeldeVo.ZL.Entity.Enum;
-using VeldeVo.ZL.PMZL.Pack.ConfigOper;
+using VeldeVo.ZL.GARTEREL.Pack.ConfigOper;
 using VeldeVo.ZL.Entity.Dto;
 using VeldeVo.ZL.Entity.Constant;
 
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     /// <summary>
     /// 点击右键单元格的ViewModel

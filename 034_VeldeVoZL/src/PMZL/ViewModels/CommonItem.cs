@@ -1,6 +1,6 @@
 using System.ComponentModel;
 
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     /// <summary>
     /// Only IsSelected raises PropertyChanged; Text and Value are plain auto-properties, so a

@@ -1,4 +1,4 @@
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     /// <summary>
     /// Values run from CsNone upward, one per creation stage.

@@ -4,15 +4,15 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Messaging;
 using VeldeVo.ZL.DBSqlite.Helper;
 using VeldeVo.ZL.Entity.Enum;
-using VeldeVo.ZL.PMZL.Bussiness;
-using VeldeVo.ZL.PMZL.Bussiness.ArchitectObjectRelationOper;
-using VeldeVo.ZL.PMZL.Bussiness.CellDataOper;
+using VeldeVo.ZL.GARTEREL.Bussiness;
+using VeldeVo.ZL.GARTEREL.Bussiness.ArchitectObjectRelationOper;
+using VeldeVo.ZL.GARTEREL.Bussiness.CellDataOper;
 using VeldeVo.ZL.Bussiness.Message;
-using VeldeVo.ZL.PMZL.Cell;
-using VeldeVo.ZL.PMZL.Document;
-using VeldeVo.ZL.PMZL.Pack;
-using VeldeVo.ZL.PMZL.Project;
-using VeldeVo.ZL.PMZL.Views;
+using VeldeVo.ZL.GARTEREL.Cell;
+using VeldeVo.ZL.GARTEREL.Document;
+using VeldeVo.ZL.GARTEREL.Pack;
+using VeldeVo.ZL.GARTEREL.Project;
+using VeldeVo.ZL.GARTEREL.Views;
 using VeldeVo.ZL.Service;
 using VeldeVo.ZL.Service.Configuration;
 using VeldeVo.ZL.Service.Configuration.ConfigModel;
@@ -31,7 +31,7 @@ using VeldeVo.ZL.Core.Log;
 using VeldeVo.ZL.Core;
 using VeldeVo.ZL.Cell.WinCell.Base;
 using VeldeVo.ZL.Library.IO;
-using VeldeVo.ZL.PMZL.Controls.CommonControls.DXSplashScreen;
+using VeldeVo.ZL.GARTEREL.Controls.CommonControls.DXSplashScreen;
 using System.Data.OleDb;
 using VeldeVo.ZL.Library.CommonParam;
 using VeldeVo.ZL.Cell.WinCell;
@@ -44,7 +44,7 @@ using DevExpress.Xpf.Ribbon;
 using VeldeVo.ZL.Bussiness.ArchitectObjectRelationOper.Model;
 using DevExpress.Xpf.Layout;
 
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     /// <summary>
     /// 文档视图模型

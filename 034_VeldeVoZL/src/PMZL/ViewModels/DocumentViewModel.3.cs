@@ -8,17 +8,17 @@ using VeldeVo.ZL.Entity.Constant;
 using VeldeVo.ZL.Entity.Entities.CellConfig;
 using VeldeVo.ZL.Entity.Models;
 using VeldeVo.ZL.IModule;
-using VeldeVo.ZL.PMZL.Interface;
-using VeldeVo.ZL.PMZL.Views;
+using VeldeVo.ZL.GARTEREL.Interface;
+using VeldeVo.ZL.GARTEREL.Views;
 using VeldeVo.ZL.Service;
 using System;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
-using VeldeVo.ZL.PMZL.Controls.CommonWindow.Model;
+using VeldeVo.ZL.GARTEREL.Controls.CommonWindow.Model;
 
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     public partial class DocumentViewModel : ViewModelBase, IMessageRegistor
     {
@@ -188,7 +188,7 @@ namespace VeldeVo.ZL.PMZL.ViewModels
                     if (!string.IsNullOrEmpty(this.msg.FilePath) && File.Exists(this.msg.FilePath))
                     {
                         ((ContentControl)this.viewModel.ContentControl2).Content = string.Empty;
-                        VeldeVo.ZL.PMZL.Document.IPmDocumentBrowser provider = this.viewModel.GetExplainOrDocumentBrowser(this.msg.fileType);
+                        VeldeVo.ZL.GARTEREL.Document.IPmDocumentBrowser provider = this.viewModel.GetExplainOrDocumentBrowser(this.msg.fileType);
                         if (provider != null)
                         {
                             provider.LoadFile(this.msg.FilePath, true);

@@ -23,11 +23,11 @@ using VeldeVo.ZL.Library.CostSection;
 using VeldeVo.ZL.Library.CostSections;
 using VeldeVo.ZL.Library.Inequation;
 using VeldeVo.ZL.Objects.Convert;
-using VeldeVo.ZL.PMZL.Bussiness;
-using VeldeVo.ZL.PMZL.Controls.Converter;
-using VeldeVo.ZL.PMZL.Controls.Models;
-using VeldeVo.ZL.PMZL.Global;
-using VeldeVo.ZL.PMZL.Pack;
+using VeldeVo.ZL.GARTEREL.Bussiness;
+using VeldeVo.ZL.GARTEREL.Controls.Converter;
+using VeldeVo.ZL.GARTEREL.Controls.Models;
+using VeldeVo.ZL.GARTEREL.Global;
+using VeldeVo.ZL.GARTEREL.Pack;
 using VeldeVo.ZL.Service;
 using VeldeVo.ZL.Service.Configuration.UserConfigService;
 using VeldeVo.ZL.Service.Models;
@@ -39,11 +39,11 @@ using CommonServiceLocator;
 using System.Text.RegularExpressions;
 using GalaSoft.MvvmLight.CommandWpf;
 using System.Windows;
-using VeldeVo.ZL.PMZL.Controls.CommonControls;
-using VeldeVo.ZL.PMZL.Controls.CommonControls.DXSplashScreen;
-using VeldeVo.ZL.PMZL.Viewer;
+using VeldeVo.ZL.GARTEREL.Controls.CommonControls;
+using VeldeVo.ZL.GARTEREL.Controls.CommonControls.DXSplashScreen;
+using VeldeVo.ZL.GARTEREL.Viewer;
 
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     public partial class DocumentViewModel : ViewModelBase, IMessageRegistor
     {

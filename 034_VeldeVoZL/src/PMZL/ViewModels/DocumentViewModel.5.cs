@@ -25,13 +25,13 @@ using VeldeVo.ZL.Bussiness.Message;
 using VeldeVo.ZL.Bussiness.Util;
 using VeldeVo.ZL.Entity.Entities.Project;
 using VeldeVo.ZL.IModule;
-using VeldeVo.ZL.PMZL.Events.Document;
-using VeldeVo.ZL.PMZL.Pack.Attributes;
-using VeldeVo.ZL.PMZL.Pack.BaseWindow;
-using VeldeVo.ZL.PMZL.Pack.Util;
-using VeldeVo.ZL.PMZL.Tab.Template;
-using VeldeVo.ZL.PMZL.Tools;
-using VeldeVo.ZL.PMZL.Views;
+using VeldeVo.ZL.GARTEREL.Events.Document;
+using VeldeVo.ZL.GARTEREL.Pack.Attributes;
+using VeldeVo.ZL.GARTEREL.Pack.BaseWindow;
+using VeldeVo.ZL.GARTEREL.Pack.Util;
+using VeldeVo.ZL.GARTEREL.Tab.Template;
+using VeldeVo.ZL.GARTEREL.Tools;
+using VeldeVo.ZL.GARTEREL.Views;
 using VeldeVo.ZL.Service;
 using VeldeVo.ZL.Service.Pmzl;
 using VeldeVo.ZL.Util;
@@ -43,7 +43,7 @@ using MessageBox = DevExpress.Xpf.Core.DXMessageBox;
 
 #endregion
 
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     /// <summary>
     ///     单据ViewModel

@@ -13,11 +13,11 @@ using VeldeVo.ZL.Entity.Entities.CellConfig;
 using VeldeVo.ZL.Entity.Entities.Project;
 using VeldeVo.ZL.Entity.Enum;
 using VeldeVo.ZL.Library.IO;
-using VeldeVo.ZL.PMZL.Bussiness;
-using VeldeVo.ZL.PMZL.Document;
-using VeldeVo.ZL.PMZL.Pack;
-using VeldeVo.ZL.PMZL.Pack.ConfigOper;
-using VeldeVo.ZL.PMZL.Views;
+using VeldeVo.ZL.GARTEREL.Bussiness;
+using VeldeVo.ZL.GARTEREL.Document;
+using VeldeVo.ZL.GARTEREL.Pack;
+using VeldeVo.ZL.GARTEREL.Pack.ConfigOper;
+using VeldeVo.ZL.GARTEREL.Views;
 using VeldeVo.ZL.Service;
 using VeldeVo.ZL.Service.Model;
 using VeldeVo.ZL.Service.TreeListOper;
@@ -36,9 +36,9 @@ using VeldeVo.ZL.Objects.Convert;
 using CommonServiceLocator;
 using VeldeVo.ZL.DBSqlite.DbContexts.Project;
 using System.Linq.Expressions;
-using VeldeVo.ZL.PMZL.Bussiness.DocumentMessageHanlder;
+using VeldeVo.ZL.GARTEREL.Bussiness.DocumentMessageHanlder;
 
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     public partial class DocumentViewModel : ViewModelBase, IMessageRegistor
     {

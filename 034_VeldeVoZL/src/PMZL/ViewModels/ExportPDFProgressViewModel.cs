@@ -5,13 +5,13 @@ using VeldeVo.ZL.Bussiness.PrintDocument;
 using VeldeVo.ZL.Core;
 using VeldeVo.ZL.Entity.Entities.Project;
 using VeldeVo.ZL.Entity.Enum;
-using VeldeVo.ZL.PMZL.CommonView;
+using VeldeVo.ZL.GARTEREL.CommonView;
 using System;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;
 
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     public class ExportPDFProgressViewModel : ViewModelBase
     {

@@ -1,6 +1,6 @@
 using GalaSoft.MvvmLight.Messaging;
 
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     /// <summary>
     /// Implementers attach and detach their messenger subscriptions through these two calls.

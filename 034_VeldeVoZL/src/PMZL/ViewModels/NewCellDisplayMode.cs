@@ -1,4 +1,4 @@
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     /// <summary>
     /// Zero means no new cell is shown, the other values pick the display.

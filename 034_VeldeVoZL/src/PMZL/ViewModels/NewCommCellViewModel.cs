@@ -12,16 +12,16 @@ using VeldeVo.ZL.Bussiness;
 using VeldeVo.ZL.Core;
 using VeldeVo.ZL.Entity.Enum;
 using VeldeVo.ZL.Library.FileOperation;
-using VeldeVo.ZL.PMZL.Bussiness;
-using VeldeVo.ZL.PMZL.Controls.CommonControls.DXSplashScreen;
-using VeldeVo.ZL.PMZL.Views;
+using VeldeVo.ZL.GARTEREL.Bussiness;
+using VeldeVo.ZL.GARTEREL.Controls.CommonControls.DXSplashScreen;
+using VeldeVo.ZL.GARTEREL.Views;
 using VeldeVo.ZL.Service;
 using VeldeVo.ZL.Service.Configuration;
 using VeldeVo.ZL.Service.Resource.StringResources;
 using VeldeVo.ZL.Service.Services;
 using VeldeVo.ZL.Service.TreeListOper;
 
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     /// <summary>
     /// Picks the cell selector template from a NewCellDisplayMode. Unknown modes and items that are

@@ -12,9 +12,9 @@ using VeldeVo.ZL.IModule;
 using VeldeVo.ZL.IModule.Model;
 using VeldeVo.ZL.Library.IO;
 using VeldeVo.ZL.Library.Math;
-using VeldeVo.ZL.PMZL.Bussiness;
-using VeldeVo.ZL.PMZL.Controls.CommonControls;
-using VeldeVo.ZL.PMZL.Models;
+using VeldeVo.ZL.GARTEREL.Bussiness;
+using VeldeVo.ZL.GARTEREL.Controls.CommonControls;
+using VeldeVo.ZL.GARTEREL.Models;
 using VeldeVo.ZL.Service;
 using System;
 using System.Collections.Generic;
@@ -24,7 +24,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     [POCOViewModel]
     // ReSharper disable once InconsistentNaming

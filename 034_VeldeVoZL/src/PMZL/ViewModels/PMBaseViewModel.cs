@@ -10,12 +10,12 @@ using VeldeVo.ZL.Bussiness;
 using VeldeVo.ZL.Core;
 using VeldeVo.ZL.Core.Manager;
 using VeldeVo.ZL.Library.Request;
-using VeldeVo.ZL.PMZL.Bussiness;
-using VeldeVo.ZL.PMZL.CommonView;
+using VeldeVo.ZL.GARTEREL.Bussiness;
+using VeldeVo.ZL.GARTEREL.CommonView;
 using VeldeVo.ZL.Authority;
 using VeldeVo.ZL.Entity.Entities.Object;
 using System.Windows.Controls.Primitives;
-using VeldeVo.ZL.PMZL.Views;
+using VeldeVo.ZL.GARTEREL.Views;
 using System.Windows.Threading;
 using VeldeVo.ZL.Library.Extenssion;
 using VeldeVo.ZL.Library.IO;
@@ -23,23 +23,23 @@ using VeldeVo.ZL.Service.TreeListOper;
 using VeldeVo.ZL.Service;
 using VeldeVo.ZL.Service.Configuration;
 using VeldeVo.ZL.Entity.Enum;
-using VeldeVo.ZL.PMZL.Bussiness.Service;
-using VeldeVo.ZL.PMZL.Bussiness.Service.UploadService;
+using VeldeVo.ZL.GARTEREL.Bussiness.Service;
+using VeldeVo.ZL.GARTEREL.Bussiness.Service.UploadService;
 using VeldeVo.ZL.Bussiness.PrintDocument;
 using System.Windows;
 using VeldeVo.ZL.Bussiness.TempTools;
 using VeldeVo.SecDev.Cache;
-using VeldeVo.ZL.PMZL.Bussiness.Service.TemplateOperate;
+using VeldeVo.ZL.GARTEREL.Bussiness.Service.TemplateOperate;
 using DevExpress.Xpf.Core;
 using System.Windows.Interop;
-using VeldeVo.ZL.PMZL.Bussiness.Service.BaseService;
-using VeldeVo.ZL.PMZL.Bussiness.Service.Base.TempParamReplace;
+using VeldeVo.ZL.GARTEREL.Bussiness.Service.BaseService;
+using VeldeVo.ZL.GARTEREL.Bussiness.Service.Base.TempParamReplace;
 using VeldeVo.ZL.IModule.SDK.Model;
 using VeldeVo.ZL.CloudService.Services;
 using VeldeVo.ZL.DBSqlite.DbHelper;
 using VeldeVo.ZL.Library;
 
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     /// <summary>
     /// Shared base for screen models: login and network checks, the local template file list, and

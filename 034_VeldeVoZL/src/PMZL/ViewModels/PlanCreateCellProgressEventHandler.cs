@@ -1,5 +1,5 @@
 using System;
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     /// <summary>
     /// Reports progress while cells are being created for a plan.

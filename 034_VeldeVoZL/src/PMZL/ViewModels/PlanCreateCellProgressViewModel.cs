@@ -1,4 +1,4 @@
-using VeldeVo.ZL.PMZL.Views;
+using VeldeVo.ZL.GARTEREL.Views;
 using VeldeVo.ZL.Service.TreeListOper;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
@@ -9,7 +9,7 @@ using System.Threading;
 using System.Windows.Input;
 using VeldeVo.ZL.Library.CommonParam;
 
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     /// <summary>
     /// 给后面绑定的参数

@@ -8,7 +8,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     /// <summary>
     /// 打印页面设置

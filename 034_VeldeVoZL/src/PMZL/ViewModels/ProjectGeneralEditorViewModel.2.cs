@@ -5,7 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using VeldeVo.ZL.PMZL.Bussiness;
+using VeldeVo.ZL.GARTEREL.Bussiness;
 using VeldeVo.ZL.Bussiness;
 using VeldeVo.ZL.Entity.Entities.Project;
 using AutoMapper;
@@ -19,7 +19,7 @@ using VeldeVo.ZL.Entity.Entities.System;
 using VeldeVo.ZL.Service;
 using VeldeVo.ZL.Core.Log;
 
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     public partial class ProjectGeneralEditorViewModel : ViewModelBase
     {

@@ -1,4 +1,4 @@
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     using System;
     using System.Collections.Generic;
@@ -12,7 +12,7 @@ namespace VeldeVo.ZL.PMZL.ViewModels
     using Entity.Models;
     using GalaSoft.MvvmLight;
     using VeldeVo.ZL.Bussiness;
-    using VeldeVo.ZL.PMZL.Bussiness;
+    using VeldeVo.ZL.GARTEREL.Bussiness;
 
     public partial class ProjectGeneralEditorViewModel : ViewModelBase
     {

@@ -11,22 +11,22 @@ using VeldeVo.ZL.Common.Const;
 using VeldeVo.ZL.Entity.Enum;
 using VeldeVo.ZL.Entity.Models;
 using VeldeVo.ZL.Entity.Models.Xml;
-using VeldeVo.ZL.PMZL.AppConst;
-using VeldeVo.ZL.PMZL.Controls.Controls;
-using VeldeVo.ZL.PMZL.Models;
-using VeldeVo.ZL.PMZL.ProjectManag;
-using VeldeVo.ZL.PMZL.Provider;
-using VeldeVo.ZL.PMZL.Service;
+using VeldeVo.ZL.GARTEREL.AppConst;
+using VeldeVo.ZL.GARTEREL.Controls.Controls;
+using VeldeVo.ZL.GARTEREL.Models;
+using VeldeVo.ZL.GARTEREL.ProjectManag;
+using VeldeVo.ZL.GARTEREL.Provider;
+using VeldeVo.ZL.GARTEREL.Service;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
-using VeldeVo.ZL.PMZL.Controls;
-using VeldeVo.ZL.PMZL.Resources.Language;
+using VeldeVo.ZL.GARTEREL.Controls;
+using VeldeVo.ZL.GARTEREL.Resources.Language;
 using VeldeVo.ZL.CloudService.Common;
 
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     public partial class ProjectGeneralEditorViewModel : ViewModelBase
     {

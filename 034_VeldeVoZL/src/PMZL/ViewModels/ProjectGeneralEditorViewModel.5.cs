@@ -13,14 +13,14 @@ using VeldeVo.ZL.Entity.Enum;
 using VeldeVo.ZL.Entity.Models;
 using VeldeVo.ZL.Entity.Models.Xml;
 using VeldeVo.ZL.Library.StringLib;
-using VeldeVo.ZL.PMZL.Common;
+using VeldeVo.ZL.GARTEREL.Common;
 using VeldeVo.ZL.Service;
-using VeldeVo.ZL.PMZL.Messager;
-using VeldeVo.ZL.PMZL.Pack;
+using VeldeVo.ZL.GARTEREL.Messager;
+using VeldeVo.ZL.GARTEREL.Pack;
 using VeldeVo.ZL.Library.Encryption;
 using VeldeVo.ZL.Library.XML;
 
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     /// <summary>
     /// 项目总体编辑实体

@@ -23,10 +23,10 @@ using VeldeVo.ZL.Library.XML;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Printing.MvvmHelpers;
 using DevExpress.Xpf.Printing.Native;
-using VeldeVo.ZL.PMZL.Document;
+using VeldeVo.ZL.GARTEREL.Document;
 using STD_PM.PM_Global;
 
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     /// <summary>
     /// 工程常规信息编辑中的ViewModel

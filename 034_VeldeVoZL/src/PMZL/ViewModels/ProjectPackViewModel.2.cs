@@ -17,10 +17,10 @@ using VeldeVo.ZL.Entity.Entities.Project;
 using VeldeVo.ZL.Entity.Entities.Template;
 using VeldeVo.ZL.Entity.Enum;
 using VeldeVo.ZL.Pdf.Pro;
-using VeldeVo.ZL.PMZL.Bussiness;
-using VeldeVo.ZL.PMZL.Document.Enum;
-using VeldeVo.ZL.PMZL.Document.Word;
-using VeldeVo.ZL.PMZL.Views;
+using VeldeVo.ZL.GARTEREL.Bussiness;
+using VeldeVo.ZL.GARTEREL.Document.Enum;
+using VeldeVo.ZL.GARTEREL.Document.Word;
+using VeldeVo.ZL.GARTEREL.Views;
 using VeldeVo.ZL.Service.AttachDocOper;
 using VeldeVo.ZL.Service.TreeListOper;
 using PMZL.Tool;
@@ -31,7 +31,7 @@ using VeldeVo.ZL.Entity.Models;
 using Constant = VeldeVo.ZL.Entity.Constant.Constant;
 using VeldeVo.ZL.Bussiness.PdfPage;
 
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
    public partial class ProjectPackViewModel : PMBaseViewModel,IMessageRegistor, IObserver<PackAuthorityMan>
     {

@@ -6,13 +6,13 @@ using System.Windows;
 using VeldeVo.ZL.Import.Pack.Pack;
 using GalaSoft.MvvmLight.Command;
 using DevExpress.Xpf.Grid;
-using VeldeVo.ZL.PMZL.Pack;
+using VeldeVo.ZL.GARTEREL.Pack;
 using DevExpress.Xpf.Grid.TreeList;
 using System.Windows.Input;
 using VeldeVo.ZL.Bussiness.Message;
 using VeldeVo.ZL.Entity.Entities.Project;
 using VeldeVo.ZL.Service;
-using VeldeVo.ZL.PMZL.Bussiness;
+using VeldeVo.ZL.GARTEREL.Bussiness;
 using VeldeVo.ZL.Core.Log;
 using GalaSoft.MvvmLight.Messaging;
 using VeldeVo.ZL.Entity.Constant;
@@ -21,15 +21,15 @@ using VeldeVo.ZL.Library.Control;
 using VeldeVo.ZL.Entity.Models;
 using VeldeVo.ZL.Service.TreeListOper;
 using System.Threading.Tasks;
-using VeldeVo.ZL.PMZL.Models;
+using VeldeVo.ZL.GARTEREL.Models;
 using DevExpress.Xpf.Grid.Printing;
 using VeldeVo.ZL.Core;
 using VeldeVo.ZL.Bussiness;
-using VeldeVo.ZL.PMZL.Document.Control;
+using VeldeVo.ZL.GARTEREL.Document.Control;
 using VeldeVo.ZL.IModule.SDK.Model;
 using VeldeVo.ZL.Import.Pack;
 using VeldeVo.ZL.Library.IO;
-using VeldeVo.ZL.PMZL.Views;
+using VeldeVo.ZL.GARTEREL.Views;
 using VeldeVo.ZL.Bussiness.Message.Project;
 
 using System.IO;
@@ -39,12 +39,12 @@ using VeldeVo.ZL.Authority;
 using System.Windows.Media.Imaging;
 using DevExpress.Xpf.Grid.TreeList.Native;
 using System.Windows.Media;
-using VeldeVo.ZL.PMZL.Bussiness.Controller;
+using VeldeVo.ZL.GARTEREL.Bussiness.Controller;
 using System.Windows.Controls.Primitives;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Bars;
 
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     /// <summary>
     /// 项目包视图模型类

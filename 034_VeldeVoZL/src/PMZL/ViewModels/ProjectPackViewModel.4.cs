@@ -4,11 +4,11 @@ using VeldeVo.ZL.Authority;
 using VeldeVo.ZL.Bussiness;
 using VeldeVo.ZL.Bussiness.Message;
 using VeldeVo.ZL.Library.IO;
-using VeldeVo.ZL.PMZL.Bussiness;
-using VeldeVo.ZL.PMZL.Views;
+using VeldeVo.ZL.GARTEREL.Bussiness;
+using VeldeVo.ZL.GARTEREL.Views;
 using VeldeVo.ZL.Service.TreeListOper;
 
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     /// <summary>
     /// 方案包视图模型

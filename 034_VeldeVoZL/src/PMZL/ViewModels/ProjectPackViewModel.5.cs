@@ -24,11 +24,11 @@ using VeldeVo.ZL.Entity.Models.Xml;
 using VeldeVo.ZL.Library.IO;
 using VeldeVo.ZL.Library.Windows.Controller;
 using VeldeVo.ZL.Pack;
-using VeldeVo.ZL.PMZL.Bussiness;
-using VeldeVo.ZL.PMZL.Controls;
-using VeldeVo.ZL.PMZL.Controls.CommonControls;
-using VeldeVo.ZL.PMZL.Controls.Controls;
-using VeldeVo.ZL.PMZL.Views;
+using VeldeVo.ZL.GARTEREL.Bussiness;
+using VeldeVo.ZL.GARTEREL.Controls;
+using VeldeVo.ZL.GARTEREL.Controls.CommonControls;
+using VeldeVo.ZL.GARTEREL.Controls.Controls;
+using VeldeVo.ZL.GARTEREL.Views;
 using VeldeVo.ZL.Service;
 using VeldeVo.ZL.Service.Document;
 using VeldeVo.ZL.Service.FilePackInfo;
@@ -52,7 +52,7 @@ using VeldeVo.ZL.Library.Windows.Controls;
 using System.Threading;
 using VeldeVo.ZL.Cell.Entity.Cell;
 using VeldeVo.ZL.Core.FPContrastInfo;
-using VeldeVo.ZL.PMZL.Controls.Controls.FPContrastView;
+using VeldeVo.ZL.GARTEREL.Controls.Controls.FPContrastView;
 using System.Diagnostics;
 using GalaSoft.MvvmLight.Ioc;
 using VeldeVo.ZL.Entity.ZLProject;
@@ -63,9 +63,9 @@ using System.Windows.Media.TextFormatting;
 using VeldeVo.ZL.Service.BuildStruct;
 using VeldeVo.ZL.CloudService.Manager;
 using AutoMapper;
-using VeldeVo.ZL.PMZL.LINQMapping;
+using VeldeVo.ZL.GARTEREL.LINQMapping;
 
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     /// <summary>
     /// 工程包管理ViewModel

@@ -16,12 +16,12 @@ using VeldeVo.ZL.Entity.Enum;
 using VeldeVo.ZL.Entity.Models;
 using VeldeVo.ZL.Entity.Models.Xml;
 using VeldeVo.ZL.IModule.SDK.Model;
-using VeldeVo.ZL.PMZL.Bussiness;
-using VeldeVo.ZL.PMZL.Controls.AuthorisedControls;
-using VeldeVo.ZL.PMZL.Views;
+using VeldeVo.ZL.GARTEREL.Bussiness;
+using VeldeVo.ZL.GARTEREL.Controls.AuthorisedControls;
+using VeldeVo.ZL.GARTEREL.Views;
 using MessageTokens = VeldeVo.ZL.Entity.Constant.Constant.MessageTokens;
 
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     public partial class ProjectPackViewModel : PMBaseViewModel, IMessageRegistor, VeldeVo.ZL.Core.Observable.IObserver<PackAuthorityMan>
     {

@@ -27,22 +27,22 @@ using VeldeVo.ZL.Library.Log;
 using VeldeVo.ZL.Library.CommonParam;
 using VeldeVo.ZL.Library.ViewModel;
 using VeldeVo.ZL.Library.IO;
-using VeldeVo.ZL.PMZL.Form;
-using VeldeVo.ZL.PMZL.Library;
-using VeldeVo.ZL.PMZL.Library.DelayedLoad;
-using VeldeVo.ZL.PMZL.Library.MessageUtility;
-using VeldeVo.ZL.PMZL.Library.ParameterUtilities;
-using VeldeVo.ZL.PMZL.Models;
-using VeldeVo.ZL.PMZL.Pack;
-using VeldeVo.ZL.PMZL.Pack.ConfigOper;
-using VeldeVo.ZL.PMZL.Service;
+using VeldeVo.ZL.GARTEREL.Form;
+using VeldeVo.ZL.GARTEREL.Library;
+using VeldeVo.ZL.GARTEREL.Library.DelayedLoad;
+using VeldeVo.ZL.GARTEREL.Library.MessageUtility;
+using VeldeVo.ZL.GARTEREL.Library.ParameterUtilities;
+using VeldeVo.ZL.GARTEREL.Models;
+using VeldeVo.ZL.GARTEREL.Pack;
+using VeldeVo.ZL.GARTEREL.Pack.ConfigOper;
+using VeldeVo.ZL.GARTEREL.Service;
 using VeldeVo.ZL.Service.FileDirOper;
 using VeldeVo.ZL.Service.TreeListOper;
 using VeldeVo.ZL.Win32;
-using VeldeVo.ZL.PMZL.WindowsManage;
+using VeldeVo.ZL.GARTEREL.WindowsManage;
 using TreeNode = VeldeVo.ZL.Service.TreeListOper.TreeNode;
 
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     /// <summary>
     /// 项目ViewModel。

@@ -9,7 +9,7 @@ using System.IO;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Messaging;
 using VeldeVo.ZL.Entity.Entities.Project;
-using VeldeVo.ZL.PMZL.Pack;
+using VeldeVo.ZL.GARTEREL.Pack;
 using VeldeVo.ZL.Service;
 using VeldeVo.ZL.Service.TreeListOper;
 using VeldeVo.ZL.Service.Configuration.UserConfigService;
@@ -20,7 +20,7 @@ using DevExpress.Xpf.Grid;
 using VeldeVo.ZL.Cell.OperateObj;
 using AutoMapper;
 using VeldeVo.ZL.Bussiness.CellNodeBuilder;
-using VeldeVo.ZL.PMZL.Pack.ConfigOper;
+using VeldeVo.ZL.GARTEREL.Pack.ConfigOper;
 using VeldeVo.ZL.Entity.ToolsEntities;
 using VeldeVo.ZL.Bussiness.Message;
 using VeldeVo.ZL.IModule;
@@ -30,20 +30,20 @@ using VeldeVo.ZL.Entity.Entities.System;
 using VeldeVo.ZL.Bussiness.ConfigOper;
 using VeldeVo.ZL.Bussiness.TreeListBestFit;
 using VeldeVo.ZL.Bussiness.PrintDocument;
-using VeldeVo.ZL.PMZL.Bussiness;
-using VeldeVo.ZL.PMZL.Views;
+using VeldeVo.ZL.GARTEREL.Bussiness;
+using VeldeVo.ZL.GARTEREL.Views;
 using VeldeVo.ZL.Entity.Enum;
-using VeldeVo.ZL.PMZL.Controls.CommonControls;
+using VeldeVo.ZL.GARTEREL.Controls.CommonControls;
 using VeldeVo.ZL.Bussiness.CellSummary;
 using VeldeVo.ZL.Entity.Entities.Template;
 using VeldeVo.ZL.Library.IO;
 using VeldeVo.ZL.Library.CommonParam;
 using VeldeVo.ZL.Bussiness.PDFCreator;
 using VeldeVo.ZL.Objects.Convert;
-using VeldeVo.ZL.PMZL.Bussiness.MatrixHint;
+using VeldeVo.ZL.GARTEREL.Bussiness.MatrixHint;
 using System.Text.RegularExpressions;
 
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     public class ProjectRightKeyViewModel : PMBaseViewModel, IMessageRegistor
     {

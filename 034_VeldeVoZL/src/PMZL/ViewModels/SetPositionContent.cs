@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     /// <summary>
     /// Receives the list of strings to place at the current position.

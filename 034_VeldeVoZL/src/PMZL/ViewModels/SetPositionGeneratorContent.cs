@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     /// <summary>
     /// Same shape as SetPositionContent, used for generator-produced position content.

@@ -10,7 +10,7 @@ using VeldeVo.ZL.DBSqlite.DbContexts.Project;
 using VeldeVo.ZL.Entity.Enum;
 using GalaSoft.MvvmLight.Messaging;
 
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     /// <summary>
     /// 汇总按钮ViewModel

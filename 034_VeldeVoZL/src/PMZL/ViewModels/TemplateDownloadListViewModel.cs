@@ -1,4 +1,4 @@
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     using System;
     using System.Collections.Generic;
@@ -9,9 +9,9 @@ namespace VeldeVo.ZL.PMZL.ViewModels
     using VeldeVo.ZL.Entity.Models;
     using VeldeVo.ZL.Bussiness;
     using VeldeVo.ZL.Bussiness.CloudTemplate;
-    using VeldeVo.ZL.PMZL.Bussiness;
+    using VeldeVo.ZL.GARTEREL.Bussiness;
     using System.Threading.Tasks;
-    using VeldeVo.ZL.PMZL.Controls.CommonControls;
+    using VeldeVo.ZL.GARTEREL.Controls.CommonControls;
     using DevExpress.Mvvm;
     using DevExpress.Mvvm.DataAnnotations;
     using DevExpress.Mvvm.POCO;

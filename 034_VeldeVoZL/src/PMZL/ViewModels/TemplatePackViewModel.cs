@@ -21,14 +21,14 @@ using VeldeVo.ZL.Entity.Constant;
 using VeldeVo.ZL.Entity.Entities.Project;
 using VeldeVo.ZL.Entity.Enum;
 using VeldeVo.ZL.Entity.Models;
-using VeldeVo.ZL.PMZL.Bussiness;
-using VeldeVo.ZL.PMZL.Controls.CommonControls;
-using VeldeVo.ZL.PMZL.Pack.TreeListOper;
-using VeldeVo.ZL.PMZL.Views;
+using VeldeVo.ZL.GARTEREL.Bussiness;
+using VeldeVo.ZL.GARTEREL.Controls.CommonControls;
+using VeldeVo.ZL.GARTEREL.Pack.TreeListOper;
+using VeldeVo.ZL.GARTEREL.Views;
 using VeldeVo.ZL.Service.TreeListOper;
-using VeldeVo.ZL.PMZL.Code;
+using VeldeVo.ZL.GARTEREL.Code;
 
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     public class TemplatePackViewModel : PMBaseViewModel, IMessageRegistor
     {

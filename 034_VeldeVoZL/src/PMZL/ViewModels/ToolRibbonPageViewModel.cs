@@ -8,10 +8,10 @@ using VeldeVo.ZL.Core;
 using VeldeVo.ZL.Entity.Constant;
 using VeldeVo.ZL.Entity.Enum;
 using VeldeVo.ZL.IModule.SDK.Model;
-using VeldeVo.ZL.PMZL.Bussiness;
-using VeldeVo.ZL.PMZL.Views;
+using VeldeVo.ZL.GARTEREL.Bussiness;
+using VeldeVo.ZL.GARTEREL.Views;
 
-namespace VeldeVo.ZL.PMZL.ViewModels
+namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     /// <summary>
     /// 描述：Ribbon工具页

@@ -1,12 +1,12 @@
 using System;
 using System.Windows;
 using DevExpress.Xpf.Editors;
-using VeldeVo.ZL.PMZL.Controls;
-using VeldeVo.ZL.PMZL.ViewModels;
+using VeldeVo.ZL.GARTEREL.Controls;
+using VeldeVo.ZL.GARTEREL.ViewModels;
 using VeldeVo.ZL.Service;
 using System.ComponentModel;
 
-namespace VeldeVo.ZL.PMZL.Views
+namespace VeldeVo.ZL.GARTEREL.Views
 {
     public partial class NewCommCellView : BaseWindow
     {

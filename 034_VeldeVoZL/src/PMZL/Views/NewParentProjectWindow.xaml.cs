@@ -6,10 +6,10 @@ using VeldeVo.ZL.Bussiness;
 using VeldeVo.ZL.Entity.Enum;
 using VeldeVo.ZL.Entity.Models;
 using DevExpress.Xpf.Editors;
-using VeldeVo.ZL.PMZL.Controls;
-using VeldeVo.ZL.PMZL.ViewModels;
+using VeldeVo.ZL.GARTEREL.Controls;
+using VeldeVo.ZL.GARTEREL.ViewModels;
 
-namespace VeldeVo.ZL.PMZL.Views
+namespace VeldeVo.ZL.GARTEREL.Views
 {
     public partial class NewParentProjectWindow : BaseWindow
     {

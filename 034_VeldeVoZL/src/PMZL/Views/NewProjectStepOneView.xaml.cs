@@ -1,7 +1,7 @@
-using VeldeVo.ZL.PMZL.Controls;
-using VeldeVo.ZL.PMZL.ViewModels;
+using VeldeVo.ZL.GARTEREL.Controls;
+using VeldeVo.ZL.GARTEREL.ViewModels;
 
-namespace VeldeVo.ZL.PMZL.Views
+namespace VeldeVo.ZL.GARTEREL.Views
 {
     public partial class NewProjectStepOneView : BaseWindow
     {

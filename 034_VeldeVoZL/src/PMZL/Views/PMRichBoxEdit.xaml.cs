@@ -12,7 +12,7 @@ using DevExpress.Xpf.Editors.Settings;
 using DevExpress.Xpf.LayoutControl;
 using System.Windows.Markup;
 
-namespace VeldeVo.ZL.PMZL.Views
+namespace VeldeVo.ZL.GARTEREL.Views
 {
     /// <summary>
     /// PMRichBoxEdit.xaml 的交互逻辑

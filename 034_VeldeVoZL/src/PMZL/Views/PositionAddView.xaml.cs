@@ -1,8 +1,8 @@
-using VeldeVo.ZL.PMZL.Controls;
+using VeldeVo.ZL.GARTEREL.Controls;
 using System.Windows;
 using System.Windows.Controls;
 
-namespace VeldeVo.ZL.PMZL.Views
+namespace VeldeVo.ZL.GARTEREL.Views
 {
     /// <summary>
     /// PositionAddView.xaml 的交互逻辑

@@ -1,9 +1,9 @@
-using VeldeVo.ZL.PMZL.Controls;
-using VeldeVo.ZL.PMZL.ViewModels;
+using VeldeVo.ZL.GARTEREL.Controls;
+using VeldeVo.ZL.GARTEREL.ViewModels;
 using VeldeVo.ZL.Entity.Models;
 using VeldeVo.ZL.Cell.WinCell.Base;
 
-namespace VeldeVo.ZL.PMZL.Views
+namespace VeldeVo.ZL.GARTEREL.Views
 {
     /// <summary>
     /// PrintSetView.xaml 的交互逻辑

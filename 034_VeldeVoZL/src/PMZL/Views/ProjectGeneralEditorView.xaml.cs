@@ -7,11 +7,11 @@ using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
 using VeldeVo.ZL.Entity.Enum;
 using VeldeVo.ZL.Entity.Help;
-using VeldeVo.ZL.PMZL.Bussiness;
-using VeldeVo.ZL.PMZL.Controls;
-using VeldeVo.ZL.PMZL.Controls.CommonControls;
+using VeldeVo.ZL.GARTEREL.Bussiness;
+using VeldeVo.ZL.GARTEREL.Controls;
+using VeldeVo.ZL.GARTEREL.Controls.CommonControls;
 
-namespace VeldeVo.ZL.PMZL.Views
+namespace VeldeVo.ZL.GARTEREL.Views
 {
     /// <summary>
     /// ProjectGeneralEditorView.xaml 的交互逻辑

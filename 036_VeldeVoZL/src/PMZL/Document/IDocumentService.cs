@@ -6,7 +6,7 @@ using VeldeVo.ZL.Cell.WinCell.Base;
 
 #endregion
 
-namespace VeldeVo.ZL.PMZL.Document
+namespace VeldeVo.ZL.GARTEREL.Document
 {
     /// <summary>
     /// 文档服务接口

@@ -5,7 +5,7 @@ using System.IO;
 
 #endregion
 
-namespace VeldeVo.ZL.PMZL.Document
+namespace VeldeVo.ZL.GARTEREL.Document
 {
     /// <summary>
     /// 文件浏览接口

@@ -1,4 +1,4 @@
-namespace VeldeVo.ZL.PMZL.Document
+namespace VeldeVo.ZL.GARTEREL.Document
 {
     using System;
     using System.ComponentModel;

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 
-namespace VeldeVo.ZL.PMZL.Pack
+namespace VeldeVo.ZL.GARTEREL.Pack
 {
     /// <summary>
     /// 操作单元格

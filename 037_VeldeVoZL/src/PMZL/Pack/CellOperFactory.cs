@@ -4,10 +4,10 @@ using VeldeVo.ZL.Cell.WinCell.Base;
 using VeldeVo.ZL.Core.AOP;
 using VeldeVo.ZL.Core.Log;
 using VeldeVo.ZL.Library;
-using VeldeVo.ZL.PMZL.Pack;
+using VeldeVo.ZL.GARTEREL.Pack;
 using VeldeVo.ZL.Service;
 
-namespace VeldeVo.ZL.PMZL.Pack
+namespace VeldeVo.ZL.GARTEREL.Pack
 {
 	public class CellOperFactory
 	{

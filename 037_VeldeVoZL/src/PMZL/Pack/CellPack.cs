@@ -9,7 +9,7 @@ using VeldeVo.ZL.Library.IO;
 using VeldeVo.ZL.Library.Math;
 using VeldeVo.ZL.Service;
 
-namespace VeldeVo.ZL.PMZL.Pack
+namespace VeldeVo.ZL.GARTEREL.Pack
 {
 	internal static class PackEncrypt
 	{

@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 
 using VeldeVo.ZL.Service;
 
-namespace VeldeVo.ZL.PMZL.Pack
+namespace VeldeVo.ZL.GARTEREL.Pack
 {
 	public class ProjectOper : ZL.Service.ProjectOper
 	{

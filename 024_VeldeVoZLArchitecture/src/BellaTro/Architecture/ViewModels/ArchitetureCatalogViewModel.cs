@@ -3,39 +3,39 @@ using System.Collections.Generic;
 using System.Linq;
 using GalaSoft.MvvmLight;
 using System.Windows;
-using BellaTro.Entity.Constant;
-using BellaTro.Architecture.Model;
+using VeldeVo.ZL.Entity.Constant;
+using VeldeVo.ZL.Architecture.Model;
 using GalaSoft.MvvmLight.Messaging;
-using BellaTro.Library;
-using BellaTro.Library.CommonParam;
-using BellaTro.Library.CommonParam.TemplateTagFormat;
-using BellaTro.Objects.Convert;
-using BellaTro.Library.CommonEnums;
-using BellaTro.Entity.Entities.Project;
-using BellaTro.Entity.Entities.Template;
-using BellaTro.Objects;
-using BellaTro.Service;
-using BellaTro.Entity.EntityFrameworkBase.Repository;
-using BellaTro.Service.Language;
-using BellaTro.DbUtility;
-using BellaTro.Service.Project;
-using BellaTro.Core;
-using BellaTro.Architecture.Views;
-using BellaTro.Service.Template;
-using BellaTro.Entity.Entities.Logic.Base;
-using BellaTro.Entity.EntityFrameworkBase.Entity;
+using VeldeVo.ZL.Library;
+using VeldeVo.ZL.Library.CommonParam;
+using VeldeVo.ZL.Library.CommonParam.TemplateTagFormat;
+using VeldeVo.ZL.Objects.Convert;
+using VeldeVo.ZL.Library.CommonEnums;
+using VeldeVo.ZL.Entity.Entities.Project;
+using VeldeVo.ZL.Entity.Entities.Template;
+using VeldeVo.ZL.Objects;
+using VeldeVo.ZL.Service;
+using VeldeVo.ZL.Entity.EntityFrameworkBase.Repository;
+using VeldeVo.ZL.Service.Language;
+using VeldeVo.ZL.DbUtility;
+using VeldeVo.ZL.Service.Project;
+using VeldeVo.ZL.Core;
+using VeldeVo.ZL.Architecture.Views;
+using VeldeVo.ZL.Service.Template;
+using VeldeVo.ZL.Entity.Entities.Logic.Base;
+using VeldeVo.ZL.Entity.EntityFrameworkBase.Entity;
 using DevExpress.Xpf.Printing;
 using DevExpress.XtraPrinting;
-using BellaTro.DBSqlite.DbContexts;
-using BellaTro.SelfLogicService.Enum.Interactive;
-using BellaTro.Entity.Entities.Logic.Interactive;
-using BellaTro.PMZL.Controls.CommonControls.DXSplashScreen;
+using VeldeVo.ZL.DBSqlite.DbContexts;
+using VeldeVo.ZL.SelfLogicService.Enum.Interactive;
+using VeldeVo.ZL.Entity.Entities.Logic.Interactive;
+using VeldeVo.ZL.GARTEREL.Controls.CommonControls.DXSplashScreen;
 using DevExpress.Xpf.Core;
-using BellaTro.Entity.Entity.Logic.Interactive;
-using BellaTro.Service.Project.BuildAttachment;
-using BellaTro.PMZL.Controls.CommonControls.NotiService;
+using VeldeVo.ZL.Entity.Entity.Logic.Interactive;
+using VeldeVo.ZL.Service.Project.BuildAttachment;
+using VeldeVo.ZL.GARTEREL.Controls.CommonControls.NotiService;
 
-namespace BellaTro.Architecture.ViewModels
+namespace VeldeVo.ZL.Architecture.ViewModels
 {
     public partial class ArchitetureCatalogViewModel : ViewModelBase
     {
@@ -57,7 +57,7 @@ namespace BellaTro.Architecture.ViewModels
             {
                 var ExcludeSameIsCheck = SectionClassify.ViewModel.ExcludeSameIsCheck;
                 var CreatedPSAuditIsCheck = SectionClassify.ViewModel.CreatedPSAuditIsCheck;
-                BellaTro.Architecture.Model.SubentryCollectSelectDto model = SectionClassify.ViewModel.CurSelectSection;
+                VeldeVo.ZL.Architecture.Model.SubentryCollectSelectDto model = SectionClassify.ViewModel.CurSelectSection;
                 if (model != null)
                 {
                     //为了避免打开其他的视图，这里将当前的模块隐藏并且调用打开界面

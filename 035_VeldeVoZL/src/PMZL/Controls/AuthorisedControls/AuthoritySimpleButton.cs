@@ -2,7 +2,7 @@ using System.Windows;
 using DevExpress.Xpf.Core;
 using VeldeVo.ZL.Authority;
 
-namespace VeldeVo.ZL.PMZL.Controls.AuthorisedControls
+namespace VeldeVo.ZL.GARTEREL.Controls.AuthorisedControls
 {
     /// <summary>
     /// WPF button that carries a permission node and collapses itself when Allow is set to false.

@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 using VeldeVo.ZL.Authority;
 
-namespace VeldeVo.ZL.PMZL.Controls.AuthorisedControls
+namespace VeldeVo.ZL.GARTEREL.Controls.AuthorisedControls
 {
     /// <summary>
     /// Windows Forms counterpart of the permission controls. Its values live in plain fields rather

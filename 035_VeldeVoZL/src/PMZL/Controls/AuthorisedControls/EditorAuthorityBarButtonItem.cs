@@ -1,6 +1,6 @@
 using VeldeVo.ZL.Authority;
 
-namespace VeldeVo.ZL.PMZL.Controls.AuthorisedControls
+namespace VeldeVo.ZL.GARTEREL.Controls.AuthorisedControls
 {
     /// <summary>
     /// Editing rights toggle IsEnabled. Visibility is still governed only by Allow.

@@ -1,6 +1,6 @@
 using VeldeVo.ZL.Authority;
 
-namespace VeldeVo.ZL.PMZL.Controls.AuthorisedControls
+namespace VeldeVo.ZL.GARTEREL.Controls.AuthorisedControls
 {
     /// <summary>
     /// Bar button that is enabled by lock state. Its visibility is still governed by Allow.

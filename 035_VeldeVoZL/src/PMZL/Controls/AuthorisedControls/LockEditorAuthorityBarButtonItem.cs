@@ -1,6 +1,6 @@
 using VeldeVo.ZL.Authority;
 
-namespace VeldeVo.ZL.PMZL.Controls.AuthorisedControls
+namespace VeldeVo.ZL.GARTEREL.Controls.AuthorisedControls
 {
     /// <summary>
     /// Enabled only when both editing rights and lock state allow it.

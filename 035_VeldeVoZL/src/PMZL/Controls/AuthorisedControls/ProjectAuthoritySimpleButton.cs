@@ -1,6 +1,6 @@
 using VeldeVo.ZL.Authority;
 
-namespace VeldeVo.ZL.PMZL.Controls.AuthorisedControls
+namespace VeldeVo.ZL.GARTEREL.Controls.AuthorisedControls
 {
     /// <summary>
     /// Project availability enables or disables the button. Allow still controls whether it is

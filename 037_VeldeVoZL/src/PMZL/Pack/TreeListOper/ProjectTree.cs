@@ -3,7 +3,7 @@ using System.Linq;
 using DevExpress.Xpf.Grid;
 using VeldeVo.ZL.Service.TreeListOper;
 
-namespace VeldeVo.ZL.PMZL.Pack.TreeListOper
+namespace VeldeVo.ZL.GARTEREL.Pack.TreeListOper
 {
     /// <summary>
     /// Wraps a DevExpress TreeListControl and keeps each node's expand button in step with the

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using VeldeVo.SecDev.Cache;
 using VeldeVo.ZL.Entity.Entities.Template;
 
-namespace VeldeVo.ZL.PMZL.Pack.TreeListOper
+namespace VeldeVo.ZL.GARTEREL.Pack.TreeListOper
 {
     /// <summary>
     /// Process-wide cache of template formula arrays, keyed by package id.
