@@ -112,7 +112,7 @@ namespace VeldeVo.ZL.Authority
                     var info = _authorityInfomations[packGuid];
                     if (info.Status == PackAuthorityStatus.PasUnknow)
                     {
-                        info.Status = LockManager.Instance.HasModulePrivilege(info.SoftId, info.ModuleId, info.AreaId) ? PackAuthorityStatus.PasHasModule : PackAuthorityStatus.PasHasnot;
+                        info.Status = LockManager.Instance.HasModulePrivilege(info.SoftId, info.ModuleId, info.AreaId) ? PackAuthorityStatus.PasHasModule : PackAuthorityStatus.PasNoModule;
                     }
                     result = info.Status == PackAuthorityStatus.PasHasModule ? 1 : 0;
                 }

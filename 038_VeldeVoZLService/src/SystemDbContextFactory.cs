@@ -1,5 +1,6 @@
 using System.Runtime.CompilerServices;
 using VeldeVo.ZL.DBSqlite.DbContexts.System;
+using VeldeVo.ZL.Entity.Constant;
 
 namespace VeldeVo.ZL.Service
 {
@@ -67,7 +68,11 @@ namespace VeldeVo.ZL.Service
     }
 
     /// <summary> 系统变量 </summary>
-    public static class Variable
+    /// <remarks>
+    /// Another version of two paths of Entity.Constant.Variable; named apart so that every caller of
+    /// Variable, in this assembly and beside it, reaches that fuller class.
+    /// </remarks>
+    public static class ServiceVariable
     {
         /// <summary>
         /// Both database files sit in the Config folder under the application path.

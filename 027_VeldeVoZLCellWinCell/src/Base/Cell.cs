@@ -2,19 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
-using VeldeVo.CellU;
 using VeldeVo.ZL.Cell.WinCell.Events;
-using VeldeVo.ZL.Constants;
-using VeldeVo.ZL.Entity.CommonModel;
-using VeldeVo.ZL.Entity.DataModel;
-using VeldeVo.ZL.Entity.Enums;
-using VeldeVo.ZL.Entity.Models;
-using VeldeVo.ZL.Entity.RegionSum;
-using PmCell;
-using VeldeVo.ZL.Library.ConstLib;
-using VeldeVo.ZL.Entity.CellMode;
-using VeldeVo.ZL.Library.Extended;
-using VeldeVo.ZL.Library.Log;
 
 namespace VeldeVo.ZL.Cell.WinCell.Base
 {

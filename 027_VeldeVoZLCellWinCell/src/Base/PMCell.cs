@@ -41,6 +41,10 @@ namespace VeldeVo.ZL.Cell.WinCell.Base
         private string mStrParam;
         private float mFontSize;
         private bool mFormatBrushDown;
+        /// <summary>
+        /// 原始记录表的工作表标签标记
+        /// </summary>
+        private const string _selectString = "原始记录";
 
         #endregion
 
@@ -57,7 +61,7 @@ namespace VeldeVo.ZL.Cell.WinCell.Base
         /// 初始化实例
         /// </summary>
         /// <param name="Parent">父控件</param>
-        public PMCell(Control Parent)
+        public PMCell(System.Windows.Forms.Control Parent)
         {
             CreatedAxPMCell(Parent);
         }
@@ -255,7 +259,7 @@ namespace VeldeVo.ZL.Cell.WinCell.Base
 
                 int dateStyle = this.mCell.GetCellDateStyle(e.col, e.row, this.mCell.GetCurSheet());
 
-                if ((dateStyle == (int)DateStyle.dsDate || dateStyle == (int)DateStyle.dsDateTime) && this.OnSetCellDate != null)
+                if ((dateStyle == (int)PMCellU.DateStyle.dsDate || dateStyle == (int)PMCellU.DateStyle.dsDateTime) && this.OnSetCellDate != null)
                 {
                     this.OnSetCellDate(this, new PmSetCellDateEventArgs(pos, dateStyle));
                 }
@@ -334,10 +338,10 @@ namespace VeldeVo.ZL.Cell.WinCell.Base
             CellSelectedState css = new CellSelectedState();
             int sheet = this.mCell.GetCurSheet();
             int fontStyle = this.mCell.GetCellFontStyle(iCol, iRow, sheet);
-            css.Bold = (fontStyle & (int)CellFontStyle.fsBold) == (int)CellFontStyle.fsBold;
-            css.Italic = (fontStyle & (int)CellFontStyle.fsItalic) == (int)CellFontStyle.fsItalic;
-            css.UnderLine = (fontStyle & (int)CellFontStyle.fsUnderline) == (int)CellFontStyle.fsUnderline;
-            css.Strikeout = (fontStyle & (int)CellFontStyle.fsStrikeout) == (int)CellFontStyle.fsStrikeout;
+            css.Bold = (fontStyle & (int)PMCellU.CellFontStyle.fsBold) == (int)PMCellU.CellFontStyle.fsBold;
+            css.Italic = (fontStyle & (int)PMCellU.CellFontStyle.fsItalic) == (int)PMCellU.CellFontStyle.fsItalic;
+            css.UnderLine = (fontStyle & (int)PMCellU.CellFontStyle.fsUnderline) == (int)PMCellU.CellFontStyle.fsUnderline;
+            css.Strikeout = (fontStyle & (int)PMCellU.CellFontStyle.fsStrikeout) == (int)PMCellU.CellFontStyle.fsStrikeout;
 
             //对齐方式
             int nKepAlignH = (int)CellAlign.adHLeft;
@@ -352,7 +356,7 @@ namespace VeldeVo.ZL.Cell.WinCell.Base
             css.AutoZoom = this.mCell.IsCellFontAutoZoom(iCol, iRow, sheet);
             css.Locked = this.mCell.GetCellInput(iCol, iRow, this.mCell.GetCurSheet()) == 5;
             int ds = this.mCell.GetCellDateStyle(iCol, iRow, this.mCell.GetCurSheet());
-            css.DataSet = this.mCell.GetCellNumType(iCol, iRow, this.mCell.GetCurSheet()) == 7 && (ds == (int)DateStyle.dsDate || ds == (int)DateStyle.dsDateTime);//判断单元格时间
+            css.DataSet = this.mCell.GetCellNumType(iCol, iRow, this.mCell.GetCurSheet()) == 7 && (ds == (int)PMCellU.DateStyle.dsDate || ds == (int)PMCellU.DateStyle.dsDateTime);//判断单元格时间
             //字体
             int iCurFont = this.mCell.GetCellFont(iCol, iRow, sheet);
             string strCurFontName = this.mCell.GetFontName(iCurFont);
@@ -636,10 +640,10 @@ namespace VeldeVo.ZL.Cell.WinCell.Base
             mCell.SetCellDateStyle(col, row, sheet, mIntParam);
             switch (mIntParam)
             {
-                case (int)DateStyle.dsDate:
+                case (int)PMCellU.DateStyle.dsDate:
                     mCell.SetCellString(col, row, sheet, @"&YYYY&-&MM&-&DD&");
                     break;
-                case (int)DateStyle.dsDateTime:
+                case (int)PMCellU.DateStyle.dsDateTime:
                     mCell.SetCellString(col, row, sheet, @"&YYYY&-&MM&-&DD&&hh&:&mm&:&ss&");
                     break;
                 default:
@@ -663,10 +667,10 @@ namespace VeldeVo.ZL.Cell.WinCell.Base
             mCell.SetCellDateStyle(col, row, sheet, mIntParam);
             switch (mIntParam)
             {
-                case (int)DateStyle.dsDate:
+                case (int)PMCellU.DateStyle.dsDate:
                     mCell.SetCellString(col, row, sheet, @"&YYYY&-&MM&-&DD&");
                     break;
-                case (int)DateStyle.dsDateTime:
+                case (int)PMCellU.DateStyle.dsDateTime:
                     mCell.SetCellString(col, row, sheet, @"&YYYY&-&MM&-&DD&&hh&:&mm&:&ss&");
                     break;
                 default:
@@ -1454,16 +1458,16 @@ namespace VeldeVo.ZL.Cell.WinCell.Base
             // the other style bits of the other cells are overwritten. The same holds for italic,
             // underline and strikeout.
             int curFontStyle = this.mCell.GetCellFontStyle(this.mCell.GetCurrentCol(), this.mCell.GetCurrentRow(), this.mCell.GetCurSheet());
-            bool originalValid = (curFontStyle & (int)CellFontStyle.fsBold) == (int)CellFontStyle.fsBold;
+            bool originalValid = (curFontStyle & (int)PMCellU.CellFontStyle.fsBold) == (int)PMCellU.CellFontStyle.fsBold;
             // The bold bit is added or removed by arithmetic, which is right only because the bit
             // is tested first.
             if (!bold & originalValid)
             {
-                mIntParam = curFontStyle - (int)CellFontStyle.fsBold;
+                mIntParam = curFontStyle - (int)PMCellU.CellFontStyle.fsBold;
             }
             else if (bold && !originalValid)
             {
-                mIntParam = curFontStyle + (int)CellFontStyle.fsBold;
+                mIntParam = curFontStyle + (int)PMCellU.CellFontStyle.fsBold;
             }
             else
             {
@@ -1481,14 +1485,14 @@ namespace VeldeVo.ZL.Cell.WinCell.Base
         public void SetCellFontItalic(bool italic)
         {
             int curFontStyle = this.mCell.GetCellFontStyle(this.mCell.GetCurrentCol(), this.mCell.GetCurrentRow(), this.mCell.GetCurSheet());
-            bool originalValid = (curFontStyle & (int)CellFontStyle.fsItalic) == (int)CellFontStyle.fsItalic;
+            bool originalValid = (curFontStyle & (int)PMCellU.CellFontStyle.fsItalic) == (int)PMCellU.CellFontStyle.fsItalic;
             if (!italic & originalValid)
             {
-                mIntParam = curFontStyle - (int)CellFontStyle.fsItalic;
+                mIntParam = curFontStyle - (int)PMCellU.CellFontStyle.fsItalic;
             }
             else if (italic && !originalValid)
             {
-                mIntParam = curFontStyle + (int)CellFontStyle.fsItalic;
+                mIntParam = curFontStyle + (int)PMCellU.CellFontStyle.fsItalic;
             }
             else
             {
@@ -1506,14 +1510,14 @@ namespace VeldeVo.ZL.Cell.WinCell.Base
         public void SetCellFontUnderLine(bool underLine)
         {
             int curFontStyle = this.mCell.GetCellFontStyle(this.mCell.GetCurrentCol(), this.mCell.GetCurrentRow(), this.mCell.GetCurSheet());
-            bool originalValid = (curFontStyle & (int)CellFontStyle.fsUnderline) == (int)CellFontStyle.fsUnderline;
+            bool originalValid = (curFontStyle & (int)PMCellU.CellFontStyle.fsUnderline) == (int)PMCellU.CellFontStyle.fsUnderline;
             if (!underLine & originalValid)
             {
-                mIntParam = curFontStyle - (int)CellFontStyle.fsUnderline;
+                mIntParam = curFontStyle - (int)PMCellU.CellFontStyle.fsUnderline;
             }
             else if (underLine && !originalValid)
             {
-                mIntParam = curFontStyle + (int)CellFontStyle.fsUnderline;
+                mIntParam = curFontStyle + (int)PMCellU.CellFontStyle.fsUnderline;
             }
             else
             {
@@ -1530,14 +1534,14 @@ namespace VeldeVo.ZL.Cell.WinCell.Base
         public void SetCellFontStrikeout(bool strikeout)
         {
             int curFontStyle = this.mCell.GetCellFontStyle(this.mCell.GetCurrentCol(), this.mCell.GetCurrentRow(), this.mCell.GetCurSheet());
-            bool originalValid = (curFontStyle & (int)CellFontStyle.fsStrikeout) == (int)CellFontStyle.fsStrikeout;
+            bool originalValid = (curFontStyle & (int)PMCellU.CellFontStyle.fsStrikeout) == (int)PMCellU.CellFontStyle.fsStrikeout;
             if (!strikeout & originalValid)
             {
-                mIntParam = curFontStyle - (int)CellFontStyle.fsStrikeout;
+                mIntParam = curFontStyle - (int)PMCellU.CellFontStyle.fsStrikeout;
             }
             else if (strikeout && !originalValid)
             {
-                mIntParam = curFontStyle + (int)CellFontStyle.fsStrikeout;
+                mIntParam = curFontStyle + (int)PMCellU.CellFontStyle.fsStrikeout;
             }
             else
             {
@@ -2626,7 +2630,7 @@ namespace VeldeVo.ZL.Cell.WinCell.Base
                 mCell.SetSheetLabel(sheetCount, string.Format(sheetName + "第{0}页", j + 1));
                 mCell.SetCurSheet(sheetCount);
                 // Each new sheet is a copy of sheet 0.
-                mCell.CopySheet(sheetCount - 1, 0);
+                mCell.CopySheet(sheetCount, 0);
             }
         }
 

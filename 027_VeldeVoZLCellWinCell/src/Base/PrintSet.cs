@@ -1,4 +1,3 @@
-using VeldeVo.ZL.Library.Core;
 using System.Drawing;
 using System.Runtime.CompilerServices;
 

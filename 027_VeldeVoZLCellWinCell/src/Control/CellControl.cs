@@ -40,7 +40,7 @@ namespace VeldeVo.ZL.Cell.WinCell.Control
             // The editor is resolved by name from the AOP container and is handed this control as
             // an argument; InitializeComponent runs first so the control already has its size and
             // scaling when the editor receives it.
-            _pmCell = AopClassBuilder.GetInstance().ResolveNamed<IPMCell>("Default", "CellB", this);
+            _pmCell = AopClassBuilder.GetInstance().ResolveNamed<IPMCell>("Default", "Parent", this);
             // The print role is taken from the resolved editor itself rather than resolved
             // separately, so printing and editing always act on the same sheet state.
             if (_pmCell is IPrint)

@@ -178,6 +178,10 @@ namespace VeldeVo.ZL.Entity.Constant
         ///根据资料模板报审表的变换，相应保存的配置文件
         /// </summary>
         public static string UserTempReportSwithFilePath = String.Format(@"{0}PMCtrl\{1}\{2}", CurrentAppPath, "ProjectTabView", "TempReportSwithFile.ctch");
+        /// <summary>
+        /// 打印纸张的默认设置：按表格自身的纸张打印（自动选纸）
+        /// </summary>
+        public static string PrintDefaultSetting = "自动选纸";
 
 
         /// <summary>

@@ -1,5 +1,4 @@
-using VeldeVo.ZL.Library.FileHelpers;
-using VeldeVo.ZL.Win32.Win32Api.API;
+using VeldeVo.ZL.Entity.Constant;
 
 namespace VeldeVo.ZL.Service.Configuration.UserConfiguration
 {
@@ -14,6 +13,11 @@ namespace VeldeVo.ZL.Service.Configuration.UserConfiguration
         private string _customDir;
         private int _autoBackUpTimer;
         private int _maxBackUpAmount;
+
+        public IniBackUpZipConfig()
+            : base(Variable.UserConfigIniFile)
+        {
+        }
 
         public bool IsDefaultDir
         {

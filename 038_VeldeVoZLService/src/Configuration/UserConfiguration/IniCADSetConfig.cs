@@ -1,5 +1,4 @@
-using VeldeVo.ZL.Library.FileHelpers;
-using VeldeVo.ZL.Win32.Win32Api.API;
+using VeldeVo.ZL.Entity.Constant;
 
 namespace VeldeVo.ZL.Service.Configuration.UserConfiguration
 {
@@ -10,6 +9,11 @@ namespace VeldeVo.ZL.Service.Configuration.UserConfiguration
     {
         private bool _rememberOpenCAD;
         private string _cadOleId;
+
+        public IniCADSetConfig()
+            : base(Variable.UserConfigIniFile)
+        {
+        }
 
         /// <summary>
         /// 打开是否记住CAD

@@ -1,0 +1,82 @@
+using System.Collections.Generic;
+using System.IO;
+using VeldeVo.ZL.Cell.WinCell.Base;
+using Xunit;
+
+namespace VeldeVo.ZL.Cell.WinCell.Tests
+{
+    public class PMCellTests
+    {
+        /// <summary>
+        /// A sheet made by New (the default layout) and opened by LoadData, as a document is.
+        /// </summary>
+        private static PMCell NewSheet()
+        {
+            var cell = new PMCell();
+            using (var stream = new MemoryStream())
+            {
+                Assert.True(cell.New(stream));
+                Assert.True(cell.LoadData(stream.ToArray()));
+            }
+            return cell;
+        }
+
+        [Fact]
+        public void ValuesMergeAndRowInsert_ReadBackWhatWasWritten()
+        {
+            var cell = NewSheet();
+            Assert.Equal(42, cell.GetRows(0));
+            cell.SetCellString(new CellSign(2, 3, 0), "a");
+            cell.SetCellString(new CellSign(2, 4, 0), "b");
+            cell.MergeCell(0, 2, 3, 4, 3);
+
+            int sc = 0, sr = 0, ec = 0, er = 0;
+            Assert.Equal(1, cell.GetMergeRange(3, 3, ref sc, ref sr, ref ec, ref er));
+            Assert.Equal(new[] { 2, 3, 4, 3 }, new[] { sc, sr, ec, er });
+            Assert.True(cell.IsRangeCellCol(new CellSign(2, 3, 0)));
+            // Only the top-left cell of a merge is a selected position.
+            cell.LocationPositions(new List<CellSign> { new CellSign(3, 3, 0) });
+            var selected = Assert.Single(cell.GetSelectedPositions());
+            Assert.Equal(2, selected.Col);
+
+            // A row goes in below the selected row: "b" moves from row 4 to row 5.
+            cell.InsertRow();
+            Assert.Equal(43, cell.GetRows(0));
+            Assert.Equal("a", cell.GetCellString(new CellSign(2, 3, 0)));
+            Assert.Equal("", cell.GetCellString(new CellSign(2, 4, 0)));
+            Assert.Equal("b", cell.GetCellString(new CellSign(2, 5, 0)));
+        }
+
+        [Fact]
+        public void SavedFile_LoadsWithNamesSheetsAndLocks()
+        {
+            var cell = NewSheet();
+            string name = "width";
+            Assert.True(cell.DefineCellVar(new CellSign(5, 6, 0), ref name));
+            cell.SetCellString(new CellSign(5, 6, 0), "12");
+            cell.LockCell(new CellSign(5, 7, 0), true);
+            cell.AddOriginalSheet(1, "附页");
+            cell.DoSetSheetLabel(1, "原始记录1");
+
+            var file = Path.Combine(Path.GetTempPath(), "pmcell-" + System.Guid.NewGuid() + ".cll");
+            Assert.True(cell.Save(file));
+            var loaded = new PMCell();
+            Assert.True(loaded.LoadData(File.ReadAllBytes(file)));
+            File.Delete(file);
+
+            var pos = loaded.GetCellPos("width");
+            Assert.Equal(new[] { 5, 6, 0 }, new[] { pos.Col, pos.Row, pos.Sheet });
+            Assert.Equal("12", loaded.GetCellString(pos));
+            Assert.Equal(-1, loaded.GetCellPos("height").Col);
+            Assert.Equal(2, loaded.GetTotalSheets());
+            Assert.True(loaded.CheckOriginalSheet());
+            Assert.Equal(1, loaded.GetStartOriginIndex());
+            Assert.True(loaded.IsLocked(5, 7, 0));
+            Assert.DoesNotContain(loaded.GetCellContent().Keys, k => k.Col == 5 && k.Row == 7);
+
+            loaded.DeleteOriginalSheet();
+            Assert.Equal(1, loaded.GetTotalSheets());
+            Assert.False(loaded.CheckOriginalSheet());
+        }
+    }
+}
