@@ -18,6 +18,15 @@ namespace VeldeVo.CloudCommon.Model
         操作等待中 = OperateResult.WaitForChildTaskComplete
     }
 
+    /// <summary>
+    /// 单个文件传输结果（取值同OperateResult）
+    /// </summary>
+    public enum FileOperateResult
+    {
+        OperateSuccess = OperateResult.Succeed,
+        CancelFile = OperateResult.FileCanceled
+    }
+
     public enum FileResult
     {
         操作成功 = OperateResult.Succeed,

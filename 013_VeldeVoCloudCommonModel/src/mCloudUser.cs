@@ -81,7 +81,7 @@ namespace VeldeVo.CloudCommon.Model
         public string UserTrueName { get; set; }
         public string mobile { get; set; }
         public string picUrl { get; set; }
-        public int CoId { get; set; }
+        public int? CoId { get; set; }
         public string CoNo { get; set; }
         public UserStatus status { get; set; }
         public List<mUserApp> UserApps { get; set; }
@@ -94,6 +94,8 @@ namespace VeldeVo.CloudCommon.Model
     [Serializable]
     public class mCloudUserExt : mCloudUser
     {
+        public int? PageSize { get; set; }
+        public string CompanyName { get; set; }
         public int? Version { get; set; }
         public bool IsAdmin { get; set; }
         public mClientProjectExt UserCurProject { get; set; }
@@ -108,5 +110,8 @@ namespace VeldeVo.CloudCommon.Model
     [Serializable]
     public class mClientProjectExt : mProjectExt, ICastable, ISerizlizeUrl
     {
+        public string deadLineStr { get; set; }
+        public int? deadLineStatus { get; set; }
+        public long? deadLine { get; set; }
     }
 }

@@ -50,6 +50,14 @@ namespace VeldeVo.CloudCommon.Model
     [Serializable]
     public class mProblem
     {
+        public string subName { get; set; }
+        public string contact { get; set; }
+        public string Email { get; set; }
+        public string description { get; set; }
+        public string searchValue { get; set; }
+        public int? CurPage { get; set; }
+        public int? PageSize { get; set; }
+        public int? OrderBy { get; set; }
     }
 
     /// <summary>
@@ -65,8 +73,44 @@ namespace VeldeVo.CloudCommon.Model
         public int HeartIntervalSec { get; set; }
     }
 
+    /// <summary>
+    /// 软件、视频、资讯列表所在的网站及其接口
+    /// </summary>
     [Serializable]
     public class mBimUrl
+    {
+        public string bimVipUrl { get; set; }
+        public string softApi { get; set; }
+        public string videoApi { get; set; }
+        public string newsApi { get; set; }
+    }
+
+    /// <summary>
+    /// 软件信息（软件列表接口）
+    /// </summary>
+    [Serializable]
+    public class jalveZoImformation
+    {
+        public string softKey { get; set; }
+        public string edition { get; set; }
+        public string downUrl { get; set; }
+        public string Img { get; set; }
+    }
+
+    /// <summary>
+    /// 视频信息（视频列表接口）
+    /// </summary>
+    [Serializable]
+    public class jalveZoVideoImformation
+    {
+        public string Img { get; set; }
+    }
+
+    /// <summary>
+    /// 资讯信息（资讯列表接口）
+    /// </summary>
+    [Serializable]
+    public class jalveZoNewsImformation
     {
     }
 }

@@ -2,7 +2,6 @@ using VeldeVo.CloudClient.BLL;
 using VeldeVo.CloudClient.Model;
 using VeldeVo.CloudCommon;
 using VeldeVo.CloudCommon.Model;
-using VeldeVo.CloudCommon.Serializable;
 using VeldeVo.TorroRel;
 using VeldeVo.Log;
 using System;

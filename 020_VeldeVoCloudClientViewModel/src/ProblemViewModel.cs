@@ -245,7 +245,7 @@ namespace VeldeVo.CloudClient.ViewModel
             }
             catch (Exception ex)
             {
-                PmLog.Instance.Error(typeof(FilesManagementViewModel), ex.Message);
+                PmLog.Instance.Error(typeof(ProblemViewModel), ex.Message);
             }
         }
         #endregion

@@ -4,6 +4,7 @@ using System.IO;
 using System.Windows.Media.Imaging;
 using VeldeVo.CloudClient.BLL;
 using VeldeVo.CloudClient.Model;
+using VeldeVo.CloudCommon.Model;
 using VeldeVo.CloudCommon;
 using VeldeVo.TorroRel;
 

@@ -1,4 +1,5 @@
 using VeldeVo.CloudClient.Model;
+using VeldeVo.CloudClient.Model.ModelCCBIM;
 using VeldeVo.CloudCommon;
 using VeldeVo.CloudCommon.Model;
 using VeldeVo.Common.Extension;
@@ -119,6 +120,11 @@ namespace VeldeVo.CloudClient.BLL
             return GetOperateRemoteSource<mResult<string>, string>(
                "ProjectOperate/GetSpaceSize?projectId=" + projectId,
               HttpMethod.Get);
+        }
+
+        protected internal static mResult<Project_CCBIM> ProjectList_WEB(ProjectQuery query)
+        {
+            return GetRemoteSource<mResult<Project_CCBIM>, ProjectQuery>("project/list.htm?" + query.SerToUrlParam(), HttpMethod.Get);
         }
 
         protected internal static mResult<string> SetTop(string projectId, int IsTop)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using VeldeVo.CloudClient.Model;
+using VeldeVo.CloudClient.Model.ModelCCBIM;
 using VeldeVo.CloudCommon.Model;
 using VeldeVo.Common;
 using VeldeVo.Log;
@@ -400,6 +401,22 @@ namespace VeldeVo.CloudClient.BLL
             {
                 PmLog.Instance.Error(typeof(ProjectBll), ex);
                 return new mResult<string> { Msg = "项目置顶失败", Success = false};
+            }
+        }
+
+        /// <summary>
+        /// 分页获取项目列表（网页端项目接口）
+        /// </summary>
+        public mResult<Project_CCBIM> ProjectList_WEB(ProjectQuery query)
+        {
+            try
+            {
+                return ProjectApiAgency.ProjectList_WEB(query);
+            }
+            catch (Exception ex)
+            {
+                PmLog.Instance.Error(typeof(ProjectBll), ex);
+                return new mResult<Project_CCBIM> { Msg = ex.Message, Success = false };
             }
         }
 

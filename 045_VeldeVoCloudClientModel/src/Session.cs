@@ -1,3 +1,6 @@
+using System;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
 using System.Collections.Generic;
 using VeldeVo.CloudCommon.Model;
 
@@ -81,7 +84,7 @@ namespace VeldeVo.CloudClient.Model
     /// <summary>
     /// 一次登录的参数与结果
     /// </summary>
-    public class LoginModel : LoginInfo
+    public class LoginModel : LoginInfo, INotifyPropertyChanged
     {
         public int SoftId { get; set; }
         public int AreaId { get; set; }
@@ -90,6 +93,31 @@ namespace VeldeVo.CloudClient.Model
         public bool HasPower { get; set; } = true;
         public string LoginResultMessage { get; set; }
         public int OperateResult { get; set; }
+
+        /// <summary>
+        /// 用户所在的企业（登录界面的企业下拉框）
+        /// </summary>
+        public ObservableCollection<mUserCompany> UserCompanys { get; } = new ObservableCollection<mUserCompany>();
+
+        private mUserCompany _selectedCompany;
+
+        /// <summary>
+        /// 选中的企业；改变时通知界面，并把企业Id交给ChangedCompany
+        /// </summary>
+        public mUserCompany SelectedCompany
+        {
+            get { return _selectedCompany; }
+            set
+            {
+                _selectedCompany = value;
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(SelectedCompany)));
+                ChangedCompany?.Invoke(value?.coid);
+            }
+        }
+
+        public event Action<string> ChangedCompany;
+
+        public event PropertyChangedEventHandler PropertyChanged;
     }
 
     /// <summary>

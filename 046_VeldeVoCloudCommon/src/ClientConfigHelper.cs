@@ -382,6 +382,26 @@ namespace VeldeVo.CloudCommon
             set => Config.WriteValue(CloudClientSection, "MinFileSizeToUseMultiThreads", value);
         }
 
+        public delegate void fileViewModelHandler(string model);
+
+        /// <summary>
+        /// 文件管理显示方式改变后通知各界面
+        /// </summary>
+        public event fileViewModelHandler fileViewModelChangeEvent;
+
+        /// <summary>
+        /// 文件管理显示方式
+        /// </summary>
+        public string FileViewModel
+        {
+            get => Config.GetString(CloudClientSection, "FileViewModel", "");
+            set
+            {
+                Config.WriteValue(CloudClientSection, "FileViewModel", value);
+                fileViewModelChangeEvent?.Invoke(value);
+            }
+        }
+
         ///解压工具路径
         public string UnZipExePath
         {

@@ -7,6 +7,14 @@ namespace VeldeVo.CloudCommon
     public static  class CloudCommonFun
     {
         /// <summary>
+        /// 界面按名称判断的操作结果（取值同Model.OperateResult）
+        /// </summary>
+        public enum OperateResult
+        {
+            文件大小超限制 = Model.OperateResult.NotEnoughSpace
+        }
+
+        /// <summary>
         /// 获得当前DLL文件所在路径
         /// </summary>
         /// <returns></returns>
@@ -23,7 +31,7 @@ namespace VeldeVo.CloudCommon
         public static string OperateResultDescription(this int operateResult)
         {
             // Only public static fields are checked, which for an enum are its members.
-            FieldInfo[] fs = typeof(OperateResult).GetFields(BindingFlags.Static | BindingFlags.Public);
+            FieldInfo[] fs = typeof(Model.OperateResult).GetFields(BindingFlags.Static | BindingFlags.Public);
             foreach (FieldInfo f in fs)
             {
                 // The cast to int needs OperateResult to have int as its underlying type; the

@@ -15,6 +15,7 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
+using FypFileVersionInfoDataModel = VeldeVo.CloudAccess.CloudFileModel;
 
 namespace VeldeVo.Common.CloudLink
 {

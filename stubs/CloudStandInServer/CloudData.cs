@@ -70,6 +70,7 @@ namespace VeldeVo.CloudStandInServer
         public List<mClientModelPinInfo> ModelPinInfos { get; } = new List<mClientModelPinInfo>();
         public List<mModelQRCode> QRCodes { get; } = new List<mModelQRCode>();
         public List<mModelReuseExt> ModelReuses { get; } = new List<mModelReuseExt>();
+        public List<mProblem> Problems { get; } = new List<mProblem>();
 
         #region 填充数据
         public Guid AddUser(string account, string password, string trueName, params int[] softIds)

@@ -110,7 +110,7 @@ namespace VeldeVo.CloudStandInServer
                 Data.ModelReuses.AddRange(request.BodyAs<mModelReuseExt[]>());
                 return Json(request, Ok(true));
             }
-            return false;
+            return HandleClientApi(request, session);
         }
 
         private mClientModelPin WithInfos(mClientModelPin pin)

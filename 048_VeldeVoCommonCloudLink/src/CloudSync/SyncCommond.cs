@@ -29,6 +29,12 @@ namespace VeldeVo.Common.CloudLink.CloudSync
         /// 取消同步
         /// </summary>
         [System.ComponentModel.Description("取消同步")]
-        CancleSync = 4
+        CancleSync = 4,
+        /// <summary>
+        /// 平台插件对上面几个命令的称呼：准备上传（关闭工程）、上传完成（打开工程）、开始上传
+        /// </summary>
+        Default = CloseProject,
+        UploadAuthority = OpenProject,
+        upload = StartSync
     }
 }

@@ -10,6 +10,10 @@ namespace VeldeVo.Common.CloudLink.Models
         /// </summary>
         OpenFile,
         /// <summary>
+        /// 平台插件对打开文件的称呼
+        /// </summary>
+        Open = OpenFile,
+        /// <summary>
         /// 下载完成
         /// </summary>
         DownloadFinish,
