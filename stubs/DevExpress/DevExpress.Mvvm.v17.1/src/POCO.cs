@@ -16,6 +16,14 @@ namespace DevExpress.Mvvm.DataAnnotations
     public sealed class POCOViewModelAttribute : Attribute { }
 }
 
+namespace DevExpress.Mvvm
+{
+    public interface ISupportParentViewModel
+    {
+        object ParentViewModel { get; set; }
+    }
+}
+
 namespace DevExpress.Mvvm.POCO
 {
     public interface IPOCOViewModel
@@ -304,6 +312,12 @@ namespace DevExpress.Mvvm.POCO
         public static void RaisePropertiesChanged(this object viewModel)
         {
             AsPOCO(viewModel).RaisePropertyChanged(string.Empty);
+        }
+
+        /// <summary>The parent given to a view model that supports one (<see cref="ISupportParentViewModel"/>), else null.</summary>
+        public static T GetParentViewModel<T>(this object viewModel) where T : class
+        {
+            return (viewModel as ISupportParentViewModel)?.ParentViewModel as T;
         }
 
         public static T GetService<T>(this object viewModel, string key = null) where T : class
