@@ -196,17 +196,7 @@ namespace VeldeVo.TORMEZO.HoopsShow
                 Close();
             }
             DbHelper db = GetDbHelper(modelDbPath);
-            DaoProjectCode dao = new DaoProjectCode(db);
-            // A recorded version below 2 is upgraded when the file has the showenttable table; for
-            // example, a file stored as version 1 that contains it opens in the current viewer.
-            _ver = dao.GetModelVersion();
-            if (_ver < 2)
-            {
-                if (db.IsExist("showenttable"))
-                {
-                    _ver = 2;
-                }
-            }
+            _ver = HoopsModelVersion.Get(db);
             if (_ver < 2)
             {
                 _view = new OldHoopsView();

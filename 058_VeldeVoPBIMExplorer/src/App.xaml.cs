@@ -12,6 +12,7 @@ namespace VeldeVo.PBIM.Explorer
         {
             // Subscribed in the constructor so the handler is attached before Run raises Startup.
             this.Startup += new StartupEventHandler(Application_Startup);
+            this.DispatcherUnhandledException += App_DispatcherUnhandledException;
         }
 
         private void App_DispatcherUnhandledException(object sender, System.Windows.Threading.DispatcherUnhandledExceptionEventArgs e)
@@ -22,7 +23,8 @@ namespace VeldeVo.PBIM.Explorer
 
         private void Application_Startup(object sender, StartupEventArgs e)
         {
-              
+            if (e.Args.Length > 0)
+                DllImport.FileName = e.Args[0];
         }
     }
 }

@@ -35,7 +35,7 @@ namespace VeldeVo.PBIM.Explorer
 
             // Returning while the view is Loading keeps a second call from starting an overlapping
             // load.
-            if (string.IsNullOrWhiteSpace(modelFile) || this.MyHoopsView.LoadStatus == VeldeVo.TORMEZO.HoopsShow.HoopViewLoadStatus.Loading)
+            if (string.IsNullOrWhiteSpace(modelFile) || this.MyHoopsView.LoadStatus == (int)VeldeVo.TORMEZO.HoopsShow.HoopViewLoadStatus.Loading)
             {
                 if (string.IsNullOrWhiteSpace(modelFile))
                 {

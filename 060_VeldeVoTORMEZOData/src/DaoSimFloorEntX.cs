@@ -1093,6 +1093,40 @@ namespace VeldeVo.TORMEZO.Data
         }
 
         /// <summary>
+        /// Entities of the floor alive at v2 but not at v1 (an entity is alive at v when one of
+        /// its rows has Rev &lt;= v and is not deleted by v).
+        /// </summary>
+        public List<ModelSimFloorEntX> GetAddDiffEnts(int floorid, int v1, int v2)
+        {
+            return GetDiffEnts(floorid, v1, v2, "ObjID in ({1}) and ObjID not in ({0})");
+        }
+
+        /// <summary>
+        /// Entities of the floor alive at v1 but not at v2.
+        /// </summary>
+        public List<ModelSimFloorEntX> GetDelDiffEnts(int floorid, int v1, int v2)
+        {
+            return GetDiffEnts(floorid, v1, v2, "ObjID in ({0}) and ObjID not in ({1})");
+        }
+
+        /// <summary>
+        /// Entities of the floor alive at both versions that got a new revision in (v1, v2].
+        /// </summary>
+        public List<ModelSimFloorEntX> GetUpdateDiffEnts(int floorid, int v1, int v2)
+        {
+            return GetDiffEnts(floorid, v1, v2, "ObjID in ({0}) and ObjID in ({1}) and Rev > @v1 and Rev <= @v2");
+        }
+
+        private List<ModelSimFloorEntX> GetDiffEnts(int floorid, int v1, int v2, string condition)
+        {
+            string alive = "select ObjID from SimFloorEnt_" + floorid + " where Rev <= @{0} and (DelRev = 0 or DelRev > @{0})";
+            string sql = string.Format("select distinct ObjID from SimFloorEnt_{0} where ", floorid)
+                + string.Format(condition, string.Format(alive, "v1"), string.Format(alive, "v2"));
+            DbParameter[] ps = { _dbHelper.GetParam2("@v1", v1), _dbHelper.GetParam2("@v2", v2) };
+            return ToEntity(ExecuteDataSet(sql, ps));
+        }
+
+        /// <summary>
         /// Checks the CREATE statement text stored in sqlite_master for the floor's table. Each
         /// column name must appear as a substring, so one name contained inside another also counts
         /// as a match. The check ignores case because of COLLATE NOCASE. With no cols, the method

@@ -815,6 +815,27 @@ namespace VeldeVo.TORMEZO.Data
         }
 
         /// <summary>
+        /// ObjIDs of the floor's entities whose handle is one of handles (the old viewer's
+        /// SimFloor_{floorid} table holds the handle itself).
+        /// </summary>
+        public List<string> GetFloorIDListByHanldes(List<string> handles, string floorid)
+        {
+            List<DbParameter> parames = new List<DbParameter>();
+            for (int i = 0; i < handles.Count; i++)
+            {
+                parames.Add(_dbHelper.GetParam2("@handle" + i, handles[i]));
+            }
+            string sql = string.Format("SELECT ObjID FROM SimFloor_{0} where Handle in ({1});", Convert.ToInt32(floorid),
+                string.Join(",", parames.Select(p => p.ParameterName)));
+            var list = new List<string>();
+            foreach (DataRow dr in ExecuteDataSet(sql, parames.ToArray()).Tables[0].Rows)
+            {
+                list.Add(dr["ObjID"].ToString());
+            }
+            return list;
+        }
+
+        /// <summary>
         /// 创建临时表
         /// </summary>
         /// <param name="localTableKey">本地表分表ID</param>

@@ -572,6 +572,10 @@ namespace VeldeVo.TORMEZO.HoopsShow.Enums
         /// </summary>
         Planning = 6,//策划
         Other = 9999999,
+        /// <summary>
+        /// 钢结构（钢筋）：containGanjin时归入土建
+        /// </summary>
+        Structure = Ganjin,
     }
 
     /// <summary>
@@ -624,5 +628,45 @@ namespace VeldeVo.TORMEZO.HoopsShow.Enums
         /// 其他
         /// </summary>
         Other=6,
+    }
+
+    /// <summary>
+    /// 三维/四维显示的构件分组，楼层键加上 类型*FloorMark/100
+    /// </summary>
+    public enum Hoops3DShowType
+    {
+        BIM三维 = 1,
+        BIM四维 = 2,
+        进度计划_ = 3,
+        进度对比_ = 4,
+        进度实际_ = 5,
+    }
+
+    /// <summary>
+    /// 模型文件的来源（即加载方式 loadType）
+    /// </summary>
+    public enum WebViewLoadMethodType
+    {
+        外网文件 = 1,
+        本地文件 = 2,
+        网络访问 = 3,
+        编译后的包文件 = 4,
+    }
+
+    /// <summary>
+    /// 交给图形控件的加载方式；需要预处理的外网文件按编译后的包文件加载
+    /// </summary>
+    public enum ContainerLoadMethodType
+    {
+        编译后的包文件 = 2,
+    }
+
+    /// <summary>
+    /// 图形控件的加载命令，数值同LoadCommandType
+    /// </summary>
+    public enum HoopsContainerLoadType
+    {
+        cacheBrower = LoadCommandType.TORMEZOBrower,
+        构件比较 = LoadCommandType.TORMEZOVerComp,
     }
 }

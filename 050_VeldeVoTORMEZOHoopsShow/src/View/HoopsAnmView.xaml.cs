@@ -4,6 +4,7 @@ using VeldeVo.TORMEZO.HoopsShow.Enums;
 using VeldeVo.TORMEZO.HoopsShow.HoopsEventArgs;
 using VeldeVo.TORMEZO.HoopsShow.Interface;
 using VeldeVo.Log;
+using VeldeVo.TORMEZO.Old.HoopsShow.Views;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -327,6 +328,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.View
         {
             if (System.ComponentModel.DesignerProperties.GetIsInDesignMode(this))
                 return;
+            (this.DataContext as ViewModel.HoopsBaseViewModel).LoadedView(this);
             // The parent window is kept for three uses: moving the toolbar when the window moves,
             // owning the toolbar, and owning the loading window.
             this._parentWnd = Window.GetWindow(this);
@@ -349,6 +351,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.View
 
         private void UserControl_Unloaded(object sender, RoutedEventArgs e)
         {
+            (this.DataContext as ViewModel.HoopsBaseViewModel).UnloadView();
             // Leaving the visual tree pauses the viewer at StartDate.
             this.HoopsCtr.Pause(StartDate);
             if (_loadindWnd != null)

@@ -4,6 +4,7 @@ using VeldeVo.TORMEZO.HoopsShow.Common;
 using VeldeVo.TORMEZO.HoopsShow.StatusManager;
 using VeldeVo.TORMEZO.HoopsShow.ViewModel;
 using DevExpress.Mvvm;
+using VeldeVo.TORMEZO.Old.HoopsShow.Views;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -693,6 +694,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.View
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
             if (DesignerProperties.GetIsInDesignMode(this)) return;
+            _viewModel.LoadedView(this);
             if (IsImmediateStartHoops)
             {
                 this.StartHoops();
@@ -708,6 +710,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.View
         /// </summary>
         private void hoopsView_Unloaded(object sender, RoutedEventArgs e)
         {
+            _viewModel.UnloadView();
             if (_loadindWnd != null)
             {
                 _loadindWnd.Close();

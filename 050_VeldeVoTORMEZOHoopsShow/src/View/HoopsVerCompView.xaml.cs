@@ -7,6 +7,7 @@ using VeldeVo.TORMEZO.HoopsShow.HoopsEventArgs;
 using VeldeVo.TORMEZO.HoopsShow.Interface;
 using VeldeVo.TORMEZO.HoopsShow.Modle;
 using VeldeVo.TORMEZO.HoopsShow.ViewModel;
+using VeldeVo.TORMEZO.Old.HoopsShow.Views;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -552,6 +553,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.View
 		private void UserControl_Loaded(object sender, RoutedEventArgs e)
 		{
 			Console.WriteLine("模型对比 加载:UserControl_Loaded");
+			this._viewModel.LoadedView(this);
 			// A floating DevExpress pane window is preferred as the owner of the loading notice
 			// and the toolbars. Otherwise the window that holds this control is used.
 			foreach (Window window in Application.Current.Windows)
@@ -590,6 +592,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.View
 
 		private void UserControl_Unloaded(object sender, RoutedEventArgs e)
 		{
+			this._viewModel.UnloadView();
 			this._parentWnd = null;
 			if (this._loadindWnd != null)
 			{

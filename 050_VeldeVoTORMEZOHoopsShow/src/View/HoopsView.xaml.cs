@@ -4,6 +4,7 @@ using VeldeVo.TORMEZO.HoopsShow.Enums;
 using VeldeVo.TORMEZO.HoopsShow.HoopsEventArgs;
 using VeldeVo.TORMEZO.HoopsShow.Interface;
 using VeldeVo.TORMEZO.HoopsShow.ViewModel;
+using VeldeVo.TORMEZO.Old.HoopsShow.Views;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -475,6 +476,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.View
         {
             if (!DesignerProperties.GetIsInDesignMode(this))
             {
+                _viewModel.LoadedView(this);
                 // The control is started before the parent window is captured. Tag is therefore
                 // still unset while Start(0) runs.
                 if (IsImmediateStartHoops == true)
@@ -490,6 +492,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.View
 
         private void hoopsView_Unloaded(object sender, RoutedEventArgs e)
         {
+            _viewModel.UnloadView();
             _parentWnd = null;
             _loadindWnd?.Close();
             _loadindWnd = null;

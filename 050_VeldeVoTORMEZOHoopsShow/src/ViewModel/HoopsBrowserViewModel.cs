@@ -122,7 +122,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.ViewModel
                 default:
                     break;
             }
-            this._view.FilterHoops(comtypes.Count, comtypes, newfloors2.Count, newfloors2, 1);
+            (this._view as IHoopsContainer).FilterHoops(comtypes.Count, comtypes, newfloors2.Count, newfloors2, 1);
         }
 
         protected override void AfterLoad()
@@ -140,15 +140,15 @@ namespace VeldeVo.TORMEZO.HoopsShow.ViewModel
                     {
                         // The current version is read through .Value, so _ver must hold a value
                         // before this load runs.
-                        _view.LoadComponent((int)HoopsContainerLoadType.cacheBrower, (int)ContainerLoadMethodType.编译后的包文件, _FloorMark, _floorid, this._ver.Value, this._modelDbPath);
+                        (_view as IHoopsContainer).LoadComponent((int)HoopsContainerLoadType.cacheBrower, (int)ContainerLoadMethodType.编译后的包文件, _FloorMark, _floorid, this._ver.Value, this._modelDbPath);
                     }
                     else
                     {
-                        _view.LoadComponent((int)HoopsContainerLoadType.cacheBrower, _loadMethodType, _FloorMark, _floorid, this._ver.Value, this._modelDbPath);
+                        (_view as IHoopsContainer).LoadComponent((int)HoopsContainerLoadType.cacheBrower, _loadMethodType, _FloorMark, _floorid, this._ver.Value, this._modelDbPath);
                     }
                     break;
                 case (int)WebViewLoadMethodType.本地文件:
-                    _view.LoadComponent((int)HoopsContainerLoadType.cacheBrower, _loadMethodType, _FloorMark, _floorid, this._ver.Value, this._modelDbPath);
+                    (_view as IHoopsContainer).LoadComponent((int)HoopsContainerLoadType.cacheBrower, _loadMethodType, _FloorMark, _floorid, this._ver.Value, this._modelDbPath);
                     break;
                 case (int)WebViewLoadMethodType.网络访问:
                     break;
@@ -182,7 +182,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.ViewModel
             {
                 menus.Add(new Tuple<int, string>(4, "二维码"));
             }
-            this._view.SetContextMenu(menus);
+            (this._view as IHoopsContainer).SetContextMenu(menus);
         }
 
         /// <summary>

@@ -4,6 +4,7 @@ using DevExpress.Mvvm.POCO;
 using VeldeVo.TORMEZO.Data;
 using VeldeVo.TORMEZO.HoopsShow.Common;
 using VeldeVo.TORMEZO.HoopsShow.Enums;
+using VeldeVo.TORMEZO.HoopsShow.Interface;
 using VeldeVo.TORMEZO.HoopsShow.Model;
 using System;
 using System.Collections.Generic;
@@ -60,15 +61,15 @@ namespace VeldeVo.TORMEZO.HoopsShow.ViewModel
                     {
                         // -1 is passed where the browser view passes a version, as the comparison
                         // is driven by Ver1 and Ver2 instead.
-                        _view.LoadComponent((int)HoopsContainerLoadType.构件比较, (int)ContainerLoadMethodType.编译后的包文件, _FloorMark, _floorid, -1, this._modelDbPath);
+                        (_view as IHoopsContainer).LoadComponent((int)HoopsContainerLoadType.构件比较, (int)ContainerLoadMethodType.编译后的包文件, _FloorMark, _floorid, -1, this._modelDbPath);
                     }
                     else
                     {
-                        _view.LoadComponent((int)HoopsContainerLoadType.构件比较, _loadMethodType, _FloorMark, _floorid, -1, this._modelDbPath);
+                        (_view as IHoopsContainer).LoadComponent((int)HoopsContainerLoadType.构件比较, _loadMethodType, _FloorMark, _floorid, -1, this._modelDbPath);
                     }
                     break;
                 case (int)WebViewLoadMethodType.本地文件:
-                    _view.LoadComponent((int)HoopsContainerLoadType.构件比较, _loadMethodType, _FloorMark, _floorid, -1, this._modelDbPath);
+                    (_view as IHoopsContainer).LoadComponent((int)HoopsContainerLoadType.构件比较, _loadMethodType, _FloorMark, _floorid, -1, this._modelDbPath);
                     break;
                 case (int)WebViewLoadMethodType.网络访问:
                     break;
@@ -136,13 +137,13 @@ namespace VeldeVo.TORMEZO.HoopsShow.ViewModel
             {
                 menus.Add(new Tuple<int, string>(4, "二维码"));
             }
-            this._view.SetContextMenu(menus);
+            (this._view as IHoopsContainer).SetContextMenu(menus);
         }
 
         public void ShowHighLight(int objID)
         {
             var ids = objID.ToString();
-            _view.SetHighLight(new List<string>() { ids });
+            (_view as IHoopsContainer).SetHighLight(new List<string>() { ids });
         }
         /// <summary>
         /// 显示构件对比信息

@@ -44,7 +44,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.ViewModel
             }
             // An empty list is still passed when every flag is off, so a menu from an earlier load
             // is replaced.
-            _view.SetContextMenu(menus);
+            (_view as IHoopsContainer).SetContextMenu(menus);
         }
 
         /// <summary>
@@ -59,7 +59,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.ViewModel
             // left untouched.
             if (highlightHandles != null)
             {
-                _view.SetHighLight(highlightHandles);
+                (_view as IHoopsContainer).SetHighLight(highlightHandles);
             }
         }
 
@@ -82,7 +82,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.ViewModel
         }
         public virtual void SwitchProject(object args)
         {
-            _view.SwitchProject(CurSubProjectItem.ItemID);
+            (_view as IHoopsView).SwitchProject(CurSubProjectItem.ItemID);
         }
         /// <summary>
         /// 具体的加载操作
@@ -99,15 +99,15 @@ namespace VeldeVo.TORMEZO.HoopsShow.ViewModel
 
                         // _ver.Value throws if no version has been set, so a version must be
                         // assigned before method 1 or 2 runs.
-                        _view.LoadComponent((int)CommandType, 2, _FloorMark, _floorid, _ver.Value, _modelDbPath);
+                        (_view as IHoopsContainer).LoadComponent((int)CommandType, 2, _FloorMark, _floorid, _ver.Value, _modelDbPath);
                     }
                     else
                     {
-                        _view.LoadComponent((int)CommandType, _loadMethodType, _FloorMark, _floorid, _ver.Value, _modelDbPath);
+                        (_view as IHoopsContainer).LoadComponent((int)CommandType, _loadMethodType, _FloorMark, _floorid, _ver.Value, _modelDbPath);
                     }
                     break;
                 case 2:
-                    _view.LoadComponent((int)CommandType, _loadMethodType, _FloorMark, _floorid, _ver.Value, _modelDbPath);
+                    (_view as IHoopsContainer).LoadComponent((int)CommandType, _loadMethodType, _FloorMark, _floorid, _ver.Value, _modelDbPath);
                     break;
                 // Method types 3 and 4 load nothing here, as does any other value.
                 case 3:

@@ -18,7 +18,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Common
         
         public HoopsDisplaySettingService(DbHelper _modelDbHelper, string projectPath)
         {
-            _daoFloor = new VeldeVo.TORMEZO.Old.Data.DaoFloor(_modelDbHelper);
+            _daoFloor = new VeldeVo.TORMEZO.Data.DaoFloor(_modelDbHelper);
             _projectPath = projectPath;
             
         }
@@ -28,7 +28,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Common
         public ObservableCollection<VODisplaySetting> GetDisplaySetting()
         {
             List<VODisplaySetting> listDispalySettting = new List<VODisplaySetting>();
-            List<VeldeVo.TORMEZO.Old.Data.ModelFloor> listFloor = _daoFloor.GetListOrderByShowId();
+            List<VeldeVo.TORMEZO.Data.ModelFloor> listFloor = _daoFloor.GetListOrderByShowId();
             foreach (ModelFloor item in listFloor)
             {
                 // A ShowID of -1000 is shown as 0, so those floors sort together with floors whose

@@ -39,6 +39,42 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Common
         //暖通
         Installation = 3,
 
-        Other = 9999999
+        Other = 9999999,
+
+        // The names the component service and the browser use for the same majors.
+        MtAll = All,
+        BuildingManage = Civil,
+        CivilEngineering = Ganjin,
+        Installing = Installation,
+        Scaffolding = Scaffold,
+        None = Other
+    }
+
+    /// <summary>
+    /// 图形加载状态：-1未创建，0空闲，1正在加载，2加载完成
+    /// </summary>
+    public enum LoadState
+    {
+        Close = -1,
+        Free = 0,
+        LoadHoops = 1,
+        Successed = 2
+    }
+
+    /// <summary>
+    /// 选中构件交给父窗口时的显示范围（同ShowModeType：0按日期，1全部）
+    /// </summary>
+    public static class CarrierStatus
+    {
+        public const int DateOnly = 0;
+        public const int CarrierOnly = 1;
+        public const int All = 2;
+    }
+
+    /// <summary>
+    /// 动画加载完成后通知显示播放控制条
+    /// </summary>
+    public class HoopsAnmViewShowControlBarMessage
+    {
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
-using VeldeVo.TORMEZO.Old.Data;
 using System.IO;
 using System.Xml;
 using VeldeVo.Log;
@@ -12,6 +11,8 @@ using System.Windows.Forms;
 
 namespace VeldeVo.TORMEZO.Old.HoopsShow.Model
 {
+    using VeldeVo.TORMEZO.Old.Data;
+
     public class ComponentService
     {
         protected List<VeldeVo.TORMEZO.Old.HoopsShow.Common.ItemObject> _comCategorys;
@@ -157,7 +158,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Model
         /// <param name="showComType"></param>
         /// <param name="containAll"></param>
         /// <param name="containGanjin"></param>
-        public void GetMajorType(VeldeVo.TORMEZO.Old.HoopsShow.Common.AppTypeDef app,string modelDbFile, List<ItemObject> showMajor, List<ItemObject> showComCategory, List<ItemObject> showComType, bool containAll,bool containGanjin,List<ItemObject> comTypes = null)
+        public void GetMajorType(VeldeVo.TORMEZO.Old.HoopsShow.Common.AppTypeDef app,string modelDbFile, List<ItemObject> showMajor, List<ItemObject> showComCategory, List<ItemObject> showComType, bool containAll,bool containGanjin = false,List<ItemObject> comTypes = null)
         {
             DbHelper helper = this.GetDbHelper(modelDbFile);
 

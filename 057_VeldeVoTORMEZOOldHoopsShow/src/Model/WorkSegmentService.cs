@@ -1,4 +1,3 @@
-using VeldeVo.TORMEZO.Old.Data;
 using VeldeVo.TORMEZO.Old.HoopsShow.Common;
 using VeldeVo.TORMEZO.Old.HoopsShow.WinMessages;
 using System;
@@ -11,6 +10,8 @@ using VeldeVo.Common.MFCDll;
 
 namespace VeldeVo.TORMEZO.Old.HoopsShow.Model
 {
+    using VeldeVo.TORMEZO.Old.Data;
+
     /// <summary>
     /// Service over the model database (components, BasementEnt_X, per-floor segment tables) and
     /// the business database; the business helper is only used to build the segment result tables.

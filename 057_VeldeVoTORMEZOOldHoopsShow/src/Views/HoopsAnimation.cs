@@ -123,6 +123,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Views
             // handlers.
             try
             {
+                (DataContext as HoopsAnimationViewModel).LoadView(this);
                 (DataContext as HoopsAnimationViewModel).OnEndHoopsLoad += HoopsAnimation_OnEndHoopsLoad;
                 SizeChanged += HoopsAnimation_SizeChanged;
             }

@@ -307,6 +307,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Views
         private void ucHoopsBrowser_Loaded(object sender, RoutedEventArgs e)
         {
             _parentWnd = Window.GetWindow(this);
+            ((HoopsBrowserViewModel)_viewModel).LoadedView(this);
 
             // Loaded can fire more than once, and each time adds another SizeChanged handler.
             this.SizeChanged += ucHoopsBrowser_SizeChanged;

@@ -196,6 +196,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Views
             // Loaded can fire more than once. Unloaded removes this handler so repeated loads do
             // not stack subscriptions.
             _parentWnd = Window.GetWindow(this);
+            _viewModel.LoadedView(this);
             if (_parentWnd != null)
                 _parentWnd.LocationChanged += new EventHandler(_parentWnd_LocationChanged);
         }

@@ -244,6 +244,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Views
         private void HoopsView_OnLoaded(object sender, RoutedEventArgs e)
         {
             _parentWnd = Window.GetWindow(this);
+            _viewModel.LoadedView(this);
             Messenger.Default.Register<HoopsViewShowToolbarWndMessage>(this, ShowToolBar);
         }
 

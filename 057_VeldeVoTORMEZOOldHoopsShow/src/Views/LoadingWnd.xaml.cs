@@ -7,10 +7,19 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Views {
     /// </summary>
     public partial class LoadingWnd : Window {
         /// <summary>
-        /// Holds only a WaitIndicator; this class sets no progress or text.
+        /// Holds only a WaitIndicator, whose text SetProcess sets.
         /// </summary>
         public LoadingWnd() {
             InitializeComponent();
+        }
+
+        public void Show(Window owner) {
+            Owner = owner;
+            Show();
+        }
+
+        public void SetProcess(string processName, string processValue) {
+            waitIndicator.Content = processName + " " + processValue;
         }
     }
 }

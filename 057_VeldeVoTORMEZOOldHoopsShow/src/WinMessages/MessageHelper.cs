@@ -563,7 +563,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
         {
             CPmArchiveBase archive = new CPmArchiveBase(10000);
             ////按编号添加流程，只有1个，就是21
-            Int16 id = (int)ProtocelId.eHoops_MSG_ID_BIM5D_ANMENT;
+            Int16 id = (int)ProtocelId.eHoops_MGS_ID_BIM5DCAMERACATURE;
             archive.AddData(id);
             //版本号 目前固定为2
             int ver = 2;
@@ -617,7 +617,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
         public byte[] GetSegmentMessage(List<ModelBasementEntX> entList)
         {
             CPmArchiveBase archive = new CPmArchiveBase();
-            Int16 id = (int)ProtocelId.eHoops_MSG_ID_SEGMENT; //按编号添加流程，只有1个，就是17
+            Int16 id = (int)ProtocelId.eHoops_MGS_ID_BASEMENTINFO; //按编号添加流程，只有1个，就是17
             archive.AddData(id);
             //版本号 目前固定为2
             int ver = 2;
@@ -654,7 +654,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
         {
             CPmArchiveBase archive = new CPmArchiveBase();
 
-            Int16 id = (int)ProtocelId.eHoops_MSG_ID_CALBASEMENT; //计算构件分段消息
+            Int16 id = (int)ProtocelId.eHoops_MGS_ID_CALBASEMENT; //计算构件分段消息
 
             archive.AddData(id);
             //版本号 目前固定为2
@@ -737,7 +737,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
         public byte[] GetHoopsSnapshotMessage(string strPicPath, int width, int height)
         {
             CPmArchiveBase archive = new CPmArchiveBase();
-            Int16 id = (int)ProtocelId.eHoops_MSG_ID_SNAP_SHOT;
+            Int16 id = (int)ProtocelId.eHoops_MSG_ID_OUTPUTPIC;
             archive.AddData(id);
             // This is a snapshot message, not a command, so no command number follows the header.
             // The body is a GB2312 path, then width and height.
@@ -802,7 +802,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
         public byte[] GetComponentFilterMessage(int componentNum, IEnumerable<int> components, int floorNum, IEnumerable<int> floorIds, int displayMode)
         {
             CPmArchiveBase archive = new CPmArchiveBase();
-            Int16 id = (int)ProtocelId.eHoops_MSG_ID_COMFILTER;
+            Int16 id = (int)ProtocelId.eHoops_MSG_ID_LAYERSHOW;
             archive.AddData(id);
             //版本号 目前固定为2
             int ver = 2;
@@ -837,7 +837,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
         {
             CPmArchiveBase archive = new CPmArchiveBase();
 
-            Int16 id = (int)ProtocelId.eHoops_MSG_ID_SEGMENTCALC; //按编号添加流程，只有1个，就是18
+            Int16 id = (int)ProtocelId.eHoops_MGS_ID_CALBASEMENT; //按编号添加流程，只有1个，就是18
 
             archive.AddData(id);
             //版本号 目前固定为2
@@ -870,7 +870,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
         public byte[] GetComEntLabelMessage(int labelCount, IEnumerable<ComEntLabel> labels)
         {
             CPmArchiveBase archive = new CPmArchiveBase();
-            Int16 id = (int)ProtocelId.eHoops_MSG_ID_COMLABEL;
+            Int16 id = (int)ProtocelId.eHoops_MGS_ID_BIM5DCREATELABEL;
             archive.AddData(id);
             //版本号 目前固定为2
             int ver = 2;
@@ -919,7 +919,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
         public byte[] GetCameraWalkMessage()
         {
             CPmArchiveBase archive = new CPmArchiveBase();
-            Int16 id = (int)ProtocelId.eHoops_MSG_ID_SYN_CAMERAWALK;
+            Int16 id = (int)ProtocelId.eHoops_MSG_ID_CAMERAWALK;
             archive.AddData(id);
             // The camera-walk message has only its header and no body.
             int length = 2; //2个字节
@@ -1091,7 +1091,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
         {
             CPmArchiveBase archive = new CPmArchiveBase();
 
-            Int16 id = (int)ProtocelId.eHoops_MSG_ID_AXIS;
+            Int16 id = (int)ProtocelId.eHoops_MSG_ID_AXISDRAW;
             archive.AddData(id);
             //版本号 目前固定为2
             int ver = 2;

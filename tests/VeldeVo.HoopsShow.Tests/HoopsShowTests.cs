@@ -1,0 +1,116 @@
+using System;
+using System.Data.SQLite;
+using System.IO;
+using System.Linq;
+using System.Text;
+using VeldeVo.TORMEZO.Data;
+using VeldeVo.TORMEZO.HoopsShow;
+using VeldeVo.TORMEZO.Old.HoopsShow.Common;
+using VeldeVo.TORMEZO.Old.HoopsShow.Model;
+using Xunit;
+
+namespace VeldeVo.HoopsShow.Tests
+{
+    public class HoopsShowTests
+    {
+        // A model database file made by the test, opened the way the viewers open it.
+        static DbHelper NewDb(string sql, out string path)
+        {
+            path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".db");
+            using (var conn = new SQLiteConnection("Data source=" + path))
+            using (var cmd = new SQLiteCommand(sql, conn))
+            {
+                conn.Open();
+                cmd.ExecuteNonQuery();
+            }
+            return new DbHelper("System.Data.SQLite", "Data source=" + path);
+        }
+
+        static DbHelper Model(string version, bool withShowEntTable)
+        {
+            string path;
+            return NewDb("create table ProjectCode(ParmName text, ParmValue text); insert into ProjectCode values('AppID','8'),('DefVersion','" + version + "');"
+                + (withShowEntTable ? "create table showenttable(id int primary key, proid int, gjid int, buffer blob);" : ""), out path);
+        }
+
+        [Fact]
+        public void ProxyOpensModelsBelowVersion2InTheOldViewerUnlessTheyHoldShowEntTable()
+        {
+            // HoopViewProxy.Load takes the old viewer below 2, the current one from 2 on.
+            Assert.Equal(1, HoopsModelVersion.Get(Model("1", false)));
+            Assert.Equal(2, HoopsModelVersion.Get(Model("1", true)));
+            Assert.Equal(3, HoopsModelVersion.Get(Model("3", false)));
+        }
+
+        [Fact]
+        public void OldViewerFindsTheEntitiesOfHandlesOnTheFloorShown()
+        {
+            string path;
+            DbHelper db = NewDb(@"create table Floor(ID int primary key, ShowID int, LCMC text);
+                insert into Floor values(5,2,'2F'),(6,3,'3F');
+                create table SimFloor_5(ObjID int, ComID int, Handle text);
+                insert into SimFloor_5 values(77,1,'1A'),(78,1,'1B'),(79,2,'1C');", out path);
+
+            int floorId = new DaoFloor(db).GetFloorIDByShowID(2);
+            Assert.Equal(5, floorId);
+            Assert.Equal(new[] { "77", "79" }, new DaoSimFloorX(db).GetFloorIDListByHanldes(new[] { "1C", "1A", "9Z" }.ToList(), floorId.ToString()).OrderBy(s => s));
+        }
+
+        static void WriteString(BinaryWriter w, string text)
+        {
+            byte[] bytes = Encoding.GetEncoding("gb2312").GetBytes(text);
+            w.Write(bytes.Length);
+            w.Write(bytes);
+        }
+
+        [Fact]
+        public void OldViewerSavesTheDividedComponentsOfTheRendererToTheSlave()
+        {
+            string modelPath, slavePath;
+            DbHelper model = NewDb("create table SimFloorEnt_5(ID int, ObjID int, Tag int, EntInfo blob);", out modelPath);
+            NewDb("create table t(a int); drop table t;", out slavePath);
+
+            // The renderer's result file: one record, floor 5, object 77 (rev 3, major 1) cut into
+            // two pieces in work segments 4 and -1.
+            var payload = new MemoryStream();
+            using (var w = new BinaryWriter(payload))
+            {
+                w.Write((short)0);
+                w.Write(0);
+                WriteString(w, "0,0,0");
+                w.Write(1);
+                w.Write(5);
+                w.Write(2);
+                w.Write(101);
+                WriteString(w, "5_77_0_3_1");
+                foreach (int seg in new[] { 4, -1 })
+                {
+                    w.Write(seg + 10);
+                    w.Write(seg);
+                    w.Write(2);
+                    w.Write(new byte[] { 1, 2 });
+                }
+            }
+            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "beforecalbasement.dat");
+            byte[] record = payload.ToArray();
+            using (var w = new BinaryWriter(File.Create(file)))
+            {
+                w.Write(record.Length);
+                w.Write(record);
+            }
+            long saved = 0;
+
+            DbHelper slave = new WorkSegmentService(model, null).SavePreProcResult(slavePath, modelPath,
+                new[] { new ItemObject { ItemID = 5 }, new ItemObject { ItemID = 6 } }, true, (len, total) => saved = len);
+
+            Assert.False(File.Exists(file));
+            Assert.Equal(record.Length, saved);
+            // The viewer's highlight finds the major and work segment of the object there.
+            Assert.Equal(Tuple.Create(1, 4), new CompentEntService().GetEntMajorAndWorkSeg(5, "77", slave));
+            var rows = slave.ExecuteDataSet(System.Data.CommandType.Text, "select ObjID, Tag, WorkSegmentID, Rev, ComType from SimFloorEnt_5 order by ID").Tables[0].Rows;
+            Assert.Equal(new object[] { 77, 14, 4, 3, 101 }, rows[0].ItemArray.Select(Convert.ToInt32).Cast<object>().ToArray());
+            Assert.Equal(new object[] { 77, 9, 0, 3, 101 }, rows[1].ItemArray.Select(Convert.ToInt32).Cast<object>().ToArray());
+            Assert.False(slave.IsExist("SimFloorEnt_6"));
+        }
+    }
+}
