@@ -1,3 +1,4 @@
+// Stand-in for the gone drawing-conversion engine (CSELib): keeps equipment tables by UUID; nothing fills them here.
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 

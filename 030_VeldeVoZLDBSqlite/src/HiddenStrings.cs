@@ -1,3 +1,4 @@
+// Stand-in for the code's own string decryptor, which is absent: it decodes nothing and always throws.
 using System;
 
 namespace btFy13pd5uf4WC4h18

@@ -1,3 +1,4 @@
+// Stand-in for the HOOPS 3D control (renderer): raises start/load/progress/play events and keeps what it is told; draws only the model file name.
 using System;
 using System.Collections.Generic;
 using System.IO;
