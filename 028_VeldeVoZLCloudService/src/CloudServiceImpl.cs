@@ -10,10 +10,11 @@ using VeldeVo.ZL.IModule.SDK.Response;
 namespace VeldeVo.ZL.CloudService
 {
     /// <summary>
-    /// MEF exports this facade as ICloudService; every call forwards to the CloudOper or
+    /// MEF exports this facade as ICloudService and ICloudTemplateService; every call forwards to the CloudOper or
     /// CloudTemplateOper singleton, so all instances share one login and network state.
     /// </summary>
     [Export(typeof(ICloudService))]
+    [Export(typeof(ICloudTemplateService))]
     public class CloudServiceImpl : ICloudService, ICloudTemplateService
     {
         public bool IsLogined => CloudOper.Instance.IsLogined;
@@ -25,6 +26,7 @@ namespace VeldeVo.ZL.CloudService
             // Subscribing in the constructor ties this instance to the singleton for its lifetime;
             // nothing here unsubscribes, so the singleton keeps the instance reachable.
             CloudOper.Instance.LogoutEvent += CloudOper_LogoutEvent;
+            CloudOper.Instance.SyncEvent += (stage, progress, currProgress) => SyncEvent?.Invoke(stage, progress, currProgress);
         }
 
         public CloudUpdateStatus CheckUpdate(IProjectMge project)

@@ -40,6 +40,13 @@ namespace VeldeVo.ZL.IModule
         /// <summary>
         /// 其他账户已登录！
         /// </summary>
-        OtherLoginedFail
+        OtherLoginedFail,
+        // The names the cloud service (028) returns for the same outcomes.
+        Not = Fail,
+        LocalNew = OnlyUpload,
+        RemoteNew = OnlyDown,
+        LocalAndRemoteNew = Sync,
+        NoNew = NoThing,
+        OtherLogin = OtherLoginedFail
     }
 }

@@ -3,6 +3,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using VeldeVo.Common.CommonClass;
 using ProjectAutoScore.AutoScore;
+using ProjectAutoScore.RfaProject;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

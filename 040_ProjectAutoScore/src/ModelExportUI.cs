@@ -25,11 +25,13 @@ namespace ProjectAutoScore
         protected bool IsStudentCmpMode;
         private static CountdownForm countdownWin;
 
-        [DllImport("kernel32.dll", EntryPoint = "GetPrivateProfileString")]
-        protected static extern int GetPrivateProfileString(string section, string key, string def, StringBuilder returnvalue, int buffersize, string filepath);
+        // The INI functions of PMProcessCommLib (managed, the same calls as the Win32 profile functions,
+        // which take a backslash as a path separator on every system).
+        protected static int GetPrivateProfileString(string section, string key, string def, StringBuilder returnvalue, int buffersize, string filepath)
+            => (int)PMProcessCommLib.Common.GetPrivateProfileString(section, key, def, returnvalue, buffersize, filepath.Replace('\\', Path.DirectorySeparatorChar));
 
-        [DllImport("Kernel32.dll", EntryPoint = "WritePrivateProfileString")]
-        public static extern bool WritePrivateProfileString(string lpAppName, string lpKeyName, string lpString, string lpFileName);
+        public static bool WritePrivateProfileString(string lpAppName, string lpKeyName, string lpString, string lpFileName)
+            => PMProcessCommLib.Common.WritePrivateProfileString(lpAppName, lpKeyName, lpString, lpFileName.Replace('\\', Path.DirectorySeparatorChar));
 
         /// <summary>
         /// The value "1" enables test mode, which shows both buttons and keeps the other add-in
@@ -130,9 +132,15 @@ namespace ProjectAutoScore
                 PushButton saveButton = ribbonPanel.AddItem(new PushButtonData("保存实操题答案", "保存实操题答案",
                     Path.Combine(IniAddressInfo.ButtonAssemblyPath, "ProjectAutoScore.dll"),
                     "ProjectAutoScore.AutoScoreSaveCommand")) as PushButton;
+                // The image is made in a method of its own: where the host has no image support, only the
+                // image is lost and the button stays.
+                try { SetSaveImage(); } catch (Exception) { }
+                void SetSaveImage()
+                {
                 Uri saveImageUri = new Uri(Path.Combine(GlobleVariable.BaseParentPath, "Image\\BeamImage.png"));
                 BitmapImage saveImage = new BitmapImage(saveImageUri);
                 saveButton.LargeImage = saveImage;
+                }
             }
             if ("1" == sTestMode)
             {
@@ -145,9 +153,13 @@ namespace ProjectAutoScore
                 PushButton cmpButton = ribbonPanel.AddItem(new PushButtonData("同步模型", "同步模型",
                     Path.Combine(IniAddressInfo.ButtonAssemblyPath, "ProjectAutoScore.dll"),
                     "ProjectAutoScore.AutoScoreCmpCommand")) as PushButton;
+                try { SetCmpImage(); } catch (Exception) { }
+                void SetCmpImage()
+                {
                 Uri cmpImageUri = new Uri(Path.Combine(GlobleVariable.BaseParentPath, "Image\\BeamImage.png"));
                 BitmapImage cmpImage = new BitmapImage(cmpImageUri);
                 cmpButton.LargeImage = cmpImage;
+                }
             }
 
             // 学生考试模式，启动监听窗口
@@ -163,8 +175,13 @@ namespace ProjectAutoScore
                 SetIniFileValue(sFilePath, "AppInfo", "processId", Process.GetCurrentProcess().Id.ToString());
                 string sExamTimeEnd = "";
                 GetIniFileValue(sTempIniPath, "AppInfo", "ExamTimeEnd", out sExamTimeEnd);
-                // ExamTimeEnd is read and cleared but not used further here.
+                // ExamTimeEnd is read and cleared; when set, the countdown to it is shown.
                 SetIniFileValue(sTempIniPath, "AppInfo", "ExamTimeEnd", "");
+                if (sExamTimeEnd.Length > 0)
+                {
+                    countdownWin = new CountdownForm(sExamTimeEnd);
+                    countdownWin.Show();
+                }
             }
             return Result.Succeeded;
         }

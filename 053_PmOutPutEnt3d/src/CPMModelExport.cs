@@ -275,6 +275,7 @@ namespace PmOutPutEnt3d
             m_pbimExportOpr = new VeldeVo.ImportExport.OutputInterface.CPBimExportOpr();
             m_transElement = new CTransElement(uiApp, m_doc, m_pbimExportOpr, bIsExportMTL, buildTopology, true);
             m_pbimExportOpr.InitOutPut(m_strPath, projectGuid, isOpenMTL);
+            PMOutPutInterface.BeginOutPut(m_strPath);
         }
 
         /// <summary>

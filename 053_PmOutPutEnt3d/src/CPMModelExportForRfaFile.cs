@@ -260,6 +260,7 @@ namespace PmOutPutEnt3d
             m_pbimExportOpr = new CPBimExportOpr();
             m_transElement = new CTransElement(uiApp, m_doc, m_pbimExportOpr, bIsExportMTL, buildTopology, true);
             m_pbimExportOpr.InitOutPut(m_strPath, sHandle, iIsMTL);
+            PMOutPutInterface.BeginOutPut(m_strPath);
         }
 
         /// <summary>

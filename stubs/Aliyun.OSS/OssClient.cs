@@ -3,7 +3,7 @@ using System.IO;
 
 namespace Aliyun.OSS
 {
-    public class OssClient
+    public partial class OssClient
     {
         public string Endpoint { get; }
         public string AccessKeyId { get; }

@@ -39,7 +39,7 @@ namespace VeldeVo.ZL.CloudService.Services
                 // The predicate x => true updates every pack info row to the downloaded version.
                 _projectMge.PackInfoMge.Update(x => true, x => new DbProjectPackInfo()
                 {
-                    PackVersion = _projectInfo.Version
+                    PackVersion = (int)_projectInfo.Version
                 });
                 PmLogFactory.Instance.Debug("创建数据同步触发器");
                 //重新创建数据同步信息
@@ -91,6 +91,8 @@ namespace VeldeVo.ZL.CloudService.Services
             Directory.CreateDirectory(Path.Combine(_tmpProjectPath, "Template_Picture"));
             Directory.CreateDirectory(Path.Combine(_tmpProjectPath, "Tag", "Picture"));
             Directory.CreateDirectory(Path.Combine(_tmpProjectPath, "RecordTag", "Picture"));
+            // The data files (File table) are downloaded into the project's data folder.
+            Directory.CreateDirectory(Path.Combine(_tmpProjectPath, VeldeVo.ZL.Library.IO.PathConst.DataResource));
         }
 
         protected override List<PackDataOperRange> GetPackTable()

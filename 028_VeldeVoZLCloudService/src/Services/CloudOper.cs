@@ -80,7 +80,7 @@ namespace VeldeVo.ZL.CloudService.Services
             TableDalServiceManager.GetInstance().RegisterTypeAsImplementWithoutInterceptors<ProjectTreeDalBehavior, ITableDal>("ProjectTree");
             TableDalServiceManager.GetInstance().RegisterTypeAsImplementWithoutInterceptors<TemplatePacksDalBehavior, ITableDal>("TemplatePacks");
             TableDalServiceManager.GetInstance().RegisterTypeAsImplementWithoutInterceptors<FileDalBehavior, ITableDal>("File");
-            TableDalServiceManager.GetInstance().RegisterTypeAsImplementWithoutInterceptors<DataAttachDalBehavior, ITableDal>("DataAttach");
+            TableDalServiceManager.GetInstance().RegisterTypeAsImplementWithoutInterceptors<DataAttachDalBehavior, ITableDal>("AttachFile");
             TableDalServiceManager.GetInstance().RegisterTypeAsImplementWithoutInterceptors<BuildingStructDalBehavior, ITableDal>("BuildingStruct");
             TableDalServiceManager.GetInstance().Build();
         }

@@ -50,19 +50,19 @@ namespace VeldeVo.ZL.CloudService.Services
          {
              new PackTable(){TableId=-1,TableName="AttachFile",TableType=PackTableType.AttachTable},
              new PackTable(){TableId=0,TableName="File",TableType=PackTableType.FileTable},
-             new PackTable(){TableId=1,TableName="Folder",TableType=PackTableType.GeneralTreeTable},
-             new PackTable(){TableId=2,TableName="Permission",TableType=PackTableType.GeneralTable},
-             new PackTable(){TableId=3,TableName="UserRole",TableType=PackTableType.GeneralTable},
-             new PackTable(){TableId=4,TableName="Role",TableType=PackTableType.GeneralTable},
-             new PackTable(){TableId=5,TableName="RolePms",TableType=PackTableType.GeneralTable},
-             new PackTable(){TableId=6,TableName="Org",TableType=PackTableType.GeneralTable},
-             new PackTable(){TableId=7,TableName="User",TableType=PackTableType.GeneralTreeTable},
-             new PackTable(){TableId=9,TableName="BuildProject",TableType=PackTableType.NodeTreeTable},
-             new PackTable(){TableId=10,TableName="BuildProjectAmount",TableType=PackTableType.GeneralTable},
-             new PackTable(){TableId=11,TableName="Plan",TableType=PackTableType.GeneralTreeTable},
-             new PackTable(){TableId=12,TableName="PlanFolder",TableType=PackTableType.GeneralTreeTable},
-             new PackTable(){TableId=13,TableName="PlanCollect",TableType=PackTableType.GeneralTable},
-             new PackTable(){TableId=14,TableName="PlanCollectFile",TableType=PackTableType.GeneralTable},
+             new PackTable(){TableId=1,TableName="ProjectTree",TableType=PackTableType.GeneralTreeTable},
+             new PackTable(){TableId=2,TableName="PackInfo",TableType=PackTableType.GeneralTable},
+             new PackTable(){TableId=3,TableName="TemplatePacks",TableType=PackTableType.GeneralTable},
+             new PackTable(){TableId=4,TableName="InfoStore",TableType=PackTableType.GeneralTable},
+             new PackTable(){TableId=5,TableName="PreInfoStore",TableType=PackTableType.GeneralTable},
+             new PackTable(){TableId=6,TableName="Companies",TableType=PackTableType.GeneralTable},
+             new PackTable(){TableId=7,TableName="ComanyItem",TableType=PackTableType.GeneralTable},
+             new PackTable(){TableId=9,TableName="Nodes",TableType=PackTableType.NodeTreeTable},
+             new PackTable(){TableId=10,TableName="Datas",TableType=PackTableType.GeneralTable},
+             new PackTable(){TableId=11,TableName="DataSampType",TableType=PackTableType.GeneralTable},
+             new PackTable(){TableId=12,TableName="BuildingStruct",TableType=PackTableType.GeneralTable},
+             new PackTable(){TableId=13,TableName="ArchitectureCatalog",TableType=PackTableType.GeneralTable},
+             new PackTable(){TableId=14,TableName="ArchitectureParts",TableType=PackTableType.GeneralTable},
          };
          _totalProgress = 100;
          _currProgress = 0;
@@ -158,14 +158,12 @@ namespace VeldeVo.ZL.CloudService.Services
       protected long GetFreeSpace()
       {
          var root = Directory.GetDirectoryRoot(FileHelper.GetAppPath());
-         //先获取盘符（C,D）
-         var drvName = root.Substring(0, root.IndexOf(':'));
-         // Stays 0 when no drive name matches, so callers see no free space rather than an error.
+         // Stays 0 when no drive matches the root (C:\ here, / on Linux), so callers see no free
+         // space rather than an error.
          long freeSpace = 0;
-         drvName += @":\";
          foreach (var item in DriveInfo.GetDrives())
          {
-            if (item.Name == drvName)
+            if (string.Equals(item.Name, root, StringComparison.OrdinalIgnoreCase))
             {
                freeSpace = item.TotalFreeSpace;
             }

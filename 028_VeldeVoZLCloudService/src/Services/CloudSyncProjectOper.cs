@@ -33,7 +33,7 @@ namespace VeldeVo.ZL.CloudService.Services
         {
             var freeSpace = GetFreeSpace();
             var fileCount = 0;
-            var projectSize = FileHelper.CalcProjectSizeAndFileCount(_sourceProjectMge.DbFile, ref fileCount);
+            var projectSize = FileHelper.CalcProjectSizeAndFileCount(_sourceProjectMge.DbFile, out fileCount);
             // Requires free space of at least twice the project size, e.g. a 300 MB project needs
             // 600 MB free, otherwise the sync stops before any copy is made.
             if (freeSpace < 2 * projectSize)

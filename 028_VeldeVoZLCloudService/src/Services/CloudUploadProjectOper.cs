@@ -119,8 +119,8 @@ namespace VeldeVo.ZL.CloudService.Services
             var freeDiskSpace = GetFreeSpace();
             //计算项目大小
             var fileCount = 0;
-            // Only the returned size is used here; the file count passed by ref is discarded.
-            var projectSize = FileHelper.CalcProjectSizeAndFileCount(_sourceProjectMge.DbFile, ref fileCount);
+            // Only the returned size is used here; the file count passed out is discarded.
+            var projectSize = FileHelper.CalcProjectSizeAndFileCount(_sourceProjectMge.DbFile, out fileCount);
             //当可用空间小于两倍项目大小，停止上传
             if (freeDiskSpace >= 2 * projectSize) return;
             // Free space must be at least twice the project size. For example, a 300 MB project

@@ -31,6 +31,7 @@ namespace VeldeVo.ZL.Service.Configuration
         private string _secretUrl;
         private string _cloudUrl;
         private string _cloudApiGroup;
+        private string _cloudAesIv;
         private string _softStartUrl;
         private string _barometerUrl;
         private string _showNewsUrl;
@@ -106,6 +107,7 @@ namespace VeldeVo.ZL.Service.Configuration
             _secretUrl = Get("SecretUrl", dictionary);
             _cloudUrl = Get("CloudUrl", dictionary);
             _cloudApiGroup = Get("CloudApiGroup", dictionary);
+            _cloudAesIv = Get("CloudAesIv", dictionary);
             _softStartUrl = Get("SoftStartUrl", dictionary);
             _barometerUrl = Get("BarometerUrl", dictionary);
             _showNewsUrl = Get("ShowNewsUrl", dictionary);
@@ -355,6 +357,20 @@ namespace VeldeVo.ZL.Service.Configuration
             {
                 _cloudApiGroup = value;
                 Set("CloudApiGroup", value);
+            }
+        }
+
+        /// <inheritdoc />
+        /// <summary>
+        /// 云服务报文AES偏移向量
+        /// </summary>
+        public string CloudAesIv
+        {
+            get { return _cloudAesIv; }
+            set
+            {
+                _cloudAesIv = value;
+                Set("CloudAesIv", value);
             }
         }
 

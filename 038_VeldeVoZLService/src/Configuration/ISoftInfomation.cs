@@ -82,6 +82,11 @@ namespace VeldeVo.ZL.Service.Configuration
 		string CloudApiGroup { get; set; }
 
 		/// <summary>
+		/// 与云服务加解密报文所用的AES偏移向量（16个字符）
+		/// </summary>
+		string CloudAesIv { get; set; }
+
+		/// <summary>
 		/// 启动界面配置
 		/// </summary>
 		string SoftStartUrl { get; set; }

@@ -8,12 +8,12 @@ namespace ProjectAutoScore.RfaProject
     /// Entry point for Rfa scoring: decides whether the answer database holds Rfa data and runs
     /// AutoScore_RfaInfo.
     /// </summary>
-    class AutoCalScoreRfaCtrl
+    class AutoScoreRfaCtrl
     {
         protected string sStandPBIMPath;
         protected string sNewPBIMPat;
         protected CBimConnectOpr standBaseOpr;
-        public AutoCalScoreRfaCtrl(string strStandPBIMPath, string strNewPBIMPath)
+        public AutoScoreRfaCtrl(string strStandPBIMPath, string strNewPBIMPath)
         {
             this.sStandPBIMPath = strStandPBIMPath;
             this.sNewPBIMPat = strNewPBIMPath;
@@ -46,9 +46,10 @@ namespace ProjectAutoScore.RfaProject
             return false;
         }
         /// <summary>
-        /// Always returns true; score and JSON come back through the ref arguments.
+        /// Always returns true; score and JSON come back through the ref arguments. isRfa tells what the
+        /// student handed in; a project has no family tables, so it scores by what they lack.
         /// </summary>
-        public bool DoCalScore(double dFullScore, ref double dCurScore, ref string sJson)
+        public bool DoCalScore(bool isRfa, double dFullScore, ref double dCurScore, ref string sJson)
         {
             AutoScore_RfaInfo autoScore_RfaInfo = new AutoScore.AutoScore_RfaInfo();
             autoScore_RfaInfo.BuildScoreDataItem(sStandPBIMPath, sNewPBIMPat);

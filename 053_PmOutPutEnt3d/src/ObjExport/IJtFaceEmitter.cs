@@ -18,6 +18,6 @@ namespace PmOutPutEnt3d.ObjExport
         int GetTriangleCount();
         int GetVertexCount();
         string GetOBJStringFormat();
-        void GetObjInfo(int iMatNode);
+        int GetObjInfo(int iMatNode);
     }
 }

@@ -267,4 +267,46 @@ namespace VeldeVo.ZL.CloudService.Model.TableEntity
         /// </summary>
         public int MoveOper { get; set; }
     }
+
+    /// <summary>
+    /// Same two sync fields, added to an architecture catalog record.
+    /// </summary>
+    public class TableEntityArchitectureCatalog : DbProjectArchitectureCatalog, ITableEntity
+    {
+        /// <summary>
+        /// 操作类型
+        /// </summary>
+        public int OptType { get; set; }
+
+        /// <summary>
+        /// 是否移动数据
+        /// </summary>
+        public int MoveOper { get; set; }
+    }
+
+    /// <summary>
+    /// Same two sync fields, added to an architecture parts record.
+    /// </summary>
+    public class TableEntityArchitectureParts : DbProjectArchitectureParts, ITableEntity
+    {
+        /// <summary>
+        /// 操作类型
+        /// </summary>
+        public int OptType { get; set; }
+
+        /// <summary>
+        /// 是否移动数据
+        /// </summary>
+        public int MoveOper { get; set; }
+    }
+
+    /// <summary>
+    /// A synced row of any table, seen only through its id and the two sync fields.
+    /// </summary>
+    public abstract class TableEntityBase : EntityBase<string>, ITableEntity
+    {
+        public int OptType { get; set; }
+
+        public int MoveOper { get; set; }
+    }
 }

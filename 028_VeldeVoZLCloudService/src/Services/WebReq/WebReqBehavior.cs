@@ -34,7 +34,7 @@ namespace VeldeVo.ZL.CloudService.Services.WebReq
         /// </summary>
         public WebReqBehavior()
         {
-            IV_STRING = "IV_PLACEHOLDER16";
+            IV_STRING = ConfigurationManager.SoftInfomation.CloudAesIv;
             _webHelper = new HttpsClientHelper(ConfigurationManager.SoftInfomation.SecretUrl);
         }
 
