@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using VeldeVo.ZL.Cell.WinCell.Base;
-using VeldeVo.ZL.CloudService.PMZLCloud;
 using VeldeVo.ZL.Entity.Entities.CellConfig;
 using VeldeVo.ZL.Entity.Entities.Project;
 using VeldeVo.ZL.Entity.Entities.Template;

@@ -18,6 +18,7 @@ using VeldeVo.ZL.Entity.Enum;
 using System.Windows;
 using VeldeVo.ZL.Bussiness.ConfigOper;
 using VeldeVo.ZL.Entity.Models;
+using ProjectOper = VeldeVo.ZL.GARTEREL.Pack.ProjectOper;
 
 
 namespace VeldeVo.ZL.Bussiness

@@ -7,6 +7,7 @@ using VeldeVo.ZL.Entity.Entities.CellConfig;
 using VeldeVo.ZL.Cell.WinCell.Base;
 using VeldeVo.ZL.Objects.Convert;
 using VeldeVo.ZL.Library;
+using UserConfigService = VeldeVo.ZL.Service.Configuration.UserConfigService;
 
 namespace VeldeVo.ZL.Bussiness
 {

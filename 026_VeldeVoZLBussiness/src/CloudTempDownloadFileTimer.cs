@@ -5,6 +5,7 @@ using VeldeVo.ZL.CloudService.Services.WebReq;
 using VeldeVo.ZL.Entity.Models;
 using VeldeVo.ZL.Library.IO;
 using VeldeVo.ZL.Service;
+using VeldeVo.ZL.Bussiness;
 using System;
 using System.IO;
 using System.Linq;

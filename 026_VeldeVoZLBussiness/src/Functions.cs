@@ -22,8 +22,6 @@ namespace VeldeVo.ZL.Bussiness
     using VeldeVo.ZL.Objects.Convert;
     using VeldeVo.ZL.Bussiness.TreeListOper;
     using System.Collections;
-    using VeldeVo.ZL.CloudService.Response;
-    using VeldeVo.ZL.CloudService.UrlEnum;
     using VeldeVo.ZL.Core.Log;
     using VeldeVo.ZL.Library.Helper;
     using VeldeVo.ZL.Win32;
@@ -211,7 +209,7 @@ namespace VeldeVo.ZL.Bussiness
         /// <param name="OrigStr"></param>
         /// <param name="separator"></param>
         /// <returns></returns>
-        public static List<string> SplitString(string OrigStr, string separator)
+        public static List<string> SplitString(this string OrigStr, string separator = CellConfigHelper.StrSymbol.shuxianyinhao)
         {
             return CommonHelper.SplitString(OrigStr, separator);
         }
@@ -1946,7 +1944,7 @@ namespace VeldeVo.ZL.Bussiness
         /// </summary>
         /// <param name="input">输入字符串</param>
         /// <returns>输出字符串</returns>
-        public static string GetFirstStringNumber(string input)
+        public static string GetFirstStringNumber(this string input)
         {
             StringBuilder firstInput = new StringBuilder();
 
@@ -2605,16 +2603,6 @@ namespace VeldeVo.ZL.Bussiness
             }
 
             return nodeId;
-        }
-
-        /// <summary>
-        /// 通过节点ID获取对应的图片
-        /// </summary>
-        /// <param name="typeId"></param>
-        /// <returns></returns>
-        public static ImageSource GetNodeImgeByTypeId(int typeId)
-        {
-            return NodeImageManager.Instance.GetNodeImageSource(typeId);
         }
 
         /// <summary>

@@ -1,5 +1,3 @@
-using Expressive;
-using Expressive.Operators;
 using VeldeVo.ZL.Library.Inequation;
 using System;
 using System.Collections.Generic;

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using VeldeVo.ZL.Bussiness;
+using VeldeVo.ZL.Library;
 
 namespace VeldeVo.ZL.Bussiness
 {

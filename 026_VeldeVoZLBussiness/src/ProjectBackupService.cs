@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using VeldeVo.ZL.Core.Log;
 using VeldeVo.ZL.Entity.Constant;
 using VeldeVo.ZL.Entity.Models.Xml;
-using VeldeVo.ZL.Entity.Extension;
 using VeldeVo.ZL.Library.XML;
 
 namespace VeldeVo.ZL.Bussiness

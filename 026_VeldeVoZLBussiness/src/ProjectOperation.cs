@@ -7,18 +7,13 @@ using DevExpress.Xpf.Grid;
 using GalaSoft.MvvmLight.Messaging;
 using VeldeVo.ZL.Authority;
 using VeldeVo.ZL.Bussiness.Message;
-using VeldeVo.ZL.Bussiness.Project.Nodes;
 using VeldeVo.ZL.Bussiness.TreeListBestFit;
 using VeldeVo.ZL.DBSqlite.DbContexts.Project;
 using VeldeVo.ZL.Entity.Constant;
-using VeldeVo.ZL.Entity.Constant.Templates;
-using VeldeVo.ZL.Entity.Constant.TreeList;
 using VeldeVo.ZL.Entity.Entities.Project;
 using VeldeVo.ZL.Entity.Models;
-using VeldeVo.ZL.Entity.Models.FileHistory;
 using VeldeVo.ZL.Entity.Models.UserConfig;
 using VeldeVo.ZL.Library.IO;
-using VeldeVo.ZL.Library.Xml;
 using VeldeVo.ZL.GARTEREL.Pack;
 using VeldeVo.ZL.Service.TreeListOper;
 
@@ -92,7 +87,7 @@ namespace VeldeVo.ZL.Bussiness
             }
         }
 
-        public ProjectOperation() : this(null) { }
+        public ProjectOperation() : this(null, null) { }
         public ProjectOperation(IProjectMge projectMge, INodeTree<ProjectTreeNode> projectTree)
         {
             _projectMge = projectMge;
@@ -404,28 +399,6 @@ namespace VeldeVo.ZL.Bussiness
         #endregion
         #region IDisposable Support
         private bool disposedValue = false;
-
-
-        /// <summary>
-        /// There are no managed resources to release. The flag only makes repeated calls do
-        /// nothing.
-        /// </summary>
-        protected virtual void Dispose(bool disposing)
-        {
-            if (!disposedValue)
-            {
-                if (disposing)
-                {
-                }
-                disposedValue = true;
-            }
-        }
-
-        // 添加此代码以正确实现可处置模式。
-        public void Dispose()
-        {
-            Dispose(true);
-        }
         #endregion
     }
 }

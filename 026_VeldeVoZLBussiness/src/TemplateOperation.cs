@@ -23,7 +23,6 @@ using System.Collections.ObjectModel;
 using System.Linq.Expressions;
 using VeldeVo.ZL.Bussiness.TreeListBestFit;
 using VeldeVo.ZL.Bussiness.TreeListOper;
-using VeldeVo.ZL.Library.Security;
 using VeldeVo.ZL.Bussiness.CloudTemplate;
 
 namespace VeldeVo.ZL.Bussiness

@@ -12,7 +12,8 @@ namespace VeldeVo.ZL.Bussiness.Aeration
         /// <summary>
         /// 二级标准
         /// </summary>
-        TwoCate = 1
+        TwoCate = 1,
+        MODIFIED = 2
     }
            
 }

@@ -1,4 +1,3 @@
-using VeldeVo.ZL.Cell.WinCell.Model;
 using VeldeVo.ZL.Entity.Entities.CellConfig;
 
 namespace VeldeVo.ZL.Bussiness.CapacityExpression

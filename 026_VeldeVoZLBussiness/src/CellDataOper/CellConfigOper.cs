@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using VeldeVo.Core.EntitySupport;
 using VeldeVo.ZL.Cell.WinCell.Base;
-using VeldeVo.ZL.CloudService.CloudCommon;
 using VeldeVo.ZL.Entity.Entities.CellConfig;
 using VeldeVo.ZL.Entity.Entities.Template;
 using VeldeVo.ZL.Entity.Models;
@@ -15,9 +13,7 @@ using VeldeVo.ZL.Library.StaticModelFactory;
 using VeldeVo.ZL.Objects.Convert;
 using VeldeVo.ZL.GARTEREL.Pack;
 using VeldeVo.ZL.GARTEREL.Pack.TreeListOper;
-using VeldeVo.ZL.GARTEREL.Window.WindowOper;
 using VeldeVo.ZL.Service;
-using VeldeVo.ZL.Utility.APPHelper;
 
 namespace VeldeVo.ZL.Bussiness.CellDataOper
 {
@@ -466,7 +462,7 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper
 
             // All formulas of the pack are loaded once and then filtered against the ids listed in
             // capacityEXP.
-            var listAllFormulas = TreeListOper.TemplateFormulaManager.GetTemplateFormulaByPackId(packId).ToList();
+            var listAllFormulas = GARTEREL.Pack.TreeListOper.TemplateFormulaManager.GetTemplateFormulaByPackId(packId).ToList();
             if (!string.IsNullOrEmpty(capacityEXP))
             {
                 // capacityEXP is a semicolon-separated list of formula ids. An empty or null value

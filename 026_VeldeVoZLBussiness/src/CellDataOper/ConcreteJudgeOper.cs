@@ -7,7 +7,6 @@ using VeldeVo.ZL.GARTEREL.Pack;
 using VeldeVo.ZL.Objects.ProtoObject;
 using VeldeVo.ZL.Entity.Entities.CellConfig;
 using VeldeVo.ZL.Service.Configuration.ConfigModel;
-using VeldeVo.ZL.Service.Configuration.UserConfigService.EvaluateConfigService;
 using VeldeVo.ZL.Entity.Constant;
 using System.IO;
 

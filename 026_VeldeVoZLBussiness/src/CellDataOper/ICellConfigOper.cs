@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using VeldeVo.ZL.Cell.WinCell.Model;
 using VeldeVo.ZL.Cell.WinCell.Base;
 using VeldeVo.ZL.Entity.Models;
 using VeldeVo.ZL.Service;

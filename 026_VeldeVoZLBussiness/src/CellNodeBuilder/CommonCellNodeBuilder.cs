@@ -9,9 +9,9 @@ using VeldeVo.ZL.DBSqlite.DbContexts.Template;
 using System;
 using Model = VeldeVo.ZL.Entity.Entities.Template;
 using VeldeVo.ZL.GARTEREL.Pack.ConfigOper;
-using VeldeVo.ZL.Service.ProjectOper;
 using VeldeVo.ZL.Objects.Convert;
 using DevExpress.XtraPrinting.Native;
+using ProjectOper = VeldeVo.ZL.GARTEREL.Pack.ProjectOper;
 
 namespace VeldeVo.ZL.Bussiness.CellNodeBuilder
 {

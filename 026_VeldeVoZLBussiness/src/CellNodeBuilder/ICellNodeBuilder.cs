@@ -1,7 +1,6 @@
 using VeldeVo.ZL.DBSqlite.DbContexts.Project;
 using VeldeVo.ZL.DBSqlite.DbContexts.Template;
 using VeldeVo.ZL.Entity.Entities.Project;
-using VeldeVo.ZL.Library.Extend;
 using VeldeVo.ZL.Objects;
 using System.Collections;
 using System.Collections.Generic;

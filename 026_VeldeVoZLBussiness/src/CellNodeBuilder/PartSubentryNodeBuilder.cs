@@ -6,25 +6,19 @@ using VeldeVo.ZL.DBSqlite.DbContexts.Template;
 using VeldeVo.ZL.Entity.Entities.Project;
 using VeldeVo.ZL.Entity.Entities.Template;
 using VeldeVo.ZL.Library.IO;
-using VeldeVo.ZL.Objects.File;
-using VeldeVo.ZL.GARTEREL.Core.ProgressBar;
 using VeldeVo.ZL.Service;
 using VeldeVo.ZL.Service.TreeListOper;
 using DevExpress.XtraPrinting.Native;
-using VeldeVo.ZL.GARTEREL.Controls.View;
 using System.IO;
-using Common = VeldeVo.ZL.GARTEREL.Pack.StaticCommon;
 using AutoMapper;
-using VeldeVo.ZL.EdtInstance;
 using System.Windows;
 using VeldeVo.ZL.Core.Log;
 using VeldeVo.ZL.GARTEREL.Pack.ConfigOper;
 using VeldeVo.ZL.Objects.Convert;
-using VeldeVo.ZL.DBSqlite.DbContexts.Project.Impl;
-using VeldeVo.ZL.GARTEREL.Controls.View.Template;
 
 namespace VeldeVo.ZL.Bussiness.CellNodeBuilder
 {
+    using Common = VeldeVo.ZL.GARTEREL.Pack.StaticCommon;
     /// <summary>
     /// 分本
     /// </summary>

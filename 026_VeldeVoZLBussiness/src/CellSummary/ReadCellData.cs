@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using VeldeVo.ZL.Entity.Entities.Project;
 using System.Windows.Forms;
 using VeldeVo.ZL.Cell.WinCell.Base;
-using VeldeVo.ZL.GARTEREL.Controls.CellViews;
 using VeldeVo.ZL.DBSqlite.DbContexts.Project;
 using System.Linq;
 using VeldeVo.ZL.GARTEREL.Pack;

@@ -15,6 +15,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading;
+using ProjectOper = VeldeVo.ZL.GARTEREL.Pack.ProjectOper;
 
 namespace VeldeVo.ZL.Bussiness.CellSummary
 {

@@ -12,12 +12,12 @@ using VeldeVo.ZL.Core.AOP;
 using VeldeVo.ZL.Core.Log;
 using VeldeVo.ZL.DBSqlite.DbContexts.Project;
 using VeldeVo.ZL.Entity.Entities.Project;
-using VeldeVo.ZL.Library.Convert;
 using VeldeVo.ZL.Objects;
 using VeldeVo.ZL.Objects.Convert;
 using VeldeVo.ZL.GARTEREL.Pack;
 using VeldeVo.ZL.GARTEREL.Pack.ConfigOper;
 using VeldeVo.ZL.Service;
+using ProjectOper = VeldeVo.ZL.GARTEREL.Pack.ProjectOper;
 
 namespace VeldeVo.ZL.Bussiness.CellSummary
 {

@@ -1,5 +1,4 @@
 using VeldeVo.ZL.Bussiness.ConfigOper;
-using VeldeVo.ZL.Bussiness.EntityExt;
 using VeldeVo.ZL.Bussiness.TreeListOper;
 using VeldeVo.ZL.Cell.WinCell.Base;
 using VeldeVo.ZL.Core.Log;

@@ -1,11 +1,9 @@
-using VeldeVo.ZL.Core.Constant;
 using VeldeVo.ZL.Core.Log;
 using VeldeVo.ZL.CloudService;
 using VeldeVo.ZL.DBSqlite.Initializers;
 using VeldeVo.ZL.Entity.Constant;
 using VeldeVo.ZL.Entity.Models;
 using VeldeVo.ZL.Library.IO;
-using VeldeVo.ZL.Service.CommonService;
 using System;
 using System.ComponentModel;
 using System.IO;

@@ -1,7 +1,6 @@
 using VeldeVo.ZL.Entity.Constant;
 using VeldeVo.ZL.Entity.Models;
 using VeldeVo.ZL.Entity.Models.UserConfig;
-using VeldeVo.ZL.Service.CommonService;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;

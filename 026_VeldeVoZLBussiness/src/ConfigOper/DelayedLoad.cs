@@ -14,7 +14,6 @@ using VeldeVo.ZL.Library.CommonParam;
 using VeldeVo.ZL.Library.Helper;
 using VeldeVo.ZL.GARTEREL.Pack;
 using VeldeVo.ZL.GARTEREL.Pack.ConfigOper;
-using Cell = VeldeVo.ZL.Cell.WinCell;
 using Constant = VeldeVo.ZL.Entity.Constant.Constant;
 using VeldeVo.ZL.Objects.Convert;
 using VeldeVo.ZL.Bussiness.TreeListOper;
@@ -22,6 +21,7 @@ using VeldeVo.ZL.Core.Log;
 
 namespace VeldeVo.ZL.Bussiness.ConfigOper
 {
+    using Cell = VeldeVo.ZL.Cell.WinCell;
     public static class DelayedLoad
     {
         #region 变量
@@ -575,7 +575,7 @@ namespace VeldeVo.ZL.Bussiness.ConfigOper
                     // returned by GetDelayedNodeList, padded to width 3. For example, index 4
                     // gives "005". A node not found in the list gives index -1, which becomes
                     // position 0.
-                    retNumber = Functions.GetSequenceNum(nodeList.FindIndex(m => m.Id == curNode.Id) + 1, 3);
+                    retNumber = Functions.GetSequenceNum(Array.FindIndex(nodeList, m => m.Id == curNode.Id) + 1, 3);
                     isSequenceNum = true;
                 }
             }

@@ -10,12 +10,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using VeldeVo.ZL.Library;
-using VeldeVo.ZL.GARTEREL.NodeControl;
 using VeldeVo.ZL.Entity.Entities.Project;
-using VeldeVo.ZL.GARTEREL.Service;
-using VeldeVo.ZL.GARTEREL.Messages;
-using VeldeVo.ZL.GARTEREL.Pack.Enum;
-using VeldeVo.ZL.Win32.TanSen;
 
 namespace VeldeVo.ZL.Bussiness.ContextMenu
 {

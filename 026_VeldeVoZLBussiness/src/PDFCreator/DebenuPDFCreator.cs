@@ -6,7 +6,6 @@ using VeldeVo.ZL.Entity.Entities.Project;
 using VeldeVo.ZL.Entity.EntityFrameworkBase.Entity;
 using VeldeVo.ZL.Library.IO;
 using VeldeVo.ZL.Library.PDFChange;
-using VeldeVo.ZL.GARTEREL.Controls.Progress;
 using VeldeVo.ZL.GARTEREL.Pack;
 using VeldeVo.ZL.Service;
 using System;
@@ -21,6 +20,7 @@ using System.Windows.Forms;
 
 namespace VeldeVo.ZL.Bussiness.PDFCreator
 {
+    using Log = VeldeVo.ZL.Core.Log;
     /// <summary>
     /// 使用easypdf的打印机功能控制 2012/7/17
     /// </summary>
@@ -544,7 +544,7 @@ namespace VeldeVo.ZL.Bussiness.PDFCreator
 
         private string GetSystemDefPrinter()
         {
-            PrintDocument pd = new PrintDocument();
+            System.Drawing.Printing.PrintDocument pd = new System.Drawing.Printing.PrintDocument();
             string str = pd.PrinterSettings.PrinterName;
             pd.Dispose();
             return str;

@@ -7,10 +7,10 @@ using VeldeVo.ZL.GARTEREL.Document;
 using VeldeVo.ZL.GARTEREL.Pack;
 using VeldeVo.ZL.Service;
 using VeldeVo.ZL.Service.Configuration.ConfigModel;
-using VeldeVo.ZL.Service.Objects.Service;
 using VeldeVo.ZL.Win32;
 using System;
 using System.IO;
+using ProjectOper = VeldeVo.ZL.GARTEREL.Pack.ProjectOper;
 
 namespace VeldeVo.ZL.Bussiness.PrintDocument
 {

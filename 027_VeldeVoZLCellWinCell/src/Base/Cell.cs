@@ -107,7 +107,11 @@ namespace VeldeVo.ZL.Cell.WinCell.Base
         SanJiao = 0,
         Quan = 1,
         FangKuang = 2,
-        Hengxian = 3
+        Hengxian = 3,
+        Default = SanJiao,
+        Level1 = Quan,
+        Level2 = FangKuang,
+        Level3 = Hengxian
     }
 
     public enum PrintOrder
@@ -282,7 +286,7 @@ namespace VeldeVo.ZL.Cell.WinCell.Base
 
         void LockCell(bool bSet);
 
-        void LockCell(CellSign pos, bool bSet);
+        void LockCell(CellSign pos, bool isLocked);
 
         void SetCellFontAutoZoom(bool bSet);
 

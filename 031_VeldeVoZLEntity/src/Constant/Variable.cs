@@ -9,6 +9,11 @@ namespace VeldeVo.ZL.Entity.Constant
     public static class Variable
     {
         /// <summary>
+        /// 数据库加密密码：这里的 SQLite 不加密，见 ZLWork3_PackGlobal
+        /// </summary>
+        public const string DEFAULT_ENCRYPT_PASSWORD = ZLWork3_PackGlobal.CONST_SQLITE_PASSWORD;
+
+        /// <summary>
         /// 当前应用程序的根目录
         /// </summary>
         public static string CurrentAppPath

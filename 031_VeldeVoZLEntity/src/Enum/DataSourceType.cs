@@ -11,6 +11,10 @@ namespace VeldeVo.ZL.Entity.Enum
         DstFromMainProject = 1,
         DstFromNone = 0,
         DstFromProject = 2,
-        DstFromSubProject = 3
+        DstFromSubProject = 3,
+        New = 4,
+        BasePathCopy = 5,
+        TmplatePathCopy = 6,
+        OtherProjectCopy = 7
     }
 }

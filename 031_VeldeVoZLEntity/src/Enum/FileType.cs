@@ -35,6 +35,14 @@ namespace VeldeVo.ZL.Entity.Enum
         XLS = 2,
         XLSX = 5,
         XML = 0x16,
-        ZIP = 0x1a
+        ZIP = 0x1a,
+        Doc = DOC,
+        Pdf = PDF,
+        Drawing = DWG,
+        Picture = JPG,
+        /// <summary>
+        /// 记录数据库路径的数据（延迟加载）
+        /// </summary>
+        DbPath = 0x1b
     }
 }

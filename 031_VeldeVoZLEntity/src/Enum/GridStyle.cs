@@ -21,6 +21,12 @@ namespace VeldeVo.ZL.Entity.Enum
         GsSubcontracting = 5,
         GsSubcontractingDetail = 6,
         GsSubcontractingSelectable = 12,
-        GsSubProjectRoot = 11
+        GsSubProjectRoot = 11,
+        Project = GsProject,
+        All = 13,
+        Project2020 = 14,
+        Project1410 = 15,
+        ProjectInstance = 16,
+        ScoreLevelChanges = 17
     }
 }

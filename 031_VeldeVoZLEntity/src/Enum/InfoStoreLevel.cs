@@ -12,6 +12,8 @@ namespace VeldeVo.ZL.Entity.Enum
         LvlMainProject = 1,
         LvlNull = 0,
         LvlProject = 2,
-        LvlSubProject = 3
+        LvlSubProject = 3,
+        Project = LvlProject,
+        Cld = 4
     }
 }

@@ -15,6 +15,10 @@ namespace VeldeVo.ZL.Entity.Enum
         km_Shift = 4,
         km_Shift_Alt = 5,
         km_Shift_Alt_Ctrl = 7,
-        km_Windows = 8
+        km_Windows = 8,
+        None = km_Null,
+        Alt = km_Alt,
+        Control = km_Ctrl,
+        Shift = km_Shift
     }
 }

@@ -10,6 +10,9 @@ namespace VeldeVo.ZL.Entity.Enum
     {
         SectionCalculate = 3,
         SubentryCalculate = 1,
-        SubSectionCalculate = 2
+        SubSectionCalculate = 2,
+        Subentry = SubentryCalculate,
+        SubSection = SubSectionCalculate,
+        Other = 4
     }
 }

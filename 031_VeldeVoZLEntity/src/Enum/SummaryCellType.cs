@@ -12,6 +12,9 @@ namespace VeldeVo.ZL.Entity.Enum
         ParSubentrtAuditNode = 4,
         SectionCollectNode = 1,
         SubentryCollectNode = 3,
-        SubSectionCollectNode = 2
+        SubSectionCollectNode = 2,
+        Section = SectionCollectNode,
+        Subentry = SubentryCollectNode,
+        SubSection = SubSectionCollectNode
     }
 }

@@ -15,6 +15,15 @@ namespace VeldeVo.ZL.Entity.Enum
         SummarySection = 4,
         SummarySubentry = 6,
         SummarySubProject = 3,
-        SummarySubSection = 5
+        SummarySubSection = 5,
+        AllSummarize = SummaryMainProject,
+        ProjectSummarize = SummaryProject,
+        SubProjectSummarize = SummarySubProject,
+        SectionSummarize = SummarySection,
+        SubSectionSummarize = SummarySubSection,
+        SubentrySummarize = SummarySubentry,
+        UNIT_Internally = SummaryProject,
+        SUBSECTION_Internally = SummarySubSection,
+        SUBENTRY_Internally = SummarySubentry
     }
 }

@@ -10,6 +10,8 @@ namespace VeldeVo.ZL.Entity.Enum
     {
         TerCancel = 3,
         TerFail = 2,
-        TerSuccess = 1
+        TerSuccess = 1,
+        OK = TerSuccess,
+        Error = TerFail
     }
 }

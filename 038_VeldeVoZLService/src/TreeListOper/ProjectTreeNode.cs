@@ -8,6 +8,15 @@ namespace VeldeVo.ZL.Service.TreeListOper
     /// </summary>
     public class ProjectTreeNode : TreeNode
     {
+        /// <summary>
+        /// 节点名称（同 NodeName）
+        /// </summary>
+        public string Name
+        {
+            get { return NodeName; }
+            set { NodeName = value; }
+        }
+
         private IProjectMge _projectMge;
         private string _templatePackGuid;
         private string _projectId;

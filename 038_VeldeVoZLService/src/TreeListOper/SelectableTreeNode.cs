@@ -9,6 +9,14 @@ namespace VeldeVo.ZL.Service.TreeListOper
     /// </summary>
     public class SelectableTreeNode : ObservableObject
     {
+        /// <summary>
+        /// 是否为分组节点（没有表格数据的节点）
+        /// </summary>
+        public bool IsGroup
+        {
+            get { return _node == null || _node.DataId == System.Guid.Empty; }
+        }
+
         private TreeNode _node;
         public TreeNode Node
         {

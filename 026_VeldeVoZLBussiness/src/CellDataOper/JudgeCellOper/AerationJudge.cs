@@ -4,9 +4,9 @@ using VeldeVo.ZL.Entity.Entities.CellConfig;
 using VeldeVo.ZL.Objects.Convert;
 using VeldeVo.ZL.Objects.ProtoObject;
 using VeldeVo.ZL.GARTEREL.Pack;
-using VeldeVo.ZL.Service.Configuration.UserConfigService.EvaluateConfigService;
 using System.Collections.Generic;
 using System.Linq;
+using VeldeVo.ZL.Service.Configuration.UserConfigService;
 
 namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
 {

@@ -6,7 +6,6 @@ using VeldeVo.ZL.Entity.Entities.CellConfig;
 using VeldeVo.ZL.Cell.WinCell.Base;
 using VeldeVo.ZL.Library.Inequation;
 using VeldeVo.ZL.Objects.Convert;
-using VeldeVo.ZL.Objects.Jsons;
 using VeldeVo.ZL.Service;
 using VeldeVo.ZL.Service.Configuration.UserConfigService;
 using VeldeVo.ZL.Objects.ProtoObject;

@@ -11,6 +11,14 @@ namespace VeldeVo.ZL.DBSqlite.Mappers.CellConfig
     public class AssConfigMapper : EntityConfigurationBase<DbAssConfig, int>
     {
         /// <summary>
+        /// The table name CellConfigDbHelper reads.
+        /// </summary>
+        public AssConfigMapper()
+        {
+            ToTable("CellAssConfigs");
+        }
+
+        /// <summary>
         /// Binds this table to CellConfigDbContext, separate from the project database.
         /// </summary>
         public override Type DbContextType => typeof(DbContexts.CellConfig.CellConfigDbContext);

@@ -11,6 +11,14 @@ namespace VeldeVo.ZL.DBSqlite.Mappers.CellConfig
     public class ItemConfigMapper : EntityConfigurationBase<DbItemConfig, int>
     {
         /// <summary>
+        /// The table name CellConfigDbHelper reads.
+        /// </summary>
+        public ItemConfigMapper()
+        {
+            ToTable("CellItemConfigs");
+        }
+
+        /// <summary>
         /// Places the item config table in CellConfigDbContext with the other cell settings.
         /// </summary>
         public override Type DbContextType => typeof(DbContexts.CellConfig.CellConfigDbContext);

@@ -11,6 +11,14 @@ namespace VeldeVo.ZL.DBSqlite.Mappers.CellConfig
     public class PreConfigMapper : EntityConfigurationBase<DbPreConfig, int>
     {
         /// <summary>
+        /// The table name CellConfigDbHelper reads.
+        /// </summary>
+        public PreConfigMapper()
+        {
+            ToTable("CellPreConfigs");
+        }
+
+        /// <summary>
         /// Binds the pre-config table to CellConfigDbContext alongside the other config tables.
         /// </summary>
         public override Type DbContextType => typeof(DbContexts.CellConfig.CellConfigDbContext);

@@ -11,6 +11,14 @@ namespace VeldeVo.ZL.DBSqlite.Mappers.CellConfig
     public class VarConfigMapper : EntityConfigurationBase<DbVarConfig, int>
     {
         /// <summary>
+        /// The table name CellConfigDbHelper reads.
+        /// </summary>
+        public VarConfigMapper()
+        {
+            ToTable("CellDbVariables");
+        }
+
+        /// <summary>
         /// Places the variable config table in CellConfigDbContext with the other cell settings.
         /// </summary>
         public override Type DbContextType => typeof(DbContexts.CellConfig.CellConfigDbContext);

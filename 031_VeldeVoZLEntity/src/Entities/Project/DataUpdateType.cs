@@ -14,6 +14,17 @@ namespace VeldeVo.ZL.Entity.Entities.Project
         DutNumber = 4,
         DutPart = 8,
         Edit = 0x40,
-        UpdateFont = 0x80
+        UpdateFont = 0x80,
+        /// <summary>The update kinds of GetAllDataUpdateTypes and the delayed-load marks share the bits above.</summary>
+        Read = DutGerenal,
+        Update = Edit,
+        ProjectSiGcDwdmUpdated = DutGerenal,
+        Gyndwdm2GyddwdmUpdated = DutCapacity,
+        ExistsUnitDocNodeUpdated = DutNumber,
+        BlankChildrenNodeUpdated = DutPart,
+        ParSubentrtAuditCelllNodeUpdated = DutAuditCell,
+        ParSubentryCelllNodeUpdated = DutLearningData,
+        STEP = Edit,
+        COPY19 = UpdateFont
     }
 }

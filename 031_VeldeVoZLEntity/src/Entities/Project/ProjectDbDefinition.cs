@@ -13,6 +13,18 @@ namespace VeldeVo.ZL.Entity.Entities.Project
     public class DbProjectProjectTree : VeldeVo.ZL.Entity.EntityFrameworkBase.Entity.EntityBase<String>
     {
         /// <summary>
+        /// 同步来源工程Id（同步工程时使用，不保存到数据库）
+        /// </summary>
+        [NotMapped]
+        public string ScrProjectId { get; set; }
+
+        /// <summary>
+        /// 同步工程使用的模板Id（不保存到数据库）
+        /// </summary>
+        [NotMapped]
+        public string TemplateId { get; set; }
+
+        /// <summary>
         /// 节点Id
         /// </summary>
         [MaxLength(36)]
@@ -163,6 +175,11 @@ namespace VeldeVo.ZL.Entity.Entities.Project
     [Table("TemplatePacks")]
     public class DbProjectTemplatePacks : VeldeVo.ZL.Entity.EntityFrameworkBase.Entity.EntityBase<String>
     {
+        /// <summary>
+        /// 是否受保护（受保护的模板包不随删除操作删除）
+        /// </summary>
+        public bool Protect { get; set; }
+
         /// <summary>
         /// 模板包Guid
         /// </summary>
@@ -333,6 +350,14 @@ namespace VeldeVo.ZL.Entity.Entities.Project
     /// </summary>
     public class DbProjectTreeNode
     {
+        /// <summary>
+        /// 是否为分组节点：没有表格数据为1，否则为0
+        /// </summary>
+        public int IsGroup
+        {
+            get { return string.IsNullOrEmpty(DataId) || DataId == Guid.Empty.ToString() ? 1 : 0; }
+        }
+
         /// <summary>
         /// 节点唯一Id
         /// </summary>

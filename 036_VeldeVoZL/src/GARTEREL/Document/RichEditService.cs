@@ -4,7 +4,6 @@ using System.Drawing.Printing;
 using VeldeVo.ZL.Library.WinSystem;
 using VeldeVo.ZL.Cell.WinCell.Base;
 using Aspose.Words;
-using Aspose.Words.Bookmarks;
 using System.Runtime.CompilerServices;
 
 namespace VeldeVo.ZL.GARTEREL.Document

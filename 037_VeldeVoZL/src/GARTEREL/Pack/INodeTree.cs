@@ -58,41 +58,6 @@ namespace VeldeVo.ZL.GARTEREL.Pack
         int DrawTree(TreeListNode parentNode, List<T> nodes, bool exAll = false);
 
         /// <summary>
-        /// 按节点id查找节点
-        /// </summary>
-        /// <param name="nodeId">节点id</param>
-        /// <returns>找到的节点</returns>
-        TreeListNode FindNode(int nodeId);
-
-
-        /// <summary>
-        /// 按节点id查找节点
-        /// </summary>
-        /// <param name="nodeId">节点id</param>
-        /// <param name="parentNode">父节点</param>
-        /// <returns>找到的节点</returns>
-        TreeListNode FindNode(int nodeId, TreeListNode parentNode);
-
-        /// <summary>
-        /// 查找临时节点
-        /// </summary>
-        TreeListNode FindTempNode(int nodeId);
-
-        /// <summary>
-        /// 访问所有树节点
-        /// </summary>
-        /// <param name="visit">访问函数</param>
-        TreeListNode FindNode(NodeHandle visit);
-
-        /// <summary>
-        /// 访问节点,从parentNode节点开始
-        /// </summary>
-        /// <param name="visit">访问函数</param>
-        /// <param name="parentNode">父节点</param>
-        /// <returns>查找到的节点</returns>
-        TreeListNode FindNode(NodeHandle visit, TreeListNode parentNode);
-
-        /// <summary>
         /// 选中树节点
         /// </summary>
         /// <param name="node">被选中的节点</param>

@@ -17,6 +17,9 @@ namespace VeldeVo.ZL.GARTEREL.Pack
         /// <summary>
         /// 缩进
         /// </summary>
-        In = 3
+        In = 3,
+        Child = 4,
+        Prev = 5,
+        Next = 6
     }
 }

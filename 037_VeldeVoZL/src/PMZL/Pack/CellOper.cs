@@ -762,13 +762,13 @@ namespace VeldeVo.ZL.GARTEREL.Pack
         {
             if (_pmCell != null)
             {
-                if (Style == CellFontStyle.FONT_BOLD)
+                if (Style == CellFontStyle.Bold)
                     _pmCell.SetCellFontBold(cancel);
-                else if (Style == CellFontStyle.FONT_ITALIC)
+                else if (Style == CellFontStyle.Italic)
                     _pmCell.SetCellFontItalic(cancel);
-                else if (Style == CellFontStyle.FONT_UNDERLINE)
+                else if (Style == CellFontStyle.Underline)
                     _pmCell.SetCellFontUnderLine(cancel);
-                else if (Style == CellFontStyle.FONT_STRIKEOUT)
+                else if (Style == CellFontStyle.Strikeout)
                     _pmCell.SetCellFontStrikeout(cancel);
             }
         }
@@ -936,15 +936,15 @@ namespace VeldeVo.ZL.GARTEREL.Pack
         {
             if (_pmCell != null)
             {
-                if (style == DateStyle.时间)
+                if (style == DateStyle.LongDate)
                 {
                     _pmCell.SetCellDate(12);
                 }
-                else if (style == DateStyle.日期)
+                else if (style == DateStyle.ShortDate)
                 {
                     _pmCell.SetCellDate(13);
                 }
-                else if (style == DateStyle.锁定时间)
+                else if (style == DateStyle.LongDateLock)
                 {
                     _pmCell.SetCellDateLock(12);
                 }

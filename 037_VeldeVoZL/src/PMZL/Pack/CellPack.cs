@@ -266,7 +266,7 @@ namespace VeldeVo.ZL.GARTEREL.Pack
 			}
 
 			stream.Position = 0L;
-			return confile == "3120";
+			return confile == "8075";
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

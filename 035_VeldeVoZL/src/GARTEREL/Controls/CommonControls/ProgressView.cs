@@ -16,9 +16,9 @@ namespace VeldeVo.ZL.GARTEREL.Controls.CommonControls
         public static void Close()
         {
             // Nothing happens when no splash screen is open, so calling Close twice is harmless.
-            if (DXSplashScreen.IsActive)
+            if (DevExpress.Xpf.Core.DXSplashScreen.IsActive)
             {
-                DXSplashScreen.Close();
+                DevExpress.Xpf.Core.DXSplashScreen.Close();
                 Application.Current.MainWindow.Activate();
             }
         }
@@ -31,11 +31,11 @@ namespace VeldeVo.ZL.GARTEREL.Controls.CommonControls
         {
             // Show, SetProgressStateSettings and ShowTitle open the splash screen on demand, so
             // any of them can be called first.
-            if (!DXSplashScreen.IsActive)
-                DXSplashScreen.Show<WaitViewWithCancel>(WindowStartupLocation.CenterScreen, null, SplashScreenClosingMode.Default);
+            if (!DevExpress.Xpf.Core.DXSplashScreen.IsActive)
+                DevExpress.Xpf.Core.DXSplashScreen.Show<WaitViewWithCancel>(WindowStartupLocation.CenterScreen, null, SplashScreenClosingMode.Default);
             // Runs on the splash screen's own thread, so the view is never touched directly from
             // the caller's thread.
-            DXSplashScreen.CallSplashScreenMethod<WaitViewWithCancel>(x =>
+            DevExpress.Xpf.Core.DXSplashScreen.CallSplashScreenMethod<WaitViewWithCancel>(x =>
             {
                 x.SetMessage(message);
             });
@@ -47,9 +47,9 @@ namespace VeldeVo.ZL.GARTEREL.Controls.CommonControls
         /// <param name="isIndeterminate"></param>
         public static void SetProgressStateSettings(bool isIndeterminate)
         {
-            if (!DXSplashScreen.IsActive)
-                DXSplashScreen.Show<WaitViewWithCancel>(WindowStartupLocation.CenterScreen, null, SplashScreenClosingMode.Default);
-            DXSplashScreen.CallSplashScreenMethod<WaitViewWithCancel>(x =>
+            if (!DevExpress.Xpf.Core.DXSplashScreen.IsActive)
+                DevExpress.Xpf.Core.DXSplashScreen.Show<WaitViewWithCancel>(WindowStartupLocation.CenterScreen, null, SplashScreenClosingMode.Default);
+            DevExpress.Xpf.Core.DXSplashScreen.CallSplashScreenMethod<WaitViewWithCancel>(x =>
             {
                 x.SetProgressStateSettings(isIndeterminate);
             });
@@ -61,9 +61,9 @@ namespace VeldeVo.ZL.GARTEREL.Controls.CommonControls
         /// <param name="title"></param>
         public static void ShowTitle(string title)
         {
-            if (!DXSplashScreen.IsActive)
-                DXSplashScreen.Show<WaitViewWithCancel>(WindowStartupLocation.CenterScreen, null, SplashScreenClosingMode.Default);
-            DXSplashScreen.CallSplashScreenMethod<WaitViewWithCancel>(x =>
+            if (!DevExpress.Xpf.Core.DXSplashScreen.IsActive)
+                DevExpress.Xpf.Core.DXSplashScreen.Show<WaitViewWithCancel>(WindowStartupLocation.CenterScreen, null, SplashScreenClosingMode.Default);
+            DevExpress.Xpf.Core.DXSplashScreen.CallSplashScreenMethod<WaitViewWithCancel>(x =>
             {
                 x.SetTitle(title);
             });
@@ -77,7 +77,7 @@ namespace VeldeVo.ZL.GARTEREL.Controls.CommonControls
         {
             // Does not open the splash screen, so it must be called after Show or ShowTitle, or
             // the delegate is lost.
-            DXSplashScreen.CallSplashScreenMethod<WaitViewWithCancel>(x =>
+            DevExpress.Xpf.Core.DXSplashScreen.CallSplashScreenMethod<WaitViewWithCancel>(x =>
             {
                 x.SetCancelDelegete(action);
             });
@@ -90,15 +90,15 @@ namespace VeldeVo.ZL.GARTEREL.Controls.CommonControls
         /// <param name="maxValue"></param>
         public static void SetProgress(double value, double maxValue)
         {
-            if (DXSplashScreen.IsActive)
+            if (DevExpress.Xpf.Core.DXSplashScreen.IsActive)
             {
-                DXSplashScreen.UseDefaultAltTabBehavior = true;
+                DevExpress.Xpf.Core.DXSplashScreen.UseDefaultAltTabBehavior = true;
                 // The maximum passed here is always 100; the real maximum is applied afterwards
                 // through SetMaxProgress, so value is measured against maxValue. For example,
                 // value 30 with maxValue 60 shows the bar half full.
-                DXSplashScreen.Progress(value, 100);
+                DevExpress.Xpf.Core.DXSplashScreen.Progress(value, 100);
 
-                DXSplashScreen.CallSplashScreenMethod<WaitViewWithCancel>(x =>
+                DevExpress.Xpf.Core.DXSplashScreen.CallSplashScreenMethod<WaitViewWithCancel>(x =>
                 {
                     x.SetMaxProgress(maxValue);
                 });
@@ -111,8 +111,8 @@ namespace VeldeVo.ZL.GARTEREL.Controls.CommonControls
         /// <param name="value"></param>
         public static void SetCaption(string value)
         {
-            if (DXSplashScreen.IsActive)
-                DXSplashScreen.CallSplashScreenMethod<WaitViewWithCancel>(x => x.SetCaption(value));
+            if (DevExpress.Xpf.Core.DXSplashScreen.IsActive)
+                DevExpress.Xpf.Core.DXSplashScreen.CallSplashScreenMethod<WaitViewWithCancel>(x => x.SetCaption(value));
         }
 
         /// <summary>
@@ -122,7 +122,7 @@ namespace VeldeVo.ZL.GARTEREL.Controls.CommonControls
         public static void SetBtnCancelVisibility(Visibility visibility)
         {
             // Like SetCancelDelegete, this has no effect unless the splash screen is already open.
-            DXSplashScreen.CallSplashScreenMethod<WaitViewWithCancel>(x => x.BtnCancel.Visibility = visibility);
+            DevExpress.Xpf.Core.DXSplashScreen.CallSplashScreenMethod<WaitViewWithCancel>(x => x.BtnCancel.Visibility = visibility);
         }
     }
 }

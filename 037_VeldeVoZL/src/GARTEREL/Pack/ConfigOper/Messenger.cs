@@ -1,5 +1,4 @@
 using VeldeVo.ZL.DBSqlite.DbContexts.Project;
-using VeldeVo.ZL.DBSqlite.Models;
 
 namespace VeldeVo.ZL.GARTEREL.Pack.ConfigOper
 {

@@ -1,6 +1,7 @@
 namespace VeldeVo.ZL.GARTEREL.Controls.CommonControls.DXSplashScreen
 {
     using DevExpress.Xpf.Core;
+    using DXSplashScreen = DevExpress.Xpf.Core.DXSplashScreen;
     using System.Windows;
 
     /// <summary>

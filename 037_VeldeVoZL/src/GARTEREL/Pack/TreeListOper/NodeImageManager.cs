@@ -6,7 +6,7 @@ using VeldeVo.ZL.Core.Log;
 using VeldeVo.ZL.DBSqlite.DbContexts.System;
 using VeldeVo.ZL.Service;
 
-namespace VeldeVo.ZL.Bussiness.TreeListOper
+namespace VeldeVo.ZL.GARTEREL.Pack.TreeListOper
 {
     /// <summary>
     /// 项目树节点图标

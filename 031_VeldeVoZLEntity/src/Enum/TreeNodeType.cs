@@ -1,0 +1,55 @@
+namespace VeldeVo.ZL
+{
+    /// <summary>
+    /// 树节点类型（TypeId）；与 Constant.NodeType 同义的取其值
+    /// </summary>
+    public enum TreeNodeType
+    {
+        Project = 1,
+        UnitProject = 2,
+        SubUnitProject = 3,
+        Folder = 14,
+        SectionClassify = 30,
+        SubSectionClassify = 31,
+        ParSubentry = 33,
+        Audit = 51,
+        Section = 61,
+        SubSection = 62,
+        SubentryCollect = 63,
+        SG = 487,
+        Subentry = 489,
+        SubentryPart = 490,
+        InspectionLot = 1001,
+        MultiEntry = 1002,
+        Stage = 1003,
+        Department = 1004,
+        SubDepartment = 1005,
+        SubentryPartCollect = 1006,
+        FolderInfoStore = 1010,
+        FolderProject = 1011,
+        ModelFolder = 1012,
+        LayoutFileFolder = 1013,
+        WeldingFile = 1014,
+        WheelFile = 1015,
+        WeldingGun = 1016,
+        RobotFile = 1017,
+        BindingProduct = 1020,
+        BindingModel = 1021,
+        BindingLayout = 1022,
+        Cld = 1030,
+        CldProjectProductFolder = 1031,
+        Cld3DProjectProductFolder = 1032,
+        CldProductFolder = 1033,
+        CldStationFolder = 1034,
+        CldLineFolder = 1035,
+        CldPlantFolder = 1036,
+        CldProcessFolder = 1037,
+        CldWeldingFolder = 1038,
+        CldWheelFolder = 1039,
+        CldWeldingGunFolder = 1040,
+        CldRobotFolder = 1041,
+        CldMachineFolder = 1042,
+        CldLayoutFolder = 1043,
+        CldModelFolder = 1044
+    }
+}

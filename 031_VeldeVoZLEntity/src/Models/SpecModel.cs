@@ -1,0 +1,16 @@
+using GalaSoft.MvvmLight;
+
+namespace VeldeVo.ZL.Entity.Models
+{
+    /// <summary>
+    /// 专业字典
+    /// </summary>
+    public class SpecModel : ObservableObject
+    {
+        public int Id { get; set; }
+
+        public int SpecCode { get; set; }
+
+        public string SpecName { get; set; }
+    }
+}
