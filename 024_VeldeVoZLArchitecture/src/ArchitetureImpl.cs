@@ -175,7 +175,7 @@ namespace VeldeVo.ZL.Architecture
             {
                 // The update is given a catalog object with only NodeName set, for the entry whose
                 // Id matches.
-                project.ArchitectureCatalogMge.Update(r => r.Id == maincatalog.Id, new DbProjectArchitectureCatalog()
+                project.ArchitectureCatalogMge.Update(r => r.Id == maincatalog.Id, r => new DbProjectArchitectureCatalog()
                 {
                     NodeName = mainNodes.NodeName
                 });
@@ -187,7 +187,7 @@ namespace VeldeVo.ZL.Architecture
                 var nodeName = TmpNodes.Where(m => m.Id == modify.TemplateNodeId).Select(m => m.NodeName).SingleOrDefault();
                 if (modify.NodeName != nodeName)
                 {
-                    project.ArchitectureCatalogMge.Update(r => r.Id == modify.Id, new DbProjectArchitectureCatalog()
+                    project.ArchitectureCatalogMge.Update(r => r.Id == modify.Id, r => new DbProjectArchitectureCatalog()
                     {
                         NodeName = nodeName
                     });

@@ -5,12 +5,8 @@ using System.Windows.Controls;
 using System.Collections.ObjectModel;
 using VeldeVo.ZL.Cell.WinCell;
 using VeldeVo.ZL.Library;
-using VeldeVo.ZL.Entity.Entities.PriceInfo;
-using VeldeVo.ZL.Entity.Entities.Quota;
 using VeldeVo.ZL.Entity.Entities.Project;
-using VeldeVo.ZL.Entity.Entities.Materials;
 using VeldeVo.ZL.Architecture.Model;
-using VeldeVo.ZL.Service.Bll.Services.Project;
 using VeldeVo.ZL.Entity.EntityFrameworkBase.Entity;
 
 namespace VeldeVo.ZL.Architecture.Function

@@ -3,13 +3,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using Expressive.Functions.String;
 using VeldeVo.ZL.GARTEREL.Controls.CommonWindow.Views;
 using VeldeVo.ZL.Core;
 using VeldeVo.ZL.Service;
 using VeldeVo.ZL.Architecture.Model;
 using VeldeVo.ZL.Objects.Convert;
 using VeldeVo.ZL.GARTEREL.Controls.CommonWindow.Model;
+using VeldeVo.ZL.Bussiness;
+using AssFormulaListModel = VeldeVo.ZL.GARTEREL.Controls.CommonWindow.Model.AssFormulaListModel;
 
 namespace VeldeVo.ZL.Architecture.Function
 {
@@ -277,7 +278,7 @@ namespace VeldeVo.ZL.Architecture.Function
                         dto.Name = temp[0];
                         // A value with no number also discards the whole list, so a partial parse
                         // is never returned as standard.
-                        string doubleStr = StringNumberFunction.GetStringDoubleNumber(temp[1]);
+                        string doubleStr = Functions.GetStringDoubleNumber(temp[1]);
                         if (string.IsNullOrEmpty(doubleStr))
                         {
                             listDtos = new List<FormulaNoteDto>();

@@ -7,7 +7,6 @@ using VeldeVo.ZL.DBSqlite.DbContexts.Project;
 using VeldeVo.ZL.DBSqlite.DbContexts.Template;
 using VeldeVo.ZL.Entity.Entities.Project;
 using VeldeVo.ZL.Entity.Entities.Template;
-using VeldeVo.ZL.Entity.Enums;
 
 namespace VeldeVo.ZL.Architecture.Function
 {

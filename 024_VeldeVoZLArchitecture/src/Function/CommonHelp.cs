@@ -1,7 +1,6 @@
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid.TreeList;
 using VeldeVo.ZL.Architecture.Model;
-using VeldeVo.ZL.Architecture.ViewModel;
 using VeldeVo.ZL.Architecture.Views;
 using VeldeVo.ZL.Core;
 using VeldeVo.ZL.Core.Log;

@@ -4,7 +4,6 @@ using DevExpress.Xpf.Grid;
 using GalaSoft.MvvmLight;
 using VeldeVo.ZL.Architecture.Function;
 using VeldeVo.ZL.Architecture.Model;
-using VeldeVo.ZL.Architecture.View;
 using VeldeVo.ZL.DBSqlite.DbContexts.Project;
 using VeldeVo.ZL.DBSqlite.DbContexts.Template;
 using VeldeVo.ZL.Entity.Entities.Project;
@@ -25,11 +24,6 @@ namespace VeldeVo.ZL.Architecture.ViewModels
     /// </summary>
     public partial class ArchitetureCatalogViewModel : ViewModelBase
     {
-        //架构部件项目数据管理接口操作类
-        public IProjectMge ProjectMge { get; set; }
-        //模板数据管理接口操作类
-        public ITemplateMge TemplateMge { get; set; }
-
         /// <summary>
         /// 消息注册修改部件名称
         /// </summary>

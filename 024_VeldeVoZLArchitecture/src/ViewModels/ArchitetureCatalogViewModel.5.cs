@@ -11,9 +11,7 @@ using VeldeVo.ZL.Architecture.Model;
 using GalaSoft.MvvmLight;
 using DevExpress.Xpf.Grid;
 using System.Windows;
-using VeldeVo.ZL.DBSqlite.DbContexts.Biding;
 using VeldeVo.ZL.Entity.EntityFrameworkBase;
-using VeldeVo.ZL.Core.ComTreeHelper;
 using System.Data;
 
 namespace VeldeVo.ZL.Architecture.ViewModels
@@ -118,7 +116,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
             {
                 // The grid selection is matched by Id among the parts. When no part has that Id,
                 // CurSelectItem becomes null.
-                CurSelectItem = ProjectPart.Where(x => x.Id == selectId).FirstOrDefault();
+                CurSelectItem = ProjectPart.Where(x => x.PartId == selectId).FirstOrDefault();
 
                 GridControl.View.ScrollIntoView(GridControl.View.FocusedRowHandle);
                 GridControl.Focus();
@@ -141,7 +139,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
             {
 
                 OtherTree treeHelper = new OtherTree(TreeListControl);
-                var model = ProjectTree.FirstOrDefault(x => x.Id == selectId);
+                var model = ProjectTree.FirstOrDefault(x => x.Id == sId);
 
                 if (model != null)
                 {
@@ -250,7 +248,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
         {
             StringBuilder strIndex = new StringBuilder();
             //目的得到以分号区分的父子节点的位置
-            var model = list.SingleOrDefault(p => p.Id == node.ParentId);
+            var model = list.SingleOrDefault(p => p.NodeId == node.ParentId);
 
             if (model != null)
             {

@@ -229,7 +229,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                     }
                     // The entry template parts join the same list as the nodes above, so every
                     // item needs a NodeId to get a new id.
-                    var fourthNode = GetTemplateParts(model.SubentryId, 33);
+                    var fourthNode = GetTemplateCldNodes(thirdNode.NodeId, 33);
                     var dtos = new List<SubentryCollectSelectDto>();
                     dtos.Add(firstNode);
                     dtos.Add(secondNode);

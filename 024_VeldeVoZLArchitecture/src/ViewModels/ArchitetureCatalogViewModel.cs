@@ -12,10 +12,6 @@ using VeldeVo.ZL.Architecture.Model;
 using VeldeVo.ZL.DBSqlite.DbContexts.Project;
 using VeldeVo.ZL.DBSqlite.DbContexts.Template;
 using VeldeVo.ZL.Entity.Constant;
-using VeldeVo.ZL.Entity.DbCellEntity;
-using VeldeVo.ZL.Entity.Entity.ProInfo;
-using VeldeVo.ZL.Entity.Entity.TMinfo;
-using VeldeVo.ZL.Entity.Entity.UnitProject;
 using VeldeVo.ZL.Library.CommonParam;
 using VeldeVo.ZL.GARTEREL.Pack;
 using VeldeVo.ZL.GARTEREL.Pack.TreeListOper;
@@ -183,7 +179,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                             // Each element type is paired with the column that displays it and the
                             // Part field holding its id. This is the reverse of the mapping in
                             // GetArchitectureModel, and both must change together.
-                            if (treeNodeInfo.TypeId == (int)ElementType.分部)
+                            if (treeNodeInfo.TypeId == (int)TreeNodeType.SectionClassify)
                             {
                                 GridControl.CurrentColumn = GridControl.Columns["SectionWorkContent"];
                                 // Tree ids are Guids and Part ids are strings, so the node id is
@@ -192,27 +188,27 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                                 // the row stays unselected.
                                 part = ProjectPart.FirstOrDefault(p => p.SectionId == treeNodeInfo.Id.ToString());
                             }
-                            else if (treeNodeInfo.TypeId == (int)ElementType.子分部)
+                            else if (treeNodeInfo.TypeId == (int)TreeNodeType.SubSectionClassify)
                             {
                                 GridControl.CurrentColumn = GridControl.Columns["SubsectionWorkContent"];
                                 part = ProjectPart.FirstOrDefault(p => p.SubSectionId == treeNodeInfo.Id.ToString());
                             }
-                            else if (treeNodeInfo.TypeId == (int)ElementType.分项工程)
+                            else if (treeNodeInfo.TypeId == (int)TreeNodeType.Subentry)
                             {
                                 GridControl.CurrentColumn = GridControl.Columns["SubentrySpecialty"];
                                 part = ProjectPart.FirstOrDefault(p => p.SubentryId == treeNodeInfo.Id.ToString());
                             }
-                            else if (treeNodeInfo.TypeId == (int)ElementType.子目)
+                            else if (treeNodeInfo.TypeId == (int)TreeNodeType.ParSubentry)
                             {
                                 GridControl.CurrentColumn = GridControl.Columns["CellMergeSpecialty1"];
                                 part = ProjectPart.FirstOrDefault(p => p.SubentryPartId == treeNodeInfo.Id.ToString());
                             }
-                            else if (treeNodeInfo.TypeId == (int)ElementType.单项工程)
+                            else if (treeNodeInfo.TypeId == (int)TreeNodeType.UnitProject)
                             {
                                 GridControl.CurrentColumn = GridControl.Columns["ProjectName"];
                                 part = ProjectPart.FirstOrDefault(p => p.ProjectId == treeNodeInfo.Id.ToString());
                             }
-                            else if (treeNodeInfo.TypeId == (int)ElementType.单位工程)
+                            else if (treeNodeInfo.TypeId == (int)TreeNodeType.SubUnitProject)
                             {
                                 GridControl.CurrentColumn = GridControl.Columns["CellMergeSpecialty"];
                                 part = ProjectPart.FirstOrDefault(p => p.CldProId == treeNodeInfo.Id.ToString());
@@ -285,24 +281,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
         #region Tree
 
         public TreeListControl TreeListControl { get; set; }
-
-        private ObservableCollection<ArchitectureCatalogModel> _projectTree;
-        private ObservableCollection<Part> _projectPart;
-        private ArchitectureCatalogModel _selectedNode;
-        private string _projectName;
         #endregion
-
-        #region GridControl Data
-        //删除、增加、编辑
-        private ICommand addRowData;
-        private ICommand delRowData;
-        private ICommand editRowData;
-
-        private ColumnBase _currColumn;
-        private Part _curSelectItem;
-        #endregion
-        private string _searchText;
-        private ICommand searchCommand;
 
         public GridControl GridControl { get; set; }
         #region Command

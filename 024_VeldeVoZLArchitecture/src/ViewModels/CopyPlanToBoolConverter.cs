@@ -5,11 +5,9 @@ using VeldeVo.ZL.Architecture.Model;
 using VeldeVo.ZL.Core;
 using System.Windows;
 using DevExpress.Xpf.Grid;
-using VeldeVo.ZL.GARTEREL.Controls.GridTree;
 using System.Globalization;
 using VeldeVo.ZL.Objects;
 using VeldeVo.ZL.Library;
-using VeldeVo.ZL.GARTEREL.Controls.Publics;
 
 namespace VeldeVo.ZL.Architecture.ViewModels
 {

@@ -4,7 +4,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows;
 using VeldeVo.ZL.Entity.Constant;
-using VeldeVo.ZL.Entity.Constant.Variable;
+using static VeldeVo.ZL.Entity.Constant.Variable;
 using VeldeVo.ZL.Entity.Enum;
 
 namespace VeldeVo.ZL.Architecture.ViewModels

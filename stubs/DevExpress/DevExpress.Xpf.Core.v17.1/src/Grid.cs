@@ -507,6 +507,18 @@ namespace DevExpress.Xpf.Grid
         public TreeListNodeEventArgs(TreeListNode node) { Node = node; }
         public TreeListNode Node { get; }
     }
+
+    /// <summary>The arguments of the grid's cell merge event (two rows of one column; the handler sets Merge).</summary>
+    public class CellMergeEventArgs : EventArgs
+    {
+        public GridColumn Column { get; set; }
+        public int RowHandle1 { get; set; }
+        public int RowHandle2 { get; set; }
+        public object CellValue1 { get; set; }
+        public object CellValue2 { get; set; }
+        public bool Merge { get; set; }
+        public bool Handled { get; set; }
+    }
 }
 
 namespace DevExpress.Xpf.Grid.TreeList

@@ -8,32 +8,19 @@ using VeldeVo.ZL.Architecture.Model;
 using GalaSoft.MvvmLight.Messaging;
 using VeldeVo.ZL.Library;
 using VeldeVo.ZL.Library.CommonParam;
-using VeldeVo.ZL.Library.CommonParam.TemplateTagFormat;
 using VeldeVo.ZL.Objects.Convert;
-using VeldeVo.ZL.Library.CommonEnums;
 using VeldeVo.ZL.Entity.Entities.Project;
 using VeldeVo.ZL.Entity.Entities.Template;
 using VeldeVo.ZL.Objects;
 using VeldeVo.ZL.Service;
-using VeldeVo.ZL.Entity.EntityFrameworkBase.Repository;
-using VeldeVo.ZL.Service.Language;
-using VeldeVo.ZL.DbUtility;
-using VeldeVo.ZL.Service.Project;
 using VeldeVo.ZL.Core;
 using VeldeVo.ZL.Architecture.Views;
-using VeldeVo.ZL.Service.Template;
-using VeldeVo.ZL.Entity.Entities.Logic.Base;
 using VeldeVo.ZL.Entity.EntityFrameworkBase.Entity;
 using DevExpress.Xpf.Printing;
 using DevExpress.XtraPrinting;
 using VeldeVo.ZL.DBSqlite.DbContexts;
-using VeldeVo.ZL.SelfLogicService.Enum.Interactive;
-using VeldeVo.ZL.Entity.Entities.Logic.Interactive;
 using VeldeVo.ZL.GARTEREL.Controls.CommonControls.DXSplashScreen;
 using DevExpress.Xpf.Core;
-using VeldeVo.ZL.Entity.Entity.Logic.Interactive;
-using VeldeVo.ZL.Service.Project.BuildAttachment;
-using VeldeVo.ZL.GARTEREL.Controls.CommonControls.NotiService;
 
 namespace VeldeVo.ZL.Architecture.ViewModels
 {
@@ -57,23 +44,23 @@ namespace VeldeVo.ZL.Architecture.ViewModels
             {
                 var ExcludeSameIsCheck = SectionClassify.ViewModel.ExcludeSameIsCheck;
                 var CreatedPSAuditIsCheck = SectionClassify.ViewModel.CreatedPSAuditIsCheck;
-                VeldeVo.ZL.Architecture.Model.SubentryCollectSelectDto model = SectionClassify.ViewModel.CurSelectSection;
+                VeldeVo.ZL.Architecture.Model.ArchitectureCatalogModel model = SectionClassify.ViewModel.CurSelectSection;
                 if (model != null)
                 {
                     //为了避免打开其他的视图，这里将当前的模块隐藏并且调用打开界面
                     View.Hide();
                     //打开设计单元工作台开始合并计划测试
                     //发送参数列表
-                    var treePro = ProjectTree?.FirstOrDefault(m => m.Id == model.SubAttriButeId);
-                    // Parts are matched to the chosen section by SubentryPartId; with no tree or
-                    // no matches the list is empty and the message still carries an empty array.
-                    var plist = ProjectPart?.Where(m => m.SubentryPartId == model.SubAttriButeId)?.ToList() ?? new List<Part>();
+                    var treePro = ProjectTree?.FirstOrDefault(m => m.NodeId == model.ParentId);
+                    // Parts are matched to the chosen section by SectionId, as the dialog counts them; with no
+                    // parts or no matches the list is empty and the message still carries an empty array.
+                    var plist = ProjectPart?.Where(m => m.SectionId == model.Id.ToString() && !string.IsNullOrEmpty(m.PartId))?.ToList() ?? new List<Part>();
                     List<PlanCreateCellInfo> planCreateCellInfo = new List<PlanCreateCellInfo>();
                     foreach (var item in plist)
                     {
-                        // PartTemplateId must parse as a Guid, or the Guid constructor throws; a
-                        // part with no matching node still gets sent with null template ids.
-                        var treeNodeInfo = ProjectTree.FirstOrDefault(m => m.Id == new Guid(item.PartTemplateId));
+                        // The part's entry node (SubentryPartId) gives the template ids; a part
+                        // with no matching node still gets sent with null template ids.
+                        var treeNodeInfo = ProjectTree.FirstOrDefault(m => m.Id.ToString() == item.SubentryPartId);
 
                         PlanCreateCellInfo planInfo = new PlanCreateCellInfo
                         {
@@ -116,7 +103,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                 if (model.TypeId == 31 || model.TypeId == 489 ||
                     model.TypeId == 33)
                 {
-                    var pNode = ProjectTree.FirstOrDefault(m => m.Id == model.ParentNodeTempId);
+                    var pNode = ProjectTree.FirstOrDefault(m => m.NodeId == model.ParentId);
                     return this.GetSelectModel(pNode);
                 }
             }
