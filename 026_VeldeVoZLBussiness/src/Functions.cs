@@ -293,6 +293,22 @@ namespace VeldeVo.ZL.Bussiness
         }
 
         /// <summary>
+        /// 模板库文件在模板目录中的相对路径：{模板包}\{模板包}{后缀}
+        /// </summary>
+        public static string GetTemplateDbFileRoute(string packName)
+        {
+            return String.Format(CustomConvert.DbFilePathFormat, String.Empty, packName, packName, CustomConvert.DbFilePathFormatSuffix);
+        }
+
+        /// <summary>
+        /// 模板包的文件目录：{模板目录}{模板包}
+        /// </summary>
+        public static string GetTemplateFileDir(string packName)
+        {
+            return Path.GetDirectoryName(GetTemplateDbFilePath(packName));
+        }
+
+        /// <summary>
         /// 获取构件信息及其前后缀
         /// </summary>
         /// <param name="position"></param>

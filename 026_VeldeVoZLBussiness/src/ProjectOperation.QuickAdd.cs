@@ -54,10 +54,10 @@ namespace VeldeVo.ZL.Bussiness
                        #region 拼凑数据
                        {
                            // The map is set up again for each node, before every single Map call.
-                           Mapper.CreateMap<DbProjectTreeNodeInfor, DbProjectNodes>()
+                           layNode = new MapperConfiguration(cfg => cfg.CreateMap<DbProjectTreeNodeInfor, DbProjectNodes>()
                                .ForMember(dest => dest.XZDate, op => op.MapFrom(source => source.XZTime))
-                               .ForMember(dest => dest.XGDate, op => op.MapFrom(source => source.XGTime));
-                           layNode = Mapper.Map<DbProjectNodes>(projectNode);
+                               .ForMember(dest => dest.XGDate, op => op.MapFrom(source => source.XGTime)))
+                               .CreateMapper().Map<DbProjectNodes>(projectNode);
                        }
                        #endregion
 
@@ -103,7 +103,7 @@ namespace VeldeVo.ZL.Bussiness
 
                        // The new Id continues after the highest order number on the target level,
                        // so copies with a maximum of 7 become 8, 9 and so on, in list order.
-                       layNode.Id = ++maxOrderId;
+                       layNode.Id = (++maxOrderId).ToString();
                        layNode.PNodeGuid = Guid.NewGuid();
                        listProjectNodes.Add(layNode);
                        DbProjectNodes childNode = new DbProjectNodes();
@@ -374,14 +374,14 @@ namespace VeldeVo.ZL.Bussiness
                                 newData.BValue = item.BValue;
                                 newData.Comment = item.Comment;
                                 newData.DataOrder = item.DataOrder;
-                                newData.ModifyTime = time;
+                                newData.ModifyTime = time.ToString("yyyy-MM-dd");
                                 newData.TreeId = item.TreeId;
                                 newData.IsMappe = item.IsMappe;
                                 newData.IsFill = item.IsFill;
                                 newData.CheckFlag = item.CheckFlag;
                                 _projectMge.DatasMge.Add(newData);
                             }
-                            listProjectNodes.Add(value: new DbProjectNodes
+                            listProjectNodes.Add(new DbProjectNodes
                             {
                                 NodeId = newNode.NodeId,
                                 OldId = oldNode.Id,

@@ -88,6 +88,7 @@ namespace VeldeVo.ZL.Bussiness
         }
 
         public ProjectOperation() : this(null, null) { }
+        public ProjectOperation(IProjectMge projectMge) : this(projectMge, null) { }
         public ProjectOperation(IProjectMge projectMge, INodeTree<ProjectTreeNode> projectTree)
         {
             _projectMge = projectMge;

@@ -47,6 +47,7 @@ namespace VeldeVo.ZL.Bussiness
         #region  Constructor
 
         public TemplateOperation() : this(null, null) { }
+        public TemplateOperation(ITemplateMge context) : this(context, null) { }
 
         public TemplateOperation(ITemplateMge context, INodeTree<TemplateTreeNode> nodeTree)
         {

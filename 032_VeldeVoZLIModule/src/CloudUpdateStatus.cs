@@ -47,6 +47,13 @@ namespace VeldeVo.ZL.IModule
         RemoteNew = OnlyDown,
         LocalAndRemoteNew = Sync,
         NoNew = NoThing,
-        OtherLogin = OtherLoginedFail
+        OtherLogin = OtherLoginedFail,
+        NoNeed = NoThing,
+        NewVersion = New,
+        Faill = Fail,
+        NetError = 7,
+        GetKeyFolderFail = 8,
+        SyncException = 9,
+        NoLogin = 10,
     }
 }

@@ -178,6 +178,34 @@ namespace VeldeVo.ZL.CloudService.Tests
             Assert.False(_cloud.DeleteProject(info.PjId));
         }
 
+        /// <summary>
+        /// A whole download (DownloadProject) fetches every table, then, in Finish, creates the sync
+        /// triggers table by table: those of the attachment and project tree tables are made, and it stops
+        /// at the pack info triggers, whose table key is one of the code's hidden strings. Everything rolls
+        /// back and the temporary folder is removed.
+        /// </summary>
+        [Fact]
+        public void WholeDownload_StopsAtTheHiddenTriggerKeyOfThePackInfo()
+        {
+            var account = LoggedIn("sun");
+            var project = Server.Data.AddProject(account, "tower", "guid-sun");
+            using (var db = LocalProject(Path.Combine(Folder, "local3")))
+            {
+                var lockReply = new WebReqBehavior().Post("ProLockCheckKeep", new ReqEntityGetLock { pjId = project.PjId });
+                Transfer(db, project.PjId, JsonHelper.DeserializeObject<ReqRespData<RespEntityGetLock>>(lockReply).Content.version, PackDataOperType.UploadAll);
+            }
+            var log = new log4net.Appender.MemoryAppender();
+            log4net.Config.BasicConfigurator.Configure(log);
+            string temp = Path.Combine(Folder, "whole");
+
+            Assert.False(_cloud.DownloadProject(temp, _cloud.GetProjectList().Single(), out string msg));
+
+            var error = log.GetEvents().First(e => e.ExceptionObject is AggregateException).ExceptionObject.GetBaseException();
+            Assert.IsType<NotSupportedException>(error);
+            Assert.Contains("63204", error.Message);
+            Assert.False(Directory.Exists(temp));
+        }
+
         [Fact]
         public void TemplateList_AndATemplateDownload_ComeBack()
         {

@@ -71,6 +71,7 @@ namespace VeldeVo.ZL.DBSqlite.Tests
                 Assert.Equal(Guid.Empty.ToString(), children[1].DataId);
                 Assert.Equal(new[] { "x" }, db.GetCldTreeNodes(1, c => c.TypeId != 33).Select(c => c.Id));
                 Assert.Equal("d1", db.GetTreeNode(2).DataId);
+                Assert.Equal("g", db.GetFirstPackInfo().PackGuid);
             }
 
             // The pack details are also read without Entity Framework.

@@ -96,5 +96,25 @@ namespace VeldeVo.ZL.DBSqlite.Tests
                 Assert.Equal(3, version());
             }
         }
+
+        [Fact]
+        public void TableSyncTriggers_RecordInsertsUpdatesAndDeletes_UntilDropped()
+        {
+            using (var db = new ProjectDbContext(TestDb.NewFile()))
+            {
+                db.ProjectTreeMge.CreateTrigger();
+                db.ProjectTreeMge.Add(new DbProjectProjectTree { Id = "t", ProjectName = "tower" });
+                db.ProjectTreeMge.Update(new DbProjectProjectTree { Id = "t", ProjectName = "bridge" });
+                db.ProjectTreeMge.Delete("t");
+                Assert.Equal("ProjectTree", db.Database.SqlQuery<string>("SELECT Table_N FROM tbl_UpdateIndex WHERE Id = 't'").Single());
+
+                db.DatasMge.CreateTrigger();
+                db.DatasMge.Add(new DbProjectDatas { Id = "d", NodeId = "n" });
+                db.DatasMge.Delete("d");
+                db.DatasMge.DropTrigger();
+                db.DatasMge.Add(new DbProjectDatas { Id = "e", NodeId = "n" });
+                Assert.Equal(new[] { "INSERT d", "DELETE d" }, db.Database.SqlQuery<string>("SELECT ACTIONTYPE || ' ' || RECORDID FROM DbProjectDatasLOG").ToArray());
+            }
+        }
     }
 }

@@ -16,6 +16,9 @@ namespace VeldeVo.ZL.Bussiness.AutoCADEdit
         /// <summary>
         /// 编辑CAD文件（已有配置）
         /// </summary>
-        EditCAD
+        EditCAD,
+        Open = OpenCAD,
+        New = NewCAD,
+        Edit = EditCAD,
     }
 }

@@ -193,5 +193,11 @@ namespace VeldeVo.ZL.Bussiness
     {
         public const string RES_DeCompressFileError = "解压模板文件失败";
         public const string RES_UpdateDbPasswordError = "设置模板数据库密码失败";
+        public const string FindPackFileFail = "未找到模板文件";
+        public const string AddNoComponentCell = "请选择要添加的构件表格";
+        public const string NoCellIsNotAddComponent = "没有选择表格，不能添加构件";
+        public const string NewPartSuccess = "新建构件成功";
+        public const string SelecteBulider = "选中的构件";
+        public const string Cell = "表格";
     }
 }

@@ -57,7 +57,7 @@ namespace VeldeVo.ZL.Bussiness.Message
 
         /// </summary>
 
-        public TemplateOperation TemplateOperation { get; set; }
+        public Bussiness.TemplateOperation TemplateOperation { get; set; }
 
 
 

@@ -39,5 +39,15 @@ namespace VeldeVo.ZL.Bussiness.Message
 
         public bool IsCloudSyncSuccess { get; set; }
 
+
+        /// <summary>
+        /// 工程包Guid
+        /// </summary>
+        public string PackGuid { get; set; }
+
+        /// <summary>
+        /// 是否为创建工程后的重新加载
+        /// </summary>
+        public bool IsCreatedProject { get; set; }
     }
 }

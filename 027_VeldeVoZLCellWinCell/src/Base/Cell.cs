@@ -70,7 +70,8 @@ namespace VeldeVo.ZL.Cell.WinCell.Base
         Left = 1,
         Right = 2,
         Center = 4,
-        Justify = 64
+        Justify = 64,
+        Stretch = Justify,
     }
 
     /// <summary>
@@ -81,7 +82,8 @@ namespace VeldeVo.ZL.Cell.WinCell.Base
         Top = 8,
         Bottom = 16,
         Center = 32,
-        Justify = 128
+        Justify = 128,
+        Stretch = Justify,
     }
 
     public enum CellImagePosition
@@ -99,7 +101,8 @@ namespace VeldeVo.ZL.Cell.WinCell.Base
     {
         ShortDate = 0,
         LongDate = 1,
-        LongDateLock = 2
+        LongDateLock = 2,
+        Date = ShortDate,
     }
 
     public enum InsertImage
@@ -111,27 +114,37 @@ namespace VeldeVo.ZL.Cell.WinCell.Base
         Default = SanJiao,
         Level1 = Quan,
         Level2 = FangKuang,
-        Level3 = Hengxian
+        Level3 = Hengxian,
+        First = SanJiao,
+        Second = Quan,
+        Thrid = FangKuang,
+        Fourth = Hengxian,
     }
 
     public enum PrintOrder
     {
         AsPage = 0,
-        AsFile = 1
+        AsFile = 1,
+        ExistPage = AsPage,
+        Free = AsFile,
+        WgVertical = AsPage,
     }
 
     public enum PrintPageNum
     {
         AllPage = 0,
         ActivePage = 1,
-        CustomPage = 2
+        CustomPage = 2,
+        All = AllPage,
+        Defined = CustomPage,
     }
 
     public enum PrintPageOrient
     {
         Vertical = 0,
         Horizontal = 1,
-        DefaultByCell = 2
+        DefaultByCell = 2,
+        Unknown = DefaultByCell,
     }
 
     /// <summary>
@@ -145,7 +158,11 @@ namespace VeldeVo.ZL.Cell.WinCell.Base
         at_InsertBlankPrev = 2,
         at_InsertBlankNext = 3,
         at_InsertCopyPrev = 4,
-        at_InsertCopyNext = 5
+        at_InsertCopyNext = 5,
+        AheadSheet = at_InsertBlankPrev,
+        AfterSheet = at_InsertBlankNext,
+        AheadCopySheet = at_InsertCopyPrev,
+        AfterCopySheet = at_InsertCopyNext,
     }
 
     /// <summary>

@@ -299,7 +299,7 @@ END;";
   ON {dTableName}
 BEGIN
   INSERT OR REPLACE INTO tbl_UpdateIndex(Id, Table_N, Data_Version, Modification_D) 
-  VALUES( NEW.Id, '{dTableName}', 0, datetime(CURRENT_TIMESTAMP, 'localtime'));
+  VALUES( OLD.Id, '{dTableName}', 0, datetime(CURRENT_TIMESTAMP, 'localtime'));
 END;";
             Context.Database.ExecuteSqlCommand(sql);
         }

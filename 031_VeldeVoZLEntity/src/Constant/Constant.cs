@@ -696,6 +696,11 @@ namespace VeldeVo.ZL.Entity.Constant
             /// 自定义节点快捷键设置
             /// </summary>
             public static string SetNodeInputGestureTextMessageToken;
+
+            /// <summary>
+            /// 项目数据汇总导出进度 MessageToken
+            /// </summary>
+            public static string ProjectDataGridSummaryOpeToken ;
         }
 
         /// <summary>
@@ -1568,5 +1573,44 @@ namespace VeldeVo.ZL.Entity.Constant
             /// </summary>
             public const int ParSubentryNode = 4;
         }
+
+        #region 文档程序用到的常量
+
+        /// <summary>删除失败提示</summary>
+        public const string DeleteFailMsg = "删除失败！";
+
+        /// <summary>文件扩展名</summary>
+        public static class Extension
+        {
+            /// <summary>工程文件</summary>
+            public const string ExpandNamePackageProject = Exts.ProjectDataBase;
+        }
+
+        /// <summary>程序目录下的文件夹</summary>
+        public static class Folder
+        {
+            public const string TempFolder = "Temp";
+        }
+
+        /// <summary>工程文件夹中的主库文件</summary>
+        public static class Kernel
+        {
+            public const string ProjectFile = "Project" + Exts.ProjectDataBase;
+        }
+
+        /// <summary>格式串</summary>
+        public static class Math
+        {
+            public const string YearMonthDayFormat = "yyyy-MM-dd";
+        }
+
+        /// <summary>打开工程界面的导航项</summary>
+        public static class Navigation
+        {
+            public const string PMOpenProject_Recent = "PMOpenProject_Recent";
+            public const string PMOpenProject_Local = "PMOpenProject_Local";
+        }
+
+        #endregion
     }
 }

@@ -592,5 +592,41 @@ namespace VeldeVo.ZL.Entity.Constant
         }
 
         #endregion
+
+        #region 文档程序提示与取值
+
+        /// <summary>备份工程文件后缀</summary>
+        public const string BackupProjectExtension = Constant.Exts.ProjectBackup;
+        /// <summary>范例工程数据文件后缀</summary>
+        public const string ModelData = Constant.Exts.ProjectDataBase;
+        /// <summary>验收部位单行显示的配置值</summary>
+        public const string InspectPartRowSignalUserValue = Constant.InspectPartRowType.PorjectPartSignal;
+        /// <summary>验收部位多行显示的配置值</summary>
+        public const string InspectPartRowMutiUserValue = Constant.InspectPartRowType.PorjectPartMutl;
+        /// <summary>评定记录仅显示计数项目的配置值</summary>
+        public const string ProjectInspectDisplayOnlyCount = Constant.ProjectInspectDisplayType.OnlyCountProject;
+        /// <summary>评定记录显示全部项目的配置值</summary>
+        public const string ProjectInspectDisplayAllUserValue = Constant.ProjectInspectDisplayType.AllProject;
+        public const string AddPositionSuccess = "添加到构件位置库成功！";
+        public const string EditArchitetureTip = "修改构件名称";
+        public const string EditCellArchitetureTip = "构件名称";
+        public const string NotHasMappeTempBuildCell = "当前模板没有可映射的构件表格！";
+        public const string NotInDevelopment = "该功能暂未开放。{0}如需使用请联系：{1}";
+        public const string ProjectHasNotAnyBuilds = "当前工程没有任何构件！";
+        public const string TempOperSafescoreOfCells = "正在计算安全评分，请稍候...";
+        public const string TreeViewNodeIsNotExists = "所选节点不存在！";
+        public const string StrNoOpenProject = "请先打开工程！";
+        public const string StrNoOpenTemplate = "请先打开模板！";
+        public const string StrNullAlertMessages = "请输入{0}！";
+        public const string StrSearchAlertMessages = "正在{0}中查找，请稍候...";
+        /// <summary>查找界面中各输入项与范围的显示名</summary>
+        public static readonly System.Collections.Generic.Dictionary<string, string> iPro = new System.Collections.Generic.Dictionary<string, string>
+        {
+            { "search", "查找内容" },
+            { "ProjectRange", "工程" },
+            { "templateRange", "模板" }
+        };
+
+        #endregion
     }
 }

@@ -13,6 +13,8 @@ namespace VeldeVo.ZL.Entity.Enum
         [Description("已授权")]
         IsAuthorize = 1,
         [Description("未授权")]
-        UnAuthorize = 0
+        UnAuthorize = 0,
+        Authorizable = IsAuthorize,
+        Unauthorizable = UnAuthorize,
     }
 }

@@ -15,6 +15,12 @@ namespace VeldeVo.ZL.Entity.Enum
         New = 4,
         BasePathCopy = 5,
         TmplatePathCopy = 6,
-        OtherProjectCopy = 7
+        OtherProjectCopy = 7,
+        Default = DstFromNone,
+        None = DstFromNone,
+        MainProject = DstFromMainProject,
+        LastMainProject = DstFromMainProject,
+        Project = DstFromProject,
+        SubProject = DstFromSubProject,
     }
 }

@@ -10,6 +10,16 @@ namespace VeldeVo.ZL.Entity.Enum
     {
         DemEdit = 2,
         DemNone = 0,
-        DemPreview = 1
+        DemPreview = 1,
+        None = DemNone,
+        ReadOnly = DemPreview,
+        Edit = DemEdit,
+        校审 = DemEdit,
+        CloudEdit = DemEdit,
+        模板设计 = 3,
+        Normal = 模板设计,
+        TemplateEdit = 模板设计,
+        模板查看 = DemPreview,
+        Documentation = DemPreview,
     }
 }

@@ -15,6 +15,9 @@ namespace VeldeVo.ZL.Entity.Enum
         [Description("未下载")]
         UnDownload = 0,
         [Description("未更新")]
-        UnUpdated = 2
+        UnUpdated = 2,
+        Download = UnDownload,
+        Updating = UnUpdated,
+        Updated = IsDownload,
     }
 }

@@ -12,6 +12,19 @@ namespace VeldeVo.ZL.Entity.Enum
         EmAddOrDeleteRow = 4,
         EmDelete = 3,
         EmModify = 2,
-        EmNone = 0
+        EmNone = 0,
+        None = EmNone,
+        Browse = EmNone,
+        Add = EmAdd,
+        ADDED = EmAdd,
+        NEW = EmAdd,
+        Created = EmAdd,
+        AutoAdd = EmAdd,
+        Edit = EmModify,
+        Edited = EmModify,
+        Modified = EmModify,
+        AutoUpdate = EmModify,
+        Delete = EmDelete,
+        Reject = EmDelete,
     }
 }

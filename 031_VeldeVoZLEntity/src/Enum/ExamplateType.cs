@@ -10,6 +10,7 @@ namespace VeldeVo.ZL.Entity.Enum
     {
         Cloud = 3,
         SystemDefault = 1,
-        User = 2
+        User = 2,
+        SpecialTemplate = 4,
     }
 }

@@ -43,6 +43,16 @@ namespace VeldeVo.ZL.Entity.Enum
         /// <summary>
         /// 记录数据库路径的数据（延迟加载）
         /// </summary>
-        DbPath = 0x1b
+        DbPath = 0x1b,
+        CAD = Cell,
+        CAO = 0x1c,
+        CADX = 0x1d,
+        ExplainWord = DOC,
+        ExplainCell = Cell,
+        ExplainPDF = PDF,
+        Frm = Cell,
+        Oth = 0x1e,
+        SpecialTemplate = Frm,
+        范例 = Frm,
     }
 }

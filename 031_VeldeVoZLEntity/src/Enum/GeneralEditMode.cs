@@ -11,6 +11,15 @@ namespace VeldeVo.ZL.Entity.Enum
         GemModified = 3,
         GemNewFromExample = 2,
         GemNewFromSystem = 1,
-        GemNone = 0
+        GemNone = 0,
+        None = GemNone,
+        New = GemNewFromSystem,
+        CreateNew = GemNewFromSystem,
+        CreateProject = GemNewFromSystem,
+        OpenLocalTemplate = GemNewFromExample,
+        Edit = GemModified,
+        EditProject = GemModified,
+        Tree = GemModified,
+        View = 4,
     }
 }

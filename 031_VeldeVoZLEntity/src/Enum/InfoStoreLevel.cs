@@ -14,6 +14,10 @@ namespace VeldeVo.ZL.Entity.Enum
         LvlProject = 2,
         LvlSubProject = 3,
         Project = LvlProject,
-        Cld = 4
+        Cld = 4,
+        ROOT = LvlMainProject,
+        PROJECT = LvlProject,
+        PROJECT_ITEMS = LvlSubProject,
+        IfSituation = LvlNull,
     }
 }

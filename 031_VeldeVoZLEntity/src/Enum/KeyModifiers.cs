@@ -19,6 +19,7 @@ namespace VeldeVo.ZL.Entity.Enum
         None = km_Null,
         Alt = km_Alt,
         Control = km_Ctrl,
-        Shift = km_Shift
+        Shift = km_Shift,
+        Ctrl = km_Ctrl,
     }
 }

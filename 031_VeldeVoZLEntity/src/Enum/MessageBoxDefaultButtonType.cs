@@ -9,6 +9,10 @@ namespace VeldeVo.ZL.Entity.Enum
     public enum MessageBoxDefaultButtonType
     {
         CancelButton = 2,
-        OkButton = 1
+        OkButton = 1,
+        Cancel = CancelButton,
+        No = CancelButton,
+        DefaultButtonIsNo = CancelButton,
+        Second = CancelButton,
     }
 }

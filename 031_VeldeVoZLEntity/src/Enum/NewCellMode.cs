@@ -9,6 +9,7 @@ namespace VeldeVo.ZL.Entity.Enum
     public enum NewCellMode
     {
         NcmFromTemplate = 1,
-        NcmNone = 0
+        NcmNone = 0,
+        None = NcmNone,
     }
 }

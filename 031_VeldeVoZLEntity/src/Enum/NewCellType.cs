@@ -10,6 +10,12 @@ namespace VeldeVo.ZL.Entity.Enum
     {
         ProjectNew = 1,
         QuickNew = 2,
-        TemplateNew = 3
+        TemplateNew = 3,
+        NctNormal = ProjectNew,
+        CreateCommNewCell = ProjectNew,
+        NctQuickMappe = QuickNew,
+        QuickAddCell = QuickNew,
+        NctSQLCell = TemplateNew,
+        CellType = TemplateNew,
     }
 }

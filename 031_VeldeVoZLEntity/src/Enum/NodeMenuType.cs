@@ -12,6 +12,10 @@ namespace VeldeVo.ZL.Entity.Enum
         DifferentPackId = 4,
         ItemsNodeMenu = 3,
         OtherNodeMenu = 2,
-        RootNodeMenu = 1
+        RootNodeMenu = 1,
+        None = 5,
+        SetSheetMenu = 6,
+        SetDocMenu = 7,
+        SetModuleMenu = 8,
     }
 }

@@ -10,6 +10,9 @@ namespace VeldeVo.ZL.Entity.Enum
     {
         ParSubentrirs = 3,
         ParSubentrirsAudit = 1,
-        ParSubentrirsSg = 2
+        ParSubentrirsSg = 2,
+        Audit = ParSubentrirsAudit,
+        Sg = ParSubentrirsSg,
+        ParSub = ParSubentrirs,
     }
 }

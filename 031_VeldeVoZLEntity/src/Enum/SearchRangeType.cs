@@ -10,6 +10,8 @@ namespace VeldeVo.ZL.Entity.Enum
     {
         File = 3,
         ProjectTree = 1,
-        TemplateTree = 2
+        TemplateTree = 2,
+        ProjectRange = ProjectTree,
+        TemplateRange = TemplateTree,
     }
 }

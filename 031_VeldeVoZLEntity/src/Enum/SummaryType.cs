@@ -24,6 +24,16 @@ namespace VeldeVo.ZL.Entity.Enum
         SubentrySummarize = SummarySubentry,
         UNIT_Internally = SummaryProject,
         SUBSECTION_Internally = SummarySubSection,
-        SUBENTRY_Internally = SummarySubentry
+        SUBENTRY_Internally = SummarySubentry,
+        Null = None,
+        空 = None,
+        XM = SummaryMainProject,
+        DW = SummaryProject,
+        ZDW = SummarySubProject,
+        FB = SummarySection,
+        ZFB = SummarySubSection,
+        FX = SummarySubentry,
+        地质评价 = 7,
+        安全评价 = 8,
     }
 }

@@ -12,6 +12,10 @@ namespace VeldeVo.ZL.Entity.Enum
         TerFail = 2,
         TerSuccess = 1,
         OK = TerSuccess,
-        Error = TerFail
+        Error = TerFail,
+        Success = TerSuccess,
+        Fail = TerFail,
+        Timeout = 4,
+        Exception = 5,
     }
 }

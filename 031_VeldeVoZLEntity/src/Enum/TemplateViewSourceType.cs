@@ -15,6 +15,11 @@ namespace VeldeVo.ZL.Entity.Enum
         [Description("主页面添加模板包")]
         MainViewAddTempaltePack = 2,
         [Description("新建工程页面")]
-        NewProjectStepOneView = 0
+        NewProjectStepOneView = 0,
+        List = TemplateListView,
+        RadiogramNormal = TemplateListView,
+        New = NewProjectStepOneView,
+        Old = NewProjectStepOneView,
+        Tree = NewProjectStepOneView,
     }
 }

@@ -22,6 +22,12 @@ namespace VeldeVo.ZL.Entity.Enum
         TraitTypeThirteen = 13,
         TraitTypeThree = 3,
         TraitTypeTwelve = 12,
-        TraitTypeTwo = 2
+        TraitTypeTwo = 2,
+        Common = TraitTypeOne,
+        Building_DL_2015 = TraitTypeTwo,
+        Sample_GY_2014 = TraitTypeThree,
+        普通资产负债表 = Common,
+        国标资产负债表 = Building_DL_2015,
+        国标资产负债表2 = TraitTypeFour,
     }
 }

@@ -9,6 +9,10 @@ namespace VeldeVo.ZL.Entity.Enum
     public enum TreeNodeClickSourceType
     {
         ProjectTree = 1,
-        TemplateTree = 2
+        TemplateTree = 2,
+        Project = ProjectTree,
+        Template = TemplateTree,
+        TemplateTreeNode = TemplateTree,
+        PackTabControl = 3,
     }
 }

@@ -76,5 +76,43 @@ namespace VeldeVo.ZL.Entity.Models
             get { return _orderId; }
             set { Set(ref _orderId, value); }
         }
+
+        private string _infoStoreItemKey;
+        private bool _isControl;
+        private string _nodeGuid;
+        private string _parentNodeGuid;
+
+        /// <summary>项的键（即 Name），如 CompanyItemKey.Name</summary>
+        public string Key
+        {
+            get { return Name; }
+            set { Name = value; }
+        }
+
+        /// <summary>所属单位的信息键</summary>
+        public string InfoStoreItemKey
+        {
+            get { return _infoStoreItemKey; }
+            set { Set(ref _infoStoreItemKey, value, "InfoStoreItemKey"); }
+        }
+
+        /// <summary>是否为联动控制的项（修改后同步到下级）</summary>
+        public bool IsControl
+        {
+            get { return _isControl; }
+            set { Set(ref _isControl, value, "IsControl"); }
+        }
+
+        public string NodeGuid
+        {
+            get { return _nodeGuid; }
+            set { Set(ref _nodeGuid, value, "NodeGuid"); }
+        }
+
+        public string ParentNodeGuid
+        {
+            get { return _parentNodeGuid; }
+            set { Set(ref _parentNodeGuid, value, "ParentNodeGuid"); }
+        }
     }
 }

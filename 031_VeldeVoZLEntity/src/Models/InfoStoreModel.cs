@@ -96,5 +96,93 @@ namespace VeldeVo.ZL.Entity.Models
             set { Set(ref _ItemName, value, "ItemName"); }
         }
         #endregion
+
+        #region 工程概况编辑界面用到的属性
+
+        private bool _isBuildIn;
+        private string _referenceId;
+        private string _referenceLevel;
+        private int _modelTypeId;
+
+        /// <summary>父节点（即 ParentId）</summary>
+        public string PId
+        {
+            get { return ParentId; }
+            set { ParentId = value; }
+        }
+
+        /// <summary>所属工程（即 ProjectId）</summary>
+        public string FatherId
+        {
+            get { return ProjectId; }
+            set { ProjectId = value; }
+        }
+
+        /// <summary>所属工程（即 ProjectId）</summary>
+        public string NodeGuid
+        {
+            get { return ProjectId; }
+            set { ProjectId = value; }
+        }
+
+        /// <summary>所属工程树节点（即 ProjectId）</summary>
+        public string ProjectTreeId
+        {
+            get { return ProjectId; }
+            set { ProjectId = value; }
+        }
+
+        /// <summary>节点名称（即 NodeName）</summary>
+        public string Name
+        {
+            get { return NodeName; }
+            set { NodeName = value; }
+        }
+
+        /// <summary>文本内容（Content 为字符串时）</summary>
+        public string Value
+        {
+            get { return Content as string; }
+            set { Content = value; }
+        }
+
+        /// <summary>是否为系统内置的信息项（否则为随工程动态生成的）</summary>
+        public bool IsBuildIn
+        {
+            get { return _isBuildIn; }
+            set { Set(ref _isBuildIn, value, "IsBuildIn"); }
+        }
+
+        /// <summary>引用的工程节点</summary>
+        public string ReferenceId
+        {
+            get { return _referenceId; }
+            set { Set(ref _referenceId, value, "ReferenceId"); }
+        }
+
+        /// <summary>引用层级</summary>
+        public string ReferenceLevel
+        {
+            get { return _referenceLevel; }
+            set { Set(ref _referenceLevel, value, "ReferenceLevel"); }
+        }
+
+        /// <summary>信息项的表格类型（InfoStoreModelType）</summary>
+        public int ModelTypeId
+        {
+            get { return _modelTypeId; }
+            set { Set(ref _modelTypeId, value, "ModelTypeId"); }
+        }
+
+        #endregion
+
+        private string _nodeName0;
+
+        /// <summary>显示在节点名称前的标记，如扩展部分的“(扩)”</summary>
+        public string NodeName0
+        {
+            get { return _nodeName0; }
+            set { Set(ref _nodeName0, value, "NodeName0"); }
+        }
     }
 }

@@ -89,5 +89,41 @@ namespace VeldeVo.ZL.Entity.Models
             get { return _projectName; }
             set { Set(ref _projectName, value); }
         }
+
+        private bool _expanded;
+        private bool _singleChecked;
+        private InfoStoreModel _infoStoreModel;
+        private string _value;
+
+        /// <summary>根节点：没有上级</summary>
+        public bool IsRoot
+        {
+            get { return string.IsNullOrEmpty(ParentId); }
+        }
+
+        public bool Expanded
+        {
+            get { return _expanded; }
+            set { Set(ref _expanded, value, "Expanded"); }
+        }
+
+        public bool SingleChecked
+        {
+            get { return _singleChecked; }
+            set { Set(ref _singleChecked, value, "SingleChecked"); }
+        }
+
+        /// <summary>工程对应的信息项</summary>
+        public InfoStoreModel InfoStoreModel
+        {
+            get { return _infoStoreModel; }
+            set { Set(ref _infoStoreModel, value, "InfoStoreModel"); }
+        }
+
+        public string Value
+        {
+            get { return _value; }
+            set { Set(ref _value, value, "Value"); }
+        }
     }
 }

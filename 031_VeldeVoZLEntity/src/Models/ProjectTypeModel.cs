@@ -44,5 +44,40 @@ namespace VeldeVo.ZL.Entity.Models
             set { Set(ref _selected, value); }
         }
 
+
+        private bool _isEnabled;
+
+        /// <summary>即 Selected</summary>
+        public bool IsSelected
+        {
+            get { return Selected; }
+            set { Selected = value; }
+        }
+
+        /// <summary>即 Selected</summary>
+        public bool IsSeleted
+        {
+            get { return Selected; }
+            set { Selected = value; }
+        }
+
+        /// <summary>即 TypeName</summary>
+        public string Name
+        {
+            get { return TypeName; }
+            set { TypeName = value; }
+        }
+
+        /// <summary>结构类型按此值归属工程类型（即 TypeId，对应 StructTypeModel.ProjectType）</summary>
+        public int StructType
+        {
+            get { return TypeId; }
+        }
+
+        public bool IsEnabled
+        {
+            get { return _isEnabled; }
+            set { Set(ref _isEnabled, value); }
+        }
     }
 }

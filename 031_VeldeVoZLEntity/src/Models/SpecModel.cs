@@ -9,7 +9,7 @@ namespace VeldeVo.ZL.Entity.Models
     {
         public int Id { get; set; }
 
-        public int SpecCode { get; set; }
+        public string SpecCode { get; set; }
 
         public string SpecName { get; set; }
     }

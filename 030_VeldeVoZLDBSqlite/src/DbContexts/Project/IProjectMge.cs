@@ -48,6 +48,21 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
         IProjectDataAttachMge DataAttachMge { get; }
 
         /// <summary>
+        /// Files of the nodes: each data row names its node's file (CellPath), so this is DatasMge.
+        /// </summary>
+        IProjectDatasMge FilesMge { get; }
+
+        /// <summary>
+        /// Pack info of the project (PackInfoMge), read for the pack name and soft/spec/area ids.
+        /// </summary>
+        IProjectPackInfoMge TemplatePackInfoMge { get; }
+
+        /// <summary>
+        /// Opens the template database of a template pack the project uses.
+        /// </summary>
+        TemplateMgeFactory TemplateMgeFactory { get; }
+
+        /// <summary>
         /// Sync table, holding pending change records.
         /// </summary>
         IProjectSyncDataMge SyncDataMge { get; }

@@ -14,6 +14,11 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
         /// </summary>
         DbProjectNodes[] GetChildNodes(string parentId);
 
+        /// <summary>
+        /// Sets the node's properties named in values (an object whose properties carry the new values).
+        /// </summary>
+        bool Update(string id, object values);
+
         int GetChildNodeCount(string parentId);
 
         DbProjectNodes GetParentNode(string parentId);

@@ -17,5 +17,10 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
         string GetPackGuid();
 
         string GetPackName();
+
+        /// <summary>
+        /// The pack info row, or null when the table is empty.
+        /// </summary>
+        DbProjectPackInfo GetFirstPackInfo();
     }
 }

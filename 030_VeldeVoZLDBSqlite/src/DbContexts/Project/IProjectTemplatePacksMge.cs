@@ -11,5 +11,10 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
         /// Highest numeric pack id, for allocating the next one.
         /// </summary>
         int GetMaxTemplatePackId();
+
+        /// <summary>
+        /// All template packs of the project.
+        /// </summary>
+        DbProjectTemplatePacks[] GetModels();
     }
 }

@@ -37,9 +37,8 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
         /// </summary>
         public void CreateTrigger()
         {
-            // The literal must equal the table name exactly, because the trigger is created for
-            // the table named here.
-            base.CreateTrigger("DbProjectArchitectureCatalog");
+            // The trigger is created for the entity's mapped table (TableName).
+            base.CreateTrigger(TableName);
         }
 
         /// <summary>
@@ -49,7 +48,7 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
         {
             // Must use the same name as CreateTrigger so that the drop finds the trigger that was
             // created.
-            base.DropTrigger("DbProjectArchitectureCatalog");
+            base.DropTrigger(TableName);
         }
     }
 }

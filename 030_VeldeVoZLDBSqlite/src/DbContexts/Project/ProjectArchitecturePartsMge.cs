@@ -20,9 +20,8 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
         /// </summary>
         public void CreateTrigger()
         {
-            // The literal must equal the table name exactly, because the trigger is created for
-            // the table named here.
-            base.CreateTrigger("DbProjectArchitectureParts");
+            // The trigger is created for the entity's mapped table (TableName).
+            base.CreateTrigger(TableName);
         }
 
         /// <summary>
@@ -32,7 +31,7 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
         {
             // Must use the same name as CreateTrigger so that the drop finds the trigger that was
             // created.
-            base.DropTrigger("DbProjectArchitectureParts");
+            base.DropTrigger(TableName);
         }
     }
 }

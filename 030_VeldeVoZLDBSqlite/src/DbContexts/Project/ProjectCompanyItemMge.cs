@@ -20,9 +20,8 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
         /// </summary>
         public void CreateTrigger()
         {
-            // The literal keeps the table's own spelling, DbProjectComanyItem; it must match the
-            // entity name for the trigger to attach.
-            base.CreateTrigger("DbProjectComanyItem");
+            // The trigger is created for the entity's mapped table (TableName).
+            base.CreateTrigger(TableName);
         }
 
         /// <summary>
@@ -32,7 +31,7 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
         {
             // Must use the same spelling as CreateTrigger so that the drop finds the trigger that
             // was created.
-            base.DropTrigger("DbProjectComanyItem");
+            base.DropTrigger(TableName);
         }
     }
 }

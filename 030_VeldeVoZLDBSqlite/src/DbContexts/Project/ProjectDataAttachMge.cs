@@ -20,9 +20,8 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
         /// </summary>
         public void CreateTrigger()
         {
-            // The literal must equal the table name exactly, because the trigger is created for
-            // the table named here.
-            base.CreateTrigger("DbProjectDataAttach");
+            // The trigger is created for the entity's mapped table (TableName).
+            base.CreateTrigger(TableName);
         }
 
         /// <summary>
@@ -32,7 +31,7 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
         {
             // Uses the same table name as CreateTrigger, so a create followed by a drop removes
             // the same trigger.
-            base.DropTrigger("DbProjectDataAttach");
+            base.DropTrigger(TableName);
         }
     }
 }

@@ -32,7 +32,7 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
 
             // The table name is pasted straight into the SQL text, so it must already be a valid
             // identifier. For "PD", this writes to PDLOG.
-            var text = string.Format(@"CREATE TRIGGER IF NOT EXISTS Trigger_{0}_Insert BEFORE INSERT ON {1}
+            var text = string.Format(@"CREATE TRIGGER IF NOT EXISTS {0} BEFORE INSERT ON {1}
                                                 BEGIN 
                                                  INSERT INTO {2}LOG(DTABLENAME, LOGDATE, ACTIONTYPE, RECORDID) values ('{0}', current_timestamp, 'INSERT', new.ID);
                                                 END;", triggerName, dTableName, dTableName);
@@ -45,7 +45,7 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
 
             // BEFORE DELETE removes extensions and child rows whose FATHERID is the deleted ID.
             // Child deletes fire this trigger again, so a whole subtree goes.
-            var text = string.Format(@"CREATE TRIGGER IF NOT EXISTS Trigger_{0}_Delete BEFORE DELETE ON {1}
+            var text = string.Format(@"CREATE TRIGGER IF NOT EXISTS {0} BEFORE DELETE ON {1}
                                                 BEGIN
                                                 DELETE from {2}EXTENSIONS where FATHERID=old.ID;
                                                 DELETE from {3} Where FATHERID=old.ID;
@@ -59,7 +59,7 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
 
             // The full old row is logged before the cascade, so every deleted descendant also gets
             // its own DELETE log row.
-            var text = string.Format(@"CREATE TRIGGER IF NOT EXISTS Trigger_{0}_Delete BEFORE DELETE ON {1}
+            var text = string.Format(@"CREATE TRIGGER IF NOT EXISTS {0} BEFORE DELETE ON {1}
                                                 BEGIN 
                                                 INSERT INTO {2}LOG(DTABLENAME, LOGDATE, ACTIONTYPE, RECORDID, DATASVERSION, DATASHAPE, DATASLENGTH, DATACONTENT,DATASHA, FIELDS, EXTENSIONS, RELSENITIVE, STATUS, PATH, TAGNAMES, CREATEDATE, MODIFYDATE, FATHERID) values ('{0}', current_timestamp, 'DELETE', old.ID, old.VERSION, old.DATASHAPE, old.DATASLENGTH, old.DATACONTENT,old.DATASHA, old.FIELDS, old.EXTENSIONS, old.RELSENITIVE, old.STATUS, old.PATH, old.TAGNAMES, old.CREATEDATE, old.MODIFYDATE, old.FATHERID);
                                                 DELETE from {3}EXTENSIONS where FATHERID=old.ID;

@@ -18,6 +18,12 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
     public partial class ProjectDbContext : SqliteContextBase, IProjectMge
     {
         /// <summary>
+        ///   The Ids of the node @nodeId and of every node below it (a child holds its parent's NodeId in ParentId).
+        /// </summary>
+        private const string SubNodeIds = "WITH RECURSIVE Sub(Id, NodeId) AS (SELECT Id, NodeId FROM DbProjectNodes WHERE Id = @nodeId " +
+                                          "UNION SELECT n.Id, n.NodeId FROM DbProjectNodes n JOIN Sub ON n.ParentId = Sub.NodeId) SELECT Id FROM Sub";
+
+        /// <summary>
         ///   删除节点对应的信息
         /// </summary>
         /// <param name="nodeId"></param>
@@ -29,21 +35,20 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
             BeginTransation();
             try
             {
-                // The subtree is every node at or below the given node's Level whose Id occurs as
-                // a substring of that node's SubEntryIds; if nodeId matches no row, the subqueries
-                // yield NULL and nothing is deleted.
+                // The subtree is the node and every node below it (SubNodeIds); if nodeId matches
+                // no row, nothing is deleted.
                 var sql = "DELETE FROM `DbProjectDatas` " +
-                          "WHERE NodeIds IN ( SELECT Id FROM DbProjectNodes WHERE `Level` >=(SELECT`Level` FROM DbProjectNodes d WHERE d.Id = @nodeId) AND INSTR((SELECT SubEntryIds FROM DbProjectNodes d WHERE d.Id = @nodeId),Id)>0);";
+                          "WHERE NodeId IN (" + SubNodeIds + ");";
                 Database.ExecuteSqlCommand(sql, new SQLiteParameter("@nodeId", nodeId));
 
                 sql = "DELETE FROM `DbProjectTable` " +
-                      "WHERE NodeIds IN ( SELECT Id FROM DbProjectNodes WHERE `Level` >=(SELECT`Level` FROM DbProjectNodes d WHERE d.Id = @nodeId) AND INSTR((SELECT SubEntryIds FROM DbProjectNodes d WHERE d.Id = @nodeId),Id)>0);";
+                      "WHERE NodeIds IN (" + SubNodeIds + ");";
                 Database.ExecuteSqlCommand(sql, new SQLiteParameter("@nodeId", nodeId));
 
                 // Node rows are removed last, since the subquery in the earlier deletes still
                 // needs them.
                 sql = "DELETE FROM `DbProjectNodes` " +
-                      "WHERE Id IN ( SELECT Id FROM DbProjectNodes WHERE `Level` >=(SELECT`Level` FROM DbProjectNodes d WHERE d.Id = @nodeId) AND INSTR((SELECT SubEntryIds FROM DbProjectNodes d WHERE d.Id = @nodeId),Id)>0);";
+                      "WHERE Id IN (" + SubNodeIds + ");";
                 Database.ExecuteSqlCommand(sql, new SQLiteParameter("@nodeId", nodeId));
 
                 Commit();
@@ -64,17 +69,17 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
         /// <returns></returns>
         public List<DbProjectDatas> GetAllProjectDataByNodeId(string id, bool isSubentry)
         {
-            var sql = "SELECT[DbProjectExample].NodeIds,[DbProjectExample].InstanceCode,[DbProjectExample].InstanceName,[DbProjectDatas].Data " +
-                      "FROM[DbProjectExample] JOIN[DbProjectDatas] ON [DbProjectExample].Id = [DbProjectDatas].ExampleId " +
-                      "WHERE NodeIds = @id";
+            var sql = "SELECT[DbProjectDatas].* " +
+                      "FROM[DbProjectDatas] " +
+                      "WHERE NodeId = @id";
             // With isSubentry, rows come from the node itself and its direct children (ParentID
             // match) only, not from deeper levels.
             if (isSubentry)
             {
-                sql = "SELECT[DbProjectExample].NodeIds,[DbProjectExample].InstanceCode,[DbProjectExample].InstanceName,[DbProjectDatas].Data " +
-                      "FROM[DbProjectNodes] JOIN[DbProjectExample] ON [DbProjectNodes].Id = [DbProjectExample].NodeIds " +
-                      "JOIN[DbProjectDatas] ON [DbProjectExample].Id = [DbProjectDatas].ExampleId " +
-                      "WHERE (SELECT t.Id FROM DbProjectNodes t WHERE t.Id = @id) = DbProjectNodes.ParentID " +
+                sql = "SELECT[DbProjectDatas].* " +
+                      "FROM[DbProjectNodes] " +
+                      "JOIN[DbProjectDatas] ON [DbProjectNodes].Id = [DbProjectDatas].NodeId " +
+                      "WHERE (SELECT t.NodeId FROM DbProjectNodes t WHERE t.Id = @id) = DbProjectNodes.ParentID " +
                       "OR (SELECT t.Id FROM DbProjectNodes t WHERE t.Id = @id) = DbProjectNodes.Id";
             }
 
@@ -122,8 +127,8 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
         /// <returns></returns>
         public List<DbProjectTreeNodeInfor> GetNodeWithChildNodes(string nodeId)
         {
-            // Same subtree rule as DeleteInforWithNodeId, so this returns exactly the nodes that
-            // method would delete, the node itself included.
+            // The subtree by Level and SubEntryIds, columns (like Comments and FrameworkNodeId) that
+            // this project model does not have; DeleteInforWithNodeId finds it by ParentId instead.
             var sql = "SELECT Id, ParentID, NodeName, BindingNode, Comments, FrameworkNodeId,[LEVEL], SubEntryLevel, OrderId " +
                       "FROM DbProjectNodes " +
                       "WHERE `Level` >=(SELECT`Level` FROM DbProjectNodes d WHERE d.Id = @nodeId) AND INSTR((SELECT SubEntryIds FROM DbProjectNodes d WHERE d.Id = @nodeId),Id)>0";

@@ -107,8 +107,8 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
 
                             if (data == null)
                             {
-                                executeSql = "INSERT INTO DbProjectSyncData(NodeId,TableName,OperType,MoveOper) VALUES({0},{1},{2},{3})";
-                                parameters = new object[] { nodeId ?? string.Empty, this.SyncDataTableName ?? string.Empty, operType, moveOper };
+                                executeSql = "INSERT INTO DbProjectSyncData(NodeId,TableName,OptType,MoveOper,Id) VALUES({0},{1},{2},{3},{4})";
+                                parameters = new object[] { nodeId ?? string.Empty, this.SyncDataTableName ?? string.Empty, operType, moveOper, Guid.NewGuid().ToString() };
                             }
                             else
                             {

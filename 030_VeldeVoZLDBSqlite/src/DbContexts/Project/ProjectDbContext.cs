@@ -463,6 +463,9 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
         {
             get { return _packInfoMge; }
         }
+        public IProjectDatasMge FilesMge => _datasMge;
+        public IProjectPackInfoMge TemplatePackInfoMge => _packInfoMge;
+        public TemplateMgeFactory TemplateMgeFactory => new TemplateMgeFactory(TemplatePacksMge);
         /// <summary>
         /// 模型数据导入信息  
         /// </summary>

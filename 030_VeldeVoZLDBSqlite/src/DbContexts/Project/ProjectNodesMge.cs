@@ -34,6 +34,23 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
         }
 
         /// <summary>
+        /// 修改节点中values所列的属性
+        /// </summary>
+        /// <param name="id">节点ID</param>
+        /// <param name="values">属性名和新值</param>
+        /// <returns>是否修改成功</returns>
+        public bool Update(string id, object values)
+        {
+            var node = Get(id);
+            if (node == null) return false;
+            foreach (var p in values.GetType().GetProperties())
+            {
+                typeof(DbProjectNodes).GetProperty(p.Name)?.SetValue(node, p.GetValue(values));
+            }
+            return Update(node);
+        }
+
+        /// <summary>
         /// 根据父节点ID获取其下子节点数量
         /// </summary>
         /// <param name="parentId">节点ID</param>

@@ -80,6 +80,11 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
             return String.Empty;
         }
 
+        public DbProjectPackInfo GetFirstPackInfo()
+        {
+            return Get(p => true).FirstOrDefault();
+        }
+
         /// <summary>
         /// CreateTrigger and DropTrigger must pass the same table key so that the trigger made here
         /// is the one dropped later.

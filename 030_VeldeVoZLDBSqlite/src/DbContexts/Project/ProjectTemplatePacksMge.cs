@@ -31,6 +31,11 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
             return 0;
         }
 
+        public DbProjectTemplatePacks[] GetModels()
+        {
+            return Get(p => true);
+        }
+
         /// <summary>
         /// The trigger key here differs from the one in ProjectPackInfoMge, which keeps the
         /// triggers on the two tables apart.

@@ -128,6 +128,11 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Template
         DbTemplatePackInfo GetFirstPackInfo();
 
         /// <summary>
+        /// Every pack info row.
+        /// </summary>
+        List<DbTemplatePackInfo> GetAllPackInfo();
+
+        /// <summary>
         /// Examples attached to the node.
         /// </summary>
         List<DbTemplateExample> GetExamplePath(string nodeId);

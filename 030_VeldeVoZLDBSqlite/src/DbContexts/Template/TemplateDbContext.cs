@@ -251,14 +251,18 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Template
             return rlst.ToArray();
         }
 
+        public List<DbTemplatePackInfo> GetAllPackInfo()
+        {
+            return PackInfoMge.Get(p => true).ToList();
+        }
+
         /// <summary>
         /// 获取第一个包的信息
         /// </summary>
         public DbTemplatePackInfo GetFirstPackInfo()
         {
-            // Only packages with both OftenSave and ValidateState equal to 1 qualify; with no
-            // matching row the method returns null.
-            string sql = "select [ID],[TemplatePath],[TemplatePackName],[Version],[Author],[Workspace],[CreateTime],[OftenSave],[Summary],[ValidateState] from [TZI_TemplatePackInfo] where [OftenSave]=1 and [ValidateState]=1";
+            // With no pack info row the method returns null.
+            string sql = "select * from [PackBaseInfo]";
             var query = Database.SqlQuery<DbTemplatePackInfo>(sql);
             var x = query.ToListAsync().Result;
             // The SQL has no ORDER BY, so which matching package counts as first depends on the

@@ -59,7 +59,7 @@ namespace VeldeVo.ZL.DBSqlite.EntityFrameworkBase.BulkExtensions
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static string GetColmons<T>()
         {
-            return string.Join(",", typeof(T).GetProperties().Select(p => p.Name).ToList());
+            return string.Join(",", typeof(T).GetProperties().Where(p => p.GetCustomAttribute<NotMappedAttribute>() == null).Select(p => p.Name).ToList());
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -69,7 +69,7 @@ namespace VeldeVo.ZL.DBSqlite.EntityFrameworkBase.BulkExtensions
             {
                 return string.Empty;
             }
-            return string.Join(",", obj.GetType().GetProperties().Select(p => string.Format("{0}", GetValue(p, obj))).ToArray());
+            return string.Join(",", obj.GetType().GetProperties().Where(p => p.GetCustomAttribute<NotMappedAttribute>() == null).Select(p => string.Format("{0}", GetValue(p, obj))).ToArray());
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

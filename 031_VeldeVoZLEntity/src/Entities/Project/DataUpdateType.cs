@@ -25,6 +25,16 @@ namespace VeldeVo.ZL.Entity.Entities.Project
         ParSubentrtAuditCelllNodeUpdated = DutAuditCell,
         ParSubentryCelllNodeUpdated = DutLearningData,
         STEP = Edit,
-        COPY19 = UpdateFont
+        COPY19 = UpdateFont,
+        无更新 = DutNone,
+        CommonData = DutGerenal,
+        CardAndData = DutGerenal,
+        单位工程数据 = DutGerenal,
+        RestoreArithmetic = DutNumber,
+        报送表状态改变 = DutPart,
+        验收 = DutAuditCell,
+        Restore = Edit,
+        Excel = Edit,
+        PPT = Edit,
     }
 }

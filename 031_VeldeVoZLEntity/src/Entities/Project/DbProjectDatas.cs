@@ -92,5 +92,23 @@ namespace VeldeVo.ZL.Entity.Entities.Project
         /// </summary>
         [MaxLength(2000)]
         public string CellData { get; set; }
+
+        #region 快速新建（ProjectOperation.QuickAddCell/QuickAddCellEx）使用的字段，不保存到数据库
+        /// <summary>数据文件名（同 CellPath）</summary>
+        [NotMapped] public string FileName { get => CellPath; set => CellPath = value; }
+        [NotMapped] public global::System.Guid NodeGuid { get; set; }
+        [NotMapped] public string PartId { get; set; }
+        [NotMapped] public string TemplateId { get; set; }
+        [NotMapped] public string TemplatePackGuid { get; set; }
+        [NotMapped] public int DataSubType { get; set; }
+        [NotMapped] public string Value { get; set; }
+        [NotMapped] public string BValue { get; set; }
+        [NotMapped] public string Comment { get; set; }
+        [NotMapped] public int DataOrder { get; set; }
+        [NotMapped] public string TreeId { get; set; }
+        [NotMapped] public bool IsMappe { get; set; }
+        [NotMapped] public bool IsFill { get; set; }
+        [NotMapped] public int CheckFlag { get; set; }
+        #endregion
     }
 }

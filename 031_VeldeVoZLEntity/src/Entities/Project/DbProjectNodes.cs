@@ -79,5 +79,42 @@ namespace VeldeVo.ZL.Entity.Entities.Project
         public short Source { get; set; }
 
         public int CollectId { get; set; }
+
+        #region 快速新建（ProjectOperation.QuickAddCell/QuickAddCellEx）使用的字段，不保存到数据库
+        /// <summary>节点名称（同 NodeName）</summary>
+        [NotMapped] public string Name { get => NodeName; set => NodeName = value; }
+        /// <summary>父节点Id（同 ParentId）</summary>
+        [NotMapped] public string ParentNodeId { get => ParentId; set => ParentId = value; }
+        /// <summary>父节点Id（同 ParentId）</summary>
+        [NotMapped] public string PNodeId { get => ParentId; set => ParentId = value; }
+        /// <summary>模板包Guid（同 PackId）</summary>
+        [NotMapped] public string TemplatePackGuid { get => PackId; set => PackId = value; }
+        [NotMapped] public Guid NodeGuid { get; set; }
+        [NotMapped] public Guid PNodeGuid { get; set; }
+        [NotMapped] public string XZDate { get; set; }
+        [NotMapped] public string XGDate { get; set; }
+        [NotMapped] public string OldId { get; set; }
+        [NotMapped] public string PackGuid { get; set; }
+        [NotMapped] public string PackName { get; set; }
+        [NotMapped] public string PackFromPackGuid { get; set; }
+        [NotMapped] public string PackFromPackId { get; set; }
+        [NotMapped] public string ParentTotalStyleGuid { get; set; }
+        [NotMapped] public string EngineeringCode { get; set; }
+        [NotMapped] public string EngineeringName { get; set; }
+        [NotMapped] public string Templates { get; set; }
+        [NotMapped] public string TemplateName { get; set; }
+        [NotMapped] public string Comment { get; set; }
+        [NotMapped] public string Cells { get; set; }
+        [NotMapped] public bool IsCheck { get; set; }
+        [NotMapped] public bool IsFill { get; set; }
+        [NotMapped] public bool IsLock { get; set; }
+        [NotMapped] public bool IsReference { get; set; }
+        [NotMapped] public bool IsLeaf { get; set; }
+        [NotMapped] public bool IsSync { get; set; }
+        [NotMapped] public bool IsAddLockPrivilege { get; set; }
+        [NotMapped] public int SoftId { get; set; }
+        [NotMapped] public int SpecId { get; set; }
+        [NotMapped] public int AreaId { get; set; }
+        #endregion
     }
 }

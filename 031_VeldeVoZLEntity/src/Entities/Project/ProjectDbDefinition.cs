@@ -175,6 +175,11 @@ namespace VeldeVo.ZL.Entity.Entities.Project
     [Table("TemplatePacks")]
     public class DbProjectTemplatePacks : VeldeVo.ZL.Entity.EntityFrameworkBase.Entity.EntityBase<String>
     {
+        /// <summary>模板包Id：节点的 PackId 存的是模板包Guid（同 PackGuid）；与后两项同为快速新建使用，不保存到数据库</summary>
+        [NotMapped] public string PackId { get => PackGuid; set => PackGuid = value; }
+        [NotMapped] public bool IsSync { get; set; }
+        [NotMapped] public bool IsAddLockPrivilege { get; set; }
+
         /// <summary>
         /// 是否受保护（受保护的模板包不随删除操作删除）
         /// </summary>
@@ -255,6 +260,15 @@ namespace VeldeVo.ZL.Entity.Entities.Project
     /// </summary>
     public class DbProjectTreeNodeInfor
     {
+        /// <summary>快速新建（ProjectOperation.QuickAddCell/QuickAddCellEx）使用的名称：id 同 NodeId，nodeId 同 Id，pid 同 ParentId</summary>
+        public string id => NodeId;
+        public string nodeId => Id;
+        public string pid => ParentId;
+        public Guid NodeGuid { get; set; }
+        public Guid PNodeGuid { get; set; }
+        public string XZTime { get; set; }
+        public string XGTime { get; set; }
+
         /// <summary>
         /// 节点Id
         /// </summary>

@@ -12,6 +12,12 @@ namespace VeldeVo.ZL.Entity.Models.Xml
         InfoStoreModel = 4,
         ProjectTypeModel = 1,
         StructTypeModel = 2,
-        Text = 0
+        Text = 0,
+        String = Text,
+        ProjectTable = InfoStoreModel,
+        InfoStoreModelCompany = CompanyItemModel,
+        InfoSendTypeList = ProjectTypeModel,
+        InfoSendBuildTypeList = StructTypeModel,
+        InfoSendModelCompany = CompanyModel,
     }
 }

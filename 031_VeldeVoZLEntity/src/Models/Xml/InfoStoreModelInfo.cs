@@ -213,5 +213,21 @@ namespace VeldeVo.ZL.Entity.Models.Xml
             get { return m_ContentDataJson; }
             set { m_ContentDataJson = value; }
         }
+
+        /// <summary>
+        /// 上级节点：-1 表示顶层（不属于其他节点的内容）
+        /// </summary>
+        public int NodeParentId
+        {
+            get { return string.IsNullOrEmpty(ContentParentId) ? -1 : 0; }
+        }
+
+        /// <summary>
+        /// 排序号（即 OrderId）
+        /// </summary>
+        public int NodeSort
+        {
+            get { return OrderId; }
+        }
     }
 }

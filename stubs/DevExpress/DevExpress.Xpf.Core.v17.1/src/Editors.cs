@@ -29,6 +29,9 @@ namespace DevExpress.Xpf.Editors
         /// <summary>The inner text box that does the editing: this control itself.</summary>
         public Control EditCore { get { return this; } }
 
+        /// <summary>The text as shown.</summary>
+        public string DisplayText { get { return Text; } }
+
         public event EditValueChangingEventHandler EditValueChanging;
 
         private void SetTextFromValue(object value)
