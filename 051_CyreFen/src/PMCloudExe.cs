@@ -58,7 +58,7 @@ namespace CyreFen
                 // cannot be derived, and the command ends without doing anything.
                 if (string.IsNullOrEmpty(rvtPath))
                 {
-                    VeldeVo.Common.Controls.PMMessageBox.ShowInfomation(new rvtHandle(), "未保存工程！");
+                    VeldeVo.Common.Controls.PMMessageBox.ShowInfomation(new RvtHandle(), "未保存工程！");
                     return Autodesk.Revit.UI.Result.Succeeded;
                 }
                 projectPath = new FileInfo(rvtPath).DirectoryName;
@@ -381,13 +381,13 @@ namespace CyreFen
                             }
                             if (data.ExportReportList.Where(p => p == "P-BIM模型").Count() > 0)
                             {
-                                // This deletes the path held by data.pBimModelFileSavePath, which
+                                // This deletes the path held by data.PBimPath, which
                                 // may differ from the .pbim path the export below writes to.
-                                if (File.Exists(data.pBimModelFileSavePath))
+                                if (File.Exists(data.PBimPath))
                                 {
                                     try
                                     {
-                                        File.Delete(data.pBimModelFileSavePath);
+                                        File.Delete(data.PBimPath);
                                     }
                                     catch
                                     {
@@ -637,7 +637,7 @@ namespace CyreFen
             }
             catch
             {
-                PMMessageBox.ShowInfomation(new rvtHandle(), "打开工程失败！请手动打开！");
+                PMMessageBox.ShowInfomation(new RvtHandle(), "打开工程失败！请手动打开！");
             }
         }
         #endregion
@@ -659,7 +659,7 @@ namespace CyreFen
                 // The user chooses whether the reused model is imported as civil or MEP;
                 // cancelling imports nothing.
                 CyreFen.Forms.ImportModelSelectForm i = new Forms.ImportModelSelectForm();
-                i.ShowDialog(new rvtHandle());
+                i.ShowDialog(new RvtHandle());
                 if (i.DialogResult == System.Windows.Forms.DialogResult.OK)
                 {
                     switch (i.modelImportType)

@@ -8,7 +8,7 @@ namespace RevitHost
     /// <summary>
     /// This host has no user at the screen: while commands run, it answers the dialogs they open.
     /// A file dialog gets the next answer path and is accepted; a message box is printed and closed;
-    /// any other dialog is confirmed with its accept button (or its button "确定"/"OK"). A dialog
+    /// any other dialog is confirmed with its accept button (or its button "确定"/"OK", or "导出" in an export window). A dialog
     /// still open after three answers is closed.
     /// </summary>
     public sealed class DialogUser : IDisposable
@@ -35,7 +35,8 @@ namespace RevitHost
 
         private void AnswerOpenDialogs()
         {
-            foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
+            // Only the topmost (last opened) dialog can be answered, as by a user at the screen.
+            foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).Reverse().Take(1).ToList())
             {
                 int n;
                 tries.TryGetValue(form, out n);
@@ -54,9 +55,10 @@ namespace RevitHost
                     form.AcceptButton.PerformClick();
                     continue;
                 }
-                IButtonControl accept = form.AcceptButton ?? All(form).OfType<Button>().FirstOrDefault(b => b.Text == "确定" || b.Text == "OK");
+                IButtonControl accept = form.AcceptButton ?? All(form).OfType<Button>().FirstOrDefault(b => b.Text == "确定" || b.Text == "OK" || b.Text == "导出");
                 Console.WriteLine("[dialog] '{0}': {1}", form.Text, accept == null ? "close" : ((Control)accept).Text);
-                if (accept != null) accept.PerformClick();
+                // Clicked after this tick returns: the click may open a further dialog, which later ticks answer.
+                if (accept != null) form.BeginInvoke((Action)accept.PerformClick);
                 else form.Close();
             }
         }

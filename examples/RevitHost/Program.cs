@@ -10,10 +10,11 @@ using Autodesk.Revit.UI;
 namespace RevitHost
 {
     /// <summary>
-    /// RevitHost [--rvt model.rvt] [--change] [--answer file]... Addin.dll[:Namespace.Command]...
-    /// Builds the sample model (saved as --rvt, since commands need a saved model), starts every add-in
+    /// RevitHost [--rvt model.rvt] [--change] [--mep] [--answer file]... Addin.dll[:Namespace.Command]...
+    /// Builds the sample model (--mep: with its pipes, duct and basin; saved as --rvt, since commands need a saved model), starts every add-in
     /// application (IExternalApplication.OnStartup) of the named assemblies, runs each named
-    /// IExternalCommand on the active document, and shuts the applications down. Dialogs the commands
+    /// IExternalCommand (or tool command: constructor taking ExternalCommandData, then Run()) on the active document,
+    /// and shuts the applications down. Dialogs the commands
     /// open are answered by DialogUser (file dialogs with the --answer paths in turn).
     /// </summary>
     public static class Program
@@ -22,24 +23,26 @@ namespace RevitHost
         public static int Main(string[] args)
         {
             string rvt = null;
-            bool changed = false;
+            bool changed = false, mep = false;
             var answers = new Queue<string>();
             var items = new List<string>();
             for (int i = 0; i < args.Length; i++)
             {
                 if (args[i] == "--rvt") rvt = args[++i];
                 else if (args[i] == "--change") changed = true;
+                else if (args[i] == "--mep") mep = true;
                 else if (args[i] == "--answer") answers.Enqueue(Path.GetFullPath(args[++i]));
                 else items.Add(args[i]);
             }
             if (items.Count == 0)
             {
-                Console.WriteLine("RevitHost [--rvt model.rvt] [--change] [--answer file]... Addin.dll[:Namespace.Command]...");
+                Console.WriteLine("RevitHost [--rvt model.rvt] [--change] [--mep] [--answer file]... Addin.dll[:Namespace.Command]...");
                 return 2;
             }
 
             var app = new Application("2018");
             Document doc = SampleModel.Build(app, changed);
+            if (mep) SampleModel.AddMep(doc);
             if (rvt != null) doc.SaveAs(rvt);
             var uiapp = new UIApplication(app);
             uiapp.ActivateDocument(doc);
@@ -71,9 +74,19 @@ namespace RevitHost
             {
                 foreach (Type t in commands)
                 {
-                    var command = (IExternalCommand)Activator.CreateInstance(t);
                     string message = "";
-                    string result = Report(() => command.Execute(new ExternalCommandData(uiapp), ref message, new ElementSet()));
+                    string result;
+                    if (typeof(IExternalCommand).IsAssignableFrom(t))
+                    {
+                        var command = (IExternalCommand)Activator.CreateInstance(t);
+                        result = Report(() => command.Execute(new ExternalCommandData(uiapp), ref message, new ElementSet()));
+                    }
+                    else
+                    {
+                        // A tool command (the add-ins' CToolCmd): built on the command data, then its Run() does the work.
+                        object tool = Activator.CreateInstance(t, new ExternalCommandData(uiapp));
+                        result = Report(() => (Result)t.GetMethod("Run", Type.EmptyTypes).Invoke(tool, null));
+                    }
                     Console.WriteLine("Execute {0}: {1} {2}", t.FullName, result, message);
                     if (result != Result.Succeeded.ToString()) failed++;
                 }

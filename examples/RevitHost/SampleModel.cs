@@ -1,7 +1,10 @@
 using System.Collections.Generic;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
+using System.Linq;
 using Autodesk.Revit.DB.Architecture;
+using Autodesk.Revit.DB.Mechanical;
+using Autodesk.Revit.DB.Plumbing;
 
 namespace RevitHost
 {
@@ -61,6 +64,33 @@ namespace RevitHost
 
             doc.AddView3D("{三维}");
             return doc;
+        }
+
+        /// <summary>
+        /// MEP on 1F (feet): a water supply system "给水系统" with two pipes of 10 ft (DN100) at 8 ft, a wash basin (卫浴装置) at the
+        /// first pipe's start, and a supply-air duct "送风系统" of 18 ft (1000 x 500 mm) at 9 ft.
+        /// </summary>
+        public static void AddMep(Document doc)
+        {
+            Level l1 = new FilteredElementCollector(doc).OfClass(typeof(Level)).Cast<Level>().First(l => l.Name == "1F");
+            Material ceramic = doc.AddMaterial("陶瓷", new Color(255, 255, 255));
+            MEPSystem water = doc.AddElement(new MEPSystem());
+            water.SetName("给水系统").SetCategory(doc.Settings.Categories.get_Item(BuiltInCategory.OST_PipingSystem));
+            ElementType pipeType = doc.AddElement(new ElementType());
+            pipeType.SetName("标准").SetCategory(doc.Settings.Categories.get_Item(BuiltInCategory.OST_PipeCurves));
+            foreach (var ends in new[] { new[] { new XYZ(2, 2, 8), new XYZ(12, 2, 8) }, new[] { new XYZ(12, 2, 8), new XYZ(12, 12, 8) } })
+            {
+                Pipe pipe = doc.AddElement(new Pipe { Diameter = 100 / 304.8, MEPSystem = water });
+                pipe.SetName("标准").SetType(pipeType).SetLevel(l1).SetCategory(pipeType.Category).SetLocation(new LocationCurve(Line.CreateBound(ends[0], ends[1])));
+            }
+            Place(doc, BuiltInCategory.OST_PlumbingFixtures, "洗脸盆", "台式", Box(1, 1, 1, ceramic), new XYZ(1.5, 1.5, 7.5), l1, null);
+
+            MEPSystem air = doc.AddElement(new MEPSystem());
+            air.SetName("送风系统").SetCategory(doc.Settings.Categories.get_Item(BuiltInCategory.OST_DuctSystem));
+            ElementType ductType = doc.AddElement(new ElementType());
+            ductType.SetName("矩形风管").SetCategory(doc.Settings.Categories.get_Item(BuiltInCategory.OST_DuctCurves));
+            Duct duct = doc.AddElement(new Duct { Width = 1000 / 304.8, Height = 500 / 304.8, MEPSystem = air });
+            duct.SetName("矩形风管").SetType(ductType).SetLevel(l1).SetCategory(ductType.Category).SetLocation(new LocationCurve(Line.CreateBound(new XYZ(2, 15, 9), new XYZ(20, 15, 9))));
         }
 
         private static void Geometric(Element e, double area, double volume)

@@ -48,5 +48,8 @@ namespace AxFoxitReaderSDKProLib
         public void ShowStatusBar(bool show) { }
 
         public void ShowNavigationPanels(bool show) { }
+
+        /// <summary>The printer settings of the opened document.</summary>
+        public FoxitReaderSDKProLib.FoxitPrinter Printer { get; } = new FoxitReaderSDKProLib.FoxitPrinter();
     }
 }

@@ -43,5 +43,7 @@ namespace VeldeVo.ZL.Entity.Enum
         WARRING = MbtHint,
         Warn = MbtHint,
         YesNo = MbtChoose,
+        Fail = MbtError,
+        Check = MbtSuccess,
     }
 }

@@ -184,5 +184,14 @@ namespace VeldeVo.ZL.Entity.Models
             get { return _nodeName0; }
             set { Set(ref _nodeName0, value, "NodeName0"); }
         }
+
+        private string _infoStoreId;
+
+        /// <summary>信息项的正式编号（导入时清空，由保存时重新编号）</summary>
+        public string InfoStoreId
+        {
+            get { return _infoStoreId; }
+            set { Set(ref _infoStoreId, value, "InfoStoreId"); }
+        }
     }
 }

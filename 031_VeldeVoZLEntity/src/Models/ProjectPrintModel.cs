@@ -166,5 +166,14 @@ namespace VeldeVo.ZL.Entity.Models
             get { return _projectId; }
             set { _projectId = value; }
         }
+
+        private bool _isMergePrint;
+
+        /// <summary>是否与其他表格合并打印</summary>
+        public bool IsMergePrint
+        {
+            get { return _isMergePrint; }
+            set { Set(ref _isMergePrint, value); }
+        }
     }
 }

@@ -11,10 +11,10 @@ using VeldeVo.Common.Controls.ProgressBar;
 using VeldeVo.Common.RevitClass;
 using VeldeVo.Common.RevitClass.CommonRevitClass;
 using VeldeVo.Common.RevitClass.ProgressControl;
-using VeldeVo.Common.RevitClass.RevitSuperTable;
 using VeldeVo.MainModel.EntData;
 using VeldeVo.MainModel.MainUI.CommonForm;
 using VeldeVo.MainModel.MainUI.ComTypeMaping;
+using PmOutPutEnt3d.Common;
 using System;
 using System.Windows.Forms;
 
@@ -167,7 +167,7 @@ namespace CyreFen.Forms
                 }
                 // The template is copied over the chosen path with overwrite on. Any existing file
                 // there is replaced, and every export starts from the template contents.
-                string templatePath = this.path + "\\PMDataModel\\Aztest.pbim";
+                string templatePath = System.IO.Path.Combine(this.path, "PMDataModel", "Aztest.pbim");
                 System.IO.File.Copy(templatePath, savePath, true);
                 CheckIsExportFamily();
                 // Any earlier connection is dropped first. ComIDAutoCreate(0) is called only when

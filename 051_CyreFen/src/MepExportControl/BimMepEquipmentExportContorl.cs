@@ -32,6 +32,18 @@ namespace CyreFen.MepExportControl
         private UIApplication uiApp;
         private VeldeVo.CivilProject.Calc.Common.CivilData.RevitLevel revitLevel;
 
+        public BimMepEquipmentExportContorl(UIApplication uiApp)
+        {
+            this.uiApp = uiApp;
+            doc = mainDoc = uiApp.ActiveUIDocument.Document;
+            EquipmentControl = new EquipmentControlService(uiApp);
+            builtInCategories = new[] { BuiltInCategory.OST_MechanicalEquipment, BuiltInCategory.OST_PlumbingFixtures, BuiltInCategory.OST_ElectricalEquipment };
+            // 设备上记录的类型是土建构件（普通构件）时不作安装设备导出
+            comTypeInCivil = new[] { (int)PmComTypeEnum.PM_COM_COMM };
+            equipmentFamilyDatas = new List<FamilyData>();
+            equipmentInstanceDatas = new List<EquipmentInstanceData>();
+        }
+
         void FamilyDataIni()
         {
             // For each instance, builds its family type data, works out its system type and ties
@@ -321,7 +333,7 @@ namespace CyreFen.MepExportControl
                             {
                                 tempEquipmentData.FloorId = dotLeveldata.FloorId;
                                 List<FenleVio.DLLImportInterface.ParmInfo> parmUnits = new List<FenleVio.DLLImportInterface.ParmInfo>();
-                                int newTempComId = FenleVio.Common.RevitComIdManger.Instance.GetComId(tempEquipmentData.LevelId.IntegerValue.ToString(), tempEquipmentData.Id.ToString());
+                                int newTempComId = PmOutPutEnt3d.Common.RevitComIdManger.Instance.GetComId(tempEquipmentData.LevelId.IntegerValue.ToString(), tempEquipmentData.Id.ToString());
                                 // A ComId of 0 from the manager means no id is available, so the
                                 // type is not registered and keeps ComId 0.
                                 if (newTempComId != 0)

@@ -151,7 +151,7 @@ namespace FenleVio.QDDE
            }
            TimeLog.Instance().End("ProcClassDealData");
            TimeLog.Instance().Start("InsertData");
-           IProjectInfoService iProjectInfoservice = MainModelServerFactory.GetProjectDB(doc);
+           VeldeVo.MainModel.Service.IProjectInfoService iProjectInfoservice = MainModelServerFactory.GetProjectDB(doc);
            // Both saves take the same combined list, including the added type-904 rows.
            iReportInfoService.SaveQDDEResultDataForTrans(qddeswlDatas.ToList(), iProjectInfoservice.GetCalcItemNameTable());
 

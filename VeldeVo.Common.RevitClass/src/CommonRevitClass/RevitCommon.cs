@@ -3,7 +3,7 @@ using Autodesk.Revit.DB;
 
 namespace VeldeVo.Common.RevitClass.CommonRevitClass
 {
-    public static class RevitCommon
+    public static partial class RevitCommon
     {
         /// <summary>
         /// 构件的实体（含族实例中的实体，已变换到模型坐标），体积为 0 的不取

@@ -10,6 +10,19 @@ namespace VeldeVo.MainModel.EntData
         None = 0,
         PM_COM_COMM = 1,              //普通构件
 
+        Water = 501,                  //给水（安装系统大类）
+        Drainage = 502,               //排水
+        Heater = 503,                 //采暖
+        Air = 504,                    //通风空调
+        PowerCommunication = 505,     //强电
+        Simple = 506,                 //弱电
+        WaterPipe = 511,              //给水管
+        DrainagePipe = 512,           //排水管
+        HeaterPipe = 513,             //采暖管
+        AirDuct = 514,                //风管
+        PowerCableTray = 515,         //强电桥架
+        SimpleCableTray = 516,        //弱电桥架
+
         PmB1_LuoGuan = 2001,          //落管
         PmB3_YMb = 2003,              //模板
         PmB4_YLiang = 2004,           //主楞

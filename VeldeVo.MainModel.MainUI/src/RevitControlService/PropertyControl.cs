@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
@@ -41,7 +42,7 @@ namespace VeldeVo.MainModel.RevitControlService
 
 namespace VeldeVo.MainModel.RevitControlService.CommonClass
 {
-    public static class RevitElementCommon
+    public static partial class RevitElementCommon
     {
         /// <summary>
         /// 构件类型参数的名称
@@ -64,6 +65,46 @@ namespace VeldeVo.MainModel.RevitControlService.CommonClass
             }
             int value;
             return p.StorageType == StorageType.Integer ? p.AsInteger() : int.TryParse(p.AsString(), out value) ? value : 0;
+        }
+    }
+}
+
+namespace VeldeVo.MainModel.RevitControlService.CommonClass
+{
+    using Autodesk.Revit.DB.Electrical;
+    using Autodesk.Revit.DB.Mechanical;
+    using VeldeVo.Common.RevitClass.CommonRevitClass;
+
+    public static partial class RevitElementCommon
+    {
+        /// <summary>
+        /// 管线的构件类型：记录在管线上的优先；否则风管、桥架（强电/弱电）按种类，管道按所属系统名称（排水、采暖，其余为给水）
+        /// </summary>
+        public static PmComTypeEnum GetParmType(MEPCurve mep)
+        {
+            int value = ReadRarm(mep);
+            if (value != 0)
+            {
+                return (PmComTypeEnum)value;
+            }
+            if (mep is Duct)
+            {
+                return PmComTypeEnum.AirDuct;
+            }
+            if (mep is CableTray)
+            {
+                return RevitCommon.IsStrongElectricity(mep as CableTray) ? PmComTypeEnum.PowerCableTray : PmComTypeEnum.SimpleCableTray;
+            }
+            string system = mep.MEPSystem == null ? "" : mep.MEPSystem.Name;
+            if (new[] { "排水", "污水", "废水", "雨水" }.Any(system.Contains))
+            {
+                return PmComTypeEnum.DrainagePipe;
+            }
+            if (new[] { "采暖", "供暖", "热水" }.Any(system.Contains))
+            {
+                return PmComTypeEnum.HeaterPipe;
+            }
+            return PmComTypeEnum.WaterPipe;
         }
     }
 }

@@ -104,7 +104,7 @@ namespace VeldeVo.ZL.GARTEREL.Bussiness
         /// <returns>true 确认 false取消</returns>
         public static bool GetName(ref string textContent, string title, string name, bool showSpecialBtn = true, int maxLength = 0)
         {
-            var setName = WindowsLoadManager.CreateWindow<SetName>(textContent, title, name);
+            var setName = WindowsLoadManager.CreateWindow<SetName>(new object[] { textContent, title, name });
             // The default maxLength of 0 is passed straight to the TextBox, where 0 means no
             // limit.
             setName.TextContext.MaxLength = maxLength;

@@ -1,4 +1,4 @@
-using VeldeVo.ZL.Entity.Constant.Variable;
+using static VeldeVo.ZL.Entity.Constant.Variable;
 using VeldeVo.ZL.Entity.Enum;
 using System;
 using System.Windows.Data;

@@ -24,7 +24,7 @@ namespace VeldeVo.ZL.GARTEREL.Converter
         {
             // The value must arrive as a boxed int; any other boxed type, including an enum, fails
             // the unboxing cast.
-            return Bussiness.Functions.GetEnumDescription(
+            return ZL.Bussiness.Functions.GetEnumDescription(
                 (DownloadStateType)(int)value);
         }
 

@@ -4,7 +4,6 @@ using System.IO;
 using DevExpress.Mvvm.DataAnnotations;
 using DevExpress.Mvvm.POCO;
 using VeldeVo.ZL.Authority;
-using VeldeVo.ZL.Bussiness.Interface;
 using VeldeVo.ZL.Core.Observable;
 using VeldeVo.ZL.Library.IO;
 using VeldeVo.ZL.GARTEREL.Bussiness;
@@ -20,7 +19,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
     /// constructor.
     /// </summary>
     [POCOViewModel]
-    public class AboutViewModel : IObserver<LockStateInfo>
+    public class AboutViewModel : VeldeVo.ZL.Core.Observable.IObserver<LockStateInfo>
     {
         #region Props
 

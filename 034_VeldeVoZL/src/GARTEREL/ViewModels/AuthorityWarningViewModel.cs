@@ -4,13 +4,9 @@ using DevExpress.Xpf.Grid;
 using GalaSoft.MvvmLight.CommandWpf;
 using VeldeVo.ZL.Authority;
 using VeldeVo.ZL.Bussiness;
-using VeldeVo.ZL.Bussiness.Entity;
-using VeldeVo.ZL.Bussiness.Enum;
-using VeldeVo.ZL.Bussiness.Interface;
 using VeldeVo.ZL.Library.IO;
 using VeldeVo.ZL.GARTEREL.Bussiness;
 using VeldeVo.ZL.Service.Configuration;
-using VeldeVo.ZL.GARTEREL.PublicPart;
 using VeldeVo.ZL.Service;
 
 

@@ -6,7 +6,6 @@ using VeldeVo.ZL.Core;
 using VeldeVo.ZL.Entity.Entities.System;
 using VeldeVo.ZL.Entity.Enum;
 using VeldeVo.ZL.Entity.Models;
-using VeldeVo.ZL.Entity.Utility;
 using VeldeVo.ZL.Library.WinSystem;
 using VeldeVo.ZL.GARTEREL.Bussiness;
 using VeldeVo.ZL.GARTEREL.Views;

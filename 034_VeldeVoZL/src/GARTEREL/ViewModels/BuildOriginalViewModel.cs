@@ -383,7 +383,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                             var depth = 0;
                             // Depth and offsets are computed from the edited item's contents but
                             // are not used afterwards.
-                            Functions.GetComponentsInfo(dto.PositionContents, ref depth, ref actOffset, ref startOffset);
+                            Functions.GetComponentsInfo(dto.PositionContents, out depth, out actOffset, out startOffset);
                             for (var i = index; i < OriginalList.Count; i++)
                             {
                                 // The type entry found for the edited item is applied to every

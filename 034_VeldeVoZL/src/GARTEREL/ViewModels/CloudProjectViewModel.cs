@@ -264,7 +264,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             ModuleService.Current.CloudService.SyncEvent += CloudService_SyncEvent;
             // msg is passed by ref so that the service can replace the default text with the
             // message shown on error.
-            Task.Factory.StartNew(() => ModuleService.Current.CloudService.StartSync(projectMge, tmpPath, ref msg))
+            Task.Factory.StartNew(() => ModuleService.Current.CloudService.StartSync(projectMge, tmpPath, out msg))
                 .ContinueWith(task =>
                 {
                     var ret = task.Result;
@@ -318,7 +318,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             ProgressView.ShowTitle("正在下载");
             ProgressView.Show("正在下载到服务器");
             ModuleService.Current.CloudService.SyncEvent += CloudService_SyncEvent;
-            Task.Factory.StartNew(() => ModuleService.Current.CloudService.DownloadProject(tmpPath, projectInfo, ref msg))
+            Task.Factory.StartNew(() => ModuleService.Current.CloudService.DownloadProject(tmpPath, projectInfo, out msg))
                 .ContinueWith(task =>
                 {
                     var ret = task.Result;

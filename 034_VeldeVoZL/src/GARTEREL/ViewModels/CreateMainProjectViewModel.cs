@@ -4,7 +4,6 @@ using VeldeVo.ZL.Bussiness.CloudTemplate;
 using VeldeVo.ZL.Bussiness.Message;
 using VeldeVo.ZL.Core;
 using VeldeVo.ZL.Entity.Constant;
-using VeldeVo.ZL.Entity.Entities.Document;
 using VeldeVo.ZL.Entity.Entities.Project;
 using VeldeVo.ZL.Entity.Enum;
 using VeldeVo.ZL.Entity.Models;
@@ -13,7 +12,6 @@ using VeldeVo.ZL.GARTEREL.Bussiness;
 using VeldeVo.ZL.GARTEREL.Controls.CommonControls;
 using VeldeVo.ZL.GARTEREL.Views;
 using VeldeVo.ZL.Service;
-using VeldeVo.ZL.Entity.Symbol;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,6 +19,7 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Input;
 using VeldeVo.ZL.Authority;
+using VeldeVo.ZL.IModule.SDK.Model;
 
 namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
@@ -350,7 +349,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                     }
                     else
                     {
-                        if ((DownloadFileStep)client.CurTemplateDownLoadInfo.DownloadStepType == DownloadFileStep.RePrepared)
+                        if ((TemplateDownloadStepType)client.CurTemplateDownLoadInfo.DownloadStepType == TemplateDownloadStepType.UnDownloadFile)
                             canNext = true;
                         else
                         {
@@ -373,8 +372,8 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                     }
                     else
                     {
-                        if ((DownloadFileStep) downloadClient
-                            .CurTemplateDownLoadInfo.DownloadStepType == DownloadFileStep.RePrepared)
+                        if ((TemplateDownloadStepType) downloadClient
+                            .CurTemplateDownLoadInfo.DownloadStepType == TemplateDownloadStepType.UnDownloadFile)
                             canNext = true;
                         else
                         {

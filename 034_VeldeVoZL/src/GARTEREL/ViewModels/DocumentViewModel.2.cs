@@ -9,7 +9,6 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Messaging;
 using VeldeVo.ZL.Entity.Constant;
 using static VeldeVo.ZL.Entity.Constant.Constant;
-using VeldeVo.ZL.Service.Data;
 using VeldeVo.ZL.Library.IO;
 using VeldeVo.ZL.Entity;
 using DevExpress.Xpf.CodeView;
@@ -22,7 +21,6 @@ using System.Runtime.InteropServices;
 using VeldeVo.ZL.GARTEREL.Bussiness;
 using VeldeVo.ZL.Bussiness.AutoCADEdit;
 using VeldeVo.ZL.GARTEREL.Bussiness.CellDataOper;
-using VeldeVo.ZL.Bussiness.DataConversion;
 using VeldeVo.ZL.Core;
 using VeldeVo.ZL.GARTEREL.Pack;
 using System.Drawing.Imaging;
@@ -34,7 +32,7 @@ using VeldeVo.ZL.Win32;
 using VeldeVo.ZL.Service.Configuration.ConfigModel;
 using VeldeVo.ZL.DBSqlite.DbContexts.Project;
 using VeldeVo.ZL.DBSqlite.DbContexts;
-using VeldeVo.ZL.GARTEREL.Core;
+using DXSplashScreen = VeldeVo.ZL.GARTEREL.Controls.CommonControls.DXSplashScreen;
 
 namespace VeldeVo.ZL.GARTEREL.ViewModels
 {

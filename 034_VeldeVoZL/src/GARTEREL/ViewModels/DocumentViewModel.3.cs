@@ -7,7 +7,6 @@ using VeldeVo.ZL.Bussiness.Message;
 using VeldeVo.ZL.Cell.WinCell;
 using VeldeVo.ZL.Cell.WinCell.Base;
 using VeldeVo.ZL.Cell.WinCell.Events;
-using VeldeVo.ZL.Cell.WinCell.RightMenu;
 using VeldeVo.ZL.Core;
 using VeldeVo.ZL.Entity.Constant;
 using VeldeVo.ZL.Entity.Enum;
@@ -22,6 +21,8 @@ using VeldeVo.ZL.Service.Model;
 using VeldeVo.ZL.Service.TreeListOper;
 using System.Collections.Generic;
 using System.Linq;
+using System;
+using AssFormulaListModel = VeldeVo.ZL.GARTEREL.Controls.CommonWindow.Model.AssFormulaListModel;
 
 namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
@@ -264,14 +265,14 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         private void CloseAllPopupMenu()
         {
             // Both popup menus belong to PmCellViewer, so other browser types close nothing here.
-            // The vd callback below still fires in every case.
+            // The ClosedAllMainSubItemMenu event below still fires in every case.
             if (_cellBrowser is PmCellViewer pmCellViewr)
             {
                 pmCellViewr.CellHeaderPopupMenu.IsOpen = false;
                 pmCellViewr.CellPopupMenu.IsOpen = false;
             }
 
-            vd?.Invoke(this, null);
+            ClosedAllMainSubItemMenu?.Invoke(this, null);
         }
 
 

@@ -398,7 +398,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                     }
                 }
 
-                oper.FillMainData(curNode.TemplatePackGuid, cList.Where(t => t.IsSelected).ToList());
+                oper.FillMainData(curNode.TemplatePackGuid, cList.Where(t => t.IsSelect).ToList());
             }
             else
             {
@@ -407,11 +407,11 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 // is present, the second when it is absent.
                 if (isDelay && !string.IsNullOrEmpty(note))
                 {
-                    tdTs = configOper.FillSampling(curNode.TemplatePackGuid, cList.Where(t => t.IsSelected).ToList(), true, true);
+                    tdTs = configOper.FillSampling(curNode.TemplatePackGuid, cList.Where(t => t.IsSelect).ToList(), true, true);
                 }
                 else
                 {
-                    tdTs = configOper.FillSampling(curNode.TemplatePackGuid, cList.Where(t => t.IsSelected).ToList(), !string.IsNullOrEmpty(note), string.IsNullOrEmpty(note));
+                    tdTs = configOper.FillSampling(curNode.TemplatePackGuid, cList.Where(t => t.IsSelect).ToList(), !string.IsNullOrEmpty(note), string.IsNullOrEmpty(note));
                 }
                 // The old sampling types for this data id are deleted before the new ones are
                 // added, so repeated runs do not pile up entries. A delayed call writes to the

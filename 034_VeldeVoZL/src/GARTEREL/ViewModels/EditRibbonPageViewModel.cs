@@ -29,6 +29,8 @@ using VeldeVo.ZL.Service;
 using VeldeVo.ZL.Service.Configuration;
 using VeldeVo.ZL.Service.Configuration.ConfigModel;
 using VeldeVo.ZL.Service.TreeListOper;
+using TemplateOperation = VeldeVo.ZL.Bussiness.TemplateOperation;
+using UserConfigService = VeldeVo.ZL.Service.Configuration.UserConfigService;
 
 namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
@@ -1536,7 +1538,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             // failed insert shows a warning.
             if (System.IO.File.Exists(fileName))
             {
-                if (!_cell.InsertPic(fileName))
+                if (!_cell.InsertPic(fileName, false))
                 {
                     PmShowBox.ShowConfirmBox(MessageBoxType.Warn, "插入文件错误");
                 }
@@ -2066,7 +2068,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         {
             if (e != null)
             {
-                var dateWindow = WindowsLoadManager.CreateWindow<DateSetView>(e.Datestyle);
+                var dateWindow = WindowsLoadManager.CreateWindow<DateSetView>(new object[] { e.Datestyle });
                 dateWindow.ViewModel.DateEdit = dateWindow.DateEdit;
                 bool? sets = dateWindow.ShowDialog();
 

@@ -17,6 +17,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
 using System.Threading;
+using TemplateOperation = VeldeVo.ZL.Bussiness.TemplateOperation;
 
 namespace VeldeVo.ZL.GARTEREL.ViewModels
 {

@@ -81,7 +81,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             string errInfo = null;
 
             //验证登录
-            if (ModuleService.Current.CloudService.Login(userName, userPassword, isNotChangePassword, ref errInfo))
+            if (ModuleService.Current.CloudService.Login(userName, userPassword, isNotChangePassword, out errInfo))
             {
                 // 发送神策埋点
                 SoftService.SensorsFuncCommand("软件进入", "方案");

@@ -18,6 +18,8 @@ using VeldeVo.ZL.GARTEREL.Views;
 using VeldeVo.ZL.Service;
 using VeldeVo.ZL.Service.Configuration;
 using GalaSoft.MvvmLight.Messaging;
+using DXSplashScreen = VeldeVo.ZL.GARTEREL.Controls.CommonControls.DXSplashScreen;
+using UserConfigService = VeldeVo.ZL.Service.Configuration.UserConfigService;
 
 namespace VeldeVo.ZL.GARTEREL.ViewModels
 {

@@ -15,8 +15,6 @@ using VeldeVo.ZL.GARTEREL.Bussiness;
 using VeldeVo.ZL.GARTEREL.Controls.CommonControls.DXSplashScreen;
 using VeldeVo.ZL.GARTEREL.Pack;
 using VeldeVo.ZL.GARTEREL.Views;
-using VeldeVo.ZL.Service.CloudService;
-using VeldeVo.ZL.Service.Common;
 using VeldeVo.ZL.Service.Configuration;
 using VeldeVo.ZL.Service.TreeListOper;
 using System;
@@ -27,6 +25,7 @@ using System.Linq.Expressions;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
+using DXSplashScreen = VeldeVo.ZL.GARTEREL.Controls.CommonControls.DXSplashScreen;
 
 namespace VeldeVo.ZL.GARTEREL.ViewModels
 {

@@ -15,10 +15,7 @@ using VeldeVo.ZL.Bussiness;
 using VeldeVo.ZL.Bussiness.Message;
 using VeldeVo.ZL.Core;
 using VeldeVo.ZL.Core.Log;
-using VeldeVo.ZL.Core.Templates;
 using VeldeVo.ZL.DBSqlite.DbHelper;
-using VeldeVo.ZL.DBSqlite.TemplateDbHandle;
-using VeldeVo.ZL.Entity.ConstantPath;
 using VeldeVo.ZL.Entity.Entities;
 using VeldeVo.ZL.Entity.Entities.Project;
 using VeldeVo.ZL.Entity.Enum;
@@ -26,7 +23,6 @@ using VeldeVo.ZL.Entity.Models;
 using VeldeVo.ZL.Entity.Constant;
 using VeldeVo.ZL.Library;
 using VeldeVo.ZL.Library.Helper;
-using VeldeVo.ZL.Library.Resource;
 using VeldeVo.ZL.GARTEREL.Bussiness;
 using VeldeVo.ZL.GARTEREL.Views;
 using Guid = System.Guid;
@@ -697,7 +693,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             if (!CheckNetWork()) return;
             // An already downloaded pack is refused before the login check, so no request is made
             // for it.
-            if (obj.Downloaded == (int)PackModelState.Downloaded)
+            if (obj.Downloaded == (int)DownloadStateType.IsDownload)
             {
                 PmShowBox.ShowConfirmBox(MessageBoxType.AlertWarning, "无需下载,您已经下载该工程模板");
                 return;
@@ -745,7 +741,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             {
                 // Only the SaveFile step marks a pack as downloaded; progress messages for other
                 // steps are ignored.
-                if (obj.DownLoadInfo?.DownloadStepType == (int)DownloadStepType.SaveFile)
+                if (obj.DownLoadInfo?.DownloadStepType == (int)TemplateDownloadStepType.CopyToDestDirectory)
                 {
                     //模板下载完成刷新本地文件列表
                     ClearProjectDBFileInfos();
@@ -763,7 +759,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                     }
                     // The state is set to Downloaded even when no local file matches, in which
                     // case File and Authorized stay as they were.
-                    item.Downloaded = (int)PackModelState.Downloaded;
+                    item.Downloaded = (int)DownloadStateType.IsDownload;
                 }
             }
         }

@@ -1577,7 +1577,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 string value = this.SelectComponentNode.NodeName;
 
                 // GetName returns false on cancel; the text box starts with the current name.
-                if (PmShowBox.GetName(ref value, "请输入构件节点!"))
+                if (PmShowBox.GetName(ref value, "请输入构件节点!", "构件节点"))
                 {
                     if (string.IsNullOrEmpty(value))
                     {

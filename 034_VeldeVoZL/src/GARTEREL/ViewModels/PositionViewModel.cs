@@ -14,7 +14,6 @@ using VeldeVo.ZL.Entity.Entities.System;
 using DevExpress.Xpf.Grid;
 using VeldeVo.ZL.Entity.Enum;
 using DevExpress.Xpf.Editors;
-using VeldeVo.ZL.GARTEREL.Pack.TableNodeTree;
 using System.Windows.Input;
 
 namespace VeldeVo.ZL.GARTEREL.ViewModels

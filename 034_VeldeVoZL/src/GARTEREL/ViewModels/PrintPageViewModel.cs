@@ -19,6 +19,7 @@ using AutoMapper;
 using FoxitReaderSDKProLib;
 using System.IO;
 using System.Windows.Forms;
+using TreeListOper = VeldeVo.ZL.Service.TreeListOper;
 
 namespace VeldeVo.ZL.GARTEREL.ViewModels
 {

@@ -10,7 +10,6 @@ using VeldeVo.ZL.Bussiness.TreeListBestFit;
 using VeldeVo.ZL.Entity.Enum;
 using VeldeVo.ZL.Entity.Models;
 using VeldeVo.ZL.GARTEREL.Bussiness;
-using VeldeVo.ZL.GARTEREL.Worker.ProjectManagementWorker;
 using VeldeVo.ZL.Service;
 using System;
 using System.Collections.Generic;
@@ -22,6 +21,9 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     public partial class ProjectGeneralEditorViewModel : ViewModelBase
     {
+        /// <summary>合同金额以万元填写，换算为元时乘的倍数</summary>
+        private const double TenThousand = 10000;
+
         #region Command Functions
 
         // 自动保存功能
@@ -168,6 +170,27 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         }
 
 
+
+        /// <summary>
+        /// 单位的联动项文本改变后，同步到下级工程单位列表中的同一单位（按 NodeGuid 找到）
+        /// </summary>
+        private void SynchronizeSubConstructDownForTextChange(CompanyModel company, CompanyItemModel item)
+        {
+            foreach (var infoStore in InfoStoreModels.Where(m => m.ReferenceLevel == GeneralCache.NotSubProjectInfoStoreLevel))
+            {
+                var companies = infoStore.Content as ObservableCollection<CompanyModel>;
+                var same = companies?.FirstOrDefault(m => m != company && m.NodeGuid == company.NodeGuid);
+                var sameItem = (same?.Content as ObservableCollection<CompanyItemModel>)?.FirstOrDefault(m => m.Key == item.Key);
+                if (sameItem != null && sameItem.Content != item.Content)
+                {
+                    sameItem.Content = item.Content;
+                    if (infoStore.EditMode == EditMode.None)
+                    {
+                        infoStore.EditMode = EditMode.Edited;
+                    }
+                }
+            }
+        }
 
         private void OnCompanyEdit(CompanyModel item)
         {

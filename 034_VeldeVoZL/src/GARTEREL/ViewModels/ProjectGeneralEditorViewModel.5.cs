@@ -32,13 +32,13 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             {
                 //聚焦总体部分
                 var model =
- InfoStoreModels.Where(i => i.FatherId == focusProjectNode.Id).FirstOrDefault();
+ InfoStoreModels.Where(i => i.FatherId == focusProjectNode.NodeId).FirstOrDefault();
                 if (model != null)
                 {
                     // The group with the lowest OrderId under the focused node is chosen, not
                     // simply the first one found.
                     var firstRecord =
-InfoStoreModels.Where(i => i.FatherId == focusProjectNode.Id).OrderBy(i => i.OrderId).FirstOrDefault();
+InfoStoreModels.Where(i => i.FatherId == focusProjectNode.NodeId).OrderBy(i => i.OrderId).FirstOrDefault();
                     if (firstRecord != null)
                     {
                         InfoStoreModel = firstRecord;
@@ -119,9 +119,9 @@ InfoStoreModels.Where(i => i.FatherId == focusProjectNode.Id).OrderBy(i => i.Ord
             var _systemCompanyItemService = SystemDbContextFactory.Instance.CompanyItemMge;
             var seedItems = Mapper.Map<DbSystemCompanyItem[], ObservableCollection<CompanyItemModel>>(
                 _systemCompanyItemService.Get(i => true));
-            // Seeds start with an empty child collection so later code can add to Content without
-            // a null check.
-            seedItems.ForEach(i => i.Content = new ObservableCollection<CompanyItemModel>());
+            // Seeds start with empty content (CompanyItemModel.Content is text), so later code
+            // can read Content without a null check.
+            seedItems.ForEach(i => i.Content = string.Empty);
             return seedItems;
         }
 

@@ -7,18 +7,12 @@ using DevExpress.XtraPrinting.Native;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
 using VeldeVo.ZL.Bussiness;
-using VeldeVo.ZL.Bussiness.RecentOpenProject;
-using VeldeVo.ZL.Bussiness.RefrenceType;
-using VeldeVo.ZL.BussinessTool;
-using VeldeVo.ZL.DBSqlite.Cache;
 using VeldeVo.ZL.Entity.Entities.Project;
 using VeldeVo.ZL.Entity.Enum;
 using VeldeVo.ZL.Entity.Models;
 using VeldeVo.ZL.GARTEREL.Bussiness;
-using VeldeVo.ZL.GARTEREL.Bussiness.ImportData;
 using VeldeVo.ZL.GARTEREL.Controls;
 using VeldeVo.ZL.GARTEREL.Pack;
-using VeldeVo.ZL.GARTEREL.ViewModels.Dialog;
 
 namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
@@ -44,7 +38,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 var deleteNodes = Mapper.Map<List<ProjectTreeModel>, DbProjectProjectTree[]>
                     (_deletedProjects);
                 //保存卡片树状态
-                sqlitedb.SaveProjectTreeNodeState();
+                sqlitedb.SaveProjectTreeNodeState(null);
                 sqlitedb.ProjectMge.ProjectTreeMge.DeleteRange(deleteNodes.Select(t => t.Id).ToArray());
                 var deleteCompanies = Mapper.Map<List<CompanyModel>, DbProjectCompanies[]>
                     (_deletedCompanies);
@@ -119,20 +113,20 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 GetUpdatedCompanies(companies, ref updatedCompanyModels, ref updatedCompanyItemModels);
                 GetUpdatedProjects(_projects, ref updatedProjects);
                 //分别执行添加、删除、更新操作
-                collection.Where(t => t.OpType == ModifiedOpType.Add).ForEach(x =>
+                collection.Where(t => t.EditMode == EditMode.Add).ForEach(x =>
                     {
                     });
-                collection.Where(t => t.OpType == ModifiedOpType.Delete).ForEach(x =>
+                collection.Where(t => t.EditMode == EditMode.Delete).ForEach(x =>
                     {
                     }
                 );
-                collection.Where(t => t.OpType == ModifiedOpType.Update).ForEach(x =>
+                collection.Where(t => t.EditMode == EditMode.Modified).ForEach(x =>
                 {
                 });
                 // Add and Update records are split apart. Delete records in the collection are not
                 // written here; deletions come from the deleted lists above.
-                var collectionAdd = Mapper.Map<InfoStoreModel[], DbProjectInfoStore[]>(collection.Where(t => t.OpType == ModifiedOpType.Add).ToArray());
-                var collectionUpdate = Mapper.Map<InfoStoreModel[], DbProjectInfoStore[]>(collection.Where(t => t.OpType == ModifiedOpType.Update).ToArray());
+                var collectionAdd = Mapper.Map<InfoStoreModel[], DbProjectInfoStore[]>(collection.Where(t => t.EditMode == EditMode.Add).ToArray());
+                var collectionUpdate = Mapper.Map<InfoStoreModel[], DbProjectInfoStore[]>(collection.Where(t => t.EditMode == EditMode.Modified).ToArray());
                 sqlitedb.ProjectMge.InfoStoreMge.AddRange(collectionAdd);
                 sqlitedb.ProjectMge.InfoStoreMge.UpdateRange(collectionUpdate);
                 var projectNodeModels = UpdateTable(sqlitedb, updatedCompanyModels, updatedCompanyItemModels, updatedProjects, isUpdateTable);
@@ -140,7 +134,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 // all written, so a failure in any of them leaves the database unchanged.
                 sqlitedb.ProjectMge.Commit();
                 //恢复卡片树状态
-                sqlitedb.RecoverProjectTreeNodeState();
+                sqlitedb.RecoverProjectTreeNodeState(null);
                 // Node models exist only when tree nodes were added; with none, there is nothing
                 // to end or locate.
                 if (projectNodeModels != null)
@@ -166,22 +160,22 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         /// <param name="updatedProjects"></param>
         private DbProjectNodes UpdateTable(ProjectOperation operation, List<CompanyModel> updatedCompanyModels, List<CompanyItemModel> updateCompanyItemModels, List<ProjectTreeModel> updatedProjects, bool isUpdateTable)
         {
-            // Companies are split by OpType; items with any other OpType are left out of both Add
+            // Companies are split by EditMode; items with any other EditMode are left out of both Add
             // and Update.
             var updateModels = Mapper.Map<CompanyModel[], DbProjectCompanies[]>
-                  (updatedCompanyModels.Where(t => t.OpType == ModifiedOpType.Update).ToArray());
+                  (updatedCompanyModels.Where(t => t.EditMode == EditMode.Modified).ToArray());
             var models = Mapper.Map<CompanyModel[], DbProjectCompanies[]>
-                     (updatedCompanyModels.Where(t => t.OpType == ModifiedOpType.Add).ToArray());
+                     (updatedCompanyModels.Where(t => t.EditMode == EditMode.Add).ToArray());
             operation.ProjectMge.CompaniesMge.AddRange(models);
             operation.ProjectMge.CompaniesMge.UpdateRange(updateModels);
             var updatedItems = Mapper.Map<CompanyItemModel[], DbProjectComanyItem[]>
-                  (updateCompanyItemModels.Where(t => t.OpType == ModifiedOpType.Update).ToArray());
+                  (updateCompanyItemModels.Where(t => t.EditMode == EditMode.Modified).ToArray());
             var items = Mapper.Map<CompanyItemModel[], DbProjectComanyItem[]>
-                   (updateCompanyItemModels.Where(t => t.OpType == ModifiedOpType.Add).ToArray());
+                   (updateCompanyItemModels.Where(t => t.EditMode == EditMode.Add).ToArray());
             operation.ProjectMge.CompanyItemMge.AddRange(items);
             operation.ProjectMge.CompanyItemMge.UpdateRange(updatedItems);
             var trees = Mapper.Map<ProjectTreeModel[], DbProjectProjectTree[]>
-                  (updatedProjects.Where(t => t.OpType == ModifiedOpType.Update).ToArray());
+                  (updatedProjects.Where(t => t.EditMode == EditMode.Modified).ToArray());
             // Only tree updates are written here. Added tree nodes go through UpdateProjectNodes.
             operation.ProjectMge.ProjectTreeMge.UpdateRange(trees);
             return UpdateProjectNodes(operation, updatedProjects);
@@ -194,7 +188,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         private DbProjectNodes UpdateProjectNodes(ProjectOperation operation, List<ProjectTreeModel> updateProjectTree)
         {
             //需要更新  选项包名
-            foreach (var model in updateProjectTree.Where(m => m.OpType == ModifiedOpType.Update))
+            foreach (var model in updateProjectTree.Where(m => m.EditMode == EditMode.Modified))
             {
                 //类型为 选项包
                 if (model.TypeId == (int)DbProjectTreeConfig.Pack)
@@ -218,7 +212,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             }
             // Only tree nodes marked Add produce new project nodes; the return value holds just
             // those.
-            return operation.CreateProjectNodes(updateProjectTree.Where(m => m.OpType == ModifiedOpType.Add));
+            return operation.CreateProjectNodes(updateProjectTree.Where(m => m.EditMode == EditMode.Add));
         }
         /// <summary>
         /// 获取公司

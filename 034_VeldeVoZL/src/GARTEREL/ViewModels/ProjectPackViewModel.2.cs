@@ -28,11 +28,9 @@ using VeldeVo.ZL.Core;
 using VeldeVo.ZL.Core.Log;
 using VeldeVo.ZL.Core.Observable;
 using VeldeVo.ZL.Service.Configuration.ConfigModel;
-using VeldeVo.ZL.Service.Authority;
-using VeldeVo.SecDev.Cache.Model.Entity;
 using VeldeVo.ZL.Entity.Entities.Template;
-using VeldeVo.ZL.Service.Configuration.ConfigModel.Personal;
 using VeldeVo.ZL.Service.Configuration;
+using TemplateOperation = VeldeVo.ZL.Bussiness.TemplateOperation;
 
 namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
@@ -420,7 +418,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                         Task.Factory.StartNew(() =>
                         {
                             // 此操作会耗时，因此启动一个任务，并且不会等待任务完成
-                            _projectOperation.AddProject(selectedProject, newParentProjectWindow.Project);
+                            _projectOperation.AddProjectTree(newParentProjectWindow.NewProjects.ToList(), parentTreeModel, newParentProjectWindow.SelectedProjectTreeModel, newParentProjectWindow.DataSourceType);
                         });
                     }
                     break;
@@ -446,7 +444,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                             // 此操作会耗时，因此启动一个任务，并且不会等待任务完成
                             try
                             {
-                                _projectOperation.AddProject(selectedProject, newCldProWindow.Project);
+                                _projectOperation.AddCldProjectTree(newCldProWindow.NewSubProjects.ToList(), newCldProWindow.ParentProject, newCldProWindow.SourceProject, newCldProWindow.DataSourceType);
                             }
                             catch (Exception addproex)
                             {
@@ -482,10 +480,26 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 {
                     // 文件路径
                     projectPath = openFileDialog.FileName;
-                    ProjectPack.ProjectOper.ProjectOper.SetCurTreeNodeClickSource(TreeNodeClickSourceType.PackTabControl);
-                    ProjectPack.ProjectOper.ProjectOper.ImportProject(_templateOperation, projectPath);
+                    SetCurTreeNodeClickSource(TreeNodeClickSourceType.PackTabControl);
+                    ImportProjectFile(zipHelper, projectPath);
                 });
             }
+        }
+
+        /// <summary>
+        /// 把导入的工程包解压到工程目录，再打开其中的工程文件
+        /// </summary>
+        private void ImportProjectFile(SharpCompressHelper zipHelper, string zipFile)
+        {
+            string destDir = Path.Combine(Variable.ProjectFolder, Path.GetFileNameWithoutExtension(zipFile));
+            zipHelper.DeCompressFileWithDir(zipFile, destDir);
+            string projectFile = Directory.GetFiles(destDir, "*" + Constant.Exts.ProjectDataBase, SearchOption.AllDirectories).FirstOrDefault();
+            if (projectFile == null)
+            {
+                PmShowBox.ShowConfirmBox(MessageBoxType.Warning, "导入的文件中没有工程。");
+                return;
+            }
+            Messenger.Default.Send(new LoadPackMessage { PackFile = projectFile, TemplateOperation = _templateOperation }, Constant.MessageTokens.LoadProjectMessageToken);
         }
 
 

@@ -13,38 +13,30 @@ using VeldeVo.ZL.Bussiness;
 using VeldeVo.ZL.Core.Observable;
 using VeldeVo.ZL.DBSqlite.DbContexts.Template;
 using VeldeVo.ZL.Entity.Entities.Project;
-using VeldeVo.ZL.Entity.ProjectPack;
-using VeldeVo.ZL.Entity.Template;
 using VeldeVo.ZL.GARTEREL.Models;
 using VeldeVo.ZL.GARTEREL.Pack;
 using VeldeVo.ZL.GARTEREL.Pack.ConfigOper;
 using VeldeVo.ZL.GARTEREL.Views;
 using VeldeVo.ZL.Service.TreeListOper;
-using ViewModels.Operation;
 using VeldeVo.ZL.Entity.Constant;
 using VeldeVo.ZL.Bussiness.Message;
 using VeldeVo.ZL.Objects.Convert;
 using VeldeVo.ZL.Service.Configuration;
 using VeldeVo.ZL.Bussiness.CellSummary;
-using VeldeVo.ZL.GARTEREL.ViewModels.Trace;
 using VeldeVo.ZL.GARTEREL.Bussiness.CellDataOper;
-using VeldeVo.ZL.Tools;
 using VeldeVo.ZL.Entity.Enum;
 using System.Threading.Tasks;
 using System.Linq;
 using System.Collections.ObjectModel;
-using VeldeVo.ZL.GARTEREL.Helper;
 using VeldeVo.ZL.Library.IO;
-using VeldeVo.ZL.Entity.CellPack;
 using AutoMapper;
-using VeldeVo.ZL.GARTEREL.Controls.Dialog;
 using VeldeVo.ZL.GARTEREL.Bussiness;
 using VeldeVo.ZL.Service;
-using VeldeVo.ZL.Bussiness.ProjectCost;
+using TemplateOperation = VeldeVo.ZL.Bussiness.TemplateOperation;
 
 namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
-    public partial class ProjectPackViewModel : PMBaseViewModel, IMessageRegistor, IObserver<PackAuthorityMan>
+    public partial class ProjectPackViewModel : PMBaseViewModel, IMessageRegistor, VeldeVo.ZL.Core.Observable.IObserver<PackAuthorityMan>
     {
         #region private window
 
@@ -73,6 +65,19 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 PmShowBox.ShowConfirmBox(MessageBoxType.Success, Variable.AddPositionSuccess);
             }
 
+        }
+
+        /// <summary>
+        ///     部位库或部位构建窗口选出的部位交给添加部件窗口
+        /// </summary>
+        private void SetPositionContent(List<string> parts)
+        {
+            Messenger.Default.Send(new ArchPositionInfoMessage { ListParts = parts }, Constant.MessageTokens.ArchAddPartInfoToken);
+        }
+
+        private void SetPositionGeneratorContent(List<string> parts)
+        {
+            SetPositionContent(parts);
         }
 
         /// <summary>
@@ -224,7 +229,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 
                         // isSuccess is set by the call. Scores whose read failed are dropped, so a
                         // building can report fewer cells than it has.
-                        var summary = cot.GetSafeFullScore(ref isSuccess);
+                        var summary = cot.GetSafeFullScore(out isSuccess);
 
                         if (isSuccess)
                         {
@@ -420,7 +425,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             }
             if (this.ArchitetureInstance.Support)
             {
-                string mappeGuid = this._projectOperation.GetMappeTemplate(this._currentNode.NodeId);
+                string mappeGuid = this._projectOperation.GetMappeTemplateGuid(this._currentNode.NodeId);
                 // The first template pack in the project is used, whether or not it is the
                 // default. PlanCreateCell below looks only at the default pack.
                 var projectTemplatePack = this._currentNode.ProjectMge.TemplatePacksMge.Entities.ToArray();

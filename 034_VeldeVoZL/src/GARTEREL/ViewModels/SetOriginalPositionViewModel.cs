@@ -98,7 +98,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             string component = string.Empty;
             // Floor and component are filled by reference but are then ignored, so Floor and
             // Component keep whatever values the user entered.
-            string common = Functions.GetCommonComponentInfo(_cellPositionInfo,ref floor,ref component);
+            string common = Functions.GetCommonComponentInfo(_cellPositionInfo,out floor,out component);
             // Without a slash the axis fields keep their previous values rather than being
             // cleared.
             if (common.Contains("/"))

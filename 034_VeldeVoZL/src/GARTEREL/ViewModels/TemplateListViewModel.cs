@@ -20,6 +20,7 @@ using VeldeVo.ZL.GARTEREL.Views;
 using VeldeVo.ZL.DBSqlite.DbHelper;
 using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
+using CloudTempDownloadState = VeldeVo.ZL.Entity.Enum.DownloadStateType;
 
 
 namespace VeldeVo.ZL.GARTEREL.ViewModels
@@ -444,7 +445,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             {
                 // Only the current-template-completed step marks the row Updated and re-reads the
                 // licence state from the newly written local file.
-                if (obj.DownLoadInfo?.DownloadStepType == EnumTemplateSoftwareDownloadStep.CurrentTemplateCompleted)
+                if (obj.DownLoadInfo?.DownloadStepType == (int)TemplateDownloadStepType.IsFinished)
                 {
                     template.Selected = true;
                     template.downloadStateType = (int)CloudTempDownloadState.Updated;

@@ -7,6 +7,7 @@ using GalaSoft.MvvmLight.CommandWpf;
 using VeldeVo.ZL.Bussiness;
 using VeldeVo.ZL.Bussiness.Message;
 using VeldeVo.ZL.Service.TreeListOper;
+using TemplateOperation = VeldeVo.ZL.Bussiness.TemplateOperation;
 
 namespace VeldeVo.ZL.GARTEREL.ViewModels
 {

@@ -11,7 +11,6 @@ using System;
 using System.IO;
 using VeldeVo.ZL.Service.Configuration.ConfigModel;
 using VeldeVo.ZL.Service.Configuration.UserConfigService;
-using VeldeVo.ZL.Service.LearnDataCommon;
 
 namespace VeldeVo.ZL.GARTEREL.ViewModels
 {

@@ -10,11 +10,7 @@ using VeldeVo.ZL.Entity.Models.Xml;
 using VeldeVo.ZL.Library.XML;
 using VeldeVo.ZL.GARTEREL.Controls;
 using VeldeVo.ZL.GARTEREL.ViewModels;
-using VeldeVo.ZL.Entity.Business;
 using VeldeVo.ZL.Entity;
-using VeldeVo.ZL.Entity.Database;
-using VeldeVo.ZL.GARTEREL.ViewModels.工程文档.图纸.彩色图录;
-using VeldeVo.ZL.Service.ViewModelService;
 
 namespace VeldeVo.ZL.GARTEREL.Views
 {

@@ -33,6 +33,7 @@ using VeldeVo.ZL.Service;
 using VeldeVo.ZL.Service.Configuration;
 using VeldeVo.ZL.Service.Configuration.ConfigModel;
 using VeldeVo.ZL.Service.Configuration.UserConfigService;
+using UserConfigService = VeldeVo.ZL.Service.Configuration.UserConfigService;
 
 namespace VeldeVo.ZL.GARTEREL.Views
 {
@@ -137,7 +138,7 @@ namespace VeldeVo.ZL.GARTEREL.Views
                 string message = "";
                 // Login is only attempted when both auto-login and remember-user are set.
                 // Otherwise the operands short-circuit and the login window opens instead.
-                if (loginConfig.AutoLogin && loginConfig.RememberUser && ModuleService.Current.CloudService.Login(loginConfig.LastUserName, loginConfig.LastUserPassword, true, ref message))
+                if (loginConfig.AutoLogin && loginConfig.RememberUser && ModuleService.Current.CloudService.Login(loginConfig.LastUserName, loginConfig.LastUserPassword, true, out message))
                 {
                     isAutoLogin = true;
                     Messenger.Default.Send(new LoginSuccessMessage());

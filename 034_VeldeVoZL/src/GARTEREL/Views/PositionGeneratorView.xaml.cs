@@ -81,7 +81,7 @@ namespace VeldeVo.ZL.GARTEREL.Views
 
             if (positionGeneratorViewModel != null)
             {
-                positionGeneratorViewModel.RemoveEvent("SetPositionGeneratorWindowData");
+                positionGeneratorViewModel.RemoveEvent(nameof(PositionGeneratorViewModel.DoSetPositionGeneratorContent));
             }
         }
         #endregion

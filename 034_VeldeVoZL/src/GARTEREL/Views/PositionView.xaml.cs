@@ -78,7 +78,7 @@ namespace VeldeVo.ZL.GARTEREL.Views
 
             if (positionGeneratorViewModel != null)
             {
-                positionGeneratorViewModel.RemoveEvent("SetPositionWindowData");
+                positionGeneratorViewModel.RemoveEvent(nameof(PositionViewModel.DoSetPositionContent));
             }
         }
         #endregion

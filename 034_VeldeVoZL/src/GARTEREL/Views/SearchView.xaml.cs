@@ -23,6 +23,8 @@ namespace VeldeVo.ZL.GARTEREL.Views
 
     using GalaSoft.MvvmLight.Messaging;
     using VeldeVo.ZL.Library.IO;
+    using TemplateOperation = VeldeVo.ZL.Bussiness.TemplateOperation;
+    using DXSplashScreen = VeldeVo.ZL.GARTEREL.Controls.CommonControls.DXSplashScreen;
 
     #endregion
 

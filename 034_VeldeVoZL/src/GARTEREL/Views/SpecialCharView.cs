@@ -48,12 +48,12 @@ namespace VeldeVo.ZL.GARTEREL.Views {
         }
 
         /// <summary>
-        /// Drops the view model's Close handlers so a reused window does not run the handlers from
+        /// Drops the view model's DoSetSpecialChar handlers so a reused window does not run the handlers from
         /// an earlier open.
         /// </summary>
         public void Init() {
             var viewModel = DataContext as SpecialCharViewModel;
-            viewModel?.RemoveEvent<SpecialCharViewModel>("Close");
+            viewModel?.RemoveEvent<SpecialCharViewModel>(nameof(SpecialCharViewModel.DoSetSpecialChar));
         }
 
         /// <summary>

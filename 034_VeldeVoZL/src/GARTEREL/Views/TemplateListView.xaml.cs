@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using DevExpress.Xpf.Editors;
-using VeldeVo.ZL.IModule.SDK.Enum;
 using VeldeVo.ZL.IModule.SDK.Model;
 using VeldeVo.ZL.Objects;
 using VeldeVo.ZL.GARTEREL.Bussiness;

@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using VeldeVo.ZL.GARTEREL.Controls;
-using VeldeVo.ZL.GARTEREL.Events;
 using VeldeVo.ZL.GARTEREL.ViewModels;
 
 namespace VeldeVo.ZL.GARTEREL.Views

@@ -8,9 +8,6 @@ using VeldeVo.ZL.Objects;
 using System.Windows.Media.Animation;
 using VeldeVo.ZL.GARTEREL.Bussiness;
 using DevExpress.Xpf.Editors;
-using VeldeVo.ZL.GARTEREL.Pack.Entry;
-using VeldeVo.ZL.GARTEREL.Pack.Manage;
-using VeldeVo.ZL.GARTEREL.Events;
 using VeldeVo.ZL.Library;
 using System.Windows.Forms;
 

@@ -166,9 +166,9 @@ namespace VeldeVo.ZL.GARTEREL.Bussiness
                 .ForMember(m => m.IsPrinted, e => e.MapFrom(s => s.IsPrint))
                 .ForMember(m => m.ProjectName, e => e.MapFrom(s => s.NodeName))
                 .ForMember(m => m.Selected, e => e.MapFrom(s => !s.IsPrint))
-                .ForMember(m => m.MainCell, e => e.UseValue(1))
-                .ForMember(m => m.OrignCell, e => e.UseValue(1))
-                .ForMember(m => m.ExplainCell, e => e.UseValue(1));
+                .ForMember(m => m.MainCell, e => e.MapFrom(s => 1))
+                .ForMember(m => m.OrignCell, e => e.MapFrom(s => 1))
+                .ForMember(m => m.ExplainCell, e => e.MapFrom(s => 1));
             CreateMap<DbProjectNodes, NodeAttributeModel>().ReverseMap();
             #endregion
 
@@ -179,7 +179,7 @@ namespace VeldeVo.ZL.GARTEREL.Bussiness
             CreateMap<DbTemplateBuildingStruct, DbProjectBuildingStruct>()
                 .ForMember(m => m.Id, e => e.Ignore())
                 .ForMember(m => m.TemplateId, e => e.MapFrom(s => s.Id))
-                .ForMember(m => m.StatesTypeId, e => e.UseValue(0))
+                .ForMember(m => m.StatesTypeId, e => e.MapFrom(s => 0))
                 .ForMember(m => m.PackGuid, e => e.Ignore());
             #endregion
 

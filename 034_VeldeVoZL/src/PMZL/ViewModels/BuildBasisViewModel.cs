@@ -5,7 +5,6 @@ using GalaSoft.MvvmLight.CommandWpf;
 using VeldeVo.ZL.Bussiness;
 using VeldeVo.ZL.Bussiness.TreeListOper;
 using VeldeVo.ZL.Cell.WinCell.Base;
-using VeldeVo.ZL.Entity.Entities.BusinessTable;
 using VeldeVo.ZL.Entity.Entities.Project;
 using VeldeVo.ZL.Entity.Entities.Template;
 using VeldeVo.ZL.Entity.Enum;

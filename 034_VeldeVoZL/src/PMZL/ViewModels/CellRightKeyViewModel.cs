@@ -13,7 +13,6 @@ using VeldeVo.ZL.Cell.WinCell.Base;
 using VeldeVo.ZL.Library.IO;
 using VeldeVo.ZL.GARTEREL.Bussiness;
 using VeldeVo.ZL.GARTEREL.Document;
-using VeldeVo.ZL.GARTEREL.Enums;
 using VeldeVo.ZL.GARTEREL.Pack;
 using VeldeVo.ZL.GARTEREL.Views;
 using VeldeVo.ZL.Core;
@@ -21,7 +20,6 @@ using System.Threading.Tasks;
 using VeldeVo.ZL.Bussiness;
 using VeldeVo.ZL.Entity.Enum;
 using VeldeVo.ZL.GARTEREL.Pack.ConfigOper;
-using VeldeVo.ZL.Entity.Dto;
 using VeldeVo.ZL.Entity.Constant;
 
 namespace VeldeVo.ZL.GARTEREL.ViewModels
@@ -183,7 +181,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         /// </summary>
         public void DoSetCellRowHeight()
         {
-            var view = WindowsLoadManager.CreateWindow<SetCellAlginView>("单元格行高设置", "cm");
+            var view = WindowsLoadManager.CreateWindow<SetCellAlginView>(new object[] { "单元格行高设置", "cm" });
 
             var model = (SetCellAlginViewModel)view.DataContext;
             // The values at indexes 0 and 1 are handed to the dialog in reversed order, index 1
@@ -207,7 +205,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         /// </summary>
         public void DoSetCellColumnWidth()
         {
-            var view = WindowsLoadManager.CreateWindow<SetCellAlginView>("单元格列宽设置", "cm");
+            var view = WindowsLoadManager.CreateWindow<SetCellAlginView>(new object[] { "单元格列宽设置", "cm" });
 
             var model = (SetCellAlginViewModel)view.DataContext;
             // Same sequence as the row height dialog, reading column widths at indexes 0 and 1.

@@ -2,22 +2,17 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Messaging;
-using VeldeVo.ZL.DBSqlite.Helper;
 using VeldeVo.ZL.Entity.Enum;
 using VeldeVo.ZL.GARTEREL.Bussiness;
-using VeldeVo.ZL.GARTEREL.Bussiness.ArchitectObjectRelationOper;
 using VeldeVo.ZL.GARTEREL.Bussiness.CellDataOper;
 using VeldeVo.ZL.Bussiness.Message;
-using VeldeVo.ZL.GARTEREL.Cell;
 using VeldeVo.ZL.GARTEREL.Document;
 using VeldeVo.ZL.GARTEREL.Pack;
-using VeldeVo.ZL.GARTEREL.Project;
 using VeldeVo.ZL.GARTEREL.Views;
 using VeldeVo.ZL.Service;
 using VeldeVo.ZL.Service.Configuration;
 using VeldeVo.ZL.Service.Configuration.ConfigModel;
 using VeldeVo.ZL.Service.Configuration.UserConfigService;
-using VeldeVo.ZL.Service.Log;
 using VeldeVo.ZL.Service.Model;
 using VeldeVo.ZL.Service.TreeListOper;
 using System;
@@ -41,8 +36,8 @@ using VeldeVo.ZL.DBSqlite.DbContexts.Project;
 using System.IO;
 using DeepCopier;
 using DevExpress.Xpf.Ribbon;
-using VeldeVo.ZL.Bussiness.ArchitectObjectRelationOper.Model;
 using DevExpress.Xpf.Layout;
+using UserConfigService = VeldeVo.ZL.Service.Configuration.UserConfigService;
 
 namespace VeldeVo.ZL.GARTEREL.ViewModels
 {

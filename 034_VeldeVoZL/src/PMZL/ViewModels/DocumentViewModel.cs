@@ -36,7 +36,7 @@ using VeldeVo.ZL.Objects.Convert;
 using CommonServiceLocator;
 using VeldeVo.ZL.DBSqlite.DbContexts.Project;
 using System.Linq.Expressions;
-using VeldeVo.ZL.GARTEREL.Bussiness.DocumentMessageHanlder;
+using ProjectOper = VeldeVo.ZL.GARTEREL.Pack.ProjectOper;
 
 namespace VeldeVo.ZL.GARTEREL.ViewModels
 {

@@ -303,5 +303,13 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 obj.Cancel = true;
             }
         }
+
+        /// <summary>
+        /// 导出进度提示
+        /// </summary>
+        private static class Message
+        {
+            public const string IMPORTINGPROGRESSINIT = "正在准备导出...";
+        }
     }
 }

@@ -11,14 +11,11 @@ using GalaSoft.MvvmLight;
 using VeldeVo.ZL.Bussiness;
 using VeldeVo.ZL.Core;
 using VeldeVo.ZL.Entity.Enum;
-using VeldeVo.ZL.Library.FileOperation;
 using VeldeVo.ZL.GARTEREL.Bussiness;
 using VeldeVo.ZL.GARTEREL.Controls.CommonControls.DXSplashScreen;
 using VeldeVo.ZL.GARTEREL.Views;
 using VeldeVo.ZL.Service;
 using VeldeVo.ZL.Service.Configuration;
-using VeldeVo.ZL.Service.Resource.StringResources;
-using VeldeVo.ZL.Service.Services;
 using VeldeVo.ZL.Service.TreeListOper;
 
 namespace VeldeVo.ZL.GARTEREL.ViewModels
@@ -282,7 +279,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                                 return;
                             }
                             WaitingView.Show(string.Format(SplashMessage.AddCellInTreeList,
-                                    EnumExtension.GetDescription((NewCellType.NctSQLCell))));
+                                    Functions.GetEnumDescription((NewCellType.NctSQLCell))));
                             // The finally block closes the waiting view even if QuickAddCellEx
                             // throws.
                             try

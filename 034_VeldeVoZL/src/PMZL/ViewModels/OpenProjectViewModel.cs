@@ -23,6 +23,9 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
+using Messenger = GalaSoft.MvvmLight.Messaging.Messenger;
+using DevExpress.Mvvm.POCO;
+using VeldeVo.ZL.Bussiness;
 
 namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
@@ -210,7 +213,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                         ProgressView.Show(Resources.Resource.PM_StartToSendFiles);
                         // msg is filled through ref inside the task and only read in the
                         // continuation, after the task has finished.
-                        return ModuleService.Current.CloudService.StartSync(projectMge, tempPath,ref msg);
+                        return ModuleService.Current.CloudService.StartSync(projectMge, tempPath,out msg);
                     }).ContinueWith(task => {
 
                         // Continuations run off the UI thread, so list changes, dialogs and

@@ -18,6 +18,7 @@ using VeldeVo.ZL.DBSqlite.DbContexts.Project;
 using VeldeVo.ZL.Entity.Entities.System;
 using VeldeVo.ZL.Service;
 using VeldeVo.ZL.Core.Log;
+using TemplateOperation = VeldeVo.ZL.Bussiness.TemplateOperation;
 
 namespace VeldeVo.ZL.GARTEREL.ViewModels
 {

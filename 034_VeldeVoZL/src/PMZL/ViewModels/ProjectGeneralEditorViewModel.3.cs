@@ -128,9 +128,9 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                         // pass, because the same list is shared by every call. A later company
                         // with a name already collected reuses the first entity's Id, and its
                         // contract items are not emitted again.
-                        if (companies.Any(o => o.CompanyName == company.CompanyName))
+                        if (companies.Any(o => o.Content == company.CompanyName))
                         {
-                            company.Id = companies.First(o => o.CompanyName == company.CompanyName).Id;
+                            company.Id = companies.First(o => o.Content == company.CompanyName).Id;
                         }
                         else
                         {

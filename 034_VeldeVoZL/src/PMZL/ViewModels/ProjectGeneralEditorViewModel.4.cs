@@ -5,25 +5,16 @@ using DevExpress.Xpf.Ribbon;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
-using VeldeVo.ZL.CloudService.Converter;
-using VeldeVo.ZL.CloudService.Provider;
-using VeldeVo.ZL.Common.Const;
 using VeldeVo.ZL.Entity.Enum;
 using VeldeVo.ZL.Entity.Models;
 using VeldeVo.ZL.Entity.Models.Xml;
-using VeldeVo.ZL.GARTEREL.AppConst;
-using VeldeVo.ZL.GARTEREL.Controls.Controls;
 using VeldeVo.ZL.GARTEREL.Models;
-using VeldeVo.ZL.GARTEREL.ProjectManag;
-using VeldeVo.ZL.GARTEREL.Provider;
-using VeldeVo.ZL.GARTEREL.Service;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using VeldeVo.ZL.GARTEREL.Controls;
-using VeldeVo.ZL.GARTEREL.Resources.Language;
 using VeldeVo.ZL.CloudService.Common;
 
 namespace VeldeVo.ZL.GARTEREL.ViewModels
@@ -68,7 +59,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             // Where never returns null, so the null-conditional has no effect. Nodes with no
             // parent, whether built-in or not, are hung under the given parent.
             source.Where(m => m.ParentId == null)?.ForEach(m => m.ParentId = parent.NodeId);
-            source.ForEach(m => m.EditMode = InfoStoreEditMode.Edited);
+            source.ForEach(m => m.EditMode = EditMode.Edited);
             var projectId = Guid.NewGuid().ToString();
             var project = new ProjectTreeModel { Id = projectId, NodeId = projectId, ProjectName = projectName, ProjectType = (int)InfoStoreActionType.None, TypeId = 2 };
             ((ModifiableModelBase)project).EditMode = EditMode.Created;
@@ -93,7 +84,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 var newNodeId = Guid.NewGuid().ToString();
                 nodeIdMapper.Add(m.NodeId, newNodeId);
                 m.NodeId = newNodeId;
-                m.EditMode = InfoStoreEditMode.Edited;
+                m.EditMode = EditMode.Edited;
             });
             // Except uses the models' equality, so the added set is everything in source that is
             // not built-in. These nodes get fresh ids but are not entered in nodeIdMapper, so they
@@ -127,7 +118,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             source.Where(m => m.IsBuildIn == false).ForEach(m => m.ProjectId = _projects[0].NodeId);
             source.Where(m => m.IsBuildIn).ForEach(m => m.ParentId = parent.NodeId);
             source.Where(m => m.ParentId == null)?.ForEach(m => m.ParentId = parent.NodeId);
-            source.ForEach(m => m.EditMode = InfoStoreEditMode.Edited);
+            source.ForEach(m => m.EditMode = EditMode.Edited);
             var projectId = Guid.NewGuid().ToString();
             var project = new ProjectTreeModel { Id = projectId, NodeId = projectId, ProjectName = projectName, ProjectType = (int)InfoStoreActionType.None, TypeId = 3 };
             ((ModifiableModelBase)project).EditMode = EditMode.Created;
@@ -148,7 +139,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 var newNodeId = Guid.NewGuid().ToString();
                 nodeIdMapper.Add(m.NodeId, newNodeId);
                 m.NodeId = newNodeId;
-                m.EditMode = InfoStoreEditMode.Edited;
+                m.EditMode = EditMode.Edited;
             });
             var addInfoStores = source.Except(exceptInfoStores).ToArray();
             addInfoStores.ForEach(m =>

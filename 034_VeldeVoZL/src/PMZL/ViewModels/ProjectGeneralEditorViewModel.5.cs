@@ -7,17 +7,12 @@ using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using VeldeVo.ZL.Authority;
 using VeldeVo.ZL.DBSqlite;
-using VeldeVo.ZL.Entity.Entities.Objects;
 using VeldeVo.ZL.Entity.Entities.Project;
 using VeldeVo.ZL.Entity.Enum;
 using VeldeVo.ZL.Entity.Models;
 using VeldeVo.ZL.Entity.Models.Xml;
-using VeldeVo.ZL.Library.StringLib;
-using VeldeVo.ZL.GARTEREL.Common;
 using VeldeVo.ZL.Service;
-using VeldeVo.ZL.GARTEREL.Messager;
 using VeldeVo.ZL.GARTEREL.Pack;
-using VeldeVo.ZL.Library.Encryption;
 using VeldeVo.ZL.Library.XML;
 
 namespace VeldeVo.ZL.GARTEREL.ViewModels

@@ -1,5 +1,4 @@
 using VeldeVo.ZL.Cell;
-using VeldeVo.ZL.Cell.Objects;
 using VeldeVo.ZL.Entity.Models;
 using VeldeVo.ZL.Objects;
 using System;
@@ -10,7 +9,6 @@ using GalaSoft.MvvmLight.CommandWpf;
 using VeldeVo.ZL.Entity.Enum;
 using System.Windows;
 using VeldeVo.ZL.Core;
-using VeldeVo.ZL.Entity.Library;
 using System.Windows.Forms;
 using SaveFileDialog = System.Windows.Forms.SaveFileDialog;
 using System.Windows.Controls;
@@ -24,7 +22,6 @@ using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Printing.MvvmHelpers;
 using DevExpress.Xpf.Printing.Native;
 using VeldeVo.ZL.GARTEREL.Document;
-using STD_PM.PM_Global;
 
 namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
@@ -281,7 +278,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             set;
         }
 
-        public Bussiness.ProjectOperation Project
+        public VeldeVo.ZL.Bussiness.ProjectOperation Project
         {
             get; set;
         }

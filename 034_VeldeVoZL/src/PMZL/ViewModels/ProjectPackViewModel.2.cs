@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using VeldeVo.ZL.Bussiness;
 using VeldeVo.ZL.Bussiness.Message;
-using VeldeVo.ZL.Cell.WinCell.AxFoxitWrapper;
 using VeldeVo.ZL.Core.Observable;
 using VeldeVo.ZL.DBSqlite;
 using VeldeVo.ZL.DBSqlite.DbContexts.Project;
@@ -16,24 +15,18 @@ using VeldeVo.ZL.Entity.Constant;
 using VeldeVo.ZL.Entity.Entities.Project;
 using VeldeVo.ZL.Entity.Entities.Template;
 using VeldeVo.ZL.Entity.Enum;
-using VeldeVo.ZL.Pdf.Pro;
 using VeldeVo.ZL.GARTEREL.Bussiness;
-using VeldeVo.ZL.GARTEREL.Document.Enum;
-using VeldeVo.ZL.GARTEREL.Document.Word;
 using VeldeVo.ZL.GARTEREL.Views;
-using VeldeVo.ZL.Service.AttachDocOper;
 using VeldeVo.ZL.Service.TreeListOper;
-using PMZL.Tool;
 using GalaSoft.MvvmLight.Messaging;
 using PackAuthorityMan = VeldeVo.ZL.Authority.PackAuthorityMan;
 using VeldeVo.ZL.Core;
 using VeldeVo.ZL.Entity.Models;
 using Constant = VeldeVo.ZL.Entity.Constant.Constant;
-using VeldeVo.ZL.Bussiness.PdfPage;
 
 namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
-   public partial class ProjectPackViewModel : PMBaseViewModel,IMessageRegistor, IObserver<PackAuthorityMan>
+   public partial class ProjectPackViewModel : PMBaseViewModel,IMessageRegistor, VeldeVo.ZL.Core.Observable.IObserver<PackAuthorityMan>
     {
         /// <summary>
         /// 项目汇总
@@ -133,7 +126,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 }
                 // The data of the pending sheets is prepared before the progress window takes
                 // them.
-                CellDelayedLoadService.BatchPrintDataOper(thisCurrentNode.ProjectMge, pendingPrint,ref errorMsg);
+                CellDelayedLoadService.BatchPrintDataOper(thisCurrentNode.ProjectMge, pendingPrint,out errorMsg);
                 var projectTemplatePacksMge = _projectOperation.ProjectMge.TemplatePacksMge;
                 // The template pack folder is resolved from the pack matching the node's PackGuid.
                 // If there is no match, null is passed to GetTemplateDataFolder.

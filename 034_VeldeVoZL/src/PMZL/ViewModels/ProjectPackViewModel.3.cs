@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Windows;
-using VeldeVo.ZL.Import.Pack.Pack;
 using GalaSoft.MvvmLight.Command;
 using DevExpress.Xpf.Grid;
 using VeldeVo.ZL.GARTEREL.Pack;
@@ -17,7 +16,6 @@ using VeldeVo.ZL.Core.Log;
 using GalaSoft.MvvmLight.Messaging;
 using VeldeVo.ZL.Entity.Constant;
 using VeldeVo.ZL.Entity.Enum;
-using VeldeVo.ZL.Library.Control;
 using VeldeVo.ZL.Entity.Models;
 using VeldeVo.ZL.Service.TreeListOper;
 using System.Threading.Tasks;
@@ -25,12 +23,9 @@ using VeldeVo.ZL.GARTEREL.Models;
 using DevExpress.Xpf.Grid.Printing;
 using VeldeVo.ZL.Core;
 using VeldeVo.ZL.Bussiness;
-using VeldeVo.ZL.GARTEREL.Document.Control;
 using VeldeVo.ZL.IModule.SDK.Model;
-using VeldeVo.ZL.Import.Pack;
 using VeldeVo.ZL.Library.IO;
 using VeldeVo.ZL.GARTEREL.Views;
-using VeldeVo.ZL.Bussiness.Message.Project;
 
 using System.IO;
 using VeldeVo.ZL.Bussiness.ContextMenu;
@@ -39,10 +34,10 @@ using VeldeVo.ZL.Authority;
 using System.Windows.Media.Imaging;
 using DevExpress.Xpf.Grid.TreeList.Native;
 using System.Windows.Media;
-using VeldeVo.ZL.GARTEREL.Bussiness.Controller;
 using System.Windows.Controls.Primitives;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Bars;
+using ProjectOper = VeldeVo.ZL.GARTEREL.Pack.ProjectOper;
 
 namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
@@ -80,7 +75,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             // Only the backup extension gets a timestamp in the file name. For example, project
             // "P" backed up at 2024-01-02 03:04:05 becomes "P--2024_01_02_03_04_05" plus the
             // extension. Other extensions reuse the plain project name.
-            bool isBackup = extension == Suffix;
+            bool isBackup = extension == Variable.BackupProjectExtension;
             string projectFile = Path.GetFileNameWithoutExtension(_projectOperation.ProjectMge.DbFile);
 
             //压缩包临时目录
@@ -370,6 +365,8 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         /// <summary>
         /// 获取当前菜单选择的项
         /// </summary>
+        private List<TreeNode> bad;
+
         private List<TreeNode> CurMoveSelectedItems
         {
             set { bad = value; }

@@ -21,26 +21,16 @@ using VeldeVo.ZL.Bussiness.Message;
 using VeldeVo.ZL.Core.Observable;
 using VeldeVo.ZL.Entity.Constant;
 using VeldeVo.ZL.Library;
-using VeldeVo.ZL.Library.Data;
 using VeldeVo.ZL.Objects;
-using VeldeVo.ZL.Library.Log;
 using VeldeVo.ZL.Library.CommonParam;
-using VeldeVo.ZL.Library.ViewModel;
 using VeldeVo.ZL.Library.IO;
-using VeldeVo.ZL.GARTEREL.Form;
-using VeldeVo.ZL.GARTEREL.Library;
-using VeldeVo.ZL.GARTEREL.Library.DelayedLoad;
-using VeldeVo.ZL.GARTEREL.Library.MessageUtility;
-using VeldeVo.ZL.GARTEREL.Library.ParameterUtilities;
 using VeldeVo.ZL.GARTEREL.Models;
 using VeldeVo.ZL.GARTEREL.Pack;
 using VeldeVo.ZL.GARTEREL.Pack.ConfigOper;
-using VeldeVo.ZL.GARTEREL.Service;
-using VeldeVo.ZL.Service.FileDirOper;
 using VeldeVo.ZL.Service.TreeListOper;
 using VeldeVo.ZL.Win32;
-using VeldeVo.ZL.GARTEREL.WindowsManage;
 using TreeNode = VeldeVo.ZL.Service.TreeListOper.TreeNode;
+using TemplateOperation = VeldeVo.ZL.Bussiness.TemplateOperation;
 
 namespace VeldeVo.ZL.GARTEREL.ViewModels
 {

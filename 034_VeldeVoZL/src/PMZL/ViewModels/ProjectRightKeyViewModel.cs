@@ -17,11 +17,9 @@ using GalaSoft.MvvmLight.Command;
 using System.Windows.Controls;
 using VeldeVo.ZL.Bussiness;
 using DevExpress.Xpf.Grid;
-using VeldeVo.ZL.Cell.OperateObj;
 using AutoMapper;
 using VeldeVo.ZL.Bussiness.CellNodeBuilder;
 using VeldeVo.ZL.GARTEREL.Pack.ConfigOper;
-using VeldeVo.ZL.Entity.ToolsEntities;
 using VeldeVo.ZL.Bussiness.Message;
 using VeldeVo.ZL.IModule;
 using VeldeVo.ZL.Entity.Constant;
@@ -40,8 +38,10 @@ using VeldeVo.ZL.Library.IO;
 using VeldeVo.ZL.Library.CommonParam;
 using VeldeVo.ZL.Bussiness.PDFCreator;
 using VeldeVo.ZL.Objects.Convert;
-using VeldeVo.ZL.GARTEREL.Bussiness.MatrixHint;
 using System.Text.RegularExpressions;
+using TemplateOperation = VeldeVo.ZL.Bussiness.TemplateOperation;
+using ProjectOper = VeldeVo.ZL.GARTEREL.Pack.ProjectOper;
+using DXSplashScreen = VeldeVo.ZL.GARTEREL.Controls.CommonControls.DXSplashScreen;
 
 namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
@@ -608,7 +608,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 // succeeds is not checked.
                 var prentRootNode = projectOperation.ProjectMge.NodesMge.GetProjectRootById(parentNode.ProjectId);
                 var summaryNode = new SummaryNodeBuilder(projectOperation.ProjectMge, _copier, prentRootNode);
-                summaryNode?.SummaryBuild(parentNode, nodeName, typeId, templateNode, templateMge, onlyAddNode, onlyNewNode, orderId, ref id);
+                summaryNode?.SummaryBuild(parentNode, nodeName, typeId, templateNode, templateMge, onlyAddNode, onlyNewNode, orderId, out id);
                 return true;
             }
             else
@@ -810,7 +810,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 ModuleService.Current.CloudService.SyncEvent += CloudService_SyncEvent;
                 // msg is captured by ref inside the lambda. The continuation reads it after
                 // StartSync returns, so the service's message is visible there.
-                Task.Factory.StartNew<CloudUpdateStatus>(() => { return ModuleService.Current.CloudService.StartSync(projectOperation.ProjectMge, tempPath, ref msg); }).ContinueWith(task =>
+                Task.Factory.StartNew<CloudUpdateStatus>(() => { return ModuleService.Current.CloudService.StartSync(projectOperation.ProjectMge, tempPath, out msg); }).ContinueWith(task =>
                 {
                     Application.Current.Dispatcher.Invoke(() =>
                     {

@@ -18,6 +18,8 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
     using System.IO;
     using VeldeVo.ZL.Entity.Enum;
     using VeldeVo.ZL.IModule.SDK.Model;
+    using Messenger = GalaSoft.MvvmLight.Messaging.Messenger;
+    using DXSplashScreen = VeldeVo.ZL.GARTEREL.Controls.CommonControls.DXSplashScreen;
 
     /// <summary>
     /// POCO view model: always build it through Create() so DevExpress generates the bindable

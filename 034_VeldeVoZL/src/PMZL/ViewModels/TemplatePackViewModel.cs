@@ -26,7 +26,8 @@ using VeldeVo.ZL.GARTEREL.Controls.CommonControls;
 using VeldeVo.ZL.GARTEREL.Pack.TreeListOper;
 using VeldeVo.ZL.GARTEREL.Views;
 using VeldeVo.ZL.Service.TreeListOper;
-using VeldeVo.ZL.GARTEREL.Code;
+using TemplateOperation = VeldeVo.ZL.Bussiness.TemplateOperation;
+using DXSplashScreen = VeldeVo.ZL.GARTEREL.Controls.CommonControls.DXSplashScreen;
 
 namespace VeldeVo.ZL.GARTEREL.ViewModels
 {

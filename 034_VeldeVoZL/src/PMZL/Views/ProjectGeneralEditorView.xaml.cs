@@ -6,7 +6,6 @@ using System.Windows.Threading;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
 using VeldeVo.ZL.Entity.Enum;
-using VeldeVo.ZL.Entity.Help;
 using VeldeVo.ZL.GARTEREL.Bussiness;
 using VeldeVo.ZL.GARTEREL.Controls;
 using VeldeVo.ZL.GARTEREL.Controls.CommonControls;

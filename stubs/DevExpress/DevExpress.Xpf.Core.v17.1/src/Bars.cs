@@ -70,6 +70,9 @@ namespace DevExpress.Xpf.Bars
         public KeyGesture KeyGesture { get; set; }
 
         public event ItemClickEventHandler BeforeCommandExecute;
+
+        /// <summary>The item's picture.</summary>
+        public System.Windows.Media.ImageSource Glyph { get; set; }
     }
 
     public class ItemClickEventArgs : RoutedEventArgs

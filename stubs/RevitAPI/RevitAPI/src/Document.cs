@@ -165,7 +165,7 @@ namespace Autodesk.Revit.DB
             using (var bmp = new System.Drawing.Bitmap(size, size))
             {
                 using (var g = System.Drawing.Graphics.FromImage(bmp)) g.Clear(System.Drawing.Color.White);
-                bmp.Save(path, System.Drawing.Imaging.ImageFormat.Png);
+                using (var file = File.Create(path)) bmp.Save(file, System.Drawing.Imaging.ImageFormat.Png);
             }
         }
 

@@ -164,7 +164,7 @@ namespace Autodesk.Revit.DB
     }
 
     /// <summary>Any model item. A host builds one, fills it with the Set*/Add* methods and hands it to Document.AddElement.</summary>
-    public class Element
+    public partial class Element
     {
         internal readonly List<Parameter> ParameterList = new List<Parameter>();
         internal readonly List<GeometryObject> OwnGeometry = new List<GeometryObject>();

@@ -47,6 +47,15 @@ namespace Autodesk.Revit.DB
 
     public class Level : Element
     {
+        /// <summary>A new level at the elevation (feet), named after the highest existing "标高 n".</summary>
+        public static Level Create(Document document, double elevation)
+        {
+            document.CheckModifiable();
+            var level = new Level { Elevation = elevation };
+            level.SetName("标高 " + (document.Elements.OfType<Level>().Count() + 1)).SetCategory(document.Settings.Categories.get_Item(BuiltInCategory.OST_Levels));
+            return document.AddElement(level);
+        }
+
         public double Elevation { get; set; }
         public double ProjectElevation { get { return Elevation; } }
     }

@@ -1,7 +1,6 @@
 using VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper;
 using VeldeVo.ZL.Bussiness.Message;
 using VeldeVo.ZL.Cell.WinCell.Base;
-using VeldeVo.ZL.Entity.Command;
 using VeldeVo.ZL.Entity.Enum;
 using VeldeVo.ZL.Objects.ProtoObject;
 using VeldeVo.ZL.GARTEREL.Pack;

@@ -4,7 +4,6 @@ using VeldeVo.ZL.Bussiness.Message;
 using VeldeVo.ZL.Cell.WinCell.Base;
 using VeldeVo.ZL.Entity.Enum;
 using VeldeVo.ZL.Entity.Models;
-using VeldeVo.ZL.Entity.Models.ZLSysModels;
 using VeldeVo.ZL.Library.Helper;
 using VeldeVo.ZL.GARTEREL.Pack;
 using VeldeVo.ZL.GARTEREL.Views;

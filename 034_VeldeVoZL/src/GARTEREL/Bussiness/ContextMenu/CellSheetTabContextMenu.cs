@@ -1,5 +1,4 @@
 using DevExpress.Xpf.Grid;
-using VeldeVo.ZL.Entity.Command;
 using VeldeVo.ZL.Entity.Entities.Template;
 using VeldeVo.ZL.Entity.Enum;
 using VeldeVo.ZL.GARTEREL.Controls.AuthorisedControls;

@@ -15,10 +15,7 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Windows;
 using System.Windows.Controls;
-using Microsoft.Practices.ServiceLocation;
-using VeldeVo.CloudService;
-using VeldeVo.ZL.Cell.WinCell.Template;
-using VeldeVo.ZL.Entity.Command;
+using TemplateOperation = VeldeVo.ZL.Bussiness.TemplateOperation;
 
 namespace VeldeVo.ZL.GARTEREL.Bussiness.ContextMenu
 {
@@ -151,7 +148,7 @@ namespace VeldeVo.ZL.GARTEREL.Bussiness.ContextMenu
 
             // Opens with the current name filled in. Topmost keeps the dialog in front of the main
             // window.
-            var theForm = WindowsLoadManager.CreateWindow<SetName>(example.ExampleName, "示例重命名", "新名称");
+            var theForm = WindowsLoadManager.CreateWindow<SetName>(new object[] { example.ExampleName, "示例重命名", "新名称" });
             theForm.Topmost = true;
             if (theForm.ShowDialog() == true)
             {

@@ -1,0 +1,8 @@
+using GalaSoft.MvvmLight;
+
+namespace VeldeVo.ZL.GARTEREL.ViewModels
+{
+    public class PrintSetViewModel : ViewModelBase
+    {
+    }
+}
