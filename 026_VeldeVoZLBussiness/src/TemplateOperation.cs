@@ -451,7 +451,7 @@ namespace VeldeVo.ZL.Bussiness
         /// <returns></returns>
         public void SetTemplateNodesData()
         {
-            var roots = TemplateTree.GetRoots();
+            var roots = TemplateTree?.GetRoots();
             if (roots == null)
             {
                 return;

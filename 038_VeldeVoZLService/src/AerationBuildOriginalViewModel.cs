@@ -33,6 +33,11 @@ namespace VeldeVo.ZL.Service
         /// 普通曝气次数所在的位置
         /// </summary>
         public List<CellSign> AerationCommonPosition { get; set; }
+
+        /// <summary>
+        /// 原始记录表的表头与批复单名单（生成原始记录时由 OriginalCellOper.IntegrationBuildBaseInfo(true) 填写）
+        /// </summary>
+        public OriginalViewDto originalViewDto { get; set; } = new OriginalViewDto();
     }
     /// <summary>
     /// One selectable record item on the aeration page; it derives from ObservableObject so that
@@ -186,6 +191,11 @@ namespace VeldeVo.ZL.Service
         /// 记录是否是WORD文档中的定位项
         /// </summary>
         public bool IsWordItem { get; set; }
+
+        /// <summary>
+        /// 当前值：写入原始记录时，评定项的记录格为空则填入此值
+        /// </summary>
+        public string CurValue { get; set; }
 
     }
 }

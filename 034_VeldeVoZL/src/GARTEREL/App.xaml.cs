@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using System.Windows;
 using DevExpress.Xpf.Core;
 using VeldeVo.ZL.Cell.WinCell.AsposeExcel;
@@ -28,6 +29,13 @@ namespace VeldeVo.ZL.GARTEREL
         {
             // The system database (SystemCache\Sys.ccache) is created in this folder on first use.
             Directory.CreateDirectory(FileHelper.GetAppPath() + "SystemCache");
+            // The message tokens are static strings the code gives no value; null tokens would let
+            // every handler of a message type (e.g. the string handlers) receive each other's
+            // messages, so each token takes its own name.
+            foreach (var token in typeof(Entity.Constant.Constant.MessageTokens).GetFields(BindingFlags.Public | BindingFlags.Static))
+            {
+                if (token.FieldType == typeof(string) && token.GetValue(null) == null) token.SetValue(null, token.Name);
+            }
             AutoMapperInitialize.Initialize();
             RegisterCells();
             NodeImageManager.Initialize();

@@ -31,6 +31,11 @@ namespace VeldeVo.ZL.Service.TreeListOper
             set { _projectMge = value; }
         }
 
+        /// <summary>
+        /// 工程数据库文件（项目管理对象的 DbFile）
+        /// </summary>
+        public string DbFile => _projectMge?.DbFile;
+
         public string TemplatePackGuid
         {
             [MethodImpl(MethodImplOptions.NoInlining)]

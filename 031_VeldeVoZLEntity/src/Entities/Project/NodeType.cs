@@ -19,6 +19,8 @@ namespace VeldeVo.ZL.Entity.Entities.Project
         public const int TemplateCell = 17;
         public const int TemplateComposite = 18;
         public const int TemplateView = 19;
+        /// <summary>计算书模板节点（其子类型即工程中的计算书表格节点）</summary>
+        public const int 计算书 = 23;
 
         public const int Doc = (int)Enum.FileType.DOC;
         public const int Xls = (int)Enum.FileType.XLS;

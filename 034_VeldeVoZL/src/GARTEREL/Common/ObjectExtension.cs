@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using VeldeVo.ZL.Entity.Models;
 
 namespace VeldeVo.ZL.GARTEREL
 {
@@ -19,6 +20,14 @@ namespace VeldeVo.ZL.GARTEREL
                     return;
                 }
             }
+        }
+
+        /// <summary>
+        /// 资料已建入工程：取消其选中，下次新建工程时重新选择
+        /// </summary>
+        public static void IsCreated(this AuthoritativePackModel pack)
+        {
+            pack.Selected = false;
         }
     }
 }

@@ -398,7 +398,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                     }
                 }
 
-                oper.FillMainData(curNode.TemplatePackGuid, cList.Where(t => t.IsSelect).ToList());
+                oper.FillMainData(curNode.TemplatePackGuid, cList.Where(t => t.IsSelect).ToList(), true);
             }
             else
             {

@@ -68,6 +68,11 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         }
 
         /// <summary>
+        /// XAML creates the view model through this constructor, with the default hint texts.
+        /// </summary>
+        public NewProjectViewModel() : this("复制项目信息及表格") { }
+
+        /// <summary>
         /// Both hint texts have defaults, so callers may supply only the ones they want to replace.
         /// </summary>
         public NewProjectViewModel(string hintCopyFromMainProject = "复制项目信息及表格", string hintCopyFromProject = "单位信息及表格")

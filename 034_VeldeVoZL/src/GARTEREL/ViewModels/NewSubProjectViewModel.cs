@@ -102,6 +102,11 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         #endregion Methods
 
         /// <summary>
+        /// XAML creates the view model through this constructor, with the default hint texts.
+        /// </summary>
+        public NewSubProjectViewModel() : this("复制项目信息及表格") { }
+
+        /// <summary>
         /// The hint texts are stored once here. Their setters raise no change notification, so
         /// later changes do not update a bound view.
         /// </summary>

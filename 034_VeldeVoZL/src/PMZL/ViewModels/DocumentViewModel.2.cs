@@ -386,6 +386,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         private void ShowBuildOriginalView(OriginalMessage msg)
         {
             int traitId = _curNode.TraitId;
+            cellOper.PmPack.ProjectMge = msg.CurNode.ProjectMge;
             // Trait 5 takes the ventilation path. Any other trait uses the ordinary continuation
             // builder.
             if (traitId == 5)  //通风遵循不同的构建数据
@@ -415,7 +416,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             var currentNode = _curNode as ProjectTreeNode;
             // When the node has no pack guid, the template pack guid is used instead. The cast to
             // ProjectTreeNode gives null for other node types, so that fallback throws for them.
-            Guid packGuid = string.IsNullOrEmpty(_curNode.PackGuid) ? currentNode.TemplatePackGuid : _curNode.PackGuid;
+            string packGuid = string.IsNullOrEmpty(_curNode.PackGuid) ? currentNode.TemplatePackGuid : _curNode.PackGuid;
             var vDtos = _cellDataOperation.GetAerationBuildInfos(packGuid, showJudegeStatue == 0);
             List<BuildOriginalViewDto> viewDtos = new List<BuildOriginalViewDto>();
             try
@@ -774,7 +775,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             multipleAcceptItem = UserConfigService.TableConfigService.Current.Config.InspectPartRow == QualityInspect.Normal ? 1 : 0;
             showJudegeStatue = UserConfigService.TableConfigService.Current.Config.ProjectInspectDisplay == QualityInspect.Mark ? 0 : 1;
             var currentNode = _curNode as ProjectTreeNode;
-            Guid packGuid = string.IsNullOrEmpty(_curNode.PackGuid) ? currentNode.TemplatePackGuid : _curNode.PackGuid;
+            string packGuid = string.IsNullOrEmpty(_curNode.PackGuid) ? currentNode.TemplatePackGuid : _curNode.PackGuid;
             var listFormula = new List<BuildOriginalViewDto>();
             try
             {
@@ -875,7 +876,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                                     PmShowBox.ShowConfirmBox(VeldeVo.ZL.Entity.Enum.MessageBoxType.ConfirmBox,"构建报验单失败,请联系作者解决!");
                                     // The waiting view is hidden only on this failure path; the
                                     // other branches of this task do not hide it.
-                                    WaitingView.hide();
+                                    WaitingView.Close();
                                     return;
                                 }
                                 else

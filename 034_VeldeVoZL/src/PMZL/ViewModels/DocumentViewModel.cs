@@ -341,10 +341,10 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 List<DbPreConfig> preConfigs = cellConfig?.GetPreConfigs()?.ToList();
                 if (preConfigs != null)
                 {
-                    var db3Config = preConfigs.FirstOrDefault(a => a.Id == "3dh");
-                    var db8Config = preConfigs.FirstOrDefault(a => a.Id == "8dh");
-                    var qdhzhConfig = preConfigs.FirstOrDefault(a => a.Id == "qdhzh");
-                    var zdhzyConfig = preConfigs.FirstOrDefault(a => a.Id == "zdhzy");
+                    var db3Config = preConfigs.FirstOrDefault(a => a.ItemName == "3dh");
+                    var db8Config = preConfigs.FirstOrDefault(a => a.ItemName == "8dh");
+                    var qdhzhConfig = preConfigs.FirstOrDefault(a => a.ItemName == "qdhzh");
+                    var zdhzyConfig = preConfigs.FirstOrDefault(a => a.ItemName == "zdhzy");
                     CellSign firstPosDb3 = Functions.GetFirstPreCellPos(cellOper.PmCell, db3Config?.CellSigns);
                     CellSign firstPosDb8 = Functions.GetFirstPreCellPos(cellOper.PmCell, db8Config?.CellSigns);
                     CellSign firstPosQdhzh = Functions.GetFirstPreCellPos(cellOper.PmCell, qdhzhConfig?.CellSigns);

@@ -36,6 +36,18 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         public ProjectTreeNode ProjectNode { get; set; }
         public bool ExcludeSameIsCheck { get; set; }
         public bool CreatedPSAuditIsCheck { get; set; }
+        /// <summary>
+        /// 最近一个单元的建立结果
+        /// </summary>
+        public string Info { get; set; }
+        /// <summary>
+        /// 已建立的单元数
+        /// </summary>
+        public int CurProgress { get; set; }
+        /// <summary>
+        /// 要建立的单元总数
+        /// </summary>
+        public int MaxProgress => List?.Count ?? 0;
     }
     public class PlanCreateCellProgressViewModel : ViewModelBase
     {
@@ -122,6 +134,16 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         {
             get { return _curProgress; }
             set { Set(ref _curProgress, value); }
+        }
+
+        private string _titleMessage;
+        /// <summary>
+        /// 当前建立的单元
+        /// </summary>
+        public string TitleMessage
+        {
+            get { return _titleMessage; }
+            set { Set(ref _titleMessage, value); }
         }
 
         private string _btnContent;

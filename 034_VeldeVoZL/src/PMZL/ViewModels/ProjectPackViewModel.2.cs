@@ -53,11 +53,11 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                     PmShowBox.ShowConfirmBox(MessageBoxType.Warning, "请选择导出内容");
                     return;
                 }
-                // The dialog is opened inside a background task so this handler returns at once.
-                // ShowDialog blocks that task until the dialog closes. Only then is the export
-                // thread aborted and the messenger registration removed. The export therefore runs
-                // only while the progress dialog is open.
-                Task.Factory.StartNew(() =>
+                // The dialog is opened in a dispatcher operation queued on the UI thread, so this
+                // handler returns at once. ShowDialog blocks that operation until the dialog
+                // closes. Only then is the export thread aborted and the messenger registration
+                // removed. The export therefore runs only while the progress dialog is open.
+                Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                 {
                     var controller = new ProjectSummaryController(_projectOperation, projectRootNode, type);
                     thread = new Thread(controller.DoWork);
@@ -74,8 +74,27 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                     // If the export has not finished when the dialog closes, it is aborted here.
                     thread.Abort();
                     GalaSoft.MvvmLight.Messaging.Messenger.Default.Unregister<OperationParam>(this);
-                });
+                }));
             }
+        }
+
+        private Thread thread;
+        private OperationDataDialog _operationDialog;
+        private string _currentSendMessageToken;
+
+        /// <summary>
+        /// 汇总进度：显示进度说明；成功结束时关闭进度窗口，失败时留下原因
+        /// </summary>
+        private void OperationParamCallback(OperationParam param)
+        {
+            _operationDialog?.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                _operationDialog.ViewModel.Message = param.Message;
+                if (param.IsFinished && string.IsNullOrEmpty(param.Error))
+                {
+                    _operationDialog.ViewModel.DialogResultValue = true;
+                }
+            }));
         }
 
         /// <summary>
@@ -223,7 +242,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             // container returns to normal width, and with one it widens to example width.
             Messenger.Default.Send(new SetExampleContainerWidthMessage
             {
-                Width = !string.IsNullOrEmpty(filePath) ? (double)DefaultViewSetConst.SCRIPT_VIEW_EXAMPLE_WIDTH : (double)DefaultViewSetConst.SCRIPT_VIEW_NORMAL_WIDTH
+                Width = (!string.IsNullOrEmpty(filePath) ? (double)DefaultViewSetConst.SCRIPT_VIEW_EXAMPLE_WIDTH : (double)DefaultViewSetConst.SCRIPT_VIEW_NORMAL_WIDTH).ToString()
             }, Constant.MessageTokens.SetConatinerWidthMessageToken);
         }
         //是否变更文档以加载实例
@@ -332,10 +351,10 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 if (exmplateList.Count > 0)
                 {
                     IsContrastEnable = true;
-                    // The example whose TemplatId matches the message is preselected. Otherwise
+                    // The example whose Id matches the message is preselected. Otherwise
                     // the first example is used.
                     var selectItem = !string.IsNullOrEmpty(msg.TempleNodeId)
-                         ? exmplateList.FirstOrDefault(e => e.TemplatId == msg.TempleNodeId)
+                         ? exmplateList.FirstOrDefault(e => e.Id == msg.TempleNodeId)
                          : null;
                     SingleExampleListWin.GetInstance().ViewModel.ExampleList = exmplateList;
                     SingleExampleListWin.GetInstance().ViewModel.CurrentItem = selectItem ?? exmplateList.FirstOrDefault();
@@ -349,7 +368,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                     SingleExampleListWin.GetInstance().ViewModel.CurrentItem = null;
                     Messenger.Default.Send(new SetExampleContainerWidthMessage
                     {
-                        Width = (double)DefaultViewSetConst.SCRIPT_VIEW_NORMAL_WIDTH
+                        Width = ((double)DefaultViewSetConst.SCRIPT_VIEW_NORMAL_WIDTH).ToString()
                     }, Constant.MessageTokens.SetConatinerWidthMessageToken);
                 }
             }

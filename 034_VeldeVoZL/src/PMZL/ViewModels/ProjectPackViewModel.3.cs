@@ -26,6 +26,7 @@ using VeldeVo.ZL.Bussiness;
 using VeldeVo.ZL.IModule.SDK.Model;
 using VeldeVo.ZL.Library.IO;
 using VeldeVo.ZL.GARTEREL.Views;
+using VeldeVo.Cloud.Logger;
 
 using System.IO;
 using VeldeVo.ZL.Bussiness.ContextMenu;
@@ -149,6 +150,14 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         # region 工程备份与恢复
 
         /// <summary>
+        /// 功能区的备份按钮：打开备份恢复窗口
+        /// </summary>
+        private void BackUpProject(BackUpProjectMessage msg)
+        {
+            DoBackupProjectClick(Application.Current.MainWindow);
+        }
+
+        /// <summary>
         /// 备份恢复
         /// </summary>
         /// <param name="owner"></param>
@@ -161,8 +170,8 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             }
             var view = WindowsLoadManager.CreateWindow<ProjectBackupRecoveryView>(owner);
             view.ViewModel.TemplateOperation = _templateOperation;
-            // Backup requests from the dialog go to ZipProject with isSystemAutoZip left false.
-            view.ViewModel.DoProjectBackupHandler += (s, b, bf, f) => { ZipProject(s, b, bf, f); };
+            // A confirmed restore in the dialog goes to the same recovery as a recovery message.
+            view.ViewModel.DoProjectBackupHandler += _backupManage_BackupsProject;
             view.ShowDialog();
         }
 
@@ -230,8 +239,9 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 
         public void SetTemplateOperation()
         {
-            _projectOperation.GetMappeTemplates().Select(_ => _.FileInfo.SFileName).ToList().ForEach(_ =>
+            _projectOperation.GetMappeTemplates().Select(_ => _.File).ToList().ForEach(_ =>
             {
+                _templateOperation.OpenTemplate(_);
             });
         }
 
@@ -261,7 +271,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 view.ViewModel.StepOneViewModel.TemplateSelectMode = TemplateSelectMode.TsmMultiple;
                 // The chosen templates are added through the template operation before the dialog
                 // finishes its own add step.
-                view.ViewModel.BeforeAddTemplateEventHandler += (s, tlist) => _templateOperation.AddTemplatePack(tlist);
+                view.ViewModel.BeforeAddTemplateEventHandler += (s, tlist) => AddTemplatePack(tlist);
                 view.ShowDialog();
 
             }
@@ -281,6 +291,52 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 }
                 
             }
+        }
+
+        /// <summary>
+        /// 将所选资料加入已打开的工程：记入工程资料表，补上资料的部位，再加载到模板树
+        /// </summary>
+        private void AddTemplatePack(BeforeAddTemplateEventArgs args)
+        {
+            // A pack chosen twice, or one the project already holds, refuses the whole selection.
+            foreach (var packModel in args.SelectedPacks)
+            {
+                if (args.SelectedPacks.Count(item => item.PackGuid == packModel.PackGuid) > 1)
+                {
+                    args.Message = string.Format("所选资料重复：{0}", packModel.PackName);
+                    return;
+                }
+                if (_projectOperation.ProjectMge.TemplatePacksMge.Get(pmp => pmp.PackGuid == packModel.PackGuid).Length != 0)
+                {
+                    args.Message = string.Format("资料已存在于工程中：{0}", packModel.PackName);
+                    return;
+                }
+            }
+            using (var templateOperation = new VeldeVo.ZL.Bussiness.TemplateOperation())
+            {
+                foreach (var item in args.SelectedPacks)
+                {
+                    string[] paths = Path.GetDirectoryName(item.File)?.Split(new[] { Path.DirectorySeparatorChar }, StringSplitOptions.RemoveEmptyEntries);
+                    _projectOperation.ProjectMge.TemplatePacksMge.Add(new DbProjectTemplatePacks()
+                    {
+                        Id = Guid.NewGuid().ToString(),
+                        PackGuid = item.PackGuid,
+                        PackName = Path.GetFileNameWithoutExtension(item.File),
+                        AreaName = paths != null && paths.Length > 3 ? paths[paths.Length - 3] : item.AreaName,
+                        SpecName = paths != null && paths.Length > 3 ? paths[paths.Length - 2] : item.SpecName,
+                        SoftId = item.SoftId,
+                    });
+                    if (!_projectOperation.HavePackBuildingStruct(item.PackGuid))
+                    {
+                        var fileGuid = templateOperation.OpenTemplate(item.File);
+                        _projectOperation.ProjectMge.BuildingStructMge.AddRange(templateOperation.GetDbProjectBuildingStructByTemplate(fileGuid).ToArray());
+                    }
+                    var msg = new LoadPackMessage { PackGuid = item.PackGuid, PackFile = item.File, TemplateOperation = _templateOperation };
+                    Messenger.Default.Send(msg, Constant.MessageTokens.LoadTemplateMessageToken);
+                    _templateOperation = msg.TemplateOperation ?? _templateOperation;
+                }
+            }
+            args.Allow = true;
         }
 
         private void SyncSetting()

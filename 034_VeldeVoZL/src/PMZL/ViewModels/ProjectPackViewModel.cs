@@ -412,6 +412,8 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             Messenger.Default.Register<string>(this, Constant.MessageTokens.BuildOriginalMessageToken, BuildOriginal);
             //新建分包
             Messenger.Default.Register<AddProjectMessage>(this, Constant.MessageTokens.AddProjectMessageToken, AddProject);
+            //备份恢复
+            Messenger.Default.Register<BackUpProjectMessage>(this, Constant.MessageTokens.BackUpProjectToken, BackUpProject);
             //删除分包
             Messenger.Default.Register<RemoveTemplatePackMessage>(this, Constant.MessageTokens.RemoveTemplateMessagePackToken, RemoveTemplatePack);
             //结构体编辑
@@ -486,6 +488,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             Messenger.Default.Unregister<string>(this, Constant.MessageTokens.BuildOriginalMessageToken, BuildOriginal);
             //新建分包
             Messenger.Default.Unregister<AddProjectMessage>(this, Constant.MessageTokens.AddProjectMessageToken, AddProject);
+            Messenger.Default.Unregister<BackUpProjectMessage>(this, Constant.MessageTokens.BackUpProjectToken, BackUpProject);
             //删除分包
             Messenger.Default.Unregister<RemoveTemplatePackMessage>(this, Constant.MessageTokens.RemoveTemplateMessagePackToken, RemoveTemplatePack);
             //结构体编辑

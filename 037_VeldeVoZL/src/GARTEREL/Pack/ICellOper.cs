@@ -59,6 +59,10 @@ namespace VeldeVo.ZL.GARTEREL.Pack
         IPMCell PmCell { get; set; }
         CellPack PmPack { get; }
         /// <summary>
+        /// 批准人名单（前置项"批准人名单"所列单元格的内容）
+        /// </summary>
+        List<string> EditAcceptNames { get; }
+        /// <summary>
         /// 设置单元格字体
         /// </summary>
         string SetCellFont { get; set; }
@@ -199,7 +203,7 @@ namespace VeldeVo.ZL.GARTEREL.Pack
         void MergeCell(int sheetIndex, int startCol, int startRow, int endCol, int endRow);
         string GetCellNote(CellSign pos);
         CellSign GetCurActiveCellSign();
-        void DeleteOriginalSheet();
+        bool DeleteOriginalSheet();
         void AddOriginalSheet(int pageCount, string sheetName);
         void CopySheet(int sheetIndex, string sheetName);
         void DeleteSheet(int sheetIndex);

@@ -37,6 +37,14 @@ namespace VeldeVo.ZL.GARTEREL.Pack
             BindEvents();
         }
 
+        /// <summary>
+        /// A view on the data of another pack (CellPack.ViewData): that pack is shared, not owned.
+        /// </summary>
+        protected CellOper(IPMCell cell, CellPack pack) : this(cell)
+        {
+            _cellPack = pack;
+        }
+
         #endregion
 
         #region 事件定义
@@ -453,6 +461,14 @@ namespace VeldeVo.ZL.GARTEREL.Pack
         /// 关联的工作包
         /// </summary>
         public CellPack PmPack { get => _cellPack; }
+
+        /// <summary>
+        /// 批准人名单：前置项"批准人名单"所列单元格的内容，按所列顺序
+        /// </summary>
+        public List<string> EditAcceptNames
+        {
+            get { return _cellPack.GetPreConfigPositions("批准人名单").ConvertAll(pos => pos.Col < 0 ? string.Empty : GetCellString(pos)); }
+        }
         #endregion
 
         #region 控件函数
@@ -1148,9 +1164,10 @@ namespace VeldeVo.ZL.GARTEREL.Pack
            return _pmCell?.GetSelectedPositions();
         }
 
-        public void DeleteOriginalSheet()
+        public bool DeleteOriginalSheet()
         {
             _pmCell?.DeleteOriginalSheet();
+            return _pmCell != null;
         }
 
         public void AddOriginalSheet(int pageCount, string sheetName)

@@ -137,7 +137,7 @@ namespace VeldeVo.ZL.GARTEREL.Pack
 		}
 	}
 
-	public class CellPack : IDisposable
+	public partial class CellPack : IDisposable
 	{
 		public CellConfigDbHelper CellConfig
 		{

@@ -4,23 +4,63 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Markup;
 
 namespace DevExpress.Xpf.Bars
 {
+    /// <summary>
+    /// Items held by an element; the element adopts each one as a logical child, so the item
+    /// inherits its DataContext and finds names in its name scope.
+    /// </summary>
+    public class LogicalItemCollection<T> : ObservableCollection<T>
+    {
+        private readonly Action<object> _adopt;
+
+        public LogicalItemCollection(Action<object> adopt) { _adopt = adopt; }
+
+        protected override void InsertItem(int index, T item)
+        {
+            base.InsertItem(index, item);
+            if (item is DependencyObject && LogicalTreeHelper.GetParent((DependencyObject)(object)item) == null)
+            {
+                _adopt(item);
+            }
+        }
+    }
+
     /// <summary>Bar items and links held by a bar, menu, sub-item or ribbon group.</summary>
-    public class CommonBarItemCollection : ObservableCollection<object> { }
+    public class CommonBarItemCollection : LogicalItemCollection<object>
+    {
+        public CommonBarItemCollection(Action<object> adopt) : base(adopt) { }
+    }
 
     public class GalleryCollection<T> : ObservableCollection<T> { }
 
     public class BarManager : ContentControl
     {
         public static readonly DependencyProperty DXContextMenuProperty = DependencyProperty.RegisterAttached(
-            "DXContextMenu", typeof(PopupMenu), typeof(BarManager), new PropertyMetadata(null));
+            "DXContextMenu", typeof(PopupMenu), typeof(BarManager), new PropertyMetadata(null, OnDXContextMenuChanged));
 
-        public ObservableCollection<Bar> Bars { get; } = new ObservableCollection<Bar>();
-        public CommonBarItemCollection Items { get; } = new CommonBarItemCollection();
+        public BarManager()
+        {
+            Bars = new LogicalItemCollection<Bar>(AddLogicalChild);
+            Items = new CommonBarItemCollection(AddLogicalChild);
+        }
+
+        public ObservableCollection<Bar> Bars { get; }
+        public CommonBarItemCollection Items { get; }
+
+        /// <summary>A context menu without a DataContext of its own takes its element's.</summary>
+        private static void OnDXContextMenuChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var menu = e.NewValue as PopupMenu;
+            if (menu != null && d is FrameworkElement && menu.ReadLocalValue(FrameworkElement.DataContextProperty) == DependencyProperty.UnsetValue)
+            {
+                menu.SetBinding(FrameworkElement.DataContextProperty, new Binding("DataContext") { Source = d });
+            }
+        }
 
         public static PopupMenu GetDXContextMenu(UIElement element) { return (PopupMenu)element.GetValue(DXContextMenuProperty); }
         public static void SetDXContextMenu(UIElement element, PopupMenu value) { element.SetValue(DXContextMenuProperty, value); }
@@ -33,8 +73,14 @@ namespace DevExpress.Xpf.Bars
         public bool AllowCustomizationMenu { get; set; } = true;
         public bool AllowQuickCustomization { get; set; } = true;
         public BarDockInfo DockInfo { get; set; }
-        public CommonBarItemCollection Items { get; } = new CommonBarItemCollection();
-        public CommonBarItemCollection ItemLinks { get; } = new CommonBarItemCollection();
+        public CommonBarItemCollection Items { get; }
+        public CommonBarItemCollection ItemLinks { get; }
+
+        public Bar()
+        {
+            Items = new CommonBarItemCollection(AddLogicalChild);
+            ItemLinks = new CommonBarItemCollection(AddLogicalChild);
+        }
     }
 
     public enum BarContainerType { None, Top }
@@ -50,6 +96,10 @@ namespace DevExpress.Xpf.Bars
             "Content", typeof(object), typeof(BarItem), new PropertyMetadata(null));
         public static readonly DependencyProperty IsVisibleProperty = DependencyProperty.Register(
             "IsVisible", typeof(bool), typeof(BarItem), new PropertyMetadata(true));
+        public static readonly DependencyProperty CommandProperty = DependencyProperty.Register(
+            "Command", typeof(ICommand), typeof(BarItem), new PropertyMetadata(null));
+        public static readonly DependencyProperty CommandParameterProperty = DependencyProperty.Register(
+            "CommandParameter", typeof(object), typeof(BarItem), new PropertyMetadata(null));
 
         public object Content
         {
@@ -65,8 +115,17 @@ namespace DevExpress.Xpf.Bars
 
         public object Hint { get; set; }
         public string BarItemName { get { return Name; } }
-        public ICommand Command { get; set; }
-        public object CommandParameter { get; set; }
+        public ICommand Command
+        {
+            get { return (ICommand)GetValue(CommandProperty); }
+            set { SetValue(CommandProperty, value); }
+        }
+
+        public object CommandParameter
+        {
+            get { return GetValue(CommandParameterProperty); }
+            set { SetValue(CommandParameterProperty, value); }
+        }
         public KeyGesture KeyGesture { get; set; }
 
         public event ItemClickEventHandler BeforeCommandExecute;
@@ -85,24 +144,58 @@ namespace DevExpress.Xpf.Bars
 
     public class BarButtonItem : BarItem { }
 
-    public class BarCheckItem : BarButtonItem { }
+    public class BarCheckItem : BarButtonItem
+    {
+        public static readonly DependencyProperty IsCheckedProperty = DependencyProperty.Register(
+            "IsChecked", typeof(bool?), typeof(BarCheckItem), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+
+        public bool? IsChecked
+        {
+            get { return (bool?)GetValue(IsCheckedProperty); }
+            set { SetValue(IsCheckedProperty, value); }
+        }
+    }
 
     public class BarEditItem : BarItem
     {
         public DevExpress.Xpf.Editors.Settings.BaseEditSettings EditSettings { get; set; }
+        public static readonly DependencyProperty EditValueProperty = DependencyProperty.Register(
+            "EditValue", typeof(object), typeof(BarEditItem), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+
         public double EditWidth { get; set; }
-        public object EditValue { get; set; }
+
+        public object EditValue
+        {
+            get { return GetValue(EditValueProperty); }
+            set { SetValue(EditValueProperty, value); }
+        }
     }
 
     public class BarSplitButtonItem : BarButtonItem
     {
-        public PopupMenu PopupControl { get; set; }
+        private PopupMenu _popupControl;
+
+        /// <summary>The drop-down menu, adopted as a logical child like the items of a sub-item.</summary>
+        public PopupMenu PopupControl
+        {
+            get { return _popupControl; }
+            set
+            {
+                _popupControl = value;
+                if (value != null && value.Parent == null)
+                {
+                    AddLogicalChild(value);
+                }
+            }
+        }
     }
 
     [ContentProperty("Items")]
     public class BarSubItem : BarItem
     {
-        public CommonBarItemCollection Items { get; } = new CommonBarItemCollection();
+        public BarSubItem() { Items = new CommonBarItemCollection(AddLogicalChild); }
+
+        public CommonBarItemCollection Items { get; }
     }
 
     public class BarItemLink : FrameworkContentElement
@@ -128,7 +221,9 @@ namespace DevExpress.Xpf.Bars
     [ContentProperty("Items")]
     public class PopupMenu : Popup
     {
-        public CommonBarItemCollection Items { get; } = new CommonBarItemCollection();
+        public PopupMenu() { Items = new CommonBarItemCollection(AddLogicalChild); }
+
+        public CommonBarItemCollection Items { get; }
     }
 
     /// <summary>Sets a property of a named bar element when the owner builds its bars.</summary>

@@ -13,13 +13,17 @@ namespace DevExpress.Xpf.Ribbon
     [ContentProperty("Categories")]
     public class RibbonControl : Control
     {
-        public ObservableCollection<RibbonPageCategoryBase> Categories { get; } = new ObservableCollection<RibbonPageCategoryBase>();
+        public RibbonControl() { Categories = new LogicalItemCollection<RibbonPageCategoryBase>(AddLogicalChild); }
+
+        public ObservableCollection<RibbonPageCategoryBase> Categories { get; }
     }
 
     [ContentProperty("Pages")]
     public class RibbonPageCategoryBase : FrameworkContentElement
     {
-        public ObservableCollection<RibbonPage> Pages { get; } = new ObservableCollection<RibbonPage>();
+        public RibbonPageCategoryBase() { Pages = new LogicalItemCollection<RibbonPage>(AddLogicalChild); }
+
+        public ObservableCollection<RibbonPage> Pages { get; }
     }
 
     public class RibbonDefaultPageCategory : RibbonPageCategoryBase { }
@@ -27,8 +31,10 @@ namespace DevExpress.Xpf.Ribbon
     [ContentProperty("Groups")]
     public class RibbonPage : FrameworkContentElement
     {
+        public RibbonPage() { Groups = new LogicalItemCollection<RibbonPageGroup>(AddLogicalChild); }
+
         public object Caption { get; set; }
-        public ObservableCollection<RibbonPageGroup> Groups { get; } = new ObservableCollection<RibbonPageGroup>();
+        public ObservableCollection<RibbonPageGroup> Groups { get; }
     }
 
     [ContentProperty("Items")]
@@ -37,8 +43,10 @@ namespace DevExpress.Xpf.Ribbon
         public static readonly DependencyProperty IsVisibleProperty = DependencyProperty.Register(
             "IsVisible", typeof(bool), typeof(RibbonPageGroup), new PropertyMetadata(true));
 
+        public RibbonPageGroup() { Items = new CommonBarItemCollection(AddLogicalChild); }
+
         public string Caption { get; set; }
-        public CommonBarItemCollection Items { get; } = new CommonBarItemCollection();
+        public CommonBarItemCollection Items { get; }
 
         public bool IsVisible
         {
