@@ -8,11 +8,19 @@ command -v mono >/dev/null || need+=(mono-devel)
 command -v xvfb-run >/dev/null || need+=(xvfb)
 [ -e /usr/lib/libgdiplus.so ] || [ -e /usr/lib/libgdiplus.so.0 ] || ls /usr/lib/*/libgdiplus.so* >/dev/null 2>&1 || need+=(libgdiplus)
 ls /usr/lib/*/libsqlite3.so.0 >/dev/null 2>&1 || need+=(libsqlite3-0)
+command -v cc >/dev/null || need+=(gcc libc6-dev)
 if [ ${#need[@]} -gt 0 ]; then
   apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "${need[@]}" >/dev/null || { echo "apt-get install failed"; exit 1; }
 fi
 export MONO_IOMAP=all
 dotnet build VeldeVo.sln -nologo -v:q -clp:ErrorsOnly || { echo "0 passed, 1 failed (build)"; exit 1; }
+# Native stand-ins stubs/<name>/<name>.c, put beside every copy of the assembly whose .dll.config maps them.
+for pair in PMUpdate:VeldeVo.ZL.Service SensorsUpload:VeldeVo.ZL.Service Easy.PDF:VeldeVo.ZL.Bussiness PMZLCAD:VeldeVo.ZL.Bussiness; do
+  lib=${pair%%:*}; asm=${pair#*:}
+  mkdir -p "stubs/$lib/bin"
+  cc -shared -fPIC -o "stubs/$lib/bin/lib$lib.so" "stubs/$lib/$lib.c" || { echo "0 passed, 1 failed (cc $lib)"; exit 1; }
+  find . -path '*/bin/*' -name "$asm.dll" -printf '%h\n' | while IFS= read -r d; do cp "stubs/$lib/bin/lib$lib.so" "$d/"; done
+done
 runner=$(ls "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
 mkdir -p test-results
 passed=0; failed=0

@@ -1,4 +1,4 @@
-using System.Runtime.InteropServices;
+using VeldeVo.ZL.Library.IO;
 
 namespace VeldeVo.ZL.Win32
 {
@@ -7,7 +7,15 @@ namespace VeldeVo.ZL.Win32
     /// </summary>
     public static class Kernel32
     {
-        [DllImport("kernel32.dll", CharSet = CharSet.Unicode)]
-        public static extern int GetPrivateProfileInt(string lpAppName, string lpKeyName, int nDefault, string lpFileName);
+        /// <summary>
+        /// Managed form of the profile function (it runs off Windows as well): the integer under
+        /// the key, nDefault when the file, section or key is missing.
+        /// </summary>
+        public static int GetPrivateProfileInt(string lpAppName, string lpKeyName, int nDefault, string lpFileName)
+        {
+            int value;
+            string text = new IniFile(lpFileName).ReadString(lpAppName, lpKeyName, null);
+            return text == null ? nDefault : int.TryParse(text, out value) ? value : 0;
+        }
     }
 }

@@ -66,5 +66,13 @@ namespace VeldeVo.ZL.Service.Tests
             // Not kept in the ini: the constructor default stays.
             Assert.True(again.Config.AutoFillPart);
         }
+
+        [Fact]
+        public void CheckUpdate_AsTheUpdateCommandCallsIt_FindsNoUpdate()
+        {
+            var soft = ConfigurationManager.SoftInfomation;
+            // MainViewModel.CheckAutoupdate reports "初始化配置中间件失败" when this is 0.
+            Assert.NotEqual(0, SoftService.CheckUpdate(0, soft.SoftId, soft.AreaId, false));
+        }
     }
 }
