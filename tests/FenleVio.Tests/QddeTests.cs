@@ -103,6 +103,10 @@ namespace FenleVio.Tests
                 .ToDictionary(r => Convert.ToInt32(r[0]), r => Convert.ToInt32(r[1]));
             Assert.Equal(new Dictionary<int, int> { { 101, 1 }, { 201, 1 }, { 301, 1 }, { 302, 1 }, { 401, 1 }, { 402, 1 }, { 601, 1 } }, types);
             Assert.Equal(10, PmSQLiteTable.Select(pbim, "gjindexinfo", "select * from gjindexinfo").Rows.Count);
+            // The model had no project GUID: the export made one, kept it in the model and wrote it as the projectguid.
+            string guid = VeldeVo.Common.RevitClass.DocumentGuidControl.GetGuid(doc);
+            Assert.NotEmpty(guid);
+            Assert.Equal(guid, PmSQLiteTable.Select(pbim, "projectinfo", "select parmvalue from projectinfo where parmname = 'projectguid'").Rows[0][0]);
         }
     }
 }

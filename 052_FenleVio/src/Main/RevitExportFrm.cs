@@ -140,6 +140,16 @@ namespace FenleVio
                 CSDataSetExportInterface.ComIDAutoCreate(0);
                 ProgressBarUtils.Instance.SetProgressPos("正在导出楼层，请稍候...", false);
                 string guid = DocumentGuidControl.GetGuid(Doc);
+                if (string.IsNullOrEmpty(guid))
+                {
+                    using (Transaction transaction1 = new Transaction(Doc, "添加扩展属性"))
+                    {
+                        transaction1.Start();
+                        guid = DocumentGuidControl.SetGuid(Doc);
+                        transaction1.Commit();
+                    }
+                    Doc.Save();
+                }
                 exportFloor.DoExportFloor(guid);
                 var axisExport = new Export_Axis(Doc);
                 if (axisExport.DataIni())
