@@ -9,7 +9,7 @@ namespace PmOutPutEnt3d.Common
     /// Maps a floor id and element id pair to a component id, held in a table loaded once from the
     /// project database.
     /// </summary>
-    class RevitComIdManger
+    public class RevitComIdManger
     {
         DataTable gjcomponents;
         public static RevitComIdManger Instance = null;
