@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace RevitHost
@@ -56,7 +57,9 @@ namespace RevitHost
                     continue;
                 }
                 IButtonControl accept = form.AcceptButton ?? All(form).OfType<Button>().FirstOrDefault(b => b.Text == "确定" || b.Text == "OK" || b.Text == "导出");
-                Console.WriteLine("[dialog] '{0}': {1}", form.Text, accept == null ? "close" : ((Control)accept).Text);
+                // A message box (Mono's form for it) keeps its text in a field: printed with the title.
+                object text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(form);
+                Console.WriteLine("[dialog] '{0}'{1}: {2}", form.Text, text == null ? "" : " " + text, accept == null ? "close" : ((Control)accept).Text);
                 // Clicked after this tick returns: the click may open a further dialog, which later ticks answer.
                 if (accept != null) form.BeginInvoke((Action)accept.PerformClick);
                 else form.Close();

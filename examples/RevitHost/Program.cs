@@ -11,7 +11,7 @@ namespace RevitHost
 {
     /// <summary>
     /// RevitHost [--rvt model.rvt] [--change] [--mep] [--answer file]... Addin.dll[:Namespace.Command]...
-    /// Builds the sample model (--mep: with its pipes, duct and basin; saved as --rvt, since commands need a saved model), starts every add-in
+    /// Creates the host's main window (hidden), builds the sample model (--mep: with its pipes, duct and basin; saved as --rvt, since commands need a saved model), starts every add-in
     /// application (IExternalApplication.OnStartup) of the named assemblies, runs each named
     /// IExternalCommand (or tool command: constructor taking ExternalCommandData, then Run()) on the active document,
     /// and shuts the applications down. Dialogs the commands
@@ -40,6 +40,7 @@ namespace RevitHost
                 return 2;
             }
 
+            MainWindow.Create();
             var app = new Application("2018");
             Document doc = SampleModel.Build(app, changed);
             if (mep) SampleModel.AddMep(doc);

@@ -6,10 +6,13 @@ namespace Autodesk.Windows
 {
     public static class ComponentManager
     {
-        /// <summary>Main window of the running host process (IntPtr.Zero for a console host).</summary>
+        private static IntPtr applicationWindow;
+
+        /// <summary>Main window of the running host: the one the host set (the example host's hidden form), else the process's main window (IntPtr.Zero for a console host).</summary>
         public static IntPtr ApplicationWindow
         {
-            get { return Process.GetCurrentProcess().MainWindowHandle; }
+            get { return applicationWindow != IntPtr.Zero ? applicationWindow : Process.GetCurrentProcess().MainWindowHandle; }
+            set { applicationWindow = value; }
         }
     }
 }
