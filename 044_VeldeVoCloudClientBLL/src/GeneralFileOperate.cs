@@ -737,6 +737,7 @@ namespace VeldeVo.CloudClient.BLL
         /// </summary>
         protected virtual void InnerDownload()
         {
+            TaskArgs.OperateFileMd5 = TaskArgs.IsZip ? TaskArgs.ZipFileMd5 : TaskArgs.FileMd5;
             FileOperateResult = FileOperate.DownloadFileFromServer();
             if (OperateState == FileTaskOperateState.Canceled)
                 FileOperateResult = (int)CloudClientOperateFileResultCode.CancelOperateUpload;

@@ -150,7 +150,7 @@ namespace VeldeVo.CloudAccess.Tests
             string back = Path.Combine(_fx.Folder, "back-" + Guid.NewGuid().ToString("N") + ".pbim");
             PmFileOperateResultArgs downloaded = WaitResult(handle => cloud.DownloadFile(_fx.Encrypt(new DownloadFileOperateModel
             {
-                SubProjectId = subProjectId, NodeId = file.NodeId.Value, FileToDownload = back, Filebucket = file.FileBucket, FileKey = file.FileKey, FileMd5 = file.FileMd5
+                SubProjectId = subProjectId, NodeId = file.NodeId.Value, FileToDownload = back, Filebucket = file.FileBucket, FileKey = file.FileKey, FileMd5 = file.FileMd5, CheckMd5 = true
             }), null, handle), out response);
             Assert.Equal(ResultType.Success, downloaded.ResultType);
             Assert.Equal(content, File.ReadAllBytes(back));
