@@ -1,4 +1,4 @@
-// Stand-in for the cloud platform server: the web API routes (/api and /operateapi) the cloud client calls, answered from CloudData as mResult JSON.
+// Stand-in for the cloud platform server: the web API routes (/api and /operateapi) the cloud client calls, answered from CloudData as mResult JSON; the changes are logged and deletions kept in the recycle bin.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -156,6 +156,7 @@ namespace VeldeVo.CloudStandInServer
                     revision.ProjectFile.FileID = revision.ProjectFile.FileID ?? Guid.NewGuid();
                     revision.ProjectFile.RevisionId = revision.RevisionId;
                     revision.ProjectFile.AddTime = DateTime.Now;
+                    Data.AddLog(node.Node.ProjectID, session.User, eProjectLogType.ProjectDocument, eProjectLogSubType.UploadFile, "上传文件 " + node.Node.NodeName);
                 }
                 foreach (mNodeRevisionExt old in node.Revisions) old.IsCurrent = 0;
                 node.Revisions.Add(revision);
@@ -220,6 +221,7 @@ namespace VeldeVo.CloudStandInServer
                 ProjectRecord project = Data.Projects.First(p => p.Info.ProjectID == Data.AddProject(body.ProjectName, me.Id));
                 project.Info.ProjectType = body.ProjectType;
                 project.Info.BusinessType = body.BusinessType;
+                Data.AddLog(project.Info.ProjectID, me, eProjectLogType.Project, eProjectLogSubType.CreateProject, "创建项目 " + project.Info.ProjectName);
                 return Json(request, Ok(Copy<mClientProjectExt>(project.Info)));
             }
             // 项目的虚拟子项目（不属于任何软件），第一次请求时建立
@@ -261,6 +263,8 @@ namespace VeldeVo.CloudStandInServer
                 if (request.Method == "GET") return Json(request, Ok(SubProjectExt(record)));
                 if (IsLockedByOther(record, me)) return Json(request, Fail<string>(eResultCode.工程锁定, "工程已被" + record.Info.LockUserTrueName + "锁定"));
                 record.IsDeleted = true;
+                Recycle(new RecycleRecord { SubProject = record }, Data.FindNode(record.NodeId), Data.Nodes.Where(n => n.Node.SubProjectID == record.Info.SubProjectId), me);
+                Data.AddLog(record.Info.ProjectId, me, eProjectLogType.SubProject, eProjectLogSubType.DeleteEnginerring, "删除工程 " + record.Info.SubProjectName);
                 return Json(request, Ok(v[0]));
             }
             if (Route(request, "GET", "subproject/{}/{}", out v) || Route(request, "GET", "subproject/{}/{}/{}", out v))
@@ -269,7 +273,9 @@ namespace VeldeVo.CloudStandInServer
             {
                 SubProjectRecord record = FindSubProject(Guid.Parse(v[0]));
                 if (record == null) return Json(request, Fail<mClientSubProjectRevisionExt>(eResultCode.无此工程, "工程不存在"));
-                return Json(request, Ok<mClientSubProjectRevisionExt>(null, record.Revisions.Select(r => Copy<mClientSubProjectRevisionExt>(r)).ToList()));
+                // Items：各版；Item：最新版（取单个版本的调用读它）
+                List<mClientSubProjectRevisionExt> revisions = record.Revisions.Select(r => Copy<mClientSubProjectRevisionExt>(r)).ToList();
+                return Json(request, Ok(revisions.OrderBy(r => r.SubProjectRevisionId).Last(), revisions));
             }
 
             // 节点与文件
@@ -289,7 +295,11 @@ namespace VeldeVo.CloudStandInServer
             {
                 NodeRecord node = Data.FindNode(Guid.Parse(v[0]));
                 if (node == null) return Json(request, Fail<mNodeExt>((eResultCode)OperateResult.NodeNotExsist, "节点不存在"));
-                Data.Nodes.RemoveAll(n => n.Node.NodeIDPath.StartsWith(node.Node.NodeIDPath));
+                // 节点连同其下各级节点进回收站
+                List<NodeRecord> removed = Data.Nodes.Where(n => n.Node.NodeIDPath.StartsWith(node.Node.NodeIDPath)).ToList();
+                Data.Nodes.RemoveAll(removed.Contains);
+                Recycle(new RecycleRecord { Nodes = removed }, node, removed, me);
+                Data.AddLog(node.Node.ProjectID, me, eProjectLogType.ProjectDocument, eProjectLogSubType.DeleteFile, "删除文件 " + node.Node.NodeName);
                 return Json(request, Ok(NodeExt(node, null)));
             }
             if (Route(request, "PUT", "Node/{}/SetCurrentVersion/{}", out v))
@@ -364,6 +374,13 @@ namespace VeldeVo.CloudStandInServer
                 info.UpdateUser = me.TrueName;
             }
             info.LockState = lockState;
+            // 锁定、解锁与上传完成（结束同步）记入工程日志
+            if (action != "startsyncwithremark")
+            {
+                bool locking = action == "manuallock", unlocking = action == "manualunlock";
+                Data.AddLog(info.ProjectId, me, eProjectLogType.SubProject, locking ? eProjectLogSubType.LockEnginerring : unlocking ? eProjectLogSubType.UnlockEnginerring : eProjectLogSubType.UploadEnginerring,
+                    (locking ? "锁定工程 " : unlocking ? "解锁工程 " : "上传工程 ") + info.SubProjectName);
+            }
             info.LockUser = lockState == 0 ? (Guid?)null : me.Id;
             info.LockUserTrueName = lockState == 0 ? null : me.TrueName;
             return Json(request, action == "startsyncwithremark" ? (object)Ok(SubProjectExt(record)) : Ok(Copy<mSubProject>(info)));

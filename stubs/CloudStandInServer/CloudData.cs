@@ -1,4 +1,4 @@
-// Stand-in for the cloud platform server: the data it keeps in memory (users, projects, sub-projects, revisions, nodes, pins, QR codes) and the API a test uses to fill it.
+// Stand-in for the cloud platform server: the data it keeps in memory (users, projects, sub-projects, revisions, nodes, pins, QR codes, project logs, recycle bin) and the API a test uses to fill it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -50,6 +50,16 @@ namespace VeldeVo.CloudStandInServer
     }
 
     /// <summary>
+    /// 回收站条目：删除的节点（连同其下各级节点）或删除的子项目，还原时放回
+    /// </summary>
+    public class RecycleRecord
+    {
+        public mRecyclebinExt Item;
+        public List<NodeRecord> Nodes = new List<NodeRecord>();
+        public SubProjectRecord SubProject;
+    }
+
+    /// <summary>
     /// 服务端数据；所有读写在锁内进行
     /// </summary>
     public class CloudData
@@ -71,6 +81,9 @@ namespace VeldeVo.CloudStandInServer
         public List<mModelQRCode> QRCodes { get; } = new List<mModelQRCode>();
         public List<mModelReuseExt> ModelReuses { get; } = new List<mModelReuseExt>();
         public List<mProblem> Problems { get; } = new List<mProblem>();
+        public List<mProjectLogExt> ProjectLogs { get; } = new List<mProjectLogExt>();
+        public List<RecycleRecord> RecycleBin { get; } = new List<RecycleRecord>();
+        private int _lastLogId;
 
         #region 填充数据
         public Guid AddUser(string account, string password, string trueName, params int[] softIds)
@@ -136,6 +149,19 @@ namespace VeldeVo.CloudStandInServer
             NodeRecord record = new NodeRecord { Node = node };
             Nodes.Add(record);
             return record;
+        }
+
+        /// <summary>
+        /// 记一条项目日志：级别（项目/工程/文件）、操作、内容，操作人及其企业
+        /// </summary>
+        public void AddLog(Guid? projectId, UserRecord user, eProjectLogType type, eProjectLogSubType subType, string content)
+        {
+            ProjectLogs.Add(new mProjectLogExt
+            {
+                LogID = ++_lastLogId, LogType = (int)type, LogSubType = (int)subType, LogContent = content, LogTime = DateTime.Now,
+                Creator = user.TrueName, CreatorID = user.Id.ToString(), CoId = user.CoId, ProjectID = projectId,
+                ProjectName = Projects.FirstOrDefault(p => p.Info.ProjectID == projectId)?.Info.ProjectName
+            });
         }
 
         /// <summary>

@@ -140,6 +140,10 @@ namespace VeldeVo.CloudAccess.Tests
             Assert.Equal(begun.NewestRevision, info.LatestRevision);
             Assert.Equal("第一次提交", info.RevisionRemark);
             Assert.Equal(SubProjectLockState.UnLocked, info.SubProjectLockInfo.LockState);
+            GetSubProjectRevisionResultModel revision = _fx.Call<GetSubProjectRevisionResultModel>(cloud.GetSubProjectRevision, new GetSubProjectRevisionOperateModel { SubProjectId = subProjectId });
+            Assert.Equal((int)ErrorInfoCode.Success, revision.OperateResult);
+            Assert.Equal(begun.NewestRevision, revision.RevisionData.SubProjectRevisionId);
+            Assert.Equal("第一次提交", revision.RevisionData.RevisionRemark);
 
             GetSubProjectFileListResultModel files = _fx.Call<GetSubProjectFileListResultModel>(cloud.GetSubProjectFileList, new GetSubProjectFileListOperateModel { ProjectId = _fx.ProjectId, SubProjectId = subProjectId, SubProjectRevisionId = (int)begun.NewestRevision });
             CloudFileModel file = Assert.Single(files.FileList, f => f.FileName == Path.GetFileName(local));
@@ -159,6 +163,7 @@ namespace VeldeVo.CloudAccess.Tests
             Assert.Equal(ResultType.Success, deleted.ResultType);
             files = _fx.Call<GetSubProjectFileListResultModel>(cloud.GetSubProjectFileList, new GetSubProjectFileListOperateModel { ProjectId = _fx.ProjectId, SubProjectId = subProjectId });
             Assert.DoesNotContain(files.FileList, f => f.FileName == Path.GetFileName(local));
+            Assert.Contains(_fx.Server.Data.RecycleBin, r => r.Item.BusinessName == Path.GetFileName(local) && r.Item.FileSize == content.Length);
             cloud.LogOut(null);
         }
 

@@ -1,9 +1,13 @@
 using System;
 using System.Linq;
+using System.Net.Http;
 using System.Threading;
 using VeldeVo.CloudAccess.Tests;
 using VeldeVo.CloudClient.BLL;
+using VeldeVo.CloudClient.BLL.WebApiAgency;
+using VeldeVo.CloudClient.Model;
 using VeldeVo.CloudCommon.Model;
+using VeldeVo.Common.Extension;
 using VeldeVo.CloudStandInServer;
 using Xunit;
 
@@ -87,6 +91,27 @@ namespace VeldeVo.CloudClient.ViewModel.Tests
             WaitFor(() => vm.ItemsSource.Count == 1 && !vm.Busy);
             Assert.Equal("模型打不开", vm.ItemsSource.Single().description);
             Assert.Equal(2, vm.CurPage);
+        }
+
+        [Fact]
+        public void ADeletedSubProjectIsInTheRecycleBinAndTheLogAndIsRestored()
+        {
+            SubProjectRecord subProject;
+            lock (_fx.Server.Data.Sync)
+                subProject = _fx.Server.Data.NewSubProject(_fx.ProjectId, "给排水.pbim", CloudFixture.SoftId, _fx.Server.Data.Users.Single(u => u.Account == "designer"));
+            Assert.True(SubProjectBll.Instance.DeleteSubProject(subProject.Info.SubProjectId.Value).Success);
+
+            // The search ProjectLogViewModel.SearchRemoteSource sends (Mono can't load that view model: its properties are WPF Visibility).
+            mResult<ProjectLog> log = ProjectLogApiAgency.GetList(new ProjectLogSearchModel { PageSize = 30, CurPage = 1, LogType = (int)eProjectLogType.SubProject, CoId = GlobalClientObject.Session.CurrentLoginUser.CoId });
+            Assert.Contains(log.Items, l => l.LogContent == "删除工程 给排水.pbim" && l.Creator == "设计师" && l.ProjectName == "办公楼");
+
+            // The page RecycleBinViewModel.Load asks for (Mono's WindowsBase lacks the Dispatcher.Invoke(Action) that Load goes on with); the view model restores.
+            mResult<RecycleBin> bin = WebApiAgencyBase.GetRemoteSource<mResult<RecycleBin>, object>("RecycleBin?" + new RecycleBin { CurPage = 1, PageSize = 10 }.SerToUrlParam(), HttpMethod.Get, null);
+            RecycleBin item = Assert.Single(bin.Items, i => i.BusinessName == "给排水.pbim");
+            Assert.Equal(1, bin.TotalCount);
+            new RecycleBinViewModel().MI_RestoreCurrentItem(new[] { item });
+            Assert.False(subProject.IsDeleted);
+            Assert.Empty(_fx.Server.Data.RecycleBin);
         }
     }
 }
