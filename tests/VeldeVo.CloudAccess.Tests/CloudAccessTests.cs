@@ -140,6 +140,10 @@ namespace VeldeVo.CloudAccess.Tests
             Assert.Equal(begun.NewestRevision, info.LatestRevision);
             Assert.Equal("第一次提交", info.RevisionRemark);
             Assert.Equal(SubProjectLockState.UnLocked, info.SubProjectLockInfo.LockState);
+            GetSubProjectRevisionResultModel revision = _fx.Call<GetSubProjectRevisionResultModel>(cloud.GetSubProjectRevision, new GetSubProjectRevisionOperateModel { SubProjectId = subProjectId });
+            Assert.Equal((int)ErrorInfoCode.Success, revision.OperateResult);
+            Assert.Equal(begun.NewestRevision, revision.RevisionData.SubProjectRevisionId);
+            Assert.Equal("第一次提交", revision.RevisionData.RevisionRemark);
 
             GetSubProjectFileListResultModel files = _fx.Call<GetSubProjectFileListResultModel>(cloud.GetSubProjectFileList, new GetSubProjectFileListOperateModel { ProjectId = _fx.ProjectId, SubProjectId = subProjectId, SubProjectRevisionId = (int)begun.NewestRevision });
             CloudFileModel file = Assert.Single(files.FileList, f => f.FileName == Path.GetFileName(local));
@@ -150,7 +154,7 @@ namespace VeldeVo.CloudAccess.Tests
             string back = Path.Combine(_fx.Folder, "back-" + Guid.NewGuid().ToString("N") + ".pbim");
             PmFileOperateResultArgs downloaded = WaitResult(handle => cloud.DownloadFile(_fx.Encrypt(new DownloadFileOperateModel
             {
-                SubProjectId = subProjectId, NodeId = file.NodeId.Value, FileToDownload = back, Filebucket = file.FileBucket, FileKey = file.FileKey, FileMd5 = file.FileMd5
+                SubProjectId = subProjectId, NodeId = file.NodeId.Value, FileToDownload = back, Filebucket = file.FileBucket, FileKey = file.FileKey, FileMd5 = file.FileMd5, CheckMd5 = true
             }), null, handle), out response);
             Assert.Equal(ResultType.Success, downloaded.ResultType);
             Assert.Equal(content, File.ReadAllBytes(back));
@@ -159,6 +163,7 @@ namespace VeldeVo.CloudAccess.Tests
             Assert.Equal(ResultType.Success, deleted.ResultType);
             files = _fx.Call<GetSubProjectFileListResultModel>(cloud.GetSubProjectFileList, new GetSubProjectFileListOperateModel { ProjectId = _fx.ProjectId, SubProjectId = subProjectId });
             Assert.DoesNotContain(files.FileList, f => f.FileName == Path.GetFileName(local));
+            Assert.Contains(_fx.Server.Data.RecycleBin, r => r.Item.BusinessName == Path.GetFileName(local) && r.Item.FileSize == content.Length);
             cloud.LogOut(null);
         }
 
