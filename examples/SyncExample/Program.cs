@@ -38,6 +38,7 @@ namespace SyncExample
                     "insert into Wall values(1, 'W1', 6.5), (1, 'W2', 4.0), (2, 'W1', 6.5);");
                 Show("A created", deskA);
 
+                // The import reports the local version it was given; the cloud's version is asked for.
                 Sync("A", deskA, 0);
                 int verA = CloudService.CurrentClass().GetCloudProVer(serverRoot, User, Token, Project, Version);
                 Console.WriteLine($"cloud version {verA}");
