@@ -128,7 +128,8 @@ namespace PmOutPutEnt3d
         {
             const CPMDataSet_CellBase.FieldType I = CPMDataSet_CellBase.FieldType.FT_Int, S = CPMDataSet_CellBase.FieldType.FT_String;
 
-            CSQLDataSet floor = NewTable(opr, "floor", "ID", I, "ShowID", I, "LCMC", S, "CS", I, "CG", S, "LDMBG", I);
+            CSQLDataSet floor = NewTable(opr, "floor", "ID", I, "ShowID", I, "LCMC", S, "CS", I, "CG", S, "LDMBG", I, "LCXZ", S, "TQD", S, "ZDJ", S,
+                "SJDJ", S, "FileName", S, "BZ", S, "ZTJZMJ", S, "YTJZMJ", S, "JSS", S, "BH", I, "DMJ", I);
             foreach (FloorInfo f in s_floors)
             {
                 Row(floor, f.Id, f.Id, f.Name, f.Id, Math.Round(f.Height).ToString(CultureInfo.InvariantCulture), (int)Math.Round(f.Elevation));
@@ -145,7 +146,7 @@ namespace PmOutPutEnt3d
             CSQLDataSet components = NewTable(opr, "components", "ID", I, "ComName", S, "FloorID", I, "ComType", I);
             CSQLDataSet gjindex = NewTable(opr, "gjindexinfo", "id", I, "comid", I, "handle", S);
             CSQLDataSet gjparm = NewTable(opr, "gjparminfo", "id", I, "gjid", I, "parmtype", I, "parmnameid", I, "parmvalueid", I);
-            CSQLDataSet showent = NewTable(opr, "showenttable", "id", I, "gjid", I, "buffer", S);
+            CSQLDataSet showent = NewTable(opr, "showenttable", "id", I, "gjid", I, "buffer", S, "rev", I, "delrev", I, "proid", I, "modelext", S, "privategj", I);
             var texts = new Dictionary<string, int>();
             var comIds = new HashSet<int>();
             var entities = records.Where(r => r[0] == "ENTITY" && r.Length >= 8).ToList();
@@ -169,7 +170,7 @@ namespace PmOutPutEnt3d
                     Row(gjparm, gjparm.RowCount + 1, gjId, parm.ParmType, TextId(texts, parm.ParmName), TextId(texts, parm.ParmValue));
                 }
                 string shows = string.Join("\n", records.Where(r => r[0] == "SHOW" && r[1] == e[1]).Select(r => string.Join("\t", r.Skip(2))));
-                Row(showent, showent.RowCount + 1, gjId, shows);
+                Row(showent, showent.RowCount + 1, gjId, shows, 1, 0);
             }
             components.DoUpdataSql();
             gjindex.DoUpdataSql();
@@ -191,12 +192,13 @@ namespace PmOutPutEnt3d
             }
             material.DoUpdataSql();
 
-            CSQLDataSet project = NewTable(opr, "projectinfo", "id", I, "parmname", S, "parmvalue", S);
+            // 工程信息与模型版本：2 起为显示数据在 showenttable 中的模型
+            CSQLDataSet project = NewTable(opr, "ProjectCode", "ParmName", S, "ParmValue", S);
             var projectInfo = records.Where(r => (r[0] == "PROJECTINFO" || r[0] == "VERSION") && r.Length >= 3).Select(r => new[] { r[1], r[2] })
-                .Concat(s_projectInfo.Select(p => new[] { p.Key, p.Value }));
+                .Concat(s_projectInfo.Select(p => new[] { p.Key, p.Value })).Concat(new[] { new[] { "DefVersion", "2" } });
             foreach (string[] p in projectInfo)
             {
-                Row(project, project.RowCount + 1, p[0], p[1]);
+                Row(project, p[0], p[1]);
             }
             project.DoUpdataSql();
 

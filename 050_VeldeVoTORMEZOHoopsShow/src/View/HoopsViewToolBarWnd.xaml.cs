@@ -34,6 +34,14 @@ namespace VeldeVo.TORMEZO.HoopsShow.View
             _view.IsVisibleChanged += this._view_IsVisibleChanged;
             _view.Unloaded += this._view_Unloaded;
             _view.SizeChanged += this._view_SizeChanged;
+
+            // The filters call the view model when the user changes them, as HoopsVerCompView's
+            // toolbar does.
+            tcbShowDateModes.NodeSelectChanged += (s, e) => _viewModel.ChangedShowDateMode();
+            tcbMajors.NodeSelectChanged += (s, e) => _viewModel.ChangedMajor();
+            tcbFloors.NodeCheckStateChanged += (s, e) => _viewModel.FilterHoopsEntShow();
+            tcbComTypes.NodeCheckStateChanged += (s, e) => _viewModel.FilterHoopsEntShow();
+            tcbWorksegments.NodeCheckStateChanged += (s, e) => _viewModel.FilterHoopsEntShow();
         }
 
         /// <summary>

@@ -339,7 +339,6 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
             var dao = new DaoSimFloorEntSlave(slaveDbHelper);
             using (DbConnection conn = slaveDbHelper.CreateConnection())
             {
-                conn.Open();
                 foreach (int floorId in floorIds)
                 {
                     if (!dao.IsExistSimFloorSlaveEnt(floorId.ToString()))
@@ -411,7 +410,6 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
             }
             using (DbConnection conn = modelHelper.CreateConnection())
             {
-                conn.Open();
                 foreach (var coord in coords)
                 {
                     int count = dao.GetAllScffoldCount(coord.ProGuid);
@@ -438,7 +436,6 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
             var dao = new DaoSimFloorEntWorkSegment(modelHelper);
             using (DbConnection conn = modelHelper.CreateConnection())
             {
-                conn.Open();
                 var builder = new DbConnectionStringBuilder { ConnectionString = businessDbHelper.ConnectionString };
                 modelHelper.AttachDatabase(conn, builder["data source"].ToString(), "business");
                 foreach (int floorId in floorIds)

@@ -108,16 +108,15 @@ namespace VeldeVo.MainModel.Service
         }
 
         /// <summary>
-        /// 模型的来源程序号（工程信息 appid）
+        /// 模型的来源程序号（ProjectCode 的 AppID）
         /// </summary>
         public void ModifiyProjectCodeAppId(string appId)
         {
             using (SQLiteConnection connection = PmSQLiteTable.Open(path))
             {
-                PmSQLiteTable.Execute(connection, "create table if not exists projectinfo (id integer, parmname text, parmvalue text)");
-                PmSQLiteTable.Execute(connection, "delete from projectinfo where parmname = 'appid'");
-                PmSQLiteTable.Execute(connection, "insert into projectinfo (id, parmname, parmvalue) values ((select ifnull(max(id), 0) + 1 from projectinfo), 'appid', @v)",
-                    new SQLiteParameter("@v", appId));
+                PmSQLiteTable.Execute(connection, "create table if not exists ProjectCode (ParmName text primary key, ParmValue text)");
+                PmSQLiteTable.Execute(connection, "delete from ProjectCode where lower(ParmName) = 'appid'");
+                PmSQLiteTable.Execute(connection, "insert into ProjectCode (ParmName, ParmValue) values ('AppID', @v)", new SQLiteParameter("@v", appId));
             }
         }
 
