@@ -1,10 +1,20 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Data.SQLite;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Resources;
 using System.Text;
+using Autodesk.Revit.ApplicationServices;
+using Autodesk.Revit.DB;
+using PmOutPutEnt3d;
+using VeldeVo.MainModel.Service;
 using VeldeVo.TORMEZO.Data;
 using VeldeVo.TORMEZO.HoopsShow;
+using MajorType = VeldeVo.TORMEZO.HoopsShow.Enums.MajorType;
+using VeldeVo.TORMEZO.HoopsShow.Service;
 using VeldeVo.TORMEZO.Old.HoopsShow.Common;
 using VeldeVo.TORMEZO.Old.HoopsShow.Model;
 using Xunit;
@@ -40,6 +50,58 @@ namespace VeldeVo.HoopsShow.Tests
             Assert.Equal(1, HoopsModelVersion.Get(Model("1", false)));
             Assert.Equal(2, HoopsModelVersion.Get(Model("1", true)));
             Assert.Equal(3, HoopsModelVersion.Get(Model("3", false)));
+        }
+
+        [Fact]
+        public void ExplorerStartWindowIsWhereTheAppsStartupUriLooksForIt()
+        {
+            // App.xaml's StartupUri "ExplorerMainWindow.xaml" is looked up as explorermainwindow.baml
+            // at the root of the program's resources.
+            Assembly explorer = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "VeldeVo.PBIM.Explorer.exe"));
+            using (var resources = new ResourceReader(explorer.GetManifestResourceStream("VeldeVo.PBIM.Explorer.g.resources")))
+            {
+                Assert.Contains("explorermainwindow.baml", resources.Cast<DictionaryEntry>().Select(r => (string)r.Key));
+            }
+        }
+
+        [Fact]
+        public void ModelExportedByTheAddInOpensThroughTheProxysLoadPath()
+        {
+            // 053's export of a wall with its floors, as 040's commands run it in the example host.
+            Document doc = new Application("2018").NewProjectDocument("");
+            Level level = doc.AddLevel("1F", 0);
+            WallType type = doc.AddWallType("常规 - 300mm", 1);
+            Element wall = doc.AddWall(type, level, new XYZ(0, 0, 0), new XYZ(10, 0, 0), 10).SetName(type.Name);
+            View3D view = doc.AddView3D("{三维}");
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pbim");
+            var export = new CPMModelExport { m_view3d = view };
+            export.SetData(doc, path, true, 2, "", false, false);
+            export.BuildFloorInfo(doc, null, 0);
+            new CustomExporter(doc, export) { IncludeGeometricObjects = false }.Export(view);
+            PMOutPutInterface.FinishOutPut();
+
+            // The QDDE export then stamps the program that wrote it (3, the CAD host).
+            MainModelServerFactory.GetOterDB(path).ModifiyProjectCodeAppId("3");
+
+            // HoopViewProxy.Load picks the current viewer; its view model then opens the model.
+            var db = new DbHelper("System.Data.SQLite", "Data source=" + path);
+            Assert.Equal(2, HoopsModelVersion.Get(db));
+            var service = new HoopsModelService();
+            Assert.Equal(3, service.ReadAppId(db));
+            bool isNeedPreProcess = false, isNeedProcessWorkseg = false;
+            service.InitDataBase(0, 1, path, null, path + ".cache", path + ".slave", ref isNeedPreProcess, ref isNeedProcessWorkseg);
+            Assert.True(isNeedPreProcess);
+            Assert.Equal(1, service.GetMaxVer());
+            service.InitOperData(path);
+            Assert.Equal(new[] { "1F" }, service.GetShowFloors().Select(f => f.ItemName));
+            Assert.Contains("常规 - 300mm(3000001)", service.GetShowComTypesByMajorType(MajorType.All).Select(t => t.ItemName));
+
+            // The explorer's double click asks for the attributes of the entity, the host's search
+            // highlights it by its handle.
+            var attrs = service.GetEntObjAttrs(1);
+            Assert.Equal(Tuple.Create("构件名称", "常规 - 300mm", "构件信息"), attrs[0]);
+            Assert.Contains(attrs, a => a.Item1 == "楼层" && a.Item2.StartsWith("F1F/"));
+            Assert.Equal(new[] { "1" }, service.GetComEntHighLight(new List<string> { wall.Id.IntegerValue.ToString() }, 1));
         }
 
         [Fact]
