@@ -31,7 +31,7 @@ namespace VeldeVo.ZL.Bussiness
         /// <summary>
         /// 项目目录树
         /// </summary>
-        public INodeTree<ProjectTreeNode> ProjectTree => _projectTree;
+        public INodeTree<ProjectTreeNode> ProjectTree { get => _projectTree; set => _projectTree = value; }
         /// <summary>
         /// 项目数据管理对象
         /// </summary>

@@ -4,7 +4,9 @@ using System.Windows;
 using DevExpress.Xpf.Core;
 using VeldeVo.ZL.Cell.WinCell.AsposeExcel;
 using VeldeVo.ZL.Cell.WinCell.Base;
+using VeldeVo.ZL.Cell.WinCell.Control;
 using VeldeVo.ZL.Core.AOP;
+using VeldeVo.ZL.Entity.Constant;
 using VeldeVo.ZL.GARTEREL.Bussiness;
 using VeldeVo.ZL.GARTEREL.CommonView;
 using VeldeVo.ZL.GARTEREL.Controls;
@@ -23,12 +25,15 @@ namespace VeldeVo.ZL.GARTEREL
         /// <summary>
         /// 表格组件的注册名：各处按这些名称取 IPMCell
         /// </summary>
-        private static readonly string[] CellNames = { "Default", "cell", "win", "WinCell", "PMCell", "PmCell", "RedCell", "ZL" };
+        private static readonly string[] CellNames = { "Default", "win", "WinCell", "PMCell", "PmCell", "RedCell", "ZL" };
 
         private void App_OnStartup(object sender, StartupEventArgs e)
         {
-            // The system database (SystemCache\Sys.ccache) is created in this folder on first use.
+            // The system database (SystemCache\Sys.ccache) is created in this folder on first use,
+            // the user config database and the user files (history, backups, settings) in these.
             Directory.CreateDirectory(FileHelper.GetAppPath() + "SystemCache");
+            Directory.CreateDirectory(Path.GetDirectoryName(Variable.UserConfigDbFile));
+            Directory.CreateDirectory(Path.GetDirectoryName(Variable.OpenProjectHistoryFilePath));
             // The message tokens are static strings the code gives no value; null tokens would let
             // every handler of a message type (e.g. the string handlers) receive each other's
             // messages, so each token takes its own name.
@@ -46,8 +51,9 @@ namespace VeldeVo.ZL.GARTEREL
         }
 
         /// <summary>
-        /// Every CellControl resolves its cell by name, so the container is built before the first
-        /// window is created.
+        /// Every CellControl resolves its cell by name ("Default"), and the document view hosts the
+        /// CellControl it resolves as "cell", so the container is built before the first window is
+        /// created.
         /// </summary>
         private static void RegisterCells()
         {
@@ -56,6 +62,7 @@ namespace VeldeVo.ZL.GARTEREL
             {
                 builder.RegisterTypeAsImplement<PMCell, IPMCell>(name);
             }
+            builder.RegisterTypeAsImplement<CellControl, IPMCell>("cell");
             builder.RegisterTypeAsImplement<PMAsposeExcelCell, IPMCell>(typeof(PMAsposeExcelCell).Name);
             builder.Build();
         }

@@ -80,7 +80,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             }
             set
             {
-                _templateOperation.TemplateTree.TreeList = value;
+                _templateOperation.TemplateTree = new Pack.TreeListOper.TemplateTree(value);
             }
         }
         public PositionView PView { get; set; }

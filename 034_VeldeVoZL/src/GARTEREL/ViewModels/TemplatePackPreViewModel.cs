@@ -28,7 +28,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         public TreeListControl TreeListControl
         {
             get { return _templateOperation.TemplateTree.TreeList; }
-            set { _templateOperation.TemplateTree.TreeList = value; }
+            set { _templateOperation.TemplateTree = new Pack.TreeListOper.TemplateTree(value); }
         }
 
         public TemplatePackPreViewModel()

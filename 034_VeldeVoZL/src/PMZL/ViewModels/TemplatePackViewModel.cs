@@ -38,7 +38,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         public DevExpress.Xpf.Grid.TreeListControl TreeListControl
         {
             get => _templateOperation.TemplateTree.TreeList;
-            set => _templateOperation.TemplateTree.TreeList = value;
+            set => _templateOperation.TemplateTree = new TemplateTree(value);
         }
 
         public TemplateRightKeyDisplayModel TemplateDisplayMenu
