@@ -707,7 +707,7 @@ namespace VeldeVo.ZL.Bussiness
             // A cache entry for lastNode's pack must already exist, otherwise the dictionary
             // lookup throws.
             List<DbTemplateTreeNode> allNodes = AllTemplateTreeNodes[lastNode.TemplateMge];
-            var parentNodeList = templateMgeForLocate.GetParentNodes(lastNode.NodeId);
+            var parentNodeList = templateMgeForLocate.GetAncestorNodes(lastNode.NodeId);
 
             TreeListNode resultNode = root;
             TreeListNode tempNode = root;
@@ -779,7 +779,7 @@ namespace VeldeVo.ZL.Bussiness
         }
 
         /// <summary>
-        /// This matches by NodeId only, against the ancestor list returned by GetParentNodes.
+        /// This matches by NodeId only, against the ancestor list returned by GetAncestorNodes.
         /// </summary>
         private bool IsParentNode(DbTemplateTreeNode[] parentNodeList, TreeListNode node)
         {

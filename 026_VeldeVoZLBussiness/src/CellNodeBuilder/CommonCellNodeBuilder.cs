@@ -37,13 +37,12 @@ namespace VeldeVo.ZL.Bussiness.CellNodeBuilder
 
             foreach (var node in parentNodes)
             {
-                int parentTypeId = Functions.GetParentTypeId((short)node.TypeId);
-                // A project node counts as existing only when template id, project and the parent
-                // type all match; the parent type is derived from the template type, so the same
-                // template node can appear once per type.
-                if (this.ProjectMge.NodesMge.Entities.Any(x => x.TemplateId == node.Id.ToString() && x.ProjectId == projectNode.ProjectId && x.TypeId == parentTypeId))
+                // A project node counts as existing only when template id, project and type all
+                // match; the copy below keeps the template node's type, so that is the type
+                // looked for.
+                if (this.ProjectMge.NodesMge.Entities.Any(x => x.TemplateId == node.Id.ToString() && x.ProjectId == projectNode.ProjectId && x.TypeId == node.TypeId))
                 {
-                    var existNode = this.ProjectMge.NodesMge.Get(x => x.TemplateId == node.Id.ToString() && x.ProjectId == projectNode.ProjectId && x.TypeId == parentTypeId).FirstOrDefault();
+                    var existNode = this.ProjectMge.NodesMge.Get(x => x.TemplateId == node.Id.ToString() && x.ProjectId == projectNode.ProjectId && x.TypeId == node.TypeId).FirstOrDefault();
                     if (existNode != null)
                     {
                         // An existing node is recorded in the mapper so that new children still
@@ -165,7 +164,7 @@ namespace VeldeVo.ZL.Bussiness.CellNodeBuilder
         {
             var nodsParents = new List<TemplateTreeNode>();
 
-            var templateNodes = templateMge.GetParentNodes(parentNode.NodeId);
+            var templateNodes = templateMge.GetAncestorNodes(parentNode.NodeId);
 
             for (var i = 0; i < templateNodes.Length; i++)
             {

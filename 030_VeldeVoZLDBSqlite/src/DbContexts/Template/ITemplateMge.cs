@@ -118,9 +118,15 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Template
         DbTemplateTreeNode GetTreeNode(int nodeId);
 
         /// <summary>
-        /// Ancestors of nodeId up the tree.
+        /// Ancestors of nodeId up the tree, read from the tables of another template schema that
+        /// the template databases of this code don't hold; GetAncestorNodes reads this one's.
         /// </summary>
         DbTemplateTreeNode[] GetParentNodes(int nodeId);
+
+        /// <summary>
+        /// Ancestors of nodeId up to the root, nearest first, over this template's own tree.
+        /// </summary>
+        DbTemplateTreeNode[] GetAncestorNodes(int nodeId);
 
         /// <summary>
         /// First pack info row; templates are expected to hold one.

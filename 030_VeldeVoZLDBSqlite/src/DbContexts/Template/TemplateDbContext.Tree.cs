@@ -50,6 +50,20 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Template
         }
 
         /// <summary>
+        /// The ancestors of nodeId, nearest first up to the root, found by following ParentId to the
+        /// node whose NodeId it holds.
+        /// </summary>
+        public DbTemplateTreeNode[] GetAncestorNodes(int nodeId)
+        {
+            var result = new List<DbTemplateTreeNode>();
+            for (var parent = GetTreeNode(GetTreeNode(nodeId)?.ParentId ?? -1); parent != null; parent = GetTreeNode(parent.ParentId))
+            {
+                result.Add(parent);
+            }
+            return result.ToArray();
+        }
+
+        /// <summary>
         /// Every node of the template.
         /// </summary>
         public DbTemplateTreeNode[] GetAllChildren()
