@@ -5,10 +5,8 @@ using System.Linq;
 using VeldeVo.ZL.Bussiness;
 using VeldeVo.ZL.DBSqlite.DbContexts.Project;
 using VeldeVo.ZL.DBSqlite.DbContexts.Template;
-using VeldeVo.ZL.Entity.Constant;
 using VeldeVo.ZL.Entity.Entities.Project;
 using VeldeVo.ZL.Entity.Entities.Template;
-using VeldeVo.ZL.GARTEREL.Bussiness;
 using VeldeVo.ZL.GARTEREL.Pack;
 using VeldeVo.ZL.Service.TreeListOper;
 using Xunit;
@@ -19,9 +17,7 @@ namespace VeldeVo.ZL.GARTEREL.Tests
     {
         static NewCellTests()
         {
-            AutoMapperInitialize.Initialize();
-            // The program's start makes this folder; node types come from the system database in it.
-            Directory.CreateDirectory(Path.GetDirectoryName(Variable.SystemDbFile));
+            TestApp.Start();
         }
 
         private static string Tree(IProjectMge mge, string parentId) =>

@@ -21,7 +21,7 @@ namespace VeldeVo.ZL.GARTEREL.Tests
     {
         static SummaryTests()
         {
-            AutoMapperInitialize.Initialize();
+            TestApp.Start();
         }
 
         /// <summary>
