@@ -60,6 +60,36 @@ namespace VeldeVo.ZL.Bussiness.Tests
         }
 
         /// <summary>
+        /// Renaming a folder (ProjectRightKeyViewModel.Rename) runs in one transaction: the folder, each
+        /// child it finds with the node manager's GetChildNodes under the folder's name, and the data
+        /// rows of the folder, whose cell data is written back.
+        /// </summary>
+        [Fact]
+        public void FolderRename_RenamesItsChildrenInOneTransaction()
+        {
+            string file = Path.Combine(TestFiles.NewDir(), "p.zlp");
+            var nodes = NewProject(file);
+            var op = new ProjectOperation();
+            op.OpenProject(file);
+            op.ProjectMge.DatasMge.Add(new DbProjectDatas { Id = "d2", NodeId = nodes["a"].Id.ToString(), DataName = "a", CellPath = "d2.cll" });
+
+            op.ProjectMge.BeginTransation();
+            op.ProjectMge.UpdateProjectNode(nodes["a"].Id.ToString(), "楼");
+            foreach (var child in op.ProjectMge.NodesMge.GetChildNodes("a").ToList())
+            {
+                op.ProjectMge.UpdateProjectNode(child.Id, "楼_" + child.NodeName);
+            }
+            var data = op.ProjectMge.GetAllProjectDataByNodeId(nodes["a"].Id.ToString(), false).Single();
+            data.CellData = "[]";
+            op.ProjectMge.UpdateCellDataByData(data);
+            op.ProjectMge.Commit();
+
+            Assert.Equal("楼(楼_a1),b", Tree(op.ProjectMge, "root"));
+            Assert.Equal("[]", op.ProjectMge.DatasMge.Get("d2").CellData);
+            op.ProjectMge.Dispose();
+        }
+
+        /// <summary>
         /// Packing copies the project folder to a temp folder named after the project and compresses that
         /// (ProjectBackupTimerOper.ZipProject); unpacking extracts the archive into a folder of that name
         /// (RecoveryProject), where the project is opened again.

@@ -1409,7 +1409,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                     {
 
                         //包含节点
-                        var nodes = projectOperation.ProjectMge.GetAllChildNodes(currentNode.NodeId);
+                        var nodes = projectOperation.ProjectMge.NodesMge.GetChildNodes(currentNode.NodeId).ToList();
 
                         // The pattern is anchored at the start and allows zero length, so Match
                         // always succeeds. An empty match, which happens when the name starts with
