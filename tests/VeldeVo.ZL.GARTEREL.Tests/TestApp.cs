@@ -6,14 +6,19 @@ namespace VeldeVo.ZL.GARTEREL.Tests
 {
     /// <summary>
     /// What the program's start (App_OnStartup) does before any job, once per test run: the
-    /// AutoMapper profile, and the folder of the system database (node types come from it).
+    /// AutoMapper profile, and the folders of the system database (node types come from it), of the
+    /// user config database and of the user files.
     /// </summary>
     internal static class TestApp
     {
         static TestApp()
         {
+            // Entity types holding WPF values load through TestDb's stand-ins under Mono.
+            VeldeVo.ZL.DBSqlite.Tests.TestDb.NewFile();
             AutoMapperInitialize.Initialize();
             Directory.CreateDirectory(Path.GetDirectoryName(Variable.SystemDbFile));
+            Directory.CreateDirectory(Path.GetDirectoryName(Variable.UserConfigDbFile));
+            Directory.CreateDirectory(Path.GetDirectoryName(Variable.OpenProjectHistoryFilePath));
         }
 
         internal static void Start()

@@ -269,7 +269,7 @@ namespace VeldeVo.ZL.GARTEREL.Bussiness
             //目标文件存放目录
             string destFileName = isBackup ? string.Format("{0}-{1}", projectName, currentTime.ToString("yyyyMMdd_HHmmss")) : projectName;
             //目标文件全路径
-            string destFilePath = Path.Combine(destPath, string.Format("{0}.{1}", destFileName, @extension));
+            string destFilePath = Path.Combine(destPath, string.Format("{0}{1}", destFileName, @extension));
             // isExistProject is set only on this path and is never reset to false, so callers
             // should initialise it.
             if (ProjectBackupService.Current.ExistProjectBackupPath(destFilePath))

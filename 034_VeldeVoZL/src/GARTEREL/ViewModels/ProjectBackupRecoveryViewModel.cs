@@ -267,7 +267,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             bool ret = false;
             // The callback may run off the UI thread, so the list refresh and button re-enable are
             // marshalled through the dispatcher.
-            ProjectBackupTimerOper.Current.ZipProject(ProjectBackupService.Current.ProjectBackupDirPath, "手动备份", curProjectPath, (IAsyncResult t) =>
+            ProjectBackupTimerOper.Current.ZipProject(ProjectBackupService.Current.ProjectBackupDirPath, Entity.Constant.Variable.BackupProjectExtension, curProjectPath, (IAsyncResult t) =>
             {
                 //任务完成时执行的语句
                 if (t.IsCompleted)

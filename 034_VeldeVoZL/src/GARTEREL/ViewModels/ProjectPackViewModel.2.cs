@@ -533,7 +533,9 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             string tempSaveFolder = Guid.NewGuid().ToString();
             string tempPath = Variable.TempFloder + @"\" + tempSaveFolder;
             ProgressView.Show("解压数据库文件到当前目录……");
-            zipHelper.DeCompressFileWithDir(selectedPath, tempPath);
+            // The archive holds the project folder's files at its top, so it is unpacked into a
+            // folder of its own below the temp folder; the loop below takes that as the project.
+            zipHelper.DeCompressFileWithDir(selectedPath, Path.Combine(tempPath, tempSaveFolder));
             ProgressView.Show("解压完成……");
             try
             {
@@ -541,10 +543,10 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 //循环铲运文件里面的每一个文件夹
                 foreach (DirectoryInfo dirInfo in directory.GetDirectories())
                 {
-                    //获取文件夹中zlp文件名
-                    string[] zlpFile = Directory.GetFiles(dirInfo.FullName, "*.zlp");
-                    // Each extracted subfolder is treated as one project; only its first .zlp file
-                    // is used, and folders without one are skipped.
+                    //获取文件夹中工程文件名
+                    string[] zlpFile = Directory.GetFiles(dirInfo.FullName, "*" + Constant.Exts.ProjectDataBase);
+                    // Each extracted subfolder is treated as one project; only its first project
+                    // database file is used, and folders without one are skipped.
                     if (zlpFile.Length > 0)
                     {
                         //将zlp文件路径传入到打开模板的方法中（此时解压恢复文件工作也做完了）打开文件并加载文件树

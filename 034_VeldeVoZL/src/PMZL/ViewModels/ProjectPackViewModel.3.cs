@@ -123,7 +123,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 // below.
                 Task.Run(() =>
                 {
-                    zipHelper.Zip(tempDir, destPath, destFileName);
+                    zipHelper.Zip(tempDir, destPath, destFileName + extension);
                     view.Close();
 
                     // Automatic packs are logged through UserLogManager, and user-started packs
