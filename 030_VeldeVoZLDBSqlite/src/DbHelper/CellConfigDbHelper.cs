@@ -259,7 +259,7 @@ namespace VeldeVo.ZL.DBSqlite.DbHelper
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int UpdateVarConfig(string value, int id)
         {
-            string sql = string.Format("update CellDbVariables set [Value]=@value where Id={0}", id);
+            string sql = string.Format("update CellDbVariables set [VarValue]=@value where Id={0}", id);
             Int32 i = Convert.ToInt32(_dbHelper.ExecuteNonQuery(CommandType.Text, sql, (string)null,
                                 new DbParameter[] { new SQLiteParameter("@value", value ?? string.Empty) }));
             return i;
