@@ -182,7 +182,9 @@ namespace VeldeVo.ZL.CloudService.Tests
         /// A whole download (DownloadProject) fetches every table, then, in Finish, creates the sync
         /// triggers table by table: those of the attachment and project tree tables are made, and it stops
         /// at the pack info triggers, whose table key is one of the code's hidden strings. Everything rolls
-        /// back and the temporary folder is removed.
+        /// back and the temporary folder is removed. Meanwhile the tables go into the temporary project
+        /// database named as CloudProjectViewModel opens it after a download: the project name with the
+        /// project database extension.
         /// </summary>
         [Fact]
         public void WholeDownload_StopsAtTheHiddenTriggerKeyOfThePackInfo()
@@ -197,8 +199,13 @@ namespace VeldeVo.ZL.CloudService.Tests
             var log = new log4net.Appender.MemoryAppender();
             log4net.Config.BasicConfigurator.Configure(log);
             string temp = Path.Combine(Folder, "whole");
+            var files = new System.Collections.Generic.HashSet<string>();
+            SyncProgressEvent progress = (stage, total, current) => files.UnionWith(Directory.Exists(temp) ? Directory.GetFiles(temp).Select(Path.GetFileName) : new string[0]);
+            _cloud.SyncEvent += progress;
 
             Assert.False(_cloud.DownloadProject(temp, _cloud.GetProjectList().Single(), out string msg));
+            _cloud.SyncEvent -= progress;
+            Assert.Contains("tower" + Constant.Exts.ProjectDataBase, files);
 
             var error = log.GetEvents().First(e => e.ExceptionObject is AggregateException).ExceptionObject.GetBaseException();
             Assert.IsType<NotSupportedException>(error);

@@ -5,6 +5,7 @@ using VeldeVo.ZL.CloudService.Common;
 using VeldeVo.ZL.Core.Log;
 using VeldeVo.ZL.DBSqlite.DbContexts.Project;
 using VeldeVo.ZL.DBSqlite.EntityFrameworkBase.Context;
+using VeldeVo.ZL.Entity.Constant;
 using VeldeVo.ZL.Entity.Entities.Project;
 using VeldeVo.ZL.IModule.Model;
 
@@ -74,15 +75,15 @@ namespace VeldeVo.ZL.CloudService.Services
 
 
         /// <summary>
-        /// The temporary database is named after the project with a .zl extension and opened here;
-        /// Finish closes it.
+        /// The temporary database is named after the project with the project database extension,
+        /// the name the download's caller opens, and opened here; Finish closes it.
         /// </summary>
         protected override void Init()
         {
             _currProgress++;
             OnSyncEvent("准备下载...", _totalProgress, _currProgress);
             Directory.CreateDirectory(_tmpProjectPath);
-            _tempDbPath = Path.Combine(_tmpProjectPath, _projectInfo.ProjectName + ".zl");
+            _tempDbPath = Path.Combine(_tmpProjectPath, _projectInfo.ProjectName + Constant.Exts.ProjectDataBase);
             _projectMge = new ProjectDbContext(_tempDbPath);
             (_projectMge as ISqliteOperation).Open();
             // Creates the picture and template folders up front; CreateDirectory does nothing when

@@ -131,7 +131,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             // file use this name.
             currProject.ProjectName = projectName.Substring(0, projectName.Length > 80 ? 80 : projectName.Length);
             var projectPath = Path.Combine(Variable.ProjectFolder, currProject.ProjectName);
-            var packFile = Path.Combine(projectPath, $"{currProject.ProjectName}.zlpack");
+            var packFile = Path.Combine(projectPath, currProject.ProjectName + Constant.Exts.ProjectDataBase);
             if (Directory.Exists(projectPath))
             {
                 // An open project with the same pack file and the same project id is synced in
@@ -312,7 +312,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         {
             var tmpPath = Path.Combine(Variable.TempFloder, Guid.NewGuid().ToString());
             var projectPath = Path.Combine(Variable.ProjectFolder, projectInfo.ProjectName);
-            var packFile = Path.Combine(projectPath, $"{projectInfo.ProjectName}.zlpack");
+            var packFile = Path.Combine(projectPath, projectInfo.ProjectName + Constant.Exts.ProjectDataBase);
             string msg = "下载失败";
             //--执行文件下载处理
             ProgressView.ShowTitle("正在下载");
