@@ -22,6 +22,12 @@ namespace VeldeVo.ZL.Service.Tests
             File.Delete(Variable.SystemDbFile);
             File.Delete(Variable.UserConfigIniFile);
             Directory.CreateDirectory(Path.GetDirectoryName(Variable.SystemDbFile));
+            // The program's start registers these maps (EntitiesModelProFile) before any config is used.
+            Mapper.Initialize(cfg =>
+            {
+                cfg.CreateMap<TableConfig, IniTableConfig>();
+                cfg.CreateMap<LearnDataConfig, IniLearnDataConfig>();
+            });
         }
 
         [Fact]
@@ -50,8 +56,6 @@ namespace VeldeVo.ZL.Service.Tests
         [Fact]
         public void TableConfig_IsSavedToTheUserIniAndReadBack()
         {
-            // The program's start registers this map (EntitiesModelProFile) before any config is saved.
-            Mapper.Initialize(cfg => cfg.CreateMap<TableConfig, IniTableConfig>());
             var service = TableConfigService.Current;
             Assert.False(File.Exists(Variable.UserConfigIniFile));
 
@@ -65,6 +69,22 @@ namespace VeldeVo.ZL.Service.Tests
             Assert.False(again.Config.AutoFillNumber);
             // Not kept in the ini: the constructor default stays.
             Assert.True(again.Config.AutoFillPart);
+        }
+
+        /// <summary>
+        /// The settings window's 恢复默认 (UserConfigVIewModel.RestoreDefault), and its opening when
+        /// there is no user ini yet, run InitSystemConfig: the settings take the defaults the config's
+        /// constructor sets.
+        /// </summary>
+        [Fact]
+        public void InitSystemConfig_GivesBackTheDefaults()
+        {
+            var config = new LearnDataConfig { DecimalsCount = 4, DataGenerationRange = "x", AutoEvaluation = false };
+            config.InitSystemConfig();
+            Assert.Equal(1, config.DecimalsCount);
+            Assert.Equal(3, config.SuperPartialNumber);
+            Assert.Equal("5,10,25,0,0", config.DataGenerationRange);
+            Assert.True(config.AutoEvaluation);
         }
     }
 }

@@ -191,6 +191,8 @@ namespace VeldeVo.ZL.GARTEREL.Bussiness
             CreateMap<IniFunctionLimitConfig, FunctionLimitConfig>().ReverseMap();
             CreateMap<IniLearnDataConfig, LearnDataConfig>().ReverseMap();
             CreateMap<IniTableConfig, TableConfig>().ReverseMap();
+            CreateMap<IniLoginConfig, LoginConfig>().ReverseMap();
+            CreateMap<IniGraphicSignetConfig, GraphicSignetConfig>().ReverseMap();
             //CAD相关
             CreateMap<IniCADSetConfig, CADSetConfig>().ReverseMap();
             #endregion

@@ -80,11 +80,10 @@ namespace VeldeVo.ZL.Service.Configuration.ConfigModel
         /// </summary>
         public void InitSystemConfig()
         {
-            // Dropping the cache forces a new ini object, so values come from its fresh
-            // construction rather than from any earlier load.
+            // The defaults are those a new model's constructor sets; they are copied over this one
+            // through that model's ini object, and the cached ini object is dropped.
             _iniConfig = null;
-            var ini = GetIniConfigBase();
-            CopyProperties(ini);
+            CopyProperties(((SystomBaseConfig)Activator.CreateInstance(GetType())).ToIniObject());
         }
 
         /// <summary>
