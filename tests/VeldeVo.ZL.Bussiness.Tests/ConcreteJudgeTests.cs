@@ -4,12 +4,21 @@ using VeldeVo.ZL.Bussiness.CellDataOper;
 using VeldeVo.ZL.Cell.WinCell.Base;
 using VeldeVo.ZL.GARTEREL.Pack;
 using VeldeVo.ZL.Library;
+using VeldeVo.ZL.Service.Configuration.ConfigModel;
+using VeldeVo.ZL.Service.Configuration.UserConfiguration;
 using Xunit;
 
 namespace VeldeVo.ZL.Bussiness.Tests
 {
     public class ConcreteJudgeTests
     {
+        static ConcreteJudgeTests()
+        {
+            // The program's start registers this map (EntitiesModelProFile): without a user ini the
+            // judge takes the evaluation defaults through it.
+            AutoMapper.Mapper.Initialize(cfg => cfg.CreateMap<EvaluateSummaryConfig, IniEvaluateSummaryConfig>());
+        }
+
         private static string MortarPack(params string[] values)
         {
             var cells = new Dictionary<string, Tuple<CellSign, string>>
