@@ -525,7 +525,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             ProgressView.SetProgressStateSettings(false);
             ProgressView.ShowTitle("开始解压工程信息……");
             ProgressView.Show("");
-            //先选择备份文件解压文件夹，再循环解压当前文件夹里面的所有zlp格式文件到临时文件。
+            //先选择备份文件解压文件夹，再循环解压当前文件夹里面的所有工程文件到临时文件。
             SharpCompressHelper zipHelper = new SharpCompressHelper();
             string selectedPath = msg.FilePath;
             FileHelper.GetFileSize(selectedPath);
@@ -549,7 +549,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                     // database file is used, and folders without one are skipped.
                     if (zlpFile.Length > 0)
                     {
-                        //将zlp文件路径传入到打开模板的方法中（此时解压恢复文件工作也做完了）打开文件并加载文件树
+                        //将工程文件路径传入到打开模板的方法中（此时解压恢复文件工作也做完了）打开文件并加载文件树
                         string tempfilepath = zlpFile[0];
 
                         //判断程序“我的工程”中是否存在Projects
