@@ -525,7 +525,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             ProgressView.SetProgressStateSettings(false);
             ProgressView.ShowTitle("开始解压工程信息……");
             ProgressView.Show("");
-            //先选择备份文件解压文件夹，再循环解压当前文件夹里面的所有zlp格式文件到临时文件。
+            //先选择备份文件解压文件夹，再循环解压当前文件夹里面的所有工程文件到临时文件。
             SharpCompressHelper zipHelper = new SharpCompressHelper();
             string selectedPath = msg.FilePath;
             FileHelper.GetFileSize(selectedPath);
@@ -533,7 +533,9 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             string tempSaveFolder = Guid.NewGuid().ToString();
             string tempPath = Variable.TempFloder + @"\" + tempSaveFolder;
             ProgressView.Show("解压数据库文件到当前目录……");
-            zipHelper.DeCompressFileWithDir(selectedPath, tempPath);
+            // The archive holds the project folder's files at its top, so it is unpacked into a
+            // folder of its own below the temp folder; the loop below takes that as the project.
+            zipHelper.DeCompressFileWithDir(selectedPath, Path.Combine(tempPath, tempSaveFolder));
             ProgressView.Show("解压完成……");
             try
             {
@@ -541,13 +543,13 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 //循环铲运文件里面的每一个文件夹
                 foreach (DirectoryInfo dirInfo in directory.GetDirectories())
                 {
-                    //获取文件夹中zlp文件名
-                    string[] zlpFile = Directory.GetFiles(dirInfo.FullName, "*.zlp");
-                    // Each extracted subfolder is treated as one project; only its first .zlp file
-                    // is used, and folders without one are skipped.
+                    //获取文件夹中工程文件名
+                    string[] zlpFile = Directory.GetFiles(dirInfo.FullName, "*" + Constant.Exts.ProjectDataBase);
+                    // Each extracted subfolder is treated as one project; only its first project
+                    // database file is used, and folders without one are skipped.
                     if (zlpFile.Length > 0)
                     {
-                        //将zlp文件路径传入到打开模板的方法中（此时解压恢复文件工作也做完了）打开文件并加载文件树
+                        //将工程文件路径传入到打开模板的方法中（此时解压恢复文件工作也做完了）打开文件并加载文件树
                         string tempfilepath = zlpFile[0];
 
                         //判断程序“我的工程”中是否存在Projects
