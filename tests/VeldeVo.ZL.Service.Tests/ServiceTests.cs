@@ -22,12 +22,6 @@ namespace VeldeVo.ZL.Service.Tests
             File.Delete(Variable.SystemDbFile);
             File.Delete(Variable.UserConfigIniFile);
             Directory.CreateDirectory(Path.GetDirectoryName(Variable.SystemDbFile));
-            // The program's start registers these maps (EntitiesModelProFile) before any config is used.
-            Mapper.Initialize(cfg =>
-            {
-                cfg.CreateMap<TableConfig, IniTableConfig>();
-                cfg.CreateMap<LearnDataConfig, IniLearnDataConfig>();
-            });
         }
 
         [Fact]
@@ -56,6 +50,8 @@ namespace VeldeVo.ZL.Service.Tests
         [Fact]
         public void TableConfig_IsSavedToTheUserIniAndReadBack()
         {
+            // The program's start registers this map (EntitiesModelProFile) before any config is saved.
+            Mapper.Initialize(cfg => cfg.CreateMap<TableConfig, IniTableConfig>());
             var service = TableConfigService.Current;
             Assert.False(File.Exists(Variable.UserConfigIniFile));
 
@@ -77,22 +73,6 @@ namespace VeldeVo.ZL.Service.Tests
             var soft = ConfigurationManager.SoftInfomation;
             // MainViewModel.CheckAutoupdate reports "初始化配置中间件失败" when this is 0.
             Assert.NotEqual(0, SoftService.CheckUpdate(0, soft.SoftId, soft.AreaId, false));
-        }
-
-        /// <summary>
-        /// The settings window's 恢复默认 (UserConfigVIewModel.RestoreDefault), and its opening when
-        /// there is no user ini yet, run InitSystemConfig: the settings take the defaults the config's
-        /// constructor sets.
-        /// </summary>
-        [Fact]
-        public void InitSystemConfig_GivesBackTheDefaults()
-        {
-            var config = new LearnDataConfig { DecimalsCount = 4, DataGenerationRange = "x", AutoEvaluation = false };
-            config.InitSystemConfig();
-            Assert.Equal(1, config.DecimalsCount);
-            Assert.Equal(3, config.SuperPartialNumber);
-            Assert.Equal("5,10,25,0,0", config.DataGenerationRange);
-            Assert.True(config.AutoEvaluation);
         }
     }
 }

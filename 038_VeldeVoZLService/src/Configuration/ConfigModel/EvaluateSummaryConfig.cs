@@ -16,9 +16,8 @@ namespace VeldeVo.ZL.Service.Configuration.ConfigModel
         public EvaluateSummaryConfig()
         {
             afreshEvaluateResult = true;
-            // Comma-separated list of five entries, held as text; the first three carry a percent
-            // sign while the last two are plain zeros.
-            evaluateResultRange = "20%,10%,5%,0,0";
+            // The first entry of the settings window's list (UserConfigVIewModel).
+            evaluateResultRange = "不低于上一次";
             enterpriseThanPic = 1;
         }
 

@@ -15,9 +15,8 @@ namespace VeldeVo.ZL.Service.Configuration.ConfigModel
         {
             superPartialNumber = 3;
             decimalsCount = 1;
-            // Comma-separated text of five entries, with numbers only and no percent signs, unlike
-            // EvaluateResultRange.
-            dataGenerationRange = "5,10,25,0,0";
+            // The first entry of the settings window's list (UserConfigVIewModel), which its 恢复默认 selects.
+            dataGenerationRange = "大于93%";
             popVariableSet =true;
             autoEvaluation = true;
         }

@@ -40,6 +40,15 @@ namespace DevExpress.Xpf.Grid
             set { SetValue(SelectedItemProperty, value); }
         }
 
+        public static readonly DependencyProperty CurrentCellValueProperty = DependencyProperty.Register(
+            "CurrentCellValue", typeof(object), typeof(DataControlBase), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+
+        public object CurrentCellValue
+        {
+            get { return GetValue(CurrentCellValueProperty); }
+            set { SetValue(CurrentCellValueProperty, value); }
+        }
+
         public IList SelectedItems { get; } = new ObservableCollection<object>();
 
         /// <summary>The row object at a row handle: the item of the source list, or a node's content.</summary>
