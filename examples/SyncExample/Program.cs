@@ -45,9 +45,9 @@ namespace SyncExample
                 File.Copy(deskA, deskB);
                 int verB = verA;
 
-                // Both desks edit other rows; A syncs first, B then takes A's rows and sends its own, A takes B's.
+                // Both desks edit other rows (A deletes a wall and inserts it again); A syncs first, B then takes A's rows and sends its own, A takes B's.
                 Sql(deskA, "insert into Item values(4, 'slab'); update Item set Name = 'wall-2' where Id = 1; delete from Item where Id = 3;" +
-                           "update Wall set Length = 7.25 where Floor = 1 and Mark = 'W2';");
+                           "update Wall set Length = 7.25 where Floor = 1 and Mark = 'W2'; delete from Wall where Floor = 2 and Mark = 'W1'; insert into Wall values(2, 'W1', 8.0);");
                 Sql(deskB, "update Item set Name = 'door-B' where Id = 2; insert into Wall values(2, 'W2', 3.0); delete from Wall where Floor = 1 and Mark = 'W1';");
                 Show("A edited", deskA);
                 Show("B edited", deskB);

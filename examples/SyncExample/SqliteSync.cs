@@ -98,12 +98,14 @@ namespace SyncExample
         #region ITrigger
         void Record(string name, string when, string row, string table, List<string> keys, int operType, DbTransaction trans)
         {
-            Query($"create trigger {name} after {when} on {table} begin insert or ignore into SyncRecord values('{table}', {Key(row, keys)}, {operType}); end", trans);
+            // Only a key's latest change stays recorded: a delete and an insert again of one key leave the insert.
+            Query($"create trigger {name} after {when} on {table} begin delete from SyncRecord where TableName = '{table}' and DataKey = {Key(row, keys)}; " +
+                  $"insert into SyncRecord values('{table}', {Key(row, keys)}, {operType}); end", trans);
         }
 
         public void CreateInsertTrigger(string name, string table, List<string> keys, int operType, DbTransaction trans) { Record(name, "insert", "new.", table, keys, operType, trans); }
         public void CreateUpdateTrigger(string name, string table, List<string> keys, int operType, DbTransaction trans) { Record(name, "update", "new.", table, keys, operType, trans); }
-        // Both delete triggers fire on a delete; "or ignore" keeps one record of it.
+        // Both delete triggers fire on a delete; the second replaces the first's record.
         public void CreateDeleteTriggerForNoData(string name, string table, List<string> keys, int operType, DbTransaction trans) { Record(name, "delete", "old.", table, keys, operType, trans); }
         public void CreateDeleteTriggerForExistData(string name, string table, List<string> keys, int operType, DbTransaction trans) { Record(name, "delete", "old.", table, keys, operType, trans); }
 

@@ -70,6 +70,8 @@ namespace CyreFen.Tests
             Assert.Contains(stored, b => b.SequenceEqual(File.ReadAllBytes(rvt)));
             // The report goes up as the installation report data its configuration names.
             Assert.Equal((int)eFileType.ProjectReportDataFile, _fx.Server.Data.Nodes.Single(n => n.Node.NodeName == "report_cloud.pmdb").Revisions.Last().ProjectFile.FileTypeId);
+            // The preview goes up as the sub-project image.
+            Assert.Equal((int)eFileType.SubProjectImageFile, _fx.Server.Data.Nodes.Single(n => n.Node.NodeName == "SubProjectImage.png").Revisions.Last().ProjectFile.FileTypeId);
         }
 
         [Fact]

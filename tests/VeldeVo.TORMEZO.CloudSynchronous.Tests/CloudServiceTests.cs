@@ -1,11 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
-using System.Data.Common;
 using System.Data.SQLite;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using SyncExample;
 using SyncServer;
 using VeldeVo.TORMEZO.CloudSynchronous;
 using VeldeVo.TORMEZO.CloudSynchronous.EnumObject;
@@ -40,7 +39,7 @@ namespace VeldeVo.TORMEZO.CloudSynchronous.Tests
         {
             string path = Path.Combine(dir, "pm5d.db");
             Sql(path, "create table Item(Id integer primary key, Name text); insert into Item values(1, 'wall'), (3, 'beam');" +
-                      "create table SyncRecord(TableName text, DataKey text, OperType int);");
+                      SqliteSync.RecordSchema);
             return path;
         }
 
@@ -57,8 +56,8 @@ namespace VeldeVo.TORMEZO.CloudSynchronous.Tests
         void Sync(string db, string token, int localVer)
         {
             var service = CloudService.CurrentClass();
-            service.RegisterDalInterface(new SqliteHost());
-            service.RegisterTriggerInterface(new SqliteHost());
+            service.RegisterDalInterface(new SqliteSync());
+            service.RegisterTriggerInterface(new SqliteSync());
             reported.Reset();
             var run = Task.Run(() => service.StartProcess(db, server.RootUrl, "u1", token, "p1", "1.0", localVer, 1.0, 5000, dir, new List<string> { "SyncRecord" }, 100));
             Assert.True(run.Wait(30000), "sync did not end");
@@ -154,6 +153,23 @@ namespace VeldeVo.TORMEZO.CloudSynchronous.Tests
         }
 
         [Fact]
+        public void ARowDeletedAndInsertedAgainGoesUpAsItsLatestRow()
+        {
+            server.Projects["p1"] = new Project();
+            string db = NewDb();
+            Sync(db, "token-1", 0);
+            Sql(db, "delete from Item where Id = 1; insert into Item values(1, 'one again');");
+            results.Clear();
+
+            Sync(db, "token-1", 1);
+
+            // Only the insert is sent: a delete after it would leave the other desks without the row.
+            var change = server.Projects["p1"].Changes.Single();
+            Assert.Equal(OperType.Insert, change.Type);
+            Assert.Equal(new object[] { 1L, "one again" }, change.Row);
+        }
+
+        [Fact]
         public void AWrongTokenIsRefusedAndNothingIsImported()
         {
             server.Projects["p1"] = new Project();
@@ -163,78 +179,6 @@ namespace VeldeVo.TORMEZO.CloudSynchronous.Tests
 
             Assert.Null(server.Projects["p1"].Database);
             Assert.Equal(-1, CloudService.CurrentClass().GetSeq(server.RootUrl, "u1", "guessed", 2, "p1"));
-        }
-
-        /// <summary>The host's data access and change triggers over System.Data.SQLite, as far as these syncs use them.</summary>
-        class SqliteHost : IDal, ITrigger
-        {
-            public DbConnection DbConn { get; private set; }
-
-            public void StartConnection(string path) { DbConn = new SQLiteConnection("Data Source=" + path); DbConn.Open(); }
-            public void ChangeDbHelper(string path) { StartConnection(path); }
-            public void DbConnDispose() { DbConn?.Dispose(); DbConn = null; }
-
-            List<string> Column(string sql, DbTransaction trans = null)
-            {
-                var cmd = DbConn.CreateCommand();
-                cmd.CommandText = sql;
-                cmd.Transaction = trans;
-                using (var reader = cmd.ExecuteReader())
-                {
-                    var list = new List<string>();
-                    while (reader.Read()) list.Add(reader.GetValue(0).ToString());
-                    return list;
-                }
-            }
-
-            void Exec(string sql, DbTransaction trans)
-            {
-                var cmd = DbConn.CreateCommand();
-                cmd.CommandText = sql;
-                cmd.Transaction = trans;
-                cmd.ExecuteNonQuery();
-            }
-
-            public List<string> GetAllTables() { return Column("select name from sqlite_master where type = 'table'"); }
-            public List<string> GetUpdateTable() { return Column("select distinct TableName from SyncRecord"); }
-            public Dictionary<int, string> GetTableInfo(string t) { return Column($"select name from pragma_table_info('{t}')").Select((c, i) => new { c, i }).ToDictionary(x => x.i, x => x.c); }
-            public Dictionary<int, string> GetUniqueOrPrimaryIndexInfo(string t) { return Column($"select name from pragma_table_info('{t}') where pk > 0").Select((c, i) => new { c, i }).ToDictionary(x => x.i, x => x.c); }
-
-            void Create(string name, string when, string row, string table, List<string> keys, int type, DbTransaction trans)
-            {
-                Exec($"create trigger {name} after {when} on {table} begin insert into SyncRecord values('{table}', {string.Join(" || '|' || ", keys.Select(k => row + "." + k))}, {type}); end", trans);
-            }
-
-            public void CreateInsertTrigger(string n, string t, List<string> k, int type, DbTransaction tr) { Create(n, "insert", "new", t, k, type, tr); }
-            public void CreateUpdateTrigger(string n, string t, List<string> k, int type, DbTransaction tr) { Create(n, "update", "new", t, k, type, tr); }
-            public void CreateDeleteTriggerForNoData(string n, string t, List<string> k, int type, DbTransaction tr) { Create(n, "delete", "old", t, k, type, tr); }
-            public void CreateDeleteTriggerForExistData(string n, string t, List<string> k, int type, DbTransaction tr) { Create(n, "delete", "old", t, k, type, tr); }
-            public void DropTrigger(string n, DbTransaction tr) { Exec("drop trigger if exists " + n, tr); }
-            public List<string> NonTriggerTableList(List<string> tables) { return tables.Except(Column("select tbl_name from sqlite_master where type = 'trigger'")).ToList(); }
-            public void InsertDataForNewData(string t, List<string> k, int type, DbTransaction tr) { Exec($"insert into SyncRecord select '{t}', {string.Join(" || '|' || ", k)}, {type} from {t}", tr); }
-
-            System.Data.DataTable Table(string sql, DbTransaction trans, params object[] args)
-            {
-                var cmd = DbConn.CreateCommand();
-                cmd.CommandText = sql;
-                cmd.Transaction = trans;
-                foreach (var a in args) cmd.Parameters.Add(new SQLiteParameter { Value = a });
-                var table = new System.Data.DataTable();
-                using (var reader = cmd.ExecuteReader()) table.Load(reader);
-                return table;
-            }
-
-            static string Key(List<string> keys) { return "cast(" + string.Join(" || '|' || ", keys) + " as text)"; }
-
-            public System.Data.DataTable GetUpdateDataRec(string t, DbTransaction tr) { return Table("select DataKey from SyncRecord where TableName = ?", tr, t); }
-            public System.Data.DataTable GetUpdateData(string t, List<List<object>> d, List<string> k, List<string> c, DbTransaction tr) { return Table($"select {Key(k)} as DataKey from {t}", tr); }
-            public void SetNewData(string t, List<string> c, List<List<object>> d, DbTransaction tr) { d.ForEach(r => Table($"insert into {t}({string.Join(",", c)}) values({string.Join(",", c.Select(x => "?"))})", tr, r.ToArray())); }
-            public void SetModifyData(string t, List<string> k, List<string> c, List<List<object>> d, DbTransaction tr) { d.ForEach(r => Table($"update {t} set {string.Join(",", c.Select(x => x + " = ?"))} where {Key(k)} = ?", tr, r.Concat(new[] { string.Join("|", k.Select(x => r[c.IndexOf(x)])) }).ToArray())); }
-            public void SetRemoveData(string t, List<string> k, List<string> d, DbTransaction tr) { d.ForEach(key => Table($"delete from {t} where {Key(k)} = ?", tr, key)); }
-            public bool IntegrityCheck() { return Column("pragma integrity_check").Single() == "ok"; }
-            public void ClearUpdateDataRec() { Table("delete from SyncRecord", null); }
-            public System.Data.DataTable GetModifyData(string t, List<string> f, List<string> k, int type, int size, int page, DbTransaction tr) { return Table($"select {string.Join(",", f)} from {t} where {Key(k)} in (select DataKey from SyncRecord where TableName = ? and OperType = ?) limit ? offset ?", tr, t, type, size, page); }
-            public List<string> GetRemoveData(string t, int type, int size, int page, DbTransaction tr) { return Table("select DataKey from SyncRecord where TableName = ? and OperType = ? limit ? offset ?", tr, t, type, size, page).Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToList(); }
         }
     }
 }
