@@ -188,11 +188,12 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 		public TreeListControl TreeListControl
 		{
 			// The tree control is held by the project operation's tree, not by this view model, so
-			// setting this property gives the project operation a new tree over that control.
+			// setting this property gives the project operation a new tree over that control, and
+			// hands that tree to Control, which passes it on to the move menu.
 			// _projectOperation is readonly and is read without a null check, so it must be
 			// assigned during construction, before any binding reads this property.
 			get { return this._projectOperation.ProjectTree.TreeList; }
-			set { this._projectOperation.ProjectTree = new Pack.TreeListOper.ProjectTree(value); }
+			set { this.Control = this._projectOperation.ProjectTree = new Pack.TreeListOper.ProjectTree(value); }
 		}
        
         /// <summary>

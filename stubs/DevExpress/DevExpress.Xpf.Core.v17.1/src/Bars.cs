@@ -224,6 +224,7 @@ namespace DevExpress.Xpf.Bars
         public PopupMenu() { Items = new CommonBarItemCollection(AddLogicalChild); }
 
         public CommonBarItemCollection Items { get; }
+        public event System.ComponentModel.CancelEventHandler Opening;
     }
 
     /// <summary>Sets a property of a named bar element when the owner builds its bars.</summary>

@@ -209,6 +209,10 @@ namespace DevExpress.Xpf.Grid
         public bool AutoExpandAllNodes { get; set; }
         public bool ShowTotalSummary { get; set; }
         public event FocusedRowChangedEventHandler FocusedRowChanged;
+        public event FocusedRowHandleChangedEventHandler FocusedRowHandleChanged;
+        public event TreeListNodeEventHandler NodeExpanded;
+        public event TreeListNodeEventHandler NodeCollapsed;
+        public event TreeListSelectionChangedEventHandler SelectionChanged;
 
         public TreeListNode FocusedNode
         {
@@ -511,11 +515,15 @@ namespace DevExpress.Xpf.Grid
 
     public class TreeListSelectionChangedEventArgs : RoutedEventArgs { }
 
+    public delegate void TreeListSelectionChangedEventHandler(object sender, TreeListSelectionChangedEventArgs e);
+
     public class TreeListNodeEventArgs : RoutedEventArgs
     {
         public TreeListNodeEventArgs(TreeListNode node) { Node = node; }
         public TreeListNode Node { get; }
     }
+
+    public delegate void TreeListNodeEventHandler(object sender, TreeListNodeEventArgs e);
 
     /// <summary>The arguments of the grid's cell merge event (two rows of one column; the handler sets Merge).</summary>
     public class CellMergeEventArgs : EventArgs
