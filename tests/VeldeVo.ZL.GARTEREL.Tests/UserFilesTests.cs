@@ -15,13 +15,13 @@ namespace VeldeVo.ZL.GARTEREL.Tests
         /// <summary>
         /// On a fresh install, in the folders the start makes, the print settings (PrintPageViewModel)
         /// come from the user config database and the project history, which the first project open
-        /// records, opens.
+        /// records, opens empty (no project has been opened).
         /// </summary>
         [Fact]
         public void PrintSettingsAndProjectHistory_OpenInTheFoldersTheStartMakes()
         {
             Assert.NotNull(SystemDbContextFactory.UserInstance.PrintOptions.FirstOrDefault());
-            Assert.NotNull(ProjectHistoryService.Current.GetProjectHistoryList());
+            Assert.Empty(ProjectHistoryService.Current.GetProjectHistoryList());
         }
     }
 }

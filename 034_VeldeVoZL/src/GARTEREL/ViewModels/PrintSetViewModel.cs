@@ -1,5 +1,7 @@
 using System.Windows;
+using System.Windows.Input;
 using GalaSoft.MvvmLight;
+using GalaSoft.MvvmLight.CommandWpf;
 using VeldeVo.ZL.Cell.WinCell.Base;
 
 namespace VeldeVo.ZL.GARTEREL.ViewModels
@@ -13,6 +15,12 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         private IPrint _printObject;
         private Visibility _openHeaderAndFooter = Visibility.Visible;
         private Visibility _openPrintSheetSet = Visibility.Visible;
+        private bool? _dialogResult;
+
+        public PrintSetViewModel()
+        {
+            DialogResultTrueCommand = new RelayCommand(() => DialogResultValue = true);
+        }
 
         public PrintSet PrintSet
         {
@@ -37,6 +45,20 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             get { return _openPrintSheetSet; }
             set { Set(ref _openPrintSheetSet, value); }
         }
+
+        /// <summary>
+        /// 反回值
+        /// </summary>
+        public bool? DialogResultValue
+        {
+            get { return _dialogResult; }
+            set { Set(ref _dialogResult, value); }
+        }
+
+        /// <summary>
+        /// 确定，返回真值
+        /// </summary>
+        public ICommand DialogResultTrueCommand { get; set; }
 
         /// <summary>
         /// 加载打印设置：有打印表格时取其当前设置，否则保留已给的设置

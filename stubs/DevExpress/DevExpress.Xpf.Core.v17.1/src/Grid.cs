@@ -85,7 +85,14 @@ namespace DevExpress.Xpf.Grid
             get { return _view; }
             set { _view = value; if (value != null) value.DataControl = this; }
         }
-        public GridColumn CurrentColumn { get; set; }
+        public static readonly DependencyProperty CurrentColumnProperty = DependencyProperty.Register(
+            "CurrentColumn", typeof(GridColumn), typeof(GridControl), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+
+        public GridColumn CurrentColumn
+        {
+            get { return (GridColumn)GetValue(CurrentColumnProperty); }
+            set { SetValue(CurrentColumnProperty, value); }
+        }
 
         /// <summary>Rows are not sorted, grouped or filtered here, so a row handle is the index in the source list.</summary>
         public int GetRowHandleByListIndex(int listIndex) { return listIndex; }
