@@ -100,7 +100,30 @@ namespace PmOutPutEnt3d
             }
         }
 
-        private static CSQLDataSet NewTable(CBimConnectOpr opr, string name, params object[] fields)
+        /// <summary>
+        /// 模型版本（ProjectCode 的 DefVersion）
+        /// </summary>
+        public const string ModelVersion = "2";
+
+        /// <summary>
+        /// 模型查看器读的表（060 的 DaoFloor、DaoProjectCode、Daoshowenttable、Daogjparminfo）：楼层、工程信息与模型版本、
+        /// 构件的显示数据、参数及参数文字。土建与安装的导出（052 CSDataSetExportInterface）也建这些表
+        /// </summary>
+        public static List<CSQLDataSet> ReaderTables()
+        {
+            const CPMDataSet_CellBase.FieldType I = CPMDataSet_CellBase.FieldType.FT_Int, S = CPMDataSet_CellBase.FieldType.FT_String;
+            return new List<CSQLDataSet>
+            {
+                Table("floor", "ID", I, "ShowID", I, "LCMC", S, "CS", I, "CG", S, "LDMBG", I, "LCXZ", S, "TQD", S, "ZDJ", S,
+                    "SJDJ", S, "FileName", S, "BZ", S, "ZTJZMJ", S, "YTJZMJ", S, "JSS", S, "BH", I, "DMJ", I),
+                Table("gjparminfo", "id", I, "gjid", I, "parmtype", I, "parmnameid", I, "parmvalueid", I),
+                Table("showenttable", "id", I, "gjid", I, "buffer", S, "rev", I, "delrev", I, "proid", I, "modelext", S, "privategj", I),
+                Table("parmtextid", "id", I, "name", S),
+                Table("ProjectCode", "ParmName", S, "ParmValue", S),
+            };
+        }
+
+        private static CSQLDataSet Table(string name, params object[] fields)
         {
             CSQLDataSet table = new CSQLDataSet { TableName = name };
             for (int i = 0; i < fields.Length; i += 2)
@@ -108,6 +131,15 @@ namespace PmOutPutEnt3d
                 table.AddField((string)fields[i], (CPMDataSet_CellBase.FieldType)fields[i + 1]);
             }
             table.SetFieldPK(0);
+            return table;
+        }
+
+        /// <summary>
+        /// 建表并连到模型数据库；不给字段时为查看器读的表（ReaderTables）之一
+        /// </summary>
+        private static CSQLDataSet NewTable(CBimConnectOpr opr, string name, params object[] fields)
+        {
+            CSQLDataSet table = fields.Length > 0 ? Table(name, fields) : ReaderTables().First(t => t.TableName == name);
             opr.DoCreateSQLTable(table);
             table.SetConnectOpr(opr);
             return table;
@@ -128,8 +160,7 @@ namespace PmOutPutEnt3d
         {
             const CPMDataSet_CellBase.FieldType I = CPMDataSet_CellBase.FieldType.FT_Int, S = CPMDataSet_CellBase.FieldType.FT_String;
 
-            CSQLDataSet floor = NewTable(opr, "floor", "ID", I, "ShowID", I, "LCMC", S, "CS", I, "CG", S, "LDMBG", I, "LCXZ", S, "TQD", S, "ZDJ", S,
-                "SJDJ", S, "FileName", S, "BZ", S, "ZTJZMJ", S, "YTJZMJ", S, "JSS", S, "BH", I, "DMJ", I);
+            CSQLDataSet floor = NewTable(opr, "floor");
             foreach (FloorInfo f in s_floors)
             {
                 Row(floor, f.Id, f.Id, f.Name, f.Id, Math.Round(f.Height).ToString(CultureInfo.InvariantCulture), (int)Math.Round(f.Elevation));
@@ -145,8 +176,8 @@ namespace PmOutPutEnt3d
 
             CSQLDataSet components = NewTable(opr, "components", "ID", I, "ComName", S, "FloorID", I, "ComType", I);
             CSQLDataSet gjindex = NewTable(opr, "gjindexinfo", "id", I, "comid", I, "handle", S);
-            CSQLDataSet gjparm = NewTable(opr, "gjparminfo", "id", I, "gjid", I, "parmtype", I, "parmnameid", I, "parmvalueid", I);
-            CSQLDataSet showent = NewTable(opr, "showenttable", "id", I, "gjid", I, "buffer", S, "rev", I, "delrev", I, "proid", I, "modelext", S, "privategj", I);
+            CSQLDataSet gjparm = NewTable(opr, "gjparminfo");
+            CSQLDataSet showent = NewTable(opr, "showenttable");
             var texts = new Dictionary<string, int>();
             var comIds = new HashSet<int>();
             var entities = records.Where(r => r[0] == "ENTITY" && r.Length >= 8).ToList();
@@ -177,7 +208,7 @@ namespace PmOutPutEnt3d
             gjparm.DoUpdataSql();
             showent.DoUpdataSql();
 
-            CSQLDataSet parmtext = NewTable(opr, "parmtextid", "id", I, "name", S);
+            CSQLDataSet parmtext = NewTable(opr, "parmtextid");
             foreach (var t in texts)
             {
                 Row(parmtext, t.Value, t.Key);
@@ -193,9 +224,9 @@ namespace PmOutPutEnt3d
             material.DoUpdataSql();
 
             // 工程信息与模型版本：2 起为显示数据在 showenttable 中的模型
-            CSQLDataSet project = NewTable(opr, "ProjectCode", "ParmName", S, "ParmValue", S);
+            CSQLDataSet project = NewTable(opr, "ProjectCode");
             var projectInfo = records.Where(r => (r[0] == "PROJECTINFO" || r[0] == "VERSION") && r.Length >= 3).Select(r => new[] { r[1], r[2] })
-                .Concat(s_projectInfo.Select(p => new[] { p.Key, p.Value })).Concat(new[] { new[] { "DefVersion", "2" } });
+                .Concat(s_projectInfo.Select(p => new[] { p.Key, p.Value })).Concat(new[] { new[] { "DefVersion", ModelVersion } });
             foreach (string[] p in projectInfo)
             {
                 Row(project, p[0], p[1]);

@@ -72,7 +72,8 @@ namespace CyreFen.Tests
             Assert.Contains(entities, e => e[3] == "矩形风管" && e[1] == "514");
 
             // The first pipe: from (2,2,8) ft to (12,2,8) ft in mm, 100 mm wide, in the water supply system.
-            var parms = Rows(pbim, "select d.parmid, d.parmvalue from gjdetailparm d join gjindexinfo g on g.id = d.gjid where g.handle = '" + pipes[0].IntegerValue + "'")
+            var parms = Rows(pbim, "select pn.name, pv.name from gjparminfo d join parmtextid pn on pn.id = d.parmnameid join parmtextid pv on pv.id = d.parmvalueid"
+                + " join gjindexinfo g on g.id = d.gjid where g.handle = '" + pipes[0].IntegerValue + "'")
                 .ToDictionary(p => p[0], p => p[1]);
             Assert.Equal(new[] { 609.6, 609.6, 2438.4 }, parms["20004"].Split(',').Select(double.Parse).Select(v => Math.Round(v, 6)));
             Assert.Equal(new[] { 3657.6, 609.6, 2438.4 }, parms["20005"].Split(',').Select(double.Parse).Select(v => Math.Round(v, 6)));

@@ -106,7 +106,7 @@ namespace FenleVio.Tests
             // The model had no project GUID: the export made one, kept it in the model and wrote it as the projectguid.
             string guid = VeldeVo.Common.RevitClass.DocumentGuidControl.GetGuid(doc);
             Assert.NotEmpty(guid);
-            Assert.Equal(guid, PmSQLiteTable.Select(pbim, "projectinfo", "select parmvalue from projectinfo where parmname = 'projectguid'").Rows[0][0]);
+            Assert.Equal(guid, PmSQLiteTable.Select(pbim, "ProjectCode", "select ParmValue from ProjectCode where ParmName = 'projectguid'").Rows[0][0]);
         }
     }
 }

@@ -9,7 +9,9 @@ using System.Resources;
 using System.Text;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
 using PmOutPutEnt3d;
+using RevitHost;
 using VeldeVo.MainModel.Service;
 using VeldeVo.TORMEZO.Data;
 using VeldeVo.TORMEZO.HoopsShow;
@@ -102,6 +104,82 @@ namespace VeldeVo.HoopsShow.Tests
             Assert.Equal(Tuple.Create("构件名称", "常规 - 300mm", "构件信息"), attrs[0]);
             Assert.Contains(attrs, a => a.Item1 == "楼层" && a.Item2.StartsWith("F1F/"));
             Assert.Equal(new[] { "1" }, service.GetComEntHighLight(new List<string> { wall.Id.IntegerValue.ToString() }, 1));
+        }
+
+        // The sample model of the example host (with its MEP part), saved, as the active document.
+        static UIApplication SampleApp(bool mep, out string dir)
+        {
+            dir = Path.Combine(Path.GetTempPath(), "hoopsshow-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Document doc = SampleModel.Build(new Application("2018"), false);
+            if (mep)
+            {
+                SampleModel.AddMep(doc);
+            }
+            doc.SaveAs(Path.Combine(dir, "办公楼.rvt"));
+            var uiapp = new UIApplication(doc.Application);
+            uiapp.ActivateDocument(doc);
+            return uiapp;
+        }
+
+        // HoopViewProxy.Load's version check, then its view model's load: floors, type filter and the double-click
+        // attributes of the entity of the element.
+        static List<Tuple<string, string, string>> OpenAsTheProxy(string path, Element element, out List<string> floors, out List<string> types)
+        {
+            Assert.Equal(2, HoopsModelVersion.Get(new DbHelper("System.Data.SQLite", "Data source=" + path)));
+            var service = new HoopsModelService();
+            bool isNeedPreProcess = false, isNeedProcessWorkseg = false;
+            service.InitDataBase(0, 1, path, null, path + ".cache", path + ".slave", ref isNeedPreProcess, ref isNeedProcessWorkseg);
+            Assert.Equal(1, service.GetMaxVer());
+            service.InitOperData(path);
+            floors = service.GetShowFloors().Select(f => f.ItemName).ToList();
+            types = service.GetShowComTypesByMajorType(MajorType.All).Select(t => t.ItemName).ToList();
+            string objId = service.GetComEntHighLight(new List<string> { element.Id.IntegerValue.ToString() }, 1).Single();
+            return service.GetEntObjAttrs(int.Parse(objId));
+        }
+
+        [Fact]
+        public void CivilModelExportedBy052OpensThroughTheProxysLoadPath()
+        {
+            // 052's civil export command as the example host runs it (the file dialog answered with the model path).
+            UIApplication uiapp = SampleApp(false, out string dir);
+            string pbim = Path.Combine(dir, "土建.pbim"), message = "";
+            using (new DialogUser(new Queue<string>(new[] { pbim })))
+            {
+                Assert.Equal(Result.Succeeded, new FenleVio.Main.RevitExportUI().Execute(new ExternalCommandData(uiapp), ref message, new ElementSet()));
+            }
+            Wall wall = new FilteredElementCollector(uiapp.ActiveUIDocument.Document).OfClass(typeof(Wall)).Cast<Wall>().First();
+
+            var attrs = OpenAsTheProxy(pbim, wall, out List<string> floors, out List<string> types);
+            Assert.Equal(new[] { "1F", "2F" }, floors);
+            Assert.Contains("砌体墙", types);
+            Assert.Equal(Tuple.Create("大类/小类", "墙/砌体墙", "构件信息"), attrs[1]);
+            Assert.Contains(attrs, a => a.Item1 == "楼层" && a.Item2.StartsWith("F1F/"));
+            // Its parameters: the component type (4) among them.
+            Assert.Contains(attrs, a => a.Item1 == "4" && a.Item2 == "101");
+        }
+
+        [Fact]
+        public void MepModelExportedBy051OpensThroughTheProxysLoadPath()
+        {
+            // 051's MEP export as the example host runs it, then its report step (052's QDDE export stamps the AppID).
+            UIApplication uiapp = SampleApp(true, out string dir);
+            string pbim = Path.Combine(dir, "安装.pbim");
+            using (new DialogUser(new Queue<string>(new[] { pbim })))
+            {
+                Assert.Equal(Result.Succeeded, new CyreFen.BimMepExport(new ExternalCommandData(uiapp)).Run());
+            }
+            FenleVio.QDDE.Qdde.ExportQdde(pbim, uiapp);
+            Assert.Equal(3, new HoopsModelService().ReadAppId(new DbHelper("System.Data.SQLite", "Data source=" + pbim)));
+            Element pipe = new FilteredElementCollector(uiapp.ActiveUIDocument.Document).OfClass(typeof(Autodesk.Revit.DB.Plumbing.Pipe)).First();
+
+            var attrs = OpenAsTheProxy(pbim, pipe, out List<string> floors, out List<string> types);
+            Assert.Equal(new[] { "1F", "2F" }, floors);
+            Assert.Contains("给水管", types);
+            Assert.Equal(Tuple.Create("大类/小类", "给水/给水管", "构件信息"), attrs[1]);
+            Assert.Contains(attrs, a => a.Item1 == "楼层" && a.Item2.StartsWith("F1F/"));
+            // Its parameters: the system of the pipe (50027) among them.
+            Assert.Contains(attrs, a => a.Item1 == "50027" && a.Item2 == "给水系统");
         }
 
         [Fact]

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Data.SQLite;
 using System.IO;
 using FenleVio.Data;
+using PmOutPutEnt3d;
+using VeldeVo.ImportExport.Data.Data;
 
 namespace FenleVio.DLLImportInterface
 {
@@ -17,7 +19,8 @@ namespace FenleVio.DLLImportInterface
 
     /// <summary>
     /// 模型数据集（pbim，SQLite）的写入：连接一个模型文件后登记楼层、构件（类型，RegGjAz）与构件实体（AddSimEntInfo，
-    /// 带明细参数）。类型与实体各在自己的事务中写（Create/DeleteConnect...Transaction），SaveProject 提交未提交的事务
+    /// 带明细参数）。类型与实体各在自己的事务中写（Create/DeleteConnect...Transaction），SaveProject 提交未提交的事务。
+    /// 查看器读的表（楼层、工程信息与模型版本、显示数据、参数）与 053 的模型相同（PMOutPutInterface.ReaderTables）
     /// </summary>
     public static class CSDataSetExportInterface
     {
@@ -27,12 +30,9 @@ namespace FenleVio.DLLImportInterface
 
         private static readonly string[] Tables =
         {
-            "floor (ID integer primary key, ShowID integer, LCMC text, CS integer, CG text, LDMBG integer)",
             "components (ID integer primary key, ComName text, FloorID integer, ComType integer, Unit text)",
             "comparmsset_comid (comid integer, parmname text, parmvalue text)",
             "gjindexinfo (id integer primary key, comid integer, handle text, floorid integer, comtype integer)",
-            "gjdetailparm (gjid integer, parmid integer, parmvalue text)",
-            "projectinfo (id integer, parmname text, parmvalue text)",
             "axisshowinfo (id integer, floorid integer, buffer text)",
         };
 
@@ -50,6 +50,14 @@ namespace FenleVio.DLLImportInterface
                 {
                     Execute("create table if not exists " + table);
                 }
+                foreach (CSQLDataSet table in PMOutPutInterface.ReaderTables())
+                {
+                    if (Convert.ToInt32(Execute("select count(*) from sqlite_master where type = 'table' and name = @p0 collate nocase", table.TableName)) == 0)
+                    {
+                        Execute(table.GetCreateSql());
+                    }
+                }
+                AddProjectInfo("DefVersion", PMOutPutInterface.ModelVersion);
                 return 0;
             }
             catch (SQLiteException)
@@ -132,8 +140,8 @@ namespace FenleVio.DLLImportInterface
 
         public static void AddProjectInfo(string sName, string sValue)
         {
-            Execute("delete from projectinfo where parmname = @p0", sName);
-            Execute("insert into projectinfo (id, parmname, parmvalue) values ((select ifnull(max(id), 0) + 1 from projectinfo), @p0, @p1)", sName, sValue);
+            Execute("delete from ProjectCode where ParmName = @p0", sName);
+            Execute("insert into ProjectCode (ParmName, ParmValue) values (@p0, @p1)", sName, sValue);
         }
 
         public static void SetAxisInfo(int iFloorId, string sBuffer)
@@ -181,17 +189,29 @@ namespace FenleVio.DLLImportInterface
             }
             if (bReplace)
             {
-                Execute("delete from gjdetailparm where gjid in (select id from gjindexinfo where handle = @p0)", sHandle);
+                Execute("delete from gjparminfo where gjid in (select id from gjindexinfo where handle = @p0)", sHandle);
                 Execute("delete from gjindexinfo where handle = @p0", sHandle);
             }
             int id = Convert.ToInt32(Execute("select ifnull(max(id), 0) + 1 from gjindexinfo"));
             Execute("insert into gjindexinfo (id, comid, handle, floorid, comtype) values (@p0, @p1, @p2, @p3, @p4)", id, iComId, sHandle, iFloorId, iComType);
+            // 参数如 053 的模型：类型 2（属性），名称为参数号，名称与值记在参数文字表中
             foreach (KeyValuePair<uint, string> v in parmMap.Values)
             {
-                Execute("insert into gjdetailparm (gjid, parmid, parmvalue) values (@p0, @p1, @p2)", id, (long)v.Key, v.Value);
+                Execute("insert into gjparminfo (gjid, parmtype, parmnameid, parmvalueid) values (@p0, @p1, @p2, @p3)", id, 2, TextId(v.Key.ToString()), TextId(v.Value));
             }
             iErrCode = 0;
             return id;
+        }
+
+        private static long TextId(string sText)
+        {
+            object id = Execute("select id from parmtextid where name = @p0", sText);
+            if (id == null)
+            {
+                Execute("insert into parmtextid (name) values (@p0)", sText);
+                id = connection.LastInsertRowId;
+            }
+            return Convert.ToInt64(id);
         }
     }
 }
