@@ -84,14 +84,15 @@ namespace ProjectAutoScore.AutoScore
         }
 
         /// <summary>
-        /// Windows INI file functions. GetPrivateProfileString writes at most buffersize characters
-        /// into the caller's StringBuilder.
+        /// The INI functions of PMProcessCommLib (managed, the same calls as the Win32 profile functions,
+        /// which take a backslash as a path separator on every system). GetPrivateProfileString writes
+        /// at most buffersize characters into the caller's StringBuilder.
         /// </summary>
-        [DllImport("kernel32.dll")]
-        static protected extern int GetPrivateProfileString(string section, string key, string def, System.Text.StringBuilder returnvalue, int buffersize, string filepath);
+        static protected int GetPrivateProfileString(string section, string key, string def, System.Text.StringBuilder returnvalue, int buffersize, string filepath)
+            => (int)PMProcessCommLib.Common.GetPrivateProfileString(section, key, def, returnvalue, buffersize, filepath.Replace('\\', System.IO.Path.DirectorySeparatorChar));
 
-        [DllImport("Kernel32.dll")]
-        public static extern bool WritePrivateProfileString(string lpAppName, string lpKeyName, string lpString, string lpFileName);
+        public static bool WritePrivateProfileString(string lpAppName, string lpKeyName, string lpString, string lpFileName)
+            => PMProcessCommLib.Common.WritePrivateProfileString(lpAppName, lpKeyName, lpString, lpFileName.Replace('\\', System.IO.Path.DirectorySeparatorChar));
 
 
         /// <summary>
