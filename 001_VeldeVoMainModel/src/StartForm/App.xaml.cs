@@ -50,17 +50,22 @@ namespace VeldeVo.MainModel.StartForm
             {
                 string strFileName = Assembly.GetExecutingAssembly().CodeBase;
                 ProcessStartInfo psi = new ProcessStartInfo(strFileName);
+                string[] cmdArgs = System.Environment.GetCommandLineArgs();
+                for (int i = 1; i < cmdArgs.Length; i++)
+                {
+                    psi.Arguments += (i > 1 ? " " : "") + "\"" + cmdArgs[i] + "\"";
+                }
                 psi.UseShellExecute = true;
                 // The "runas" verb with shell execute asks Windows for elevation. Refusing the
-                // prompt makes Process.Start throw, so Exit is not reached.
+                // prompt makes Process.Start throw, and the current instance then exits.
                 psi.Verb = "runas";
                 try
                 {
                     Process.Start(psi);
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
-                    throw ex;
+                    System.Environment.Exit(0);
                 }
                 // The non-elevated instance ends with exit code 0 once the elevated one has
                 // started.
