@@ -338,7 +338,7 @@ namespace VeldeVo.MainModel.StartUI
             }
             catch
             {
-                return DateTime.Parse("0-0-0");
+                return DateTime.MinValue;
             }
         }
 
