@@ -47,7 +47,12 @@ namespace VeldeVo.MainModel.StartUI
         {
             AssemblyName myAssemblyName = new AssemblyName(args.Name);
 
-            return System.Reflection.Assembly.LoadFrom(System.IO.Path.Combine(SettingPath.GetSysDataPath, "2016"));
+            string assemblyPath = System.IO.Path.Combine(SettingPath.GetSysDataPath, "2016", myAssemblyName.Name + ".dll");
+            if (!System.IO.File.Exists(assemblyPath))
+            {
+                return null;
+            }
+            return System.Reflection.Assembly.LoadFrom(assemblyPath);
         }
 
         private void Hyperlink_Click(object sender, RoutedEventArgs e)
