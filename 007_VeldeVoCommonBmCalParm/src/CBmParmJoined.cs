@@ -47,14 +47,15 @@ namespace VeldeVo.Common.BmCalParm
         }
 
         /// <summary>
-        /// Runs the native destructor and then frees the 56 bytes, but leaves m_pImp pointing at
-        /// freed memory, so calling this twice would free the block twice.
+        /// Runs the native destructor and then frees the 56 bytes, and clears m_pImp so a second
+        /// call does nothing.
         /// </summary>
         private unsafe void DestroyImp()
         {
             CCalParmJoined* pParmImp = this.m_pImp;
             if (pParmImp != null)
             {
+                this.m_pImp = null;
                 Module1.gkm(pParmImp);
                 Module1.delete((void*) pParmImp, 0x38UL);
             }
