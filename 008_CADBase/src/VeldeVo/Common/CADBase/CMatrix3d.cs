@@ -57,6 +57,7 @@ public partial class CMatrix3d : IDisposable
 	private unsafe void ReleaseImp()
 	{
 		Module1.delete(m_pImp, 128uL);
+		m_pImp = null;
 	}
 
 	public unsafe void setToIdentity()
