@@ -26,7 +26,7 @@ namespace VeldeVo.MepProject.SupportHanger.HangerCalc.Calculate.Valid.RigidWeldi
             var d = (NumExp)CData.d;
             var h = (NumExp)CData.h;
 
-            var molecular = (b - hf) * d * 0.5 * d + (h - d - hf).Square() * 0.5 * d * (h - d - hf);
+            var molecular = (b - hf) * d * 0.5 * d + (h - d - hf) * d * (d + 0.5 * (h - d - hf));
             var denominator = d * (b + h - d - hf);
 
             // y1 is read back through Calc() below, so it must be assigned before y2.
@@ -70,7 +70,7 @@ namespace VeldeVo.MepProject.SupportHanger.HangerCalc.Calculate.Valid.RigidWeldi
             // Two side welds and one end weld: own inertias plus parallel-axis shifts to x1.
             var a1y = (2 * he * (a - hf).Power(3)) / 12;
             var a2y = ((b + 2 * he) * he.Power(3)) / 12;
-            var a3y = (2 * he * (a - hf) * (0.5 * a - x1).Square());
+            var a3y = (2 * he * (a - hf) * (0.5 * (a - hf) + he - x1).Square());
             var a4y = (b + 2 * he) * he * (x1 - 0.5 * he).Square();
             var iy = a1y + a2y + a3y + a4y;
             CData.Iy = iy;
