@@ -39,7 +39,7 @@ namespace VeldeVo.MepProject.SupportHanger.HangerCalc.Calculate.Valid.RigidWeldi
 
             var I4 = he * EMath.Power((b - d) - hf, 3) / 12;
             var s4 = he * ((b - d) - hf);
-            var e4 = 0.5 * ((b - d) - hf) - x1;
+            var e4 = 0.5 * ((b - d) - hf) + d + he - x1;
             var I4s4e4e4 = s4 * EMath.Square(e4);
             CData.Iy = I1 + I1s1e1e1 + I2 + I2s2e2e2 + I3 + I3s3e3e3 + I4 + I4s4e4e4;
         }
