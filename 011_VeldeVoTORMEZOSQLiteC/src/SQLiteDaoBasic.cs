@@ -9,7 +9,8 @@ namespace VeldeVo.TORMEZO.SQLiteC
 {
     /// <summary>
     /// Wraps SQLite access in one of two modes. Built from a path, every call opens its own
-    /// connection and disposes it before returning. Built from a connection, every call reuses that
+    /// connection and disposes it before returning, except deferred queries, which keep it until
+    /// enumeration ends. Built from a connection, every call reuses that
     /// one connection.
     /// </summary>
     public class SQLiteDaoBasic : IDisposable
@@ -133,8 +134,8 @@ namespace VeldeVo.TORMEZO.SQLiteC
         }
 
         /// <summary>
-        /// In path mode the connection is disposed as this method returns, before the caller has
-        /// enumerated any results.
+        /// In path mode the connection is opened when the caller enumerates the results and is
+        /// disposed when enumeration ends.
         /// </summary>
         public IEnumerable<T> DeferredQuery<T>(string query, params object[] args) where T : class
         {
@@ -144,10 +145,7 @@ namespace VeldeVo.TORMEZO.SQLiteC
                 {
                     return this.SQLiteConn.DeferredQuery<T>(query, args);
                 }
-                using (var conn = new SQLiteConnection(this.dbPath))
-                {
-                    return conn.DeferredQuery<T>(query, args);
-                }
+                return this.EnumerateOnOwnConnection(c => c.DeferredQuery<T>(query, args));
             }
             catch (Exception) { throw; }
         }
@@ -160,12 +158,20 @@ namespace VeldeVo.TORMEZO.SQLiteC
                 {
                     return this.SQLiteConn.DeferredQuery(query, args);
                 }
-                using (var conn = new SQLiteConnection(this.dbPath))
-                {
-                    return conn.DeferredQuery(query, args);
-                }
+                return this.EnumerateOnOwnConnection(c => c.DeferredQuery(query, args));
             }
             catch (Exception) { throw; }
+        }
+
+        private IEnumerable<TItem> EnumerateOnOwnConnection<TItem>(Func<SQLiteConnection, IEnumerable<TItem>> run)
+        {
+            using (var conn = new SQLiteConnection(this.dbPath))
+            {
+                foreach (var item in run(conn))
+                {
+                    yield return item;
+                }
+            }
         }
 
         /// <summary>
