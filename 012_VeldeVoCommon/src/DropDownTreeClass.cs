@@ -142,7 +142,7 @@ namespace VeldeVo.Common
                 object nodeId = NodeIDattr.GetValue(obj, BindingFlags.GetProperty, null, null, null);
                 object parentId = ParentIDattr.GetValue(obj, BindingFlags.GetProperty, null, null, null);
                 object nodeName = NodeNameattr.GetValue(obj, BindingFlags.GetProperty, null, null, null);
-                if (System.Convert.IsDBNull(parentId))
+                if (parentId == null || System.Convert.IsDBNull(parentId))
                 {
                     parentId = "0";
                 }
