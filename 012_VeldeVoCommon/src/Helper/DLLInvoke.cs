@@ -9,8 +9,8 @@ namespace VeldeVo.Common.Helper
     public class DLLInvoke
     {
         /// <summary>
-        /// The module handle stays zero with the default constructor. It is freed both by dispose()
-        /// and by the finalizer.
+        /// The module handle stays zero with the default constructor. It is freed by dispose()
+        /// or, when dispose() was not called, by the finalizer.
         /// </summary>
         private IntPtr hLib;
 
@@ -50,6 +50,8 @@ namespace VeldeVo.Common.Helper
         public void dispose()
         {
             FreeLibrary(hLib);
+            hLib = IntPtr.Zero;
+            GC.SuppressFinalize(this);
         }
 
         /// <summary>
