@@ -358,12 +358,12 @@ namespace VeldeVo.Common.Helper
                         foreach (Dictionary<string, Object> dic in list)
                         {
                             // Column types come from the first row's values; a null value there
-                            // throws, and later rows with keys that are not first-row columns
-                            // throw in the row assignment.
-                            if (dt.Columns.Count == 0) { foreach (string item in dic.Keys) { dt.Columns.Add(item, dic[item].GetType()); } }
+                            // gives an object column, and later rows with keys that are not first-row
+                            // columns throw in the row assignment.
+                            if (dt.Columns.Count == 0) { foreach (string item in dic.Keys) { dt.Columns.Add(item, dic[item] == null ? typeof(object) : dic[item].GetType()); } }
 
                             dr = dt.NewRow();
-                            foreach (string key in dic.Keys) { dr[key] = dic[key]; }
+                            foreach (string key in dic.Keys) { dr[key] = dic[key] ?? DBNull.Value; }
                             dt.Rows.Add(dr);
                         }
                     }
@@ -401,7 +401,7 @@ namespace VeldeVo.Common.Helper
             }
             try
             {
-                return TransformDateToLocal(jser.Deserialize<T>(sJasonData));
+                return TransformUtcDateToLocal(jser.Deserialize<T>(sJasonData));
             }
             catch (Exception ex)
             {
@@ -559,6 +559,23 @@ namespace VeldeVo.Common.Helper
                         // shifted.
                         prop.SetValue(obj, DateTime.SpecifyKind(dateTime, DateTimeKind.Local), BindingFlags.SetProperty, null, null, null);
                     }
+                }
+            }
+            return obj;
+        }
+
+        /// <summary>
+        /// Shifts readable and writable DateTime properties declared on T from UTC to local time;
+        /// values that are not UTC keep their clock value and are marked local.
+        /// </summary>
+        private static T TransformUtcDateToLocal<T>(T obj)
+        {
+            foreach (var prop in typeof(T).GetProperties())
+            {
+                if (prop.CanRead && prop.CanWrite && prop.PropertyType == typeof(DateTime))
+                {
+                    DateTime dateTime = (DateTime)prop.GetValue(obj, null);
+                    prop.SetValue(obj, dateTime.Kind == DateTimeKind.Utc ? dateTime.ToLocalTime() : DateTime.SpecifyKind(dateTime, DateTimeKind.Local), null);
                 }
             }
             return obj;
