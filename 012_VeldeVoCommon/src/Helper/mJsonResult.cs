@@ -93,7 +93,7 @@ namespace VeldeVo.Common.Helper
                 {
                     this.text = textattr.GetValue(t2obj, System.Reflection.BindingFlags.GetProperty, null, null, null).ToString();
                 }
-                else if ((parentid == rootid) || (rootid != null && (parentid.ToString().ToLower() == rootid.ToString().ToLower())))
+                else if ((parentid == rootid) || (rootid != null && parentid != null && (parentid.ToString().ToLower() == rootid.ToString().ToLower())))
                 {
                     string childpathstr = pathattr.GetValue(t2obj, System.Reflection.BindingFlags.GetProperty, null, null, null).ToString();
                     if (this.children == null) this.children = new List<mJsonResult>();
