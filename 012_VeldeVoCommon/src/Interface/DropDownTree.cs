@@ -74,16 +74,22 @@ namespace VeldeVo.Common.Interface
                 Queue<string> queueParentString = new Queue<string>();
                 int position = 0;
 
-                // Ends when a parent has no children (the break below) or when the queue of
-                // parents with children runs empty.
+                // Ends when the queue of parents with children runs empty, or when a parent
+                // has no children and nothing else is queued (the break below).
                 while (isBreak)
                 {
                     int index = 1;
-                    // A null or empty result means this parent has no children, and the loop stops
-                    // here.
+                    // A null or empty result means this parent has no children; the walk moves on
+                    // to the next queued parent, or stops here if none is left.
                     var dic = _DropDownTree.GetChildCategory(currentCategoryID);
                     if (dic == null || dic.Count <= 0)
                     {
+                        if (queueParentId.Count > 0)
+                        {
+                            currentCategoryID = queueParentId.Dequeue();
+                            parentString = queueParentString.Dequeue();
+                            continue;
+                        }
                         break;
                     }
                     if (!string.IsNullOrEmpty(removeID) && dic.ContainsKey(removeID))
@@ -100,7 +106,7 @@ namespace VeldeVo.Common.Interface
                             text = GetPreFix((index == dic.Count), true, parentString);
                             // Only nodes whose child lookup is not null are queued. An empty but
                             // non-null dictionary still gets the "┬" prefix and is queued, and the
-                            // break above then ends the whole walk.
+                            // walk then moves on to the next queued parent.
                             item = new ListItem(text + category.Value, category.Key);
                             queueParentId.Enqueue(category.Key);
                             queueParentString.Enqueue(text);
@@ -194,6 +200,12 @@ namespace VeldeVo.Common.Interface
                     var dic = _DropDownTree.GetChildCategory(currentCategoryID);
                     if (dic == null || dic.Count <= 0)
                     {
+                        if (queueParentId.Count > 0)
+                        {
+                            currentCategoryID = queueParentId.Dequeue();
+                            parentString = queueParentString.Dequeue();
+                            continue;
+                        }
                         break;
                     }
                     if (!string.IsNullOrEmpty(removeID) && dic.ContainsKey(removeID))
