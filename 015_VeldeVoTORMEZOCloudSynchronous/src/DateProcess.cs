@@ -42,6 +42,7 @@ namespace VeldeVo.TORMEZO.CloudSynchronous
         public static string GetDatePattern(string dateString)
         {
             char[] chars = dateString.Trim().ToCharArray();
+            if (chars.Length == 8 && chars.All(Char.IsNumber)) return "yyyyMMdd";
             int count = 1;
             StringBuilder pattern = new StringBuilder();
             for (int i = 0; i < chars.Length; i++)
