@@ -250,7 +250,7 @@ namespace VeldeVo.MepProject.CADCal
         }
 
         /// <summary>
-        /// Returns 0 when the link is null, is not NPLT_LINE, or its Guid is not found in
+        /// Returns 0 when the link is null, is NPLT_LINE, or its Guid is not found in
         /// EquipDatas, so 0 also stands for "no element".
         /// </summary>
         public int GetLinkedEquipmentElementId(NetPipeLinkedData pLinkedData)
@@ -259,7 +259,7 @@ namespace VeldeVo.MepProject.CADCal
                 return 0;
             NetEquipData pEquatData;
             int nRevitElementId = 0;
-            if (pLinkedData.LinkedType == NetPipeLinkedType.NPLT_LINE)
+            if (pLinkedData.LinkedType != NetPipeLinkedType.NPLT_LINE)
             {
                 pEquatData = GetEquipData(EquipDatas, pLinkedData.LinkedGuid);
                 if (pEquatData != null)
