@@ -19,10 +19,12 @@ namespace VeldeVo.CloudClient.ViewModel
         public SortDescription SortDesc { get; set; }
         public int Compare(ManagementModelInfoViewModel x, ManagementModelInfoViewModel y)
         {
-            // When x has an empty ProjectID, x sorts before y whatever the direction. This check
-            // is made on x only.
+            // A node with an empty ProjectID sorts before any other node whatever the direction.
+            // Two such nodes compare as equal.
             if (x.ProjectID == Guid.Empty)
-                return -1;
+                return y.ProjectID == Guid.Empty ? 0 : -1;
+            if (y.ProjectID == Guid.Empty)
+                return 1;
             switch (SortDesc.Direction)
             {
                     //升序
