@@ -190,7 +190,15 @@ namespace VeldeVo.CloudClient.ViewModel
                 Children.Clear();
                 var con = new Dictionary<int?, List<SubProjectViewModel>>();
                 // The project fetch runs off the UI thread; the result is grouped by AppID.
-                await Task.Run(() => { con = GetProjectFile(ProjectID); });
+                try
+                {
+                    await Task.Run(() => { con = GetProjectFile(ProjectID); });
+                }
+                catch (Exception)
+                {
+                    Busy = false;
+                    return;
+                }
                 // Cleared again after the await, so only this call's results remain if another
                 // load filled the list during the fetch.
                 Children.Clear();
