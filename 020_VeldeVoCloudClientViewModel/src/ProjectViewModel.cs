@@ -245,7 +245,7 @@ namespace VeldeVo.CloudClient.ViewModel
             }
             set
             {
-                if (value != this.LockState)
+                if (value != this.RealSubProjectViewModel.LockState)
                 {
                     // Writes the lock state through to the parent row.
                     this.RealSubProjectViewModel.LockState = value;
