@@ -124,6 +124,10 @@ namespace VeldeVo.CloudClient.ViewModel
                     VeldeVo.Log.PmLog.Instance.Error(this.GetType(), exc);
                     return;
                 }
+                finally
+                {
+                    Busy = false;
+                }
                 // Reached only after a successful fetch. A later SearchValue change reloads only
                 // if isSearching is set again.
                 this.isSearching = false;
