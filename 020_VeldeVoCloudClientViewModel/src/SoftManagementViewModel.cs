@@ -193,6 +193,10 @@ namespace VeldeVo.CloudClient.ViewModel
             {
                 PmLog.Instance.Error(typeof(SoftManagementViewModel), ex.Message);
             }
+            finally
+            {
+                Busy = false;
+            }
         }
 
         public async void LoadIVideoItemsSourceAsync()
@@ -316,7 +320,7 @@ namespace VeldeVo.CloudClient.ViewModel
                     {
                         string localVer = softVers[softInfo.softKey];
 
-                        int result = String.Compare(localVer, softInfo.edition, true);
+                        int result = CompareVersion(localVer, softInfo.edition);
                         if (result < 0)
                             updatedownloadingSoftversinStaus(softInfo,1);
                         else
@@ -330,6 +334,32 @@ namespace VeldeVo.CloudClient.ViewModel
                 return false;
             }
             return true;
+        }
+
+        private static int CompareVersion(string a, string b)
+        {
+            if (a == null || b == null)
+                return String.Compare(a, b, true);
+            string[] pa = a.Split('.');
+            string[] pb = b.Split('.');
+            for (int i = 0; i < Math.Max(pa.Length, pb.Length); i++)
+            {
+                string sa = i < pa.Length ? pa[i].Trim() : "0";
+                string sb = i < pb.Length ? pb[i].Trim() : "0";
+                long na, nb;
+                if (long.TryParse(sa, out na) && long.TryParse(sb, out nb))
+                {
+                    if (na != nb)
+                        return na.CompareTo(nb);
+                }
+                else
+                {
+                    int c = String.Compare(sa, sb, true);
+                    if (c != 0)
+                        return c;
+                }
+            }
+            return 0;
         }
 
         //flag 0正常安装 1更新
@@ -450,7 +480,7 @@ namespace VeldeVo.CloudClient.ViewModel
 
                     stream.Write(buffer, 0, bytesSize);
                     bytesSize = response.Read(buffer, 0, 512);
-                    if (soft != null)
+                    if (soft != null && downloaded > 0)
                     {
                         long percent = stream.Length * 100 / downloaded;
                         soft.downloadPercent = percent.ToString() + "%";
