@@ -333,11 +333,10 @@ namespace VeldeVo.Common.MFCDll
         //获取数据
         public virtual unsafe void ReadData(byte[] pData, uint len)
         {
-            // The result of the raw read is ignored, so on a short read pData gets whatever was in
-            // the unmanaged block.
+            // pData is only filled when the raw read succeeds.
             IntPtr p = Marshal.AllocHGlobal((int)len);
-            ReadData(p.ToPointer(), len);
-            Marshal.Copy(p, pData, 0, (int)len);
+            if (ReadData(p.ToPointer(), len))
+                Marshal.Copy(p, pData, 0, (int)len);
             Marshal.FreeHGlobal(p);
         }
 
