@@ -63,6 +63,7 @@ namespace VeldeVo.Common.MFCDll
 
             if (p != null)
             {
+                m_pImp = null;
                 CGePoint2d.op_Destruct(p);
                 CGePoint2d.op_Delete(p);
             }
