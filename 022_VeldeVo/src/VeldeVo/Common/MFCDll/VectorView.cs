@@ -28,9 +28,8 @@ namespace VeldeVo.Common.MFCDll
         {
             if (m_pDlg != null)
             {
-                // Looks up the wrapper for the window that currently has focus and discards the
-                // result, so focus is not moved.
-                VeldeVo.General.MFCDll.Wrapper.GetWnd(VeldeVo.General.MFCDll.Wrapper.GetFocus());
+                // Moves keyboard focus to the dialog window (a dialog is a CWnd).
+                ((CWnd*)m_pDlg)->SetFocus();
             }
         }
 
