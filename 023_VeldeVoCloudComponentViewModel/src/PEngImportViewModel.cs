@@ -140,8 +140,16 @@ namespace VeldeVo.CloudComponent.ViewModel
                 appList.Clear();
 
             // LoadData reads ProjectId and UserPower, so set them before calling this.
-            var result = await Task.Run(() => LoadData());
-            this.appList = result;
+            try
+            {
+                var result = await Task.Run(() => LoadData());
+                this.appList = result;
+            }
+            catch (Exception ex)
+            {
+                this.Busy = false;
+                PmLog.Instance.Error(typeof(PEngImportViewModel), ex.Message);
+            }
         }
 
         /// <summary>
@@ -275,7 +283,7 @@ namespace VeldeVo.CloudComponent.ViewModel
                 }
             }
 
-            // Busy is cleared only when the build finishes without an exception.
+            // Busy is cleared here when the build finishes; after a failure LoadDataAsync clears it.
             this.Busy = false;
             return searchList;
         }
