@@ -170,8 +170,8 @@ namespace VeldeVo.ZL.Architecture
             listModifyIds.AddRange(project1s.Select(m => m.Id).ToList());
             listModifyIds.AddRange(pros.Select(m => m.Id).ToList());
             //主工程
-            var maincatalog = _listcatalogs.Where(m => m.TemplateNodeId == mainNodes.Id).SingleOrDefault();
-            if (maincatalog.NodeName != mainNodes.NodeName)
+            var maincatalog = mainNodes == null ? null : _listcatalogs.Where(m => m.TemplateNodeId == mainNodes.Id).SingleOrDefault();
+            if (maincatalog != null && maincatalog.NodeName != mainNodes.NodeName)
             {
                 // The update is given a catalog object with only NodeName set, for the entry whose
                 // Id matches.
@@ -219,7 +219,7 @@ namespace VeldeVo.ZL.Architecture
             // New type 2 entries continue the numbering after the main entry's children. For
             // example, if the largest existing OrderId is 3, the additions get 4, 5 and so on.
             // With no type 2 entries, numbering starts at 1.
-            var maxPro = (listProCatalogExistsIds.Count > 0) ? _listcatalogs.Where(m => m.ParentId == maincatalog.NodeId).Max(m => m.OrderId) + 1 : 1;
+            var maxPro = (listProCatalogExistsIds.Count > 0 && maincatalog != null) ? _listcatalogs.Where(m => m.ParentId == maincatalog.NodeId).Max(m => m.OrderId) + 1 : 1;
             //构架目录中增加5E
             foreach (var pro in existPro)
             {
