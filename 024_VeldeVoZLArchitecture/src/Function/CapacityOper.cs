@@ -172,6 +172,7 @@ namespace VeldeVo.ZL.Architecture.Function
                                     }
                                     else
                                     {
+                                        assNode.IsSelect = true;
                                         strings.Add(string.Format("{0}：{1}{2}", dto.Name, dto.Count, dto.Tag));
                                     }
                                 }
@@ -216,6 +217,7 @@ namespace VeldeVo.ZL.Architecture.Function
                         // shown with the tag appended.
                         double.TryParse(standardContent, out standardCount);
                         standardContent = string.Format("{0}{1}", standardContent, assFormula.Tag);
+                        assNotes = new List<FormulaNoteDto>();
                         assNotes.Add(new FormulaNoteDto() { Count = standardCount, Name = assFormula.FormulaName, Tag = assFormula.Tag, IsSelect = true, TypeId = assFormula.TypeId });
                         // CapacityJson is rewritten here only when usable JSON existed before.
                         // Otherwise the stored JSON is left untouched.
@@ -225,7 +227,7 @@ namespace VeldeVo.ZL.Architecture.Function
                             {
                                 FormulaNoteDto assNote = new FormulaNoteDto()
                                 {
-                                    IsSelect = true,
+                                    IsSelect = false,
                                     Count = 0,
                                     Name = allformulas[index].FormulaName,
                                     Tag = allformulas[index].Tag,
