@@ -346,16 +346,18 @@ namespace VeldeVo.ZL.Architecture.ViewModels
             // cancelling the picker leaves the row untouched and adds no new row.
             if (!string.IsNullOrEmpty(capacity) || !string.IsNullOrEmpty(formulaName)) //说明选中了项,或公式
             {
-                // Unlike the other insert paths, this takes the current max OrderId without adding
-                // one, so the edited or added row shares the highest existing OrderId; with an
-                // empty list it is 1.
+                // Like the other insert paths, an added row takes the next free OrderId, e.g. max
+                // 7 gives 8, and 1 when the list is empty; an edited row keeps its OrderId.
                 var orderId = ArchitecturePartSource.Count > 0
-                    ? ArchitecturePartSource.Max(m => m.OrderId)
+                    ? ArchitecturePartSource.Max(m => m.OrderId) + 1
                     : 1;
                 part.Capacity = capacity;
                 part.CapacityNote = formulaName;
                 part.ArchitectureId = ArchitectureId;
-                part.OrderId = orderId;
+                if (isAdd)
+                {
+                    part.OrderId = orderId;
+                }
 
                 // Only a row created here is added; an existing row is updated in place and is
                 // already in the collection.
