@@ -62,10 +62,17 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                     int index = CurSelectItem == null ? 0 : CurSelectItem.Index;
                     _startIndex = index;
                     _startColoum = GridControl.CurrentColumn == null ? string.Empty : GridControl.CurrentColumn.FieldName;
-                    // This takes the next row after the current one whether or not it contains the
-                    // text. The else-if chain below decides which column, if any, is focused on
+                    // This takes the next row after the current one that contains the text in
+                    // any column. The else-if chain below decides which column is focused on
                     // it.
-                    Part searchPart = ProjectPart.Where(p => p.Index > index).FirstOrDefault();
+                    Part searchPart = ProjectPart.Where(p => p.Index > index
+                        && (p.ProjectName.Contains(SearchText)
+                            || p.CldProName.Contains(SearchText)
+                            || p.SectionName.Contains(SearchText)
+                            || p.SubSectionName.Contains(SearchText)
+                            || p.SubentryName.Contains(SearchText)
+                            || p.SubentryPartName.Contains(SearchText)
+                            || p.PartName.Contains(SearchText))).FirstOrDefault();
                     if (searchPart != null)
                     {
                         _isLoop = false;
@@ -370,6 +377,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                             // start row can end the pass in the branches below.
                             if (searchPart != CurSelectItem && searchPart.Index != _startIndex)
                             {
+                                CurSelectItem = searchPart;
                                 DoSearchCatalog();
                                 return;
                             }
