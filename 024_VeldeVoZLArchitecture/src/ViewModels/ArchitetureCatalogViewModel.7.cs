@@ -272,7 +272,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
 						var xTreeModel = new CatalogTreeModel()
 						{
 							NodeId = xNodeGuid,
-							PackId = new Guid(xPackId),
+							PackId = (xPackId == null ? Guid.Empty : new Guid(xPackId)),
 							NodeName = xNode.NodeName,
 							OrderId = xNode.OrderId,
 							ParentId = xParentGuid,
