@@ -31,7 +31,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
             string parentId = string.Empty;
             var packId = model != null ? model.ProjectId : null;
             // The template pack id is taken from the first template catalogue row. If that set is
-            // empty this is null, and the later new Guid(packId2) calls will throw.
+            // empty this is null, and the type-33 tree below takes Guid.Empty as its pack id.
             var packId2 = TemplateMge.ArchitectureCatalogMge.Entities.Select(r => r.TemplatePackId).FirstOrDefault();
             // Nothing happens without a row model and a current column. The clicked column decides
             // which level of node gets added.
@@ -261,7 +261,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                         var treeModel = new CatalogTreeModel()
                         {
                             NodeId = nodeId,
-                            PackId = new Guid(packId2),
+                            PackId = (packId2 == null ? Guid.Empty : new Guid(packId2)),
                             NodeName = item.NodeName,
                             OrderId = item.OrderId,
                             ParentId = parentId2,
@@ -573,7 +573,15 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                                     // kept on each copied model for this match.
                                     var allids = listModels.Select(r => r.Id).ToList();
                                     var lists = ProjectMge.ArchitecturePartsMge.Entities.Where(
-                                                r => allids.Contains(r.ArchitectureId)).ToList();
+                                                r => allids.Contains(r.ArchitectureId)).ToList().Select(p => new DbProjectArchitectureParts()
+                                                {
+                                                    ArchitectureId = p.ArchitectureId,
+                                                    Capacity = p.Capacity,
+                                                    CapacityNote = p.CapacityNote,
+                                                    Id = Guid.NewGuid().ToString(),
+                                                    OrderId = p.OrderId,
+                                                    PartName = p.PartName
+                                                }).ToList();
                                     listparts = lists;
                                     listModels = SrotCheckNodes(listModels);
                                 }
@@ -608,15 +616,15 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                                 item.ParentId = oldNewIds[item.ParentId];
                             }
                             // Each copied row gets a new Id, and its parts are moved to it before
-                            // the Id changes, so parts follow their node. Both branches do the
-                            // same thing.
+                            // the Id changes, so parts follow their node. Sample parts are
+                            // matched by template node id, project parts by row Id.
                             var newId = Guid.NewGuid().ToString();
 
                             if (addItemView.ViewModel.CopyPlan == CopyPlan.Example)
                             {
                                 listparts.ForEach(r =>
                                 {
-                                    if (r.ArchitectureId == item.Id)
+                                    if (r.ArchitectureId == item.TemplateNodeId.ToString())
                                     {
                                         r.ArchitectureId = newId;
                                     }
