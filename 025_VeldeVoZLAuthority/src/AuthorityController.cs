@@ -58,8 +58,8 @@ namespace VeldeVo.ZL.Authority
         private void BarItem_BeforeCommandExecute(object sender, ItemClickEventArgs e)
         {
             // Log name is the item's Content text, falling back to Hint when Content is null or
-            // empty. A null Hint then throws inside the command pipeline.
-            var funcName = (e.Item.Content != null && !string.IsNullOrEmpty(e.Item.Content.ToString())) ? e.Item.Content.ToString() : e.Item.Hint.ToString();
+            // empty. With neither set, the name is empty.
+            var funcName = (e.Item.Content != null && !string.IsNullOrEmpty(e.Item.Content.ToString())) ? e.Item.Content.ToString() : (e.Item.Hint?.ToString() ?? string.Empty);
             SoftService.SensorsFuncCommand($"{e.Item.BarItemName}", funcName);
         }
 
