@@ -77,8 +77,8 @@ namespace VeldeVo.ZL.Bussiness.Aeration
             int minu =(int) Math.Floor(number * percentage);
 
             var dqls = 0;
-            // MODIFIED reads its upper bound from type 0 rows, every other type from type 1 rows.
-            if (aerationType == AerationType.MODIFIED)
+            // Type 0 reads its upper bound from type 0 rows, every other type from type 1 rows.
+            if ((int)aerationType == 0)
             {
                 dqls = listAerationTypes.Where(m => m.TypeId == 0).Max(m => m.DQLValue);
             }
