@@ -36,15 +36,19 @@ namespace VeldeVo.ZL.Bussiness.AutoCADEdit
                 ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
             //获取扫描线的首地址
             IntPtr ptr = bmpData.Scan0;
+            int stride = Math.Abs(bmpData.Stride);
+            bytes = stride * h;
+            rgbValues = new byte[bytes];
             System.Runtime.InteropServices.Marshal.Copy(ptr, rgbValues, 0, bytes);
             //修改rgb中的值，从而修改整幅图像。
-            for (int i = 0; i < rgbValues.Length; i += 3)
+            for (int row = 0; row < h; row++)
+            for (int i = row * stride; i < row * stride + w * 3; i += 3)
             {
                 // Negative changepixel darkens and positive brightens. Example: 100 + (-30) = 70,
                 // and 20 + (-30) is clamped to 0.
-                rgbValues[i + 2] = (byte)Math.Max(0, rgbValues[i + 2] + changepixel);
-                rgbValues[i + 1] = (byte)Math.Max(0, rgbValues[i + 1] + changepixel);
-                rgbValues[i] = (byte)Math.Max(0, rgbValues[i] + changepixel);
+                rgbValues[i + 2] = (byte)Math.Min(255, Math.Max(0, rgbValues[i + 2] + changepixel));
+                rgbValues[i + 1] = (byte)Math.Min(255, Math.Max(0, rgbValues[i + 1] + changepixel));
+                rgbValues[i] = (byte)Math.Min(255, Math.Max(0, rgbValues[i] + changepixel));
             }
             System.Runtime.InteropServices.Marshal.Copy(rgbValues, 0, ptr, bytes);
             // The bitmap is edited in place, and the same instance is returned. The caller's
@@ -161,8 +165,13 @@ namespace VeldeVo.ZL.Bussiness.AutoCADEdit
             GDI32.DeleteDC(hMemDC);
             // The screen and memory DCs are already deleted at this point. Only the bitmap handle
             // is passed on.
-            return Image.FromHbitmap(hBitmap);
+            System.Drawing.Bitmap result = Image.FromHbitmap(hBitmap);
+            DeleteObject(hBitmap);
+            return result;
         }
+
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
 
         /// <summary>
         /// 判断一个坐标点，是不是在特定范围内
