@@ -30,7 +30,7 @@ namespace VeldeVo.ZL.Bussiness.CapacityExpression
             // Divides by count minus one, so a single-item list divides by zero; results below 2.5
             // are raised to 2.5.
             double str = Math.Sqrt(double.Parse(Math.Abs(rtn).ToString()) / (list.Count - 1));
-            if (str < 2.5)
+            if (double.IsNaN(str) || str < 2.5)
             {
                 str = 2.5;
             }
