@@ -143,18 +143,18 @@ namespace VeldeVo.ZL.Bussiness.CapacityExpression
             string sSimble = string.Empty;
             var mSimbleList = new[] { ">=", "<=", ">", "<", "=" };
             index = 0;
-            // The order tries two-character operators first so ">=" is not read as ">"; index must
-            // be above zero, so a piece starting with an operator is invalid.
+            // The order tries two-character operators first so ">=" is not read as ">"; a piece
+            // may start with its operator.
             for (int j = 0; j <= 4; j++)
             {
                 index = exp.IndexOf(mSimbleList[j], StringComparison.Ordinal);
-                if (index > 0)
+                if (index >= 0)
                 {
                     sSimble = mSimbleList[j];
                     break;
                 }
             }
-            if (index <= 0)
+            if (index < 0)
                 throw new Exception(string.Format("'{0}------无效的表达式", exp));
             foreach (var var in _fVarList)
             {
@@ -247,8 +247,8 @@ namespace VeldeVo.ZL.Bussiness.CapacityExpression
         {
             foreach (VarDefine var in _fVarList)
             {
-                // Shorter names are replaced first because SetVarList sorts by length, so a longer
-                // name containing a shorter one gets broken.
+                // Longer names are replaced first because SetVarList sorts by length, so a longer
+                // name containing a shorter one stays intact.
                 _fExpression = _fExpression.ToUpper().Replace(var.VarName.ToUpper(), var.VarValue.ToString());
             }
         }
@@ -260,7 +260,7 @@ namespace VeldeVo.ZL.Bussiness.CapacityExpression
         {
             _fVarList = Value;
             // Sorts the caller's list in place.
-            _fVarList.Sort((x, y) => x.VarName.Length.CompareTo(y.VarName.Length));
+            _fVarList.Sort((x, y) => y.VarName.Length.CompareTo(x.VarName.Length));
         }
     }
 
