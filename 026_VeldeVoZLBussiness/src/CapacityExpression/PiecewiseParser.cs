@@ -221,8 +221,8 @@ namespace VeldeVo.ZL.Bussiness.CapacityExpression
                     result = new Piecewise();
                     if (lv_exparry[1].ToUpper().IndexOf("N") <= 0)
                     {
-                        // Plain pieces drop lower-case x from the expression.
-                        result.Expression = lv_exparry[1].Replace("x", "");
+                        // Plain pieces keep the expression as written.
+                        result.Expression = lv_exparry[1];
                     }
                     else
                     {
