@@ -156,18 +156,17 @@ namespace VeldeVo.ZL.Bussiness
             }
             //总体实际得分
             var summaryScore = (allGetScore / itemDueFullScore) * 100;
-            // This throws if the "安评实际得分" item is not configured, because FirstOrDefault returns
-            // null and CellSigns is read unguarded.
+            // If the "安评实际得分" item is not configured, no score cell is filled.
             var cellPreConfig = listPreConfigs.Where(m => m.ItemName.Equals("安评实际得分")).FirstOrDefault();
-            var singScore = GetCellSignByPreSignCell(cellPreConfig.CellSigns);
+            var singScore = GetCellSignByPreSignCell(cellPreConfig?.CellSigns);
             if(singScore != null)
             {
                 _cellOper.SetCellString(singScore, summaryScore.ToString());
             }
 
-            // This throws in the same way when "安评评估结论" is not configured.
+            // The conclusion is likewise skipped when "安评评估结论" is not configured.
             var cellPreConfigjudge = listPreConfigs.Where(m => m.ItemName.Equals("安评评估结论")).FirstOrDefault();
-            var singStrjudge = GetCellSignByPreSignCell(cellPreConfigjudge.CellSigns);
+            var singStrjudge = GetCellSignByPreSignCell(cellPreConfigjudge?.CellSigns);
             if (singStrjudge != null)
             {
                 //满足、不满足、基本满足
@@ -411,7 +410,7 @@ namespace VeldeVo.ZL.Bussiness
                         }
                         var coloumCellSign = GetSamplingColoum(assconfig);
                         //没有色值选择（基础色值）
-                        if (!sheetToNoValueCells.Keys.Contains(assconfig.AllowDeviationObject))
+                        if (assconfig.AllowDeviationObject == null || !sheetToNoValueCells.Keys.Contains(assconfig.AllowDeviationObject))
                         {
                             //判断用户有没有选择色值
                             if (string.IsNullOrEmpty(assconfig.AllowDeviationObject))
@@ -914,7 +913,7 @@ namespace VeldeVo.ZL.Bussiness
                                     }
                                 }
                             }
-                            else if (cellSign.Row == curSign.Row)
+                            else if (cellSign.Sheet == curSign.Sheet && cellSign.Row == curSign.Row)
                             {
                                 // Other assist cells on the active row are emptied, so only one
                                 // colour choice per row remains.
