@@ -99,10 +99,10 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper
             int twoTotalCount = 0;
             int oneTotalCyCount = 0;
             int twoTotalCyCount = 0;
-            // These map row to sheet for every type 4 and type 5 item, so the totals are written
+            // These hold row and sheet for every type 4 and type 5 item, so the totals are written
             // back only onto those rows.
-            Dictionary<int, int> oneCellSigns = new Dictionary<int, int>();
-            Dictionary<int, int> twoCellSigns = new Dictionary<int, int>();
+            HashSet<Tuple<int, int>> oneCellSigns = new HashSet<Tuple<int, int>>();
+            HashSet<Tuple<int, int>> twoCellSigns = new HashSet<Tuple<int, int>>();
 
             int firstCount = 0;
             int secondCount = 0;
@@ -195,15 +195,15 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper
                         //这里1级是指充气法中的大类，平行样充气管量计算的候先大类目前是2类
                         oneTotalCount += secondCount;
                         oneTotalCyCount += firstCount;
-                        // Add throws if two configs of the same type resolve to the same row,
-                        // because the dictionary is keyed by row alone.
-                        oneCellSigns.Add(row, signRow.Sheet);
+                        // Each row and sheet pair is kept once, so the same row on different
+                        // sheets can coexist.
+                        oneCellSigns.Add(Tuple.Create(row, signRow.Sheet));
                     }
                     else if (assConfig.ProjectType == 5)
                     {
                         twoTotalCount += secondCount;
                         twoTotalCyCount += firstCount;
-                        twoCellSigns.Add(row, signRow.Sheet);
+                        twoCellSigns.Add(Tuple.Create(row, signRow.Sheet));
                     }
                     // With no match, all four cells are cleared rather than left with the values
                     // of an earlier fill.
@@ -253,13 +253,12 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper
             // running sum for that whole type, not the count of that row.
             foreach (var cs in serialNoCellSigns)
             {
-                // A row key can match on a different sheet, so the sheet is compared as well
-                // before writing.
-                if (oneCellSigns.Keys.Contains(cs.Row) && oneCellSigns[cs.Row] == cs.Sheet)
+                // Row and sheet are matched together before writing.
+                if (oneCellSigns.Contains(Tuple.Create(cs.Row, cs.Sheet)))
                 {
                     cellOper.SetCellString(cs, oneTotalCyCount.ToString());
                 }
-                if (twoCellSigns.Keys.Contains(cs.Row) && twoCellSigns[cs.Row] == cs.Sheet)
+                if (twoCellSigns.Contains(Tuple.Create(cs.Row, cs.Sheet)))
                 {
                     cellOper.SetCellString(cs, twoTotalCyCount.ToString());
                 }
@@ -269,11 +268,11 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper
             // taken from firstCount.
             foreach (var cs in projectNameCellSigns)
             {
-                if (oneCellSigns.Keys.Contains(cs.Row) && oneCellSigns[cs.Row] == cs.Sheet)
+                if (oneCellSigns.Contains(Tuple.Create(cs.Row, cs.Sheet)))
                 {
                     cellOper.SetCellString(cs, oneTotalCount.ToString());
                 }
-                if (twoCellSigns.Keys.Contains(cs.Row) && twoCellSigns[cs.Row] == cs.Sheet)
+                if (twoCellSigns.Contains(Tuple.Create(cs.Row, cs.Sheet)))
                 {
                     cellOper.SetCellString(cs, twoTotalCount.ToString());
                 }
