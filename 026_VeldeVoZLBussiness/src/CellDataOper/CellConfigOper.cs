@@ -565,8 +565,8 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper
             var allowSigns = GetCellSignsByPositionJson(presignsAllow);
             var list = new List<CellSign>();
             var listCommon = new List<CellSign>();
-            var aerotaionDic = new Dictionary<int, int>();
-            var aerotaionCommonDic = new Dictionary<int, int>();
+            var aerotaionDic = new HashSet<Tuple<int, int>>();
+            var aerotaionCommonDic = new HashSet<Tuple<int, int>>();
             // Nothing is built unless a project-name cell is configured. The totals then stay 0
             // and the position lists stay empty.
             if (!string.IsNullOrEmpty(projectNames.FirstOrDefault()))
@@ -591,7 +591,10 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper
                             // Non-numeric or empty cell text counts as 0.
                             int.TryParse(dto.MinOffset, out actoff);
                             dto.ActOffset = actoff;
-                            dto.MinOffset = dto.ActOffset.ToString();
+                            if (!string.IsNullOrEmpty(dto.MinOffset))
+                            {
+                                dto.MinOffset = dto.ActOffset.ToString();
+                            }
                             var AssDescriptionflag = !string.IsNullOrEmpty(assConfog.AssDescription.Trim());
                             // Without a capacity expression the row can be neither edited nor
                             // selected.
@@ -670,17 +673,16 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper
                             }
 
                             // Type 4 rows add to the main total and all other types add to the
-                            // common total. Each dictionary is keyed by row, so two configs on the
-                            // same row in the same group make Add throw.
+                            // common total. Each set records the row and sheet of the built row.
                             if (assConfog.ProjectType == 4) //通气泡 主
                             {
                                 aerationCount += dto.ActOffset;
-                                aerotaionDic.Add(pos.Row, pos.Sheet);
+                                aerotaionDic.Add(Tuple.Create(pos.Row, pos.Sheet));
                             }
                             else
                             {
                                 aerationCommonCount += dto.ActOffset;
-                                aerotaionCommonDic.Add(pos.Row, pos.Sheet);
+                                aerotaionCommonDic.Add(Tuple.Create(pos.Row, pos.Sheet));
                             }
 
                             dto.ProjectType = assConfog.ProjectType;
@@ -714,12 +716,12 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper
             // to the same sheet, split by main or common group.
             foreach (var m in allowSigns)
             {
-                if (aerotaionDic.Keys.Contains(m.Row) && aerotaionDic[m.Row] == m.Sheet)
+                if (aerotaionDic.Contains(Tuple.Create(m.Row, m.Sheet)))
                 {
                     list.Add(m);
                 }
 
-                if (aerotaionCommonDic.Keys.Contains(m.Row) && aerotaionCommonDic[m.Row] == m.Sheet)
+                if (aerotaionCommonDic.Contains(Tuple.Create(m.Row, m.Sheet)))
                 {
                     listCommon.Add(m);
                 }
@@ -775,7 +777,7 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper
 
                             var colsign = GetSamplingColoum(assConfog);
                             //是否存在集合里(存在就用当前)
-                            if (!dicAllowSample.Keys.Contains(assConfog.AllowDeviationObject))
+                            if (assConfog.AllowDeviationObject == null || !dicAllowSample.Keys.Contains(assConfog.AllowDeviationObject))
                             {
                                 // A config whose deviation cells have no filled assessment cell is
                                 // dropped.
@@ -936,10 +938,10 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper
                             }
 
                             dto.ActCellRow = pos.Row;
-                            // The project-name, allowed-deviation and record-stat items must each
-                            // have a column on the sheet of every row that is built, or these
-                            // indexers throw.
-                            dto.ActCellColoum = dicCount[pos.Sheet];
+                            // The allowed-deviation and record-stat items must each have a column
+                            // on the sheet of every row that is built, or these indexers throw. A
+                            // missing project-name column gives -1.
+                            dto.ActCellColoum = dicCount.Keys.Contains(pos.Sheet) ? dicCount[pos.Sheet] : -1;
                             dto.ActSheet = pos.Sheet;
                             dto.JudgeModel.TotalCount = 0;
                             dto.JudgeModel.Sheet = pos.Sheet;
