@@ -193,9 +193,8 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
                     var outRangeDtoi = new OutRangeDto();
                     outRangeDtoi.Cells = new List<CellSign>();
                     // GBAssSet is split on ';': index 0 is the limit expression, index 1 the
-                    // over-bias rate and index 2 the widening factor. Index 1 and index 2 are read
-                    // without length checks, so a value with fewer parts throws here or at the
-                    // parse below.
+                    // over-bias rate and index 2 the widening factor. Index 1 is read without a
+                    // length check, so a value with fewer than two parts throws here.
                     var itemArry = gb.GBAssSet.Split(';');
                     double random = 0;
                     if (itemArry.Length > 2)
@@ -209,7 +208,7 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
                     var varParams = configOper.GetVarExpressParam();
                     var doubleList = inequationRandomize.GetSectionByExpression(item, varParams, random);
                     double maxValue = 0;
-                    if (double.TryParse(itemArry[2], out maxValue))
+                    if (itemArry.Length > 2 && double.TryParse(itemArry[2], out maxValue))
                     {
                         // Limits are widened by the factor away from zero on each side. Example:
                         // section [2, 10] with factor 1.2 gives an upper limit of 12 and a lower
@@ -567,7 +566,7 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
                                             // The widened-limit check runs only while the flag for
                                             // this config's AssSort is still false; once one value
                                             // sets it, later ones are not rechecked.
-                                            if (double.TryParse(itemArry[2], out maxValue) && ((gbConfig.AssSort == 0 && !isDemage) || (gbConfig.AssSort == 1 && !isBetter)))
+                                            if (itemArry.Length > 2 && double.TryParse(itemArry[2], out maxValue) && ((gbConfig.AssSort == 0 && !isDemage) || (gbConfig.AssSort == 1 && !isBetter)))
                                             {
                                                 if (isRandomSection)
                                                 {
@@ -611,7 +610,7 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
                                                 else
                                                 {
                                                     var dou = Convert.ToDouble(doubleList[0]);
-                                                    var lowLimit = dou > 0 ? dou * maxValue : dou / maxValue;
+                                                    var lowLimit = dou > 0 ? dou / maxValue : dou * maxValue;
                                                     if (valueDouble < lowLimit)
                                                     {
                                                         if (gbConfig.AssSort == 0)
