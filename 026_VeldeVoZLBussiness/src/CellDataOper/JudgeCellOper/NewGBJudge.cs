@@ -124,9 +124,9 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
 
                 List<JudgeCellOrignModel> data = JudgeOrignPage(message, out qualified);
 
-                // The out value of JudgeOrignPage is true when something failed, yet it is passed
-                // on as isResult, which the overload treats as passed.
-                oper = JudgeCell(data, qualified, isJudge || LearnDataConfigService.Current.Config.AutoEvaluation, isJudge);
+                // The out value of JudgeOrignPage is true when something failed, so it is inverted
+                // before being passed on as isResult, which the overload treats as passed.
+                oper = JudgeCell(data, !qualified, isJudge || LearnDataConfigService.Current.Config.AutoEvaluation, isJudge);
             }
             else
             {
@@ -457,7 +457,7 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
                         if (!isResult)
                         {
                             // The final pass text is written first. A grade split from CellDatas
-                            // may then overwrite the first result cell and resDatas.
+                            // may then overwrite the final cell and resDatas.
                             _cellOper.SetCellString(_cellOper.GetCellPos(resFinalVar.CellVar), "不合格");
 
                             resDatas = string.Format("[最终分数存储]:{0}", "不合格");
@@ -485,10 +485,8 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
                                     {
                                         string finalDegree = degreeSplit.FirstOrDefault();
 
-                                        // This writes into the overall-result cell (resVars), not
-                                        // the final cell, so it can overwrite what the grade step
-                                        // below writes. It fails when resVars is null or empty.
-                                        _cellOper.SetCellString(_cellOper.GetCellPos(resVars.FirstOrDefault().CellVar), finalDegree);
+                                        // This writes the grade into the final cell.
+                                        _cellOper.SetCellString(_cellOper.GetCellPos(resFinalVar.CellVar), finalDegree);
 
                                         resDatas = string.Format("[最终分数存储]:{0}", finalDegree);
                                     }
@@ -498,7 +496,7 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
                                         {
                                             string finalDegree = degreeSplit[1];
 
-                                            _cellOper.SetCellString(_cellOper.GetCellPos(resVars.FirstOrDefault().CellVar), finalDegree);
+                                            _cellOper.SetCellString(_cellOper.GetCellPos(resFinalVar.CellVar), finalDegree);
 
                                             resDatas = string.Format("[最终分数存储]:{0}", finalDegree);
                                         }
@@ -779,6 +777,7 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
                                         {
                                             isUnqualified = true;
                                         }
+                                        judyCount = 1;
                                         judeTotal = Converter<JudgeCellOrignModel>.JsonDeserialize(orignNote);
                                         // The break ends only the loop over this row's cells. The
                                         // next row continues with the newly loaded model.
