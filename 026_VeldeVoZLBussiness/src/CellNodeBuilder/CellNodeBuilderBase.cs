@@ -46,8 +46,9 @@ namespace VeldeVo.ZL.Bussiness.CellNodeBuilder
             {
                 // Nodes left in a parent cycle never become roots, so the loop would not end for
                 // such input.
-                newNode.AddRange(nodes.Where(x => nodes.All(n => n.NodeId != x.ParentId)));
-                nodes.RemoveAll(x => nodes.All(n => n.NodeId != x.ParentId));
+                var roots = nodes.Where(x => nodes.All(n => n.NodeId != x.ParentId)).ToList();
+                newNode.AddRange(roots);
+                nodes.RemoveAll(x => roots.Contains(x));
             }
             nodes.AddRange(newNode);
         }
