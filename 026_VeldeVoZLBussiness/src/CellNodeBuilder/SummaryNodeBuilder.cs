@@ -68,7 +68,7 @@ namespace VeldeVo.ZL.Bussiness.CellNodeBuilder
             id = GetNodeId(typeId, sourceId, parentNode.ProjectId);
             var curId = id;
 
-            if (!ProjectMge.NodesMge.Entities.Any(n => n.Id == curId))
+            if (!ProjectMge.NodesMge.Entities.Any(n => n.Id == curId || n.NodeId == curId))
             {
                 var pack = templateMge?.GetFirstPackInfo();
                 //生成工程模板节点
@@ -139,11 +139,12 @@ namespace VeldeVo.ZL.Bussiness.CellNodeBuilder
                             var tnode = templateMge.GetTreeNode(templateNode.NodeId);
                             var dataId = tnode.DataId;
                             var tData = templateMge.DataMge.Get(dataId);
-                            // A missing template data object is only logged, and execution
-                            // continues with it.
+                            // A missing template data object is logged, and nothing is built
+                            // for the node.
                             if (tData == null)
                             {
                                 PmLogFactory.Instance.Error( $"CreateParentNodes模板错误,当前模板节点{templateNode?.NodeName}没有模板单通数据对象");
+                                return false;
                             }
                             var pd = CreateDatas(tpn, tData);
                             //传递文本数据
