@@ -140,8 +140,8 @@ namespace VeldeVo.ZL.Bussiness
 
             // The last marker in each list is used here, unlike GetPosition, which uses the first.
             // A position that cannot be resolved gives -1.
-            startRow = cellOper.GetCellPos(locListStart.LastOrDefault().CellVar)?.Row ?? -1;
-            endRow = cellOper.GetCellPos(locListEnd.LastOrDefault().CellVar)?.Row ?? -1;
+            startRow = locListStart.Count == 0 ? -1 : cellOper.GetCellPos(locListStart.Last().CellVar)?.Row ?? -1;
+            endRow = locListEnd.Count == 0 ? -1 : cellOper.GetCellPos(locListEnd.Last().CellVar)?.Row ?? -1;
         }
     }
 }
