@@ -53,6 +53,8 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
             // Reset per call because the same instance can be reused; a stale true would silently
             // roll back every later summary.
             lostTemplate = false;
+            _CollectSateNodeList.Clear();
+            _SummaryCalculateList.Clear();
             if (treeNode != null && _templateOperation != null)
             {
                 // The project transaction and the file copier are opened together and are always
@@ -725,11 +727,11 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                         for (int i = 0; i < bindingNodeList.Count; i++)
                         {
                             var tplCldNode = _templateOperation?.GetTemplateTreeNodeById(bindingNodeList[i], curNode.PackId);
-                            if ((curNode.TypeId == 61
+                            if (tplCldNode != null && ((curNode.TypeId == 61
                                 && tplCldNode.TypeId == 61)
                                 || (curNode.TypeId == 62 && tplCldNode.TypeId ==
                                 62)
-                                || (curNode.TypeId == 63 && tplCldNode.TypeId == 63))
+                                || (curNode.TypeId == 63 && tplCldNode.TypeId == 63)))
                             {
                                 var node17 = tempNode.TemplateMge.NodeMge.Get(tplCldNode.Id.ToString());
                                 this.CreateCell(ProjectMge, _copier, curNode, (nodeName + "统计"), typeId, node17, tplCldNode.TemplateMge, false, false, 2, out newBindingId);
@@ -937,7 +939,7 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                                     {
                                         foreach (var subentryCollectNode in subentryNodes)
                                         {
-                                            if (!string.IsNullOrEmpty(item.BindingNode))
+                                            if (!string.IsNullOrEmpty(subentryCollectNode.BindingNode))
                                             {
                                                 // A table counts as belonging to a sub-entry when
                                                 // the sub-entry's BindingNode string contains the
