@@ -66,13 +66,21 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void ProducerWork(object state)
         {
-            (state as MutipleThreadResetEvent).SetOne();
+            MutipleThreadResetEvent mutipleThreadResetEvent = state as MutipleThreadResetEvent;
+            if (mutipleThreadResetEvent != null)
+                mutipleThreadResetEvent.SetOne();
+            else
+                ((ManualResetEvent)state).Set();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void ComsumerWork(object state)
         {
-            (state as MutipleThreadResetEvent).SetOne();
+            MutipleThreadResetEvent mutipleThreadResetEvent = state as MutipleThreadResetEvent;
+            if (mutipleThreadResetEvent != null)
+                mutipleThreadResetEvent.SetOne();
+            else
+                ((ManualResetEvent)state).Set();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
