@@ -5,6 +5,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 
 namespace VeldeVo.ZL.Bussiness.CellSummary
@@ -24,6 +25,8 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
         private bool _SubentryFinishEnQueue;
         private bool _SubSectionFinishEnQueue;
         private IProjectMge _ProjectMge;
+        private ExceptionDispatchInfo _SubentryError;
+        private ExceptionDispatchInfo _SubSectionError;
 
         /// <summary>
         /// 结束单元工程单元格生产
@@ -92,6 +95,7 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
             // The flag is reset and the queue replaced before any worker is queued; in the other
             // order, consumers from this run could read the last run's true flag and quit at once.
             SubentryFinishEnQueue = false;
+            _SubentryError = null;
             _QueueSubentry = new ConcurrentQueue<SummaryCalculate>();
 
             // count is the number of consumer threads. With count 0 nothing waits, so the call
@@ -104,6 +108,11 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
             // Only consumer events are awaited. That is enough, because a consumer exits only
             // after the producer has set the finish flag and the queue is empty.
             WaitAll(waitHandles);
+
+            if (_SubentryError != null)
+            {
+                _SubentryError.Throw();
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -150,9 +159,16 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                     // Null entries in the input array are dequeued and skipped.
                     if (summaryCalculate != null)
                     {
-                        // If this throws, the event below is never set and DoSubentry waits
-                        // forever.
-                        this.SubentryCalculateTwo(summaryCalculate.WriteCell, summaryCalculate.CollectNodes, summaryCalculate.CurSummaryNode);
+                        // If this throws, the error is kept and DoSubentry rethrows it after all
+                        // consumers finish.
+                        try
+                        {
+                            this.SubentryCalculateTwo(summaryCalculate.WriteCell, summaryCalculate.CollectNodes, summaryCalculate.CurSummaryNode);
+                        }
+                        catch (Exception ex)
+                        {
+                            _SubentryError = ExceptionDispatchInfo.Capture(ex);
+                        }
                     }
                 }
             }
@@ -182,6 +198,7 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
         {
             // Same order rule as DoSubentry: reset the flag and queue before starting workers.
             SubSectionFinishEnQueue = false;
+            _SubSectionError = null;
             _QueueSubSection = new ConcurrentQueue<SummaryCalculate>();
 
             ManualResetEvent[] ManualEventsSubSection = new ManualResetEvent[count];
@@ -191,6 +208,11 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
             WaitHandle[] waitHandles = ManualEventsSubSection;
             // As with subentries, waiting on consumers alone covers the producer too.
             WaitAll(waitHandles);
+
+            if (_SubSectionError != null)
+            {
+                _SubSectionError.Throw();
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -232,9 +254,16 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                 {
                     if (summaryCalculate != null)
                     {
-                        // An exception here leaves this consumer's event unset and blocks
-                        // DoSubSection.
-                        this.SubSectionCalculateTwo(summaryCalculate.WriteCell, summaryCalculate.CollectNodes, summaryCalculate.CurSummaryNode);
+                        // If this throws, the error is kept and DoSubSection rethrows it after
+                        // all consumers finish.
+                        try
+                        {
+                            this.SubSectionCalculateTwo(summaryCalculate.WriteCell, summaryCalculate.CollectNodes, summaryCalculate.CurSummaryNode);
+                        }
+                        catch (Exception ex)
+                        {
+                            _SubSectionError = ExceptionDispatchInfo.Capture(ex);
+                        }
                     }
                 }
             }
