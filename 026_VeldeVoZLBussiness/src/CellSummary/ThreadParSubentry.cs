@@ -34,6 +34,7 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
         ConcurrentQueue<SummaryCellData> _QueueDb = null;
         int _NeedEnQueueDbCount;
         int _CurEnQueueDbCount;
+        Exception _WorkError = null;
 
         object obj = null;
         /// <summary>
@@ -88,6 +89,9 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
             // The total node count is what producers compare against before marking the queue
             // finished.
             _NeedEnQueueDbCount = parSubentryNodes.Count();
+            CurEnQueueDbCount = 0;
+            FinishEnQueue = false;
+            _WorkError = null;
             _QueueDb = new ConcurrentQueue<SummaryCellData>();
             _plists = new List<SummaryParSubentryModel>();
 
@@ -127,6 +131,10 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
             }
 
             MultiThreadEventTwo(4, 4);
+            if (_WorkError != null)
+            {
+                throw new Exception(_WorkError.Message, _WorkError);
+            }
             return _plists;
         }
 
@@ -139,19 +147,29 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
             while (!_QueueDb.IsEmpty && !FinishEnQueue)
             {
                 SummaryCellData summary = null;
-                lock (objThree)
+                try
                 {
-                    if (_QueueDb.TryDequeue(out summary) && summary != null)
+                    lock (objThree)
                     {
-                        summary.CellPack.Open(summary.Path, summary.PMCell, false, true);
-                        //延时加载
-                        if (summary.DataUpdateType > 0)
+                        if (_QueueDb.TryDequeue(out summary) && summary != null)
                         {
-                            DelayedLoad.DelayedLoading(ProjectMge, summary.CellPack, summary.DataId, summary.ProjectId, false);
+                            summary.CellPack.Open(summary.Path, summary.PMCell, false, true);
+                            //延时加载
+                            if (summary.DataUpdateType > 0)
+                            {
+                                DelayedLoad.DelayedLoading(ProjectMge, summary.CellPack, summary.DataId, summary.ProjectId, false);
+                            }
+                            _Queue.Enqueue(summary);
+                            CurEnQueueDbCount++;
                         }
-                        _Queue.Enqueue(summary);
-                        CurEnQueueDbCount++;
                     }
+                }
+                catch (Exception ex)
+                {
+                    // A failed document ends the run for every thread; the error is passed to the caller.
+                    PmLogFactory.Instance.Fatal(summary?.Path + "文档打开失败:" + ex.Message, ex);
+                    Interlocked.CompareExchange(ref _WorkError, ex, null);
+                    FinishEnQueue = true;
                 }
             }
             // The finish flag is set only once every node has been handed to the consumer queue. A
@@ -185,14 +203,14 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                         var parSubentry = GetSummaryParSubentryModel(mathResult);
                         parSubentry.Id = summary.Id;
                         parSubentry.InsideName = summary.Name;
-                        _plists.Add(parSubentry);
+                        lock (_plists) { _plists.Add(parSubentry); }
                     }
                     catch (Exception ex)
                     {
                         PmLogFactory.Instance.Fatal(summary.CellPack.Packfile + "文档解析失败:" + ex.Message, ex);
-                        // The error is logged with its detail, then rethrown carrying only the
+                        // The error is logged with its detail, then passed to the caller carrying the
                         // pack file path, so the caller can tell which document failed.
-                        throw new Exception(summary.CellPack.Packfile);
+                        Interlocked.CompareExchange(ref _WorkError, new Exception(summary.CellPack.Packfile, ex), null);
                     }
 
                     summary = null;
