@@ -37,6 +37,7 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
         private int _NeedEnQueueDbCount;
         private int _CurEnQueueDbCount;
         private bool _FinishEnQueue;
+        private Exception _WorkError;
 
         private int CurEnQueueDbCount
         {
@@ -89,8 +90,11 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
         public List<SummarySubentryModel> DoSubentryReadCell(DbProjectNodes[] subentrySummaryCellNodes, string subSectionNodeName)
         {
             _NeedEnQueueDbCount = subentrySummaryCellNodes.Count();
+            CurEnQueueDbCount = 0;
+            FinishEnQueue = false;
             _QueueDb = new ConcurrentQueue<SummaryCellData>();
             _slists = new List<SummarySubentryModel>();
+            _WorkError = null;
 
             for (int i = 0; i < _NeedEnQueueDbCount; i++)
             {
@@ -114,6 +118,10 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
             // Runs the producer and consumer work and returns only after all of it has signalled,
             // so the returned list is complete.
             MultiThreadEventTwo(3, 1);
+            if (_WorkError != null)
+            {
+                throw new Exception(_WorkError.Message, _WorkError);
+            }
 
             return _slists;
         }
@@ -128,24 +136,34 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                 // The dequeue, open, optional delayed fill-in and enqueue run under one lock, so
                 // producers work one sheet at a time and the count and the consumer queue move
                 // together.
-                lock (objThree)
+                try
                 {
-                    if (_QueueDb.TryDequeue(out summaryCellData))
+                    lock (objThree)
                     {
-                        if (summaryCellData != null)
+                        if (_QueueDb.TryDequeue(out summaryCellData))
                         {
-                            summaryCellData.CellPack.Open(summaryCellData.Path, summaryCellData.PMCell, false, true);
-                            if(summaryCellData.DataUpdateType>0)
+                            if (summaryCellData != null)
                             {
-                                PmLogFactory.Instance.Info("调用通用接口完成数据延时填报,WaterMarkPath" +
-                             summaryCellData.Path.ToString());
-                                DelayedLoad.DelayedLoading(ProjectMge, summaryCellData.CellPack,
-                                summaryCellData.DataId, summaryCellData.ProjectId, false);
+                                summaryCellData.CellPack.Open(summaryCellData.Path, summaryCellData.PMCell, false, true);
+                                if(summaryCellData.DataUpdateType>0)
+                                {
+                                    PmLogFactory.Instance.Info("调用通用接口完成数据延时填报,WaterMarkPath" +
+                                 summaryCellData.Path.ToString());
+                                    DelayedLoad.DelayedLoading(ProjectMge, summaryCellData.CellPack,
+                                    summaryCellData.DataId, summaryCellData.ProjectId, false);
+                                }
+                                _Queue.Enqueue(summaryCellData);
+                                CurEnQueueDbCount++;
                             }
-                            _Queue.Enqueue(summaryCellData);
-                            CurEnQueueDbCount++;
                         }
                     }
+                }
+                catch (Exception ex)
+                {
+                    // A failed sheet ends the run for every thread; the error is passed to the caller.
+                    PmLogFactory.Instance.Fatal(summaryCellData?.Path + "[ProducerWork Exception]:" + ex.Message, ex);
+                    Interlocked.CompareExchange(ref _WorkError, ex, null);
+                    FinishEnQueue = true;
                 }
             }
 
@@ -195,10 +213,10 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                     }
                     catch (Exception ex)
                     {
-                        // The log keeps the message and stack; the rethrown exception carries only
-                        // the pack file name.
+                        // The log keeps the message and stack; the exception passed to the caller
+                        // carries the pack file name with the original as inner exception.
                         PmLogFactory.Instance.Fatal(summaryCellData.CellPack.Packfile + "[ComsumerWork Exception]:" + ex.Message, ex);
-                        throw new Exception(summaryCellData.CellPack.Packfile);
+                        Interlocked.CompareExchange(ref _WorkError, new Exception(summaryCellData.CellPack.Packfile, ex), null);
                     }
                     summaryCellData = null;
                 }
