@@ -246,6 +246,10 @@ public class CloudTempDownloadFileTimer : Timer
                             _templateDownLoad.CurProgress = 50;
                             _templateDownLoad.DownloadStepType = 2;
                         }
+                        else
+                        {
+                            throw new Exception(string.Format("解压{0}的第{1}版本文件失败,请检查包是否完整！", _templateDownLoad.packName, _templateDownLoad.packVersion));
+                        }
                         _isDownloading = false;
 
                         action.BeginInvoke(_templateDownLoad.packId, _asyncCallback, _templateDownLoad);
