@@ -99,6 +99,7 @@ namespace VeldeVo.ZL.Bussiness.CloudTemplate
                 }
                 if (!int.TryParse(headers["Content-Length"], out _totalLength))
                 {
+                    _totalLength = -1;
                     return;
                 }
             }
@@ -126,14 +127,18 @@ namespace VeldeVo.ZL.Bussiness.CloudTemplate
                 var error = HttpUtility.UrlDecode(headers["token-message"]);
                 PmLogFactory.Instance.Error(string.Format("[定制模板]下载-云端节点服务器已返回错误信息:{0}", error));
                 File.Delete(Path.Combine(_tempFolderPath,_tempFileName));
+                _templateDownLoad.IsError = true;
+                _templateDownLoad.ErrorMessage = error;
+                action.BeginInvoke(_templateDownLoad.packId, this._asyncCallback, _templateDownLoad);
                 return;
             }
             if (e.Error != null)
             {
                 PmLogFactory.Instance.Error(string.Format("[定制模板]下载-云端节点服务器已返回错误信息:{0}", e.Error.Message), e.Error);
-                // Rethrown inside the WebClient completion event, so the caller's callback is not
-                // notified.
-                throw e.Error;
+                // The error state is set and the caller's callback is notified.
+                _templateDownLoad.IsError = true;
+                _templateDownLoad.ErrorMessage = e.Error.Message;
+                action.BeginInvoke(_templateDownLoad.packId, this._asyncCallback, _templateDownLoad);
             }
             else
             {
