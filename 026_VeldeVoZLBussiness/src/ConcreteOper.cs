@@ -651,6 +651,7 @@ namespace VeldeVo.ZL.Bussiness
 
             // The verdict is written as a new position on the target sheet rather than through the
             // shared one. It passes only if both comparisons for the chosen method are not "<".
+            if (PosConcreteJudgeResult == null) return;
             CellSign pos1 = new CellSign(PosConcreteJudgeResult.Col, PosConcreteJudgeResult.Row, lastSheet);
             if (judgeRes)
             {
