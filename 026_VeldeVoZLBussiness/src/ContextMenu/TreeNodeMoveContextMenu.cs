@@ -488,11 +488,11 @@ namespace VeldeVo.ZL.Bussiness.ContextMenu
                 // positions, so it must run after this call.
                 Control.MoveNode(needMoveNodesLsit, this.DragDNode, type);
 
-                // When both nodes share a parent, only that one sibling list changed, so
-                // renumbering it is enough.
-                if (parentNode.Id == curNodeParentNOde.Id)
+                // When both nodes share a parent and the move is not into a child list, only that
+                // one sibling list changed, so renumbering it is enough.
+                if (type != MoveType.Child && parentNode?.Id == curNodeParentNOde?.Id)
                 {
-                    needMoveNodes.AddRange(SortTreeNodeOrderId(parentNode.Nodes));
+                    needMoveNodes.AddRange(SortTreeNodeOrderId(parentNode?.Nodes ?? CurListView.Nodes));
                 }
                 else
                 {
@@ -526,8 +526,9 @@ namespace VeldeVo.ZL.Bussiness.ContextMenu
                             }
                             // The updated content is written back at the node's own index in its
                             // parent's collection.
-                            int index = item.ParentNode.Nodes.IndexOf(item);
-                            item.ParentNode.Nodes[index].Content = pt;
+                            var siblingNodes = item.ParentNode?.Nodes ?? CurListView.Nodes;
+                            int index = siblingNodes.IndexOf(item);
+                            siblingNodes[index].Content = pt;
                         }
                     }
                 }
@@ -535,7 +536,7 @@ namespace VeldeVo.ZL.Bussiness.ContextMenu
 
                 foreach (var item in needMoveTreeListViewNodes)
                 {
-                    needMoveNodes.AddRange(SortTreeNodeOrderId(item.Nodes));
+                    needMoveNodes.AddRange(SortTreeNodeOrderId(item?.Nodes ?? CurListView.Nodes));
                 }
 
                 // The update flag is set only when the combined lookup returns at least one node.
