@@ -25,6 +25,7 @@ namespace VeldeVo.ZL.Bussiness
     using VeldeVo.ZL.Core.Log;
     using VeldeVo.ZL.Library.Helper;
     using VeldeVo.ZL.Win32;
+    using System.Runtime.InteropServices;
 
     /// <summary>
     /// 常用方法
@@ -1383,7 +1384,7 @@ namespace VeldeVo.ZL.Bussiness
             }
             else
             {
-                chrcount += 1;
+                dcount += 1;
             }
 
             sumcount = chrcount * dcount;
@@ -1462,8 +1463,8 @@ namespace VeldeVo.ZL.Bussiness
                                     if (isFirstSection)
                                     {
                                         // With letters written first, both sections produce
-                                        // "A～B～1". The line is drawn at each number between min
-                                        // and max-1 or max, depending on the +1 applied above.
+                                        // "A～B～1". The line is drawn at each number from min to
+                                        // max.
                                         string tempStr = string.Format("{0}{1}{2}{1}{3}",
                                        lowerconstant[j - 1 + minindex], spacer, lowerconstant[j + minindex],
                                        i - 1 + min);
@@ -2261,6 +2262,9 @@ namespace VeldeVo.ZL.Bussiness
         }
 
 
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         /// <summary>
         ///获取屏幕指定区域的位图对象
         /// </summary>
@@ -2290,7 +2294,9 @@ namespace VeldeVo.ZL.Bussiness
             hbitmap = GDI32.SelectObject(hmemdc, holdbmp);
             GDI32.DeleteDC(hscrdc);
             GDI32.DeleteDC(hmemdc);
-            return System.Drawing.Image.FromHbitmap(hbitmap);
+            var bitmap = System.Drawing.Image.FromHbitmap(hbitmap);
+            DeleteObject(hbitmap);
+            return bitmap;
         }
 
         /// <summary>
