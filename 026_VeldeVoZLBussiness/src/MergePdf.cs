@@ -88,8 +88,8 @@ namespace VeldeVo.ZL.Bussiness
         }
 
         /// <summary>
-        /// Each bookmark points to the running page count at the moment its node is reached, and
-        /// nodes without a file still get a bookmark at the current page.
+        /// Each bookmark points to the page after the running page count at the moment its node is
+        /// reached, and nodes without a file still get a bookmark at that page.
         /// </summary>
         private void SetBook(ProTree tree)
         {
@@ -100,7 +100,7 @@ namespace VeldeVo.ZL.Bussiness
                 var pa = outLinehandle.Where(item => tree.NodeData.ParentId == item.Item2).FirstOrDefault();
                 parent = pa == null ? 0 : pa.Item1;
 
-                var handle = PmPdfLibrary.Instance.NewOutline(parent, tree.NodeData.NodeName, destPage, 20);
+                var handle = PmPdfLibrary.Instance.NewOutline(parent, tree.NodeData.NodeName, destPage + 1, 20);
                 outLinehandle.Add(new Tuple<int, string>(handle, tree.NodeData.NodeId));
 
                 if (tree.NodeData.DataId != null)
@@ -112,6 +112,7 @@ namespace VeldeVo.ZL.Bussiness
                         // Advances the page counter by this file's page count so the next bookmark
                         // lands on the page after it.
                         destPage = destPage + PmPdfLibrary.Instance.DAGetPageCount(fileCode);
+                        PmPdfLibrary.Instance.DACloseFile(fileCode);
                     }
                 }
             }

@@ -18,6 +18,7 @@ namespace DebenuPDFLibraryDLL1012
         private readonly List<PdfOutline> _outlines = new List<PdfOutline>();
         private PdfDocument _selected;
         private int _lastError;
+        private int _lastHandle;
 
         public PDFLibrary(string dllFileName)
         {
@@ -163,7 +164,7 @@ namespace DebenuPDFLibraryDLL1012
                     ? PdfReader.Open(fileName, PdfDocumentOpenMode.Import)
                     : PdfReader.Open(fileName, password, PdfDocumentOpenMode.Import))
                 {
-                    int handle = _directAccessPageCounts.Count + 1;
+                    int handle = ++_lastHandle;
                     _directAccessPageCounts[handle] = doc.PageCount;
                     Succeed();
                     return handle;
@@ -179,6 +180,12 @@ namespace DebenuPDFLibraryDLL1012
         {
             int count;
             return _directAccessPageCounts.TryGetValue(fileHandle, out count) ? count : 0;
+        }
+
+        /// <summary>Closes a file opened by DAOpenFile; its handle is no longer valid.</summary>
+        public int DACloseFile(int fileHandle)
+        {
+            return _directAccessPageCounts.Remove(fileHandle) ? Succeed() : Fail(6);
         }
 
         /// <summary>No printer is driven here: the call fails.</summary>
