@@ -627,6 +627,11 @@ namespace VeldeVo.ZL.Bussiness
             #endregion
             #region 判定结果
             //判定结果
+            // If no verdict cell is configured, nothing is written.
+            if (PosMortarJudgeResult == null)
+            {
+                return;
+            }
             CellSign cellSign = new CellSign(PosMortarJudgeResult.Col, PosMortarJudgeResult.Row, lastSheet);
             // The verdict is a pass only when neither comparison cleared isGg. One failing check
             // is enough to write the fail text.
