@@ -164,14 +164,14 @@ namespace VeldeVo.ZL.Bussiness.PDFCreator
             // Lets the UI show the first progress message before the blocking file and printer
             // work starts.
             Application.DoEvents();
-            if (File.Exists(_PDFFile))
-            {
-                File.Delete(_PDFFile);
-            }
             int Result = 0;
             
             try
             {
+                if (File.Exists(_PDFFile))
+                {
+                    File.Delete(_PDFFile);
+                }
                 Log.PmLogFactory.Instance.Info("正在创建打印临时件目录");
                 if (_ready == false)
                 {
@@ -442,8 +442,8 @@ namespace VeldeVo.ZL.Bussiness.PDFCreator
         }
 
         /// <summary>
-        /// Returns the data id only for data type 0, even when its package file is missing or fails
-        /// to open; an empty result means no sheet to print.
+        /// Returns the data id only for data type 0 whose package file exists and opens; an empty
+        /// result means no sheet to print.
         /// </summary>
         private string LoadCell(DbProjectNodes Node)
         {
@@ -473,11 +473,13 @@ namespace VeldeVo.ZL.Bussiness.PDFCreator
                             else
                             {
                                 Log.PmLogFactory.Instance.Error($"plkg文件{cellTag}打开失败！");
+                                cellTag = string.Empty;
                             }
                     }
                     else
                     {
                         Log.PmLogFactory.Instance.Error($"plkg文件{cellTag}不存在！");
+                        cellTag = string.Empty;
                     }
                 }
                 else
@@ -533,7 +535,7 @@ namespace VeldeVo.ZL.Bussiness.PDFCreator
 
         private bool SetPDFPrinter()
         {
-            // The previous default is remembered here but never restored by DisposePrinter.
+            // The previous default is remembered here and restored by DisposePrinter.
             _systemDefPrinter = GetSystemDefPrinter();
             if (!_systemDefPrinter.Equals("VeldeVo_PDF"))
             {
@@ -600,6 +602,10 @@ namespace VeldeVo.ZL.Bussiness.PDFCreator
         {
             if (_ready)
             {
+                if (!string.IsNullOrEmpty(_systemDefPrinter) && !_systemDefPrinter.Equals("VeldeVo_PDF"))
+                {
+                    SetSystemDefPrinter(_systemDefPrinter);
+                }
                 DeletePrinter();
                 _ready = false;
             }
