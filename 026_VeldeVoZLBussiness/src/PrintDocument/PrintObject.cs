@@ -292,9 +292,8 @@ namespace VeldeVo.ZL.Bussiness.PrintDocument
 
         protected override bool LoadPrintObject(ProjectPrintModel obj)
         {
-            // Unlike the other types, this path ignores FilePath and always builds it from DbPath
-            // and CellPath.
-            string path = ProjectOper.GetDataPath(DbPath, obj.CellPath);
+            // An explicit FilePath takes priority over the path built from DbPath and CellPath.
+            string path = string.IsNullOrEmpty(FilePath) ? ProjectOper.GetDataPath(DbPath, obj.CellPath) : FilePath;
             //检测文件是否存在
             if (System.IO.File.Exists(path))
             {
