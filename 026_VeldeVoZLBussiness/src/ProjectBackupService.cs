@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using VeldeVo.ZL.Core.Log;
 using VeldeVo.ZL.Entity.Constant;
@@ -28,6 +29,10 @@ namespace VeldeVo.ZL.Bussiness
         private readonly XmlHandle _xmlHandle;
 
         private static ProjectBackupService _instance;
+
+        private static readonly object SaveLock = new object();
+
+        private static long _saveVersion;
 
         private int _maxBackupCount;
         public int MaxBackupCount => _maxBackupCount;
@@ -252,17 +257,34 @@ namespace VeldeVo.ZL.Bussiness
         #region 私有
         private async Task<bool> AsyncSaveProjectBackup()
         {
-            // Runs on a thread-pool thread and enumerates the shared list while callers may be
-            // changing it.
+            // The list is copied on the calling thread; the write runs on a thread-pool thread,
+            // one at a time, and only the latest copy is written.
+            //按时间降序排序之后保存
+            var snapshot = _projectBackupList.OrderByDescending(i => i.CreateDate).ToList();
+            var version = Interlocked.Increment(ref _saveVersion);
             return await Task.Run(() =>
             {
-                _xmlHandle.Save(ProjectBackupFilePath, new ProjectBackupList()
+                try
                 {
-                    //按时间降序排序之后保存
-                    ProjectBackupInfoList = _projectBackupList.OrderByDescending(i => i.CreateDate).ToList()
-                });
-                PmLogFactory.Instance.Debug($"异步保存工程的备份信息{ProjectBackupFilePath}");
-                return true;
+                    lock (SaveLock)
+                    {
+                        if (version != Interlocked.Read(ref _saveVersion))
+                        {
+                            return true;
+                        }
+                        _xmlHandle.Save(ProjectBackupFilePath, new ProjectBackupList()
+                        {
+                            ProjectBackupInfoList = snapshot
+                        });
+                    }
+                    PmLogFactory.Instance.Debug($"异步保存工程的备份信息{ProjectBackupFilePath}");
+                    return true;
+                }
+                catch (Exception ex)
+                {
+                    PmLogFactory.Instance.Debug($"异步保存工程的备份信息失败{ProjectBackupFilePath}: {ex}");
+                    return false;
+                }
             });
         }
 
