@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using VeldeVo.ZL.Entity.Constant;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using VeldeVo.ZL.Entity.Models.Xml;
 using VeldeVo.ZL.Library.XML;
@@ -22,6 +23,9 @@ namespace VeldeVo.ZL.Bussiness
         private string UserNameFilter;
         private int MaxCountFilter;
         private List<ProjectHistoryInfo> _projectHistoryList;
+        private readonly object _saveLock = new object();
+        private long _saveSequence;
+        private long _savedSequence;
 
         /// <summary>
         ///     项目历史记录业务类初始化
@@ -110,8 +114,8 @@ namespace VeldeVo.ZL.Bussiness
         public List<ProjectHistoryInfo> GetProjectHistoryList()
         {
             // The cache is refilled with every entry in the file, for all users, before filtering.
-            // Save and Delete work on this cache, so it matches the file only after this method
-            // has run.
+            // Save and Delete work on this cache; Save fills it through this method when it is
+            // empty.
             _projectHistoryList.Clear();
             var projectPaths = new List<string>();
             var projectHistoryList = _xmlHandle.Parse<ProjectHistoryList>(OpenProjectHistoryFilePath, false);
@@ -157,6 +161,10 @@ namespace VeldeVo.ZL.Bussiness
             if (projectHistoryInfo == null)
             {
                 return;
+            }
+            if (_projectHistoryList.Count == 0)
+            {
+                GetProjectHistoryList();
             }
             var entity = _projectHistoryList.FirstOrDefault(i => i.ProjectPath == projectHistoryInfo.ProjectPath && i.CreateUser == projectHistoryInfo.CreateUser);
             if (entity == null)
@@ -219,17 +227,28 @@ namespace VeldeVo.ZL.Bussiness
         /// 异步保存项目历史记录
         /// </summary>
         /// <returns></returns>
-        private async Task<bool> AsyncSaveProjectHistory() => await Task.Run(() =>
+        private async Task<bool> AsyncSaveProjectHistory()
         {
-            // The whole cache, for every user, is written back sorted newest first, replacing the
-            // file contents.
-            _xmlHandle.Save(OpenProjectHistoryFilePath,
-                    new ProjectHistoryList
+            // The whole cache, for every user, is copied sorted newest first and written back,
+            // replacing the file contents. An older copy never overwrites a newer one.
+            var list = _projectHistoryList.OrderByDescending(i => i.CreateHistoryDate).ToList();
+            var sequence = Interlocked.Increment(ref _saveSequence);
+            return await Task.Run(() =>
+            {
+                lock (_saveLock)
+                {
+                    if (sequence > _savedSequence)
                     {
-                        ProjectHistoryInfoList =
-                            _projectHistoryList.OrderByDescending(i => i.CreateHistoryDate).ToList()
-                    });
-            return true;
-        });
+                        _xmlHandle.Save(OpenProjectHistoryFilePath,
+                                new ProjectHistoryList
+                                {
+                                    ProjectHistoryInfoList = list
+                                });
+                        _savedSequence = sequence;
+                    }
+                }
+                return true;
+            });
+        }
     }
 }
