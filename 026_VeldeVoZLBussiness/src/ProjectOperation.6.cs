@@ -314,7 +314,8 @@ namespace VeldeVo.ZL.Bussiness
                         // Children of the root get the parent of the first 中间数据 node in the copied
                         // list and a fresh OrderId counting from 1. This throws if no such node
                         // was copied.
-                        item.ParentId = listProjectNodes.FirstOrDefault(m => m.TypeId == (byte)NodeTypeEnum.中间数据).ParentId;
+                        var middleNode = listProjectNodes.FirstOrDefault(m => m.TypeId == (byte)NodeTypeEnum.中间数据);
+                        item.ParentId = middleNode.ParentId ?? dirKey.Where(it => it.Value.Item1 == dirKey[middleNode.NodeId].Item2).FirstOrDefault().Key;
                         item.OrderId = ++maxOrderId;
                     }
                     else
