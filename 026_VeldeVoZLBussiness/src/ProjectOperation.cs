@@ -42,11 +42,11 @@ namespace VeldeVo.ZL.Bussiness
         /// </summary>
         public string DefaultTreeNodePath
         {
-            // The root is read by index 0, so an empty node list throws here, unlike
-            // DefaultTreeNodeStateFilePath, which checks ProjectRootNode for null.
+            // Like DefaultTreeNodeStateFilePath, this checks ProjectRootNode for null, so an
+            // empty node list gives an empty string.
             get
             {
-                if (_projectTree.TreeList?.View.Nodes[0] == null) return string.Empty;
+                if (ProjectRootNode == null) return string.Empty;
                 string rootId = ((TreeNode)_projectTree.GetNodeInfo(ProjectRootNode)).NodeId;
                 return string.Format(@"{0}\{1}\{2}", Variable.UserDefaultNodePathFloder, rootId, Variable.UserDefaultNodeFileExtText);
             }
@@ -77,7 +77,7 @@ namespace VeldeVo.ZL.Bussiness
             {
                 // Follows the last child at every level, giving the deepest, bottom-most node in
                 // display order.
-                if (_projectTree.TreeList?.View.Nodes[0] == null) return null;
+                if (ProjectRootNode == null) return null;
                 var treeNode = ProjectRootNode;
                 while (treeNode.Nodes.Count != 0)
                 {
