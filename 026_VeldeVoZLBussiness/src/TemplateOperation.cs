@@ -104,6 +104,11 @@ namespace VeldeVo.ZL.Bussiness
                 ITemplateMge templateMge = new TemplateDbContext(templateFile);
                 templateMge.Open();
                 DbTemplatePackInfo packInfo = templateMge.GetFirstPackInfo();
+                if (packInfo == null)
+                {
+                    templateMge.Dispose();
+                    return string.Empty;
+                }
 
                 if (packInfo != null)
                 {
@@ -721,10 +726,9 @@ namespace VeldeVo.ZL.Bussiness
                     var cldNodes = allNodes.Where(item => item.ParentId == indexContent.NodeId).ToList();
                     if (cldNodes.Count > 0)
                     {
-                        // The root's children are cleared before loading, so only the path being
-                        // located stays loaded below the root.
-                        root.Nodes.Clear();
-                        TemplateTree.LoadTree(tempNode, Mapper.Map<List<DbTemplateTreeNode>, List<TemplateTreeNode>>(cldNodes));
+                        // The current node's children are cleared before loading.
+                        tempNode.Nodes.Clear();
+                        TemplateTree.LoadTree(tempNode, GetChildNodes(indexContent, cldNodes.ToArray()));
                     }
                 }
 
@@ -1011,13 +1015,14 @@ namespace VeldeVo.ZL.Bussiness
         }
 
         /// <summary>
-        /// This navigates from the first root of the first opened pack, to that root's first child,
+        /// This navigates from the first root of the pack given by packId (the first opened pack
+        /// when packId is empty), to that root's first child,
         /// then to the child with TypeId 16, and finally to the first child of that node with the
         /// requested typeId. A null is returned as soon as any step finds nothing.
         /// </summary>
         public TemplateTreeNode GetBackstageTemplateTreeNodeByTypeId(int typeId, string packId)
         {
-            var templateMge = GetDefTemplateMge();
+            var templateMge = string.IsNullOrEmpty(packId) ? GetDefTemplateMge() : GetTemplateMge(packId);
             TemplateTreeNode returnNode = null;
             var templates = GetCldTreeNodes(templateMge, -1);
             if (templates != null)
