@@ -117,6 +117,7 @@ namespace VeldeVo.ZL.Cell.WinCell.Base
                             // copy never collides with it.
                             string fTmpFile = string.Format(@"{0}\{1}{2}", Path.GetDirectoryName(dFile), Guid.NewGuid().ToString(), Path.GetExtension(dFile));
                             bitmap.Save(fTmpFile, jpegICIinfo, ep);
+                            bool saved = true;
 
                             FileInfo dFileInfo = new FileInfo(fTmpFile);
 
@@ -129,9 +130,8 @@ namespace VeldeVo.ZL.Cell.WinCell.Base
                                 img?.Dispose();
                                 bitmap?.Dispose();
 
-                                // The nested result is ignored, so this call returns true even if
-                                // the retry fails.
-                                CompressImage(fTmpFile, dFile, flag, size, false);
+                                // The nested result decides what this call returns.
+                                saved = CompressImage(fTmpFile, dFile, flag, size, false);
                             }
                             else
                             {
@@ -141,6 +141,10 @@ namespace VeldeVo.ZL.Cell.WinCell.Base
                             if (File.Exists(fTmpFile))
                             {
                                 File.Delete(fTmpFile);
+                            }
+                            if (!saved)
+                            {
+                                return false;
                             }
                         }
                         else
