@@ -409,6 +409,7 @@ namespace VeldeVo.ZL.CloudService.Services
                     }
                 }
                 //连接服务器异常
+                _isLogined = false;
                 LoginStatus.Instance.Reset();
                 LogoutEvent?.Invoke(msg);
 
