@@ -177,7 +177,7 @@ namespace VeldeVo.ZL.CloudService.Services.TableOperState
                                         {
                                             var localPid = GetProp(localItem, "ParentId");
                                             var remotePid = GetProp(remoteItem, "ParentId");
-                                            if (!localPid.Equals(remotePid))
+                                            if (!localPid.Equals(remotePid) || !object.Equals(GetProp(localItem, "SortOrder"), GetProp(remoteItem, "SortOrder")))
                                             {
                                                 // Reads SortOrder from the local item, so the local
                                                 // position goes up with the local parent.
