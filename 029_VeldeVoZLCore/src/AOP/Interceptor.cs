@@ -55,15 +55,19 @@ namespace VeldeVo.ZL.Core.AOP
         /// <param name="e">异常信息</param>
         private void ProceedException(List<AopMethodAttribute> attrlist, IInvocation invocation, Exception e)
         {
-            // Any aspect reporting handled suppresses the exception, but returnValue comes from
-            // the last aspect only, even if that aspect did not handle it.
+            // Any aspect reporting handled suppresses the exception; returnValue comes from
+            // the last aspect that handled it.
             bool bHandled = false;
             bool bOneHandled = false;
             object returnValue= null;
             foreach (AopMethodAttribute attr in attrlist)
             {
-                attr.Aspect?.OnException(invocation, e, out bOneHandled, out returnValue);
+                bOneHandled = false;
+                object oneReturnValue = null;
+                attr.Aspect?.OnException(invocation, e, out bOneHandled, out oneReturnValue);
                 bHandled |= bOneHandled;
+                if (bOneHandled)
+                    returnValue = oneReturnValue;
             }
 
             // Rethrowing with "throw e" resets the stack trace to this point.
