@@ -168,8 +168,9 @@ namespace DeepCopier
             }
 
            
-            _copyFunc = Expression.Lambda<Func<TSource, TTarget>>(body, parameterExpr).Compile();
-            return _copyFunc(source);
+            Func<TSource, TTarget> copyFunc = Expression.Lambda<Func<TSource, TTarget>>(body, parameterExpr).Compile();
+            _copyFunc = copyFunc;
+            return copyFunc(source);
         }
 
         /// <summary>
