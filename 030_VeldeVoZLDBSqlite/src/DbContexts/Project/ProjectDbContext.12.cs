@@ -116,10 +116,10 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
                                 // earlier moves instead of replacing them.
                                 int targetMoveOper = data.MoveOper | moveOper;
 
-                                // This update filters by NodeId alone, so it changes every sync
-                                // row with that NodeId whatever its TableName.
-                                executeSql = "UPDATE DbProjectSyncData SET MoveOper={0} WHere NodeId={1} ";
-                                parameters = new object[] { targetMoveOper, nodeId ?? string.Empty };
+                                // This update filters by NodeId and TableName, so it changes only
+                                // the sync row of this table for that NodeId.
+                                executeSql = "UPDATE DbProjectSyncData SET MoveOper={0} WHere NodeId={1} AND TableName={2} ";
+                                parameters = new object[] { targetMoveOper, nodeId ?? string.Empty, this.SyncDataTableName ?? string.Empty };
                             }
 
                             //更新同步信息
