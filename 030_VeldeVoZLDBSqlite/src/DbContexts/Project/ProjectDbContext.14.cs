@@ -48,6 +48,9 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project {
 		[ MethodImpl(MethodImplOptions.NoInlining) ]
 		public List<DbProjectNodes> GetInspectNodes( string nodeId ) {
 			var node = NodesMge.Get(n => n.NodeId == nodeId ).FirstOrDefault();
+			if( node == null ) {
+				return new List<DbProjectNodes>();
+			}
 			// An empty SubSection on either node matches any SubSection. The node itself is
 			// excluded, and a sibling must share its parent.
 			return NodesMge
