@@ -101,7 +101,8 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
                     DataName = d == null ? string.Empty : d.DataName,
                     DataType = d == null ? 0 : d.DataType,
                     CellPath = d == null ? string.Empty : d.CellPath,
-                    TraitId = d == null ? 0 : d.TraitId
+                    TraitId = d == null ? 0 : d.TraitId,
+                    NodeId = d == null ? string.Empty : d.NodeId
                 })
                 .ToArray()
                 .Select(i => new DbProjectDatas()
@@ -111,7 +112,7 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
                     DataName = i.DataName,
                     DataType = i.DataType,
                     ExplainPath = i.ExplainPath,
-                    NodeId = i.Id,
+                    NodeId = i.NodeId,
                     TraitId = i.TraitId
                 })
                 .ToList();
