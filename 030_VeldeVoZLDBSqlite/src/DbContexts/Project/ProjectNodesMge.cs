@@ -212,8 +212,9 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
         private DbProjectNodes[] GetAllCldNodes(string nodeId)
         {
             // The table name is spliced into the SQL text, while the parent id is bound as a
-            // parameter. This query returns only the direct children of nodeId.
-            var sql = $"SELECT * FROM {TableName} WHERE ParentId = @nodeId";
+            // parameter. This recursive query returns all descendants of nodeId.
+            var sql = $"WITH RECURSIVE sub AS (SELECT * FROM {TableName} WHERE ParentId = @nodeId" +
+                      $" UNION SELECT t.* FROM {TableName} t JOIN sub s ON t.ParentId = s.NodeId) SELECT * FROM sub";
             DbRawSqlQuery<DbProjectNodes> nodes = Context.Database.SqlQuery<DbProjectNodes>(sql, new SQLiteParameter("@nodeId", nodeId));
             // Result blocks the calling thread until the query completes.
             List<DbProjectNodes> nodesAll = nodes.ToListAsync().Result;
@@ -311,11 +312,11 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
             // Any trigger of the same name is dropped first, because CREATE TRIGGER fails when the
             // name already exists. This lets the method be called repeatedly.
             PerformDropTrigger(triggerName);
-            // This trigger fires only while DataVersions holds no rows for any table. It then
+            // This trigger fires only while DataVersions holds no row for this table. It then
             // seeds this table's counter at version 1. Later inserts are handled by the ExistData
             // trigger.
             var sql =
-                $"CREATE TRIGGER {triggerName} AFTER INSERT ON {dTableName} WHEN (SELECT count(*) FROM DataVersions) = 0" +
+                $"CREATE TRIGGER {triggerName} AFTER INSERT ON {dTableName} WHEN (SELECT count(*) FROM DataVersions WHERE DataVersions.TableName ='{dTableName}') = 0" +
                 $" BEGIN INSERT INTO DataVersions(TableName,Version) VALUES('{dTableName}',1); END;";
             Context.Database.ExecuteSqlCommand(sql);
         }
@@ -345,9 +346,9 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
         protected override void CreateDeleteTriggerForNoData(string triggerName, string dTableName)
         {
             PerformDropTrigger(triggerName);
-            // Same as the insert trigger: seeds the counter while DataVersions is empty.
+            // Same as the insert trigger: seeds the counter while this table has no DataVersions row.
             var sql =
-                $"CREATE TRIGGER {triggerName} AFTER DELETE ON {dTableName} WHEN (SELECT count(*) FROM DataVersions) = 0" +
+                $"CREATE TRIGGER {triggerName} AFTER DELETE ON {dTableName} WHEN (SELECT count(*) FROM DataVersions WHERE DataVersions.TableName ='{dTableName}') = 0" +
                 $" BEGIN INSERT INTO DataVersions(TableName,Version) VALUES('{dTableName}',1); END;";
             Context.Database.ExecuteSqlCommand(sql);
         }
