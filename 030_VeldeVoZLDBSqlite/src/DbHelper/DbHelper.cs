@@ -91,6 +91,8 @@ namespace VeldeVo.ZL.DBSqlite.DbHelper
             // Boolean to DbType.Boolean, ignoring case.
             string sTypeName = type.Name;
             DbType sDbType = DbType.String;
+            if (type == typeof(byte[]))
+                return DbType.Binary;
 
             try
             {
