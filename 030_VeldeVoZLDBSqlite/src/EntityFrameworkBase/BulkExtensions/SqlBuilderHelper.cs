@@ -89,7 +89,7 @@ namespace VeldeVo.ZL.DBSqlite.EntityFrameworkBase.BulkExtensions
                     return "null";
                 else
                 {
-                    tempStr = string.Format("'{0}'", tempStr.Replace("'", "null"));
+                    tempStr = string.Format("'{0}'", tempStr.Replace("'", "''"));
                     return tempStr;
                 }
             }
