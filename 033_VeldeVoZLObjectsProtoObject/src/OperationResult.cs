@@ -64,7 +64,7 @@ namespace VeldeVo.ZL.Objects.ProtoObject
 		/// <summary>
 		/// 传递数据
 		/// </summary>
-		[ProtoMember(3)]
+		[ProtoMember(3, DynamicType = true)]
 		[DefaultValue(null)]
         public object Data { get; set; }
 
