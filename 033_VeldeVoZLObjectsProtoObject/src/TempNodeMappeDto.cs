@@ -16,31 +16,31 @@ namespace VeldeVo.ZL.Objects.ProtoObject
         /// <summary>
         /// 表结构系统主键
         /// </summary>
-        [ProtoMember(1), DefaultValue("")]
+        [ProtoMember(1), DefaultValue(0)]
         public int Id { get; set; }
 
         /// <summary>
         /// 表访问关键字(树节点ID)
         /// </summary>
-        [ProtoMember(2), DefaultValue("")]
+        [ProtoMember(2), DefaultValue((object)null)]
         public Guid? NodeId { get; set; }
 
         /// <summary>
         /// 数据对应系统主键
         /// </summary>
-        [ProtoMember(3), DefaultValue("")]
+        [ProtoMember(3), DefaultValue((object)null)]
         public Guid? DataId { get; set; }
 
         /// <summary>
         /// 是否默认编辑可用
         /// </summary>
         [ProtoMember(4), DefaultValue(true)]
-        public bool IsDefault { get; set; }
+        public bool IsDefault { get; set; } = true;
 
         /// <summary>
         /// 用于模板引用的数据ID
         /// </summary>
-        [ProtoMember(5), DefaultValue("")]
+        [ProtoMember(5), DefaultValue(0)]
         public int TempDataId { get; set; }
     }
 
