@@ -54,12 +54,12 @@ namespace VeldeVo.ZL.Objects.ProtoObject
         /// 分类类型
         /// </summary>
         [ProtoBuf.ProtoMember(8), System.ComponentModel.DefaultValue(1)]
-        public int TypeId { set; get; }
+        public int TypeId { set; get; } = 1;
 
         /// <summary>
         /// 模板状态
         /// </summary>
         [ProtoBuf.ProtoMember(9), System.ComponentModel.DefaultValue(1)]
-        public int PackStatus { set; get; }
+        public int PackStatus { set; get; } = 1;
     }
 }
