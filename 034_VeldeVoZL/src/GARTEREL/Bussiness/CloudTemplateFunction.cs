@@ -171,14 +171,15 @@ namespace VeldeVo.ZL.GARTEREL.Bussiness
         }
 
         /// <summary>
-        /// Cache is off by default. The cache key and file path ignore areaCode and specCode, so
-        /// either source returns the last saved list whatever codes were asked for.
+        /// Cache is off by default. The cache key and file path are kept per areaCode and specCode.
         /// </summary>
         public List<TemplateInfo> GetTemplateList(string areaCode, string specCode, bool isGetByCache = false)
         {
+            string cacheKey = Template_CacheKey + "_" + areaCode + "_" + specCode;
+            string filePath = TemplateInfoFilePath + "_" + areaCode + "_" + specCode;
             if (isGetByCache)
             {
-                object cacheObj = _cache.Get(Template_CacheKey);
+                object cacheObj = _cache.Get(cacheKey);
                 if (cacheObj != null)
                 { return cacheObj as List<TemplateInfo>; }
             }
@@ -202,16 +203,16 @@ namespace VeldeVo.ZL.GARTEREL.Bussiness
 
                 list = response.IsSuccess ? response.TemplateList : new List<TemplateInfo>();
                 if (list.Count > 0)
-                { AsynSaveFile(list, TemplateInfoFilePath); }
+                { AsynSaveFile(list, filePath); }
             }
             else
             {
-                list = ReadFile<List<TemplateInfo>>(TemplateInfoFilePath);
+                list = ReadFile<List<TemplateInfo>>(filePath);
             }
 
 
             if (list != null)
-            { _cache.AddInstanceCacheItem(list, Template_CacheKey); }
+            { _cache.AddInstanceCacheItem(list, cacheKey); }
 
             // Unlike the area and speciality lists, callers never get null here.
             return list ?? new List<TemplateInfo>();
