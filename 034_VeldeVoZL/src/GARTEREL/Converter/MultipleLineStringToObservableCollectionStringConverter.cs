@@ -28,13 +28,14 @@ namespace VeldeVo.ZL.GARTEREL.Converter
         /// </summary>
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // Lines are added into the collection passed as parameter, after its existing items;
+            // Lines replace the items of the collection passed as parameter;
             // without one a new collection is made.
             ObservableCollection<string> source = parameter as ObservableCollection<string> ?? new ObservableCollection<string>();
             if (value is string str) {
                 // Splitting on each newline character with empty entries removed drops blank
                 // lines, so "a\r\n\r\nb" gives two items.
                 string[] lines = str.Split(Environment.NewLine.ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                source.Clear();
                 source.AddRange(lines);
             }
 
