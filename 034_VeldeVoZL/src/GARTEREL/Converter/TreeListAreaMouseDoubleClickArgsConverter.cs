@@ -20,9 +20,9 @@ namespace VeldeVo.ZL.GARTEREL.Converter
             if (value.ChangedButton == MouseButton.Left && value.Source != null)
             {
                 TreeListView sourceTextBox;
-                if ((sourceTextBox = value.Source as TreeListView) != null)
+                if ((sourceTextBox = value.Source as TreeListView) != null && sourceTextBox.FocusedNode != null)
                 {
-                    // Throws if no node has focus.
+                    // Reached only when a node has focus.
                     return sourceTextBox.FocusedNode.Content as AreaModel;
                 }
             }
