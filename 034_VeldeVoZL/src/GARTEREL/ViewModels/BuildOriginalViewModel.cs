@@ -248,13 +248,14 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 var num = position.LineCount + position.PointCount + position.AreaCount;
                 // When the item's offset exceeds the configured total, the surplus is added to the
                 // area count; for example counts 2+3+1=6 with offset 9 raise the area count from 1
-                // to 4. This writes into the shared type entry, so later items with the same
-                // config see the raised count.
+                // to 4. The raised count applies to this dialog only; the shared type entry is
+                // left as it is.
+                var areaCount = position.AreaCount;
                 if (dto.ActOffset > num)
                 {
-                    position.AreaCount += (dto.ActOffset - num);
+                    areaCount += (dto.ActOffset - num);
                 }
-                view.ViewModel.AreaCount = position.AreaCount;
+                view.ViewModel.AreaCount = areaCount;
             }
             else
             {
@@ -274,7 +275,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             {
                 if (!string.IsNullOrEmpty(_positionInfo))
                 {
-                    var components = Functions.BuildNewComponents(_positionInfo, position.PointCount, position.LineCount, position.AreaCount, "#", true, null, null);
+                    var components = Functions.BuildNewComponents(_positionInfo, position.PointCount, position.LineCount, view.ViewModel.AreaCount, "#", true, null, null);
                     view.ViewModel.PositionValue = Functions.ExpandAndToString(components, "#");
                 }
                 
@@ -329,8 +330,8 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                         _selectItem = view.ViewModel.SelectPositionSelect.TypeId;
                         for (var i = index; i < OriginalList.Count; i++)
                         {
-                            // This split has no null check, unlike the one above.
-                            OriginalList[i].PositionContents = view.ViewModel.PositionValue.Split(new[] { "#" }, StringSplitOptions.RemoveEmptyEntries).ToList();
+                            // A missing value leaves the contents unset, as for the edited item above.
+                            OriginalList[i].PositionContents = view.ViewModel.PositionValue?.Split(new[] { "#" }, StringSplitOptions.RemoveEmptyEntries).ToList();
                         }
                     }
                     else if (view.ViewModel.SelectPositionSelect?.TypeId == 0)
@@ -386,11 +387,11 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                             Functions.GetComponentsInfo(dto.PositionContents, out depth, out actOffset, out startOffset);
                             for (var i = index; i < OriginalList.Count; i++)
                             {
-                                // The type entry found for the edited item is applied to every
-                                // following item, whatever their own config.
-                                if (position != null)
+                                // Each following item uses the type entry of its own config.
+                                var typeInfo = PositionTypes.Where(m => m.AssConfigId == OriginalList[i].AssConfigId).FirstOrDefault();
+                                if (typeInfo != null)
                                 {
-                                    var components = Functions.BuildNewComponents(positionText, position.PointCount, position.LineCount, OriginalList[i].ActOffset - position.PointCount - position.LineCount, view.ViewModel.Spacer, view.ViewModel.CheckSpecialNum, view.ViewModel.Floor, view.ViewModel.Component);
+                                    var components = Functions.BuildNewComponents(positionText, typeInfo.PointCount, typeInfo.LineCount, OriginalList[i].ActOffset - typeInfo.PointCount - typeInfo.LineCount, view.ViewModel.Spacer, view.ViewModel.CheckSpecialNum, view.ViewModel.Floor, view.ViewModel.Component);
                                     OriginalList[i].PositionContents = components;
                                 }
                                 else
@@ -414,7 +415,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                             // that already had contents.
                             for (var i = index; i < OriginalList.Count; i++)
                             {
-                                OriginalList[i].PositionContents = view.ViewModel.PositionValue.Split(new[] { "#" }, StringSplitOptions.RemoveEmptyEntries).ToList();
+                                OriginalList[i].PositionContents = view.ViewModel.PositionValue?.Split(new[] { "#" }, StringSplitOptions.RemoveEmptyEntries).ToList();
                             }
 
                         }
