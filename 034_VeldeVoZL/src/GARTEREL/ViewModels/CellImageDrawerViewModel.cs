@@ -425,8 +425,11 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                     else
                         g.DrawLine(p, line.StartPos, line.EndPos);
                 }
-                // The panel gets a copy made from an HBITMAP, not bmp itself.
-                mPanel.BackgroundImage = Bitmap.FromHbitmap(bmp.GetHbitmap());
+                // The panel shows bmp itself, and the image it showed before is disposed.
+                System.Drawing.Image oldImage = mPanel.BackgroundImage;
+                mPanel.BackgroundImage = bmp;
+                if (oldImage != null)
+                    oldImage.Dispose();
             }
             finally
             {
