@@ -66,6 +66,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         private void GetUserSpace()
         {
             var space = ModuleService.Current.CloudService?.GetUserSpace();
+            if (space == null) return;
             UserSpace = $"存储空间：{FileHelper.FormatFileSize(space.UsedSpace)}/{FileHelper.FormatFileSize(space.TotalSpace)}";
         }
 
@@ -95,6 +96,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         private void FormatProjectInfo(System.Collections.Generic.List<ProjectInfo> list)
         {
             ProjectList.Clear();
+            if (list == null) return;
             // The list is rebuilt from scratch on each call, newest projects first by creation
             // time.
             foreach (var id in list.OrderByDescending(x=>x.GmtCreate).ToList())
@@ -146,7 +148,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                         {
                             // Only a sync that neither failed nor was unnecessary triggers the
                             // reload; otherwise the open project and the window stay as they are.
-                            if (ret != CloudUpdateStatus.Fail && ret != CloudUpdateStatus.NoNeed)
+                            if (ret != CloudUpdateStatus.Fail && ret != CloudUpdateStatus.NetError && ret != CloudUpdateStatus.NoNeed)
                             {
                                 Messenger.Default.Send(new ReloadProjectMessage
                                 {
@@ -180,7 +182,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 
                             // After a failed sync, the existing local pack is still loaded
                             // unchanged.
-                            if (ret == CloudUpdateStatus.Fail)
+                            if (ret == CloudUpdateStatus.Fail || ret == CloudUpdateStatus.NetError)
                             {
                                 Messenger.Default.Send(new LoadPackMessage { PackFile = packFile, IsCloudSyncSuccess = true },
                                     Constant.MessageTokens.LoadProjectMessageToken);
@@ -256,6 +258,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                     PmShowBox.ShowConfirmBox(MessageBoxType.Error, "任务执行发生异常，程序将继续运行，未能正确导出的单元格请忽略");
                 }
                 afterSync(CloudUpdateStatus.Fail);
+                return;
             }
             //--执行同步到服务器
             ProgressView.Show("正在同步到服务器");
