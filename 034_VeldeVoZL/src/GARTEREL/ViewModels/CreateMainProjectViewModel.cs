@@ -325,9 +325,9 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             bool canNext = false;
             //下一步跳转需要判断模板包是否已经录入（准备）完成
             var selectedPacks = _stepOneViewModel.GetSelectPacks();
-            // Only the first selected pack decides whether the wizard may advance. Any other
-            // selected packs are not checked here.
-            var selectTemp = selectedPacks?.FirstOrDefault();
+            // A selected pack that is not yet downloaded decides whether the wizard may advance;
+            // otherwise the first selected pack decides.
+            var selectTemp = selectedPacks?.FirstOrDefault(p => p.Downloaded == 0) ?? selectedPacks?.FirstOrDefault();
             //根据模板的下载情况进行下一步判断
             string noNextMessage = string.Empty;
             // Downloaded is read as 0 = not downloaded, 1 = ready, 2 = failed, and a null pack
@@ -559,6 +559,10 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                     _stepOneViewModel.View = this.View; //赋值页面
                     _stepOneViewModel.relativeTempaltes = relativeTempaltes;
                     _stepOneViewModel.Init();
+                }
+                catch (Exception ex)
+                {
+                    Application.Current?.Dispatcher?.BeginInvoke(new Action(() => PmShowBox.ShowConfirmBox(MessageBoxType.Error, ex.Message)));
                 }
                 finally
                 {
