@@ -463,7 +463,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                                                     Id = attachId,
                                                     DataId = _curNode.DataId.ToString(),
                                                     AttachType = 2,
-                                                    UpdateDate = DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss")
+                                                    UpdateDate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")
                                                 };
                                                 var projectAttachMge = _projectOperation.ProjectMge.DataAttachMge;
                                                 // This is an insert-or-update by id, so editing the
