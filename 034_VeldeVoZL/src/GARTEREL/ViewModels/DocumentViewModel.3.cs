@@ -57,7 +57,8 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 //取得项目模版
                 var assObject = (_curNode as ProjectTreeNode);
                 //对象化数据处理
-                _configOperation?.HandelAssObject(tpString, assObject.TemplatePackGuid);
+                if (assObject != null)
+                    _configOperation?.HandelAssObject(tpString, assObject.TemplatePackGuid);
             }
             return tpString;
         }
@@ -98,6 +99,8 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 var assObject = _curNode as ProjectTreeNode;
                 // An empty PackGuid on the node falls back to the template pack of a project node.
                 // If the node is not a ProjectTreeNode, assObject is null here.
+                if (string.IsNullOrEmpty(_curNode.PackGuid) && assObject == null)
+                    return;
                 var packGuid = string.IsNullOrEmpty(_curNode.PackGuid) ? assObject.TemplatePackGuid : _curNode.PackGuid;
                 var formulaList = _configOperation.GetCapacityGroupFormulas(packGuid);
                 var FormulaList = new List<AssFormulaListModel>();
