@@ -629,8 +629,9 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 				}
 				catch (Exception ex2)
 				{
-					// Other errors are only logged; the user sees no message for them.
+					// Other errors are logged and shown to the user.
 					PmLogFactory.Instance.Fatal(ex2.Message, ex2);
+					PmShowBox.ShowConfirmBox(MessageBoxType.Error, ex2.Message);
 				}
 				finally
 				{
