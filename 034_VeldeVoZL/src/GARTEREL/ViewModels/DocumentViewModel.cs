@@ -415,7 +415,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 }
                 // The old sampling types for this data id are deleted before the new ones are
                 // added, so repeated runs do not pile up entries. A delayed call writes to the
-                // message's project manager. The data id still comes from _curNode.
+                // message's project manager. Its data id comes from the message.
                 if (!isDelay)
                 {
                     var treeNode = _curNode as ProjectTreeNode;
@@ -429,7 +429,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 }
                 else
                 {
-                    new ProjectOperation(msg.ProjectMge).DeleteDataSimpTypes(_curNode.DataId.ToString());
+                    new ProjectOperation(msg.ProjectMge).DeleteDataSimpTypes(msg.DataId.ToString());
                     msg.ProjectMge.ProjectDataSampTypeMge.AddRange(tdTs.ToArray());
                 }
             }
@@ -513,13 +513,12 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         /// <returns></returns>
         private IPmDocumentBrowser GetWebBrowser(string url)
         {
-            // The URL is loaded only when the viewer is first created. Later calls return the same
-            // page, whatever URL they pass.
+            // The viewer is created once. The given URL is loaded on every call.
             if (_webBrowser == null)
             {
                 _webBrowser = new PmWebBrowserViewer();
-                _webBrowser.LoadFile(url, true);
             }
+            _webBrowser.LoadFile(url, true);
             return _webBrowser;
         }
         /// <summary>
@@ -536,7 +535,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 _fileBrowser = new PmFileViewer();
             }
 
-            // Unlike the web viewer, the file viewer loads the given file on every call.
+            // Like the web viewer, the file viewer loads the given file on every call.
             _fileBrowser.LoadData(filePath, ext, nodeName);
 
             return _fileBrowser;
