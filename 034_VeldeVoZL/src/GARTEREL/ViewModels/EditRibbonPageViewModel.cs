@@ -1536,7 +1536,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             string fileName = FileHelper.GetFileByExt("插图文件(*.bmp)|*.bmp", "选择插图文件");
             // Nothing happens when the dialog returns no file or a path that does not exist. A
             // failed insert shows a warning.
-            if (System.IO.File.Exists(fileName))
+            if (_cell != null && System.IO.File.Exists(fileName))
             {
                 if (!_cell.InsertPic(fileName, false))
                 {
@@ -1549,7 +1549,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         {
             SoftService.SensorsFuncCommand("选择文件插图(置于表格内)", "webtj_action_select_file_image_inside_table");
             string fileName = FileHelper.GetFileByExt("插图文件(*.bmp)|*.bmp", "选择插图文件");
-            if (System.IO.File.Exists(fileName))
+            if (_cell != null && System.IO.File.Exists(fileName))
             {
                 // The second argument places the picture inside the table.
                 if (!_cell.InsertPic(fileName, true))
@@ -1689,6 +1689,10 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         private void ShotCutExampleData()
         {
             SoftService.SensorsFuncCommand("生成示例数据", "webtj_action_sample_data");
+            if (_cell == null)
+            {
+                return;
+            }
             // Sends the current cell's pack for immediate, non-delayed creation of learning data.
             Messenger.Default.Send(new CreateLearningDataMessage
             {
@@ -1722,6 +1726,10 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             // Starts from the sheet's own print settings and forces a single copy on the default
             // printer. Any stored user print options found afterwards override this.
             PrintSet printSet = GetActivePrintSet(printObject);
+            if (printSet == null)
+            {
+                return null;
+            }
             printSet.IsTD = false;
             printSet.Printer = Printer.GetDefaultPrinter();
             printSet.PrintCount = 1;
@@ -1976,6 +1984,10 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         /// </summary>
         private void CreateStudyData()
         {
+            if (_cell == null)
+            {
+                return;
+            }
             Messenger.Default.Send(new CreateLearningDataMessage
             {
                 IsDelayedLoad = false,
