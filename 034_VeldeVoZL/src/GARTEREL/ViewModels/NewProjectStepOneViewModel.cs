@@ -192,6 +192,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             else
             {
                 //合并本地文件，拿到最近使用的
+                templateInfos = templateInfos ?? new List<TemplateInfo>();
                 MergeLocalTemplate(templateInfos, areaCode, specCode);
             }
 
