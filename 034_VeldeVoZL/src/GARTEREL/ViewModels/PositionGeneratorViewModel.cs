@@ -626,7 +626,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         /// <summary>
         /// 地下默认样式
         /// </summary>
-        private string _defFloorDownCountStyle = "号柱";
+        private string _defFloorDownCountStyle = "地下n层";
 
         /// <summary>
         /// 选择第一轴层类型
