@@ -422,6 +422,9 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                             if (model != null)
                             {
                                 var node = TreeListControl.View.GetNodeByContent(model);
+                                // The item reload started by the focus change runs later on the
+                                // dispatcher, so it is asked to pick the last item itself.
+                                _selectLastStore = true;
                                 // Focusing the tree node is relied on to change the selection and
                                 // refill the item list; PositionPreValue was just emptied above,
                                 // so the count check below only passes once that refill has run.
@@ -605,7 +608,13 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                         {
                             // The first item is chosen by default so rename has a target.
                             PositionSelectedItem = PositionPreValue[0];
+                            if (_selectLastStore)
+                            {
+                                PositionSelectedItem = PositionPreValue[PositionPreValue.Count - 1];
+                                ListBoxEdit?.ScrollIntoView(PositionSelectedItem);
+                            }
                         }
+                        _selectLastStore = false;
                     }
                     finally
                     {
@@ -854,6 +863,11 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         /// 部位内容的Id
         /// </summary>
         private int _positionStoreTypeId;
+
+        /// <summary>
+        /// 下次加载部位内容后选择最后一项
+        /// </summary>
+        private bool _selectLastStore;
 
         #endregion Member
     }
