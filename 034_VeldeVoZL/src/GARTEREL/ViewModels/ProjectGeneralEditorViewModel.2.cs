@@ -134,7 +134,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 }
                 // The duplicate check compares the untrimmed name exactly, so "A" and "A " count
                 // as different contractors, while a name of only spaces was already refused above.
-                if (_projectSelectCompanyModels.Any(_ => _.CompanyName == nameItem.Content))
+                if (_projectSelectCompanyModels.Any(_ => _.Content != CurrentCompanyItemModels && _.CompanyName == nameItem.Content))
                 {
                     PmShowBox.ShowConfirmBox(MessageBoxType.Warning, $"[{nameItem.Content}]合约单位已存在");
                     return;
