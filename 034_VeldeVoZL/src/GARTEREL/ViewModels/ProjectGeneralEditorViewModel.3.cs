@@ -56,6 +56,9 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             CurrentInfoStoreId = obj.ToString();
         }
 
+        // 子合同金额已计入父节点的部分
+        private readonly Dictionary<InfoStoreModel, double> _appliedChildAmounts = new Dictionary<InfoStoreModel, double>();
+
         private void OnInfoStoreContentEdit(object obj)
         {
             var item = obj as InfoStoreModel;
@@ -107,6 +110,8 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                     {
                         if (item.NodeName == "合同金额") // 同步
                         {
+                            double applied;
+                            _appliedChildAmounts.TryGetValue(item, out applied);
                             InfoStoreModels.Where(f => f.PId == item.PId && f.NodeName == "合同金额").ForEach(d =>
                             {
                                 if (d.NLevel == InfoStoreLevel.PROJECT)
@@ -116,7 +121,8 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                                     // stored back as the sum over TenThousand. Both values go
                                     // through double.Parse, so an empty or non-numeric Value
                                     // throws here.
-                                    var value = double.Parse(d.Value) * TenThousand + double.Parse(item.Value);
+                                    var value = double.Parse(d.Value) * TenThousand + double.Parse(item.Value) - applied;
+                                    _appliedChildAmounts[item] = double.Parse(item.Value);
                                     d.Value = (value / TenThousand).ToString();
                                     // The mark is set only when the entry is already ADDED, before
                                     // the NEW check below can turn it ADDED, so a first edit of a
