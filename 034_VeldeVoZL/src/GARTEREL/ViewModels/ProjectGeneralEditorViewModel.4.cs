@@ -312,9 +312,9 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                                 {
                                     if (t.GridStyle == GridStyle.AlternationsGrid)
                                     {
-                                        result = !string.IsNullOrEmpty(tables?[focusRowIndex + 1]
+                                        result = !string.IsNullOrEmpty(tables?.ElementAtOrDefault(focusRowIndex + 1)?
                                                                          .Content as string) ||
-                                                 !string.IsNullOrEmpty(tables?[focusRowIndex + 1].ToString());
+                                                 !string.IsNullOrEmpty(tables?.ElementAtOrDefault(focusRowIndex + 1)?.ToString());
                                     }
                                     else
                                     {
@@ -423,9 +423,9 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                             {
                                 if (t.GridStyle == GridStyle.AlternationsGrid)
                                 {
-                                    result = !string.IsNullOrEmpty(contentList?[focusRowIndex + 1]
+                                    result = !string.IsNullOrEmpty(contentList?.ElementAtOrDefault(focusRowIndex + 1)?
                                                                      .Content as string) ||
-                                             !string.IsNullOrEmpty(contentList?[focusRowIndex + 1].ToString());
+                                             !string.IsNullOrEmpty(contentList?.ElementAtOrDefault(focusRowIndex + 1)?.ToString());
                                 }
                                 else
                                 {

@@ -145,9 +145,10 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             addInfoStores.ForEach(m =>
             {
                 var newNodeId = Guid.NewGuid().ToString();
+                nodeIdMapper.Add(m.NodeId, newNodeId);
                 m.NodeId = newNodeId;
             });
-            addInfoStores.ForEach(m => m.ParentId = nodeIdMapper[m.ParentId]);
+            addInfoStores.ForEach(m => m.ParentId = nodeIdMapper.TryGetValue(m.ParentId, out var newParentId) ? newParentId : m.ParentId);
             addInfoStores.ForEach(m => m.InfoStoreId = null);//修正InfoStoreId，确保InfoStoreId为空且ID是唯一的，由InsertInfoStoreModels方法进行正式编号
             return BuildInfoStoreTree(source);
         }
