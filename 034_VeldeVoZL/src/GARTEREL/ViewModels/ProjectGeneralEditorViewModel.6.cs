@@ -33,9 +33,9 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             var source = Mapper.Map<DbProjectInfoStore[], ObservableCollection<InfoStoreModel>>(infoStoreMge.Get(i => true).OrderBy(i => i.OrderId).ToArray());
             //部分以表格配置返回
             var store = new ObservableCollection<InfoStoreModel>();
-            // Top-level groups here are the entries whose ParentId is not the empty GUID, ordered
+            // Top-level groups here are the entries whose ParentId is the empty GUID, ordered
             // by OrderId; everything else is left to be attached beneath them.
-            store.AddRange(source.Where(i => i.ParentId != Guid.Empty.ToString()).OrderBy(i => i.OrderId));
+            store.AddRange(source.Where(i => i.ParentId == Guid.Empty.ToString()).OrderBy(i => i.OrderId));
             var onlyTabless = new ObservableCollection<InfoStoreModel>();
             // Except uses InfoStoreModel's default equality, so the remaining entries are those
             // not already taken as groups.
@@ -47,9 +47,9 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                     m.Content = CreateCompaniesFromInfoStore(m, companies);
                 else
                 {
-                    // A child belongs to a group when its ParentId equals the group's ProjectId;
+                    // A child belongs to a group when its ParentId equals the group's NodeId;
                     // the NodeId check keeps the group's own project node out of its children.
-                    var infoList = onlyTabless.Where(i => i.ParentId == m.ProjectId && i.NodeId != m.ProjectId).ToList();
+                    var infoList = onlyTabless.Where(i => i.ParentId == m.NodeId && i.NodeId != m.ProjectId).ToList();
                     foreach (var cf in infoList
                         .Where(i => i.Content is string && i.ModelTypeId == InfoStoreModelType.DataRadioTableType))
                     {
@@ -151,6 +151,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 // Dictionary.Add throws ArgumentException if two templates share a NodeId or a
                 // NodeId is the empty GUID.
                 nodeIdMapper.Add(m.NodeId, Guid.NewGuid().ToString());
+                m.NodeId = nodeIdMapper[m.NodeId];
             });
             //第二步：父节点重新编号
             models.ForEach(m =>
