@@ -109,8 +109,8 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         {
             if (obj != null)
             {
-                // int.Parse throws on text that is not a whole number; empty input is stored as 0.
-                var editValue = string.IsNullOrEmpty(obj.NewValue?.ToString()) ? 0 : int.Parse(obj.NewValue.ToString());
+                // Fractional input is truncated to a whole number; empty input is stored as 0.
+                var editValue = string.IsNullOrEmpty(obj.NewValue?.ToString()) ? 0 : (int)decimal.Parse(obj.NewValue.ToString());
                 // The typed value is stored under the unit currently selected, so switching units
                 // later shows the stored value for the other unit.
                 if (SetEditUnit == SetCellAlginModelFactory.Default)
