@@ -220,7 +220,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             // or creation.
             if (parts.Count == 0)
             {//只选取Cell时校验
-                if (CommonNodes.Any(m => m.Selected))
+                if (CommonNodes != null && CommonNodes.Any(m => m.Selected))
                 {
                     PmShowBox.ShowConfirmBox(MessageBoxType.Warning, StringResource.AddNoComponentCell);
                     return;
@@ -229,7 +229,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 
             if (parts.Count > 0)
             {
-                if (!CommonNodes.Any(m => m.Selected))
+                if (CommonNodes == null || !CommonNodes.Any(m => m.Selected))
                 {
                     PmShowBox.ShowConfirmBox(MessageBoxType.Warning, StringResource.NoCellIsNotAddComponent);
                     return;
@@ -248,7 +248,11 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 
             // Creation is started without waiting, so SaveQuickAdd returns at once and the dialog
             // closes only when ChangeDoFunctionPlus sets DialogResultValue.
-            Task.Factory.StartNew(() => ChangeDoFunctionPlus());
+            Task.Factory.StartNew(() => ChangeDoFunctionPlus()).ContinueWith(t =>
+            {
+                string message = t.Exception.GetBaseException().Message;
+                Application.Current.Dispatcher.Invoke((Action)(() => PmShowBox.ShowConfirmBox(MessageBoxType.Warning, message)));
+            }, TaskContinuationOptions.OnlyOnFaulted);
            
         } 
 
