@@ -175,8 +175,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             SpecialityList = new ObservableCollection<SpecialityInfo>();
             // Order matters here: both lists must be bound before the template query, because that
             // query reads CurrentArea and CurrentSpec. If either cloud list comes back empty,
-            // FirstOrDefault leaves it null and the third call throws a NullReferenceException,
-            // which this catch does not handle.
+            // FirstOrDefault leaves it null and the template query is skipped.
             try
             {
                 //绑定医学专业数据
@@ -186,7 +185,10 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 BindSpecialityData();
 
                 //绑定模板数据
-                BindTemplateData(CurrentArea.areaCode, CurrentSpec.spceCode);
+                if (CurrentArea != null && CurrentSpec != null)
+                {
+                    BindTemplateData(CurrentArea.areaCode, CurrentSpec.spceCode);
+                }
             }
             catch (ModuleException ex)
             {
@@ -221,7 +223,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             TemplateDetailList.Clear();
             //获取云端模板
             var tempList = CloudTemplateFunction.Current.GetTemplateList(areaCode, specCode, false);
-            foreach (var template in tempList)
+            foreach (var template in tempList ?? new List<TemplateInfo>())
             {
                 var templateDetail = DeepCopier.Copier.Copy<TemplateInfo, TemplateDetail>(template);
                 // packVersion is converted with Convert.ToInt32, which rounds half to even rather
