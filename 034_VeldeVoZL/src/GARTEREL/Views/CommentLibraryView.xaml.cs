@@ -121,9 +121,9 @@ namespace VeldeVo.ZL.GARTEREL.Views
 
             if (CommentList != null && CommentList.Count > 0)
             {
-                List<CommentInfo> tempList = CommentList.Where(i => !i.IsDelete)?.ToList();
-                // Row handles are mapped to the unfiltered-by-Id visible order, which matches the
-                // grid only while ItemsSource order (by Id) equals list order.
+                List<CommentInfo> tempList = CommentList.Where(i => !i.IsDelete).OrderBy(o => o.Id).ToList();
+                // Row handles are mapped to the visible entries ordered by Id, the same order as
+                // ItemsSource.
                 CurrentComment = tempList.Count - 1 >= focusedIndex ? tempList[focusedIndex] : null;
             }
             else
@@ -183,9 +183,9 @@ namespace VeldeVo.ZL.GARTEREL.Views
             CurrentComment = new CommentInfo() { Id = maxId + 1, IsDefult = false, CommentId = System.Guid.NewGuid().ToString() };
             CommentList.Add(CurrentComment);
 
-            // With N visible rows numbered 1..N, maxId equals N, which is the zero-based handle of
-            // the new last row; e.g. 3 rows give handle 3.
-            int want = maxId < 0 ? 0 : maxId;
+            // The new entry has the largest Id, so it is the last row; with N visible rows before
+            // it, its zero-based handle is N, e.g. 3 rows give handle 3.
+            int want = tempList != null ? tempList.Count : 0;
             EditCommentIndex = want;
 
             BindData(want);
