@@ -437,7 +437,7 @@ namespace VeldeVo.ZL.GARTEREL.Views
         {
             // The downward order is: the node itself (only after a wrap), then its subtree, then
             // its following siblings, then the following siblings of each ancestor. The climb
-            // stops at the first top-level node.
+            // stops at the top level, and the later top-level nodes follow.
             TreeListNode tempNode = this.CurNode;
             if (this._isSearchSelf)
             {
@@ -455,15 +455,22 @@ namespace VeldeVo.ZL.GARTEREL.Views
             {
                 return true;
             }
-            // Only Nodes[0] stops the climb. A search that starts under a later top-level node
-            // climbs until ParentNode is null.
-            while (tempNode != this.ProjectTreeControl.View.Nodes[0])
+            // The climb stops at the top-level node, and the later top-level nodes are then
+            // searched in order.
+            while (tempNode.ParentNode != null)
             {
                 if (this.MatchNextNode(tempNode.ParentNode, keyWord))
                 {
                     return true;
                 }
                 tempNode = tempNode.ParentNode;
+            }
+            for (int i = this.ProjectTreeControl.View.Nodes.IndexOf(tempNode) + 1; i < this.ProjectTreeControl.View.Nodes.Count; i++)
+            {
+                if (this.MatchNode(this.ProjectTreeControl.View.Nodes[i], keyWord))
+                {
+                    return true;
+                }
             }
             return false;
         }
@@ -494,7 +501,7 @@ namespace VeldeVo.ZL.GARTEREL.Views
             }
 
             //-> 再查找父节点
-            while (tempNode != this.ProjectTreeControl.View.Nodes[0])
+            while (tempNode.ParentNode != null)
             {
                 if (this.MatchNode(tempNode.ParentNode, keyWord, false, false))
                 {
@@ -517,6 +524,10 @@ namespace VeldeVo.ZL.GARTEREL.Views
         {
             TreeListNode tempNode = this.CurNode;
             TreeListNode rootNode = this.GetTemplateRootNode;
+            if (tempNode == null)
+            {
+                return false;
+            }
             if (this._isSearchSelf)
             {
                 this._isSearchSelf = false;
@@ -857,8 +868,8 @@ namespace VeldeVo.ZL.GARTEREL.Views
                         return true;
                     }
                     // The recursive call omits isSearchDown, so below the first level the template
-                    // subtree is always scanned top-down. This holds even when the outer call is
-                    // searching upward.
+                    // subtree is always scanned top-down. The upward branch passes its direction
+                    // on instead.
                     if (this.MatchTemplateChildNode(childNode, keyWord))
                     {
                         return true;
@@ -870,16 +881,16 @@ namespace VeldeVo.ZL.GARTEREL.Views
                 for (int i = tempNode.Nodes.Count - 1; i >= 0; i--)
                 {
                     TreeListNode childNode = tempNode.Nodes[i];
+                    if (this.MatchTemplateChildNode(childNode, keyWord, isSearchDown))
+                    {
+                        return true;
+                    }
                     TemplateTreeNode contentTemp = (TemplateTreeNode)childNode.Content;
                     if (this.IsContainKeyWord(keyWord, contentTemp.NodeName))
                     {
                         this.SaveKeyWords(keyWord, childNode);
                         this.ExpandedNode(childNode);
                         this._templateOperation.TemplateTree.FocusNode(childNode, true);
-                        return true;
-                    }
-                    if (this.MatchTemplateChildNode(childNode, keyWord))
-                    {
                         return true;
                     }
                 }
@@ -1045,9 +1056,13 @@ namespace VeldeVo.ZL.GARTEREL.Views
             {
                 this.Dispatcher.Invoke(() =>
                 {
-                    TemplateTreeNode tempContent = (TemplateTreeNode)this._templateOperation.TemplateTree?.CurNode.Content;
                     try
                     {
+                        TemplateTreeNode tempContent = (TemplateTreeNode)this._templateOperation.TemplateTree?.CurNode?.Content;
+                        if (tempContent == null)
+                        {
+                            return;
+                        }
                         // The hits are materialized into an array. The list box binds to it, and
                         // the click handler looks nodes up in it by Id.
                         this.LocationNodeList = this._templateOperation.SearchTemplateNode(tempContent.TemplateMge, tempContent.UserTemplateMge, keyWord, true).ToArray();
