@@ -12,7 +12,7 @@ namespace VeldeVo.ZL.GARTEREL.Views {
     /// </summary>
     public partial class SpecialCharView : BaseWindow {
         private static SpecialCharView _instance;
-        private static readonly object ObjLok;
+        private static readonly object ObjLok = new object();
 
         public SpecialCharView() {
             InitializeComponent();
