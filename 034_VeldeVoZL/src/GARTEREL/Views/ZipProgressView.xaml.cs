@@ -27,8 +27,8 @@ namespace VeldeVo.ZL.GARTEREL.Views
             // Null if the XAML DataContext is not a ProgressViewModel.
             _dataContext = this.DataContext as ProgressViewModel;
 
-            int heigth = Screen.PrimaryScreen.WorkingArea.Size.Height;
-            int width = Screen.PrimaryScreen.WorkingArea.Size.Width;
+            double heigth = SystemParameters.WorkArea.Bottom;
+            double width = SystemParameters.WorkArea.Right;
 
             // Puts the window in the bottom-right corner of the primary screen's working area,
             // above the taskbar. This uses the XAML Height and Width, so it depends on them being
