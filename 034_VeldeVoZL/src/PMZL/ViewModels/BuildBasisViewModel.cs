@@ -149,11 +149,11 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             // If no template node matches, the null NodeName concatenates as empty, leaving a
             // title that starts with the colon.
             var codeName = templateManageLists.FirstOrDefault(m => m.Id.ToString() == node.Section)?.NodeName + "：建设依据";
-            // When both SubSection and Section are blank, section receives the blank Section
-            // value, so the lookup below uses that blank key.
+            // When SubSection is blank and Section is set, section receives the Section
+            // value, so the lookup below uses the section key.
             if (string.IsNullOrEmpty(node.SubSection) || node?.SubSection?.Trim() == "")
             {
-                if (string.IsNullOrEmpty(node.Section) || node?.Section?.Trim() == "")
+                if (!string.IsNullOrEmpty(node.Section) && node.Section.Trim() != "")
                 {
                     section = node.Section;
                 }
