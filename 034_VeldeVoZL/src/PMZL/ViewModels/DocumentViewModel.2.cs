@@ -548,13 +548,14 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                                         int rowEnd = 0;
                                         for (int i = 0; i < 10; i++)
                                         {
-                                            // Each page dequeues exactly 10 entries whatever the
-                                            // queue holds. Dequeue throws
-                                            // InvalidOperationException once the queue is empty,
-                                            // so the queue from GetOriginalData must contain at
-                                            // least pageCount × 10 entries. The count of merged
-                                            // groups can be smaller than the raw item count that
-                                            // pageCount was computed from.
+                                            // Each page dequeues up to 10 entries and stops early
+                                            // once the queue from GetOriginalData is empty. The
+                                            // count of merged groups can be smaller than the raw
+                                            // item count that pageCount was computed from.
+                                            if (listNewsOriginal.Count == 0)
+                                            {
+                                                break;
+                                            }
                                             var item = listNewsOriginal.Dequeue();
                                             rowEnd = newOriginal.COriginCellPositionStartRowIndex + i;
                                             if (item.IsWordItem) //直接写入数据
@@ -897,11 +898,14 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                                         int rowEnd = 0;
                                         for (int i = 0; i < 10; i++)
                                         {
-                                            // Pulls exactly 10 entries per page, so the queue must
-                                            // hold pageCount × 10 entries. Dequeue on an empty
-                                            // Queue throws, and because this runs inside a
-                                            // background task, that exception is not seen on the
-                                            // UI thread.
+                                            // Pulls up to 10 entries per page and stops early once
+                                            // the queue is empty. Because this runs inside a
+                                            // background task, an exception here is not seen on
+                                            // the UI thread.
+                                            if (listNewsOriginal.Count == 0)
+                                            {
+                                                break;
+                                            }
                                             var item = listNewsOriginal.Dequeue();
                                             rowEnd = newOriginal.COriginCellPositionStartRowIndex + i;
                                             if (item.IsWordItem) //直接写入数据
