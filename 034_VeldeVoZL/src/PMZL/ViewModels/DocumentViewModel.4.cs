@@ -587,7 +587,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                                     // added to outs again for each cell.
                                     if (outRangeDto.AssConfigId == 0)
                                     {
-                                        string[] outOriginalArr = buildOriginalDto.GBExpress.Split(';');
+                                        string[] outOriginalArr = (buildOriginalDto.GBExpress ?? string.Empty).Split(';');
                                         double num12 = 0;
 
                                         if (outOriginalArr.Length > 2)
@@ -608,7 +608,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                                             List<double> strSection = randomize.GetSectionByExpression(strExpress, this.dicVars, num12);
 
                                             double attribute = 0;
-                                            if (double.TryParse(outOriginalArr[2], out attribute))
+                                            if (outOriginalArr.Length > 2 && double.TryParse(outOriginalArr[2], out attribute))
                                             {
                                                 // The configured range is widened by the factor on
                                                 // both sides. For example, section [-2, 3] with
