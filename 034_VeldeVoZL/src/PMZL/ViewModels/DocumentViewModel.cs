@@ -95,10 +95,16 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                     //创建矩形绘制窗体
                     CellImageDrawerView win = WindowsLoadManager.CreateWindow<CellImageDrawerView>();
                     win.Background = imgBrush;
-                    win.Height = h;
-                    win.Width = w;
-                    win.Top = y;
-                    win.Left = x;
+                    double sx, sy;
+                    using (Graphics sg = Graphics.FromHwnd(IntPtr.Zero))
+                    {
+                        sx = 96.0 / sg.DpiX;
+                        sy = 96.0 / sg.DpiY;
+                    }
+                    win.Height = h * sy;
+                    win.Width = w * sx;
+                    win.Top = y * sy;
+                    win.Left = x * sx;
                     win.ViewModel.View = win;
                     win.ViewModel.ImageFormsHostChild = win.ImageFormsHost.Child;
                     win.ViewModel.BoxEditSettings = win.BoxEditSettings;
