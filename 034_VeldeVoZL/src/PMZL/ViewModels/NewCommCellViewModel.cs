@@ -257,6 +257,11 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 else if (NewCellType == NewCellType.NctSQLCell)
                 {
                     var template = _projectOperation.GetMappeTemplate(_currentNode.NodeId);
+                    if (template == null)
+                    {
+                        PmShowBox.ShowConfirmBox(MessageBoxType.Exclamation, CustomInfoTips.TemplateHasBeenDeleted);
+                        return;
+                    }
                     var templatePath = LoadTemplatePack(template.File);
                     if (string.IsNullOrEmpty(templatePath))
                     {
