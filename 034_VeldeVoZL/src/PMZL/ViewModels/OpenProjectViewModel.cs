@@ -182,6 +182,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             }
 
             var projectMge = new ProjectDbContext(projectModel.ProjectFile);
+            var syncStarted = false;
             try
             {
                 //3. 异步数据处理
@@ -215,6 +216,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                         // continuation, after the task has finished.
                         return ModuleService.Current.CloudService.StartSync(projectMge, tempPath,out msg);
                     }).ContinueWith(task => {
+                        projectMge.Close();
 
                         // Continuations run off the UI thread, so list changes, dialogs and
                         // closing the window are marshalled to the dispatcher.
@@ -255,12 +257,16 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                             }
                         });
                     });
+                    syncStarted = true;
                 }
             }
             finally
             {
-                ProgressView.Close();
-                projectMge.Close();
+                if (!syncStarted)
+                {
+                    ProgressView.Close();
+                    projectMge.Close();
+                }
             }
         }
 
