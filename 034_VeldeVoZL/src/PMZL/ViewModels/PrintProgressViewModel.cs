@@ -80,10 +80,15 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             set
             {
                 this._pendingPrint = value;
-                // Writes the backing field directly, so no MaxProgress change notification is
-                // raised; a null list throws here. The maximum is the document count, while
-                // CurProgress grows by cell counts per document.
-                this._maxProgress = this._pendingPrint.Count;
+                // A null list throws here. The maximum is the total of the cell counts per
+                // document, matching how CurProgress grows.
+                int max = 0;
+                foreach (ProjectPrintModel printMode in this._pendingPrint)
+                {
+                    max += printMode.MainCell + printMode.ExplainCell + printMode.OrignCell;
+                }
+
+                this.MaxProgress = max;
             }
         }
 
@@ -208,10 +213,8 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 WinspoolDrv.SetDefaultPrinter(this.MPrintSet.Printer);
                 foreach (ProjectPrintModel printMode in this.PendingPrint)
                 {
-                    // Progress adds MainCell, ExplainCell and OrignCell for each document, so it
-                    // can exceed MaxProgress, which counts documents only. For example, two
-                    // documents with counts 1, 2 and 0 each give CurProgress 6 against a maximum
-                    // of 2.
+                    // Progress adds MainCell, ExplainCell and OrignCell for each document, the
+                    // same counts that MaxProgress totals.
                     this.CurProgress += printMode.MainCell;
                     this.CurProgress += printMode.ExplainCell;
                     this.CurProgress += printMode.OrignCell;
