@@ -87,18 +87,18 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 m.EditMode = EditMode.Edited;
             });
             // Except uses the models' equality, so the added set is everything in source that is
-            // not built-in. These nodes get fresh ids but are not entered in nodeIdMapper, so they
-            // cannot serve as parents for other added nodes.
+            // not built-in. These nodes get fresh ids and are entered in nodeIdMapper, so they
+            // can serve as parents for other added nodes.
             var addInfoStores = source.Except(exceptInfoStores).ToArray();
             addInfoStores.ForEach(m =>
             {
                 var newNodeId = Guid.NewGuid().ToString();
+                nodeIdMapper.Add(m.NodeId, newNodeId);
                 m.NodeId = newNodeId;
             });
-            // Built-in nodes were re-keyed just above and their old ids stored in nodeIdMapper;
-            // this swaps each added node's old parent id for the new one. An added node whose
-            // ParentId was not a built-in node's old id throws KeyNotFoundException here.
-            addInfoStores.ForEach(m => m.ParentId = nodeIdMapper[m.ParentId]);
+            // All re-keyed nodes have their old ids stored in nodeIdMapper; this swaps each added
+            // node's old parent id for the new one. A ParentId not found in the mapper is kept.
+            addInfoStores.ForEach(m => m.ParentId = nodeIdMapper.TryGetValue(m.ParentId, out var newParentId) ? newParentId : m.ParentId);
             // Cleared so that InsertInfoStoreModels assigns the final number.
             addInfoStores.ForEach(m => m.InfoStoreId = null);//修正InfoStoreId，确保InfoStoreId为空且ID是唯一的，由InsertInfoStoreModels方法进行正式编号
             return BuildInfoStoreTree(source);
