@@ -253,9 +253,8 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 }
             }
 
-            // Collection nodes cannot take a new project; parentTreeModel is dereferenced here, so
-            // a null parent throws.
-            if (parentTreeModel.Type == (int)ProjectTreeModelType.COLLECTION)
+            // Collection nodes cannot take a new project; a null parent means a top-level project.
+            if (parentTreeModel?.Type == (int)ProjectTreeModelType.COLLECTION)
             {
                 return;
             }
@@ -286,7 +285,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             {
                 // 设置默认项目
                 DbProjectProjectTree tree = new DbProjectProjectTree();
-                tree.ParentId = parentTreeModel.Id;
+                tree.ParentId = ProjectConstant.ROOT;
                 tree.FilePath = VeldeVo.ZL.Cell.Util.FileCompare.Instance().CurFile;
                 if (VeldeVo.ZL.Cell.Util.FileCompare.Instance().CurFile != null)
                     tree.FileName = new FileInfo(VeldeVo.ZL.Cell.Util.FileCompare.Instance().CurFile).Name.Split('.')[0];
@@ -335,12 +334,13 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         private void NewCldProject()
         {
             ProjectTreeModel selectPro = this.TreeListControl.SelectedItem as ProjectTreeModel;
+            if (selectPro == null) return;
             ProjectTreeModel pro = this._projectTree.FirstOrDefault(p => p.Id == selectPro.ParentId);
             ProjectTreeModel parentTreeModel1 = this.TreeListControl.SelectedItem as ProjectTreeModel;
             bool IsProjectNode = true;
-            // Walks up parent links to the nearest node of project type, stopping at the root; a
-            // missing parent makes the lookup null and throws.
-            while (parentTreeModel1.Id != ProjectConstant.ROOT && IsProjectNode)
+            // Walks up parent links to the nearest node of project type, stopping at the root or
+            // at a missing parent.
+            while (parentTreeModel1 != null && parentTreeModel1.Id != ProjectConstant.ROOT && IsProjectNode)
             {
                 if (parentTreeModel1.Type == (int)ProjectTreeModelType.PROJECT)
                 {
@@ -455,10 +455,9 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 
                 //临时目标目录
                 string tempDir = global::VeldeVo.ZL.Entity.Constant.Variable.TempFloder + "\\" + tmpGuid;
-                zipHelper.DeCompressFileWithDir(path, tempDir);
-
                 try
                 {
+                    zipHelper.DeCompressFileWithDir(path, tempDir);
                     var wdir = new System.IO.DirectoryInfo(tempDir);
                     foreach (var dir in wdir.GetDirectories())
                     {
@@ -480,8 +479,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                                 if (!PmShowBox.ShowChooseMessageBox("已存在当前项目名称，导入后会覆盖原工程下所有文件！", MessageBoxDefaultButtonType.Button2))
                                 {
                                     // Cancelling deletes the whole shared temp folder, not only
-                                    // this import's GUID subfolder, and the finally block below
-                                    // still shows the success message.
+                                    // this import's GUID subfolder.
                                     ProjectOper.DeleteDir(global::VeldeVo.ZL.Entity.Constant.Variable.TempFloder);
                                     return;
                                 }
@@ -544,10 +542,9 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                     {
                         ProjectOper.DeleteDir(global::VeldeVo.ZL.Entity.Constant.Variable.TempFloder);
                     }
-                    // Shown from finally, so the success box appears even when extraction, moving
-                    // or loading throws, or the user cancels.
-                    PmShowBox.ShowConfirmBox(MessageBoxType.Alert, "导入工程包成功");
                 }
+                // Shown only when the import completes without throwing or being cancelled.
+                PmShowBox.ShowConfirmBox(MessageBoxType.Alert, "导入工程包成功");
             }
         }
 
@@ -773,8 +770,8 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                             {
                                 ProjectOper.DeleteDir(global::VeldeVo.ZL.Entity.Constant.Variable.TempFloder);
                             }
-                            PmShowBox.ShowConfirmBox(MessageBoxType.Alert, "导入工程包成功");
                         }
+                        PmShowBox.ShowConfirmBox(MessageBoxType.Alert, "导入工程包成功");
                     }));
                 });
             }
