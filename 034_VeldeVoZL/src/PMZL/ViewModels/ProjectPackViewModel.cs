@@ -504,6 +504,8 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             Messenger.Default.Unregister<PlanCreateCellMessage>(this, Constant.MessageTokens.StartPlanCreateCellToken, this.StartPlanCreateCell);
             //结构体修改
             Messenger.Default.Unregister<ArchitetureModifyMessage>(this, Constant.MessageTokens.ArchitetureModifyToken, this.ModifyArchiteturePart);
+            //工程属性修改响应函数
+            Messenger.Default.Unregister<ReloadProjectMessage>(this, this.ReloadProject);
             //设置变量
             Messenger.Default.Unregister<string>(this, Constant.MessageTokens.VarSetToken, VarSet);
             //打开量词
