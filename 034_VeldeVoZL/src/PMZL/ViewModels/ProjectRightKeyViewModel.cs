@@ -1703,10 +1703,14 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 if (data != null && File.Exists(ProjectOper.GetDataPath(projectOperation.ProjectMge.DbFile, data.CellPath)) && _currentCellOper != null)
                 {
                     _currentCellOper.SaveExcel(_fileSaveDialog.FileName);
+                    PmShowBox.ShowConfirmBox(MessageBoxType.Success, "导出成功.");
                 }
-                // Success is reported even when the export was skipped because the data, its file
-                // or the cell operator was missing.
-                PmShowBox.ShowConfirmBox(MessageBoxType.Success, "导出成功.");
+                else
+                {
+                    // Failure is reported when the data, its file or the cell operator was
+                    // missing.
+                    PmShowBox.ShowConfirmBox(MessageBoxType.Information, "导出失败.");
+                }
             }
 
         }
@@ -1743,10 +1747,9 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                     }
                     else if (currentNode.DataType == 3 && File.Exists(filePath))
                     {
-                        // File.Copy does not overwrite, so an existing target throws even though
-                        // the save dialog allowed it. The failure message still shows because of
-                        // the finally block.
-                        File.Copy(filePath, _fileSaveDialog.FileName);
+                        // An existing target is overwritten, since the save dialog already
+                        // accepted it.
+                        File.Copy(filePath, _fileSaveDialog.FileName, true);
                         result = "导出成功.";
                     }
                 }
