@@ -279,6 +279,8 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             if (currentNode != null)
             {
                 string nodeName = string.Empty;
+                XMIsEnabled = DWIsEnabled = ZDWIsEnabled = FBIsEnabled = ZFBIsEnabled = FXIsEnabled = false;
+                XMIsChecked = DWIsChecked = ZDWIsChecked = FBIsChecked = ZFBIsChecked = FXIsChecked = false;
                 // Each deeper type enables its own level and every level below it, and checks only
                 // its own level. For example, type 30 enables FB, ZFB and FX and checks FB.
                 if (currentNode.TypeId == 1)
@@ -350,9 +352,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         {
             SummaryType summaryType = SummaryType.Null;
             // The check order runs from XM down to FX. If several options are both checked and
-            // enabled, the highest level wins. An option that is checked but disabled is ignored,
-            // which covers flags left checked from an earlier call, since InitDefaultValue never
-            // clears them.
+            // enabled, the highest level wins. An option that is checked but disabled is ignored.
             if (XMIsChecked && XMIsEnabled)
             {
                 summaryType = SummaryType.XM;
