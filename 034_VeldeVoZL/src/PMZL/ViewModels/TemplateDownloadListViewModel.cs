@@ -117,7 +117,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                         string filePath = $@"{Entity.Constant.Variable.TempFloder}{info.packGuid}.zip";
                         // The row is added to the list before the download starts, so a callback
                         // that fires early still finds it by packId.
-                        var file1 = $@"{Library.IO.FileHelper.GetAppPath()}ZL\Template\4344\template.db"; file?.DownloadFileAsync(info.DownLoadFilePath, filePath, file1);
+                        var file1 = Entity.Constant.Variable.TemplateFolder; file?.DownloadFileAsync(info.DownLoadFilePath, filePath, file1);
                     }
                 }
             }
