@@ -386,7 +386,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 // Nodes without a DataId open the pack's template tree.
                 if (curTemplateNode.TypeId == 33) //自定义构件
                 {
-                    DisplayNewCell();
+                    DisplayNewCell(curTemplateNode);
                 }
                 else if (curTemplateNode.DataId != Guid.Empty)
                 {
@@ -422,8 +422,8 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         /// <param name="obj"></param>
         private void CreateNewCellByTemplate(CreateNewCellByTemplateMessage obj)
         {
-            // The node comes from the message, but DisplayNewCell, DisplayCurNewCell and
-            // DisplayCommNewCell still read CurrentTemplateNode. Those reads agree only when the
+            // The node comes from the message and is passed to DisplayNewCell, but DisplayCurNewCell
+            // and DisplayCommNewCell still read CurrentTemplateNode. Those reads agree only when the
             // two nodes are the same.
             CreateNewCell(obj.CurrentTemplateNode);
         }
