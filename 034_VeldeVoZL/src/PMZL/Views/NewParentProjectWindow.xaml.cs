@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Media;
 using VeldeVo.ZL.Bussiness;
 using VeldeVo.ZL.Entity.Enum;
 using VeldeVo.ZL.Entity.Models;
@@ -44,9 +45,15 @@ namespace VeldeVo.ZL.GARTEREL.Views
 
         private void ButtonBase_OnClick(object sender, RoutedEventArgs e)
         {
-            // Takes the first TextEdit found in the visual tree, so special characters always go
-            // into the first project name row, whichever row's button was clicked.
-            var editor = Functions.FindVisualChild<TextEdit>(this);
+            // Takes the nearest TextEdit around the clicked button, so special characters go
+            // into the project name row whose button was clicked.
+            TextEdit editor = null;
+            DependencyObject container = sender as DependencyObject;
+            while (container != null && editor == null)
+            {
+                container = VisualTreeHelper.GetParent(container);
+                editor = container == null ? null : Functions.FindVisualChild<TextEdit>(container);
+            }
             if (editor == null)
             {
                 return;
