@@ -39,7 +39,7 @@ namespace VeldeVo.ZL.GARTEREL.Views
         /// Font size is stored as a FontSizesModal item rather than a double, so it can match an
         /// entry of FontSizeItemSource.
         /// </summary>
-        public static readonly DependencyProperty FontSizeProperty = DependencyProperty.Register("FontSize", typeof(FontSizesModal), typeof(PMRichBoxEdit), new PropertyMetadata(null));
+        public static readonly DependencyProperty FontSizeProperty = DependencyProperty.Register("FontSize", typeof(FontSizesModal), typeof(PMRichBoxEdit), new PropertyMetadata(null, new PropertyChangedCallback(FontSizePropertyChanged)));
 
         /// <summary>
         /// The change callbacks below forward each command and parameter to its toolbar button. The
@@ -109,6 +109,16 @@ namespace VeldeVo.ZL.GARTEREL.Views
         {
             var richBoxEdit = d as PMRichBoxEdit;
             richBoxEdit.BtnUnderLine.CommandParameter = (object)e.NewValue;
+        }
+
+        static void FontSizePropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var richBoxEdit = d as PMRichBoxEdit;
+            var size = e.NewValue as FontSizesModal;
+            if (richBoxEdit != null && size != null)
+            {
+                richBoxEdit.PmRichEdit.FontSize = (double)size.Value;
+            }
         }
 
         #endregion
@@ -219,7 +229,7 @@ namespace VeldeVo.ZL.GARTEREL.Views
 
         /// <summary>
         /// The setter's side effects run only when assigned through this CLR property. WPF bindings
-        /// call SetValue directly and skip them.
+        /// call SetValue directly; the change callback updates the editor for them.
         /// </summary>
         public FontSizesModal FontSize
         {
