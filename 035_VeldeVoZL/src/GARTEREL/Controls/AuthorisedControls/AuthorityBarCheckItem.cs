@@ -19,10 +19,10 @@ namespace VeldeVo.ZL.GARTEREL.Controls.AuthorisedControls
         public static readonly DependencyProperty OrderIdProperty = DependencyProperty.Register("OrderId", typeof(int), typeof(AuthorityBarCheckItem), new PropertyMetadata(0));
         public static readonly DependencyProperty AuthorityGroupProperty = DependencyProperty.Register("AuthorityGroup", typeof(string), typeof(AuthorityBarCheckItem), new PropertyMetadata(null));
         /// <summary>
-        /// Defaults to false, but visibility is only changed when the Allow setter runs, so an item
+        /// Defaults to false, but visibility is only changed when Allow is assigned or changes, so an item
         /// never given Allow stays visible.
         /// </summary>
-        public static readonly DependencyProperty AllowProperty = DependencyProperty.Register("Allow", typeof(bool), typeof(AuthorityBarCheckItem), new PropertyMetadata(false));
+        public static readonly DependencyProperty AllowProperty = DependencyProperty.Register("Allow", typeof(bool), typeof(AuthorityBarCheckItem), new PropertyMetadata(false, OnAllowChanged));
         public static readonly DependencyProperty AuthorityKeyProperty = DependencyProperty.Register("AuthorityKey", typeof(string), typeof(AuthorityBarCheckItem), new PropertyMetadata(null));
 
         public bool Allow
@@ -34,10 +34,15 @@ namespace VeldeVo.ZL.GARTEREL.Controls.AuthorisedControls
             set
             {
                 base.SetValue(AllowProperty, value);
-                // Hiding happens only through this CLR setter; a binding or style writes
-                // AllowProperty directly and skips this line, leaving visibility unchanged.
+                // A binding or style writes AllowProperty directly; OnAllowChanged applies
+                // visibility for those changes as well.
                 base.IsVisible = value;
             }
+        }
+
+        private static void OnAllowChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((AuthorityBarCheckItem) d).IsVisible = (bool) e.NewValue;
         }
 
         public string AuthorityGroup
