@@ -19,10 +19,15 @@ namespace VeldeVo.ZL.GARTEREL.Controls.AuthorisedControls
         public static readonly DependencyProperty OrderIdProperty = DependencyProperty.Register("OrderId", typeof(int), typeof(AuthorityBarEditItem), new PropertyMetadata(0));
         public static readonly DependencyProperty AuthorityGroupProperty = DependencyProperty.Register("AuthorityGroup", typeof(string), typeof(AuthorityBarEditItem), new PropertyMetadata(null));
         /// <summary>
-        /// Defaults to false, but visibility is only changed when the Allow setter runs, so an item
+        /// Defaults to false, but visibility is only changed when a value is assigned to Allow, so an item
         /// never given Allow stays visible.
         /// </summary>
-        public static readonly DependencyProperty AllowProperty = DependencyProperty.Register("Allow", typeof(bool), typeof(AuthorityBarEditItem), new PropertyMetadata(false));
+        public static readonly DependencyProperty AllowProperty = DependencyProperty.Register("Allow", typeof(bool), typeof(AuthorityBarEditItem), new PropertyMetadata(false, OnAllowChanged));
+
+        private static void OnAllowChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((AuthorityBarEditItem) d).IsVisible = (bool) e.NewValue;
+        }
         public static readonly DependencyProperty AuthorityKeyProperty = DependencyProperty.Register("AuthorityKey", typeof(string), typeof(AuthorityBarEditItem), new PropertyMetadata(null));
 
         public bool Allow
@@ -34,8 +39,8 @@ namespace VeldeVo.ZL.GARTEREL.Controls.AuthorisedControls
             set
             {
                 base.SetValue(AllowProperty, value);
-                // Hiding happens only through this CLR setter; a binding or style writes
-                // AllowProperty directly and skips this line, leaving visibility unchanged.
+                // A binding or style writes AllowProperty directly and skips this line;
+                // the property change callback updates visibility in that case.
                 base.IsVisible = value;
             }
         }
