@@ -86,9 +86,9 @@ namespace VeldeVo.ZL.GARTEREL.Pack.TreeListOper
                 return null;
             }
 
-            Monitor.Enter(threadLock);
-            // The node is built before the try so the lock is held only around inserting it.
+            // The node is built before the lock is taken so the lock is held only around inserting it.
             TreeListNode newNode = this.CreateNode(nodeInfo);
+            Monitor.Enter(threadLock);
 
             try
             {
@@ -255,7 +255,7 @@ namespace VeldeVo.ZL.GARTEREL.Pack.TreeListOper
         public bool IsNodeExpended(TreeListNode node)
         {
             // Reads Tag as the expanded flag; a null Tag counts as never expanded.
-            return node.Tag != null && (node.Tag != null || !(bool)node.Tag);
+            return node.Tag != null && (!(node.Tag is bool) || (bool)node.Tag);
         }
 
         /// <summary>
@@ -294,8 +294,8 @@ namespace VeldeVo.ZL.GARTEREL.Pack.TreeListOper
         /// <returns></returns>
         public bool IsRootNode(TreeListNode node)
         {
-            // Gives true when the node has a parent, and false for null.
-            return node?.ParentNode != null;
+            // Gives true when the node has no parent, and false for null.
+            return node != null && node.ParentNode == null;
         }
 
         /// <summary>
