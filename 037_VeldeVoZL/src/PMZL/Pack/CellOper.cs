@@ -1396,7 +1396,7 @@ namespace VeldeVo.ZL.GARTEREL.Pack
         /// <summary>
         /// The guard makes repeated calls harmless. _pmCell is cleared on both paths, so every
         /// null-checked wrapper method becomes a no-op afterwards. The editor's event subscriptions
-        /// are not removed here, so the editor can still call back into this object.
+        /// are removed here, so the editor no longer calls back into this object.
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
@@ -1405,6 +1405,12 @@ namespace VeldeVo.ZL.GARTEREL.Pack
                 if (disposing)
                 {
                     _cellPack?.Dispose();
+                    if (_pmCell != null)
+                    {
+                        _pmCell.OnCellSelected -= new PmSelectionChangeEventHandler(DoOnCellSelected);
+                        _pmCell.OnSetCellDate -= DoOnSetCellDate;
+                        _pmCell.OnSetBuildBasis -= DoOnSetBuildBasis;
+                    }
                 }
                 _pmCell = null;
                 disposedValue = true;
