@@ -444,8 +444,9 @@ namespace VeldeVo.ZL.GARTEREL.Pack
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool SaveTo(string filepath)
 		{
+			bool result = this.InnerSave(filepath, true);
 			this._packfile = filepath;
-			return this.InnerSave(filepath, true);
+			return result;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
