@@ -137,7 +137,7 @@ namespace VeldeVo.ZL.GARTEREL.Pack.TreeListOper
 
         public bool IsNodeExpended(TreeListNode node)
         {
-            if(node.Tag != null && (node.Tag != null || !(bool)node.Tag))
+            if(node.Tag is bool && (bool)node.Tag)
                 return true;
 
             return false;
