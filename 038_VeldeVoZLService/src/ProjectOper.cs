@@ -83,7 +83,9 @@ namespace VeldeVo.ZL.Service
             // Path.GetDirectoryName drops the file name, and collapsing doubled backslashes tidies
             // the join when relativePath starts with a backslash or the directory ends with one,
             // e.g. "D:\p" and "\data" give "D:\p\data".
-            return string.Format(@"{0}\{1}", Path.GetDirectoryName(templateFile), relativePath).Replace(@"\\", @"\");
+            string dir = Path.GetDirectoryName(templateFile);
+            string path = string.Format(@"{0}\{1}", dir, relativePath).Replace(@"\\", @"\");
+            return dir != null && dir.StartsWith(@"\\") ? @"\" + path : path;
         }
 
         /// <summary>
