@@ -73,21 +73,16 @@ namespace ProjectAutoScore.AutoScore
             }
             if (this.axisIntersectPtList.Count > 0)
             {
-                // A candidate replaces the base when it is smaller in X or, separately, in Y, so
-                // the result depends on list order: base (0,5) and candidate (3,2) give (3,2) even
-                // though its X is larger.
+                // A candidate replaces the base when it is smaller in X or, with equal X, smaller
+                // in Y, so the result is the lowest-X, then lowest-Y point whatever the list order.
                 AxisBasePt = this.axisIntersectPtList[0].IntersectPt;
                 for (int i = 1; i < this.axisIntersectPtList.Count; i++)
                 {
                     XYZ sPt1 = this.axisIntersectPtList[i].IntersectPt;
-                    if (AxisBasePt.X > sPt1.X)
+                    if (AxisBasePt.X > sPt1.X || (AxisBasePt.X == sPt1.X && AxisBasePt.Y > sPt1.Y))
                     {
                         AxisBasePt = sPt1;
 
-                    }
-                    if (AxisBasePt.Y > sPt1.Y)
-                    {
-                        AxisBasePt = sPt1;
                     }
 
                 }
@@ -163,7 +158,7 @@ namespace ProjectAutoScore.AutoScore
             {
                 for (int i = 0; i < infoArr.Length; i = i + 21)
                 {
-                    if (i + 11 >= infoArr.Length)
+                    if (i + 20 >= infoArr.Length)
                     {
                         break;
                     }
