@@ -62,14 +62,14 @@ namespace ProjectAutoScore.AutoScore
             dCurScore = 2;
             foreach (var iSimReportInfoSrc in reportInfoSrc.simReportInfoList)
             {
-                bool bIsSame = true;
-                // An answer report must match every student report, not just one. If the student
-                // has no reports, it passes.
+                bool bIsSame = false;
+                // An answer report must match at least one student report. If the student
+                // has no reports, it fails.
                 foreach (var iSimReportInfoMdf in reportInfoMdf.simReportInfoList)
                 {
-                    if (!CampSimReport(iSimReportInfoSrc,iSimReportInfoMdf))
+                    if (CampSimReport(iSimReportInfoSrc,iSimReportInfoMdf))
                     {
-                        bIsSame = false;
+                        bIsSame = true;
                         break;
                     }
                 }
