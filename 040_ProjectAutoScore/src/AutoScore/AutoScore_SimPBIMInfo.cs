@@ -413,11 +413,9 @@ namespace ProjectAutoScore.AutoScore
                 if (parmNameId == parmInfo.ParmNameId)
                 {
                     string strValue = parmInfo.ParmValue;
-                    int value = 0;
-                    // Length is read with int.TryParse, not RevitValueToDouble. Text that
-                    // int.TryParse rejects leaves value at 0 and adds nothing to LengthSum.
-                    int.TryParse(strValue, out value);
-                    item.LengthSum += value;
+                    // Length is read with RevitValueToDouble, as for other lengths.
+                    double dValue = RevitValueToDouble(strValue);
+                    item.LengthSum += dValue;
                     break;
                 }
             }
@@ -471,7 +469,7 @@ namespace ProjectAutoScore.AutoScore
         //台阶
         protected void AddScoreDataSteps(PBIMSimGJInfo oldSimGJInfo, ScoreDataItem item)
         {
-            // Steps add neither area nor volume here, although DoScoreRuleStep scores AreaSum and
+            // Steps add area and volume here, which DoScoreRuleStep scores through AreaSum and
             // VolumeSum.
             item.GjNumber += 1;
 
@@ -479,6 +477,30 @@ namespace ProjectAutoScore.AutoScore
             if (!item.SubTypeList.Exists(t => (t == componentTypeName)))
             {
                 item.SubTypeList.Add(componentTypeName);
+            }
+
+            int parmNameId = 0;
+            parmNameId = DicParmtextNametoIdSrc["面积"];
+            foreach (PBIMSimGJParmInfo parmInfo in oldSimGJInfo.SimGJParmInfoList)
+            {
+                if (parmNameId == parmInfo.ParmNameId)
+                {
+                    string strValue = parmInfo.ParmValue;
+                    double dValue = RevitValueToDouble(strValue);
+                    item.AreaSum += dValue;
+                    break;
+                }
+            }
+            parmNameId = DicParmtextNametoIdSrc["体积"];
+            foreach (PBIMSimGJParmInfo parmInfo in oldSimGJInfo.SimGJParmInfoList)
+            {
+                if (parmNameId == parmInfo.ParmNameId)
+                {
+                    string strValue = parmInfo.ParmValue;
+                    double dValue = RevitValueToDouble(strValue);
+                    item.VolumeSum += dValue;
+                    break;
+                }
             }
 
             //#if ------------------ 公共部分  ------------------
