@@ -198,7 +198,7 @@ namespace ProjectAutoScore.AutoScore
 
                 int idx = revitReportInfoTable.InsertRow();
                 revitReportInfoTable.SetAsInteger(RevitReportInfoTable.CFieldInfo.id, idx, idx);
-                revitReportInfoTable.SetAsString(RevitReportInfoTable.CFieldInfo.reportName, idx, "room");
+                revitReportInfoTable.SetAsString(RevitReportInfoTable.CFieldInfo.reportName, idx, sScheduleWithName);
                 revitReportInfoTable.SetAsString(RevitReportInfoTable.CFieldInfo.info, idx, sInfo);
             }
             revitReportInfoTable.DoUpdataSql();
