@@ -105,7 +105,7 @@ namespace ProjectAutoScore.AutoScore
                 sqlCmd.Dispose();
             }
 
-            return false;
+            return true;
         }
 
         /// <summary>
@@ -124,9 +124,9 @@ namespace ProjectAutoScore.AutoScore
             sqlCmd.BindAsInterger(GjScoreRatioDataCtrl.GjScoreRatioTable.CFieldInfo.id, 1000);
             sqlCmd.BindAsString(GjScoreRatioDataCtrl.GjScoreRatioTable.CFieldInfo.mainComtypeName, ScoreCommonFun.ProjectInfoKeyName);
             sqlCmd.BindAsDouble(GjScoreRatioDataCtrl.GjScoreRatioTable.CFieldInfo.comTypeRatio, dScore);
-            sqlCmd.Update();
+            bool bResult = sqlCmd.Update();
             sqlCmd.Dispose();
-            return true;
+            return bResult;
         }
 
         /// <summary>
