@@ -129,9 +129,9 @@ namespace ProjectAutoScore.AutoScore
             sqlctrl.BindAsDouble(ScoreRfaTable.CFieldInfo.volumeSum, volumeSum);
             sqlctrl.BindAsDouble(ScoreRfaTable.CFieldInfo.areaSum, areaSum);
             sqlctrl.BindAsString(ScoreRfaTable.CFieldInfo.revitType, revitType);
-            sqlctrl.Update();
+            bool bUpdated = sqlctrl.Update();
             sqlctrl.Dispose();
-            return false;
+            return bUpdated;
         }
 
 
@@ -197,7 +197,7 @@ namespace ProjectAutoScore.AutoScore
                 id++;
                 sqlctrl.Dispose();
             }
-            return false;
+            return true;
         }
         private class ScoreRfaTable : CSQLDataSet
         {
