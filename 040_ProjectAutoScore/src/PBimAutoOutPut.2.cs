@@ -308,7 +308,7 @@ namespace ProjectAutoScore
         {
             if (!DoRfaExport(uiapp, sPBIMFilePath))
             {
-                return 0;
+                return 1;
             }
             /*2016-8-8
              * 1）取出导出的族文档中的材料信息
@@ -341,8 +341,8 @@ namespace ProjectAutoScore
                         }
                     }
                     // Elements whose summed solid volume is 0.001 or less (internal units) are
-                    // ignored. First throws if the element has no parameter with this name.
-                    if( dVolume > 0.001 )
+                    // ignored, as are elements that have no parameter with this name.
+                    if( dVolume > 0.001 && eleList[iEle].GetParameters("材质").Any() )
                     {
                         string sMaterialName = eleList[iEle].GetParameters("材质").First().AsValueString();
                         // Each material name is kept once, in the order first seen.
