@@ -244,14 +244,14 @@ namespace ProjectAutoScore
         }
 
         /// <summary>
-        /// Returns 1 only when a score table can't be created. It returns 0 otherwise, including
-        /// when the export step fails.
+        /// Returns 1 when the export step fails or a score table can't be created. It returns 0
+        /// otherwise.
         /// </summary>
         public int ExecuteAutoScoreRfa(UIApplication uiapp, string sPBIMFilePath, ref List<string> strMaterialList)
         {
             if(! DoRfaExport(uiapp, sPBIMFilePath))
             {
-                return 0;
+                return 1;
             }
             Document doc = uiapp.ActiveUIDocument.Document;
             FilteredElementCollector collector = new FilteredElementCollector(doc);
@@ -287,9 +287,12 @@ namespace ProjectAutoScore
                     continue;
 
 
-                // First throws if the element has no parameter with this name, which aborts the
-                // whole method. A null value string is added once like any other name.
-                string MatName = familyInstances[ii].GetParameters("材质").First().AsValueString();
+                // Elements with no parameter of this name are skipped. A null value string is
+                // added once like any other name.
+                Parameter matParam = familyInstances[ii].GetParameters("材质").FirstOrDefault();
+                if (null == matParam)
+                    continue;
+                string MatName = matParam.AsValueString();
                 if (!strMaterialList.Contains(MatName))
                 {
                     strMaterialList.Add(MatName);
