@@ -112,8 +112,7 @@ namespace ProjectAutoScore.RvtProject.IntermediateLevel
             }
             // iMdfBhcCount counts Src covers missing from the other item, so the share is
             // found/total. For example, 4 covers with 1 missing give 3/4 × 0.3 = 0.225. An empty
-            // Src list makes it 0/0, which is NaN in double arithmetic and carries into the
-            // returned score.
+            // Src list has nothing missing and takes the full share.
             int iSrcBhcCount = dataItemSrc.BhcInfoList.Count;
             int iMdfBhcCount = 0;
             foreach (string sBhc in dataItemSrc.BhcInfoList)
@@ -132,7 +131,7 @@ namespace ProjectAutoScore.RvtProject.IntermediateLevel
                     iMdfBhcCount++;
                 }
             }
-            double dYbccPrecent = (iSrcBhcCount - iMdfBhcCount) * 1d / iSrcBhcCount;
+            double dYbccPrecent = iSrcBhcCount == 0 ? 1d : (iSrcBhcCount - iMdfBhcCount) * 1d / iSrcBhcCount;
             dYbccPrecent = dYbccPrecent * 0.3;
             dScore = dScore + dYbccPrecent;
 
@@ -153,8 +152,8 @@ namespace ProjectAutoScore.RvtProject.IntermediateLevel
             double dAreaSumSrc = dataItemSrc.AreaSum;
             double dAreaSumMdf = dataItemMdf.AreaSum;
 
-            // Same smaller-over-larger ratio as volume, weighted 0.2.
-            double dAreaCampPrecent = dAreaSumSrc * 1f / dAreaSumMdf;
+            // Same smaller-over-larger ratio as volume, weighted 0.2; equal sums, zero included, give 1.
+            double dAreaCampPrecent = dAreaSumSrc == dAreaSumMdf ? 1d : dAreaSumSrc * 1f / dAreaSumMdf;
             if (dAreaSumSrc > dAreaSumMdf)
             {
                 dAreaCampPrecent = dAreaSumMdf * 1f / dAreaSumSrc;
@@ -204,7 +203,7 @@ namespace ProjectAutoScore.RvtProject.IntermediateLevel
 
             double dGjLengthSumSrc = dataItemSrc.LengthSum;
             double dGjLengthSumMdf = dataItemMdf.LengthSum;
-            double dGjLengthC = dGjLengthSumSrc * 1f / dGjLengthSumMdf;
+            double dGjLengthC = dGjLengthSumSrc == dGjLengthSumMdf ? 1d : dGjLengthSumSrc * 1f / dGjLengthSumMdf;
             if (dGjLengthSumSrc > dGjLengthSumMdf)
             {
                 dGjLengthC = dGjLengthSumMdf * 1f / dGjLengthSumSrc;
