@@ -70,7 +70,7 @@ namespace PMProcessCommLib
         /// </summary>
         public bool CheckProcessIsOK()
         {
-            if (!Process.HasExited)
+            if (Process.HasExited)
             {
                 LastError = "握手超时！";
                 return false;
