@@ -2359,6 +2359,12 @@ namespace VeldeVo.CloudAccess
             // The upload target is the project's virtual sub-project. Its first file-type node
             // (NodeType 2) supplies the sub-project id and the parent node.
             mNode virtualNode = SubProjectBll.Instance.GetVirtualSubProjectNode(operateModel.ProjectId);
+            if (null == virtualNode)
+            {
+                PmLog.Instance.Warn(typeof(CloudAccess), "No virtual sub-project node in UploadModelFile");
+                return this.MakeEncryptGeneralResult<UploadFileResultModel>(operateModel.UserName, operateModel.UserId, operateModel.SoftId, "", (int)ErrorInfoCode.GetDataFailed);
+            }
+            bool isQueued = false;
             mResult<mNodeExt> result = NodeBll.Instance.GetFile(new mNodeExt()
             {
                 ProjectID = operateModel.ProjectId,
@@ -2377,8 +2383,8 @@ namespace VeldeVo.CloudAccess
                 {
                     operateModel.ParentNodeId = node.NodeID.Value;
                 }
-                // The task is queued only when the node has both ids. Otherwise the method still
-                // returns an OperateId, but no task exists for it.
+                // The task is queued only when the node has both ids. Otherwise the method
+                // returns GetDataFailed and no task exists.
                 if (node != null && node.SubProjectID.HasValue && node.NodeID.HasValue)
                 {
                     FileOperateTaskArgs args = new FileOperateTaskArgs
@@ -2399,7 +2405,14 @@ namespace VeldeVo.CloudAccess
                         NodeType = eNodeType.FileInVirtualSubProject
                     };
                     GlobalClientObject.FileOperateTaskMan.UploadFileToServer(args);
+                    isQueued = true;
                 }
+            }
+
+            if (!isQueued)
+            {
+                PmLog.Instance.Warn(typeof(CloudAccess), "No target node in UploadModelFile");
+                return this.MakeEncryptGeneralResult<UploadFileResultModel>(operateModel.UserName, operateModel.UserId, operateModel.SoftId, "", (int)ErrorInfoCode.GetDataFailed);
             }
 
             return this.MakeEncryptGeneralResult<UploadFileResultModel>(operateModel.UserName, operateModel.UserId, operateModel.SoftId, operateModel.OperateId);
