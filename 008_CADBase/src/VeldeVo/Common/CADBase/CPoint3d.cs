@@ -17,6 +17,7 @@ public partial class CPoint3d : IDisposable
 	private unsafe void ReleaseImp()
 	{
 		Module1.delete(m_pImp, 24uL);
+		m_pImp = null;
 	}
 
 	public unsafe double x

@@ -16,6 +16,7 @@ public partial class CVector3d : IDisposable
 	private unsafe void ReleaseImp()
 	{
 		Module1.delete(m_pImp, 24uL);
+		m_pImp = null;
 	}
 
 	public unsafe double x
