@@ -36,6 +36,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Common
         {
             //1970-01-01 08:00:00
             char[] csdate = dateString.Trim().ToCharArray();
+            if (csdate.Length == 8 && Array.TrueForAll(csdate, char.IsNumber)) return "yyyyMMdd";
             int spCount = 1;
             StringBuilder sfdate = new StringBuilder();
             for (int i = 0; i < csdate.Length; i++)
