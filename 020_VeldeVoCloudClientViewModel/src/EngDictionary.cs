@@ -87,7 +87,7 @@ namespace VeldeVo.CloudClient.ViewModel
             get { return RealSubProjectViewModel.LockState; }
             set
             {
-                if (value != base.LockState)
+                if (value != RealSubProjectViewModel.LockState)
                 {
                     ((mSubProject)RealSubProjectViewModel).LockState = value;
                     // Writes through to the wrapped model, which must be an mSubProject or the
