@@ -334,11 +334,10 @@ namespace VeldeVo.Common.MFCDll
 
         public virtual unsafe void ReadData(byte[] pData, uint len)
         {
-            // The bool result of the pointer read is ignored, so on a failed read pData receives
-            // whatever the unmanaged block held.
+            // pData is only filled when the pointer read succeeds.
             IntPtr p = Marshal.AllocHGlobal((int)len);
-            ReadData(p.ToPointer(), len);
-            Marshal.Copy(p, (Byte[])pData, 0, (int)len);
+            if (ReadData(p.ToPointer(), len))
+                Marshal.Copy(p, (Byte[])pData, 0, (int)len);
             Marshal.FreeHGlobal(p);
         }
 
