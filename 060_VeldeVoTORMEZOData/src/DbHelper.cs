@@ -58,13 +58,15 @@ namespace VeldeVo.TORMEZO.Data
         
         /// <summary>
         /// Maps a CLR type to DbType by matching the type name against enum member names, ignoring
-        /// case. Int32 maps to DbType.Int32, but a type whose name is not a DbType member (for
-        /// example Byte[]) falls back to DbType.String.
+        /// case. Int32 maps to DbType.Int32, Byte[] to DbType.Binary, and a type whose name is not
+        /// a DbType member falls back to DbType.String.
         /// </summary>
         static private DbType GetDbType(Type type)
         {
             string typeName = type.Name;
             DbType dbType = DbType.String;
+            if (type == typeof(byte[]))
+                return DbType.Binary;
             try
             {
                 dbType = (DbType)Enum.Parse(typeof(DbType), typeName, true);
