@@ -24,8 +24,8 @@ namespace VeldeVo.ZL.GARTEREL.Views
                 dataContext.PrintFinishEvent += PrintFinish;            
             }
 
-            int heigth = Screen.PrimaryScreen.WorkingArea.Size.Height;
-            int width = Screen.PrimaryScreen.WorkingArea.Size.Width;
+            double heigth = SystemParameters.WorkArea.Bottom;
+            double width = SystemParameters.WorkArea.Right;
 
             this.Top = heigth - this.Height;
             this.Left = width - this.Width;
