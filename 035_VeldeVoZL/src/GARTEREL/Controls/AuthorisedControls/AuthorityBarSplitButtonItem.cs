@@ -19,11 +19,16 @@ namespace VeldeVo.ZL.GARTEREL.Controls.AuthorisedControls
         public static readonly DependencyProperty OrderIdProperty = DependencyProperty.Register("OrderId", typeof(int), typeof(AuthorityBarSplitButtonItem), new PropertyMetadata(0));
         public static readonly DependencyProperty AuthorityGroupProperty = DependencyProperty.Register("AuthorityGroup", typeof(string), typeof(AuthorityBarSplitButtonItem), new PropertyMetadata(null));
         /// <summary>
-        /// Defaults to false, but visibility is only changed when the Allow setter runs, so an item
+        /// Defaults to false, but visibility is only changed when Allow is set or changes, so an item
         /// never given Allow stays visible.
         /// </summary>
-        public static readonly DependencyProperty AllowProperty = DependencyProperty.Register("Allow", typeof(bool), typeof(AuthorityBarSplitButtonItem), new PropertyMetadata(false));
+        public static readonly DependencyProperty AllowProperty = DependencyProperty.Register("Allow", typeof(bool), typeof(AuthorityBarSplitButtonItem), new PropertyMetadata(false, OnAllowChanged));
         public static readonly DependencyProperty AuthorityKeyProperty = DependencyProperty.Register("AuthorityKey", typeof(string), typeof(AuthorityBarSplitButtonItem), new PropertyMetadata(null));
+
+        private static void OnAllowChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((AuthorityBarSplitButtonItem) d).IsVisible = (bool) e.NewValue;
+        }
 
         public bool Allow
         {
@@ -34,8 +39,8 @@ namespace VeldeVo.ZL.GARTEREL.Controls.AuthorisedControls
             set
             {
                 base.SetValue(AllowProperty, value);
-                // Hiding happens only through this CLR setter; a binding or style writes
-                // AllowProperty directly and skips this line, leaving visibility unchanged.
+                // A binding or style writes AllowProperty directly and skips this line;
+                // OnAllowChanged updates visibility in that case.
                 base.IsVisible = value;
             }
         }

@@ -14,10 +14,10 @@ namespace VeldeVo.ZL.GARTEREL.Controls.AuthorisedControls
         public static readonly DependencyProperty OrderIdProperty = DependencyProperty.Register("OrderId", typeof(int), typeof(AuthorityBarSubItem), new PropertyMetadata(0));
         public static readonly DependencyProperty AuthorityGroupProperty = DependencyProperty.Register("AuthorityGroup", typeof(string), typeof(AuthorityBarSubItem), new PropertyMetadata(null));
         /// <summary>
-        /// Allow defaults to false, but the item stays visible until the Allow setter runs, so a
+        /// Allow defaults to false, but the item stays visible until Allow is set or changes, so a
         /// fresh item is not hidden by default.
         /// </summary>
-        public static readonly DependencyProperty AllowProperty = DependencyProperty.Register("Allow", typeof(bool), typeof(AuthorityBarSubItem), new PropertyMetadata(false));
+        public static readonly DependencyProperty AllowProperty = DependencyProperty.Register("Allow", typeof(bool), typeof(AuthorityBarSubItem), new PropertyMetadata(false, OnAllowChanged));
         public static readonly DependencyProperty AuthorityKeyProperty = DependencyProperty.Register("AuthorityKey", typeof(string), typeof(AuthorityBarSubItem), new PropertyMetadata(null));
 
         public string NNodeName
@@ -48,9 +48,8 @@ namespace VeldeVo.ZL.GARTEREL.Controls.AuthorisedControls
         public bool Allow
         {
             get { return (bool)GetValue(AllowProperty); }
-            // Visibility follows Allow only when Allow is assigned through this CLR setter. XAML,
-            // bindings and styles write the dependency property directly and skip this body, which
-            // leaves IsVisible unchanged.
+            // XAML, bindings and styles write the dependency property directly and skip this body;
+            // OnAllowChanged updates IsVisible for them.
             set
             {
                 SetValue(AllowProperty, value);
@@ -63,6 +62,10 @@ namespace VeldeVo.ZL.GARTEREL.Controls.AuthorisedControls
         {
             get { return (string)GetValue(AuthorityKeyProperty); }
             set { SetValue(AuthorityKeyProperty, value); }
+        }
+        private static void OnAllowChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((AuthorityBarSubItem)d).IsVisible = (bool)e.NewValue;
         }
     }
 }

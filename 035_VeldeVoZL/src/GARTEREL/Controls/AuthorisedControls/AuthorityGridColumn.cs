@@ -15,10 +15,9 @@ namespace VeldeVo.ZL.GARTEREL.Controls.AuthorisedControls
         public static readonly DependencyProperty OrderIdProperty = DependencyProperty.Register("OrderId", typeof(int), typeof(AuthorityGridColumn), new PropertyMetadata(0));
         public static readonly DependencyProperty AuthorityGroupProperty = DependencyProperty.Register("AuthorityGroup", typeof(string), typeof(AuthorityGridColumn), new PropertyMetadata(null));
         /// <summary>
-        /// Allow defaults to false, but the column stays visible until the Allow setter actually
-        /// runs.
+        /// Allow defaults to false, but the column stays visible until Allow is set or changes.
         /// </summary>
-        public static readonly DependencyProperty AllowProperty = DependencyProperty.Register("Allow", typeof(bool), typeof(AuthorityGridColumn), new PropertyMetadata(false));
+        public static readonly DependencyProperty AllowProperty = DependencyProperty.Register("Allow", typeof(bool), typeof(AuthorityGridColumn), new PropertyMetadata(false, OnAllowChanged));
         public static readonly DependencyProperty AuthorityKeyProperty = DependencyProperty.Register("AuthorityKey", typeof(string), typeof(AuthorityGridColumn), new PropertyMetadata(null));
 
         public string NNodeName
@@ -49,9 +48,8 @@ namespace VeldeVo.ZL.GARTEREL.Controls.AuthorisedControls
         public bool Allow
         {
             get { return (bool)GetValue(AllowProperty); }
-            // Only assignment through this setter changes the column's visibility. XAML, bindings
-            // and styles write AllowProperty without running this code, so Visible is left as it
-            // was.
+            // XAML, bindings and styles write AllowProperty without running this code;
+            // OnAllowChanged updates Visible for them.
             set
             {
                 SetValue(AllowProperty, value);
@@ -64,6 +62,10 @@ namespace VeldeVo.ZL.GARTEREL.Controls.AuthorisedControls
         {
             get { return (string)GetValue(AuthorityKeyProperty); }
             set { SetValue(AuthorityKeyProperty, value); }
+        }
+        private static void OnAllowChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((AuthorityGridColumn)d).Visible = (bool)e.NewValue;
         }
     }
 }

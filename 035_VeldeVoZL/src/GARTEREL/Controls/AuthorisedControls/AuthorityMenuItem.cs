@@ -14,7 +14,7 @@ namespace VeldeVo.ZL.GARTEREL.Controls.AuthorisedControls
         public static readonly DependencyProperty ParentIdProperty = DependencyProperty.Register("ParentId", typeof(int), typeof(AuthorityMenuItem), new PropertyMetadata(0));
         public static readonly DependencyProperty OrderIdProperty = DependencyProperty.Register("OrderId", typeof(int), typeof(AuthorityMenuItem), new PropertyMetadata(0));
         public static readonly DependencyProperty AuthorityGroupProperty = DependencyProperty.Register("AuthorityGroup", typeof(string), typeof(AuthorityMenuItem), new PropertyMetadata(null));
-        public static readonly DependencyProperty AllowProperty = DependencyProperty.Register("Allow", typeof(bool), typeof(AuthorityMenuItem), new PropertyMetadata(false));
+        public static readonly DependencyProperty AllowProperty = DependencyProperty.Register("Allow", typeof(bool), typeof(AuthorityMenuItem), new PropertyMetadata(false, OnAllowChanged));
         public static readonly DependencyProperty AuthorityKeyProperty = DependencyProperty.Register("AuthorityKey", typeof(string), typeof(AuthorityMenuItem), new PropertyMetadata(null));
 
         public string NNodeName
@@ -49,8 +49,8 @@ namespace VeldeVo.ZL.GARTEREL.Controls.AuthorisedControls
             {
                 SetValue(AllowProperty, value);
                 // Collapsed is used instead of Hidden, so a refused item takes no space and its
-                // neighbours close the gap. This runs only for assignment through the CLR setter,
-                // not for bindings or XAML.
+                // neighbours close the gap. Bindings and XAML skip this setter; OnAllowChanged
+                // does the same for them.
                 Visibility = value ? Visibility.Visible : Visibility.Collapsed;
             }
         }
@@ -58,6 +58,10 @@ namespace VeldeVo.ZL.GARTEREL.Controls.AuthorisedControls
         {
             get { return (string)GetValue(AuthorityKeyProperty); }
             set { SetValue(AuthorityKeyProperty, value); }
+        }
+        private static void OnAllowChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((AuthorityMenuItem)d).Visibility = (bool)e.NewValue ? Visibility.Visible : Visibility.Collapsed;
         }
     }
 

@@ -15,9 +15,9 @@ namespace VeldeVo.ZL.GARTEREL.Controls.AuthorisedControls
         public static readonly DependencyProperty OrderIdProperty = DependencyProperty.Register("OrderId", typeof(int), typeof(AuthorityRibbonPageGroup), new PropertyMetadata(0));
         public static readonly DependencyProperty AuthorityGroupProperty = DependencyProperty.Register("AuthorityGroup", typeof(string), typeof(AuthorityRibbonPageGroup), new PropertyMetadata(null));
         /// <summary>
-        /// Allow defaults to false, yet the group remains visible until the Allow setter is called.
+        /// Allow defaults to false, yet the group remains visible until Allow is set or changes.
         /// </summary>
-        public static readonly DependencyProperty AllowProperty = DependencyProperty.Register("Allow", typeof(bool), typeof(AuthorityRibbonPageGroup), new PropertyMetadata(false));
+        public static readonly DependencyProperty AllowProperty = DependencyProperty.Register("Allow", typeof(bool), typeof(AuthorityRibbonPageGroup), new PropertyMetadata(false, OnAllowChanged));
         public static readonly DependencyProperty AuthorityKeyProperty = DependencyProperty.Register("AuthorityKey", typeof(string), typeof(AuthorityRibbonPageGroup), new PropertyMetadata(null));
 
         public string NNodeName
@@ -48,8 +48,8 @@ namespace VeldeVo.ZL.GARTEREL.Controls.AuthorisedControls
         public bool Allow
         {
             get { return (bool)GetValue(AllowProperty); }
-            // The group's visibility is changed only when Allow is assigned through this setter.
-            // XAML, bindings and styles set AllowProperty directly and leave IsVisible as it was.
+            // XAML, bindings and styles set AllowProperty directly and skip this setter;
+            // OnAllowChanged updates IsVisible for them.
             set
             {
                 SetValue(AllowProperty, value);
@@ -62,6 +62,10 @@ namespace VeldeVo.ZL.GARTEREL.Controls.AuthorisedControls
         {
             get { return (string)GetValue(AuthorityKeyProperty); }
             set { SetValue(AuthorityKeyProperty, value); }
+        }
+        private static void OnAllowChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((AuthorityRibbonPageGroup)d).IsVisible = (bool)e.NewValue;
         }
     }
 }
