@@ -165,11 +165,7 @@ namespace ProjectAutoScore.AutoScore
                 for (int i = 1; i < axisIntersectPtList.Count; i++)
                 {
                     XYZ pttemp = axisIntersectPtList[i].IntersectPt;
-                    if(this.AxisBasePt.X > pttemp.X)
-                    {
-                        this.AxisBasePt = pttemp;
-                    }
-                    if (this.AxisBasePt.Y > pttemp.Y)
+                    if(this.AxisBasePt.X > pttemp.X || (this.AxisBasePt.X == pttemp.X && this.AxisBasePt.Y > pttemp.Y))
                     {
                         this.AxisBasePt = pttemp;
                     }
