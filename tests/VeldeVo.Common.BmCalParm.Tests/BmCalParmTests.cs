@@ -45,5 +45,13 @@ namespace VeldeVo.Common.BmCalParm.Tests
                 Assert.Equal(0, liang.JMWidth);
             }
         }
+
+        [Fact]
+        public void DisposingAJoinedParmTwiceFreesItOnce()
+        {
+            var joined = new CBmParmJoined();
+            joined.Dispose();
+            joined.Dispose();
+        }
     }
 }

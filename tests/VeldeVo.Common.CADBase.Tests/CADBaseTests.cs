@@ -44,6 +44,17 @@ namespace VeldeVo.Common.CADBase.Tests
         }
 
         [Fact]
+        public void DisposingTwiceFreesTheNativeBlockOnce()
+        {
+            IDisposable[] items = { new CMatrix3d(), new CPoint3d(1, 2, 3), new CVector3d(1, 0, 0) };
+            foreach (IDisposable item in items)
+            {
+                item.Dispose();
+                item.Dispose();
+            }
+        }
+
+        [Fact]
         public void RangeAndRoundingHelpers()
         {
             Assert.Equal(2.35, ComnFun.GetNear(2.346, 2), 9);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Data.SQLite;
 using System.IO;
 using System.Linq;
@@ -102,6 +103,42 @@ namespace VeldeVo.Common.Tests
             Assert.Equal(-4, back.Count);
             Assert.Equal(new[] { "x" }, back.Tags);
             Assert.Null(JsonHelper.FromJson<Sample>("{not json"));
+        }
+
+        public class Node
+        {
+            public string ClassID { get; set; }
+            public string ParentID { get; set; }
+            public string ClassName { get; set; }
+            public string ItemPath { get; set; }
+        }
+
+        [Fact]
+        public void TreesAreBuiltWhenTopLevelItemsHaveANullParent()
+        {
+            // A is a leaf, B has one child; both top-level items have no parent.
+            var nodes = new List<object>
+            {
+                new Node { ClassID = "1", ParentID = null, ClassName = "A", ItemPath = "/1" },
+                new Node { ClassID = "2", ParentID = null, ClassName = "B", ItemPath = "/2" },
+                new Node { ClassID = "3", ParentID = "2", ClassName = "B1", ItemPath = "/2/3" },
+            };
+            var list = new System.Web.UI.WebControls.DropDownList();
+            new DropDownTreeClass(nodes).DropDownTree.BindToDropDownList(list);
+            Assert.Equal(new[] { "1", "2", "3" }, list.Items.Cast<System.Web.UI.WebControls.ListItem>().Select(i => i.Value));
+
+            var tree = new mJsonResult().Load(nodes.Cast<Node>().ToList(), "2", "ClassID", "ParentID", "ItemPath", "ClassName");
+            Assert.Equal("B", tree[0].text);
+            Assert.Equal("B1", tree[0].children.Single().text);
+        }
+
+        [Fact]
+        public void JsonHelperReadsATableWhoseFirstRowHasANull()
+        {
+            DataTable table = ((DataTable)null).FromJson("[{\"Name\":null,\"Count\":1},{\"Name\":\"wall\",\"Count\":2}]");
+            Assert.Equal(2, table.Rows.Count);
+            Assert.Equal(DBNull.Value, table.Rows[0]["Name"]);
+            Assert.Equal("wall", table.Rows[1]["Name"]);
         }
 
         [Fact]

@@ -24,5 +24,14 @@ namespace VeldeVo.MepProject.CADCal.Tests
             Assert.Equal(new[] { "c", "a" }, found.ConvertAll(p => p.Name));
             Assert.Null(net.GetLinkedPipe(new NetEquipData()));
         }
+
+        [Fact]
+        public void GetLinkedEquipmentElementIdFindsTheEquipmentOfAPipeEnd()
+        {
+            var net = new NetWaterSystemData { EquipDatas = new List<NetEquipData> { new NetEquipData { Guid = 5, ElementId = 501 } } };
+            Assert.Equal(501, net.GetLinkedEquipmentElementId(new NetPipeLinkedData { LinkedType = NetPipeLinkedType.NPLT_EQUIP, LinkedGuid = 5 }));
+            // a pipe-to-pipe link names a pipe, not an equipment
+            Assert.Equal(0, net.GetLinkedEquipmentElementId(new NetPipeLinkedData { LinkedType = NetPipeLinkedType.NPLT_LINE, LinkedGuid = 5 }));
+        }
     }
 }

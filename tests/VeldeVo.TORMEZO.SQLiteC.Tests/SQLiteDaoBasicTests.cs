@@ -39,6 +39,17 @@ namespace VeldeVo.TORMEZO.SQLiteC.Tests
         }
 
         [Fact]
+        public void ADeferredQueryOnAPathIsReadWhenEnumerated()
+        {
+            var dao = new SQLiteDaoBasic(NewPath());
+            dao.CreateTable<Drawing>();
+            dao.InsertAll(new[] { new Drawing { Name = "A1" }, new Drawing { Name = "B1" } });
+
+            var rows = dao.DeferredQuery<Drawing>("select * from Drawing order by Name");
+            Assert.Equal(new[] { "A1", "B1" }, rows.Select(d => d.Name));
+        }
+
+        [Fact]
         public void OnASharedConnectionAFailedTransactionLeavesNoRows()
         {
             var dao = new SQLiteDaoBasic(new SQLiteConnection(NewPath()));
