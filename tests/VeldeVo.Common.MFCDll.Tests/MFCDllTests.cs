@@ -32,6 +32,9 @@ namespace VeldeVo.Common.MFCDll.Tests
             Assert.Equal(1, archive.IsEnd());
             Assert.False(archive.ReadData(ref i));
             Assert.Equal(123456, i);
+            byte[] past = { 9, 9, 9 };
+            archive.ReadData(past, (uint)past.Length);
+            Assert.Equal(new byte[] { 9, 9, 9 }, past);
 
             // Seeking by position and by step lands inside later nodes.
             archive.SeekTo(2);

@@ -26,7 +26,7 @@ namespace VeldeVo.ZL.Core.Tests
         public void Update(int item) { Heard.Add(item); }
     }
 
-    public interface ICalculator { int Divide(int a, int b); }
+    public interface ICalculator { int Divide(int a, int b); int Remainder(int a, int b); }
 
     [AopClass]
     public class Calculator : ICalculator
@@ -34,6 +34,11 @@ namespace VeldeVo.ZL.Core.Tests
         [Log]
         [Exception(-1)]
         public int Divide(int a, int b) { return a / b; }
+
+        // The exception aspect is followed by one that does not handle exceptions.
+        [Exception(-1)]
+        [Log]
+        public int Remainder(int a, int b) { return a % b; }
     }
 
     public class CoreTests
@@ -77,6 +82,7 @@ namespace VeldeVo.ZL.Core.Tests
             var calculator = builder.Resolve<ICalculator>();
             Assert.Equal(2, calculator.Divide(4, 2));
             Assert.Equal(-1, calculator.Divide(1, 0));
+            Assert.Equal(-1, calculator.Remainder(1, 0));
         }
     }
 }
