@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+using VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper;
+using VeldeVo.ZL.Bussiness.Message;
+using VeldeVo.ZL.Cell.WinCell.Base;
+using VeldeVo.ZL.GARTEREL.Pack;
+using VeldeVo.ZL.Service.Configuration.UserConfigService;
+using Xunit;
+
+namespace VeldeVo.ZL.Bussiness.Tests
+{
+    public class OriginalDataJudgeTests
+    {
+        // The evaluation defaults are taken through the map ConcreteJudgeTests registers.
+        static OriginalDataJudgeTests() => System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(ConcreteJudgeTests).TypeHandle);
+
+        [Fact]
+        public void ReadingsInsideTheirRange_AreJudgedPassed()
+        {
+            var cells = new Dictionary<string, Tuple<CellSign, string>>
+            {
+                { "res", Tuple.Create(new CellSign(1, 1, 0), "") },
+                { "deg", Tuple.Create(new CellSign(2, 1, 0), "") },
+                { "rec", Tuple.Create(new CellSign(3, 3, 0), "5") },
+            };
+            string packFile = CellPack.Create(TestFiles.NewSheetFile(TestFiles.NewDir(), cells));
+            TestFiles.AddPreConfigs(packFile, Tuple.Create("前置（成绩）", new[] { "res" }), Tuple.Create("前置（等级）", new[] { "deg" }));
+            var pack = new CellPack();
+            pack.Open(packFile, new PMCell());
+            pack.Container.DoSetSheetLabel(0, "原始记录");
+            pack.Container.SetCellNote(new CellSign(3, 3, 0), "{\"TotalCount\":1,\"CurRowCount\":1,\"GBExpress\":\"x<=10;0.8;1\"}");
+
+            var config = EvaluateConfigService.Current.Config;
+            string range = config.EvaluateResultRange;
+            config.EvaluateResultRange = ScoreConfigService.last10;
+            try
+            {
+                new NewGBJudge { _cellPack = pack }.JudgeCell(new JudgeCellMessage { OriginStartCell = 3, OriginEndCell = 3, OriginalColRecord = 3 }, true);
+            }
+            finally
+            {
+                config.EvaluateResultRange = range;
+            }
+            Assert.Equal("合格", pack.Container.GetCellString(new CellSign(1, 1, 0)));
+            Assert.Equal("合格", pack.Container.GetCellString(new CellSign(2, 1, 0)));
+            pack.Dispose();
+        }
+    }
+}
