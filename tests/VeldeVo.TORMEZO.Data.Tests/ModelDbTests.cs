@@ -134,5 +134,15 @@ namespace VeldeVo.TORMEZO.Data.Tests
             Assert.Equal(new object[] { 4, 4, "KZ1" }, new object[] { copy.ID, copy.ShowID, copy.ComName });
             Assert.Equal(new byte[] { 1, 2 }, copy.ComParms);
         }
+
+        [Fact]
+        public void EntityInfoIsStoredAsBytes()
+        {
+            DbHelper db = NewDb("create table SimFloorEnt_1(ObjId int, Tag int, EntInfo blob); insert into SimFloorEnt_1 values(9,0,null);");
+
+            Assert.Equal(1, new DaoSimFloorEntX(db).CustomSet(1, 5, new byte[] { 1, 2, 0, 200 }, 9));
+
+            Assert.Equal(new byte[] { 1, 2, 0, 200 }, db.ExecuteScalar("select EntInfo from SimFloorEnt_1"));
+        }
     }
 }

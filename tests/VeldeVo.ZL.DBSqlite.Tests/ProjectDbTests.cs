@@ -63,6 +63,48 @@ namespace VeldeVo.ZL.DBSqlite.Tests
         }
 
         [Fact]
+        public void NodeQueries_ReadTheWholeSubtreeAndTheStoredText()
+        {
+            using (var db = new ProjectDbContext(TestDb.NewFile()))
+            {
+                var a = Node("a", "root", 1);
+                a.NodeName = "it's";
+                db.NodesMge.AddRange(new[] { Node("root", null, 0, 1), a, Node("a1", "a", 1), Node("a1x", "a1", 1), Node("b", "root", 2) });
+                db.DatasMge.Add(new DbProjectDatas { Id = "d", NodeId = "a", ExplainPath = "a.pdf" });
+
+                Assert.Equal("it's", db.NodesMge.Get("a").NodeName);
+                Assert.Equal(new[] { "a", "a1", "a1x", "b" }, db.NodesMge.GetAllCldNodesByNodeIdDbHelper("root").Select(n => n.Id));
+                Assert.Equal("a", db.GetDbProjectData("a").Single().NodeId);
+                Assert.Empty(db.GetInspectNodes("missing"));
+            }
+        }
+
+        [Fact]
+        public void SyncBookkeeping_OfOneTable_LeavesTheOtherTablesAlone()
+        {
+            using (var db = new ProjectDbContext(TestDb.NewFile()))
+            {
+                db.NodesMge.AddRange(new[] { Node("a", "root", 1), Node("b", "root", 2) });
+                db.SyncDataMge.Add(new DbProjectSyncData { Id = "s1", NodeId = "a", TableName = "DbProjectNodes" });
+                db.SyncDataMge.Add(new DbProjectSyncData { Id = "s2", NodeId = "a", TableName = "DbProjectDatas" });
+                Assert.True(db.UpdateOrderId(new[] { Node("a", "root", 5) }));
+                Func<string, int> moveOper = id => db.Database.SqlQuery<int>("SELECT MoveOper FROM DbProjectSyncData WHERE Id = @p0", id).Single();
+                Assert.Equal((int)MoveOperationType.UpdateOrderId, moveOper("s1"));
+                Assert.Equal(0, moveOper("s2"));
+
+                // DataVersions already counts another table when the node triggers are made.
+                Func<long> version = () => db.Database.SqlQuery<long>("SELECT Version FROM DataVersions WHERE TableName = 'DbProjectNodes'").SingleOrDefault();
+                db.Database.ExecuteSqlCommand("INSERT INTO DataVersions(TableName,Version) VALUES('DbProjectDatas',7)");
+                db.NodesMge.CreateTrigger();
+                db.NodesMge.Add(Node("c", "root", 3));
+                Assert.Equal(1, version());
+                db.Database.ExecuteSqlCommand("DELETE FROM DataVersions WHERE TableName = 'DbProjectNodes'");
+                db.NodesMge.Delete("b");
+                Assert.Equal(1, version());
+            }
+        }
+
+        [Fact]
         public void BatchUpdateAndDelete_ChangeExactlyTheMatchingRows()
         {
             using (var db = new ProjectDbContext(TestDb.NewFile()))

@@ -30,5 +30,20 @@ namespace VeldeVo.ZL.Objects.ProtoObject.Tests
             Converter<AddUserDto>.ProtoSerialize(dto, ref ms);
             Assert.Equal(3, Converter<AddUserDto>.ProtDeserialize(ms).UserInfo.Id);
         }
+
+        [Fact]
+        public void ProtoRoundTripKeepsDefaultValuedMembersAndCarriesResults()
+        {
+            var pack = Converter<TempPacksDto>.ProtoDeserialize(Converter<TempPacksDto>.ProtoSerialize(new TempPacksDto { PackId = 5, TypeId = 1, PackStatus = 1 }));
+            Assert.Equal(1, pack.TypeId);
+            Assert.Equal(1, pack.PackStatus);
+
+            var mappe = Converter<TempNodeMappeDto>.ProtoDeserialize(Converter<TempNodeMappeDto>.ProtoSerialize(new TempNodeMappeDto { Id = 2, IsDefault = true }));
+            Assert.True(mappe.IsDefault);
+
+            var result = Converter<OperationResult>.ProtoDeserialize(Converter<OperationResult>.ProtoSerialize(new OperationResult(OperationResultType.Warning, "check")));
+            Assert.Equal(OperationResultType.Warning, result.ResultType);
+            Assert.Equal("check", result.Message);
+        }
     }
 }
