@@ -89,5 +89,19 @@ namespace PMProcessCommLib.Tests
             Assert.True(host.Child.WaitForExit(5000));
             Directory.Delete(dir, true);
         }
+
+        [Fact]
+        public void ARunningWorkerIsOkAndAnEndedOneIsNot()
+        {
+            string ini = Path.Combine(Path.GetTempPath(), "pmproc-" + Guid.NewGuid().ToString("N") + ".ini");
+            var host = new Host();
+            host.StartProcess(1, 0, "/bin/sleep", Path.GetTempPath(), "30", ini, 100);
+            Assert.True(host.CheckProcessIsOK());
+
+            host.KillMainProcess();
+            Assert.True(host.Child.WaitForExit(5000));
+            Assert.False(host.CheckProcessIsOK());
+            File.Delete(ini);
+        }
     }
 }

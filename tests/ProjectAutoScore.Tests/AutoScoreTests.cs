@@ -43,6 +43,43 @@ namespace ProjectAutoScore.Tests
             Assert.Equal(10 + 45 * 0.5 + 45 * 2.0 / 3, double.Parse(Value(exam, "newScore")), 6);
         }
 
+        [Fact]
+        public void AnAnswerReportNeedsOneMatchingReportOfTheStudent()
+        {
+            string dir = NewExam(out string exam);
+            SaveAnswer(Model(dir, "teacher.rvt", false, "名称;面积"), dir);
+
+            // An extra report with other columns besides the matching one costs nothing; no reports cost the reports' 2 points.
+            string none = "";
+            Assert.Equal(Result.Succeeded, new AutoScoreCmpCommand().DoCommand(Model(dir, "more.rvt", false, "名称", "名称;面积"), ref none));
+            Assert.Equal(100, double.Parse(Value(exam, "newScore")), 6);
+            Assert.Equal(Result.Succeeded, new AutoScoreCmpCommand().DoCommand(Model(dir, "none.rvt", false), ref none));
+            Assert.Equal(98, double.Parse(Value(exam, "newScore")), 6);
+        }
+
+        [Fact]
+        public void ARailingWithAFractionalLengthScoresTheSameModelFull()
+        {
+            string dir = NewExam(out string exam);
+            SaveAnswer(Railed(Model(dir, "teacher.rvt", false)), dir);
+
+            string none = "";
+            Assert.Equal(Result.Succeeded, new AutoScoreCmpCommand().DoCommand(Railed(Model(dir, "same.rvt", false)), ref none));
+            Assert.Equal(100, double.Parse(Value(exam, "newScore")), 6);
+        }
+
+        [Fact]
+        public void AFamilyElementWithoutAMaterialParameterIsScored()
+        {
+            string dir = NewExam(out string exam);
+            SaveAnswer(Family(dir, "teacher.rfa", 1), dir);
+
+            // The block without 材质 keeps its volume and area (45% + 45%) and misses the answer's material.
+            string none = "";
+            Assert.Equal(Result.Succeeded, new AutoScoreCmpCommand().DoCommand(Family(dir, "student.rfa", 1, false), ref none));
+            Assert.Equal(90, double.Parse(Value(exam, "newScore")), 6);
+        }
+
         /// <summary>
         /// A folder with the exam INI the exam client hands to the add-in at start (answer.pbim, full score 100).
         /// </summary>
@@ -71,7 +108,7 @@ namespace ProjectAutoScore.Tests
         /// <summary>
         /// A family of one 2×2 ft concrete block of the given height.
         /// </summary>
-        private static UIApplication Family(string dir, string name, double height)
+        private static UIApplication Family(string dir, string name, double height, bool material = true)
         {
             var app = new Application("2018");
             Document doc = app.NewFamilyDocument("");
@@ -83,15 +120,47 @@ namespace ProjectAutoScore.Tests
             block.SetName("拉伸").SetCategory(doc.Settings.Categories.get_Item(BuiltInCategory.OST_GenericModel));
             block.AddGeometry(GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { loop }, XYZ.BasisZ, height,
                 new SolidOptions(concrete.Id, ElementId.InvalidElementId)));
-            block.AddParameter("材质", concrete.Id, group: BuiltInParameterGroup.PG_MATERIALS);
+            if (material)
+                block.AddParameter("材质", concrete.Id, group: BuiltInParameterGroup.PG_MATERIALS);
             doc.AddView3D("{三维}");
             return Open(doc, Path.Combine(dir, name));
         }
 
-        private static UIApplication Model(string dir, string name, bool changed)
+        /// <summary>
+        /// The sample model with a schedule for each given column list ("名称;面积").
+        /// </summary>
+        private static UIApplication Model(string dir, string name, bool changed, params string[] schedules)
         {
             var app = new Application("2018");
-            return Open(SampleModel.Build(app, changed), Path.Combine(dir, name));
+            Document doc = SampleModel.Build(app, changed);
+            foreach (string columns in schedules)
+            {
+                ViewSchedule schedule = doc.AddElement(new ViewSchedule());
+                schedule.SetName("明细表 " + columns);
+                string[] names = columns.Split(';');
+                for (int i = 0; i < names.Length; i++)
+                    schedule.GetTableData().GetSectionData(SectionType.Body).SetCellText(0, i, names[i]);
+            }
+            return Open(doc, Path.Combine(dir, name));
+        }
+
+        /// <summary>
+        /// Adds a 12.3 ft railing to the model (saved again).
+        /// </summary>
+        private static UIApplication Railed(UIApplication uiapp)
+        {
+            Document doc = uiapp.ActiveUIDocument.Document;
+            Material steel = doc.AddMaterial("钢", new Color(128, 128, 128));
+            var loop = new CurveLoop();
+            var p = new[] { new XYZ(0, 0, 0), new XYZ(12.3, 0, 0), new XYZ(12.3, 0.1, 0), new XYZ(0, 0.1, 0) };
+            for (int i = 0; i < 4; i++) loop.Append(Line.CreateBound(p[i], p[(i + 1) % 4]));
+            Element railing = doc.AddElement(new Element());
+            railing.SetName("900mm").SetCategory(doc.AddCategory("栏杆扶手"));
+            railing.AddGeometry(GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { loop }, XYZ.BasisZ, 3,
+                new SolidOptions(steel.Id, ElementId.InvalidElementId)));
+            railing.AddParameter("长度", 12.3, group: BuiltInParameterGroup.PG_GEOMETRY);
+            doc.Save();
+            return uiapp;
         }
 
         private static UIApplication Open(Document doc, string path)

@@ -213,6 +213,22 @@ namespace VeldeVo.CloudAccess.Tests
         }
 
         [Fact]
+        public void UploadModelFileGoesToTheVirtualSubProjectAndAnUnknownProjectIsRefused()
+        {
+            CloudAccess cloud = LoggedIn();
+            string local = Path.Combine(_fx.Folder, "model-" + Guid.NewGuid().ToString("N") + ".rvt");
+            File.WriteAllBytes(local, new byte[] { 1, 2, 3 });
+            string response;
+            PmFileOperateResultArgs uploaded = WaitResult(handle => cloud.UploadModelFile(_fx.Encrypt(new UploadFileOperateModel { ProjectId = _fx.ProjectId, FileToUpload = local }), null, handle), out response);
+            Assert.Equal(ResultType.Success, uploaded.ResultType);
+
+            // A project the server doesn't know has no virtual sub-project node to upload into.
+            UploadFileResultModel refused = _fx.Call<UploadFileResultModel>(p => cloud.UploadModelFile(p, null, (FileOperateResultHandle)null), new UploadFileOperateModel { ProjectId = Guid.NewGuid(), FileToUpload = local });
+            Assert.Equal((int)ErrorInfoCode.GetDataFailed, refused.OperateResult);
+            cloud.LogOut(null);
+        }
+
+        [Fact]
         public void ModelPinIsAddedAndReadBack()
         {
             CloudAccess cloud = LoggedIn();
