@@ -75,7 +75,21 @@ namespace VeldeVo.CloudClient.BLL
                     File.Delete(tmp);
                     File.Move(unzipFrom, tmp);
 
-                    var ret = FileZipHelper.UnZipFile(Path.GetDirectoryName(unzipTo), tmp, unzipFileProgress, cancelToken);
+                    string ret;
+                    try
+                    {
+                        ret = FileZipHelper.UnZipFile(Path.GetDirectoryName(unzipTo), tmp, unzipFileProgress, cancelToken);
+                    }
+                    catch
+                    {
+                        // The archive is put back at its original path before the error is passed on.
+                        if (File.Exists(tmp))
+                        {
+                            File.Delete(unzipFrom);
+                            File.Move(tmp, unzipFrom);
+                        }
+                        throw;
+                    }
                     // If the helper returns the input name, the file is renamed to the target and
                     // the target path is returned.
                     if (string.Equals(ret, tmp, StringComparison.OrdinalIgnoreCase))
