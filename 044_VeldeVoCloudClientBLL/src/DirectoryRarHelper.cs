@@ -90,6 +90,7 @@ namespace VeldeVo.CloudClient.BLL
             catch (Exception exception)
             {
                 PmLog.Instance.Error(typeof(DirectoryRarHelper), "Exception in UnZipDirectory,InnerMessage:{0},Message:{1}", exception.InnerException?.Message, exception.Message);
+                return string.Empty;
             }
 
 
