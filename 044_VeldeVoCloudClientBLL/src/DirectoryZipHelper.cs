@@ -58,6 +58,9 @@ namespace VeldeVo.CloudClient.BLL
                         }
                         byte[] buffer = Encoding.UTF8.GetBytes(strEntryName);
                         ZipEntry entry = new ZipEntry(Encoding.UTF8.GetString(buffer));
+                        // A 32-bit process also needs Zip64 for a file too large for a plain zip entry.
+                        if (!Environment.Is64BitProcess && new FileInfo(file).Length >= uint.MaxValue)
+                            zipOutputStream.UseZip64 = UseZip64.On;
                         zipOutputStream.PutNextEntry(entry);
                         // 创建文件流读取文件
                         using (FileStream fileStreamRead = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.None))
@@ -182,10 +185,11 @@ namespace VeldeVo.CloudClient.BLL
                                 // 创建文件流将文件条目流写入
                                 using (FileStream fs = new FileStream(unzipFile, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None))
                                 {
-                                    // The file is sized to the entry's stated size first; the loop
+                                    // When the entry states its size, the file is sized to it first; the loop
                                     // below stops once that many bytes are written or the entry
                                     // runs out.
-                                    fs.SetLength(zipEntry.Size);
+                                    if (zipEntry.Size >= 0)
+                                        fs.SetLength(zipEntry.Size);
 
                                     // 设置当前流的位置为流的开始
                                     fs.Position = 0;
@@ -193,7 +197,7 @@ namespace VeldeVo.CloudClient.BLL
                                     int percent = 0;
                                     const int needRead = 1024 * 1024 * 5;
                                     byte[] buff = new byte[needRead];
-                                    while (fs.Position < fs.Length)
+                                    while (zipEntry.Size < 0 || fs.Position < fs.Length)
                                     {
                                         int numNowRead = zipInputStream.Read(buff, 0, needRead);
 
