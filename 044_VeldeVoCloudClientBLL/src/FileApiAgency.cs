@@ -130,9 +130,8 @@ namespace VeldeVo.CloudClient.BLL
             var result = GetRemoteSource<mResult<mNodeExt>, mNodeExt>("Node", HttpMethod.Post,
                 mfile);
 
-            // result.Item is dereferenced before Success is checked, so a failed call with no Item
-            // throws instead of returning false.
-            nodeId = result.Item.NodeID ?? Guid.Empty;
+            // A result with no Item leaves nodeId as Guid.Empty, and Success is returned as is.
+            nodeId = result.Item?.NodeID ?? Guid.Empty;
             return result.Success;
         }
 
