@@ -24,9 +24,9 @@ namespace VeldeVo.CloudClient.BLL
 			{
 				using(var zipOutputStream = new ZipOutputStream(zipFileToCreate))
 				{
-					// Zip64 follows the process bitness: on in a 64-bit process, off in a 32-bit
-					// one.
-					zipOutputStream.UseZip64 = Environment.Is64BitProcess ? UseZip64.On : UseZip64.Off;
+					// Zip64 is on in a 64-bit process, and in a 32-bit one when the source file
+					// is too large for a plain zip entry; otherwise it is off.
+					zipOutputStream.UseZip64 = (Environment.Is64BitProcess || new FileInfo(zipFrom).Length >= uint.MaxValue) ? UseZip64.On : UseZip64.Off;
 					var onlyFileName = Path.GetFileName(zipFrom);
 					var bytes = Encoding.UTF8.GetBytes(onlyFileName ?? "DefaultEntityName");
 					zipOutputStream.PutNextEntry(new ZipEntry(Encoding.UTF8.GetString(bytes)));
@@ -88,15 +88,16 @@ namespace VeldeVo.CloudClient.BLL
 							Directory.CreateDirectory(dir);
 						using(var unzipFile = new FileStream(unzipFileFullName, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None))
 						{
-							// The file is sized up front; the loop stops when the written position
-							// reaches zipEntry.Size or the stream ends.
-							unzipFile.SetLength(zipEntry.Size);
+							// When the entry states its size, the file is sized to it up front; the
+							// loop stops when the written position reaches that size or the stream ends.
+							if(zipEntry.Size >= 0)
+								unzipFile.SetLength(zipEntry.Size);
 							unzipFile.Position = 0;
 							int percent = 0;
 
 							int bufferSize = 1024 * 1024 * 5;
 							byte[] buffer = new byte[bufferSize];
-							while(unzipFile.Position < unzipFile.Length)
+							while(zipEntry.Size < 0 || unzipFile.Position < unzipFile.Length)
 							{
 								int n = zipInputStream.Read(buffer, 0, bufferSize);
 								if(n == 0) { break; }
@@ -106,6 +107,8 @@ namespace VeldeVo.CloudClient.BLL
 									return unzipFileFullName;
 								}
 
+								// An entry that does not state its size has no length to report progress against.
+								if(zipEntry.Size < 0) continue;
 								int newPercent = (int)Math.Round(zipInputStream.Position / (double)zipInputStream.Length * 100);
 								if(newPercent - percent >= 1)
 								{
