@@ -381,10 +381,6 @@ namespace VeldeVo.CloudClient.BLL
                     if (!TaskArgs.CancelToken.IsCancellationRequested)
                     {
                         FileZipLength = new FileInfo(zipFileName).Length;
-                        // From here on the transfer sends the compressed file, while FileName
-                        // still names the original, which keeps FileMd5 and FileLength describing
-                        // the uncompressed data.
-                        TaskArgs.FileName = zipFileName;
                         ZipFileName = zipFileName;
                         ZipFileMd5 = FileCheckManager.CheckFileMd5(zipFileName, TaskArgs.CancelToken, GetFileMd5Progress);
                         if (string.IsNullOrEmpty(ZipFileMd5))
@@ -392,6 +388,10 @@ namespace VeldeVo.CloudClient.BLL
                             FileOperateResult = (int)CloudFileOperateResultCode.FileCheckFileMd5Error;
                             return false;
                         }
+                        // From here on the transfer sends the compressed file, while FileName
+                        // still names the original, which keeps FileMd5 and FileLength describing
+                        // the uncompressed data.
+                        TaskArgs.FileName = zipFileName;
                     }
                     else
                         return false;
@@ -638,7 +638,10 @@ namespace VeldeVo.CloudClient.BLL
                 // successful download or delete, since InnerDelete sets 0. The two stop codes
                 // raise nothing here, because StopOperate has already raised the Stop event.
                 if (FileOperateResult == (int)CloudClientOperateFileResultCode.CancelOperateUpload)
-                    OnFileOperateCancel();
+                {
+                    if (OperateState != FileTaskOperateState.Canceled)
+                        OnFileOperateCancel();
+                }
                 else if (FileOperateResult == (int) CloudClientOperateFileResultCode.UploadFileSuccess)
                     OnFileOperateSuccess();
                 
@@ -749,7 +752,7 @@ namespace VeldeVo.CloudClient.BLL
             FileLength = FileOperate.DownloadResult.FileSize;
             // The downloaded file is unzipped in place. If the unzipped file ends up with a
             // different name, it is moved to the expected FileName. If decompression is cancelled,
-            // this step is skipped quietly and the result stays a success.
+            // this step is skipped and the stop or cancel state sets the result below.
             if (FileOperateResult == (int)CloudClientOperateFileResultCode.UploadFileSuccess && TaskArgs.IsZip)
             {
                 var unzFileName = DeflateFileManager.UnZipFile(TaskArgs.FileName, TaskArgs.FileName, TaskArgs.CancelToken, DeflateFileProgress);
@@ -764,7 +767,7 @@ namespace VeldeVo.CloudClient.BLL
                     FileLength = new FileInfo(FileName).Length;
                 }
             }
-            if (string.IsNullOrWhiteSpace(FileMd5))
+            if (string.IsNullOrWhiteSpace(FileMd5) && !TaskArgs.CancelToken.IsCancellationRequested)
             {
                 FileMd5 = FileCheckManager.CheckFileMd5(FileName, TaskArgs.CancelToken, GetFileMd5Progress);
                 if (string.IsNullOrEmpty(FileMd5))
@@ -774,6 +777,10 @@ namespace VeldeVo.CloudClient.BLL
                 else if (IsZip)
                     ZipFileMd5 = FileMd5;
             }
+            if (OperateState == FileTaskOperateState.Canceled)
+                FileOperateResult = (int)CloudClientOperateFileResultCode.CancelOperateUpload;
+            else if (OperateState == FileTaskOperateState.Stopped)
+                FileOperateResult = (int)CloudClientOperateFileResultCode.ForceStopOperateUpload;
         }
 
 
@@ -994,6 +1001,7 @@ namespace VeldeVo.CloudClient.BLL
             // TaskArgs must be present in the stream, because the lines after this dereference it
             // without a null check.
             TaskArgs = info.GetValue("TaskArgs", typeof(FileOperateTaskArgs)) as FileOperateTaskArgs;
+            IsZip = TaskArgs.IsZip;
             Activity = info.GetValue("Activity", typeof(FileActivity)) as FileActivity;
             Parent = info.GetValue("Parent", typeof(IGeneralFileOperate)) as IGeneralFileOperate;
             DeserializeGeneralEvent(info, context);
