@@ -101,10 +101,10 @@ namespace VeldeVo.CloudClient.BLL
         /// <returns></returns>
         internal static mResult<string> RenameAliasFor5D(Guid subProjectId, string nodeAlias, string filePath)
         {
-            // nodeAlias and filePath are not URL-encoded, so characters such as & or # in them
-            // would break the query string.
-            var url = string.Format("Node/{0}/renamealiasfor5d?nodeAlias={1}&filePath={2}", subProjectId, nodeAlias,
-                filePath);
+            // nodeAlias and filePath are URL-encoded so that characters such as & or # in them
+            // do not break the query string.
+            var url = string.Format("Node/{0}/renamealiasfor5d?nodeAlias={1}&filePath={2}", subProjectId,
+                Uri.EscapeDataString(nodeAlias ?? string.Empty), Uri.EscapeDataString(filePath ?? string.Empty));
             return GetRemoteSource<mResult<string>, object>(url, HttpMethod.Put);
         }
 
