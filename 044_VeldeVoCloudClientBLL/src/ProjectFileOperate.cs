@@ -109,9 +109,8 @@ namespace VeldeVo.CloudClient.BLL {
         TaskArgs.SubModelList.ForEach(x => {
           if (!string.IsNullOrWhiteSpace(x.FilePath)) {
             // The text after the last backslash of the file's directory is the name passed to
-            // RenameAliasFor5D. Entries with no backslash are not guarded here: LastIndexOf
-            // returns -1 and Substring throws.
-            var filePath = x.FilePath.Substring(0, x.FilePath.LastIndexOf("\\"));
+            // RenameAliasFor5D. Entries with no backslash yield an empty directory and are skipped.
+            var filePath = x.FilePath.LastIndexOf("\\") >= 0 ? x.FilePath.Substring(0, x.FilePath.LastIndexOf("\\")) : string.Empty;
             if (!string.IsNullOrWhiteSpace(filePath)) {
               NodeBll.Instance.RenameAliasFor5D(TaskArgs.SubProjectId, x.ModelName, filePath.Substring(filePath.LastIndexOf("\\") + 1));
             }
@@ -209,12 +208,11 @@ namespace VeldeVo.CloudClient.BLL {
       downloadFile.OnSuccess += new FileOperateResultHandle(Operates_OnSuccess);
       downloadFile.OnCancel += new FileOperateResultHandle(Operates_OnCancel);
 
-      GlobalClientObject.FileOperateTaskMan.AddTaskMainOperates(downloadFile);
-      GlobalClientObject.FileOperateTaskMan.AddToDownloadFileActivity(fileActivity);
-
-      // The item is added only after its task is queued. A check failure above returns without
+      // The item is added before its task is queued. A check failure above returns without
       // adding it.
       DownloadList.Add(item);
+      GlobalClientObject.FileOperateTaskMan.AddTaskMainOperates(downloadFile);
+      GlobalClientObject.FileOperateTaskMan.AddToDownloadFileActivity(fileActivity);
     }
 
     private void DownloadFileDir(mNodeExt item) {
