@@ -111,6 +111,8 @@ namespace VeldeVo.CloudClient.BLL
                 return false;
             string fileExtension = Path.GetExtension(fileName);
             var softConfigItem = this.GetSubProjectSoftConfigItem(softId);
+            if (softConfigItem == null)
+                return false;
 
             string[] excludeExtensions = softConfigItem.ExcludeFileExtension.Split(';');
 
@@ -127,7 +129,7 @@ namespace VeldeVo.CloudClient.BLL
             if (isExcluded)
                 return true;
 
-            isExcluded = !string.IsNullOrEmpty(softConfigItem.ExcludeFileDir) && Path.GetDirectoryName(fileName).Contains(softConfigItem.ExcludeFileDir);
+            isExcluded = !string.IsNullOrEmpty(softConfigItem.ExcludeFileDir) && softConfigItem.ExcludeFileDir.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).Any(d => Path.GetDirectoryName(fileName).Contains(d));
 
             if (isExcluded)
                 return true;
