@@ -215,8 +215,13 @@ namespace VeldeVo.CloudClient.BLL
             // 处理文件队列，上传文件和可能的权限同步
             HandleFileList(TaskArgs.RevisionId);
             // Waiting is set after HandleFileList, which writes its own result codes, so the task
-            // shows as pending while children run. An early cancel return inside HandleFileList is
-            // overwritten here.
+            // shows as pending while children run. A cancel during queuing keeps the cancelled
+            // result.
+            if (TaskArgs.CancelToken.IsCancellationRequested)
+            {
+                FileOperateResult = EnumFileResultCode.操作已取消.GetHashCode();
+                return;
+            }
             FileOperateResult = EnumFileResultCode.操作等待中.GetHashCode();
             IsInit = true;
         }
@@ -315,6 +320,12 @@ namespace VeldeVo.CloudClient.BLL
             }
             // 根据 主项目队列，设置同步队列
             HandleFileList(TaskArgs.RevisionId);
+            // A cancel during queuing keeps the cancelled result.
+            if (TaskArgs.CancelToken.IsCancellationRequested)
+            {
+                FileOperateResult = EnumFileResultCode.操作已取消.GetHashCode();
+                return;
+            }
             // Children are queued with TaskArgs.RevisionId, which can still be zero here, while
             // the sync XML records the resolved revisionId.
             MySubProjectSyncObj.SetRevisionId(revisionId.ToString());
@@ -569,18 +580,16 @@ namespace VeldeVo.CloudClient.BLL
                     }
                     fileItem.IsDel = true;
                 }
+            }
 
-                // Without a locked upload pending, no child completion will finish the task, so
-                // success is raised here. This happens once per mark-delete item, so several items
-                // call OnFileOperateSuccess several times.
-                if (!((FileOperateType == FileOperateType.Upload ||
-                       FileOperateType == FileOperateType.Sync) &&
-                      (TaskArgs.IsSyncLock && TaskArgs.IsSyncUpload &&
-                       MySubProjectSyncObj.UploadFileList.Count > 0)))
-                {
-                    FileOperateResult = FileResult.操作成功.GetHashCode();
-                    OnFileOperateSuccess();
-                }
+            // With no child operations to queue, no child completion will finish the task, so
+            // success is raised here, once after all mark-delete items.
+            if (MySubProjectSyncObj.MarkDelFileList.Count > 0 &&
+                MySubProjectSyncObj.UploadFileList.Count == 0 &&
+                MySubProjectSyncObj.DownloadFileList.Count == 0)
+            {
+                FileOperateResult = FileResult.操作成功.GetHashCode();
+                OnFileOperateSuccess();
             }
         }
 
@@ -647,8 +656,8 @@ namespace VeldeVo.CloudClient.BLL
 
             var finishedCount = fileItems != null ? fileItems.Count(x => x.FileOperateInfo.IsFinished) : 0;
             // When every child has finished and any failed, the error list goes out as
-            // TaskArgs.Data with an internal-error result. Execution then falls through to the
-            // all-finished block below, which also reports success.
+            // TaskArgs.Data with an internal-error result. Execution then returns without
+            // reporting success.
             if (finishedCount == fileItems.Count && DicError.Count > 0)
             {
                 FileOperateResult = FileResult.内部错误.GetHashCode();
@@ -670,6 +679,7 @@ namespace VeldeVo.CloudClient.BLL
                         false,
                         false, true);
                 }
+                return;
             }
 
             // 所有子操作完成
