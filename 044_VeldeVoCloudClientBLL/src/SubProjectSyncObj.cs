@@ -329,7 +329,7 @@ namespace VeldeVo.CloudClient.BLL
                             SubProjectFileItem item = new SubProjectFileItem();
                             item.IsZip = currentFileItem.IsZip;
                             item.FileMd5 = fileMd5;
-                            item.NodeId = localId;
+                            item.NodeId = serverId;
                             item.FileNameNoPath = fileNameNoPath;
                             item.FileName = fileName;
                             int resultCode;
@@ -368,7 +368,7 @@ namespace VeldeVo.CloudClient.BLL
                 }
                 bool isIncluded, isZip;
                 GlobalClientObject.SubProjectConfig.CheckSubProjectFile(softId, file.Name, out isIncluded, out isZip);
-                // Files the config reports as included are skipped.
+                // The out value is the config's exclude flag, so excluded files are skipped.
                 if (isIncluded == true) continue;//如果是不属于工程 则跳过本文件
 
                 if (null != SyncTaskArgs.IgnoreUploadFiles && SyncTaskArgs.IgnoreUploadFiles.Contains(file.FullName)) continue;
