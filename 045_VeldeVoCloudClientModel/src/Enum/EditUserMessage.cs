@@ -4,8 +4,8 @@ using System.ComponentModel;
 namespace VeldeVo.CloudClient.Model.Enum
 {
     /// <summary>
-    /// The Description text is the message shown for each case; values count up from 1, restarting
-    /// after the explicit 3, so PasswdNotMatch is 4 and SoftPowerIsNull is 5.
+    /// The Description text is the message shown for each case; values count up from 1, ConfirmPasswdIsNull
+    /// is 6 and PasswdNotMatch is explicitly 4, so SoftPowerIsNull is 5.
     /// </summary>
     public enum EditUserMessage
     {
@@ -31,13 +31,13 @@ namespace VeldeVo.CloudClient.Model.Enum
         /// 确认密码不能为空
         /// </summary>
         [Description("确认密码不能为空")]
-        ConfirmPasswdIsNull = 3,
+        ConfirmPasswdIsNull = 6,
 
         /// <summary>
         /// 密码不一致
         /// </summary>
         [Description("密码不匹配")]
-        PasswdNotMatch,
+        PasswdNotMatch = 4,
 
         /// <summary>
         /// 用户权限不能为空
