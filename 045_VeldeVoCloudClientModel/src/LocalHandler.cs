@@ -248,9 +248,9 @@ namespace VeldeVo.CloudClient.Model
                 var lite = db.GetCollection<T>(typeof(T).Name);
                 try
                 {
-                    // The result may be read lazily, after the database in the using block has
-                    // already been disposed.
-                    return lite.Find(predicate, skip, limit);
+                    // The result is read in full before the database in the using block is
+                    // disposed.
+                    return lite.Find(predicate, skip, limit).ToList();
                 }
                 catch (LiteDB.LiteException)
                 {
@@ -265,7 +265,7 @@ namespace VeldeVo.CloudClient.Model
                 var lite = db.GetCollection<T>(typeof(T).Name);
                 try
                 {
-                    return lite.FindAll();
+                    return lite.FindAll().ToList();
                 }
                 catch (LiteDB.LiteException)
                 {
