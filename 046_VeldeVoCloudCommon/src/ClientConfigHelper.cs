@@ -32,8 +32,7 @@ namespace VeldeVo.CloudCommon
         {
             try
             {
-                // A failure here is only logged and not rethrown, so a caller can get an instance
-                // whose Config is null and whose getters then throw.
+                // A failure here is logged and then rethrown to the caller.
                 PmLog.Instance.Debug(typeof(ClientConfigHelper), "Create IniFileHelp Object in ClientConfigHelper(ConfigFileName:{0})", strConfigFileName);
                 Config = new IniFileHelp(strConfigFileName);
                 // Must run after Config is assigned because it reads every value through it.
@@ -42,6 +41,7 @@ namespace VeldeVo.CloudCommon
             catch (System.Exception ex)
             {
                 PmLog.Instance.Error(typeof(ClientConfigHelper), "Exception in ClientConfigHelper(ConfigFileName:{0}) with message:{1}", strConfigFileName, ex);
+                throw;
             }
         }
 
