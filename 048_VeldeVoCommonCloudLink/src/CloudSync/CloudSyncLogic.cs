@@ -127,11 +127,18 @@ namespace VeldeVo.Common.CloudLink.CloudSync
             catch (Exception ex)
             {
                 PmLog.Instance.Error(typeof(CloudSyncLogic), "上传发生错误！" + ex.Message);
-                // The main window is minimized while the message shows and restored after.
-                Logic.Common.MinimizeWindow();
-                new PMMessageBox("上传发生错误，请稍后重试！"+ ex.Message).ShowDialog();
-                Logic.Common.MaximizeWindow();
-                baseForm.Close();
+                baseForm.Dispatcher.Invoke((Action)(() =>
+                {
+                    // The main window is minimized while the message shows and restored after.
+                    Logic.Common.MinimizeWindow();
+                    new PMMessageBox("上传发生错误，请稍后重试！"+ ex.Message).ShowDialog();
+                    Logic.Common.MaximizeWindow();
+                    baseForm.Close();
+                    if (ParentWindow != null && IsAddEvent)
+                        ParentWindow.InvokeUploadPage(SyncCommond.OpenProject, data);
+                    if (ParentWindow != null && IsAddEvent)
+                        ParentWindow.InvokeUploadPage(SyncCommond.FinishSync, data);
+                }));
             }
         }
         /// <summary>
