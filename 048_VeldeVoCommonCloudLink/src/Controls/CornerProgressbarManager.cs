@@ -31,9 +31,12 @@ namespace VeldeVo.Common.CloudLink.Controls
                 ManualResetEvent done = new ManualResetEvent(false);
                 Thread th = new Thread(new ParameterizedThreadStart((object tDone) =>
                 {
-                    (tDone as ManualResetEvent).Set();
                     CornerProgressbar cp = new CornerProgressbar(parentWinHandle, info);
+                    // The thread's dispatcher ends when the window closes, so the thread ends too.
+                    cp.Closed += (s, e) => cp.Dispatcher.BeginInvokeShutdown(System.Windows.Threading.DispatcherPriority.Background);
                     cp.Show();
+                    (tDone as ManualResetEvent).Set();
+                    System.Windows.Threading.Dispatcher.Run();
                 }))
                 {
                     IsBackground = false,
@@ -93,7 +96,7 @@ namespace VeldeVo.Common.CloudLink.Controls
 
         public void SetFontColor(Color color)
         {
-            CornerProgressbar.Instance.FontColor = new SolidColorBrush(color);
+            CornerProgressbar.Instance.FontColor = (SolidColorBrush)new SolidColorBrush(color).GetAsFrozen();
         }
 
         /// <summary>
