@@ -177,7 +177,10 @@ namespace VeldeVo.Common.CloudLink.Controls
                         baseWindow.IsAutoLogin = this.IsAutoLogin;
                     password = ini.GetString("LoginFormUIData", "Password", "true");
 
-                    password = CloudOperateClass.CurrentClass().helper.Decrypt(password);
+                    if (bool.Parse(ini.GetString("LoginFormUIData", "IsRemenberPassword", "false")))
+                        password = CloudOperateClass.CurrentClass().helper.Decrypt(password);
+                    else
+                        password = "";
 
                     // Setting the text fires txt_userName_TextChanged, which clears the password
                     // box. The name must therefore be set before the password below.
@@ -348,9 +351,9 @@ namespace VeldeVo.Common.CloudLink.Controls
         {
             try
             {
-                // Reset here so that only the first output line of this run decides between reboot
-                // and failure.
-                isExcute = false;
+                // Set here so the output handler stays idle; the exit code of the command decides
+                // between reboot and failure.
+                isExcute = true;
                 Process sortProcess = new Process();
                 sortProcess.StartInfo.FileName = "cmd";                       //设置需打开的文件名
                 sortProcess.StartInfo.UseShellExecute = false;                //因为需要读取输出值，所以使用系统外壳程序启动该程序必须禁用
@@ -371,15 +374,21 @@ namespace VeldeVo.Common.CloudLink.Controls
                 if (!string.IsNullOrEmpty(cmd))
                 {
                     sortStreamWriter.WriteLine(cmd);                //往cmd窗口写入命令
+                    sortStreamWriter.WriteLine("exit %errorlevel%");
                 }
                 //只有设置前面的进程退出，下面的程序才会继续
                 //注意：CMD打开以后，设置这个就达不到效果了。
                 sortStreamWriter.Close();
-                // cmd exits after reaching end of input on the closed writer. Only then does
-                // WaitForExit return.
+                // cmd exits at the exit line, or at end of input on the closed writer. Only then
+                // does WaitForExit return.
                 sortProcess.WaitForExit();
+                bool succeeded = !string.IsNullOrEmpty(cmd) && sortProcess.ExitCode == 0;
 
                 sortProcess.Close();
+                if (succeeded)
+                    Reboot();
+                else
+                    System.Windows.MessageBox.Show("处理失败！", "示例软件", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk, System.Windows.MessageBoxResult.OK);
             }
             catch (Exception)
             {
@@ -394,8 +403,8 @@ namespace VeldeVo.Common.CloudLink.Controls
         /// <param name="e"></param>
         void sortProcess_OutputDataReceived(object sender, DataReceivedEventArgs e)
         {
-            // Runs on a thread-pool thread. Only the first line received counts: a non-empty line
-            // reboots at once, and an empty one shows the failure box.
+            // Runs on a thread-pool thread. The reset sets isExcute before starting, so output
+            // lines are only drained here.
             if (this.isExcute) return;
             this.isExcute = true;
                 if (!String.IsNullOrEmpty(e.Data))
@@ -709,9 +718,9 @@ namespace VeldeVo.Common.CloudLink.Controls
             catch (Exception ex)
             {
                 if (baseForm == null)
-                    baseWindow.Close();
+                    baseWindow.Hide();
                 else
-                    baseForm.Close();
+                    baseForm.Hide();
                 PmLog.Instance.Error(typeof(LoginCtl), "登陆异常：" + ex.ToString());
                 new PMMessageBox("登陆失败!" + ex.Message).ShowDialog();
                 if (!IsBaseFormVisible)
@@ -727,8 +736,8 @@ namespace VeldeVo.Common.CloudLink.Controls
         }
 
         /// <summary>
-        /// The password is always written, encrypted. IsRemenberPassword only decides whether
-        /// GetCacheValue fills it back in.
+        /// The password is written, encrypted, only when remember-password is checked; otherwise
+        /// an empty value is written.
         /// </summary>
         void SaveLoginInfo()
         {
@@ -739,7 +748,10 @@ namespace VeldeVo.Common.CloudLink.Controls
                 {
                     ini.WriteValue("LoginFormUIData", "IsAutoLogin", this.IsAutoLogin.ToString());
                     ini.WriteValue("LoginFormUIData", "UserName", txt_userName.Text);
-                    ini.WriteValue("LoginFormUIData", "Password", CloudOperateClass.CurrentClass().helper.Encrypt(txt_password.Password));
+                    if (cbRemenber.IsChecked == true)
+                        ini.WriteValue("LoginFormUIData", "Password", CloudOperateClass.CurrentClass().helper.Encrypt(txt_password.Password));
+                    else
+                        ini.WriteValue("LoginFormUIData", "Password", "");
                     ini.WriteValue("LoginFormUIData", "UserId", UserTicket.Current.UserId ?? "");
                     ini.WriteValue("LoginFormUIData", "UserTrueName", UserTicket.Current.UserName ?? "");
 
