@@ -25,6 +25,8 @@ namespace VeldeVo.Common.Extension.SystemExt {
 			// takes its own number, so later months shift up by one.
 			ChineseLunisolarCalendar calendar = new ChineseLunisolarCalendar();
 			int month = calendar.GetMonth(source);
+			int leapMonth = calendar.GetLeapMonth(calendar.GetYear(source));
+			if (leapMonth > 0 && month >= leapMonth) month--;
 			return ExtInt32.ToMonthCn(month);
 		}
 		/// <summary>
