@@ -21,7 +21,10 @@ namespace VeldeVo.Common.Extension.TextExt {
 			if (0 > leftCount) {
 				return source;
 			}
-			// A leftCount larger than Length throws ArgumentOutOfRangeException.
+			// When the builder is shorter than leftCount, removal spans the whole text.
+			if (source.Length < leftCount) {
+				return source.Replace(removeValue,string.Empty);
+			}
 			return source.Replace(removeValue,string.Empty,0,leftCount);
 		}
 	}
