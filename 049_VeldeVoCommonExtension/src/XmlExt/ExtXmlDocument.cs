@@ -11,15 +11,14 @@ namespace VeldeVo.Common.Extension.XmlExt {
 		/// </summary>
 		public static string Read(this XmlDocument source, string xpath) {
 			try {
-				// A bad XPath throws; the exception message is returned as the node text, so
-				// callers cannot tell it from data.
+				// A bad XPath throws; it is treated like a missing node and yields an empty string.
 				XmlNode root = source.SelectSingleNode(xpath);
 				if (root == null) {
 					return string.Empty;
 				}
 				return root.InnerText;
-			} catch (Exception ex) {
-				return ex.Message;
+			} catch (Exception) {
+				return string.Empty;
 			}
 		}
 	}
