@@ -720,7 +720,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.Service
                                     itemObj.ItemName = item.ComName; itemObj.ItemID = ++id; itemObj.ParentType = 3; itemObj.Checked = true;
                                     break;
                                 default:
-                                    break;
+                                    return;
                             }
                             majors.Add(itemObj);
                         });
