@@ -44,6 +44,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.View
 
         Border _place = null;
         Window _ownerWnd = null;
+        bool _hiddenByMinimize = false;
 
         public bool IsExpanded { get; private set; }
 
@@ -132,18 +133,20 @@ namespace VeldeVo.TORMEZO.HoopsShow.View
         }
 
         /// <summary>
-        /// Follows the owner's minimize and restore only while this window is visible.
+        /// Hides on the owner's minimize when visible, and shows again on restore if it was hidden that way.
         /// </summary>
         void _ownerWnd_StateChanged(object sender, EventArgs e)
         {
-            if (!IsVisible)
-                return;
             if (_ownerWnd.WindowState == WindowState.Minimized)
             {
+                if (!IsVisible)
+                    return;
+                _hiddenByMinimize = true;
                 this.Hide();
             }
-            else
+            else if (_hiddenByMinimize)
             {
+                _hiddenByMinimize = false;
                 this.Show();
             }
         }
