@@ -741,6 +741,10 @@ namespace VeldeVo.TORMEZO.HoopsShow.View
 			// carry over into the next attempt.
 			this._startedCount = 0;
 			this._loadedCount = 0;
+			if (this._parentWnd != null)
+			{
+				this._parentWnd.IsEnabled = true;
+			}
 			if (this._loadindWnd != null)
 			{
 				this._loadindWnd.Close();
@@ -763,6 +767,10 @@ namespace VeldeVo.TORMEZO.HoopsShow.View
 		{
 			this._startedCount = 0;
 			this._loadedCount = 0;
+			if (this._parentWnd != null)
+			{
+				this._parentWnd.IsEnabled = true;
+			}
 			if (this._loadindWnd != null)
 			{
 				this._loadindWnd.Close();
@@ -783,6 +791,10 @@ namespace VeldeVo.TORMEZO.HoopsShow.View
 
 		public void ProcLoadException(Exception ex)
 		{
+			if (this._parentWnd != null)
+			{
+				this._parentWnd.IsEnabled = true;
+			}
 			if (this._loadindWnd != null)
 			{
 				this._loadindWnd.Close();
@@ -928,7 +940,10 @@ namespace VeldeVo.TORMEZO.HoopsShow.View
 			}
 			this.ShowHoops();
 			this.ShowViewPortWnd();
-			this._parentWnd.WindowStartupLocation = WindowStartupLocation.CenterScreen;
+			if (this._parentWnd != null)
+			{
+				this._parentWnd.WindowStartupLocation = WindowStartupLocation.CenterScreen;
+			}
 			HoopsViewBaseEventArgs hoopsViewBaseEventArgs = new HoopsViewBaseEventArgs(HoopsVerCompView.HoopsModelLoadedEvent, this);
 			hoopsViewBaseEventArgs.CurSubProjectSeq = (this.DataContext as HoopsBaseViewModel).CurSubProjectSeq;
 			base.RaiseEvent(hoopsViewBaseEventArgs);
