@@ -448,6 +448,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.View
         private void HoopsCtr_HoopsException(object sender, HoopsEventArgs.HoopsViewBaseEventArgs e)
         {
             _loadindWnd?.Close();
+            _loadindWnd = null;
             // The started flag is reset before listeners are told, so handlers observe the view as
             // not started.
             IsStarted = false;
