@@ -107,7 +107,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.View
         private void _ownerWnd_StateChanged(object sender, EventArgs e)
         {
             // A window hidden because its view is hidden stays hidden when the owner is restored.
-            if (this.IsVisible == false)
+            if (_view == null || _view.IsVisible == false)
             {
                 return;
             }
