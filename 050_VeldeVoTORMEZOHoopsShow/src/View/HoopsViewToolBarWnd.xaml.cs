@@ -55,7 +55,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.View
 
         private void _ownerWnd_StateChanged(object sender, EventArgs e)
         {
-            if (!this.IsVisible) return;
+            if (!_view.IsVisible) return;
             if (_ownerWnd.WindowState == WindowState.Minimized)
             {
                 this.Hide();
