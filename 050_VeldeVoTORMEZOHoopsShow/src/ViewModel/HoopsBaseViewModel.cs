@@ -700,7 +700,12 @@ namespace VeldeVo.TORMEZO.HoopsShow.ViewModel
             stop.Start();
 
             // A false result stops the load here, before any database is opened.
-            if (!PreviewLoading(ver, curSubProjectSeq, floorid)) return;
+            if (!PreviewLoading(ver, curSubProjectSeq, floorid))
+            {
+                _loadStatus = 0;
+                (_view as IHoopsContainer).LoadStatus = _loadStatus;
+                return;
+            }
 
             try
             {
