@@ -20,8 +20,8 @@ namespace CyreFen
         }
 
         /// <summary>
-        /// Returns false when family type mapping fails or the dialog is cancelled, and true
-        /// otherwise, including after an exception.
+        /// Returns false when family type mapping fails, the dialog is cancelled or an exception
+        /// occurs, and true otherwise.
         /// </summary>
         protected override bool DoUI()
         {
@@ -40,13 +40,14 @@ namespace CyreFen
                 RevitHandle owner = new RevitHandle(Process.GetCurrentProcess().MainWindowHandle);
                 errorForm.IsShowErrorTextOnly = false;
                 // The error list is shown modeless and owned by Revit's main window, so it stays
-                // open after the command returns.
-                errorForm.Show(owner);
+                // open after the command returns; without a main window it is shown unowned.
+                errorForm.Show(owner.Handle == IntPtr.Zero ? null : owner);
                 return true;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                return true;
+                MessageBox.Show(ex.Message);
+                return false;
             }
             finally
             {
