@@ -66,17 +66,18 @@ namespace CyreFen.Forms
         /// </summary>
         public bool FamilyTypeMaping(object sender, EventArgs e)
         {
-            exportFloor = new Export_Floor(doc, commandData);
-            exportFloor.DataIni();
-            LevelCheckFrm levelCheckForm = new LevelCheckFrm(exportFloor.revitLevel.levelDataArr);
+            Export_Floor newFloor = new Export_Floor(doc, commandData);
+            newFloor.DataIni();
+            LevelCheckFrm levelCheckForm = new LevelCheckFrm(newFloor.revitLevel.levelDataArr);
             if (levelCheckForm.ShowDialog() == DialogResult.OK)
             {
                 if (levelCheckForm.Levels.Count > 0)
                 {
                     // The confirmed levels replace the extracted ones, and LevelIni runs again so
                     // that the later collection uses the user's choice.
-                    exportFloor.revitLevel.levelDataArr = levelCheckForm.Levels;
-                    exportFloor.revitLevel.LevelIni();
+                    newFloor.revitLevel.levelDataArr = levelCheckForm.Levels;
+                    newFloor.revitLevel.LevelIni();
+                    exportFloor = newFloor;
                 }
                 else
                 {
