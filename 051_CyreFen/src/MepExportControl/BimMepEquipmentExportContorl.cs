@@ -31,6 +31,7 @@ namespace CyreFen.MepExportControl
         private Document mainDoc;
         private UIApplication uiApp;
         private VeldeVo.CivilProject.Calc.Common.CivilData.RevitLevel revitLevel;
+        private ElementId currentInstanceId;
 
         public BimMepEquipmentExportContorl(UIApplication uiApp)
         {
@@ -148,6 +149,7 @@ namespace CyreFen.MepExportControl
                     // A type that matches an already listed family symbol on the same resolved
                     // level is reused. The instance then points at that shared object, and the
                     // type just built is dropped.
+                    currentInstanceId = item.Id;
                     int count = GetComId_FamilyName(wallFamily);
 
                     if (count != -1)
@@ -186,7 +188,7 @@ namespace CyreFen.MepExportControl
             }
             else
             {
-                dHeigth = PmDotEntData.GetDotEntHeightGround(pmDoordata.Id, mainDoc);
+                dHeigth = PmDotEntData.GetDotEntHeightGround(currentInstanceId ?? pmDoordata.Id, mainDoc);
             }
            
             int index =revitLevel.GetLevelIndex(dHeigth);
@@ -328,7 +330,7 @@ namespace CyreFen.MepExportControl
                         if ((tempEquipmentData.ComId == 0) && tempEquipmentData.IsExport)
                         {
                             Level lev = mainDoc.GetElement(tempEquipmentData.LevelId) as Level;
-                            LevelData dotLeveldata = revitLevel.GetLevelByGjGd(UnitTransUtils.FeetToMM(lev.Elevation));
+                            LevelData dotLeveldata = lev == null ? null : revitLevel.GetLevelByGjGd(UnitTransUtils.FeetToMM(lev.Elevation));
                             if (dotLeveldata != null)
                             {
                                 tempEquipmentData.FloorId = dotLeveldata.FloorId;
