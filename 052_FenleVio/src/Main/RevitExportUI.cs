@@ -62,15 +62,17 @@ namespace FenleVio.Main
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                message = ex.Message;
+                return Autodesk.Revit.UI.Result.Failed;
             }
             finally {
 
                 //关闭进度条
                 ProgressBarUtils.Instance.CloseProgressInfo();
             }
-            // Exceptions are swallowed above, so Revit always sees success and the progress bar is
+            // Exceptions are reported to Revit as a failure above, and the progress bar is
             // always closed.
             return Autodesk.Revit.UI.Result.Succeeded;
   
