@@ -29,8 +29,8 @@ namespace FenleVio.QDDE
         /// <param name="uiApp">Revit程序</param>
         public static void ExportQdde(string filename,UIApplication uiApp)
         {
-            // Any exception is caught and discarded below, so a failed export leaves no trace and
-            // the timer blocks from that point on are never closed.
+            // Any exception is passed on to the caller below, and the timer blocks from that point
+            // on are never closed.
             try
             {
                 TimeLog.Instance().Start("AZExprotQdde");
@@ -111,6 +111,7 @@ namespace FenleVio.QDDE
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
