@@ -36,9 +36,9 @@ namespace PmOutPutEnt3d
         protected int m_dataIndex;//几何数据面或体
 
         /// <summary>
-        /// Write order is version, uid, then each float list as a count followed by that many
-        /// values (vertices, face normals, UVs). After these come material, visibility as 1/0,
-        /// double-sided as 2/0, data type and selectable as 1/0.
+        /// Write order is version, uid, then each list as a count followed by that many
+        /// values (vertices, face normals, UVs, face list). After these come material, visibility as 1/0,
+        /// double-sided as 2/0, data type and selectable as 1/0, then vertex normals and stage counts.
         /// </summary>
         public bool Serialize(ref CPmArchiveBase chv)
         {
@@ -67,6 +67,12 @@ namespace PmOutPutEnt3d
                 fVal = this.uvsArr[i];
                 chv.AddData(fVal);
             }
+            dataNum = this.faceArr.Count;
+            chv.AddData(dataNum);
+            for (int i = 0; i < dataNum; ++i)
+            {
+                chv.AddData(this.faceArr[i]);
+            }
             chv.AddData(this.IMaterial);
 
             if (this.bVisible)
@@ -83,6 +89,19 @@ namespace PmOutPutEnt3d
                 chv.AddData(1);
             else
                 chv.AddData(0);
+            dataNum = this.vertexNormals.Count;
+            chv.AddData(dataNum);
+            for (int i = 0; i < dataNum; ++i)
+            {
+                fVal = this.vertexNormals[i];
+                chv.AddData(fVal);
+            }
+            dataNum = this.stageArr.Count;
+            chv.AddData(dataNum);
+            for (int i = 0; i < dataNum; ++i)
+            {
+                chv.AddData(this.stageArr[i]);
+            }
 
             return true;
         }
