@@ -495,7 +495,8 @@ namespace PmOutPutEnt3d
             }
             else
             {
-                m_transElement.EndElement(element).Dispose();
+                var endBuffer = m_transElement.EndElement(element);
+                if (endBuffer != null) endBuffer.Dispose();
                 return;
             }
 
