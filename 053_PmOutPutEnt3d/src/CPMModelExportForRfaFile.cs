@@ -577,8 +577,13 @@ namespace PmOutPutEnt3d
             {
                 CEntityStruct entiter = new CEntityStruct();
                 CPmArchiveBase archiveParm = new CPmArchiveBase();
-                // The category and family names passed in are always "其他" here, and stairs are
-                // then renamed to that value.
+                // The category and family names come from the element when it has a category,
+                // otherwise they stay "其他", and stairs are then renamed to the family name.
+                if (curFamilyInstance.Category != null)
+                {
+                    sCategoryName = curFamilyInstance.Category.Name;
+                    sFamilyName = curFamilyInstance.Name;
+                }
                 BuildGJParmInfo(curFamilyInstance, sCategoryName, sFamilyName, iLevelId, ref entiter._floorID, ref entiter._comtype, ref entiter._comid, ref entiter._name, ref entiter._handle, ref archiveParm);
                 if (curFamilyInstance is Autodesk.Revit.DB.Architecture.Stairs)
                 {
