@@ -21,16 +21,20 @@ namespace PmOutPutEnt3d
     public class OutPutEnt3d
     {
         /// <summary>
-        /// Returns the type id of the first 3D view that is not a template. First throws when the
-        /// document has no such view, so this returns true or throws.
+        /// Returns the type id of the first 3D view that is not a template. Returns false when the
+        /// document has no such view.
         /// </summary>
         protected bool GetView3dTemple(Autodesk.Revit.DB.Document doc, ref Autodesk.Revit.DB.ElementId ViewTypeId)
         {
-            Autodesk.Revit.DB.ElementId view3dId = new Autodesk.Revit.DB.FilteredElementCollector(doc).WherePasses(
+            Autodesk.Revit.DB.Element view3d = new Autodesk.Revit.DB.FilteredElementCollector(doc).WherePasses(
              new Autodesk.Revit.DB.ElementClassFilter(typeof(Autodesk.Revit.DB.View3D)))
              .WherePasses(new Autodesk.Revit.DB.ElementClassFilter(typeof(Autodesk.Revit.DB.View3D)))
-             .First(p => !(p as Autodesk.Revit.DB.View).IsTemplate)
-             .Id;
+             .FirstOrDefault(p => !(p as Autodesk.Revit.DB.View).IsTemplate);
+            if (view3d == null)
+            {
+                return false;
+            }
+            Autodesk.Revit.DB.ElementId view3dId = view3d.Id;
             ViewTypeId = doc.GetElement(view3dId).get_Parameter(Autodesk.Revit.DB.BuiltInParameter.ELEM_TYPE_PARAM).AsElementId();
             return true;
         }
