@@ -21,13 +21,16 @@ namespace PmOutPutEnt3d.SkpExport
     public class SkpExport
     {
         /// <summary>
-        /// Takes the type of the first non-template 3D view; First throws when the document has
-        /// none, so this never returns false.
+        /// Takes the type of the first non-template 3D view; returns false when the document has
+        /// none.
         /// </summary>
         protected bool GetView3dTemple(Document doc,ref ElementId ViewTypeId)
         {
-            ElementId viewId = new FilteredElementCollector(doc).WherePasses(new ElementClassFilter(typeof(View3D)))
-                .WherePasses(new ElementClassFilter(typeof(View3D))).Where(p => !(p as View).IsTemplate).First().Id;
+            Element firstView = new FilteredElementCollector(doc).WherePasses(new ElementClassFilter(typeof(View3D)))
+                .WherePasses(new ElementClassFilter(typeof(View3D))).Where(p => !(p as View).IsTemplate).FirstOrDefault();
+            if (firstView == null)
+                return false;
+            ElementId viewId = firstView.Id;
 
             ViewTypeId = doc.GetElement(viewId).get_Parameter(BuiltInParameter.SYMBOL_ID_PARAM).AsElementId();
 
