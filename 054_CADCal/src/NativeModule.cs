@@ -1228,14 +1228,18 @@ internal unsafe partial class NativeModule {
     }
 
     internal static unsafe void ConvertPoint(VeldeVo.MainModel.CADCal.FileRange fileRange, ExportPoint* odPt, VeldeVo.Common.CADBase.CPoint3d pt, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool isTransUnit) {
-        // wf is called with pt before the offsets are added to pt's fields.
-        wf(odPt, pt, isTransUnit);
+        // wf is called with pt after the offsets are added to pt's fields; pt is then restored.
+        var origX = pt.x;
+        var origY = pt.y;
         // The offset is applied only when the range says it has one. Both X and Y shift together,
         // for example (10, 20) with offset (5, −3) becomes (15, 17).
         if (fileRange.HasOffSet) {
             pt.x = pt.x + fileRange.OffSetX;
             pt.y = pt.y + fileRange.OffSetY;
         }
+        wf(odPt, pt, isTransUnit);
+        pt.x = origX;
+        pt.y = origY;
     }
 
     internal static unsafe void AppDestruct(CVeldeVoMainModelCADCalApp* s) {
