@@ -514,8 +514,12 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Model
             // 10^7 = 10,000,000. With no table, maxEntId stays 0 (one digit) and 10^4 falls below
             // the floor.
             double offsetNum = Math.Pow(10.0, maxEntId.ToString().Length + 3);
-            // Lower bound of 100000. The cast to int overflows once the max id has 7 or more
-            // digits, because 10^10 is past int.MaxValue.
+            // Lower bound of 100000. Once the max id has 7 or more digits, 10^10 is past
+            // int.MaxValue, so the offset is held at 10^9, the largest power of ten an int holds.
+            if (offsetNum > 1000000000)
+            {
+                return 1000000000;
+            }
             return offsetNum < 100000 ? 100000 : (int)offsetNum;
         }
     }
