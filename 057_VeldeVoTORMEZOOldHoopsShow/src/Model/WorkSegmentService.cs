@@ -521,11 +521,17 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Model
 
                             msgHelper.GetGb2312Data(archive, ref labelStr);
 
-                            // A floor with an empty label is skipped before its components are
-                            // read, so the archive position no longer lines up with the following
-                            // data.
+                            // A floor with an empty label has its components read and discarded,
+                            // so the archive position still lines up with the following data.
                             if (string.IsNullOrEmpty(labelStr))
                             {
+                                for (int j = 0; j < numComs; j++)
+                                {
+                                    archive.ReadData(ref tag);
+                                    archive.ReadData(ref workSegmentID);
+                                    archive.ReadData(ref entBufLen);
+                                    archive.ReadData(new byte[entBufLen], (uint)entBufLen);
+                                }
                                 continue;
                             }
 
@@ -774,9 +780,9 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Model
                                 Directory.CreateDirectory(textDir);
                             }
 
-                            // OpenOrCreate does not truncate, so an older, longer file keeps its
-                            // trailing bytes.
-                            using (FileStream fileStream = new FileStream(path, FileMode.OpenOrCreate, FileAccess.ReadWrite))
+                            // Create truncates any existing file, so no trailing bytes of an older
+                            // file remain.
+                            using (FileStream fileStream = new FileStream(path, FileMode.Create, FileAccess.ReadWrite))
                             {
                                 long lastPosition = 0;
                                 int startIndex = 0;
