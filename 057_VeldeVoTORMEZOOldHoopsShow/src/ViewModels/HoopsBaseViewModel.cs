@@ -236,6 +236,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.ViewModels
                     _loadingWndService.Hide();
                     if (task.IsFaulted)
                     {
+                        _hoopsLoading = false;
                         if (File.Exists(_slaveDbPath))
                         {
                             File.Delete(_slaveDbPath);
@@ -341,8 +342,8 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.ViewModels
                             OnEndHoopsLoad?.Invoke(this, EventArgs.Empty);
                         });
                         PmLog.Instance.Error(typeof(HoopsBaseViewModel), "未进行预处理计算");
-                        // Only this branch resets _hoopsLoading. A thrown exception in the catch
-                        // below leaves it true, and Load will refuse later calls.
+                        // This branch and the catch below both reset _hoopsLoading, so Load
+                        // accepts later calls.
                         _hoopsLoading = false;
                     }
                 }
@@ -360,6 +361,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.ViewModels
                     }
 
                     PmLog.Instance.Error(typeof(HoopsBaseViewModel), ex);
+                    _hoopsLoading = false;
                 }
             });
         }
@@ -468,6 +470,8 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.ViewModels
             _currShowComType = GetComponentType(CurMajor);
 
             _dispalySettingService = new HoopsDisplaySettingService(_modelDbHelper, Path.GetDirectoryName(_modelDbPath));
+            _slaveDbHelper = null;
+            _businessDbHelper = null;
 
             if (File.Exists(_slaveDbPath))
             {
