@@ -79,15 +79,17 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.ViewModels
             var ws_floorid = new List<int>();
             if (CheckAxis || CheckWorksegment)
             {
-                // Only floors ticked in the main view count; with none ticked, nothing is shown,
-                // not even the per-floor choices below.
+                // Only floors ticked in the main view count; with none ticked, the menu options
+                // add nothing, but the per-floor choices below are still shown.
                 var selFloors = _hoopsBaseViewModel.Floors.Where(floor => floor.Checked).Select<ItemObject, ModelFloor>(item => (ModelFloor)item.Tag).ToList();
-                if (selFloors.Count == 0) return;
-                // The menu options apply to the bottom floor of the ticked set, and that id may
-                // appear twice if the same floor is also ticked in the list.
-                int bottomFloorid = _hoopsBaseViewModel.FindBottomFloorId(selFloors);
-                if (CheckAxis) axis_floorid.Add(bottomFloorid);
-                if (CheckWorksegment) ws_floorid.Add(bottomFloorid);
+                if (selFloors.Count != 0)
+                {
+                    // The menu options apply to the bottom floor of the ticked set, and that id may
+                    // appear twice if the same floor is also ticked in the list.
+                    int bottomFloorid = _hoopsBaseViewModel.FindBottomFloorId(selFloors);
+                    if (CheckAxis) axis_floorid.Add(bottomFloorid);
+                    if (CheckWorksegment) ws_floorid.Add(bottomFloorid);
+                }
             }
 
             foreach (var item in DisplaySettingList)
