@@ -67,9 +67,8 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.ViewModels
             _floorIds = new List<int>() { _curfloorid };
             _controller.ShowToolBar();
             _controller.ResizeHoops(_parentLayout);
-            // isLoaded is static, so it is shared by every instance; the first load of any
-            // instance blocks InitArgs in all of them from resetting CurFloor and ShowFloors until
-            // Close.
+            // isLoaded belongs to this instance; its first load blocks its InitArgs from
+            // resetting CurFloor and ShowFloors until Close.
             if (!isLoaded)
             {
                 isLoaded = true;
@@ -90,9 +89,10 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.ViewModels
             // their diff colour.
             _controller.SendCommandMessage(HoopsCommandType.eClearAllColorEnt);
             base.FilterHoopsShow(_curMarjor, _showMode, components, floorIds, ShowWorksegments);
-            // Re-applies the stored diff lists against the new _components; they must have been
-            // set by ShowDiffEnts first or the loops in the Show methods get null lists.
-            ShowDiffEnts(_addobjs, _delobjs, _updateobjs);
+            // Re-applies the stored diff lists against the new _components once ShowDiffEnts
+            // has set them.
+            if (_addobjs != null && _delobjs != null && _updateobjs != null)
+                ShowDiffEnts(_addobjs, _delobjs, _updateobjs);
         }
 
         public void FilterHoopsData(IEnumerable<int> components, IEnumerable<int> floorIds)
@@ -236,10 +236,10 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.ViewModels
             return _controller.GetMainHoopsWndHandle();
         }
 
-        private static bool isLoaded = false;
+        private bool isLoaded = false;
 
         /// <summary>
-        /// Resets the shared static flag, so the next opened instance takes the first-load path
+        /// Resets the load flag, so the next load of this instance takes the first-load path
         /// again.
         /// </summary>
         public override void Close()
