@@ -107,11 +107,10 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Views
             // the view model untouched.
             if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                // Trimming every backslash from both ends and adding exactly one gives a folder
+                // Trimming every trailing backslash and adding exactly one gives a folder
                 // path with a single trailing separator, e.g. "C:\Videos\" becomes "C:\Videos\".
-                // Trimming the leading side also strips the start of a UNC path such as
-                // "\\server\share".
-                strPath = dialog.SelectedPath.Trim('\\') + "\\" ;
+                // The leading side is kept, so a UNC path such as "\\server\share" stays intact.
+                strPath = dialog.SelectedPath.TrimEnd('\\') + "\\" ;
                 ((HoopsAnimationViewModel)DataContext).RecordVideo(strPath);
             }
         }
