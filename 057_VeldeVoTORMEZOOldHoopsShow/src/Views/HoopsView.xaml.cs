@@ -80,6 +80,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Views
         private HoopsViewModel _viewModel;
         private HoopsViewToolBarWnd toolBarWnd = null;
         private Func<HoopsViewDoubleClickEventArgs, bool> _doubleClickfunc = null;
+        private bool _hoopsHidden = false;
         public HoopsView()
         {
             InitializeComponent();
@@ -123,12 +124,12 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Views
             if (toolBarWnd != null)
             {
                 // The toolbar is a separate top-level window, so it is hidden while the parent is
-                // minimized and shown again in any other state.
+                // minimized and shown again in any other state unless the viewer is hidden.
                 if (_parentWnd.WindowState == WindowState.Minimized)
                 {
                     toolBarWnd.Hide();
                 }
-                else
+                else if (!_hoopsHidden)
                 {
                     toolBarWnd.Show();
                 }
@@ -213,6 +214,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Views
 
         public void ShowHoops(bool hidden)
         {
+            _hoopsHidden = hidden;
             if (toolBarWnd != null)
             {
                 if (hidden)
