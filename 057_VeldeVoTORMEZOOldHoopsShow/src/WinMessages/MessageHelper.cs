@@ -101,8 +101,8 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
             byte[] data = new byte[copyData.cbData];
             Marshal.Copy(copyData.lpData, data, 0, data.Length);
 
-            // Each parse starts from a fresh archive stored in _archive. Parsing a message
-            // therefore also resets the staging buffer used by the Set helpers.
+            // Each parse starts from a fresh archive stored in _archive. The Set helpers stage
+            // their bytes in their own archives.
             _archive = new CPmArchiveBase();
             _archive.AddData(data, data.Length);
             _archive.SeekToStart();
@@ -135,14 +135,14 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
                     int isExistAnm = 0;
                     // The handshake body is window handle, process id, then a third Int32, all
                     // read in that order even when a value is not used. ProcessId is assigned from
-                    // the third value.
+                    // the second value.
                     _archive.ReadData(ref hwnd);
                     _archive.ReadData(ref processId);
                     _archive.ReadData(ref isExistAnm);
                     //保存HoopsShow的句柄
                     messageBodyShake.HoopsHandle = (IntPtr)hwnd;
                     //ProcessId
-                    messageBodyShake.ProcessId = isExistAnm;
+                    messageBodyShake.ProcessId = processId;
 
                     break;
                 case (int)ProtocelId.eHoops_MGS_ID_PROGRESSINFO:
@@ -340,8 +340,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
                     break;
             }
 
-            // Only the archive is disposed here. The _archive reference stays set, and the Set
-            // helpers keep using it.
+            // Only the archive is disposed here. The _archive reference stays set.
             _archive.Dispose();
 
             return messageBody;
@@ -427,19 +426,21 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
             int ver = 2;
             archive.AddData(ver);
             SetData(archive, basePoint);
-            // recNum is written before the rows are read and is not updated when rows are skipped.
-            // Callers must pass the count of rows that will actually be emitted.
+            // recNum is written before the rows are read and replaced in the bytes below by the
+            // count of rows actually written.
+            int countPos = archive.GetDataLen();
             archive.AddData(recNum);
+            recNum = 0;
             while (dr.Read())
             {
                 byte[] entInfo = null;
                 entInfo = dr["EntInfo"] as byte[];
-                // Rows without geometry are skipped, so the real record count can be lower than
-                // recNum.
+                // Rows without geometry are skipped and not counted.
                 if (entInfo == null || entInfo.Length == 0)
                 {
                     continue;
                 }
+                recNum++;
                 archive.AddData(floorId);
                 // A constant 1 is written in each record between floor id and component type.
                 archive.AddData(1);
@@ -473,6 +474,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
             {
                 bytes = new byte[archive.GetDataLen()];
                 archive.GetSafePtrData(ref bytes);
+                BitConverter.GetBytes(recNum).CopyTo(bytes, countPos);
             }
             catch (Exception ex)
             {
@@ -570,7 +572,11 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
             archive.AddData(ver);
             archive.AddData(1);
             SetData(archive, basePoint);
+            // recNum is written before the rows are read and replaced in the bytes below by the
+            // count of rows actually written.
+            int countPos = archive.GetDataLen();
             archive.AddData(recNum);
+            recNum = 0;
             while (dr.Read())
             {
                 // Rows with a missing or empty start or finish date are skipped, as are rows whose
@@ -589,6 +595,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
                 {
                     continue;
                 }
+                recNum++;
                 archive.AddData(1);
                 archive.AddData(Convert.ToInt32(dr["ComType"]));
                 SetData(archive, dr["ObjID"].ToString());
@@ -603,6 +610,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
             }
             byte[] bytes = new byte[archive.GetDataLen()];
             archive.GetSafePtrData(ref bytes);
+            BitConverter.GetBytes(recNum).CopyTo(bytes, countPos);
             archive.Dispose();
             return bytes;
         }
@@ -622,9 +630,9 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
             //版本号 目前固定为2
             int ver = 2;
             archive.AddData(ver);
-            // The count written here includes items that the loop then skips for an empty name or
+            // The count written here excludes items that the loop skips for an empty name or
             // geometry.
-            archive.AddData(entList.Count);
+            archive.AddData(entList.Count(m => !string.IsNullOrEmpty(m.ComName) && !string.IsNullOrEmpty(m.EntInfo)));
             foreach (var item in entList)
             {
                 if (string.IsNullOrEmpty(item.ComName) || string.IsNullOrEmpty(item.EntInfo))
@@ -971,19 +979,19 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
 
         /// <summary>
         /// Writes content as a length-prefixed block: an Int32 byte count, then the ASCII bytes.
-        /// The bytes are staged in the shared _archive field, so this depends on _archive having
-        /// been set by a prior ParseMessage or ParseCommandMessage call. Its contents are read back
+        /// The bytes are staged in a local archive. Its contents are read back
         /// out and the archive is disposed after each use.
         /// </summary>
         private void SetData(CPmArchiveBase outArchive, string content)
         {
             // Non-ASCII characters are replaced by the ASCII encoder, so Chinese text must go
             // through SetGB2312Data instead.
-            Serialise(_archive, content);
-            int size = _archive.GetDataLen();
+            CPmArchiveBase archive = new CPmArchiveBase();
+            Serialise(archive, content);
+            int size = archive.GetDataLen();
             byte[] bytes = new byte[size];
-            _archive.GetSafePtrData(ref bytes);
-            _archive.Dispose();
+            archive.GetSafePtrData(ref bytes);
+            archive.Dispose();
 
             // The prefix counts bytes, not characters. For "12_5" it writes 4 and then the four
             // bytes.
@@ -994,7 +1002,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
         /// <summary>
         /// This is the same length-prefixed layout as SetData, but the bytes are GB2312-encoded.
         /// For example, a two-character Chinese name becomes 4 bytes with a prefix of 4. It also
-        /// stages the bytes through the shared _archive field.
+        /// stages the bytes through a local archive.
         /// </summary>
         public void SetGB2312Data(CPmArchiveBase outArchive, string content)
         {
@@ -1002,11 +1010,12 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
             //获取要转换字符串的字节值
             byte[] array = code.GetBytes(content);
             // A null content throws from GetBytes before anything is written.
-            _archive.AddData(array, array.Length);
-            int size = _archive.GetDataLen();
+            CPmArchiveBase archive = new CPmArchiveBase();
+            archive.AddData(array, array.Length);
+            int size = archive.GetDataLen();
             byte[] bytes = new byte[size];
-            _archive.GetSafePtrData(ref bytes);
-            _archive.Dispose();
+            archive.GetSafePtrData(ref bytes);
+            archive.Dispose();
 
             outArchive.AddData(bytes.Length);
             outArchive.AddData(bytes, bytes.Length);
@@ -1195,7 +1204,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
             //添加版本信息
             archive.AddData(ver);
             //添加行数
-            archive.AddData(listEnt.Count);
+            archive.AddData(listEnt.Count(m => !string.IsNullOrEmpty(m.ComName) && !string.IsNullOrEmpty(m.EntInfo)));
             //建立出data集
             foreach (var item in listEnt)
             {
