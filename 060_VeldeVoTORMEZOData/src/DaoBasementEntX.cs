@@ -332,9 +332,9 @@ namespace VeldeVo.TORMEZO.Data {
 
 
 		public List<ModelBasementEntX> GetBasementEntXByFloorID(int FloorID,int ComTypeID) {
-            // ComTypeID belongs to the components side of the join; rows whose ComID has no
+            // ComTypeID is matched against the components side's ComType; rows whose ComID has no
             // component are dropped.
-            var sql = string.Format("select BasementEnt_X.*  from BasementEnt_X  inner join components on components.[id]=BasementEnt_X.[comid]  where FloorID=@FloorID and ComTypeID=@ComTypeID");
+            var sql = string.Format("select BasementEnt_X.*  from BasementEnt_X  inner join components on components.[id]=BasementEnt_X.[comid]  where BasementEnt_X.FloorID=@FloorID and components.ComType=@ComTypeID");
 			var parameters = new DbParameter[]{
                  _dbHelper.GetParam2("@FloorID", FloorID),
                  _dbHelper.GetParam2("@ComTypeID",ComTypeID)
@@ -379,17 +379,17 @@ namespace VeldeVo.TORMEZO.Data {
         /// <param name="tarFloorID">目标楼层</param>
         /// <returns></returns>
         public int CopyFloorBasementEntX(int orgFloorID,int oldComID, int NewcomID, int tarFloorID) {
-            // The ID is taken once from the current maximum plus one, and all copied rows get it,
-            // together with the target floor and the new component ID.
+            // The IDs start at the current maximum plus one and rise by one per copied row, and all
+            // copied rows get the target floor and the new component ID.
             var newid = GetMaxNum("id", "BasementEnt_X") + 1;
             // ProId is not in the column list, so copied rows take the column default rather than
             // the source value.
             var sql = string.Format("insert into BasementEnt_X(ID,FloorID,ComID,ComName,EntInfo) " +
-                                    "select {0},{1},{2},ComName,EntInfo from BasementEnt_X " +
-                                    "where ComId=@Comid and  FloorID=@FloorID", newid, tarFloorID, NewcomID);
+                                    "select {0}+(select count(1) from BasementEnt_X b2 where b2.ComId=@Comid and b2.FloorID=@FloorID and b2.ID<s.ID),{1},{2},ComName,EntInfo from BasementEnt_X s " +
+                                    "where s.ComId=@Comid and  s.FloorID=@FloorID", newid, tarFloorID, NewcomID);
             var comparam = new[] { 
                 _dbHelper.GetParam2("@FloorID", orgFloorID),
-                _dbHelper.GetParam2("@ComId",oldComID), 
+                _dbHelper.GetParam2("@Comid",oldComID), 
             };
             return this.ExecuteNonQuery(sql, comparam);
         }
