@@ -218,10 +218,10 @@ namespace VeldeVo.TORMEZO.Data
         /// <returns></returns>
         public int Set(ModelComParmsSetComID obj)
         {
-            // The where clause uses the same @ComID parameter as the set list. The row key cannot
-            // be changed through this method; it only selects rows whose ComID equals the model's
-            // ComID. The return value is the number of rows affected, 0 if none match.
-            string sql = @"update ComParmsSet_ComID set ComID=@ComID , SubComType=@SubComType , ParmName=@ParmName , ParmValue=@ParmValue , InvalidMsg=@InvalidMsg where ComID=@ComID ";
+            // The where clause uses the same @ComID, @SubComType and @ParmName parameters as the
+            // set list, so it writes the value of that one parameter of the component. The return
+            // value is the number of rows affected, 0 if none match.
+            string sql = @"update ComParmsSet_ComID set ComID=@ComID , SubComType=@SubComType , ParmName=@ParmName , ParmValue=@ParmValue , InvalidMsg=@InvalidMsg where ComID=@ComID and SubComType=@SubComType and ParmName=@ParmName ";
             return ExecuteNonQuery(sql, GetParams(obj));
         }
 
@@ -450,8 +450,10 @@ namespace VeldeVo.TORMEZO.Data
             // *", every table column reaches ToEntity, which maps only the known ones.
             string sql = string.Format(@"select * from ComParmsSet_ComID where {0}=@{0} limit {1} offset {2}", FieldName, limitNum, offsetNum);
             DbParameter[] dps = { _dbHelper.GetParam2("@" + FieldName, val) };
-            DbDataReader dr = ExecuteDataReader(sql, dps);
-            return ToEntity(dr);
+            using (DbDataReader dr = ExecuteDataReader(sql, dps))
+            {
+                return ToEntity(dr);
+            }
         }
 
         /// <summary>
