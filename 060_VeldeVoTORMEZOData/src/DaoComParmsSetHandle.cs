@@ -213,9 +213,9 @@ namespace VeldeVo.TORMEZO.Data
         /// <returns></returns>
         public int Set(ModelComParmsSetHandle obj)
         {
-            // This statement matches on ComID only. It writes this model's Handle and all other
-            // fields into every row with that ComID, and returns the number of rows changed.
-            string sql = @"update ComParmsSet_Handle set ComID=@ComID , Handle=@Handle , SubComType=@SubComType , ParmName=@ParmName , ParmValue=@ParmValue , InvalidMsg=@InvalidMsg where ComID=@ComID ";
+            // This statement matches on ComID, Handle, SubComType and ParmName, so it writes the
+            // value of that one parameter only, and returns the number of rows changed.
+            string sql = @"update ComParmsSet_Handle set ComID=@ComID , Handle=@Handle , SubComType=@SubComType , ParmName=@ParmName , ParmValue=@ParmValue , InvalidMsg=@InvalidMsg where ComID=@ComID and Handle=@Handle and SubComType=@SubComType and ParmName=@ParmName ";
             return ExecuteNonQuery(sql, GetParams(obj));
         }
 
