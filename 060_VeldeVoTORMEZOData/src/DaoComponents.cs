@@ -481,8 +481,10 @@ namespace VeldeVo.TORMEZO.Data
             string strSql = string.Format("select * from {0}  Order by {1} ASC limit {2} offset {3}", _tableName, _primaryKey, limitNum, offsetNum);
 
             //查询
-            DbDataReader dr = ExecuteDataReader(strSql);
-            return ToEntity(dr);
+            using (DbDataReader dr = ExecuteDataReader(strSql))
+            {
+                return ToEntity(dr);
+            }
         }
 
         /// <summary>
@@ -537,8 +539,10 @@ namespace VeldeVo.TORMEZO.Data
             // SQL. If the text yields no values, the IN list is empty.
             strSql = string.Format(strSql, string.Join(",", names), limitNum, offsetNum);
 
-            DbDataReader dr = ExecuteDataReader(strSql, parms.ToArray());
-            return ToEntity(dr);
+            using (DbDataReader dr = ExecuteDataReader(strSql, parms.ToArray()))
+            {
+                return ToEntity(dr);
+            }
         }
 
         #region [构件过滤类型]
