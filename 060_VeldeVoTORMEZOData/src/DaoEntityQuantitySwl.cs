@@ -568,8 +568,10 @@ namespace VeldeVo.TORMEZO.Data
                                               workseg
                                               {1}
                                      LIMIT {2} OFFSET {3};", ext,ext, limitNum, offsetNum);
-            DbDataReader dr = ExecuteDataReader(sql, new DbParameter[0]);
-            return ToEntity(dr);
+            using (DbDataReader dr = ExecuteDataReader(sql, new DbParameter[0]))
+            {
+                return ToEntity(dr);
+            }
         }
     }
 }
