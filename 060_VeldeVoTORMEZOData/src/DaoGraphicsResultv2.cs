@@ -591,7 +591,7 @@ namespace VeldeVo.TORMEZO.Data
             // ID, GJLX, GJLB and JTGS are not selected, so they keep their defaults in each
             // entity.
             var dbReader = ExecuteDataReader(strSql);
-            return ToEntity(dbReader);
+            using (dbReader) return ToEntity(dbReader);
         }
 
          /// <summary>
@@ -664,7 +664,7 @@ namespace VeldeVo.TORMEZO.Data
              // Only the selected columns are filled. ID, FloorId, JTGS and GJLX stay at their
              // model defaults in the result.
              var dbReader = _dbHelper.ExecuteReader(conn,CommandType.Text, strSql);          
-             return ToEntity(dbReader);
+             using (dbReader) return ToEntity(dbReader);
          }
 
          /// <summary>
@@ -679,7 +679,7 @@ namespace VeldeVo.TORMEZO.Data
                       _dbHelper.GetParam2("@FloorId",floorId)
                  };
              var dbReader = ExecuteDataReader(strSql,dbParams);
-             return ToEntity(dbReader);
+             using (dbReader) return ToEntity(dbReader);
          }
 
          /// <summary>
@@ -748,7 +748,7 @@ namespace VeldeVo.TORMEZO.Data
              // The result carries only floorId, djxs, gjjb, zj and jtgs. All other fields keep
              // their defaults.
              var dbReader = _dbHelper.ExecuteReader(conn, CommandType.Text, strSql);
-             return ToEntity(dbReader);
+             using (dbReader) return ToEntity(dbReader);
          }
 
          /// <summary>
@@ -759,7 +759,7 @@ namespace VeldeVo.TORMEZO.Data
          {
              string strSql = string.Format("select distinct comid,cadhandle from graphicsresultv2 LIMIT {0} OFFSET {1}",limitNum,offsetNum);
              var dbReader = ExecuteDataReader(strSql);
-             return ToEntity(dbReader);
+             using (dbReader) return ToEntity(dbReader);
          }
     }
 }
