@@ -151,8 +151,9 @@ namespace VeldeVo.TORMEZO.Data
                     catch (Exception e)
                     {
                         // On any failure, every insert is rolled back and the exception is
-                        // swallowed, so the caller gets no signal that nothing was saved.
+                        // passed on to the caller.
                         trans.Rollback();
+                        throw;
                     }
                 }
 
