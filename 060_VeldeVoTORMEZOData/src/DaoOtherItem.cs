@@ -561,7 +561,7 @@ namespace VeldeVo.TORMEZO.Data
             // BB.OtherItem the same way GetAggregationList does and keeps only the groups that
             // have no matching EntityQuantityDetail row. A match counts only against the highest
             // rev of each recordSeq with Flag = 5 for this sub-project and DELREV = 0. Nulls are
-            // turned into '' so that the equality join can match empty fields. A row whose columns
+            // turned into '' (0 for mainmode) so that the equality join can match empty fields. A row whose columns
             // are null on the detail side will not match and is treated as missing. subProjectSeq
             // is an int placed straight into the text.
             string sql = $@"SELECT O.*
@@ -575,7 +575,7 @@ namespace VeldeVo.TORMEZO.Data
                                                           ifnull(qddecode, '') qddecode,
                                                           ifnull(qddename, '') qddename,
                                                           ifnull(xmtz, '') xmtz,
-                                                          ifnull(mainmode, '') mainmode
+                                                          ifnull(mainmode, 0) mainmode
                                                      FROM BB.OtherItem
                                                     GROUP BY zyname,
                                                              name,
