@@ -187,7 +187,7 @@ namespace VeldeVo.TORMEZO.Data
                                         INNER JOIN
                                         ComponentTypeTmp ct ON ce.ComType = ct.comtype
                                         INNER JOIN
-                                        FloorInfo fi ON fi.floorid = ce.floorid
+                                        FloorInfo fi ON fi.floorid = ce.floorid and fi.SubProjectSeq = ce.SubProjectSeq
                                   WHERE ce.SubProjectSeq = {0} AND 
                                         ce.comtype > 0 AND 
                                         objid NOT IN (
@@ -343,14 +343,14 @@ namespace VeldeVo.TORMEZO.Data
 
         public DataTable GetEntities(IEnumerable<int> status, IEnumerable<int> comtypes,IEnumerable<int> floorids, IEnumerable<int> worksegmentIDs)
         {
-            // Both helpers create temp tables, so this method can only be called once per
-            // connection.
+            // Both helpers recreate their temp tables, so this method can be called more than
+            // once per connection.
             CreateWorkSegmentIDTbl(worksegmentIDs);
             CreateComTypesTbl(comtypes);
 
-            // Floor IDs and statuses are inlined, so an empty list produces "in ()". The LIKE is a
-            // substring match on the "_"-joined IDs, so ID 1 also matches "12" or "21".
-            var sql = string.Format("select * from SimEntExtInfo see inner join  ComTypes ct on  ct.ComTypeID=see.comType where see.FloorID in ({0}) and see.Status in ({1}) and exists (select 1 from WorkSegIDs where see.WorkSegmentIDs like '%'||WorkSegIDs.WorkSegID||'%')", string.Join(",", floorids), string.Join(",", status));
+            // Floor IDs and statuses are inlined, so an empty list produces "in ()". The match
+            // compares whole IDs within the "_"-joined IDs.
+            var sql = string.Format("select * from SimEntExtInfo see inner join  ComTypes ct on  ct.ComTypeID=see.comType where see.FloorID in ({0}) and see.Status in ({1}) and exists (select 1 from WorkSegIDs where instr('_'||see.WorkSegmentIDs||'_', '_'||WorkSegIDs.WorkSegID||'_') > 0)", string.Join(",", floorids), string.Join(",", status));
 
             var dataset = this.ExecuteDataSet(sql);
 
@@ -369,6 +369,7 @@ namespace VeldeVo.TORMEZO.Data
         public void CreateWorkSegmentIDTbl(IEnumerable<int> worksegmentIDs)
         {
 
+            this.ExecuteNonQuery("drop table if exists temp.WorkSegIDs");
             var dropsql = "create temp  table WorkSegIDs(WorkSegID int)";
             this.ExecuteNonQuery(dropsql);
 
@@ -395,6 +396,7 @@ namespace VeldeVo.TORMEZO.Data
         public void CreateComTypesTbl(IEnumerable<int> comTypes)
         {
 
+            this.ExecuteNonQuery("drop table if exists temp.ComTypes");
             var dropsql = "create temp  table ComTypes(ComTypeID int)";
             this.ExecuteNonQuery(dropsql);
 
@@ -446,10 +448,8 @@ namespace VeldeVo.TORMEZO.Data
                 }
 
                 // Mode 0 grades progress against the plan. A missing actual start gives 6. With no
-                // actual finish, an actual start later than planned gives 5 and an earlier one
-                // gives 4. An actual start equal to the planned start with no actual finish falls
-                // through to the finish checks, where MinValue is less than startDate and so gives
-                // 3.
+                // actual finish, an actual start later than planned gives 5 and an earlier or
+                // equal one gives 4.
                 if (status == 0)
                 {
                     if (actstartDate == DateTime.MinValue)
@@ -460,7 +460,7 @@ namespace VeldeVo.TORMEZO.Data
                     {
                         taskstatus = 5;
                     }
-                    else if (actfinishDate == DateTime.MinValue && actstartDate < startDate)
+                    else if (actfinishDate == DateTime.MinValue && actstartDate <= startDate)
                     {
                         taskstatus = 4;
                     }
