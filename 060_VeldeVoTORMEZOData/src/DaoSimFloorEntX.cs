@@ -569,7 +569,7 @@ namespace VeldeVo.TORMEZO.Data
                     // 最新版：获取每个实体的最后一次修改
                     sql = string.Format(@"select a.* from ({0}) as a
                         inner join (
-                                    SELECT objid, max(rev) as rev FROM {1}
+                                    SELECT objid, max(rev) as rev FROM ({1})
                                     GROUP BY objid) as p 
                         on a.[objid]=p.objid and a.rev=p.rev
                         where a.delrev=0", sql, entSql);
@@ -723,10 +723,12 @@ namespace VeldeVo.TORMEZO.Data
                                                )
                                                RESULT3 ON Ent.Objid = RESULT3.oldobjid;",
                     tableKey, localTableKey);
-            DbDataReader reader = _dbHelper.ExecuteReader(conn, CommandType.Text, cmdStr);
-            // ToCustomEntity is used instead of ToEntity so that the extra newObjId column is
-            // read.
-            return ToCustomEntity(reader);
+            using (DbDataReader reader = _dbHelper.ExecuteReader(conn, CommandType.Text, cmdStr))
+            {
+                // ToCustomEntity is used instead of ToEntity so that the extra newObjId column is
+                // read.
+                return ToCustomEntity(reader);
+            }
         }
 
         /// <summary>
@@ -749,8 +751,10 @@ namespace VeldeVo.TORMEZO.Data
                                                           S.oldcomid > 0
                                                )
                                                RESULT1 ON RESULT1.objid = Ent.objid;", tableKey, localTableKey);
-            DbDataReader reader = _dbHelper.ExecuteReader(conn, CommandType.Text, cmdStr);
-            return ToEntity(reader);
+            using (DbDataReader reader = _dbHelper.ExecuteReader(conn, CommandType.Text, cmdStr))
+            {
+                return ToEntity(reader);
+            }
         }
 
         /// <summary>
@@ -971,7 +975,7 @@ namespace VeldeVo.TORMEZO.Data
                                    LEFT JOIN
                                    ComponentEntity B ON A.EntityID = B.EntityID
                                    LEFT JOIN
-                                   FloorInfo C ON B.FloorID = C.FloorID
+                                   FloorInfo C ON B.FloorID = C.FloorID AND B.SubProjectSeq = C.SubProjectSeq
                               where C.FloorID='{7}' and A.Flag=2;", v1, subProjSq, v1, v1, v2, v2, subProjSq,EscapeSql(floorid));
             DataSet ds = ExecuteDataSet(sql);
             if (ds == null || ds.Tables.Count < 1)
@@ -1042,7 +1046,7 @@ namespace VeldeVo.TORMEZO.Data
                                    LEFT JOIN
                                    ComponentEntity B ON A.EntityID = B.EntityID
                                    LEFT JOIN
-                                   FloorInfo C ON B.FloorID = C.FloorID
+                                   FloorInfo C ON B.FloorID = C.FloorID AND B.SubProjectSeq = C.SubProjectSeq
                               where C.FloorID='{7}' and A.Flag=2;", v1, subProjSq, v1, v1, v2, v2, subProjSq,EscapeSql(floorid));
             DataSet ds = ExecuteDataSet(sql);
             if (ds == null || ds.Tables.Count < 1)
@@ -1082,7 +1086,7 @@ namespace VeldeVo.TORMEZO.Data
                                    LEFT JOIN
                                    ComponentEntity B ON A.EntityID = B.EntityID
                                    LEFT JOIN
-                                   FloorInfo C ON B.FloorID = C.FloorID
+                                   FloorInfo C ON B.FloorID = C.FloorID AND B.SubProjectSeq = C.SubProjectSeq
                                where C.FloorID='{4}' and A.Flag=2",v1,v1,v2,subProjSq,EscapeSql(floorid));
             DataSet ds = ExecuteDataSet(sql);
             if (ds == null || ds.Tables.Count < 1)
