@@ -880,7 +880,7 @@ namespace VeldeVo.TORMEZO.Data
                                                     )
                                                     AS p ON a.oldcomid = p.oldcomid AND 
                                                             a.handle = p.handle AND 
-                                                            a.rev = p.rev;",localTableKey) ;
+                                                            a.rev = p.rev and a.proguid = @ProGuid;",localTableKey) ;
             DbParameter[] parames = {
                 _dbHelper.GetParam2("@ProGuid", proguid)
             };
@@ -947,14 +947,16 @@ namespace VeldeVo.TORMEZO.Data
                                                     )
                                                     AS p ON a.oldcomid = p.oldcomid AND 
                                                             a.handle = p.handle AND 
-                                                            a.rev = p.rev and a.delrev=0;", tableKey);
+                                                            a.rev = p.rev and a.delrev=0 and a.proguid = @ProGuid;", tableKey);
             DbParameter[] parames = {
                 _dbHelper.GetParam2("@ProGuid", proguid)
             };
 
             // The result is converted by ToEntity, which does not dispose the reader.
-            DbDataReader dr = ExecuteDataReader(sql, parames);
-            return ToEntity(dr);
+            using (DbDataReader dr = ExecuteDataReader(sql, parames))
+            {
+                return ToEntity(dr);
+            }
 
         }
      
