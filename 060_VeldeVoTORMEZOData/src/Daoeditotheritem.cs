@@ -311,6 +311,7 @@ public class  Daoeditotheritem : DaoBasic
 				bool mainmodelistdata_isexist = dt.Columns.Contains("mainmodelistdata");
 				bool itemcharacter_isexist = dt.Columns.Contains("itemcharacter");
 				bool variable_isexist = dt.Columns.Contains("variable");
+				bool xmtz_isexist = dt.Columns.Contains("xmtz");
 				foreach(DataRow dr in dt.Rows)
 				{
 					Modeleditotheritem model = new Modeleditotheritem();
@@ -420,6 +421,10 @@ public class  Daoeditotheritem : DaoBasic
 					if(variable_isexist)
 					{
 					    model.variable = Convert.ToString(dr["variable"]); 
+					}
+					if(xmtz_isexist)
+					{
+					    model.ItemFeature = Convert.ToString(dr["xmtz"]); 
 					}
 					list.Add(model);
 	       		}
