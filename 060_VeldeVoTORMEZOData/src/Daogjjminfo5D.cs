@@ -177,9 +177,9 @@ namespace VeldeVo.TORMEZO.Data
         /// <returns>影响的记录数</returns>
         public int Set(Modelgjjminfo5D obj)
         {
-            // If the comid does not exist, no row matches and the call returns 0 instead of
+            // If no row has this comid and cadhandle, no row matches and the call returns 0 instead of
             // inserting.
-            string sqlCmd = "update gjjminfo_5D set comid=@comid , cadhandle=@cadhandle , floorid=@floorid , dingbg=@dingbg , dibg=@dibg where comid=@comid ";
+            string sqlCmd = "update gjjminfo_5D set comid=@comid , cadhandle=@cadhandle , floorid=@floorid , dingbg=@dingbg , dibg=@dibg where comid=@comid and cadhandle=@cadhandle ";
             return ExecuteNonQuery(sqlCmd, GetParams(obj));
         }
 
