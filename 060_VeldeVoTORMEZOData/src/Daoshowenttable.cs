@@ -458,7 +458,8 @@ namespace VeldeVo.TORMEZO.Data
 			// Reads the highest rev from RevsionSetting through the helper passed in, not through
 			// this DAO's own helper.
 			var strSQL = "SELECT max(rev) rev FROM RevsionSetting;";
-			return Convert.ToInt32(dbhelper.ExecuteScalar(strSQL));
+			var val = dbhelper.ExecuteScalar(strSQL);
+			return (val == null || val == DBNull.Value) ? 1 : Convert.ToInt32(val);
 		}
 
 		public int GetMaxVer()
@@ -517,7 +518,7 @@ namespace VeldeVo.TORMEZO.Data
                               FROM showenttable
                              WHERE proid = {0}
                         )
-                        SELECT *
+                        SELECT e.id, e.proid, e.gjid, e.buffer, e.privategj, e.rev, e.delrev
                           FROM ent AS e
                                INNER JOIN
                                (
