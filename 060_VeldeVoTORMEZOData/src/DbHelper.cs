@@ -277,8 +277,17 @@ namespace VeldeVo.TORMEZO.Data
             using (DbCommand cmd = _DbFactory.CreateCommand())
             {
 
-                PrepareCommand(cmd, conn, null, cmdType, cmdText, commandParameters);
-                DbDataReader val = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+                DbDataReader val;
+                try
+                {
+                    PrepareCommand(cmd, conn, null, cmdType, cmdText, commandParameters);
+                    val = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+                }
+                catch
+                {
+                    conn.Dispose();
+                    throw;
+                }
 
                 return val;
             }
