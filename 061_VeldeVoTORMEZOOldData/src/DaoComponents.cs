@@ -426,10 +426,11 @@ namespace VeldeVo.TORMEZO.Old.Data
             // limitNum and offsetNum are ints, so formatting them into the SQL can only produce
             // numbers. Example: limit 20 offset 40 returns rows 41 to 60 in ID order.
             string sql = string.Format("select * from Components  Order by ID ASC limit {0} offset {1}", limitNum, offsetNum);
-            // This reader is not wrapped in using, unlike the readers in GetByField and Get.
-            DbDataReader dr = ExecuteDataReader(sql);
-
-            return this.ToEntity(dr);
+            // This reader is wrapped in using, like the readers in GetByField and Get.
+            using (DbDataReader dr = ExecuteDataReader(sql))
+            {
+                return this.ToEntity(dr);
+            }
         }
 
         /// <summary>
@@ -472,9 +473,10 @@ namespace VeldeVo.TORMEZO.Old.Data
 
             sql = String.Format(sql, string.Join(",", comTypes), limitNum, offsetNum);
 
-            DbDataReader dr = ExecuteDataReader(sql);
-
-            return this.ToEntity(dr);
+            using (DbDataReader dr = ExecuteDataReader(sql))
+            {
+                return this.ToEntity(dr);
+            }
         }
 
         public List<ModelComponents> GetAllComType()
