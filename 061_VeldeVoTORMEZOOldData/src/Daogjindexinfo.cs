@@ -405,7 +405,7 @@ namespace VeldeVo.TORMEZO.Old.Data
                                                     AS p ON a.oldcomid = p.oldcomid AND 
                                                             a.handle = p.handle AND 
                                                             a.rev = p.rev
-                                                    where a.delrev = 0;";
+                                                    where a.delrev = 0 AND a.proguid = @proguid;";
             // A null proguid is sent as an empty string, so the filter then matches only rows
             // whose proguid is stored as an empty string, never rows where it is NULL.
             ExecuteNonQuery(sqlInert, new DbParameter[] { _dbHelper.GetParam2("@proguid", (object)proguid ?? string.Empty) });
@@ -437,7 +437,7 @@ namespace VeldeVo.TORMEZO.Old.Data
             // The reader is opened on the caller's connection, because the TEMP table and the
             // attached BB schema are visible only there.
             var reader = _dbHelper.ExecuteReader(conn, CommandType.Text, sql, new DbParameter[] { });
-            return ToCustomEntity(reader);
+            using (reader) return ToCustomEntity(reader);
         }
 
         /// <summary>
@@ -456,7 +456,7 @@ namespace VeldeVo.TORMEZO.Old.Data
                                                        s.handle = p.handle 
                                                where p.oldcomid is null and s.[oldcomid]>0", proguid);
             var reader = _dbHelper.ExecuteReader(conn, CommandType.Text, sql, new DbParameter[] { });
-            return ToCustomEntity(reader);
+            using (reader) return ToCustomEntity(reader);
         }
 
 
@@ -479,7 +479,7 @@ namespace VeldeVo.TORMEZO.Old.Data
                                                                 S.handle = G.cadhandle
                                                where p.oldcomid is null and s.[oldcomid]>0", proguid);
             var reader = _dbHelper.ExecuteReader(conn, CommandType.Text, sql, new DbParameter[] { });
-            return ToCustomEntity(reader);
+            using (reader) return ToCustomEntity(reader);
         }
 
 
@@ -506,10 +506,10 @@ namespace VeldeVo.TORMEZO.Old.Data
                                                 INNER JOIN
                                                gjjminfo_5D G ON s.oldcomid = G.comid AND 
                                                                 S.handle = G.cadhandle
-                                               where s.oldcomid is null and s.[oldcomid]>0", proguid);
+                                               where s.[oldcomid]>0", proguid);
 
             var reader = _dbHelper.ExecuteReader(conn, CommandType.Text, sql, new DbParameter[] { });
-            return ToCustomEntity(reader);
+            using (reader) return ToCustomEntity(reader);
         }
 
         public System.Collections.Generic.List<Modelgjindexinfo> FinUpdateInfoWithElevaiton(DbConnection conn, string proguid)
@@ -526,10 +526,10 @@ namespace VeldeVo.TORMEZO.Old.Data
                                               ON s.oldcomid = a.oldcomid AND 
                                                  s.handle = a.handle AND
                                                  s.gjcode <> a.gjcode
-                                               where p.oldcomid is null and s.[oldcomid]>0", proguid);
+                                               where s.[oldcomid]>0", proguid);
 
             var reader = _dbHelper.ExecuteReader(conn, CommandType.Text, sql, new DbParameter[] { });
-            return ToCustomEntity(reader);
+            using (reader) return ToCustomEntity(reader);
         }
 
         /// <summary>
