@@ -230,8 +230,9 @@ namespace VeldeVo.TorroRel
             if(disposing)
             {
                 // 清理托管资源
-                TaskArgs.CancelToken?.Dispose();
-                TaskArgs.CancelToken = null;
+                TaskArgs?.CancelToken?.Dispose();
+                if (TaskArgs != null)
+                    TaskArgs.CancelToken = null;
             }
          
             // 让类型知道自己已经被释放
