@@ -259,9 +259,9 @@ namespace VeldeVo.TorroRel
                 IsInit = true;
 
                 // This stat call fails for a missing object before anything is deleted. It checks
-                // UploadResult's bucket and key, while the delete uses TaskArgs.
+                // the same bucket and key from TaskArgs that the delete uses.
                 ObjectStat objectStat = Client
-                    .StatObjectAsync(UploadResult.FileBucket, UploadResult.FileKey)
+                    .StatObjectAsync(TaskArgs.FileBucket, TaskArgs.FileKey)
                     .GetAwaiter().GetResult();
                 Client.RemoveObjectAsync(TaskArgs.FileBucket, TaskArgs.FileKey).GetAwaiter().GetResult();
                 PmLog.Instance.Debug(typeof(MinioFileOperate), "DeleteFileFromServer succeeded");
@@ -296,7 +296,7 @@ namespace VeldeVo.TorroRel
             {
                 try
                 {
-                    var task = Client.RemoveObjectAsync(TaskArgs.FileBucket, item.Item3, default);
+                    var task = Client.RemoveObjectAsync(item.Item2, item.Item3, default);
                     task.GetAwaiter().GetResult();
                     PmLog.Instance.Debug(typeof(MinioFileOperate),
                         "DeleteFilesFromServer succeeded");
@@ -312,6 +312,7 @@ namespace VeldeVo.TorroRel
                 {
                     PmLog.Instance.Error(typeof(MinioFileOperate),
                         "Failed to DeleteFilesFromServer with error info: {0}", e.Message);
+                    return (int)FileOperateResultEnum.UnknowError;
                 }
             }
             return (int)FileOperateResultEnum.Success;
@@ -350,7 +351,7 @@ namespace VeldeVo.TorroRel
                 IsDownload = true;
 
                 //文件总大小
-                ObjectStat obj = Client.StatObjectAsync(TaskArgs.FileBucket, TaskArgs.FileKey, cancellationToken: TaskArgs.CancelToken.Token).Result;
+                ObjectStat obj = Client.StatObjectAsync(TaskArgs.FileBucket, TaskArgs.FileKey, cancellationToken: TaskArgs.CancelToken.Token).GetAwaiter().GetResult();
                 DownloadResult.FileSize = obj.Size;
 
                 //下载的部分的大小，每次下载会有所变化，需要根据下载的整个数据大小，分几次下载，重新计算文件每部分的大小
