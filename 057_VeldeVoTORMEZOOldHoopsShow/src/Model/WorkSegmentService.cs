@@ -611,7 +611,6 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Model
             basements.ForEach(item =>
             {
                 var entity = new ItemObject();
-                // Rows of any other type still get added as an empty entity with ItemID 0.
                 switch (item.ComType)
                 {
                     case 818:
@@ -632,6 +631,8 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Model
                             entity.Checked = true;
                             break;
                         }
+                    default:
+                        return;
                 }
                 entities.Add(entity);
             });
