@@ -1096,6 +1096,10 @@ namespace VeldeVo.TORMEZO.HoopsShow.Service
 
             double result = Math.Pow(10, maximum.ToString().Length + 4);
             //大于1000万的ID基数
+            if (result > 1000000000)
+            {
+                return 1000000000;
+            }
             return result < 10000000 ? 10000000 : (int)result;
         }
 
