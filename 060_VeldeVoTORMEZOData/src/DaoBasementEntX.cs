@@ -607,7 +607,7 @@ namespace VeldeVo.TORMEZO.Data {
                             select ct.majortype ,fi.floorindex,ce.objid,0,0
                             from ComponentEntity ce 
                                  inner join ComponentTypeTmp ct on ce.ComType=ct.comtype 
-                                 inner join FloorInfo fi on fi.floorid=ce.floorid 
+                                 inner join FloorInfo fi on fi.floorid=ce.floorid and fi.SubProjectSeq=ce.SubProjectSeq 
                             where ce.SubProjectSeq={subProjSeq} and objid not in(select objid from  slave.EntAndWorksegement);
                             create index slave.EntAndWorksegIndex on EntAndWorksegement(MajorType,FloorID,ObjID); ");
             this.ExecuteNonQuery(sql);

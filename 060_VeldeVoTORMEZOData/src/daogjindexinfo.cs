@@ -499,7 +499,7 @@ namespace VeldeVo.TORMEZO.Data
                                                                        s.handle = a.handle
                                          WHERE s.comid IS NULL;";
             var dr = _dbHelper.ExecuteReader(conn, CommandType.Text, sql);
-            return ToCustomEntity(dr);
+            using (dr) return ToCustomEntity(dr);
         }
 
         public List<Modelgjindexinfo> FindAddInfo(DbConnection conn)
@@ -515,7 +515,7 @@ namespace VeldeVo.TORMEZO.Data
                                                        s.handle = p.handle 
                                                where p.comid is null and s.[comid]>0";
             var dr = _dbHelper.ExecuteReader(conn, CommandType.Text, sql);
-            return ToCustomEntity(dr);
+            using (dr) return ToCustomEntity(dr);
         }
 
         public List<Modelgjindexinfo> FindAddInfoWithElevation(DbConnection conn)
@@ -536,7 +536,7 @@ namespace VeldeVo.TORMEZO.Data
                                                                 S.handle = G.cadhandle
                                                where p.comid is null and s.[comid]>0";
             var dr = _dbHelper.ExecuteReader(conn, CommandType.Text, sql);
-            return ToCustomEntity(dr);
+            using (dr) return ToCustomEntity(dr);
         }
 
         public List<Modelgjindexinfo> FinUpdateInfo(DbConnection conn)
@@ -554,7 +554,7 @@ namespace VeldeVo.TORMEZO.Data
                                                  s.handle = a.handle AND
                                                  s.gjcode <> a.gjcode";
             var dr = _dbHelper.ExecuteReader(conn, CommandType.Text, sql);
-            return ToCustomEntity(dr);
+            using (dr) return ToCustomEntity(dr);
         }
 
         public List<Modelgjindexinfo> FinUpdateInfoWithElevaiton(DbConnection conn)
@@ -577,7 +577,7 @@ namespace VeldeVo.TORMEZO.Data
                                                gjjminfo_5D G ON s.comid = G.comid AND 
                                                                 S.handle = G.cadhandle";
             var dr = _dbHelper.ExecuteReader(conn, CommandType.Text, sql);
-            return ToCustomEntity(dr);
+            using (dr) return ToCustomEntity(dr);
         }
 
         /// <summary>
