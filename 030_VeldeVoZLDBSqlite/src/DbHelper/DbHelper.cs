@@ -292,9 +292,18 @@ namespace VeldeVo.ZL.DBSqlite.DbHelper
 
             using (DbCommand cmd = _dbFactory.CreateCommand())
             {
-                PrepareCommand(cmd, conn, null, cmdType, cmdText, commandParameters);
+                DbDataReader dr;
+                try
+                {
+                    PrepareCommand(cmd, conn, null, cmdType, cmdText, commandParameters);
 
-                DbDataReader dr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+                    dr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+                }
+                catch
+                {
+                    conn.Dispose();
+                    throw;
+                }
 
                 return dr;
             }
