@@ -174,8 +174,11 @@ namespace VeldeVo.Common.CloudLink.Controls
             catch (Exception ex)
             {
                 VeldeVo.Log.PmLog.Instance.Error(typeof(CornerProgressbar), "上传发生错误！" + ex.Message);
-                PMMessageBox pmb = new PMMessageBox("上传发生错误，请稍后重试！" + ex.Message, handle);
-                pmb.ShowDialog();
+                this.Dispatcher.Invoke(new Action(() =>
+                {
+                    PMMessageBox pmb = new PMMessageBox("上传发生错误，请稍后重试！" + ex.Message, handle);
+                    pmb.ShowDialog();
+                }));
             }
         }
         private void UpdateProgressBar(long current, long total, string ExpectedFinishTime, string SpeedToShow)
