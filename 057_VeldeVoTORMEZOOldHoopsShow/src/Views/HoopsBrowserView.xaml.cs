@@ -19,6 +19,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Views
         private HoopsBaseViewModel _viewModel;
         private Window _parentWnd = null;
         private HoopsBrowserToolBarWnd toolBarWnd;
+        private bool _hoopsHidden = false;
 
         #region 依赖属性
         /// <summary>
@@ -167,7 +168,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Views
                 {
                     toolBarWnd.Visibility = Visibility.Hidden;
                 }
-                else
+                else if (!_hoopsHidden)
                 {
                     toolBarWnd.Visibility = Visibility.Visible;
                 }
@@ -248,6 +249,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Views
         {
             // The toolbar's visibility is kept in step with the viewer's: it is hidden when hidden
             // is true and shown otherwise.
+            _hoopsHidden = hidden;
             if (toolBarWnd != null)
             {
                 if (hidden)
