@@ -316,9 +316,9 @@ namespace VeldeVo.TORMEZO.Old.Data
         /// </example>
         public int Set( Modelgjjminfo5D obj)
         {
-            // comid appears both in the set list and in the where clause, so the row is matched by
-            // the object's current comid and that key never changes here.
-            string strCommandText = "update gjjminfo_5D set comid=@comid , cadhandle=@cadhandle , floorid=@floorid , dingbg=@dingbg , dibg=@dibg where comid=@comid ";
+            // comid and cadhandle appear both in the set list and in the where clause, so the row
+            // is matched by the object's current comid and handle and that key never changes here.
+            string strCommandText = "update gjjminfo_5D set comid=@comid , cadhandle=@cadhandle , floorid=@floorid , dingbg=@dingbg , dibg=@dibg where comid=@comid and cadhandle=@cadhandle ";
             return base.ExecuteNonQuery(strCommandText, GetParams(obj));
         }
 
