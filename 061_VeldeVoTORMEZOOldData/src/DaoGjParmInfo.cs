@@ -612,7 +612,7 @@ namespace VeldeVo.TORMEZO.Old.Data
                              WHERE result2.oldcomid is NULL;";
             // Runs on the given connection, because BB and the temp table exist only there.
             DbDataReader dr = _dbHelper.ExecuteReader(conn, CommandType.Text, strSql);
-            return ToCustomEntity(dr);
+            using (dr) return ToCustomEntity(dr);
         }
 
         /// <summary>
@@ -650,7 +650,7 @@ namespace VeldeVo.TORMEZO.Old.Data
                                               result1.parmname = result2.parmname
                              WHERE result2.oldcomid IS NULL;";
             DbDataReader dr = _dbHelper.ExecuteReader(conn, CommandType.Text, strSql);
-            return ToCustomEntity(dr);
+            using (dr) return ToCustomEntity(dr);
         }
 
         /// <summary>
@@ -691,7 +691,7 @@ namespace VeldeVo.TORMEZO.Old.Data
                                               result1.parmname = result2.parmname AND
                                               result1.parmvalue <> result2.parmvalue";
             DbDataReader dr = _dbHelper.ExecuteReader(conn, CommandType.Text, strSql);
-            return ToCustomEntity(dr);
+            using (dr) return ToCustomEntity(dr);
         }
 
         /// <summary>
@@ -707,7 +707,7 @@ namespace VeldeVo.TORMEZO.Old.Data
                                               INNER JOIN
                                               BB.gjparminfo bp ON bg.id = bp.gjid   ";
             DbDataReader dr = _dbHelper.ExecuteReader(conn, CommandType.Text, strSql);
-            return ToCustomEntity(dr);
+            using (dr) return ToCustomEntity(dr);
         }
         /// <summary>
         /// Returns every local parameter linked through TempGjIndexInfo, with that table's oldcomid
@@ -723,7 +723,7 @@ namespace VeldeVo.TORMEZO.Old.Data
                                               INNER JOIN
                                               gjparminfo AS g ON [temp].id = g.gjid  ";
             DbDataReader dr = _dbHelper.ExecuteReader(conn, CommandType.Text, strSql);
-            return ToCustomEntity(dr);
+            using (dr) return ToCustomEntity(dr);
         }
 
         /// <summary>
