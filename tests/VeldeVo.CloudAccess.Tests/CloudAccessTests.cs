@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using ICSharpCode.SharpZipLib.Zip;
+using VeldeVo.CloudClient.BLL;
 using VeldeVo.CloudCommon.Model;
 using VeldeVo.CloudStandInServer;
 using VeldeVo.Common;
@@ -210,6 +212,86 @@ namespace VeldeVo.CloudAccess.Tests
             Assert.Equal("v2", File.ReadAllText(Path.Combine(copy, "sub", "note.txt")));
             Assert.Equal(File.ReadAllBytes(model), File.ReadAllBytes(Path.Combine(copy, "SubProjectModelData.pbim")));
             cloud.LogOut(null);
+        }
+
+        [Fact]
+        public void FilesDeletedSinceTheLastSyncEndTheNextSyncOnce()
+        {
+            CloudAccess cloud = LoggedIn();
+            string dir = Path.Combine(_fx.Folder, "markdel-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string model = Path.Combine(dir, "标记删除.pbim");
+            File.WriteAllBytes(model, new byte[] { 1, 2, 3 });
+            List<ResultType> results = new List<ResultType>();
+            Func<PmFileOperateResultArgs> sync = () =>
+            {
+                string response;
+                return WaitResult(handle => cloud.SyncSubProject(_fx.Encrypt(new SyncSubProjectOperateModel
+                {
+                    ProjectId = _fx.ProjectId, SubProjectFileName = model, IsSyncLock = true, IsSyncUpload = true, IsSyncDownload = true, RevisionRemark = "同步"
+                }), null, (s, e) => { lock (results) results.Add(e.ResultType); handle(s, e); }), out response);
+            };
+            // One new file goes up per sync, so no two uploads of a sync end at the same moment.
+            foreach (string name in new[] { null, "a.txt", "b.txt" })
+            {
+                if (name != null) File.WriteAllText(Path.Combine(dir, name), name);
+                Assert.Equal(ResultType.Success, sync().ResultType);
+            }
+
+            // Both files are only marked deleted: nothing is transferred, and the sync ends with one result.
+            File.Delete(Path.Combine(dir, "a.txt"));
+            File.Delete(Path.Combine(dir, "b.txt"));
+            lock (results) results.Clear();
+            Assert.Equal(ResultType.Success, sync().ResultType);
+            Thread.Sleep(1000);
+            lock (results)
+                Assert.Equal(ResultType.Success, Assert.Single(results));
+            cloud.LogOut(null);
+        }
+
+        [Fact]
+        public void EntriesThatDoNotStateTheirSizeAreUnzipped()
+        {
+            // A zip written to a stream that can't seek gives each entry's size only after its data.
+            byte[] content = Enumerable.Range(0, 70000).Select(i => (byte)(i * 7 % 253)).ToArray();
+            Func<string, string> zip = entryName =>
+            {
+                string zipFile = Path.Combine(_fx.Folder, "streamed-" + Guid.NewGuid().ToString("N"));
+                using (FileStream file = File.Create(zipFile))
+                using (ZipOutputStream output = new ZipOutputStream(new ForwardOnlyStream(file)))
+                {
+                    output.PutNextEntry(new ZipEntry(entryName));
+                    output.Write(content, 0, content.Length);
+                }
+                return zipFile;
+            };
+
+            string dir = Path.Combine(_fx.Folder, "unzipped-" + Guid.NewGuid().ToString("N"));
+            Assert.Equal(dir, DirectoryZipHelper.UnZipDirectory(dir, zip("sub/model.pbim"), null, null));
+            Assert.Equal(content, File.ReadAllBytes(Path.Combine(dir, "sub", "model.pbim")));
+
+            // A downloaded zipped file is unzipped beside itself.
+            string downloaded = zip("model.pbim");
+            Assert.Equal(content, File.ReadAllBytes(DeflateFileManager.UnZipFile(downloaded, downloaded, null)));
+        }
+
+        /// <summary>
+        /// A stream that is only written forward, as a download or a pipe is.
+        /// </summary>
+        private class ForwardOnlyStream : Stream
+        {
+            private readonly Stream _inner;
+            public ForwardOnlyStream(Stream inner) { _inner = inner; }
+            public override bool CanRead => false;
+            public override bool CanSeek => false;
+            public override bool CanWrite => true;
+            public override long Length => throw new NotSupportedException();
+            public override long Position { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+            public override void Flush() => _inner.Flush();
+            public override int Read(byte[] buffer, int offset, int count) => throw new NotSupportedException();
+            public override long Seek(long offset, SeekOrigin origin) => throw new NotSupportedException();
+            public override void SetLength(long value) => throw new NotSupportedException();
+            public override void Write(byte[] buffer, int offset, int count) => _inner.Write(buffer, offset, count);
         }
 
         [Fact]
