@@ -5,9 +5,12 @@ using System.Data.SQLite;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
+using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using VeldeVo.Common;
+using VeldeVo.Common.Extension.SystemExt;
+using VeldeVo.Common.Extension.TextExt;
 using VeldeVo.Common.Helper;
 using Xunit;
 
@@ -168,6 +171,21 @@ namespace VeldeVo.Common.Tests
                 cmd.CommandText = q.GenerateCountSql();
                 Assert.Equal(5L, Convert.ToInt64(cmd.ExecuteScalar()));
             }
+        }
+
+        [Fact]
+        public void LunarMonthsAfterTheLeapMonthKeepTheirNames()
+        {
+            // Lunar 2023 has a leap second month (2023-03-22 to 2023-04-19).
+            Assert.Equal("二月", new DateTime(2023, 3, 25).GetMonthCn());
+            Assert.Equal("三月", new DateTime(2023, 4, 20).GetMonthCn());
+            Assert.Equal("腊月", new DateTime(2024, 1, 15).GetMonthCn());
+        }
+
+        [Fact]
+        public void LeftRemoveOnAShortTextRemovesFromAllOfIt()
+        {
+            Assert.Equal("ab", new StringBuilder("a-b-").LeftRemove("-", 10).ToString());
         }
     }
 }
