@@ -183,6 +183,23 @@ namespace VeldeVo.HoopsShow.Tests
         }
 
         [Fact]
+        public void WorkSegmentFilterHoldsOnlyTheSegmentsOfWorkSegmentTypes()
+        {
+            // BasementEnt_X also holds rows of other component types (a wall, 101) beside the
+            // civil (818) and MEP (5001) work segments.
+            var service = new HoopsModelService();
+            service.ShowWorksegments = new List<ModelBasementEntX>
+            {
+                new ModelBasementEntX { ComName = "未分区", ComType = 818 },
+                new ModelBasementEntX { ComName = "一区", ComType = 101 },
+                new ModelBasementEntX { ComName = "二区", ComType = 5001 }
+            };
+            var segments = service.GetShowWorkSegmentsByMajorType(MajorType.All);
+            Assert.Equal(new[] { "土建", "安装", "未分区", "二区" }, segments.Select(s => s.ItemName));
+            Assert.Equal(new[] { 1, 3, 4, 5 }, segments.Select(s => s.ItemID));
+        }
+
+        [Fact]
         public void OldViewerFindsTheEntitiesOfHandlesOnTheFloorShown()
         {
             string path;
