@@ -83,6 +83,23 @@ namespace CyreFen.Tests
         }
 
         [Fact]
+        public void AFixtureWithoutLevelGoesToTheFloorOfItsHeightAndOneBelowAllFloorsIsSkipped()
+        {
+            UIApplication uiapp = Model(out string dir);
+            Document doc = uiapp.ActiveUIDocument.Document;
+            // Two more basins with no level: one at 12 ft (2F is at 10 ft), one at -3 ft (below 1F).
+            FamilySymbol basin = new FilteredElementCollector(doc).OfClass(typeof(FamilySymbol)).Cast<FamilySymbol>().Single(s => s.FamilyName == "洗脸盆");
+            FamilyInstance upper = doc.AddFamilyInstance(basin, new XYZ(5, 5, 12), null);
+            doc.AddFamilyInstance(basin, new XYZ(5, 8, -3), null);
+            string pbim = Export(uiapp, dir);
+
+            var entities = Rows(pbim, "select g.handle, c.FloorID, c.ComName from gjindexinfo g join components c on c.ID = g.comid");
+            Assert.Equal("2", entities.Single(e => e[0] == upper.Id.IntegerValue.ToString())[1]);
+            // The basin on 1F is still exported; the one below 1F is not.
+            Assert.Equal(2, entities.Count(e => e[2] == "洗脸盆"));
+        }
+
+        [Fact]
         public void TheQddeExportGivesTheQuantitiesOfTheProjectRules()
         {
             UIApplication uiapp = Model(out string dir);

@@ -60,6 +60,42 @@ namespace PmOutPutEnt3d.Tests
             }
         }
 
+        [Fact]
+        public void AModelWithoutA3DViewIsRefusedWithItsMessage()
+        {
+            Document doc = new Application("2018").NewProjectDocument("");
+            doc.AddLevel("1F", 0);
+            string err = "";
+            Assert.False(new OutPutEnt3d().DoOutPutEnt(doc, null, Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pbim"), ref err));
+            Assert.Equal("Revit没有默认三维实体", err);
+        }
+
+        [Fact]
+        public void TheFamilyFileExportTypesTheWallByItsCategoryAndName()
+        {
+            var app = new Application("2018");
+            Document doc = app.NewProjectDocument("");
+            Level level = doc.AddLevel("1F", 0);
+            WallType type = doc.AddWallType("常规 - 300mm", 1);
+            doc.AddWall(type, level, new XYZ(0, 0, 0), new XYZ(10, 0, 0), 10, doc.AddMaterial("砖", new Color(178, 34, 34))).SetName(type.Name);
+            View3D view = doc.AddView3D("{三维}");
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pbim");
+
+            // As the exam's answer export runs it.
+            var export = new CPMModelExportForRfaFile { m_view3d = view };
+            export.SetData(doc, path, true, 2, "", false, false);
+            new CustomExporter(doc, export) { IncludeGeometricObjects = false, ShouldStopOnError = false }.Export(view);
+            PMOutPutInterface.FinishOutPut();
+
+            using (var conn = new SQLiteConnection("Data Source=" + path))
+            {
+                conn.Open();
+                // Typed under its category (墙, 3000000), not under 其他.
+                object wall = Assert.Single(Query(conn, "select c.ComType from components c join gjindexinfo g on g.comid = c.ID"))[0];
+                Assert.Equal(3000001L, Convert.ToInt64(wall));
+            }
+        }
+
         private static List<object[]> Query(SQLiteConnection conn, string sql)
         {
             var rows = new List<object[]>();
