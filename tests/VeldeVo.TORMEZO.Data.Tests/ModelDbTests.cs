@@ -121,6 +121,143 @@ namespace VeldeVo.TORMEZO.Data.Tests
             Assert.Equal(Tuple.Create(new DateTime(2020, 3, 1), new DateTime(2020, 5, 1)), dao.GetDateRange(1));
         }
 
+        static string PathOf(DbHelper db)
+        {
+            return db.ConnectionString.Substring("Data source=".Length);
+        }
+
+        [Fact]
+        public void AnEntityStartedOnPlanIsInProgress()
+        {
+            // Planned start 3-01, actual start 3-01, not finished yet.
+            Assert.Equal(4, new DaoSimEntExtInfo.GetEntStatus().Invoke(new object[] { "2020-03-01", "2020-04-01", "2020-03-01", null, 0 }));
+        }
+
+        [Fact]
+        public void ExtendDataTakesTheFloorOfItsOwnSubProject()
+        {
+            // Sub-projects 1 and 2 both have a floor 1, at floor index 3 and 7.
+            DbHelper db = NewDb(@"
+                create table ComponentEntity(ObjID int, SubProjectSeq int, EntityID text, ComID int, Handle text, ComType int, FloorID int);
+                insert into ComponentEntity values(10,1,'E10',1,'1A',101,1),(20,2,'E20',2,'2A',101,1);
+                create table FloorInfo(FloorID int, SubProjectSeq int, FloorIndex int);
+                insert into FloorInfo values(1,1,3),(1,2,7);");
+            DbHelper extend = NewDb("create table t(a int);");
+            new DaoSimEntExtInfo(extend).CreateSimEntExtInfoTable();
+            using (var conn = db.CreateConnection())
+            {
+                db.AttachDatabase(conn, PathOf(extend), "extend");
+                var dao = new DaoSimEntExtInfo(db) { DbConnection = conn };
+                dao.CreateCompnonentTmpTable(new List<ModelComponentTmpType> { new ModelComponentTmpType { MajorType = 1, ComType = 101, ComName = "柱" } });
+
+                dao.CompleSimEntExtInfo(1);
+            }
+
+            var row = Assert.Single(extend.ExecuteDataSet(System.Data.CommandType.Text, "select ObjID, FloorID from SimEntExtInfo").Tables[0].Rows.Cast<System.Data.DataRow>());
+            Assert.Equal(new object[] { 10, 3 }, row.ItemArray);
+        }
+
+        [Fact]
+        public void EntitiesAreFoundByWholeWorkSegmentIds()
+        {
+            DbHelper db = NewDb("create table t(a int);");
+            var dao = new DaoSimEntExtInfo(db);
+            dao.CreateSimEntExtInfoTable();
+            dao.ExecuteNonQuery("insert into SimEntExtInfo(ObjID, FloorID, WorkSegmentIDs, ComType, Status) values(1,3,'12',101,1),(2,3,'3_1',101,1),(3,3,'0',101,1)");
+            using (var conn = db.CreateConnection())
+            {
+                dao.DbConnection = conn;
+                Func<int, IEnumerable<object>> find = ws => dao.GetEntities(new[] { 1 }, new[] { 101 }, new[] { 3 }, new[] { ws }).Rows.Cast<System.Data.DataRow>().Select(r => r["ObjID"]);
+
+                // Segment 1 is in "3_1" but not in "12"; the viewer asks again on the same connection.
+                Assert.Equal(new object[] { 2 }, find(1));
+                Assert.Equal(new object[] { 3 }, find(0));
+            }
+        }
+
+        [Fact]
+        public void TheLatestShowEntitiesOfAProjectAreTakenApart()
+        {
+            DbHelper db = NewDb(@"
+                create table showenttable(id int primary key, proid int, gjid int, buffer blob, modelext blob, privategj int, rev int, delrev int);
+                insert into showenttable values(1,1,7,x'01',x'02',0,0,0),(2,1,8,null,null,0,0,0),(3,1,8,null,null,0,2,0),(4,2,9,null,null,0,0,0);
+                create table RevsionSetting(rev int);");
+            var dao = new Daoshowenttable(db);
+            using (var conn = db.CreateConnection())
+            {
+                dao.DbConnection = conn;
+                dao.CreateTempGjIndexInfo(1);
+
+                Assert.Equal(new object[] { 7 }, dao.ExecuteDataSet("select gjid from TempGjEntInfo").Tables[0].Rows.Cast<System.Data.DataRow>().Select(r => r[0]));
+            }
+            // No revision recorded yet: the first version.
+            Assert.Equal(1, dao.GetMaxVer(db));
+        }
+
+        [Fact]
+        public void SettingAnElevationKeepsTheOtherHandlesOfTheComponent()
+        {
+            DbHelper db = NewDb(@"
+                create table gjjminfo_5D(comid int, cadhandle text, floorid int, dingbg text, dibg text);
+                insert into gjjminfo_5D values(1,'1A',1,'3','0'),(1,'1B',1,'3','0');");
+
+            Assert.Equal(1, new Daogjjminfo5D(db).Set(new Modelgjjminfo5D { comid = 1, cadhandle = "1B", floorid = 1, dingbg = "6", dibg = "3" }));
+            Assert.Equal(1, new VeldeVo.TORMEZO.Old.Data.Daogjjminfo5D(db).Set(new VeldeVo.TORMEZO.Old.Data.Modelgjjminfo5D { comid = 1, cadhandle = "1A", floorid = 1, dingbg = "4", dibg = "0" }));
+
+            Assert.Equal(new[] { "1A 4", "1B 6" }, new Daogjjminfo5D(db).Get().Select(g => g.cadhandle + " " + g.dingbg).OrderBy(s => s));
+        }
+
+        [Fact]
+        public void ChangedComponentsOfAProjectAreFoundInTheNewerModel()
+        {
+            const string Index = "create table gjindexinfo(id int, floorid int, comid int, handle text, comtype int, proguid text, oldcomid int, gjcode text, rev int, delrev int);";
+            // Project q holds the same component (oldcomid 5, handle 1A) at the same rev.
+            DbHelper db = NewDb(Index + @"
+                insert into gjindexinfo values(1,1,1,'1A',101,'p',5,'a',1,0),(2,1,1,'1A',101,'q',5,'z',1,0);
+                create table gjjminfo_5D(comid int, cadhandle text, floorid int, dingbg text, dibg text);
+                insert into gjjminfo_5D values(5,'1A',1,'3','0');");
+            DbHelper bb = NewDb(Index + "insert into gjindexinfo values(10,1,1,'1A',101,'p',5,'b',2,0);");
+            using (var conn = db.CreateConnection())
+            {
+                db.AttachDatabase(conn, PathOf(bb), "BB");
+                var dao = new VeldeVo.TORMEZO.Old.Data.Daogjindexinfo(db) { DbConnection = conn };
+                dao.CreateTempGjIndexInfo("p");
+
+                Assert.Equal("a", Assert.Single(dao.GetTempList()).gjcode);
+                var changed = Assert.Single(dao.FinUpdateInfo(conn, "p"));
+                Assert.Equal(new object[] { 10, "b", "3" }, new object[] { changed.OldObjId, changed.NewGjCode, changed.TopElevation });
+                Assert.Equal("b", Assert.Single(dao.FinUpdateInfoWithElevaiton(conn, "p")).NewGjCode);
+            }
+        }
+
+        [Fact]
+        public void TheLatestEntitiesOfAFloorAreReadWithTheirWorkSegments()
+        {
+            DbHelper db = NewDb(@"
+                create table SimFloorEnt_1(ID int, ObjID int, Tag int, EntInfo blob, Rev int, DelRev int);
+                insert into SimFloorEnt_1 values(1,1,0,null,1,0),(2,1,0,null,2,0),(3,2,0,null,1,0);
+                create table SimFloor_1(ObjID int, ComID int, ProGuid text);
+                insert into SimFloor_1 values(1,1,'p'),(2,1,'p');
+                create table Components(ID int, ComType int, FloorID int);
+                insert into Components values(1,101,1);");
+            DbHelper slave = NewDb("create table EntAndWorksegement(ObjID int, WorkSegments text, MajorType int); insert into EntAndWorksegement values(1,'3',1);");
+            var rows = new List<string>();
+            using (var conn = db.CreateConnection())
+            {
+                db.AttachDatabase(conn, PathOf(slave), "slave");
+                var dao = new DaoSimFloorEntX(db) { DbConnection = conn };
+                using (var reader = dao.GetAllEntByFloorId(1, "p", "ObjID, Rev, MajorType", true, null, 0))
+                {
+                    while (reader.Read())
+                    {
+                        rows.Add(reader[0] + " " + reader[1] + " " + reader[2]);
+                    }
+                }
+            }
+
+            Assert.Equal(new[] { "1 2 1", "2 1 0" }, rows.OrderBy(s => s));
+        }
+
         [Fact]
         public void OldModelComponentsAreCopiedToAnotherFloor()
         {
@@ -143,6 +280,48 @@ namespace VeldeVo.TORMEZO.Data.Tests
             Assert.Equal(1, new DaoSimFloorEntX(db).CustomSet(1, 5, new byte[] { 1, 2, 0, 200 }, 9));
 
             Assert.Equal(new byte[] { 1, 2, 0, 200 }, db.ExecuteScalar("select EntInfo from SimFloorEnt_1"));
+        }
+
+        [Fact]
+        public void ZonesOfASegmentAreCopiedToAnotherFloor()
+        {
+            DbHelper db = NewDb(Components + @"
+                insert into Components values(4,'分区1',2,818,0,null,null,null,4,null,0),(5,'分区1',3,818,0,null,null,null,5,null,0);
+                create table BasementEnt_X(ID int primary key, ProId int, FloorID int, ComID int, ComName text, EntInfo text);
+                insert into BasementEnt_X values(1,1,2,4,'分区1','a'),(2,1,2,4,'分区1','b');");
+            var dao = new DaoBasementEntX(db);
+
+            Assert.Equal(2, dao.CopyFloorBasementEntX(2, 4, 5, 3));
+
+            var copies = dao.GetBasementEntXByFloorID(3, 818).OrderBy(z => z.ID);
+            Assert.Equal(new[] { "3 5 a", "4 5 b" }, copies.Select(z => z.ID + " " + z.ComID + " " + z.EntInfo));
+        }
+
+        [Fact]
+        public void SettingAParameterKeepsTheOtherParameters()
+        {
+            DbHelper db = NewDb(@"
+                create table ComParmsSet_Handle(ComID int, Handle text, SubComType int, ParmName text, ParmValue text, InvalidMsg text);
+                insert into ComParmsSet_Handle values(1,'1A2B',0,'长度','3000',null),(1,'1A2B',0,'宽度','400',null),(1,'1A2C',0,'长度','3000',null);
+                create table ComParmsSet_ComID(ComID int, SubComType int, ParmName text, ParmValue text, InvalidMsg text);
+                insert into ComParmsSet_ComID values(1,0,'长度','3000',null),(1,0,'宽度','400',null);");
+
+            Assert.Equal(1, new DaoComParmsSetHandle(db).Set(new ModelComParmsSetHandle { ComID = 1, Handle = "1A2B", ParmName = "长度", ParmValue = "3600" }));
+            Assert.Equal(1, new DaoComParmsSetComID(db).Set(new ModelComParmsSetComID { ComID = 1, ParmName = "宽度", ParmValue = "500" }));
+
+            Assert.Equal(new[] { "1A2B 宽度=400", "1A2B 长度=3600", "1A2C 长度=3000" },
+                new DaoComParmsSetHandle(db).Get().Select(p => p.Handle + " " + p.ParmName + "=" + p.ParmValue).OrderBy(s => s));
+            Assert.Equal(new[] { "宽度=500", "长度=3000" },
+                new DaoComParmsSetComID(db).Get().Select(p => p.ParmName + "=" + p.ParmValue).OrderBy(s => s));
+        }
+
+        [Fact]
+        public void PinsThatCannotBeSavedAreReported()
+        {
+            // A database without the ModelPin table: nothing is saved, and the caller is told.
+            DbHelper db = NewDb("create table t(a int);");
+
+            Assert.ThrowsAny<Exception>(() => new DaoModelPin(db).AddModelPins(new List<ModelPinInfo> { new ModelPinInfo { Name = "crack", Position = "1,2,3", ModelPinType = 1 } }));
         }
     }
 }
