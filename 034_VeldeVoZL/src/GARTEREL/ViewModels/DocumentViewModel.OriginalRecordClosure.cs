@@ -71,13 +71,13 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal void zc()
 			{
-				int num2 = default;
+				int startRow = default;
 				try
 				{
 					yz.dicVars = yz._cellDataOperation.GetVarExpressParam();
 					ObservableCollection<BuildOriginalViewDto> originalList = frm.ViewModel.OriginalList;
 					yz.SynActoffect(listFormula, originalList);
-					string text = string.Empty;
+					string projectCellText = string.Empty;
 					DbPreConfig dbPreConfig = yz._cellDataOperation.GetPreConfigs().Where((a) =>
 						a.ItemName == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38376)
 						|| a.ItemName == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38408)
@@ -89,22 +89,22 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 						if (cellSignExt != null)
 						{
 							CellSign cellPos = yz.cellOper.GetCellPos(cellSignExt.CellVar);
-							text = yz.cellOper.GetCellString(cellPos);
+							projectCellText = yz.cellOper.GetCellString(cellPos);
 						}
 					}
 					originalList.Where((a) => a.IsSelected == true).Sum((a) => a.ActOffset);
 					Queue<BuildOriginalViewDto> queue = new Queue<BuildOriginalViewDto>();
-					List<BuildOriginalViewDto> list = (from a in originalList
+					List<BuildOriginalViewDto> selectedDtos = (from a in originalList
 					where (bool)a.IsSelected
 					select a).ToList();
 					// With nothing selected the method returns before the template is opened or
 					// changed.
-					if (list.Count <= 0)
+					if (selectedDtos.Count <= 0)
 					{
 						return;
 					}
-					List<BuildOriginalViewDto> list2 = new List<BuildOriginalViewDto>();
-					foreach (BuildOriginalViewDto item in list)
+					List<BuildOriginalViewDto> expandedDtos = new List<BuildOriginalViewDto>();
+					foreach (BuildOriginalViewDto item in selectedDtos)
 					{
 						if (!string.IsNullOrEmpty(item.ProjectName))
 						{
@@ -134,7 +134,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 								// JudgeModel is the same object for every copy made from one item,
 								// so this writes the point count onto the source item's model too.
 								buildOriginalViewDto.JudgeModel.TotalCount = item.ActOffset;
-								list2.Add(buildOriginalViewDto);
+								expandedDtos.Add(buildOriginalViewDto);
 							}
 						}
 					}
@@ -145,18 +145,18 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 					cellConfigOper._cellPack = cellOper.PmPack;
 					itemConfigs = cellConfigOper.GetItemConfigs();
 					preConfigs = cellConfigOper.GetPreConfigs();
-					int num3 = -1;
-					// Fills num2 and num3 with the first and last data row of a record sheet. num2
+					int endRow = -1;
+					// Fills startRow and endRow with the first and last data row of a record sheet. startRow
 					// is declared outside the try block because it is passed by ref.
-					new CellOperFunction(cellOper.PmPack.Container).GetOriginalStartEndRow(preConfigs, ref num2, ref num3);
-					int num4 = -1;
-					int num5 = -1;
-					int num6 = -1;
-					int num7 = -1;
-					int num8 = -1;
+					new CellOperFunction(cellOper.PmPack.Container).GetOriginalStartEndRow(preConfigs, ref startRow, ref endRow);
+					int recordCol = -1;
+					int projectNameCol = -1;
+					int positionCol = -1;
+					int criterionCol = -1;
+					int remarksCol = -1;
 					CellSign cellSign = new CellSign();
 					CellSign cellSign2 = new CellSign();
-					CellSign cellSign3 = new CellSign();
+					CellSign recordCell = new CellSign();
 					DbPreConfig dbPreConfig2 = preConfigs.Where((a) => a.ItemName == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38304)).FirstOrDefault();
 					if (dbPreConfig2 != null)
 					{
@@ -175,101 +175,101 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 							cellSign2 = cellOper.GetCellPos(cellSignExt3.CellVar);
 						}
 					}
-					DbPreConfig dbPreConfig4 = preConfigs.Where((a) => a.ItemName == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38344)).FirstOrDefault();
-					if (dbPreConfig4 != null)
+					DbPreConfig columnConfig = preConfigs.Where((a) => a.ItemName == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38344)).FirstOrDefault();
+					if (columnConfig != null)
 					{
-						CellSignExt cellSignExt4 = Converter<List<CellSignExt>>.JsonDeserialize(dbPreConfig4.CellSigns).LastOrDefault();
+						CellSignExt cellSignExt4 = Converter<List<CellSignExt>>.JsonDeserialize(columnConfig.CellSigns).LastOrDefault();
 						if (cellSignExt4 != null)
 						{
-							num5 = cellOper.GetCellPos(cellSignExt4.CellVar).Col;
+							projectNameCol = cellOper.GetCellPos(cellSignExt4.CellVar).Col;
 						}
 					}
-					dbPreConfig4 = preConfigs.Where((a) => a.ItemName == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38368)).FirstOrDefault();
-					if (dbPreConfig4 != null)
+					columnConfig = preConfigs.Where((a) => a.ItemName == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38368)).FirstOrDefault();
+					if (columnConfig != null)
 					{
-						CellSignExt cellSignExt5 = Converter<List<CellSignExt>>.JsonDeserialize(dbPreConfig4.CellSigns).LastOrDefault();
+						CellSignExt cellSignExt5 = Converter<List<CellSignExt>>.JsonDeserialize(columnConfig.CellSigns).LastOrDefault();
 						if (cellSignExt5 != null)
 						{
-							num7 = cellOper.GetCellPos(cellSignExt5.CellVar).Col;
+							criterionCol = cellOper.GetCellPos(cellSignExt5.CellVar).Col;
 						}
 					}
-					dbPreConfig4 = preConfigs.Where((a) => a.ItemName == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38360)).FirstOrDefault();
-					if (dbPreConfig4 != null)
+					columnConfig = preConfigs.Where((a) => a.ItemName == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38360)).FirstOrDefault();
+					if (columnConfig != null)
 					{
-						CellSignExt cellSignExt6 = Converter<List<CellSignExt>>.JsonDeserialize(dbPreConfig4.CellSigns).LastOrDefault();
+						CellSignExt cellSignExt6 = Converter<List<CellSignExt>>.JsonDeserialize(columnConfig.CellSigns).LastOrDefault();
 						if (cellSignExt6 != null)
 						{
-							num6 = cellOper.GetCellPos(cellSignExt6.CellVar).Col;
+							positionCol = cellOper.GetCellPos(cellSignExt6.CellVar).Col;
 						}
 					}
-					dbPreConfig4 = preConfigs.Where((a) => a.ItemName == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38352)).FirstOrDefault();
-					if (dbPreConfig4 != null)
+					columnConfig = preConfigs.Where((a) => a.ItemName == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38352)).FirstOrDefault();
+					if (columnConfig != null)
 					{
-						CellSignExt cellSignExt7 = Converter<List<CellSignExt>>.JsonDeserialize(dbPreConfig4.CellSigns).LastOrDefault();
+						CellSignExt cellSignExt7 = Converter<List<CellSignExt>>.JsonDeserialize(columnConfig.CellSigns).LastOrDefault();
 						if (cellSignExt7 != null)
 						{
-							cellSign3 = cellOper.GetCellPos(cellSignExt7.CellVar);
-							num4 = cellSign3.Col;
+							recordCell = cellOper.GetCellPos(cellSignExt7.CellVar);
+							recordCol = recordCell.Col;
 						}
 					}
-					dbPreConfig4 = preConfigs.Where((a) => a.ItemName == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38392)).FirstOrDefault();
-					if (dbPreConfig4 != null)
+					columnConfig = preConfigs.Where((a) => a.ItemName == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38392)).FirstOrDefault();
+					if (columnConfig != null)
 					{
-						CellSignExt cellSignExt8 = Converter<List<CellSignExt>>.JsonDeserialize(dbPreConfig4.CellSigns).LastOrDefault();
+						CellSignExt cellSignExt8 = Converter<List<CellSignExt>>.JsonDeserialize(columnConfig.CellSigns).LastOrDefault();
 						if (cellSignExt8 != null)
 						{
-							num8 = cellOper.GetCellPos(cellSignExt8.CellVar).Col;
+							remarksCol = cellOper.GetCellPos(cellSignExt8.CellVar).Col;
 						}
 					}
 					int totalSheets = yz.cellOper.GetTotalSheets();
-					int num9 = yz.cellOper.GetStartOriginIndex();
+					int startSheet = yz.cellOper.GetStartOriginIndex();
 					// A start index of 0 means there are no record sheets yet, so new ones are
 					// appended after the current last sheet.
-					if (num9 == 0)
+					if (startSheet == 0)
 					{
-						num9 = totalSheets;
+						startSheet = totalSheets;
 					}
-					bool flag = yz.cellOper.CheckOriginalSheet();
-					if (flag)
+					bool hasOriginalSheet = yz.cellOper.CheckOriginalSheet();
+					if (hasOriginalSheet)
 					{
 						// Values already written on existing record sheets are read back and
 						// merged into the new entries, so recorded measurements survive a rebuild
 						// instead of being regenerated.
-						List<BuildOriginalViewDto> existsOriginInfo = yz.GetExistsOriginInfo(num9, totalSheets - num9, num2, num3, num7, num5, num6, num4, num8);
-						yz.IntegrationOriginalDtos(list2, existsOriginInfo);
+						List<BuildOriginalViewDto> existsOriginInfo = yz.GetExistsOriginInfo(startSheet, totalSheets - startSheet, startRow, endRow, criterionCol, projectNameCol, positionCol, recordCol, remarksCol);
+						yz.IntegrationOriginalDtos(expandedDtos, existsOriginInfo);
 					}
-					queue = yz.GetOriginalData(list2, multipleAcceptItem);
+					queue = yz.GetOriginalData(expandedDtos, multipleAcceptItem);
 					// Number of record sheets needed: queued entries divided by the data rows per
 					// sheet, rounded up. For example, 25 entries with data rows 10 to 19 (10 rows)
 					// give 3 sheets.
-					double d = Math.Ceiling((double)queue.Count / (double)(num3 - num2 + 1));
-					int num10 = (int)d;
-					if (d > num10)
+					double neededSheets = Math.Ceiling((double)queue.Count / (double)(endRow - startRow + 1));
+					int sheetCount = (int)neededSheets;
+					if (neededSheets > sheetCount)
 					{
-						num10++;
+						sheetCount++;
 					}
 					// Sheet indexes must stay within 255. This check runs before any existing
 					// record sheet is deleted, so a rejected build leaves the workbook unchanged.
-					if (num9 + num10 > 255)
+					if (startSheet + sheetCount > 255)
 					{
 						PmShowBox.ShowConfirmBox(MessageBoxType.Error, btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38328));
 						return;
 					}
 					// Old record sheets are removed only after their contents were read back at
 					// line 228 and the capacity check passed.
-					if (flag)
+					if (hasOriginalSheet)
 					{
 						yz.cellOper.DeleteOriginalSheet();
 					}
-					foreach (DbItemConfig item2 in itemConfigs)
+					foreach (DbItemConfig itemConfig in itemConfigs)
 					{
-						List<string> list3 = Converter<List<string>>.JsonDeserialize(item2.CellSigns);
-						string infoContent = projectOperation.GetInfoContent(item2.ItemName);
-						foreach (string item3 in list3)
+						List<string> cellVars = Converter<List<string>>.JsonDeserialize(itemConfig.CellSigns);
+						string infoContent = projectOperation.GetInfoContent(itemConfig.ItemName);
+						foreach (string cellVar in cellVars)
 						{
-							CellSign cellPos3 = cellOper.GetCellPos(item3);
+							CellSign infoCellPos = cellOper.GetCellPos(cellVar);
 							// Header information cells are written on sheet 0.
-							CellSign pos = new CellSign(cellPos3.Col, cellPos3.Row, 0);
+							CellSign pos = new CellSign(infoCellPos.Col, infoCellPos.Row, 0);
 							cellOper.SetCellString(pos, infoContent);
 						}
 					}
@@ -297,170 +297,170 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 					}
 					// If the record sheets cannot be created, the build stops before any row is
 					// written.
-					if (!yz.BuildOriginalSheet(cellOper, msg.CurNode.ProjectMge.DbFile, num10, multipleAcceptItem, cellSign3, num2, num3))
+					if (!yz.BuildOriginalSheet(cellOper, msg.CurNode.ProjectMge.DbFile, sheetCount, multipleAcceptItem, recordCell, startRow, endRow))
 					{
 						PmShowBox.ShowConfirmBox(MessageBoxType.Error, btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38352));
 						return;
 					}
-					List<OutRangeDto> box = new List<OutRangeDto>();
+					List<OutRangeDto> outRanges = new List<OutRangeDto>();
 					OutRangeDto outRangeDto = new OutRangeDto();
 					outRangeDto.Cells = new List<CellSign>();
-					for (int j = 0; j < num10; j++)
+					for (int j = 0; j < sheetCount; j++)
 					{
 						// Reset for every sheet, so the first row of each sheet always shows the
 						// full project name even when the previous sheet ended on the same
 						// project.
 						string lastProjectName = string.Empty;
-						string[] array = Regex.Replace(yz._curNode.NodeName, btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38374), btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38410)).Split('_');
-						string text2 = string.Empty;
-						string text3 = string.Empty;
+						string[] nodeNameParts = Regex.Replace(yz._curNode.NodeName, btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38374), btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38410)).Split('_');
+						string sheetNameIndex = string.Empty;
+						string sheetName = string.Empty;
 						// The node name must yield at least two underscore-separated parts;
 						// otherwise the part number and name cells stay empty.
-						if (array.Length >= 2)
+						if (nodeNameParts.Length >= 2)
 						{
-							text2 = array[1];
-							text3 = string.Format(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(11974), array[0], text);
+							sheetNameIndex = nodeNameParts[1];
+							sheetName = string.Format(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(11974), nodeNameParts[0], projectCellText);
 						}
-						foreach (DbPreConfig item4 in preConfigs)
+						foreach (DbPreConfig preConfig in preConfigs)
 						{
-							List<CellSignExt> list4 = Converter<List<CellSignExt>>.JsonDeserialize(item4.CellSigns);
-							string text4 = string.Empty;
-							string itemName3 = item4.ItemName;
-							if (!(itemName3 == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38418)))
+							List<CellSignExt> cellSignExts = Converter<List<CellSignExt>>.JsonDeserialize(preConfig.CellSigns);
+							string cellValue = string.Empty;
+							string preConfigItemName = preConfig.ItemName;
+							if (!(preConfigItemName == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38418)))
 							{
-								if (!(itemName3 == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38428)))
+								if (!(preConfigItemName == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38428)))
 								{
-									if (!(itemName3 == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38442)))
+									if (!(preConfigItemName == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38442)))
 									{
-										if (itemName3 == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38456))
+										if (preConfigItemName == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38456))
 										{
-											text4 = num10.ToString();
+											cellValue = sheetCount.ToString();
 										}
 									}
 									else
 									{
-										text4 = text3;
+										cellValue = sheetName;
 									}
 								}
 								else
 								{
-									text4 = text2;
+									cellValue = sheetNameIndex;
 								}
 							}
 							else
 							{
-								text4 = (j + 1).ToString();
+								cellValue = (j + 1).ToString();
 							}
 							// Pre-config items with no value for this sheet leave their cells
 							// untouched.
-							if (string.IsNullOrEmpty(text4))
+							if (string.IsNullOrEmpty(cellValue))
 							{
 								continue;
 							}
-							foreach (CellSignExt item5 in list4)
+							foreach (CellSignExt signExt in cellSignExts)
 							{
-								CellSign cellPos4 = cellOper.GetCellPos(item5.CellVar);
+								CellSign headerCellPos = cellOper.GetCellPos(signExt.CellVar);
 								// Header cells are copied onto each record sheet at its own index,
-								// num9 + j.
-								CellSign pos2 = new CellSign(cellPos4.Col, cellPos4.Row, num9 + j);
-								yz.cellOper.SetCellString(pos2, text4);
+								// startSheet + j.
+								CellSign headerPos = new CellSign(headerCellPos.Col, headerCellPos.Row, startSheet + j);
+								yz.cellOper.SetCellString(headerPos, cellValue);
 							}
 						}
-						for (int k = num2; k <= num3; k++)
+						for (int k = startRow; k <= endRow; k++)
 						{
 							if (queue.Count > 0)
 							{
-								BuildOriginalViewDto buildOriginalViewDto2 = queue.Dequeue();
+								BuildOriginalViewDto originalDto = queue.Dequeue();
 								// Consecutive entries with the same AssConfigId share one range
 								// record and collect all of its cells. A change of id starts a new
 								// record.
-								if (outRangeDto.AssConfigId != buildOriginalViewDto2.AssConfigId)
+								if (outRangeDto.AssConfigId != originalDto.AssConfigId)
 								{
 									outRangeDto = new OutRangeDto();
 									outRangeDto.Cells = new List<CellSign>();
 								}
-								string text5 = string.Empty;
-								if (!string.IsNullOrEmpty(buildOriginalViewDto2.OriginalProName))
+								string rowProjectName = string.Empty;
+								if (!string.IsNullOrEmpty(originalDto.OriginalProName))
 								{
-									if (buildOriginalViewDto2.OriginalProName.Equals(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38466)) && string.IsNullOrEmpty(lastProjectName))
+									if (originalDto.OriginalProName.Equals(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38466)) && string.IsNullOrEmpty(lastProjectName))
 									{
 										// A marker-named entry that starts a sheet has no row
 										// above it to refer to, so it shows the full name (with
 										// the allowance when there is one).
-										text5 = (string.IsNullOrEmpty(buildOriginalViewDto2.AllowOffset) ? buildOriginalViewDto2.ProjectName : string.Format(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(22914), buildOriginalViewDto2.ProjectName, buildOriginalViewDto2.AllowOffset));
-										lastProjectName = text5;
+										rowProjectName = (string.IsNullOrEmpty(originalDto.AllowOffset) ? originalDto.ProjectName : string.Format(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(22914), originalDto.ProjectName, originalDto.AllowOffset));
+										lastProjectName = rowProjectName;
 									}
-									else if (buildOriginalViewDto2.OriginalProName.Equals(lastProjectName) || buildOriginalViewDto2.OriginalProName.Equals(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38466)))
+									else if (originalDto.OriginalProName.Equals(lastProjectName) || originalDto.OriginalProName.Equals(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38466)))
 									{
 										// A row that repeats the project name above it gets the
 										// marker string instead of the name again.
-										text5 = btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38466);
+										rowProjectName = btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38466);
 									}
 									else
 									{
-										text5 = buildOriginalViewDto2.OriginalProName;
-										lastProjectName = text5;
+										rowProjectName = originalDto.OriginalProName;
+										lastProjectName = rowProjectName;
 									}
 								}
 								else
 								{
-									text5 = (string.IsNullOrEmpty(buildOriginalViewDto2.AllowOffset) ? buildOriginalViewDto2.ProjectName : string.Format(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(22914), buildOriginalViewDto2.ProjectName, buildOriginalViewDto2.AllowOffset));
-									if (text5.Equals(lastProjectName))
+									rowProjectName = (string.IsNullOrEmpty(originalDto.AllowOffset) ? originalDto.ProjectName : string.Format(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(22914), originalDto.ProjectName, originalDto.AllowOffset));
+									if (rowProjectName.Equals(lastProjectName))
 									{
-										text5 = btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38466);
+										rowProjectName = btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38466);
 									}
 									else
 									{
-										lastProjectName = text5;
+										lastProjectName = rowProjectName;
 									}
 								}
-								List<string> list5 = new List<string>();
+								List<string> rowValues = new List<string>();
 								if (multipleAcceptItem == 1)
 								{
-									if (buildOriginalViewDto2.IsWordItem)
+									if (originalDto.IsWordItem)
 									{
 										// Text items take no measured values. Ten cells from the
 										// value column are merged into one and the row count is
 										// set to 0, so no values are generated.
-										yz.cellOper.MergeCell(num9 + j, num4, k, num4 + 9, k);
-										buildOriginalViewDto2.CurRowCount = 0;
+										yz.cellOper.MergeCell(startSheet + j, recordCol, k, recordCol + 9, k);
+										originalDto.CurRowCount = 0;
 									}
 									else
 									{
 										// An item with no expression that is not counted gets a
 										// single merged value cell.
-										if (!buildOriginalViewDto2.IsCountProjecs && string.IsNullOrEmpty(buildOriginalViewDto2.GBExpress))
+										if (!originalDto.IsCountProjecs && string.IsNullOrEmpty(originalDto.GBExpress))
 										{
-											yz.cellOper.MergeCell(num9 + j, num4, k, num4 + 9, k);
-											buildOriginalViewDto2.CurRowCount = 1;
+											yz.cellOper.MergeCell(startSheet + j, recordCol, k, recordCol + 9, k);
+											originalDto.CurRowCount = 1;
 										}
-										for (int l = 0; l < buildOriginalViewDto2.CurRowCount; l++)
+										for (int l = 0; l < originalDto.CurRowCount; l++)
 										{
 											// A value already recorded for this point is reused. A
 											// new random value is drawn only when that slot is
 											// empty.
-											if (!string.IsNullOrEmpty(buildOriginalViewDto2.OriginalRecords[l]))
+											if (!string.IsNullOrEmpty(originalDto.OriginalRecords[l]))
 											{
-												list5.Add(buildOriginalViewDto2.OriginalRecords[l]);
+												rowValues.Add(originalDto.OriginalRecords[l]);
 											}
-											else if (!string.IsNullOrEmpty(buildOriginalViewDto2.GBExpress))
+											else if (!string.IsNullOrEmpty(originalDto.GBExpress))
 											{
-												string[] array2 = buildOriginalViewDto2.GBExpress.Split(';');
+												string[] expressParts = originalDto.GBExpress.Split(';');
 												double valueOfPartial = 0.0;
-												if (array2.Length > 2)
+												if (expressParts.Length > 2)
 												{
-													valueOfPartial = Functions.GetStrDouble(array2[2]);
+													valueOfPartial = Functions.GetStrDouble(expressParts[2]);
 												}
-												string text6 = buildOriginalViewDto2.GBExpress.Split(';')[0];
-												if (!string.IsNullOrEmpty(text6))
+												string express = originalDto.GBExpress.Split(';')[0];
+												if (!string.IsNullOrEmpty(express))
 												{
-													outRangeDto.GBExpress = text6;
+													outRangeDto.GBExpress = express;
 													try
 													{
 														// Draws one value that satisfies the expression,
 														// using the template variables read at the start.
-														List<string> doubleRandom = new InequationRandomize().GetDoubleRandom(text6, 1, yz.dicVars, valueOfPartial);
-														list5.Add(doubleRandom.FirstOrDefault());
+														List<string> doubleRandom = new InequationRandomize().GetDoubleRandom(express, 1, yz.dicVars, valueOfPartial);
+														rowValues.Add(doubleRandom.FirstOrDefault());
 														continue;
 													}
 													catch (Exception ex)
@@ -472,76 +472,76 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 														return;
 													}
 												}
-												list5.Add(string.Empty);
+												rowValues.Add(string.Empty);
 											}
 											else
 											{
-												list5.Add(string.Empty);
+												rowValues.Add(string.Empty);
 											}
 										}
 									}
 								}
-								else if (!string.IsNullOrEmpty(buildOriginalViewDto2.OriginalColRecord))
+								else if (!string.IsNullOrEmpty(originalDto.OriginalColRecord))
 								{
-									list5.Add(buildOriginalViewDto2.OriginalColRecord);
+									rowValues.Add(originalDto.OriginalColRecord);
 								}
-								else if (!string.IsNullOrEmpty(buildOriginalViewDto2.GBExpress))
+								else if (!string.IsNullOrEmpty(originalDto.GBExpress))
 								{
-									string[] array3 = buildOriginalViewDto2.GBExpress.Split(';');
-									double valueOfPartial2 = 0.0;
-									if (array3.Length > 2)
+									string[] expressParts = originalDto.GBExpress.Split(';');
+									double valueOfPartial = 0.0;
+									if (expressParts.Length > 2)
 									{
-										valueOfPartial2 = Functions.GetStrDouble(array3[2]);
+										valueOfPartial = Functions.GetStrDouble(expressParts[2]);
 									}
-									string text7 = buildOriginalViewDto2.GBExpress.Split(';')[0];
-									if (!string.IsNullOrEmpty(text7))
+									string express = originalDto.GBExpress.Split(';')[0];
+									if (!string.IsNullOrEmpty(express))
 									{
-										outRangeDto.GBExpress = text7;
-										List<string> doubleRandom2 = new InequationRandomize().GetDoubleRandom(text7, 1, yz.dicVars, valueOfPartial2);
-										list5.Add(doubleRandom2.FirstOrDefault());
+										outRangeDto.GBExpress = express;
+										List<string> doubleRandom = new InequationRandomize().GetDoubleRandom(express, 1, yz.dicVars, valueOfPartial);
+										rowValues.Add(doubleRandom.FirstOrDefault());
 									}
 								}
 								// A recorded position only replaces the computed one when the
 								// entry has exactly one value row.
-								if (!string.IsNullOrEmpty(buildOriginalViewDto2.OriginalSelectPositionContents) && buildOriginalViewDto2.CurRowCount == 1)
+								if (!string.IsNullOrEmpty(originalDto.OriginalSelectPositionContents) && originalDto.CurRowCount == 1)
 								{
-									buildOriginalViewDto2.SelectPositionContents = buildOriginalViewDto2.OriginalSelectPositionContents;
+									originalDto.SelectPositionContents = originalDto.OriginalSelectPositionContents;
 								}
-								if (!string.IsNullOrEmpty(buildOriginalViewDto2.OriginalColRemarks))
+								if (!string.IsNullOrEmpty(originalDto.OriginalColRemarks))
 								{
-									CellSign pos3 = new CellSign(num8, k, num9 + j);
-									yz.cellOper.SetCellString(pos3, buildOriginalViewDto2.OriginalColRemarks);
+									CellSign remarksPos = new CellSign(remarksCol, k, startSheet + j);
+									yz.cellOper.SetCellString(remarksPos, originalDto.OriginalColRemarks);
 								}
 								// The criterion cell also gets the project name as its note.
-								if (num7 != -1)
+								if (criterionCol != -1)
 								{
-									CellSign cellSign4 = new CellSign(num7, k, num9 + j);
-									yz.cellOper.SetCellString(cellSign4, buildOriginalViewDto2.Criterion);
-									yz.cellOper.SetCellNote(cellSign4, buildOriginalViewDto2.ProjectName);
+									CellSign criterionPos = new CellSign(criterionCol, k, startSheet + j);
+									yz.cellOper.SetCellString(criterionPos, originalDto.Criterion);
+									yz.cellOper.SetCellNote(criterionPos, originalDto.ProjectName);
 								}
-								if (num5 != -1)
+								if (projectNameCol != -1)
 								{
-									CellSign pos4 = new CellSign(num5, k, num9 + j);
-									yz.cellOper.SetCellString(pos4, text5);
+									CellSign projectNamePos = new CellSign(projectNameCol, k, startSheet + j);
+									yz.cellOper.SetCellString(projectNamePos, rowProjectName);
 								}
-								if (num6 != -1)
+								if (positionCol != -1)
 								{
-									CellSign pos5 = new CellSign(num6, k, num9 + j);
-									yz.cellOper.SetCellString(pos5, buildOriginalViewDto2.SelectPositionContents);
+									CellSign positionPos = new CellSign(positionCol, k, startSheet + j);
+									yz.cellOper.SetCellString(positionPos, originalDto.SelectPositionContents);
 								}
 								// Values, judge notes and range cells are written only when
 								// automatic import of measured data is enabled.
-								if (num4 != -1 && TableConfigService.Current.Config.AutoImportLearnData)
+								if (recordCol != -1 && TableConfigService.Current.Config.AutoImportLearnData)
 								{
-									for (int m = 0; m < list5.Count; m++)
+									for (int m = 0; m < rowValues.Count; m++)
 									{
-										CellSign cellSign5 = new CellSign(num4 + m, k, num9 + j);
-										yz.cellOper.SetCellString(cellSign5, list5[m]);
-										buildOriginalViewDto2.JudgeModel.CurRowCount = list5.Count;
+										CellSign valuePos = new CellSign(recordCol + m, k, startSheet + j);
+										yz.cellOper.SetCellString(valuePos, rowValues[m]);
+										originalDto.JudgeModel.CurRowCount = rowValues.Count;
 										// Each value cell carries the serialized judge model as
 										// its note, for the later pass/fail check.
-										yz.cellOper.SetCellNote(cellSign5, Converter<JudgeCellOrignModel>.JsonSerialize(buildOriginalViewDto2.JudgeModel));
-										outRangeDto.Cells.Add(cellSign5);
+										yz.cellOper.SetCellNote(valuePos, Converter<JudgeCellOrignModel>.JsonSerialize(originalDto.JudgeModel));
+										outRangeDto.Cells.Add(valuePos);
 										// After the range has been filled in (AssConfigId set
 										// below), further cells of the same group only add their
 										// position to Cells. The limits are not recomputed.
@@ -552,24 +552,24 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 										// GBExpress holds semicolon-separated fields: the
 										// inequality expression first, an over-bias rate second,
 										// and a widening factor third.
-										string[] array4 = buildOriginalViewDto2.GBExpress.Split(';');
-										double valueOfPartial3 = 0.0;
-										if (array4.Length > 2)
+										string[] expressParts = originalDto.GBExpress.Split(';');
+										double valueOfPartial = 0.0;
+										if (expressParts.Length > 2)
 										{
-											valueOfPartial3 = Functions.GetStrDouble(array4[2]);
+											valueOfPartial = Functions.GetStrDouble(expressParts[2]);
 										}
-										string text8 = array4[0];
-										if (!string.IsNullOrEmpty(text8))
+										string express = expressParts[0];
+										if (!string.IsNullOrEmpty(express))
 										{
 											double value = 0.0;
-											if (array4.Length > 1)
+											if (expressParts.Length > 1)
 											{
-												double.TryParse(array4[1], out value);
+												double.TryParse(expressParts[1], out value);
 											}
 											outRangeDto.OverbiasRate = value;
-											List<double> sectionByExpression = new InequationRandomize().GetSectionByExpression(text8, yz.dicVars, valueOfPartial3);
+											List<double> sectionByExpression = new InequationRandomize().GetSectionByExpression(express, yz.dicVars, valueOfPartial);
 											double result = 0.0;
-											if (array4.Length > 2 && double.TryParse(array4[2], out result))
+											if (expressParts.Length > 2 && double.TryParse(expressParts[2], out result))
 											{
 												// Widens the section outward by the factor, whatever
 												// the sign of each bound. For example, section [2,
@@ -582,10 +582,10 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 												// widened ones.
 												outRangeDto.CommonLowLimit = sectionByExpression[0];
 												outRangeDto.CommonUpperLimit = sectionByExpression[1];
-												outRangeDto.AssConfigId = buildOriginalViewDto2.AssConfigId;
+												outRangeDto.AssConfigId = originalDto.AssConfigId;
 											}
 										}
-										box.Add(outRangeDto);
+										outRanges.Add(outRangeDto);
 									}
 								}
 							}
@@ -593,15 +593,15 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 							{
 								// Data rows left over after the queue is empty are merged into one
 								// blank cell on the last sheet.
-								yz.cellOper.MergeCell(num9 + j, num4, k, num4 + 9, k);
+								yz.cellOper.MergeCell(startSheet + j, recordCol, k, recordCol + 9, k);
 							}
 						}
 					}
 					// Ranges are stored only when no earlier record sheet existed, so merged rows
 					// from a rebuild do not add a second set of ranges.
-					if (!flag && TableConfigService.Current.Config.AutoImportLearnData)
+					if (!hasOriginalSheet && TableConfigService.Current.Config.AutoImportLearnData)
 					{
-						yz._cellDataOperation.SetCellRang(box, LearnDataConfigService.Current.Config.SuperPartialNumber);
+						yz._cellDataOperation.SetCellRang(outRanges, LearnDataConfigService.Current.Config.SuperPartialNumber);
 					}
 					DXSplashScreen.WaitingView.Show(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38474));
 					if (TableConfigService.Current.Config.AutoImportLearnData && LearnDataConfigService.Current.Config.AutoEvaluation)
@@ -610,9 +610,9 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 						{
 							CurNode = msg.CurNode,
 							TempNode = msg.tempNode,
-							OriginEndCell = num3,
-							OriginStartCell = num2,
-							OriginalColRecord = num4
+							OriginEndCell = endRow,
+							OriginStartCell = startRow,
+							OriginalColRecord = recordCol
 						}, isIgnareCaseType: false);
 					}
 					else
@@ -621,9 +621,9 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 						{
 							CurNode = msg.CurNode,
 							TempNode = msg.tempNode,
-							OriginEndCell = num3,
-							OriginStartCell = num2,
-							OriginalColRecord = num4
+							OriginEndCell = endRow,
+							OriginStartCell = startRow,
+							OriginalColRecord = recordCol
 						}, isIgnareCaseType: false);
 					}
 				}
