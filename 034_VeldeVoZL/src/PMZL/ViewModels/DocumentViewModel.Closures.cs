@@ -118,8 +118,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 if (m.IsSelected)
                 {
                     double? count = m.Count;
-                    double num2 = 0.0;
-                    if (!(count.GetValueOrDefault() > num2))
+                    if (!(count.GetValueOrDefault() > 0.0))
                     {
                         return false;
                     }
@@ -135,8 +134,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 // Same rule as IsSelectedWithCount without the selection check. Null, zero and
                 // negative counts are rejected.
                 double? count = m.Count;
-                double num = 0.0;
-                if (!(count.GetValueOrDefault() > num))
+                if (!(count.GetValueOrDefault() > 0.0))
                 {
                     return false;
                 }
@@ -146,8 +144,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             internal bool HasPositiveCount(AssFormulaListModel m)
             {
                 double? count = m.Count;
-                double num = 0.0;
-                if (!(count.GetValueOrDefault() > num))
+                if (!(count.GetValueOrDefault() > 0.0))
                 {
                     return false;
                 }
