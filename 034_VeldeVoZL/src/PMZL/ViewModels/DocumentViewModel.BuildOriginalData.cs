@@ -479,11 +479,11 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                                             // randomizer and is used again as the factor for the
                                             // limits below.
                                             string[] outOriginalArr = buildOriginalDto.GBExpress.Split(';');
-                                            double num12 = 0;
+                                            double offset = 0;
 
                                             if (outOriginalArr.Length > 2)
                                             {
-                                                num12 = Functions.GetStrDouble(outOriginalArr[2]);
+                                                offset = Functions.GetStrDouble(outOriginalArr[2]);
                                             }
 
                                             string expressCal = buildOriginalDto.GBExpress.Split(';')[0];
@@ -492,7 +492,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                                             {
                                                 outRangeDto.GBExpress = expressCal;
                                                 InequationRandomize randomize = new InequationRandomize();
-                                                List<string> rangeList = randomize.GetDoubleRandom(expressCal, 1, this.dicVars, num12);
+                                                List<string> rangeList = randomize.GetDoubleRandom(expressCal, 1, this.dicVars, offset);
                                                 records.Add(rangeList.FirstOrDefault());
                                             }
                                             else
@@ -516,11 +516,11 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                                 else if (!string.IsNullOrEmpty(buildOriginalDto.GBExpress))
                                 {
                                     string[] outOriginalArr = buildOriginalDto.GBExpress.Split(';');
-                                    double num12 = 0;
+                                    double offset = 0;
 
                                     if (outOriginalArr.Length > 2)
                                     {
-                                        num12 = Functions.GetStrDouble(outOriginalArr[2]);
+                                        offset = Functions.GetStrDouble(outOriginalArr[2]);
                                     }
 
                                     string expressCal = buildOriginalDto.GBExpress.Split(';')[0];
@@ -529,7 +529,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                                     {
                                         outRangeDto.GBExpress = expressCal;
                                         InequationRandomize randomize = new InequationRandomize();
-                                        List<string> rangeList = randomize.GetDoubleRandom(expressCal, 1, this.dicVars, num12);
+                                        List<string> rangeList = randomize.GetDoubleRandom(expressCal, 1, this.dicVars, offset);
                                         records.Add(rangeList.FirstOrDefault());
                                     }
                                 }
@@ -588,11 +588,11 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                                     if (outRangeDto.AssConfigId == 0)
                                     {
                                         string[] outOriginalArr = (buildOriginalDto.GBExpress ?? string.Empty).Split(';');
-                                        double num12 = 0;
+                                        double offset = 0;
 
                                         if (outOriginalArr.Length > 2)
                                         {
-                                            num12 = Functions.GetStrDouble(outOriginalArr[2]);
+                                            offset = Functions.GetStrDouble(outOriginalArr[2]);
                                         }
 
                                         string strExpress = outOriginalArr[0];
@@ -605,7 +605,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                                             outRangeDto.OverbiasRate = dDivisor;
 
                                             InequationRandomize randomize = new InequationRandomize();
-                                            List<double> strSection = randomize.GetSectionByExpression(strExpress, this.dicVars, num12);
+                                            List<double> strSection = randomize.GetSectionByExpression(strExpress, this.dicVars, offset);
 
                                             double attribute = 0;
                                             if (outOriginalArr.Length > 2 && double.TryParse(outOriginalArr[2], out attribute))

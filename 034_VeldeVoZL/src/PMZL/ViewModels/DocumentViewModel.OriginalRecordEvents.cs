@@ -236,7 +236,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 
                 // The callback runs the action and returns true only when an action was supplied;
                 // a false overall result ends the build with the wait window closed.
-                var result1 = frm.BuildFactoryTreeNodeView(null, 448, null, () =>
+                var factoryTreeBuilt = frm.BuildFactoryTreeNodeView(null, 448, null, () =>
                 {
                     if (action != null)
                     {
@@ -248,7 +248,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                     return false;
                 });
 
-                if (!result1)
+                if (!factoryTreeBuilt)
                 {
                     BaseWindowService.CloseWaitWindow();
                     return;
