@@ -747,26 +747,26 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         /// </summary>
         private bool CheckFontStyle(CellFontStyle Style)
         {
-            bool flag = true;
+            bool isChecked = true;
             switch (Style)
             {
                 case CellFontStyle.Bold:
-                    flag = CheckFontBold;
+                    isChecked = CheckFontBold;
                     break;
 
                 case CellFontStyle.Italic:
-                    flag = CheckFontItalic;
+                    isChecked = CheckFontItalic;
                     break;
 
                 case CellFontStyle.Underline:
-                    flag = CheckFontUnderline;
+                    isChecked = CheckFontUnderline;
                     break;
 
                 case CellFontStyle.Strikeout:
-                    flag = CheckFontStrikeout;
+                    isChecked = CheckFontStrikeout;
                     break;
             }
-            return flag;
+            return isChecked;
         }
 
         /// <summary>

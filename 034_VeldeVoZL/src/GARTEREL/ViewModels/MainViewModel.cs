@@ -572,11 +572,11 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         {
             // The handle is cut down to 32 bits because CheckUpdate takes an int.
             int hwnd = new System.Windows.Interop.WindowInteropHelper(Application.Current.MainWindow).Handle.ToInt32();
-            int flag = SoftService.CheckUpdate(hwnd, ConfigurationManager.SoftInfomation.SoftId,
+            int updateResult = SoftService.CheckUpdate(hwnd, ConfigurationManager.SoftInfomation.SoftId,
                                                ConfigurationManager.SoftInfomation.AreaId, false);
             // A return of 0 is treated as a failure to initialise the update component, and only
             // that case is reported to the user.
-            if (flag == 0)
+            if (updateResult == 0)
             {
                 PmShowBox.ShowConfirmBox(MessageBoxType.Ok, "初始化配置中间件失败！");
             }

@@ -269,14 +269,14 @@ namespace VeldeVo.ZL.GARTEREL.Views
                         try
                         {
                             DXSplashScreen.WaitingView.Show(string.Format(Variable.StrSearchAlertMessages, Variable.iPro["ProjectRange"]));
-                            bool flag = true;
+                            bool keepSearching = true;
                             if (searchConditionDirection == DirectionType.Down)
                             {
-                                while (flag)
+                                while (keepSearching)
                                 {
                                     if (this.DoSearchProjectNodeDown(keyWord))
                                     {
-                                        flag = false;
+                                        keepSearching = false;
                                     }
                                     else
                                     {
@@ -290,12 +290,12 @@ namespace VeldeVo.ZL.GARTEREL.Views
                                         {
                                             count++;
                                             this.CurNode = this._projectOperation.ProjectRootNode;
-                                            flag = true;
+                                            keepSearching = true;
                                             this._isSearchSelf = true;
                                         }
                                         else
                                         {
-                                            flag = false;
+                                            keepSearching = false;
                                             PmShowBox.ShowConfirmBox(MessageBoxType.Error, Variable.iPro["No_Found"]);
                                         }
                                     }
@@ -303,12 +303,12 @@ namespace VeldeVo.ZL.GARTEREL.Views
                             }
                             else
                             {
-                                flag = true;
-                                while (flag)
+                                keepSearching = true;
+                                while (keepSearching)
                                 {
                                     if (this.DoSearchProjectNodeUp(keyWord))
                                     {
-                                        flag = false;
+                                        keepSearching = false;
                                     }
                                     else
                                     {
@@ -318,12 +318,12 @@ namespace VeldeVo.ZL.GARTEREL.Views
                                         {
                                             count++;
                                             this.CurNode = this._projectOperation.ProjectLastNode;
-                                            flag = true;
+                                            keepSearching = true;
                                             this._isSearchSelf = true;
                                         }
                                         else
                                         {
-                                            flag = false;
+                                            keepSearching = false;
                                             PmShowBox.ShowConfirmBox(MessageBoxType.Error, Variable.iPro["No_Found"]);
                                         }
                                     }
@@ -361,12 +361,12 @@ namespace VeldeVo.ZL.GARTEREL.Views
                             if (searchConditionDirection == DirectionType.Down)
                             {
                                 TreeListNode rootNode = this.GetTemplateRootNode;
-                                bool flag = true;
-                                while (flag)
+                                bool keepSearching = true;
+                                while (keepSearching)
                                 {
                                     if (this.DoSearchTemplateNodeDown(keyWord))
                                     {
-                                        flag = false;
+                                        keepSearching = false;
                                     }
                                     else
                                     {
@@ -377,12 +377,12 @@ namespace VeldeVo.ZL.GARTEREL.Views
                                         {
                                             count++;
                                             this.CurNode = rootNode;
-                                            flag = true;
+                                            keepSearching = true;
                                             this._isSearchSelf = true;
                                         }
                                         else
                                         {
-                                            flag = false;
+                                            keepSearching = false;
                                             PmShowBox.ShowConfirmBox(MessageBoxType.Error, Variable.iPro["No_Found"]);
                                         }
                                     }
@@ -391,12 +391,12 @@ namespace VeldeVo.ZL.GARTEREL.Views
                             else
                             {
                                 TreeListNode lastNode = this.GetTemplateLastNode;
-                                bool flag = true;
-                                while (flag)
+                                bool keepSearching = true;
+                                while (keepSearching)
                                 {
                                     if (this.DoSearchTemplateNodeUp(keyWord))
                                     {
-                                        flag = false;
+                                        keepSearching = false;
                                     }
                                     else
                                     {
@@ -404,12 +404,12 @@ namespace VeldeVo.ZL.GARTEREL.Views
                                         {
                                             count++;
                                             this.CurNode = lastNode;
-                                            flag = true;
+                                            keepSearching = true;
                                             this._isSearchSelf = true;
                                         }
                                         else
                                         {
-                                            flag = false;
+                                            keepSearching = false;
                                             PmShowBox.ShowConfirmBox(MessageBoxType.Error, Variable.iPro["No_Found"]);
                                         }
                                     }

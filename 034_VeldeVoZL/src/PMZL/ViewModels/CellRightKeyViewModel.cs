@@ -435,7 +435,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         /// </summary>
         public bool GetEnableEditCAD(string fileName)
         {
-            bool flag = false;
+            bool hasEditedCAD = false;
             // An edited drawing is looked up in a "Cad" folder beside the project database file,
             // for example a database in D:\proj gives D:\proj\Cad\fileName. A null or empty name
             // returns false before any path is built.
@@ -444,9 +444,9 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                     "Cad",
                     fileName)))
             {
-                flag = true;
+                hasEditedCAD = true;
             }
-            return flag;
+            return hasEditedCAD;
         }
         /// <summary>
         /// 重命名单元格所在表格名称
@@ -466,8 +466,8 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                     string label = CellOper.DoGetSheetLabel();
                     // GetName edits label in place through ref; the current sheet label is the
                     // starting text and is replaced only when the user confirms.
-                    bool flag = PmShowBox.GetName(ref label, "名称", "表格名称", true);
-                    if (flag)
+                    bool nameConfirmed = PmShowBox.GetName(ref label, "名称", "表格名称", true);
+                    if (nameConfirmed)
                     {
                         // A confirmed but empty name is refused with a message and the sheet keeps
                         // its old label.
