@@ -66,19 +66,19 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 
 	public partial class DocumentViewModel : ViewModelBase, IMessageRegistor
 	{
-		private sealed partial class ce
+		private sealed partial class BuildOriginalDataScope
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			internal void zc()
+			internal void BuildOriginalData()
 			{
 				int startRow = default;
 				try
 				{
-					yz.dicVars = yz._cellDataOperation.GetVarExpressParam();
+					viewModel.dicVars = viewModel._cellDataOperation.GetVarExpressParam();
 					ObservableCollection<BuildOriginalViewDto> originalList = frm.ViewModel.OriginalList;
-					yz.SynActoffect(listFormula, originalList);
+					viewModel.SynActoffect(listFormula, originalList);
 					string projectCellText = string.Empty;
-					DbPreConfig dbPreConfig = yz._cellDataOperation.GetPreConfigs().Where((a) =>
+					DbPreConfig dbPreConfig = viewModel._cellDataOperation.GetPreConfigs().Where((a) =>
 						a.ItemName == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38376)
 						|| a.ItemName == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38408)
 						|| a.ItemName == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38452)
@@ -88,8 +88,8 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 						CellSignExt cellSignExt = Converter<List<CellSignExt>>.JsonDeserialize(dbPreConfig.CellSigns).LastOrDefault();
 						if (cellSignExt != null)
 						{
-							CellSign cellPos = yz.cellOper.GetCellPos(cellSignExt.CellVar);
-							projectCellText = yz.cellOper.GetCellString(cellPos);
+							CellSign cellPos = viewModel.cellOper.GetCellPos(cellSignExt.CellVar);
+							projectCellText = viewModel.cellOper.GetCellString(cellPos);
 						}
 					}
 					originalList.Where((a) => a.IsSelected == true).Sum((a) => a.ActOffset);
@@ -221,24 +221,24 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 							remarksCol = cellOper.GetCellPos(cellSignExt8.CellVar).Col;
 						}
 					}
-					int totalSheets = yz.cellOper.GetTotalSheets();
-					int startSheet = yz.cellOper.GetStartOriginIndex();
+					int totalSheets = viewModel.cellOper.GetTotalSheets();
+					int startSheet = viewModel.cellOper.GetStartOriginIndex();
 					// A start index of 0 means there are no record sheets yet, so new ones are
 					// appended after the current last sheet.
 					if (startSheet == 0)
 					{
 						startSheet = totalSheets;
 					}
-					bool hasOriginalSheet = yz.cellOper.CheckOriginalSheet();
+					bool hasOriginalSheet = viewModel.cellOper.CheckOriginalSheet();
 					if (hasOriginalSheet)
 					{
 						// Values already written on existing record sheets are read back and
 						// merged into the new entries, so recorded measurements survive a rebuild
 						// instead of being regenerated.
-						List<BuildOriginalViewDto> existsOriginInfo = yz.GetExistsOriginInfo(startSheet, totalSheets - startSheet, startRow, endRow, criterionCol, projectNameCol, positionCol, recordCol, remarksCol);
-						yz.IntegrationOriginalDtos(expandedDtos, existsOriginInfo);
+						List<BuildOriginalViewDto> existsOriginInfo = viewModel.GetExistsOriginInfo(startSheet, totalSheets - startSheet, startRow, endRow, criterionCol, projectNameCol, positionCol, recordCol, remarksCol);
+						viewModel.IntegrationOriginalDtos(expandedDtos, existsOriginInfo);
 					}
-					queue = yz.GetOriginalData(expandedDtos, multipleAcceptItem);
+					queue = viewModel.GetOriginalData(expandedDtos, multipleAcceptItem);
 					// Number of record sheets needed: queued entries divided by the data rows per
 					// sheet, rounded up. For example, 25 entries with data rows 10 to 19 (10 rows)
 					// give 3 sheets.
@@ -259,7 +259,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 					// line 228 and the capacity check passed.
 					if (hasOriginalSheet)
 					{
-						yz.cellOper.DeleteOriginalSheet();
+						viewModel.cellOper.DeleteOriginalSheet();
 					}
 					foreach (DbItemConfig itemConfig in itemConfigs)
 					{
@@ -284,12 +284,12 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 						model.SubSection = templateBuildingStruct?.FirstOrDefault((a) => a.NodeType == dbNode.ParentNode.NodeType)?.NodeName;
 						model.Subentry = templateBuildingStruct?.FirstOrDefault((a) => a.NodeType == dbNode.ParentNode.ParentNode.NodeType)?.NodeName;
 						model.SubentryPart = templateBuildingStruct?.FirstOrDefault((a) => a.NodeType == dbNode.ParentNode.ParentNode.ParentNode.NodeType)?.NodeName;
-						string itemName = yz.GetItemName(model, dbPreConfig2?.CellDatas, dbPreConfig2?.CellSigns);
+						string itemName = viewModel.GetItemName(model, dbPreConfig2?.CellDatas, dbPreConfig2?.CellSigns);
 						if (cellSign != null && !string.IsNullOrEmpty(itemName))
 						{
 							cellOper.SetCellString(cellSign, itemName);
 						}
-						string itemName2 = yz.GetItemName(model, dbPreConfig3?.CellDatas, dbPreConfig3?.CellSigns);
+						string itemName2 = viewModel.GetItemName(model, dbPreConfig3?.CellDatas, dbPreConfig3?.CellSigns);
 						if (cellSign2 != null && !string.IsNullOrEmpty(itemName2))
 						{
 							cellOper.SetCellString(cellSign2, itemName2);
@@ -297,7 +297,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 					}
 					// If the record sheets cannot be created, the build stops before any row is
 					// written.
-					if (!yz.BuildOriginalSheet(cellOper, msg.CurNode.ProjectMge.DbFile, sheetCount, multipleAcceptItem, recordCell, startRow, endRow))
+					if (!viewModel.BuildOriginalSheet(cellOper, msg.CurNode.ProjectMge.DbFile, sheetCount, multipleAcceptItem, recordCell, startRow, endRow))
 					{
 						PmShowBox.ShowConfirmBox(MessageBoxType.Error, btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38352));
 						return;
@@ -311,7 +311,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 						// full project name even when the previous sheet ended on the same
 						// project.
 						string lastProjectName = string.Empty;
-						string[] nodeNameParts = Regex.Replace(yz._curNode.NodeName, btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38374), btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38410)).Split('_');
+						string[] nodeNameParts = Regex.Replace(viewModel._curNode.NodeName, btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38374), btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38410)).Split('_');
 						string sheetNameIndex = string.Empty;
 						string sheetName = string.Empty;
 						// The node name must yield at least two underscore-separated parts;
@@ -363,7 +363,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 								// Header cells are copied onto each record sheet at its own index,
 								// startSheet + j.
 								CellSign headerPos = new CellSign(headerCellPos.Col, headerCellPos.Row, startSheet + j);
-								yz.cellOper.SetCellString(headerPos, cellValue);
+								viewModel.cellOper.SetCellString(headerPos, cellValue);
 							}
 						}
 						for (int k = startRow; k <= endRow; k++)
@@ -422,7 +422,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 										// Text items take no measured values. Ten cells from the
 										// value column are merged into one and the row count is
 										// set to 0, so no values are generated.
-										yz.cellOper.MergeCell(startSheet + j, recordCol, k, recordCol + 9, k);
+										viewModel.cellOper.MergeCell(startSheet + j, recordCol, k, recordCol + 9, k);
 										originalDto.CurRowCount = 0;
 									}
 									else
@@ -431,7 +431,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 										// single merged value cell.
 										if (!originalDto.IsCountProjecs && string.IsNullOrEmpty(originalDto.GBExpress))
 										{
-											yz.cellOper.MergeCell(startSheet + j, recordCol, k, recordCol + 9, k);
+											viewModel.cellOper.MergeCell(startSheet + j, recordCol, k, recordCol + 9, k);
 											originalDto.CurRowCount = 1;
 										}
 										for (int l = 0; l < originalDto.CurRowCount; l++)
@@ -459,7 +459,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 													{
 														// Draws one value that satisfies the expression,
 														// using the template variables read at the start.
-														List<string> doubleRandom = new InequationRandomize().GetDoubleRandom(express, 1, yz.dicVars, valueOfPartial);
+														List<string> doubleRandom = new InequationRandomize().GetDoubleRandom(express, 1, viewModel.dicVars, valueOfPartial);
 														rowValues.Add(doubleRandom.FirstOrDefault());
 														continue;
 													}
@@ -497,7 +497,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 									if (!string.IsNullOrEmpty(express))
 									{
 										outRangeDto.GBExpress = express;
-										List<string> doubleRandom = new InequationRandomize().GetDoubleRandom(express, 1, yz.dicVars, valueOfPartial);
+										List<string> doubleRandom = new InequationRandomize().GetDoubleRandom(express, 1, viewModel.dicVars, valueOfPartial);
 										rowValues.Add(doubleRandom.FirstOrDefault());
 									}
 								}
@@ -510,24 +510,24 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 								if (!string.IsNullOrEmpty(originalDto.OriginalColRemarks))
 								{
 									CellSign remarksPos = new CellSign(remarksCol, k, startSheet + j);
-									yz.cellOper.SetCellString(remarksPos, originalDto.OriginalColRemarks);
+									viewModel.cellOper.SetCellString(remarksPos, originalDto.OriginalColRemarks);
 								}
 								// The criterion cell also gets the project name as its note.
 								if (criterionCol != -1)
 								{
 									CellSign criterionPos = new CellSign(criterionCol, k, startSheet + j);
-									yz.cellOper.SetCellString(criterionPos, originalDto.Criterion);
-									yz.cellOper.SetCellNote(criterionPos, originalDto.ProjectName);
+									viewModel.cellOper.SetCellString(criterionPos, originalDto.Criterion);
+									viewModel.cellOper.SetCellNote(criterionPos, originalDto.ProjectName);
 								}
 								if (projectNameCol != -1)
 								{
 									CellSign projectNamePos = new CellSign(projectNameCol, k, startSheet + j);
-									yz.cellOper.SetCellString(projectNamePos, rowProjectName);
+									viewModel.cellOper.SetCellString(projectNamePos, rowProjectName);
 								}
 								if (positionCol != -1)
 								{
 									CellSign positionPos = new CellSign(positionCol, k, startSheet + j);
-									yz.cellOper.SetCellString(positionPos, originalDto.SelectPositionContents);
+									viewModel.cellOper.SetCellString(positionPos, originalDto.SelectPositionContents);
 								}
 								// Values, judge notes and range cells are written only when
 								// automatic import of measured data is enabled.
@@ -536,11 +536,11 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 									for (int m = 0; m < rowValues.Count; m++)
 									{
 										CellSign valuePos = new CellSign(recordCol + m, k, startSheet + j);
-										yz.cellOper.SetCellString(valuePos, rowValues[m]);
+										viewModel.cellOper.SetCellString(valuePos, rowValues[m]);
 										originalDto.JudgeModel.CurRowCount = rowValues.Count;
 										// Each value cell carries the serialized judge model as
 										// its note, for the later pass/fail check.
-										yz.cellOper.SetCellNote(valuePos, Converter<JudgeCellOrignModel>.JsonSerialize(originalDto.JudgeModel));
+										viewModel.cellOper.SetCellNote(valuePos, Converter<JudgeCellOrignModel>.JsonSerialize(originalDto.JudgeModel));
 										outRangeDto.Cells.Add(valuePos);
 										// After the range has been filled in (AssConfigId set
 										// below), further cells of the same group only add their
@@ -567,7 +567,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 												double.TryParse(expressParts[1], out value);
 											}
 											outRangeDto.OverbiasRate = value;
-											List<double> sectionByExpression = new InequationRandomize().GetSectionByExpression(express, yz.dicVars, valueOfPartial);
+											List<double> sectionByExpression = new InequationRandomize().GetSectionByExpression(express, viewModel.dicVars, valueOfPartial);
 											double result = 0.0;
 											if (expressParts.Length > 2 && double.TryParse(expressParts[2], out result))
 											{
@@ -593,7 +593,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 							{
 								// Data rows left over after the queue is empty are merged into one
 								// blank cell on the last sheet.
-								yz.cellOper.MergeCell(startSheet + j, recordCol, k, recordCol + 9, k);
+								viewModel.cellOper.MergeCell(startSheet + j, recordCol, k, recordCol + 9, k);
 							}
 						}
 					}
@@ -601,12 +601,12 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 					// from a rebuild do not add a second set of ranges.
 					if (!hasOriginalSheet && TableConfigService.Current.Config.AutoImportLearnData)
 					{
-						yz._cellDataOperation.SetCellRang(outRanges, LearnDataConfigService.Current.Config.SuperPartialNumber);
+						viewModel._cellDataOperation.SetCellRang(outRanges, LearnDataConfigService.Current.Config.SuperPartialNumber);
 					}
 					DXSplashScreen.WaitingView.Show(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38474));
 					if (TableConfigService.Current.Config.AutoImportLearnData && LearnDataConfigService.Current.Config.AutoEvaluation)
 					{
-						yz._cellJudgeOper.JudgeCellOper(new JudgeCellMessage
+						viewModel._cellJudgeOper.JudgeCellOper(new JudgeCellMessage
 						{
 							CurNode = msg.CurNode,
 							TempNode = msg.tempNode,
@@ -617,7 +617,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 					}
 					else
 					{
-						yz._cellJudgeOper.JudgeCellOper(new JudgeCellMessage
+						viewModel._cellJudgeOper.JudgeCellOper(new JudgeCellMessage
 						{
 							CurNode = msg.CurNode,
 							TempNode = msg.tempNode,

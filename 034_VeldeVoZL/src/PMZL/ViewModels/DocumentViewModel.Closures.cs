@@ -22,7 +22,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 {
     public partial class DocumentViewModel : ViewModelBase, IMessageRegistor
     {
-        private sealed partial class bx
+        private sealed partial class CachedLambdas
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal bool IsConfigItem1(DbPreConfig m)
@@ -235,7 +235,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             public string key;
         }
 
-        private sealed partial class cc
+        private sealed partial class AerationBuildScope
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal void InvokeOnUiThread()
