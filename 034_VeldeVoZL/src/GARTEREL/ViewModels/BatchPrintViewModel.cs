@@ -533,8 +533,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         [MethodImpl(MethodImplOptions.NoInlining)]
         private ProjectPrintModel ConvertNewEntity(ProjectPrintModel model)
         {
-            var tmp = Copier.Copy(model);
-            return tmp;
+            return Copier.Copy(model);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

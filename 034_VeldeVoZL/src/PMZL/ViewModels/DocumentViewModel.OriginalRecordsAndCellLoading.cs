@@ -1154,8 +1154,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         /// <param name="item"></param>
         private IPmDocumentBrowser GetDocumentBrowser(DXContentControl item)
         {
-            var cpxControl = item?.Content as IPmDocumentBrowser;
-            return cpxControl;
+            return item?.Content as IPmDocumentBrowser;
         }
 
         /// <summary>

@@ -31,8 +31,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 xmlHandle = new XmlHandle(filePath);
             // Parse is called with false as its second argument; that flag's meaning is defined in
             // XmlHandle.
-            var infoStoreModeList = xmlHandle.Parse<InfoStoreModelList>(filePath, false);
-            return infoStoreModeList;
+            return xmlHandle.Parse<InfoStoreModelList>(filePath, false);
         }
 
         private void SaveInfoStoreModeXml(string filePath, InfoStoreModelList storeModelInfo)

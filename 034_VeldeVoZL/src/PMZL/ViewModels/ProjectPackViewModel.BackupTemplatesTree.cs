@@ -543,8 +543,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             Point point = obj.GetPosition(curListView);
             TreeListViewHitInfo hitInfo = curListView.CalcHitInfo(point);
             // Returns null when the point is not over a row, and callers handle that.
-            TreeListNode node = curListView.GetNodeByRowHandle(hitInfo.RowHandle);
-            return node;
+            return curListView.GetNodeByRowHandle(hitInfo.RowHandle);
         }
 
         /// <summary>
