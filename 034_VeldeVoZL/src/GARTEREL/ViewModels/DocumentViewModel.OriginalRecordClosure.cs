@@ -95,7 +95,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 					originalList.Where((a) => a.IsSelected == true).Sum((a) => a.ActOffset);
 					Queue<BuildOriginalViewDto> queue = new Queue<BuildOriginalViewDto>();
 					List<BuildOriginalViewDto> selectedDtos = (from a in originalList
-					where (bool)a.IsSelected
+					where a.IsSelected
 					select a).ToList();
 					// With nothing selected the method returns before the template is opened or
 					// changed.

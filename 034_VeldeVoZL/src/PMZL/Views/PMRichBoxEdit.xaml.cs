@@ -96,19 +96,19 @@ namespace VeldeVo.ZL.GARTEREL.Views
         static void BoldCommandParameterPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var richBoxEdit = d as PMRichBoxEdit;
-            richBoxEdit.BtnBold.CommandParameter = (object)e.NewValue;
+            richBoxEdit.BtnBold.CommandParameter = e.NewValue;
         }
 
         static void ItalicCommandParameterPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var richBoxEdit = d as PMRichBoxEdit;
-            richBoxEdit.BtnItalic.CommandParameter = (object)e.NewValue;
+            richBoxEdit.BtnItalic.CommandParameter = e.NewValue;
         }
 
         static void UnderlineCommandParameterPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var richBoxEdit = d as PMRichBoxEdit;
-            richBoxEdit.BtnUnderLine.CommandParameter = (object)e.NewValue;
+            richBoxEdit.BtnUnderLine.CommandParameter = e.NewValue;
         }
 
         static void FontSizePropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
@@ -163,7 +163,7 @@ namespace VeldeVo.ZL.GARTEREL.Views
         {
             get
             {
-                return (object)this.GetValue(PMRichBoxEdit.UnderlineCommandParameterProperty);
+                return this.GetValue(PMRichBoxEdit.UnderlineCommandParameterProperty);
             }
             set
             {
@@ -174,7 +174,7 @@ namespace VeldeVo.ZL.GARTEREL.Views
         {
             get
             {
-                return (object)this.GetValue(PMRichBoxEdit.ItalicCommandParameterProperty);
+                return this.GetValue(PMRichBoxEdit.ItalicCommandParameterProperty);
             }
             set
             {
@@ -185,7 +185,7 @@ namespace VeldeVo.ZL.GARTEREL.Views
         {
             get
             {
-                return (object)this.GetValue(PMRichBoxEdit.BoldCommandParameterProperty);
+                return this.GetValue(PMRichBoxEdit.BoldCommandParameterProperty);
             }
             set
             {
