@@ -499,13 +499,13 @@ namespace VeldeVo.ZL.GARTEREL.Views
                     item.ClosePopup();
                 }
             }
-            var menus2 = LayoutTreeHelper.GetVisualChildren(this)
+            var splitButtonMenus = LayoutTreeHelper.GetVisualChildren(this)
                 ?.OfType<BarSplitButtonItemLinkControl>()
                 .Where(x => x.IsPopupOpen)
                 .ToList();
-            if (menus2 != null)
+            if (splitButtonMenus != null)
             {
-                foreach (BarSplitButtonItemLinkControl item in menus2)
+                foreach (BarSplitButtonItemLinkControl item in splitButtonMenus)
                 {
                     item.ClosePopup();
                 }

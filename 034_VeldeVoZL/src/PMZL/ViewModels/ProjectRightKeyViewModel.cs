@@ -914,8 +914,8 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         {
             if (currentNode != null)
             {
-                TreeListNode node2 = TreeListControl.View.GetNodeByContent(currentNode);
-                node2?.CollapseAll();
+                TreeListNode treeListNode = TreeListControl.View.GetNodeByContent(currentNode);
+                treeListNode?.CollapseAll();
             }
         }
 

@@ -35,16 +35,16 @@ namespace VeldeVo.ZL.GARTEREL.Bussiness.CellDataOper
                 case TraitType.Common:
                     IJudgeCell commonJudge = new CommonJudge();
                     commonJudge._cellPack = _cellPack;
-                    var rsold = commonJudge.JudgeCell(message, true);
-                    if (rsold.ResultType == OperationResultType.Error)
+                    var commonResult = commonJudge.JudgeCell(message, true);
+                    if (commonResult.ResultType == OperationResultType.Error)
                     {
-                        PmShowBox.ShowConfirmBox(MessageBoxType.Error, rsold.Message);
+                        PmShowBox.ShowConfirmBox(MessageBoxType.Error, commonResult.Message);
                     }
-                    else if (rsold.ResultType == OperationResultType.Fail && null != rsold.Data)
+                    else if (commonResult.ResultType == OperationResultType.Fail && null != commonResult.Data)
                     {
                         // Data is expected to be a List<string> when the result is Fail; any other
                         // type throws an InvalidCastException here.
-                        foreach (var item in (List<string>)rsold.Data)
+                        foreach (var item in (List<string>)commonResult.Data)
                         {
                             PmShowBox.ShowConfirmBox(MessageBoxType.Warn, item);
                         }
@@ -53,14 +53,14 @@ namespace VeldeVo.ZL.GARTEREL.Bussiness.CellDataOper
                 case TraitType.Building_DL_2015:
                     IJudgeCell newGbJudge = new NewGBJudge();
                     newGbJudge._cellPack = _cellPack;
-                    var rsold2 = newGbJudge.JudgeCell(message, true);
-                    if (rsold2.ResultType == OperationResultType.Error)
+                    var newGbResult = newGbJudge.JudgeCell(message, true);
+                    if (newGbResult.ResultType == OperationResultType.Error)
                     {
-                        PmShowBox.ShowConfirmBox(MessageBoxType.Error, rsold2.Message);
+                        PmShowBox.ShowConfirmBox(MessageBoxType.Error, newGbResult.Message);
                     }
-                    else if (rsold2.ResultType == OperationResultType.Fail && null != rsold2.Data)
+                    else if (newGbResult.ResultType == OperationResultType.Fail && null != newGbResult.Data)
                     {
-                        foreach (var item in (List<string>)rsold2.Data)
+                        foreach (var item in (List<string>)newGbResult.Data)
                         {
                             PmShowBox.ShowConfirmBox(MessageBoxType.Warn, item);
                         }
@@ -69,14 +69,14 @@ namespace VeldeVo.ZL.GARTEREL.Bussiness.CellDataOper
                 case TraitType.Sample_GY_2014:
                     IJudgeCell aerationJudge = new AerationJudge();
                     aerationJudge._cellPack = _cellPack;
-                    var rsold3 = aerationJudge.JudgeCell(message, true);
-                    if (rsold3.ResultType == OperationResultType.Error)
+                    var aerationResult = aerationJudge.JudgeCell(message, true);
+                    if (aerationResult.ResultType == OperationResultType.Error)
                     {
-                        PmShowBox.ShowConfirmBox(MessageBoxType.Error, rsold3.Message);
+                        PmShowBox.ShowConfirmBox(MessageBoxType.Error, aerationResult.Message);
                     }
-                    else if (rsold3.ResultType == OperationResultType.Fail && null != rsold3.Data)
+                    else if (aerationResult.ResultType == OperationResultType.Fail && null != aerationResult.Data)
                     {
-                        foreach (var item in (List<string>)rsold3.Data)
+                        foreach (var item in (List<string>)aerationResult.Data)
                         {
                             PmShowBox.ShowConfirmBox(MessageBoxType.Warn, item);
                         }
