@@ -111,8 +111,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                             var packs = GetTemplates(SelectedTemplate);
 
                             var pName = dbProjectInfoStores.FirstOrDefault(ied => ied.NodeId.Equals("PROJNAME"))?.NodeName;
-                            var n = pName;
-                            var validN = FileHelper.FixInvalidFileName(n);
+                            var validN = FileHelper.FixInvalidFileName(pName);
                             // The sanitised name is cut to 80 characters again, because replacing
                             // invalid characters can change its length.
                             validN = validN.Substring(0, (validN.Length > 80) ? 80 : validN.Length);
