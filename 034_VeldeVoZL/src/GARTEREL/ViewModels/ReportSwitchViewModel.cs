@@ -276,7 +276,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 
             // Set to true only when the loop finishes without throwing; after an exception the
             // dialog stays open and no message is shown.
-            bool b = false;
+            bool loopCompleted = false;
             WaitingView.Show("...");
             try
             {
@@ -298,7 +298,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 }
                 // Reached even when some templates failed; those failures are reported through
                 // count below.
-                b = true;
+                loopCompleted = true;
             }
             catch (Exception ex)
             {
@@ -312,7 +312,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             }
 
             //一个模版替换出错时
-            if (b)
+            if (loopCompleted)
             {
                 if (count > 0)
                 {
