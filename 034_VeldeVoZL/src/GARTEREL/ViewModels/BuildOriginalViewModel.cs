@@ -245,15 +245,15 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             {
                 view.ViewModel.LineCount = position.LineCount;
                 view.ViewModel.PointCount = position.PointCount;
-                var num = position.LineCount + position.PointCount + position.AreaCount;
+                var configuredTotal = position.LineCount + position.PointCount + position.AreaCount;
                 // When the item's offset exceeds the configured total, the surplus is added to the
                 // area count; for example counts 2+3+1=6 with offset 9 raise the area count from 1
                 // to 4. The raised count applies to this dialog only; the shared type entry is
                 // left as it is.
                 var areaCount = position.AreaCount;
-                if (dto.ActOffset > num)
+                if (dto.ActOffset > configuredTotal)
                 {
-                    areaCount += (dto.ActOffset - num);
+                    areaCount += (dto.ActOffset - configuredTotal);
                 }
                 view.ViewModel.AreaCount = areaCount;
             }

@@ -1162,18 +1162,18 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         /// </summary>
         public void InitializationContentControl()
         {
-            string str;
+            string startPageUrl;
             // With a network connection, the online start page is shown; without one, the local
             // introduction page is used.
             if (ModuleService.Current.CloudService.HasNet)
             {
-                str = ConfigurationManager.SoftInfomation.SoftStartUrl;
+                startPageUrl = ConfigurationManager.SoftInfomation.SoftStartUrl;
             }
             else
             {
-                str = FileHelper.GetAppPath() + @"SoftIntrodution/softintroduction_0818/店店员/start.html";
+                startPageUrl = FileHelper.GetAppPath() + @"SoftIntrodution/softintroduction_0818/店店员/start.html";
             }
-            var browser = GetWebBrowser(str);
+            var browser = GetWebBrowser(startPageUrl);
             ContentControl.Content = browser;
             ContentControl.Tag = new ContentControlTag()
             {
