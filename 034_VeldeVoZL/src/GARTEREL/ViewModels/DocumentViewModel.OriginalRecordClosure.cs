@@ -160,65 +160,65 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 					DbPreConfig dbPreConfig2 = preConfigs.Where((a) => a.ItemName == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38304)).FirstOrDefault();
 					if (dbPreConfig2 != null)
 					{
-						CellSignExt cellSignExt2 = Converter<List<CellSignExt>>.JsonDeserialize(dbPreConfig2.CellSigns).LastOrDefault();
-						if (cellSignExt2 != null)
+						CellSignExt signExt = Converter<List<CellSignExt>>.JsonDeserialize(dbPreConfig2.CellSigns).LastOrDefault();
+						if (signExt != null)
 						{
-							cellSign = cellOper.GetCellPos(cellSignExt2.CellVar);
+							cellSign = cellOper.GetCellPos(signExt.CellVar);
 						}
 					}
 					DbPreConfig dbPreConfig3 = preConfigs.Where((a) => a.ItemName == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38320)).FirstOrDefault();
 					if (dbPreConfig3 != null)
 					{
-						CellSignExt cellSignExt3 = Converter<List<CellSignExt>>.JsonDeserialize(dbPreConfig3.CellSigns).LastOrDefault();
-						if (cellSignExt3 != null)
+						CellSignExt signExt = Converter<List<CellSignExt>>.JsonDeserialize(dbPreConfig3.CellSigns).LastOrDefault();
+						if (signExt != null)
 						{
-							cellSign2 = cellOper.GetCellPos(cellSignExt3.CellVar);
+							cellSign2 = cellOper.GetCellPos(signExt.CellVar);
 						}
 					}
 					DbPreConfig columnConfig = preConfigs.Where((a) => a.ItemName == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38344)).FirstOrDefault();
 					if (columnConfig != null)
 					{
-						CellSignExt cellSignExt4 = Converter<List<CellSignExt>>.JsonDeserialize(columnConfig.CellSigns).LastOrDefault();
-						if (cellSignExt4 != null)
+						CellSignExt signExt = Converter<List<CellSignExt>>.JsonDeserialize(columnConfig.CellSigns).LastOrDefault();
+						if (signExt != null)
 						{
-							projectNameCol = cellOper.GetCellPos(cellSignExt4.CellVar).Col;
+							projectNameCol = cellOper.GetCellPos(signExt.CellVar).Col;
 						}
 					}
 					columnConfig = preConfigs.Where((a) => a.ItemName == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38368)).FirstOrDefault();
 					if (columnConfig != null)
 					{
-						CellSignExt cellSignExt5 = Converter<List<CellSignExt>>.JsonDeserialize(columnConfig.CellSigns).LastOrDefault();
-						if (cellSignExt5 != null)
+						CellSignExt signExt = Converter<List<CellSignExt>>.JsonDeserialize(columnConfig.CellSigns).LastOrDefault();
+						if (signExt != null)
 						{
-							criterionCol = cellOper.GetCellPos(cellSignExt5.CellVar).Col;
+							criterionCol = cellOper.GetCellPos(signExt.CellVar).Col;
 						}
 					}
 					columnConfig = preConfigs.Where((a) => a.ItemName == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38360)).FirstOrDefault();
 					if (columnConfig != null)
 					{
-						CellSignExt cellSignExt6 = Converter<List<CellSignExt>>.JsonDeserialize(columnConfig.CellSigns).LastOrDefault();
-						if (cellSignExt6 != null)
+						CellSignExt signExt = Converter<List<CellSignExt>>.JsonDeserialize(columnConfig.CellSigns).LastOrDefault();
+						if (signExt != null)
 						{
-							positionCol = cellOper.GetCellPos(cellSignExt6.CellVar).Col;
+							positionCol = cellOper.GetCellPos(signExt.CellVar).Col;
 						}
 					}
 					columnConfig = preConfigs.Where((a) => a.ItemName == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38352)).FirstOrDefault();
 					if (columnConfig != null)
 					{
-						CellSignExt cellSignExt7 = Converter<List<CellSignExt>>.JsonDeserialize(columnConfig.CellSigns).LastOrDefault();
-						if (cellSignExt7 != null)
+						CellSignExt signExt = Converter<List<CellSignExt>>.JsonDeserialize(columnConfig.CellSigns).LastOrDefault();
+						if (signExt != null)
 						{
-							recordCell = cellOper.GetCellPos(cellSignExt7.CellVar);
+							recordCell = cellOper.GetCellPos(signExt.CellVar);
 							recordCol = recordCell.Col;
 						}
 					}
 					columnConfig = preConfigs.Where((a) => a.ItemName == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(38392)).FirstOrDefault();
 					if (columnConfig != null)
 					{
-						CellSignExt cellSignExt8 = Converter<List<CellSignExt>>.JsonDeserialize(columnConfig.CellSigns).LastOrDefault();
-						if (cellSignExt8 != null)
+						CellSignExt signExt = Converter<List<CellSignExt>>.JsonDeserialize(columnConfig.CellSigns).LastOrDefault();
+						if (signExt != null)
 						{
-							remarksCol = cellOper.GetCellPos(cellSignExt8.CellVar).Col;
+							remarksCol = cellOper.GetCellPos(signExt.CellVar).Col;
 						}
 					}
 					int totalSheets = viewModel.cellOper.GetTotalSheets();
