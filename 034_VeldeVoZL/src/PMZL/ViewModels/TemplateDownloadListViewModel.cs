@@ -214,14 +214,14 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                         curTemp.DownloadStepType = templateDownLoad.DownloadStepType;
                         // Step 1 opens the waiting splash and step 5 closes it in the finally
                         // block, so a failure while registering still clears the splash.
-                        if (templateDownLoad.DownloadStepType == 1) //开始
+                        if (templateDownLoad.DownloadStepType == (int)TemplateDownloadStepType.IsDownloadFile) //开始
                         {
                             DXSplashScreen.WaitingView.Show("正在下载模板，请稍后...");
                         }
 
                         // Errors here are only logged, so a registration failure leaves the window
                         // open and silent apart from the log.
-                        if (templateDownLoad.DownloadStepType == 5) //下载完成
+                        if (templateDownLoad.DownloadStepType == (int)TemplateDownloadStepType.IsFinished) //下载完成
                         {
                             try
                             {
