@@ -1,6 +1,7 @@
 using VeldeVo.ZL.Service.TreeListOper;
 using GalaSoft.MvvmLight;
 using System;
+using NodeTypes = VeldeVo.ZL.Entity.Constant.Constant.NodeType;
 
 namespace VeldeVo.ZL.GARTEREL.Models
 {
@@ -612,14 +613,14 @@ namespace VeldeVo.ZL.GARTEREL.Models
         {
             // Flags are computed from node.TypeId, node.DataId and node.DataType; node must not be
             // null or the first line throws before any flag changes.
-            ProjectProfileUpdate = (node.TypeId == 1 || node.TypeId == 2 || node.TypeId == 3) ? true : false;
+            ProjectProfileUpdate = (node.TypeId == NodeTypes.MainProjectNodeType || node.TypeId == NodeTypes.ProjectNodeType || node.TypeId == NodeTypes.SubProjectNodeType) ? true : false;
 
-            UpLoadProject = (node.TypeId == 1 || node.TypeId == 2 || node.TypeId == 3) ? true : false;
+            UpLoadProject = (node.TypeId == NodeTypes.MainProjectNodeType || node.TypeId == NodeTypes.ProjectNodeType || node.TypeId == NodeTypes.SubProjectNodeType) ? true : false;
             // A child import is offered only on nodes with no data attached (DataId empty), and
             // never on type 489.
-            ImportAsChildNode = (node.TypeId != 489) && (node.DataId == Guid.Empty);
+            ImportAsChildNode = (node.TypeId != NodeTypes.SubentryClassifyNode) && (node.DataId == Guid.Empty);
             // Every node except type 1 allows importing a sibling.
-            ImportAsSameNode = !(node.TypeId == 1);
+            ImportAsSameNode = !(node.TypeId == NodeTypes.MainProjectNodeType);
             // Export needs an attached data item whose DataType is 0 or 3; a node with an empty
             // DataId can never export.
             ExportFile = (node.DataId != Guid.Empty) && (node.DataType == 0 || node.DataType == 3);
@@ -627,24 +628,24 @@ namespace VeldeVo.ZL.GARTEREL.Models
             // A new cover is offered only on nodes without data, excluding the listed type ids; 60
             // is checked twice, which changes nothing.
             ProjectNewCell = ((node.DataId == Guid.Empty)
-                && (node.TypeId != 489) && (node.TypeId != 60)
-                && (node.TypeId != 60) && (node.TypeId != 61) && (node.TypeId != 62) && (node.TypeId != 63)
-                && (node.TypeId != 64) && (node.TypeId != 501) && (node.TypeId != 513) && (node.TypeId != 514)
-                && (node.TypeId != 515));
+                && (node.TypeId != NodeTypes.SubentryClassifyNode) && (node.TypeId != NodeTypes.CollectSateNode)
+                && (node.TypeId != NodeTypes.CollectSateNode) && (node.TypeId != NodeTypes.SectionCollectNode) && (node.TypeId != NodeTypes.SubSectionCollectNode) && (node.TypeId != NodeTypes.SubentryCollectNode)
+                && (node.TypeId != NodeTypes.GeneralSummaryNode) && (node.TypeId != NodeTypes.MainProjectSummaryNode) && (node.TypeId != NodeTypes.MainProjectCollectState) && (node.TypeId != NodeTypes.ProjectCollectState)
+                && (node.TypeId != NodeTypes.SubProjectCollectState));
             
 
             // PDF export of children applies to nodes without data that actually have children, so
             // a leaf folder gets no entry.
             ExportChildNodeAsPdf = (node.DataId == Guid.Empty) && node.HasChildren;
-            SaveAsExample = (node.TypeId == 1 || node.TypeId == 2 || node.TypeId == 3) ? true : false;
+            SaveAsExample = (node.TypeId == NodeTypes.MainProjectNodeType || node.TypeId == NodeTypes.ProjectNodeType || node.TypeId == NodeTypes.SubProjectNodeType) ? true : false;
           
-            CreatedAuditCellVisible = (node.TypeId == 490 || node.TypeId == 510 || node.TypeId == 511 || node.TypeId == 512);
-            SynchronismCellVisible = (node.TypeId == 488 || node.TypeId == 34 || node.TypeId == 22 || node.TypeId == 52 || node.TypeId == 116);
-            SafeSummaryVisible = node.TypeId == 65 || node.TypeId == 66;
+            CreatedAuditCellVisible = (node.TypeId == NodeTypes.ParSubentryPartNode || node.TypeId == NodeTypes.SectionCollectCellNode || node.TypeId == NodeTypes.SubSectionCollectCellNode || node.TypeId == NodeTypes.SubentryCollectCellNode);
+            SynchronismCellVisible = (node.TypeId == NodeTypes.ConstructionMatchCellNode || node.TypeId == NodeTypes.ParSubentryCellNode || node.TypeId == NodeTypes.CommonExampleNode || node.TypeId == NodeTypes.ParSubentrtAuditCellNode || node.TypeId == NodeTypes.ConcealmentCellNode);
+            SafeSummaryVisible = node.TypeId == NodeTypes.SafeSummaryNode || node.TypeId == NodeTypes.SafeSummaryCellNode;
             // Quick add shows for types 22 and 490, or whenever the caller says the
             // construction-record quick add applies, whatever the node type.
-            QuickAdd = ((node.TypeId == 22 || node.TypeId == 490) || canConstructionMatchCellQuickAdd);
-            SubentryQuickAddVisible = node.TypeId == 489;
+            QuickAdd = ((node.TypeId == NodeTypes.CommonExampleNode || node.TypeId == NodeTypes.ParSubentryPartNode) || canConstructionMatchCellQuickAdd);
+            SubentryQuickAddVisible = node.TypeId == NodeTypes.SubentryClassifyNode;
             // Must come after SafeSummaryVisible is assigned, because it reads that property's new
             // value; for types 65 and 66 the parameter statistics entry is hidden.
             SummaryStatic = !SafeSummaryVisible;

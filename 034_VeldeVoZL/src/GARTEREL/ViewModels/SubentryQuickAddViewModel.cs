@@ -19,6 +19,7 @@ using System.Windows.Input;
 using DevExpress.Mvvm.Native;
 using VeldeVo.ZL.Entity.Models;
 using System.Threading.Tasks;
+using NodeTypes = VeldeVo.ZL.Entity.Constant.Constant.NodeType;
 
 
 namespace VeldeVo.ZL.GARTEREL.ViewModels
@@ -373,7 +374,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                         // Each part is added once per ticked sub-item node. Only child nodes of
                         // type 33 whose id matches a selected entry in CommonNodes are used, so
                         // unticked nodes and nodes of other types get nothing.
-                        _projectOperation.ProjectMge.GetInspectNodes(currentNode.NodeId).Where(m => m.TypeId == 33).ToList().Where(it => CommonNodes.Count(com => com.Selected && com.Node.NodeId == it.NodeId) > 0).ToList().ForEach(item =>
+                        _projectOperation.ProjectMge.GetInspectNodes(currentNode.NodeId).Where(m => m.TypeId == NodeTypes.ParSubentryNode).ToList().Where(it => CommonNodes.Count(com => com.Selected && com.Node.NodeId == it.NodeId) > 0).ToList().ForEach(item =>
                                                     {//遍历指定节点Context进行生成
                                                         DbProjectNodes[] result = _projectOperation.ProjectMge.NodesMge.GetAllCldNodesByNodeIdDbHelper(item.NodeId.ToString());
                                                         List<DbProjectNodes> nodes = result == null ? null : result.ToList();
@@ -381,7 +382,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                                                         // Candidate anchors are the direct children of type
                                                         // 490 under the ticked node; other descendants
                                                         // returned by the query are ignored.
-                                                        List<DbProjectNodes> parSubentryPartNodes = nodes.Where(it => it.ParentId == item.NodeId && it.TypeId == 490).ToList();
+                                                        List<DbProjectNodes> parSubentryPartNodes = nodes.Where(it => it.ParentId == item.NodeId && it.TypeId == NodeTypes.ParSubentryPartNode).ToList();
                                                         // The child with the smallest OrderId is the anchor
                                                         // for the new entry. If two children share that
                                                         // OrderId, the first in query order wins, and a node
