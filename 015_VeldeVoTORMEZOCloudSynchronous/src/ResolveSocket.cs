@@ -423,8 +423,8 @@ namespace VeldeVo.TORMEZO.CloudSynchronous
         {
             try
             {
-                int page = 0;
-                int page2 = 0;
+                int insertOffset = 0;
+                int updateOffset = 0;
                 // deleteList is keyed by the table name exactly as the server sent it, while this
                 // lookup lowercases the name. A key that differs in case from its lowercased form
                 // is not found, and an empty list is used instead.
@@ -435,37 +435,37 @@ namespace VeldeVo.TORMEZO.CloudSynchronous
                     // Paging runs in two phases. Type 1 rows (inserts) are read first. When a page
                     // comes back short, the rest of the page is filled from type 2 rows (updates)
                     // with a separate offset. For example, with PageSize 100 and 40 insert rows
-                    // left, 60 update rows are read starting at page2.
-                    DataTable dt = dal.GetModifyData(tableInfo.tableName, tableInfo.fields, con.constraintFileds, 1, PageSize, page, DbTrans);
-                    page += PageSize;
-                    DataTable dt2 = null;
+                    // left, 60 update rows are read starting at updateOffset.
+                    DataTable insertTable = dal.GetModifyData(tableInfo.tableName, tableInfo.fields, con.constraintFileds, 1, PageSize, insertOffset, DbTrans);
+                    insertOffset += PageSize;
+                    DataTable updateTable = null;
                     List<Tuple<int, List<List<object>>>> dtL = new List<Tuple<int, List<List<object>>>>();
-                    if (dt.Rows.Count == PageSize)
-                        ResolveRecovery(con, dt, dtL, OperType.Insert, delList);
+                    if (insertTable.Rows.Count == PageSize)
+                        ResolveRecovery(con, insertTable, dtL, OperType.Insert, delList);
                     else
                     {
-                        dt2 = dal.GetModifyData(con.tableName, tableInfo.fields, con.constraintFileds, 2, PageSize - dt.Rows.Count, page2, DbTrans);
-                        page2 += (PageSize - dt.Rows.Count);
+                        updateTable = dal.GetModifyData(con.tableName, tableInfo.fields, con.constraintFileds, 2, PageSize - insertTable.Rows.Count, updateOffset, DbTrans);
+                        updateOffset += (PageSize - insertTable.Rows.Count);
                         // Both sources are exhausted, so completion is signalled to
                         // LocalDataResolve, which waits on _UpModSucWaitHandle.
-                        if (dt.Rows.Count == 0 && dt2.Rows.Count == 0)//没有变更记录时
+                        if (insertTable.Rows.Count == 0 && updateTable.Rows.Count == 0)//没有变更记录时
                         {
                             _UpModSucWaitHandle.Set();
                             return;
                         }
-                        if (dt.Rows.Count > 0)
-                        ResolveRecovery(con, dt, dtL, OperType.Insert, delList);
-                        if (dt2.Rows.Count > 0)
-                            ResolveRecovery(con, dt2, dtL, OperType.Update, delList);
+                        if (insertTable.Rows.Count > 0)
+                        ResolveRecovery(con, insertTable, dtL, OperType.Insert, delList);
+                        if (updateTable.Rows.Count > 0)
+                            ResolveRecovery(con, updateTable, dtL, OperType.Update, delList);
                     }
                     Dictionary<int, List<List<object>>> upData = new Dictionary<int, List<List<object>>>();
                     if (dtL.Count > 0)
                         dtL.AsEnumerable().ToList().ForEach(p => upData.Add(p.Item1, p.Item2));
                     SubmitData(con.tableName, upData, RequestType.UPUP);
                     PmLog.Instance.Debug(typeof(ResolveSocket), $"发送上传新增和更新数据请求（{con.tableName} 变更记录条数:{dtL.Sum(x => x.Item2.Count)})：Start!");
-                    dt?.Dispose();
+                    insertTable?.Dispose();
                     dtL.Clear();
-                    dt2?.Dispose();
+                    updateTable?.Dispose();
                     upData.Clear();
                 }
                 while (_UpModWaitHandle.WaitOne(WaitTimeOut, false));
