@@ -1439,7 +1439,7 @@ namespace VeldeVo.CloudAccess
                 // order follows the first time each id appears.
                 foreach (var x in modeldatas)
                 {
-                    bool flag = false;
+                    bool projectFound = false;
                     ProjectResusedDataModel pModel = null;
                     foreach (var model in resultModel.Datas)
                     {
@@ -1447,12 +1447,12 @@ namespace VeldeVo.CloudAccess
                         // nodes share one project entry.
                         if (model.ProjectId.Equals(x.ProjectID ?? Guid.Empty))
                         {
-                            flag = true;
+                            projectFound = true;
                             pModel = model;
                             break;
                         }
                     }
-                    if (!flag)
+                    if (!projectFound)
                     {
                         ProjectResusedDataModel projectModel = new ProjectResusedDataModel();
                         projectModel.ProjectId = x.ProjectID ?? Guid.Empty;
@@ -1479,19 +1479,19 @@ namespace VeldeVo.CloudAccess
                         pModel = projectModel;
                     }
 
-                    bool flag1 = false;
+                    bool subProjectFound = false;
                     SubProjectReusedModel subProjectModel = null;
                     foreach (var model in pModel.DataModels)
                     {
                         if (model.SubProjectId == x.SubProjectID)
                         {
-                            flag1 = true;
+                            subProjectFound = true;
                             subProjectModel = model;
                             break;
                         }
                     }
                     {
-                        if (!flag1)
+                        if (!subProjectFound)
                         {
                             subProjectModel = new SubProjectReusedModel();
                             subProjectModel.SubProjectId = x.SubProjectID ?? Guid.Empty;
