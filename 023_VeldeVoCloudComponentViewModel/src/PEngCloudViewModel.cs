@@ -217,18 +217,18 @@ namespace VeldeVo.CloudComponent.ViewModel
                             NodeName = v.SubProjectName,
                         };
 
-                        foldTreeNode t = new foldTreeNode(tempNode)
+                        foldTreeNode subProjectTreeNode = new foldTreeNode(tempNode)
                         {
                             nodeName = v.SubProjectName,
                         };
 
-                        item.childrenNode.Add(t);
+                        item.childrenNode.Add(subProjectTreeNode);
 
                         //分部工程版本
-                        Visibility cls = Visibility.Collapsed;
+                        Visibility adminVisibility = Visibility.Collapsed;
                         // SubProjectId and ProjectId must have values, since .Value is read here
                         // and below.
-                        var ver = SubProjectRevisionBll.Instance.GetList(v.SubProjectId.Value, cls);
+                        var ver = SubProjectRevisionBll.Instance.GetList(v.SubProjectId.Value, adminVisibility);
                         foreach (mClientSubProjectRevisionExt vc in ver)
                         {
                             //获取子节点
@@ -243,12 +243,12 @@ namespace VeldeVo.CloudComponent.ViewModel
                                 chilist[0].SubProjectName = vc.SubProjectName;
                                 // For example, revision id 3 gives the label "版本3".
                                 string name = string.Format("版本{0}", vc.SubProjectRevisionId.ToString());
-                                foldTreeNode tcc = new foldTreeNode(chilist[0])
+                                foldTreeNode fileTreeNode = new foldTreeNode(chilist[0])
                                 {
                                     nodeName = name,
                                 };
 
-                                t.childrenNode.Add(tcc);
+                                subProjectTreeNode.childrenNode.Add(fileTreeNode);
                             }
                         }
                     }

@@ -210,18 +210,18 @@ namespace VeldeVo.CloudComponent.ViewModel
                             NodeName = v.SubProjectName,
                         };
 
-                        foldTreeNode t = new foldTreeNode(tempNode)
+                        foldTreeNode subProjectTreeNode = new foldTreeNode(tempNode)
                         {
                             nodeName = v.SubProjectName,
                         };
 
-                        item.childrenNode.Add(t);
+                        item.childrenNode.Add(subProjectTreeNode);
 
                         //分部工程版本
-                        Visibility cls = Visibility.Collapsed;
+                        Visibility adminVisibility = Visibility.Collapsed;
                         // SubProjectId and ProjectId must have values, since .Value is read here
                         // and below.
-                        var ver = SubProjectRevisionBll.Instance.GetList(v.SubProjectId.Value, cls);
+                        var ver = SubProjectRevisionBll.Instance.GetList(v.SubProjectId.Value, adminVisibility);
                         foreach (mClientSubProjectRevisionExt vc in ver)
                         {
                             //获取子节点
@@ -238,43 +238,43 @@ namespace VeldeVo.CloudComponent.ViewModel
                                 {
                                     // The folder node takes SubProjectID from the revision and
                                     // sets no ProjectID or real NodeID.
-                                    mNodeExt tempNode1 = new mNodeExt
+                                    mNodeExt revisionNode = new mNodeExt
                                     {
                                         NodeID = Guid.Empty,
                                         AppID = item.Node.AppID,
                                         SubProjectID = vc.SubProjectID
                                     };
 
-                                    tempNode1.NodeName = string.Format("版本{0}", vc.SubProjectRevisionId.ToString());
+                                    revisionNode.NodeName = string.Format("版本{0}", vc.SubProjectRevisionId.ToString());
 
-                                    foldTreeNode t1 = new foldTreeNode(tempNode1)
+                                    foldTreeNode revisionTreeNode = new foldTreeNode(revisionNode)
                                     {
-                                        nodeName = tempNode1.NodeName,
+                                        nodeName = revisionNode.NodeName,
                                     };
 
                                     for (int k = 0; k < chilist.Count; k++)
                                     {
-                                        foldTreeNode t2 = new foldTreeNode(chilist[k])
+                                        foldTreeNode fileTreeNode = new foldTreeNode(chilist[k])
                                         {
                                             nodeName = chilist[k].NodeAlias,
                                         };
 
-                                        t1.childrenNode.Add(t2);
+                                        revisionTreeNode.childrenNode.Add(fileTreeNode);
                                     }
 
-                                    t.childrenNode.Add(t1);
+                                    subProjectTreeNode.childrenNode.Add(revisionTreeNode);
                                 }
                                 else
                                 {
                                     if (chilist.Count > 0)
                                     {
                                         string name = string.Format("版本{0}", vc.SubProjectRevisionId.ToString());
-                                        foldTreeNode tcc = new foldTreeNode(chilist[0])
+                                        foldTreeNode fileTreeNode = new foldTreeNode(chilist[0])
                                         {
                                             nodeName = name,
                                         };
 
-                                        t.childrenNode.Add(tcc);
+                                        subProjectTreeNode.childrenNode.Add(fileTreeNode);
                                     }
                                 }
                             }
