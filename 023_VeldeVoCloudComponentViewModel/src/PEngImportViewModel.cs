@@ -228,7 +228,7 @@ namespace VeldeVo.CloudComponent.ViewModel
                             var chilist = NodeBll.Instance.GetSubProjectFiles(v.SubProjectId.Value
                                 , v.ProjectId.Value
                                 , null
-                                , string.Format("{0},{1}", 101, 111));
+                                , string.Format("{0},{1}", (int)eFileType.ModelFile, (int)eFileType.ProjectModelFile));
 
                             // A revision without any file node adds nothing to the tree.
                             if (chilist.Count > 0)
