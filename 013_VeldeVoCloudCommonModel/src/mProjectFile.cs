@@ -179,8 +179,8 @@ namespace VeldeVo.CloudCommon.Model
         {
             // GetConstructor returns null when toObjType has no public parameterless constructor,
             // and the Invoke below then throws NullReferenceException.
-            ConstructorInfo cti1 = toObjType.GetConstructor(System.Type.EmptyTypes);
-            object newObj = cti1.Invoke(null);
+            ConstructorInfo constructor = toObjType.GetConstructor(System.Type.EmptyTypes);
+            object newObj = constructor.Invoke(null);
             // Copying this record's values into the new object is left to BaseLib.ToObject.
             BaseLib.ToObject(this, newObj);
             return newObj;
@@ -194,8 +194,8 @@ namespace VeldeVo.CloudCommon.Model
         {
             // T and toObjType are independent here. A toObjType that is not assignable to T throws
             // InvalidCastException at the cast below.
-            ConstructorInfo cti1 = toObjType.GetConstructor(System.Type.EmptyTypes);
-            object newObj = cti1.Invoke(null);
+            ConstructorInfo constructor = toObjType.GetConstructor(System.Type.EmptyTypes);
+            object newObj = constructor.Invoke(null);
             BaseLib.ToObject(this, newObj);
             return (T)newObj;
         }

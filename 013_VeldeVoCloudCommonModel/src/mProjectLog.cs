@@ -98,8 +98,8 @@ namespace VeldeVo.CloudCommon.Model
         {
             // When toObjType lacks a public parameterless constructor, GetConstructor returns null
             // and Invoke throws NullReferenceException.
-            ConstructorInfo cti1 = toObjType.GetConstructor(System.Type.EmptyTypes);
-            object newObj = cti1.Invoke(null);
+            ConstructorInfo constructor = toObjType.GetConstructor(System.Type.EmptyTypes);
+            object newObj = constructor.Invoke(null);
             BaseLib.ToObject(this, newObj);
             return newObj;
         }
@@ -111,8 +111,8 @@ namespace VeldeVo.CloudCommon.Model
         public T ToObject<T>(Type toObjType)
         {
             // A toObjType not assignable to T makes the final cast throw InvalidCastException.
-            ConstructorInfo cti1 = toObjType.GetConstructor(System.Type.EmptyTypes);
-            object newObj = cti1.Invoke(null);
+            ConstructorInfo constructor = toObjType.GetConstructor(System.Type.EmptyTypes);
+            object newObj = constructor.Invoke(null);
             BaseLib.ToObject(this, newObj);
             return (T)newObj;
         }

@@ -148,8 +148,8 @@ namespace VeldeVo.CloudCommon.Model
         {
             // When toObjType has no public parameterless constructor, GetConstructor returns null
             // and Invoke throws NullReferenceException.
-            ConstructorInfo cti1 = toObjType.GetConstructor(System.Type.EmptyTypes);
-            object newObj = cti1.Invoke(null);
+            ConstructorInfo constructor = toObjType.GetConstructor(System.Type.EmptyTypes);
+            object newObj = constructor.Invoke(null);
             // Copying this entry's values into the new object is left to BaseLib.ToObject.
             BaseLib.ToObject(this, newObj);
             return newObj;
@@ -163,8 +163,8 @@ namespace VeldeVo.CloudCommon.Model
         {
             // T and toObjType are separate arguments. A mismatch throws InvalidCastException at
             // the cast.
-            ConstructorInfo cti1 = toObjType.GetConstructor(System.Type.EmptyTypes);
-            object newObj = cti1.Invoke(null);
+            ConstructorInfo constructor = toObjType.GetConstructor(System.Type.EmptyTypes);
+            object newObj = constructor.Invoke(null);
             BaseLib.ToObject(this, newObj);
             return (T)newObj;
         }

@@ -74,8 +74,8 @@ namespace VeldeVo.CloudCommon.Model
         {
             // GetConstructor returns null without a public parameterless constructor, and Invoke
             // then throws NullReferenceException.
-            ConstructorInfo cti1 = toObjType.GetConstructor(System.Type.EmptyTypes);
-            object newObj = cti1.Invoke(null);
+            ConstructorInfo constructor = toObjType.GetConstructor(System.Type.EmptyTypes);
+            object newObj = constructor.Invoke(null);
             BaseLib.ToObject(this, newObj);
             return newObj;
         }
@@ -87,8 +87,8 @@ namespace VeldeVo.CloudCommon.Model
         public T ToObject<T>(Type toObjType)
         {
             // Throws InvalidCastException when toObjType is not assignable to T.
-            ConstructorInfo cti1 = toObjType.GetConstructor(System.Type.EmptyTypes);
-            object newObj = cti1.Invoke(null);
+            ConstructorInfo constructor = toObjType.GetConstructor(System.Type.EmptyTypes);
+            object newObj = constructor.Invoke(null);
             BaseLib.ToObject(this, newObj);
             return (T)newObj;
         }

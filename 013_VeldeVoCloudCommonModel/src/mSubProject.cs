@@ -128,8 +128,8 @@ namespace VeldeVo.CloudCommon.Model
         {
             // When toObjType has no public parameterless constructor, GetConstructor returns null
             // and Invoke throws NullReferenceException.
-            ConstructorInfo cti1 = toObjType.GetConstructor(System.Type.EmptyTypes);
-            object newObj = cti1.Invoke(null);
+            ConstructorInfo constructor = toObjType.GetConstructor(System.Type.EmptyTypes);
+            object newObj = constructor.Invoke(null);
             BaseLib.ToObject(this, newObj);
             return newObj;
         }
@@ -141,8 +141,8 @@ namespace VeldeVo.CloudCommon.Model
         public T ToObject<T>(Type toObjType)
         {
             // The final cast throws InvalidCastException if toObjType is not assignable to T.
-            ConstructorInfo cti1 = toObjType.GetConstructor(System.Type.EmptyTypes);
-            object newObj = cti1.Invoke(null);
+            ConstructorInfo constructor = toObjType.GetConstructor(System.Type.EmptyTypes);
+            object newObj = constructor.Invoke(null);
             BaseLib.ToObject(this, newObj);
             return (T)newObj;
         }

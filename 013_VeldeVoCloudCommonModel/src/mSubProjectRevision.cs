@@ -92,8 +92,8 @@ namespace VeldeVo.CloudCommon.Model
         {
             // No public parameterless constructor on toObjType means GetConstructor returns null,
             // and Invoke then throws NullReferenceException.
-            ConstructorInfo cti1 = toObjType.GetConstructor(System.Type.EmptyTypes);
-            object newObj = cti1.Invoke(null);
+            ConstructorInfo constructor = toObjType.GetConstructor(System.Type.EmptyTypes);
+            object newObj = constructor.Invoke(null);
             BaseLib.ToObject(this, newObj);
             return newObj;
         }
@@ -105,8 +105,8 @@ namespace VeldeVo.CloudCommon.Model
         public T ToObject<T>(Type toObjType)
         {
             // Throws InvalidCastException when toObjType is not assignable to T.
-            ConstructorInfo cti1 = toObjType.GetConstructor(System.Type.EmptyTypes);
-            object newObj = cti1.Invoke(null);
+            ConstructorInfo constructor = toObjType.GetConstructor(System.Type.EmptyTypes);
+            object newObj = constructor.Invoke(null);
             BaseLib.ToObject(this, newObj);
             return (T)newObj;
         }

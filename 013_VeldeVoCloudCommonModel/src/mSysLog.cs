@@ -104,8 +104,8 @@ namespace VeldeVo.CloudCommon.Model
         {
             // When toObjType has no public parameterless constructor, GetConstructor returns null
             // and Invoke throws NullReferenceException.
-            ConstructorInfo cti1 = toObjType.GetConstructor(System.Type.EmptyTypes);
-            object newObj = cti1.Invoke(null);
+            ConstructorInfo constructor = toObjType.GetConstructor(System.Type.EmptyTypes);
+            object newObj = constructor.Invoke(null);
             BaseLib.ToObject(this, newObj);
             return newObj;
         }
@@ -117,8 +117,8 @@ namespace VeldeVo.CloudCommon.Model
         public T ToObject<T>(Type toObjType)
         {
             // T and toObjType are independent. A mismatch throws InvalidCastException at the cast.
-            ConstructorInfo cti1 = toObjType.GetConstructor(System.Type.EmptyTypes);
-            object newObj = cti1.Invoke(null);
+            ConstructorInfo constructor = toObjType.GetConstructor(System.Type.EmptyTypes);
+            object newObj = constructor.Invoke(null);
             BaseLib.ToObject(this, newObj);
             return (T)newObj;
         }
