@@ -169,10 +169,10 @@ namespace VeldeVo.TORMEZO.CloudSynchronous
                     }
                 }
                 //2：生成PM5D触发器（新建数据库的对象）
-                var trigger1 = new global::CloudSynchronous.Common.SQLiteTriggerHelper(dbPath);
+                var triggerHelper = new global::CloudSynchronous.Common.SQLiteTriggerHelper(dbPath);
                 //业务逻辑改变：如果原业务库中非触发器数据表>0触发器数目,则进行触发器创建，并进行触发器更新；
-                trigger1.CreateTriggerIfNonExist(cons);
-                trigger1.Release();
+                triggerHelper.CreateTriggerIfNonExist(cons);
+                triggerHelper.Release();
                 //3：添加同步 委托事件
                 ResolveSocket.SynchResultHandle += SynchResultFunction;
                 ResolveSocket.SynchProgressHandle += SynchProgressResolve;
