@@ -62,8 +62,8 @@ namespace VeldeVo.CloudClient.BLL.Business {
             try {
                 // The query object is serialized to JSON here; the agency call receives the
                 // string, not the object.
-                string Query1= JsonConvert.SerializeObject(Query);
-                mResult<String> result = DataAnalysisApiAgency.addFileOperateLog(Query1);
+                string queryJson= JsonConvert.SerializeObject(Query);
+                mResult<String> result = DataAnalysisApiAgency.addFileOperateLog(queryJson);
                 return result;
             } catch (Exception ex) {
                 PmLog.Instance.Error(typeof(DataAnalysisBLL), "Exception in addFileOperateLog with error info: {0}", ex);
