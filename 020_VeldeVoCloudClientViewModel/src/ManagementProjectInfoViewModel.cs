@@ -120,15 +120,13 @@ namespace VeldeVo.CloudClient.ViewModel
         {
             // new Guid throws if pjId is null or not in GUID format. A value of 1 pins the project
             // and 0 unpins it.
-            var result = ProjectBll.Instance.SetTop(new Guid(pjId), 1);
-            return result;
+            return ProjectBll.Instance.SetTop(new Guid(pjId), 1);
         }
 
 
         public mResult<string> CancelTop()
         {
-            var result = ProjectBll.Instance.SetTop(new Guid(pjId), 0);
-            return result;
+            return ProjectBll.Instance.SetTop(new Guid(pjId), 0);
         }
     }
 }

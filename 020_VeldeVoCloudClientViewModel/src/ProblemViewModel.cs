@@ -143,7 +143,7 @@ namespace VeldeVo.CloudClient.ViewModel
             }
             else
             {
-                var searchModel = new mProblem()
+                return new mProblem()
                 {
                     CurPage = CurPage,
                     PageSize = PageSize,
@@ -153,7 +153,6 @@ namespace VeldeVo.CloudClient.ViewModel
                     description = description,
                     contact= submitContact
                 };
-                return searchModel;
             }
         }
 
