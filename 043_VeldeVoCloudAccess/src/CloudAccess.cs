@@ -1605,7 +1605,7 @@ namespace VeldeVo.CloudAccess
         /// <returns></returns>
         private CloudFileModel ConvertNodeToCloudFileModel(mNodeExt node)
         {
-            CloudFileModel fileModel = new CloudFileModel
+            return new CloudFileModel
             {
                 FileId = node.FileID,
                 NodeId = node.NodeID,
@@ -1622,7 +1622,6 @@ namespace VeldeVo.CloudAccess
                 AddTime = node.AddTime,
                 AddUser = node.AddUser
             };
-            return fileModel;
         }
 
         /// <summary>
@@ -1632,7 +1631,7 @@ namespace VeldeVo.CloudAccess
         /// <returns></returns>
         private SubProjectRevisionDataModel ConvertSubProjectRevesionToModel(mClientSubProjectRevisionExt revision)
         {
-            SubProjectRevisionDataModel model = new SubProjectRevisionDataModel
+            return new SubProjectRevisionDataModel
             {
                 SubProjectName = revision.SubProjectName,
                 RevisionId = revision.RevisionId,
@@ -1641,8 +1640,6 @@ namespace VeldeVo.CloudAccess
                 UpdateDate = revision.UpdateDate,
                 RevisionRemark = revision.Remark
             };
-
-            return model;
         }
 
         /// <summary>
