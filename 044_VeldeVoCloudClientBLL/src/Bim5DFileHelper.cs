@@ -19,8 +19,7 @@ namespace VeldeVo.CloudClient.BLL
             if (root!=null)
             {
                 var verNode = root.SelectSingleNode("ProVer");
-                var eNum = verNode?.InnerText == "0" ? e5DFileType.CorcetTestEdition : e5DFileType.ConstructionEdition;
-                return eNum;
+                return verNode?.InnerText == "0" ? e5DFileType.CorcetTestEdition : e5DFileType.ConstructionEdition;
             }//验证新的文件格式;
 
             // Files without a Project root are treated as the construction edition.

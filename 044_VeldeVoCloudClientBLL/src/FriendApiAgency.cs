@@ -20,9 +20,7 @@ namespace VeldeVo.CloudClient.BLL
         {
             // The random rd parameter makes each URL unique so cached GET responses are not
             // reused.
-            var oResult = GetRemoteSource<mResult<mCloudUserExt>, mCloudUserExt>($"{Api}?id={uid}&rd={new Random().Next()}", HttpMethod.Get);
-
-            return oResult;
+            return GetRemoteSource<mResult<mCloudUserExt>, mCloudUserExt>($"{Api}?id={uid}&rd={new Random().Next()}", HttpMethod.Get);
         }
 
         /// <summary>
@@ -33,8 +31,7 @@ namespace VeldeVo.CloudClient.BLL
         protected internal static mResult<mCloudUserExt> GetFriendApplyList(string[] mids)
         {
             // Sent as PUT because the mids array travels in the request body.
-            var oResult = GetRemoteSource<mResult<mCloudUserExt>, string[]>($"{Api}/friendapplylist", HttpMethod.Put, mids);
-            return oResult;
+            return GetRemoteSource<mResult<mCloudUserExt>, string[]>($"{Api}/friendapplylist", HttpMethod.Put, mids);
         }
     }
 }

@@ -74,9 +74,7 @@ namespace VeldeVo.CloudClient.BLL
             // The prebuilt request goes to the "api" client; the null url and method tell
             // GetRemoteSource to use this delegate.
             Func<Task<HttpResponseMessage>> act = () => Client("api").SendAsync(request);
-            var list = GetRemoteSource<mResult<string>, object>(null, null, null, act);
-
-            return list;
+            return GetRemoteSource<mResult<string>, object>(null, null, null, act);
 
 
         }

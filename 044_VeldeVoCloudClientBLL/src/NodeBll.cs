@@ -566,9 +566,8 @@ namespace VeldeVo.CloudClient.BLL
             {
                 // Posts the node straight to the "Node" endpoint. On failure it returns Success =
                 // false with the exception message.
-                var result = WebApiAgencyBase.GetRemoteSource<mResult<mNodeExt>, mNodeExt>("Node", HttpMethod.Post, mfile,
+                return WebApiAgencyBase.GetRemoteSource<mResult<mNodeExt>, mNodeExt>("Node", HttpMethod.Post, mfile,
                    null);
-                return result;
             }
             catch (Exception ex)
             {
@@ -585,10 +584,9 @@ namespace VeldeVo.CloudClient.BLL
         {
             try
             {
-                var result = WebApiAgencyBase.GetRemoteSource<mResult<mNodeExt>, mNodeExt>("Node/DocRevision",
+                return WebApiAgencyBase.GetRemoteSource<mResult<mNodeExt>, mNodeExt>("Node/DocRevision",
                     HttpMethod.Post, mfile,
                    null);
-                return result;
             }
             catch (Exception ex)
             {

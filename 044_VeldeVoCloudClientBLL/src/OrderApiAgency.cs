@@ -13,9 +13,7 @@ namespace VeldeVo.CloudClient.BLL
         protected internal static mResult<mOrderExt> GetOrderList(string userid)
         {
             // The random rd value forces a fresh GET and avoids cached order lists.
-            var oResult = GetRemoteSource<mResult<mOrderExt>, mOrderExt>($"{Api}?id={userid}&rd={new Random().Next()}", HttpMethod.Get);
-
-            return oResult;
+            return GetRemoteSource<mResult<mOrderExt>, mOrderExt>($"{Api}?id={userid}&rd={new Random().Next()}", HttpMethod.Get);
         }
 
         /// <summary>
@@ -23,9 +21,7 @@ namespace VeldeVo.CloudClient.BLL
         /// </summary>
         protected internal static mResult<mOrderExt> GetOrderList(int cid)
         {
-            var oResult = GetRemoteSource<mResult<mOrderExt>, mOrderExt>($"{Api}?id={cid.ToString()}&rd={new Random().Next()}", HttpMethod.Get);
-
-            return oResult;
+            return GetRemoteSource<mResult<mOrderExt>, mOrderExt>($"{Api}?id={cid.ToString()}&rd={new Random().Next()}", HttpMethod.Get);
         }
     }
 }

@@ -27,10 +27,9 @@ namespace VeldeVo.CloudClient.BLL
                 // Only one page of up to 1000 departments is requested, so any departments beyond
                 // that page are not returned. Only departments with Normal status are kept, and
                 // they are ordered by orderNum.
-                var list = (from x in OrgApiAgency.GetList(model).Items
+                return (from x in OrgApiAgency.GetList(model).Items
                     where x.status == ZZDepartmentStatus.Normal
                     select x.Cast<ManagementOrz>()).OrderBy(x => x.orderNum).ToList();
-                return list;
             }
             catch (Exception e)
             {

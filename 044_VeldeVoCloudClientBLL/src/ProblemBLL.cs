@@ -23,8 +23,7 @@ namespace VeldeVo.CloudClient.BLL
         {
             try
             {
-                var result = ProblemApiAgency.submitProblem(mproblem);
-                return result;
+                return ProblemApiAgency.submitProblem(mproblem);
             }
             catch (Exception exception)
             {
@@ -37,8 +36,7 @@ namespace VeldeVo.CloudClient.BLL
         {
             try
             {
-                var result = ProblemApiAgency.GetProblem(mproblem);
-                return result;
+                return ProblemApiAgency.GetProblem(mproblem);
             }
             catch (Exception exception)
             {

@@ -304,8 +304,7 @@ namespace VeldeVo.CloudClient.BLL
                     // The name is URL-encoded before it is sent, so spaces and non-ASCII
                     // characters survive the request. A null projectId is passed on as a null
                     // string.
-                    var result = ProjectApiAgency.RenameEntity(projectId?.ToString(), System.Web.HttpUtility.UrlEncode(projectName));
-                    return result;
+                    return ProjectApiAgency.RenameEntity(projectId?.ToString(), System.Web.HttpUtility.UrlEncode(projectName));
                 }
                 catch (Exception ex)
                 {

@@ -30,8 +30,7 @@ namespace VeldeVo.CloudClient.BLL
             {
                 // The entity's fields are serialised into the query string of a GET to
                 // ProjectFile.
-                var result = WebApiAgencyBase.GetRemoteSource<mResult<mProjectFileExt>, mProjectFileExt>("ProjectFile?" + mprojectfile.SerToUrlParam(), HttpMethod.Get);
-                return result;
+                return WebApiAgencyBase.GetRemoteSource<mResult<mProjectFileExt>, mProjectFileExt>("ProjectFile?" + mprojectfile.SerToUrlParam(), HttpMethod.Get);
             }
             catch (Exception exception)
             {
@@ -49,8 +48,7 @@ namespace VeldeVo.CloudClient.BLL
         {
             try
             {
-                var result = ProjectFileApiAgency.CheckFileIsExist(filemd5, filesize);
-                return result;
+                return ProjectFileApiAgency.CheckFileIsExist(filemd5, filesize);
             }
             catch (Exception exception)
             {

@@ -331,8 +331,7 @@ namespace VeldeVo.CloudClient.BLL
 			try
 			{
 				XmlSerializer xmlSerializer = new XmlSerializer(activityType);
-				FileActivityCollection list = (FileActivityCollection)xmlSerializer.Deserialize(stream);
-				return list;
+				return (FileActivityCollection)xmlSerializer.Deserialize(stream);
 			}
 			catch(Exception err)
 			{

@@ -613,8 +613,7 @@ namespace VeldeVo.CloudClient.BLL
                 model.PageSize = 10000;
                 var res = NodeApiAgency.GetList(model);
                 // Returns null when the response has no items as well as after an exception.
-                var lstNode = res.Items?.ToList();
-                return lstNode;
+                return res.Items?.ToList();
             }
             catch (Exception ex)
             {

@@ -49,8 +49,7 @@ namespace VeldeVo.CloudClient.BLL
             var softId = ConfigModel.Soft.FirstOrDefault(x => FilePubfun.IsSameFileExtension(x.SubProjectFileExtension, fileExtension))?.SoftId;
             if (softId != null)
             {
-                var id = softId.Value;
-                return id;
+                return softId.Value;
             }
             PmLog.Instance.Error(typeof(SubProjectConfig), "Exception in GetSoftIdByFileExtension,fileExtension:({0}) Not Found in SubProjectConfig.Config ,Please Check the SubProjectConfig.Config or Program", fileExtension);
             return -1;

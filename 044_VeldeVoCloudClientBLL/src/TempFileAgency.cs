@@ -13,8 +13,7 @@ namespace VeldeVo.CloudClient.BLL
 
         protected internal static mResult<mTempFileExt> AddTempFile(mTempFileExt model)
         {
-            var result = GetRemoteSource<mResult<mTempFileExt>, mTempFileExt>(Api, HttpMethod.Post, model);
-            return result;
+            return GetRemoteSource<mResult<mTempFileExt>, mTempFileExt>(Api, HttpMethod.Post, model);
         }
 
         protected internal static mResult<string> DeleteTempFile(string id)
@@ -25,8 +24,7 @@ namespace VeldeVo.CloudClient.BLL
 
         protected internal static mResult<mTempFileExt> UpdateTempFile(mTempFileExt model)
         {
-            var result = GetRemoteSource<mResult<mTempFileExt>, mTempFileExt>(Api, HttpMethod.Put, model);
-            return result;
+            return GetRemoteSource<mResult<mTempFileExt>, mTempFileExt>(Api, HttpMethod.Put, model);
         }
 
     }

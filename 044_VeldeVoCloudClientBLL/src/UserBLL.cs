@@ -564,8 +564,7 @@ namespace VeldeVo.CloudClient.BLL
                 // Only users with Normal status are kept, sorted by display name; total still
                 // holds the server count, so it can be larger than the list. A null Items yields
                 // null.
-                var listUser = userResult.Items?.Where(x => x.status==UserStatus.Normal).Select(x => x.Cast<ManagementUser>()).OrderBy(x => x.UserTrueName).ToList();
-                return listUser;
+                return userResult.Items?.Where(x => x.status==UserStatus.Normal).Select(x => x.Cast<ManagementUser>()).OrderBy(x => x.UserTrueName).ToList();
             }
             catch (Exception e)
             {

@@ -29,8 +29,7 @@ namespace VeldeVo.CloudClient.BLL.Business {
             // Any exception is caught and turned into a result carrying the message, so callers
             // never see a throw from here.
             try {
-                mResult<String> result= DataAnalysisApiAgency.Activate();
-                return result;
+                return DataAnalysisApiAgency.Activate();
             } catch (Exception ex) {
                 PmLog.Instance.Error(typeof(DataAnalysisBLL), "Exception in Activate with error info: {0}" , ex);
                 // On failure only Msg is set; every other field keeps its default value.
@@ -46,8 +45,7 @@ namespace VeldeVo.CloudClient.BLL.Business {
         {
             try
             {
-                mResult<String> result = DataAnalysisApiAgency.Deactivate();
-                return result;
+                return DataAnalysisApiAgency.Deactivate();
             }
             catch (Exception ex)
             {
@@ -63,8 +61,7 @@ namespace VeldeVo.CloudClient.BLL.Business {
                 // The query object is serialized to JSON here; the agency call receives the
                 // string, not the object.
                 string queryJson= JsonConvert.SerializeObject(Query);
-                mResult<String> result = DataAnalysisApiAgency.addFileOperateLog(queryJson);
-                return result;
+                return DataAnalysisApiAgency.addFileOperateLog(queryJson);
             } catch (Exception ex) {
                 PmLog.Instance.Error(typeof(DataAnalysisBLL), "Exception in addFileOperateLog with error info: {0}", ex);
                 return new mResult<string>() { Msg = ex.Message };
