@@ -284,8 +284,7 @@ namespace VeldeVo.TorroRel
 
         private bool IsValidBucketName(string fileBucket)
         {
-            var r = fileBucket.Contains(@"\") == false;
-            return r;
+            return fileBucket.Contains(@"\") == false;
         }
 
 
@@ -803,8 +802,7 @@ namespace VeldeVo.TorroRel
                 }
 
                 //初始化上传文件
-                var uploadId = Client.NewMultipartUploadAsync(UploadResult.FileBucket, objectName, headerMap, metaMap, TaskArgs.CancelToken.Token).GetAwaiter().GetResult();
-                return uploadId;
+                return Client.NewMultipartUploadAsync(UploadResult.FileBucket, objectName, headerMap, metaMap, TaskArgs.CancelToken.Token).GetAwaiter().GetResult();
             }
             catch (MinioException e)
             {
@@ -1136,8 +1134,7 @@ namespace VeldeVo.TorroRel
                 // sub-project id if one is set, then the file name.
                 var time = DateTime.Now.ToString("yyyyMMddHHmmssffffff");
                 string empid = TaskArgs.SubProjectId != Guid.Empty ? TaskArgs.SubProjectId + "_" : string.Empty;
-                var fileKey = time + "_" + empid + Path.GetFileName(TaskArgs.FileName);
-                return fileKey;
+                return time + "_" + empid + Path.GetFileName(TaskArgs.FileName);
             }
 
         }
