@@ -1205,9 +1205,9 @@ namespace VeldeVo.TorroRel
 
             // Use floats for part size for all calculations to avoid overflow
             // errors.
-            double partSize = (double)(Math.Ceiling(fileLength * 1.0 / MaxParts));//可确认最后返回值除以5M的结果
+            double partSize = Math.Ceiling(fileLength * 1.0 / MaxParts);//可确认最后返回值除以5M的结果
 
-            partSize = (double)(Math.Ceiling(partSize / MinimumPartSize) * MinimumPartSize);
+            partSize = Math.Ceiling(partSize / MinimumPartSize) * MinimumPartSize;
 
             return (long)partSize;
         }
