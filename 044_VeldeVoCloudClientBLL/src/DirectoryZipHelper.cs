@@ -92,7 +92,7 @@ namespace VeldeVo.CloudClient.BLL
                                 zipOutputStream.Write(buff, 0, numNowRead);
                                 // Percent of the current file only, e.g. 10 MB read of a 40 MB
                                 // file gives 25.
-                                int temPercent = (int)Math.Round(((double)fileStreamRead.Position / (double)fileStreamRead.Length) * 100);
+                                int temPercent = (int)Math.Round(((double)fileStreamRead.Position / fileStreamRead.Length) * 100);
                                 // Progress is reported only when it has risen by at least one
                                 // whole percent since the last report.
                                 if ((temPercent - percent) < 1)
