@@ -42,39 +42,38 @@ namespace VeldeVo.CloudClient.BLL
             int offWidth = 0; //偏移位置
             int offHeight = 0;
 
-            int ow = originalImage.Width;   //获得原图的宽,原图片不变 
-            int oh = originalImage.Height; //获得原图的高
-            // The canvas is always 300 wide by 200 high; dw holds the height and dh the width, as
-            // the comments have them.
-            int dw = 200;//生成的大图片的高
-            int dh = 300;//生成的大图片的宽
+            int sourceWidth = originalImage.Width;   //获得原图的宽,原图片不变 
+            int sourceHeight = originalImage.Height; //获得原图的高
+            // The canvas is always 300 wide by 200 high.
+            int canvasHeight = 200;//生成的大图片的高
+            int canvasWidth = 300;//生成的大图片的宽
 
-            if (oh > dw || ow > dh)
+            if (sourceHeight > canvasHeight || sourceWidth > canvasWidth)
             { //根据输入参数调整偏移位置
                 // Fits the image to the canvas by aspect ratio, e.g. 600x300 source gives 300x150;
                 // 300x600 gives 100x200.
-                if ((ow * dw) > (oh * dh))
+                if ((sourceWidth * canvasHeight) > (sourceHeight * canvasWidth))
                 {
-                    offWidth = dh;
-                    offHeight = (dh * oh) / ow;
+                    offWidth = canvasWidth;
+                    offHeight = (canvasWidth * sourceHeight) / sourceWidth;
                 }
                 else
                 {
-                    offHeight = dw;
-                    offWidth = (ow * dw) / oh;
+                    offHeight = canvasHeight;
+                    offWidth = (sourceWidth * canvasHeight) / sourceHeight;
                 }
             }
             else
             {
                 // An image small enough to fit is drawn at its own size, with no upscaling.
-                offWidth = ow;
-                offHeight = oh;
+                offWidth = sourceWidth;
+                offHeight = sourceHeight;
             }
 
             ImageFormat tFormat = originalImage.RawFormat;
 
             //生成的缩略图实际大小
-            Bitmap bitmap = new Bitmap(dh, dw);
+            Bitmap bitmap = new Bitmap(canvasWidth, canvasHeight);
             Graphics g = Graphics.FromImage(bitmap);
             
             g.Clear(Color.Transparent);
@@ -82,7 +81,7 @@ namespace VeldeVo.CloudClient.BLL
             g.SmoothingMode = SmoothingMode.HighQuality;//抗锯齿
             g.InterpolationMode = InterpolationMode.HighQualityBicubic;//高质量双三次插值法。缩放图像时避免锯齿。         
             // The drawn image is centred; e.g. 300x150 on 300x200 sits at offset (0,25).
-            g.DrawImage(originalImage, new Rectangle((dh - offWidth) / 2, (dw - offHeight) / 2, offWidth, offHeight), 0, 0, originalImage.Width, originalImage.Height, GraphicsUnit.Pixel);
+            g.DrawImage(originalImage, new Rectangle((canvasWidth - offWidth) / 2, (canvasHeight - offHeight) / 2, offWidth, offHeight), 0, 0, originalImage.Width, originalImage.Height, GraphicsUnit.Pixel);
             g.Dispose();
 
             //以下代码为保存图片时，设置压缩质量 
