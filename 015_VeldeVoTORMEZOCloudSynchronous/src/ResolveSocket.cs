@@ -753,49 +753,49 @@ namespace VeldeVo.TORMEZO.CloudSynchronous
         #region 请求
         public void StartAsync(string userId, string subProjectId, int localVer)
         {
-            var sas = new StartAsyncRequest()
+            var request = new StartAsyncRequest()
             {
                 userId = userId,
                 proGuid = subProjectId,
                 localVer = localVer,
                 constraintTableInfo = constraintTableInfos
             };
-            Send(sas, RequestType.STAR, Context);
+            Send(request, RequestType.STAR, Context);
         }
         private void DownData(int localVer, string dbTable, RequestType requestType)
         {
-            var dd = new DownDataRequest()
+            var request = new DownDataRequest()
             {
                 tableName = dbTable,
                 localVer = localVer,
             };
-            Send(dd, requestType, Context);
+            Send(request, requestType, Context);
         }
         private void SubmitData<T>(string tableName, T data, RequestType requestType)
         {
-            var dd = new DataResolveRequest<T>()
+            var request = new DataResolveRequest<T>()
             {
                 tableName = tableName,
                 data = data,
             };
-            Send(dd, requestType, Context);
+            Send(request, requestType, Context);
         }
         private void Done(string syncId, double clientPackageVer)
         {
-            var dd = new CompleteAsyncRequest()
+            var request = new CompleteAsyncRequest()
             {
                 syncId = syncId,
                 clientPackageVer = clientPackageVer,
             };
-            Send(dd, RequestType.DONE, Context);
+            Send(request, RequestType.DONE, Context);
         }
         private void Cancel(string syncId)
         {
-            var dd = new CompleteAsyncRequest()
+            var request = new CompleteAsyncRequest()
             {
                 syncId = syncId,
             };
-            Send(dd, RequestType.CANC, Context);
+            Send(request, RequestType.CANC, Context);
         }
         private void Send<T>(T obj, RequestType type, global::DotNetty.Transport.Channels.IChannelHandlerContext ctx)
         {
