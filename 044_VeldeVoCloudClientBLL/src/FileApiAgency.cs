@@ -23,7 +23,7 @@ namespace VeldeVo.CloudClient.BLL
         /// </summary>
         protected internal string GetPathOfNodeName(string nodeidpath, string projectid, bool isDocumentCache)
         {
-            string s = "";
+            string path = "";
             try
             {
                 StringBuilder sbNodeList = new StringBuilder();
@@ -33,27 +33,27 @@ namespace VeldeVo.CloudClient.BLL
                 mResult<mNodeExt> nodeResult = GetRemoteSource<mResult<mNodeExt>, object>("Node" + sbNodeList.ToString(), HttpMethod.Get);
 
                 if (!nodeResult.Success)
-                    return s;
+                    return path;
 
                 // The loop stops at Count - 1, so the last returned node is left out of the path.
                 // With nodes A, B, C and isDocumentCache set, the result is A\文档资料\B.
                 for (int i = 0; i < nodeResult.Items.ToList().Count - 1; i++)
                 {
-                    s = Path.Combine(s, nodeResult.Items.ToList()[i].NodeName);
+                    path = Path.Combine(path, nodeResult.Items.ToList()[i].NodeName);
                     // Uses non-short-circuit &, but both operands are plain bools, so the result
                     // is the same as &&.
                     if (i == 0 & isDocumentCache)
                     {
-                        s = Path.Combine(s, "文档资料");
+                        path = Path.Combine(path, "文档资料");
                     }
                 }
-                return s;
+                return path;
             }
             catch (Exception e)
             {
                 PmLog.Instance.Error(GetType(), e);
                 PmLog.Instance.Error(typeof(FileApiAgency), "Failed to InnerGetFiles with error info: {0}", e.Message);
-                return s;
+                return path;
             }
         }
 
@@ -96,9 +96,9 @@ namespace VeldeVo.CloudClient.BLL
         {
             // Null ids turn into empty query values, because string concatenation renders null as
             // empty.
-            var l = "?ParentID=" + parentNodeId + "&ProjectID=" + projectid;
+            var query = "?ParentID=" + parentNodeId + "&ProjectID=" + projectid;
             StringBuilder sbNodeList = new StringBuilder();
-            sbNodeList.Append(l);
+            sbNodeList.Append(query);
             sbNodeList.Append($"&NodeTypes={(int)eNodeType.DirectoryNode},{(int)eNodeType.FileNode}");
             // A single page of up to 10000 nodes is requested; nodes past that are not returned,
             // so existence checks only see the first page.
