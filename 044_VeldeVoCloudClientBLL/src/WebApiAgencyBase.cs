@@ -268,7 +268,7 @@ namespace VeldeVo.CloudClient.BLL
                 case eResultCode.Ok:
                     break;
                 case eResultCode.Unauthorized://未授权
-                    var r = GlobalClientObject.TaskDispatcher.Invoke(DispatcherPriority.Send, new Action(() =>
+                    GlobalClientObject.TaskDispatcher.Invoke(DispatcherPriority.Send, new Action(() =>
                     {
                         Debugger.Log("未授权！", "服务器消息", typeof(WebApiAgencyBase));
                         RaiseUnauthorizedEvent();
