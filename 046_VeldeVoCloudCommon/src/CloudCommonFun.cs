@@ -72,10 +72,10 @@ namespace VeldeVo.CloudCommon
         {
             // Splits the text into pieces of at most length characters, each one preceded by a
             // newline, so the result always starts with a newline.
-            var bo = true;
+            var hasMore = true;
             var sourceContent = messageContent;
             string disstr = string.Empty;
-            while (bo)
+            while (hasMore)
             {
                 // A length of 0 or less would keep this branch true forever and never shorten the
                 // text; a null messageContent throws here.
@@ -84,12 +84,12 @@ namespace VeldeVo.CloudCommon
                     var str = sourceContent.Substring(0, length);
                     disstr = disstr + System.Environment.NewLine + str;
                     sourceContent = sourceContent.Substring(length, sourceContent.Length - length);
-                    bo = true;
+                    hasMore = true;
                 }
                 else
                 {
                     disstr = disstr + System.Environment.NewLine + sourceContent;
-                    bo = false;
+                    hasMore = false;
                 }
             }
             return disstr;
