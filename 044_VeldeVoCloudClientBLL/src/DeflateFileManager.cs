@@ -103,13 +103,13 @@ namespace VeldeVo.CloudClient.BLL
                     return ret;
                 }
 
-                var rs = FileZipHelper.UnZipFile(Path.GetDirectoryName(unzipTo), unzipFrom, unzipFileProgress, cancelToken);
-                if (string.Equals(rs, unzipFrom, StringComparison.OrdinalIgnoreCase))
+                var unzipResult = FileZipHelper.UnZipFile(Path.GetDirectoryName(unzipTo), unzipFrom, unzipFileProgress, cancelToken);
+                if (string.Equals(unzipResult, unzipFrom, StringComparison.OrdinalIgnoreCase))
                 {
                     FilePubfun.ChangeFileName(unzipFrom, unzipTo);
                     return unzipTo;
                 }
-                return rs;
+                return unzipResult;
             }
             catch (Exception exception)
             {

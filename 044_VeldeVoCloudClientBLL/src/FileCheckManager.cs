@@ -83,9 +83,9 @@ namespace VeldeVo.CloudClient.BLL
         {
             if (!File.Exists(fileName)) return string.Empty;
             
-            var f = Interlocked.Increment(ref checkFileCount);
+            var checkCount = Interlocked.Increment(ref checkFileCount);
 
-            if (f > MaxFileCheckLimit)
+            if (checkCount > MaxFileCheckLimit)
                 autoRestEvent.WaitOne();
             
 

@@ -722,7 +722,7 @@ namespace VeldeVo.CloudClient.BLL
             // capped at 100. A total of zero shows 100%. For example, 30 MB done of 120 MB gives
             // 25%.
             var totallength = MySubProjectSyncObj.GetTotalSize();
-            var ee = new PmFileOperateEventArgs(OperateId, e.CurrentLength, totallength, e.Data)
+            var progressArgs = new PmFileOperateEventArgs(OperateId, e.CurrentLength, totallength, e.Data)
             {
                 FileBucket = e.FileBucket,
                 FileKey = e.FileKey,
@@ -735,12 +735,12 @@ namespace VeldeVo.CloudClient.BLL
             if (currentLength > totallength)
                 currentLength = totallength;
             var currentProgress = (totallength > 0 ? currentLength*100/totallength : 100);
-            ee.CurrentLength = currentLength;
-            ee.CurrentProgress = (currentProgress > 100 ? 100 : currentProgress);
-            ee.Speed = SpeedCalc.GetCurrentSpeed(currentLength, totallength);
-            ee.SpeedToShow = SpeedCalc.CurrentSpeedToShow;
-            ee.ExpectedFinishTime = SpeedCalc.ExpectedFinishTime;
-            base.OnFileOperateProgress(ee);
+            progressArgs.CurrentLength = currentLength;
+            progressArgs.CurrentProgress = (currentProgress > 100 ? 100 : currentProgress);
+            progressArgs.Speed = SpeedCalc.GetCurrentSpeed(currentLength, totallength);
+            progressArgs.SpeedToShow = SpeedCalc.CurrentSpeedToShow;
+            progressArgs.ExpectedFinishTime = SpeedCalc.ExpectedFinishTime;
+            base.OnFileOperateProgress(progressArgs);
         }
 
         #endregion

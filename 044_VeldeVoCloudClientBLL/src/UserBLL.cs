@@ -453,10 +453,10 @@ namespace VeldeVo.CloudClient.BLL
         {
             try
             {
-                var m = model.Cast<mCloudUserExt>();
+                var user = model.Cast<mCloudUserExt>();
                 // UserApps is cleared so the create request carries no app assignments.
-                m.UserApps = null;
-                return UserApiAgency.AddEntity(m);
+                user.UserApps = null;
+                return UserApiAgency.AddEntity(user);
             }
             catch (Exception e)
             {
