@@ -26,10 +26,10 @@ namespace VeldeVo.CloudClient.Model
             if (string.IsNullOrWhiteSpace((CurrentLoginUser as mCloudUser).UserGuid))
                 return;
 
-            var i =
+            var loginView =
                 LiteDbContext.FindOne<LoginView>(x => x.UID == LoginInfo.UserName);
 
-            if (i == null)
+            if (loginView == null)
             {
                 LiteDbContext.Add(new LoginView()
                 {
@@ -44,12 +44,12 @@ namespace VeldeVo.CloudClient.Model
             {
                 // The password is re-encrypted on every save, so the stored value always matches
                 // the latest login.
-                i.PWD = ProtectPassword(LoginInfo.Pwd);
-                i.LoginDate = DateTime.Now;
-                i.IsAutoLogin = LoginInfo.IsAutoLogin;
-                i.IsRemenberPWD = LoginInfo.IsRemenberPwd;
+                loginView.PWD = ProtectPassword(LoginInfo.Pwd);
+                loginView.LoginDate = DateTime.Now;
+                loginView.IsAutoLogin = LoginInfo.IsAutoLogin;
+                loginView.IsRemenberPWD = LoginInfo.IsRemenberPwd;
 
-                LiteDbContext.Update<LoginView>(i);
+                LiteDbContext.Update<LoginView>(loginView);
             }
         }
 
