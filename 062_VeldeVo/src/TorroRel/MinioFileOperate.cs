@@ -1379,27 +1379,27 @@ namespace VeldeVo.TorroRel
         /// <param name="source"></param>
         public void CloseStreams(IEnumerable<Stream> source)
         {
-            var ss = source as Stream[] ?? source.ToArray();
-            if (!ss.Any()) return;
+            var streams = source as Stream[] ?? source.ToArray();
+            if (!streams.Any()) return;
             try
             {
-                foreach (var i in ss)
+                foreach (var stream in streams)
                 {
-                    switch (i)
+                    switch (stream)
                     {
                         case null:
                             continue;
                         case FileStream:
-                            (i as FileStream)?.SafeFileHandle?.Close();
+                            (stream as FileStream)?.SafeFileHandle?.Close();
                             break;
                         default:
                             {
-                                if (i is null)
+                                if (stream is null)
                                 {
                                     continue;
                                 }
 
-                                i.Close();
+                                stream.Close();
                                 break;
                             }
                     }
