@@ -103,7 +103,7 @@ namespace VeldeVo.CloudClient.ViewModel
             {
                 // Type 1 turns off upload while this folder is current, and selecting it turns on
                 // download and history.
-                return 1;
+                return (int)BaseModel.NodeType.EngDictionary;
             }
         }
     }

@@ -77,7 +77,7 @@ namespace VeldeVo.CloudClient.ViewModel
         {
             get
             {
-                return 0;
+                return (int)BaseModel.NodeType.OrdinaryDictionary;
             }
         }
 

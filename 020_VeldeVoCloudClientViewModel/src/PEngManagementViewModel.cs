@@ -54,7 +54,7 @@ namespace VeldeVo.CloudClient.ViewModel
                 Refreshenable = true;
                 // Upload is off inside a discipline sub-project folder (type 1); a search-result
                 // folder also turns refresh off.
-                if (CurrentDictionary.NodeType == 1)
+                if (CurrentDictionary.NodeType == (int)BaseModel.NodeType.EngDictionary)
                 {
                     UpLoadEnable = false;
 
@@ -295,7 +295,7 @@ namespace VeldeVo.CloudClient.ViewModel
                     LockEnable = false;
                     DeleteEnable = false;
                 }
-                else if (SelectedFile.NodeType == 2 || SelectedFile.NodeType == 1)
+                else if (SelectedFile.NodeType == (int)BaseModel.NodeType.SubProject || SelectedFile.NodeType == (int)BaseModel.NodeType.EngDictionary)
                 {
                     DownLoadEnable = true;
                     HistoryEnable = true;
