@@ -178,7 +178,7 @@ namespace VeldeVo.TORMEZO.CloudSynchronous
                 ResolveSocket.SynchProgressHandle += SynchProgressResolve;
 
                 //4：开启SOCKET连接
-                var factory = new DotNettyClient(dbPath, query.serverIp, query.port, userID, proGuid, localVer, clientPackageVer,
+                var client = new DotNettyClient(dbPath, query.serverIp, query.port, userID, proGuid, localVer, clientPackageVer,
                    _SynchSuccessHandle, waitTimeOut, tempDirectoryPath, cons, dal,pageSize );
                 try
                 {
