@@ -219,23 +219,23 @@ namespace VeldeVo.CloudClient.BLL {
       // Cancellation is checked before and after the server call that fetches descendants, since
       // that call may take a while.
       if (TaskArgs.CancelToken.IsCancellationRequested) return;
-      var temp = NodeBll.Instance.GetNodeDesendents(item, TaskArgs.SubProjectId);
+      var descendants = NodeBll.Instance.GetNodeDesendents(item, TaskArgs.SubProjectId);
       if (TaskArgs.CancelToken.IsCancellationRequested) return;
       // Only file-like nodes become download tasks. Directory-like nodes are used just to build
       // each file's path.
-      var tempfile = temp.Where(x => x.NodeType == (int)eNodeType.ProjectFile ||
+      var fileNodes = descendants.Where(x => x.NodeType == (int)eNodeType.ProjectFile ||
           x.NodeType == (int)eNodeType.FileModel ||
           x.NodeType == (int)eNodeType.LinkFile).ToList<mNodeExt>();
 
-      var tempDir = temp.Where(x => x.NodeType == (int)eNodeType.ProjectDirectory ||
+      var directoryNodes = descendants.Where(x => x.NodeType == (int)eNodeType.ProjectDirectory ||
           x.NodeType == (int)eNodeType.SubProject ||
           x.NodeType == (int)eNodeType.VirtualDir).OrderBy(x => x.NodeIDPath).ToList<mNodeExt>();
 
-      foreach (var file in tempfile) {
+      foreach (var file in fileNodes) {
         if (TaskArgs.CancelToken.IsCancellationRequested) return;
-        var tempdirchildren = file.NodeIDPath.Split(new char[] { ',' }).ToList<string>();
+        var pathNodeIds = file.NodeIDPath.Split(new char[] { ',' }).ToList<string>();
         //计算保存全路径
-        var parentPath = tempDir.Where(x => tempdirchildren.Contains(x.NodeID.ToString())).Select(x => x.NodeName).ToList().ToString("\\", false);
+        var parentPath = directoryNodes.Where(x => pathNodeIds.Contains(x.NodeID.ToString())).Select(x => x.NodeName).ToList().ToString("\\", false);
         // Joined folder names are followed by the file name, so parentPath is relative to the
         // target folder before Combine.
         parentPath += file.NodeName;
