@@ -384,9 +384,9 @@ namespace VeldeVo.CloudClient.BLL
 
 
 
-                    var temp = ProjectBll.Instance.GetProjectList(currentProject);
-                    if (temp.Count != 0)
-                        GlobalClientObject.Session.CurrentLoginUser.UserCurProject = temp.First();
+                    var projects = ProjectBll.Instance.GetProjectList(currentProject);
+                    if (projects.Count != 0)
+                        GlobalClientObject.Session.CurrentLoginUser.UserCurProject = projects.First();
                     else
                         GlobalClientObject.Session.CurrentLoginUser.UserCurProject = null;
                     #endregion
@@ -403,8 +403,8 @@ namespace VeldeVo.CloudClient.BLL
             // IsAdmin is true when the user holds Manager or Staff in at least one real company
             // (coid not "-1"), for every SoftId, using the unfiltered server list rather than the
             // session list.
-            var obj = loginResult.Item.UserCompanys?.FindAll(x => (x.roleid == UserCompanyPosition.Manager || x.roleid == UserCompanyPosition.Staff) && x.coid!="-1");
-            if (obj != null && obj.Count > 0)
+            var adminCompanies = loginResult.Item.UserCompanys?.FindAll(x => (x.roleid == UserCompanyPosition.Manager || x.roleid == UserCompanyPosition.Staff) && x.coid!="-1");
+            if (adminCompanies != null && adminCompanies.Count > 0)
             {
                 GlobalClientObject.Session.CurrentLoginUser.IsAdmin = true;
             }
