@@ -169,7 +169,7 @@ namespace VeldeVo.CloudClient.ViewModel
                     {
                         // Discipline folders start unlocked with the icon hidden; their files are
                         // fetched by their own LoadData when opened.
-                        var par = new OrdinaryDictionary()
+                        var disciplineFolder = new OrdinaryDictionary()
                         {
                             NodeID = Guid.Empty,
                             AppID = x.SoftId,
@@ -179,7 +179,7 @@ namespace VeldeVo.CloudClient.ViewModel
                             LockStateValue = 0,
                             LockIconVisibility = Visibility.Collapsed,
                         };
-                        Children.Add(par);
+                        Children.Add(disciplineFolder);
                     }
                 });
             }
@@ -188,11 +188,11 @@ namespace VeldeVo.CloudClient.ViewModel
                 Busy = true;
 
                 Children.Clear();
-                var con = new Dictionary<int?, List<SubProjectViewModel>>();
+                var subProjectsByApp = new Dictionary<int?, List<SubProjectViewModel>>();
                 // The project fetch runs off the UI thread; the result is grouped by AppID.
                 try
                 {
-                    await Task.Run(() => { con = GetProjectFile(ProjectID); });
+                    await Task.Run(() => { subProjectsByApp = GetProjectFile(ProjectID); });
                 }
                 catch (Exception)
                 {
@@ -205,9 +205,9 @@ namespace VeldeVo.CloudClient.ViewModel
                 Busy = false;
 
                 // A null AppID, or one with no group in the result, leaves the folder empty.
-                if (AppID != null && con.ContainsKey((int)AppID))
+                if (AppID != null && subProjectsByApp.ContainsKey((int)AppID))
                 {
-                    var files = con[(int)AppID];
+                    var files = subProjectsByApp[(int)AppID];
                     foreach (var x in files)
                     {
                         List<mNodeExt> serverFile;
@@ -219,7 +219,7 @@ namespace VeldeVo.CloudClient.ViewModel
                         // when there are none.
                         if (serverFile.Count > 1 || AppID == 123 || AppID == 349)
                         {
-                            var par = new EngDictionary()
+                            var subProjectFolder = new EngDictionary()
                             {
                                 NodeID = Guid.Empty,
                                 ProjectID = base.ProjectId,
@@ -230,13 +230,13 @@ namespace VeldeVo.CloudClient.ViewModel
                             };
                             for (int i = 0; i < serverFile.Count; i++)
                             {
-                                var pro = new SubSubProjectViewModel();
-                                pro.RealSubProjectViewModel = x;
-                                pro.Name = serverFile[i].NodeAlias;
-                                pro.ModelFile = serverFile[i];
-                                par.Children.Add(pro);
+                                var fileItem = new SubSubProjectViewModel();
+                                fileItem.RealSubProjectViewModel = x;
+                                fileItem.Name = serverFile[i].NodeAlias;
+                                fileItem.ModelFile = serverFile[i];
+                                subProjectFolder.Children.Add(fileItem);
                             }
-                            Children.Add(par);
+                            Children.Add(subProjectFolder);
                         }
                         else
                         {
