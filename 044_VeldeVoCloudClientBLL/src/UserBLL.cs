@@ -337,17 +337,17 @@ namespace VeldeVo.CloudClient.BLL
                 {
                     GlobalClientObject.Session.CurrentLoginUser.UserCurProject = lastProject;
 
-                    var coidTmpProject = "0";
-                    var projetTmp = GlobalClientObject.Session.CurrentLoginUser.UserCurProject.ProjectType;
+                    var projectCompanyId = "0";
+                    var projectType = GlobalClientObject.Session.CurrentLoginUser.UserCurProject.ProjectType;
                     // ProjectType 1 maps the restored project to the virtual company "0"; any
                     // other type is matched by its own CoID, and an unmatched coid falls back to
                     // the first entry.
-                    if (projetTmp == 1)
-                        coidTmpProject = "0";
+                    if (projectType == 1)
+                        projectCompanyId = "0";
                     else
-                        coidTmpProject = GlobalClientObject.Session.CurrentLoginUser.UserCurProject.CoID.ToString();
+                        projectCompanyId = GlobalClientObject.Session.CurrentLoginUser.UserCurProject.CoID.ToString();
 
-                    GlobalClientObject.Session.CurrentLoginUser.UserCurCompany = GlobalClientObject.Session.CurrentLoginUser.UserCompanys.Find(u => u.coid == coidTmpProject);
+                    GlobalClientObject.Session.CurrentLoginUser.UserCurCompany = GlobalClientObject.Session.CurrentLoginUser.UserCompanys.Find(u => u.coid == projectCompanyId);
                     if (GlobalClientObject.Session.CurrentLoginUser.UserCurCompany == null)
                         GlobalClientObject.Session.CurrentLoginUser.UserCurCompany = (GlobalClientObject.Session.CurrentLoginUser.UserCompanys[0]);
                 }
@@ -593,7 +593,7 @@ namespace VeldeVo.CloudClient.BLL
             {
                 List<ManagementUser> listUser = GetUserSource(seachModel, out total);
 
-                var lstObVu = new ObservableCollection<ManagementUser>();
+                var users = new ObservableCollection<ManagementUser>();
                 // A null list from GetUserSource throws here and is caught below, returning an
                 // empty collection.
                 foreach (var user in listUser)
@@ -608,11 +608,11 @@ namespace VeldeVo.CloudClient.BLL
                     {
                         PmLog.Instance.Error(GetType(), $"Exception in GetUserList with error info:{e}");
                     }
-                    lstObVu.Add(user);
+                    users.Add(user);
                    
                 }
 
-                return lstObVu;
+                return users;
                 
                 
             }
