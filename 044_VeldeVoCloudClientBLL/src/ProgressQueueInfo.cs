@@ -62,8 +62,8 @@ namespace VeldeVo.CloudClient.BLL
         {
             List<T> List = new List<T>();
             // Collects every item whose group ID matches; an empty list means none do.
-            var Countlist = Stacks.Where(v => v.Value.ID == Id);
-            foreach (var item in Countlist)
+            var matches = Stacks.Where(v => v.Value.ID == Id);
+            foreach (var item in matches)
             {
                 List.Add((T)item.Value.Obj);
             }
