@@ -342,7 +342,7 @@ namespace VeldeVo.CloudClient.BLL
                     // ProjectType 1 maps the restored project to the virtual company "0"; any
                     // other type is matched by its own CoID, and an unmatched coid falls back to
                     // the first entry.
-                    if (projectType == 1)
+                    if (projectType == (int)ProjectType.StudyProject)
                         projectCompanyId = "0";
                     else
                         projectCompanyId = GlobalClientObject.Session.CurrentLoginUser.UserCurProject.CoID.ToString();
