@@ -245,12 +245,12 @@ namespace VeldeVo.CloudClient.Model
         {
             using (var db = GetDb())
             {
-                var lite = db.GetCollection<T>(typeof(T).Name);
+                var collection = db.GetCollection<T>(typeof(T).Name);
                 try
                 {
                     // The result is read in full before the database in the using block is
                     // disposed.
-                    return lite.Find(predicate, skip, limit).ToList();
+                    return collection.Find(predicate, skip, limit).ToList();
                 }
                 catch (LiteDB.LiteException)
                 {
@@ -262,10 +262,10 @@ namespace VeldeVo.CloudClient.Model
         {
             using (var db = GetDb())
             {
-                var lite = db.GetCollection<T>(typeof(T).Name);
+                var collection = db.GetCollection<T>(typeof(T).Name);
                 try
                 {
-                    return lite.FindAll().ToList();
+                    return collection.FindAll().ToList();
                 }
                 catch (LiteDB.LiteException)
                 {
@@ -278,10 +278,10 @@ namespace VeldeVo.CloudClient.Model
         {
             using (var db = GetDb())
             {
-                var lite = db.GetCollection<T>(typeof(T).Name);
+                var collection = db.GetCollection<T>(typeof(T).Name);
                 try
                 {
-                    return lite.FindOne(predicate);
+                    return collection.FindOne(predicate);
                 }
                 catch (LiteDB.LiteException)
                 {
@@ -294,8 +294,8 @@ namespace VeldeVo.CloudClient.Model
         {
             using (var db = GetDb())
             {
-                var lite = db.GetCollection<T>(typeof(T).Name);
-                lite.Insert(model);
+                var collection = db.GetCollection<T>(typeof(T).Name);
+                collection.Insert(model);
             }
         }
 
@@ -303,8 +303,8 @@ namespace VeldeVo.CloudClient.Model
         {
             using (var db = GetDb())
             {
-                var lite = db.GetCollection<T>(typeof(T).Name);
-                lite.Insert(model);
+                var collection = db.GetCollection<T>(typeof(T).Name);
+                collection.Insert(model);
             }
         }
 
@@ -312,8 +312,8 @@ namespace VeldeVo.CloudClient.Model
         {
             using (var db = GetDb())
             {
-                var lite = db.GetCollection<T>(typeof(T).Name);
-                lite.Update(model);
+                var collection = db.GetCollection<T>(typeof(T).Name);
+                collection.Update(model);
             }
         }
 
@@ -324,10 +324,10 @@ namespace VeldeVo.CloudClient.Model
         {
             using (var db = GetDb())
             {
-                var lite = db.GetCollection<T>(typeof(T).Name);
+                var collection = db.GetCollection<T>(typeof(T).Name);
                 try
                 {
-                    return lite.DeleteMany(predicate);
+                    return collection.DeleteMany(predicate);
                 }
                 catch (LiteDB.LiteException)
                 {
