@@ -104,13 +104,13 @@ namespace PmOutPutEnt3d
             {
                 return null;
             }
-            var octype = doc.GetElement(eleid) as ElementType;
+            var elemType = doc.GetElement(eleid) as ElementType;
             if (comtype == 0)
             {
 
                // A comtype of 0 means the caller did not know it, so it is read from the element
                // type instead.
-               comtype = RevitElementCommon.ReadRarm(octype);
+               comtype = RevitElementCommon.ReadRarm(elemType);
             }
             if (comtype == 0)
             {
@@ -119,14 +119,14 @@ namespace PmOutPutEnt3d
             var level = doc.GetElement(levelId) as Level;
             Dictionary<Level, VeldeVo.MainModel.EntData.Property.PropertyS> dict = new Dictionary<Level, VeldeVo.MainModel.EntData.Property.PropertyS>();
             VeldeVo.MainModel.EntData.Property.PropertyS result = null;
-            if (level != null && octype != null)
+            if (level != null && elemType != null)
             {
                 if (propertyControl == null)
                 {
                     propertyControl = new PropertyControl(uiApp, false);
                 }
 
-                dict = propertyControl.GetElementTypePropertySForExport(octype, (VeldeVo.MainModel.EntData.PmComTypeEnum)comtype, new List<Level> { level });
+                dict = propertyControl.GetElementTypePropertySForExport(elemType, (VeldeVo.MainModel.EntData.PmComTypeEnum)comtype, new List<Level> { level });
 
                 // The dictionary is queried with exactly this one level, so the indexer lookup is
                 // expected to hit.
@@ -165,10 +165,10 @@ namespace PmOutPutEnt3d
                 m_LevelMap.TryGetValue(-1000, out iFloorId);
             }
 
-            RevitParams rdi = new RevitParams(curFamilyInstance);
+            RevitParams revitParams = new RevitParams(curFamilyInstance);
             // The handle is the Revit element id as decimal text, for example "315422".
             temHandleInfo = m_CurElementId.IntegerValue.ToString();
-            List<PmGJParm> parmList = rdi.ToParmList();
+            List<PmGJParm> parmList = revitParams.ToParmList();
             SetParam(m_doc, curFamilyInstance.GetTypeId(), iComType, new ElementId(iLevelId), ref parmList);
 
 
@@ -176,14 +176,14 @@ namespace PmOutPutEnt3d
 
             temGJName = curFamilyInstance.Name;
 
-            rdi.Dispose();
+            revitParams.Dispose();
 
-            VeldeVo.MainModel.EntData.PmComTypeEnum temComId = default(VeldeVo.MainModel.EntData.PmComTypeEnum);
-            if (!VeldeVo.CivilProject.Calc.Common.CivilRFactory.FactoryDirector.GetComTypeId(m_doc, curFamilyInstance, ref temComId))
+            VeldeVo.MainModel.EntData.PmComTypeEnum temComType = default(VeldeVo.MainModel.EntData.PmComTypeEnum);
+            if (!VeldeVo.CivilProject.Calc.Common.CivilRFactory.FactoryDirector.GetComTypeId(m_doc, curFamilyInstance, ref temComType))
             {
                 var comTmp = new PmGJParm();
                 comTmp.ParmName = "sComType";
-                comTmp.ParmValue = ((int)temComId).ToString();
+                comTmp.ParmValue = ((int)temComType).ToString();
             }
 
             paramArchive.AddData((int)parmList.Count);
@@ -192,7 +192,7 @@ namespace PmOutPutEnt3d
             {
                 gjTem.ToArchive(ref paramArchive);
             }
-            rdi.Dispose();
+            revitParams.Dispose();
 
             return true;
 

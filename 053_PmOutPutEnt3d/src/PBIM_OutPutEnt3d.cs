@@ -49,8 +49,8 @@ namespace PmOutPutEnt3d
             PmComTypeEnum typeID = (PmComTypeEnum)(((int)iComType / 100) * 100);
             if (typeID == (PmComTypeEnum)100)
             {
-                MuBan_MatTag3dEnt flag = (MuBan_MatTag3dEnt)iTag;
-                switch (flag)
+                MuBan_MatTag3dEnt matTag = (MuBan_MatTag3dEnt)iTag;
+                switch (matTag)
                 {
                     // eSolid keeps the component's own type in every band.
                     case MuBan_MatTag3dEnt.eSolid:
@@ -126,8 +126,8 @@ namespace PmOutPutEnt3d
             }
             else if (300 == (int)typeID)
             {
-                MuBan_MatTag3dEnt flag = (MuBan_MatTag3dEnt)iTag;
-                switch (flag)
+                MuBan_MatTag3dEnt matTag = (MuBan_MatTag3dEnt)iTag;
+                switch (matTag)
                 {
                     case MuBan_MatTag3dEnt.eSolid:
                         returnType = iComType;//取构件本身
@@ -209,8 +209,8 @@ namespace PmOutPutEnt3d
             }
             else if (200 == (int)typeID)
             {
-                MuBan_MatTag3dEnt flag = (MuBan_MatTag3dEnt)iTag;
-                switch (flag)
+                MuBan_MatTag3dEnt matTag = (MuBan_MatTag3dEnt)iTag;
+                switch (matTag)
                 {
                     case MuBan_MatTag3dEnt.eSolid:
                         returnType = iComType;//取构件本身
@@ -292,8 +292,8 @@ namespace PmOutPutEnt3d
             }
             else if (400 == (int)typeID)
             {
-                MuBan_MatTag3dEnt flag = (MuBan_MatTag3dEnt)iTag;
-                switch (flag)
+                MuBan_MatTag3dEnt matTag = (MuBan_MatTag3dEnt)iTag;
+                switch (matTag)
                 {
                     case MuBan_MatTag3dEnt.eSolid:
                         returnType = iComType;//取构件本身
@@ -337,8 +337,8 @@ namespace PmOutPutEnt3d
             }
             else if (PmComTypeEnum.PmB1_LuoGuan == iComType)
             {
-                MuBan_MatTag3dEnt flag = (MuBan_MatTag3dEnt)iTag;
-                switch (flag)
+                MuBan_MatTag3dEnt matTag = (MuBan_MatTag3dEnt)iTag;
+                switch (matTag)
                 {
                     // For PmB1_LuoGuan itself, only the secondary keel tags and the reinforcement
                     // tags are remapped. eSolid and all other tags keep PmB1_LuoGuan.
@@ -364,8 +364,8 @@ namespace PmOutPutEnt3d
             }
             else if (PmComTypeEnum.PmB_LiGan == iComType)
             {
-                MuBan_MatTag3dEnt flag = (MuBan_MatTag3dEnt)iTag;
-                switch (flag)
+                MuBan_MatTag3dEnt matTag = (MuBan_MatTag3dEnt)iTag;
+                switch (matTag)
                 {
                     // 加强部分
                     case MuBan_MatTag3dEnt.eKj:
@@ -381,8 +381,8 @@ namespace PmOutPutEnt3d
             }
             else if (PmComTypeEnum.PmB_ShuiPingGan == iComType)
             {
-                MuBan_MatTag3dEnt flag = (MuBan_MatTag3dEnt)iTag;
-                switch (flag)
+                MuBan_MatTag3dEnt matTag = (MuBan_MatTag3dEnt)iTag;
+                switch (matTag)
                 {
                     // For this type and PmB_XieGan, only eKj, eSKj and eKjXz are remapped. eKjDj
                     // and eGjjjd keep the component's own type, unlike for PmB_LiGan.
@@ -397,8 +397,8 @@ namespace PmOutPutEnt3d
             }
             else if (PmComTypeEnum.PmB_XieGan == iComType)
             {
-                MuBan_MatTag3dEnt flag = (MuBan_MatTag3dEnt)iTag;
-                switch (flag)
+                MuBan_MatTag3dEnt matTag = (MuBan_MatTag3dEnt)iTag;
+                switch (matTag)
                 {
                     case MuBan_MatTag3dEnt.eKj:
                     case MuBan_MatTag3dEnt.eSKj:

@@ -350,14 +350,14 @@ namespace PmOutPutEnt3d
                     {
                         if (asetpro.Type == AssetPropertyType.APT_Double)
                         {
-                            AssetPropertyDouble asetStr = asetpro as AssetPropertyDouble;
-                            value = asetStr.Value;
+                            AssetPropertyDouble asetDouble = asetpro as AssetPropertyDouble;
+                            value = asetDouble.Value;
                             return true;
                         }
                         else if (asetpro.Type == AssetPropertyType.APT_Float)
                         {
-                            AssetPropertyFloat asetStr = asetpro as AssetPropertyFloat;
-                            value = asetStr.Value;
+                            AssetPropertyFloat asetFloat = asetpro as AssetPropertyFloat;
+                            value = asetFloat.Value;
                             return true;
                         }
                     }
@@ -385,14 +385,14 @@ namespace PmOutPutEnt3d
                     {
                         if (asetpro.Type == AssetPropertyType.APT_Double)
                         {
-                            AssetPropertyDouble asetStr = asetpro as AssetPropertyDouble;
-                            value = asetStr.Value;
+                            AssetPropertyDouble asetDouble = asetpro as AssetPropertyDouble;
+                            value = asetDouble.Value;
                             return true;
                         }
                         else if (asetpro.Type == AssetPropertyType.APT_Float)
                         {
-                            AssetPropertyFloat asetStr = asetpro as AssetPropertyFloat;
-                            value = asetStr.Value;
+                            AssetPropertyFloat asetFloat = asetpro as AssetPropertyFloat;
+                            value = asetFloat.Value;
                             return true;
                         }
                     }
@@ -412,8 +412,8 @@ namespace PmOutPutEnt3d
 
                 if (null != asetpro && asetpro.Name == name && asetpro.Type == AssetPropertyType.APT_Boolean)
                 {
-                    AssetPropertyBoolean asetStr = asetpro as AssetPropertyBoolean;
-                    istrue = asetStr.Value;
+                    AssetPropertyBoolean asetBool = asetpro as AssetPropertyBoolean;
+                    istrue = asetBool.Value;
                     return true;
                 }
             }
@@ -536,16 +536,16 @@ namespace PmOutPutEnt3d
             NormalMatrial nm = null;
             TransparencyMatrial rm = null;
             //read common
-            var ccm = ReadSubWithConnectedAsset(asset, "generic_diffuse");
+            var diffuseAsset = ReadSubWithConnectedAsset(asset, "generic_diffuse");
             // The common layer needs a texture on generic_diffuse. Without a texture, no
             // CommonMatrial is made, even if a diffuse colour exists.
-            if (null != ccm)
+            if (null != diffuseAsset)
             {
-                Map texturexx = ReadTexture(ccm);
-                if (null != texturexx)
+                Map diffuseTexture = ReadTexture(diffuseAsset);
+                if (null != diffuseTexture)
                 {
                     cm = new CommonMatrial();
-                    cm.Texture = texturexx;
+                    cm.Texture = diffuseTexture;
                     //common diffuse color
                     double[] valuecolor = null;
                     ReadDouble4(asset, "generic_diffuse", ref valuecolor);
@@ -559,9 +559,9 @@ namespace PmOutPutEnt3d
                     cm.GlossPercent = valuegloss;
 
                     //common yisetou
-                    double valueyst = 0;
-                    var rrc = ReadDoubleOrFloat(asset, "generic_diffuse_image_fade", ref valueyst);
-                    cm.TxtureFadePercent = valueyst;
+                    double imageFade = 0;
+                    var rrc = ReadDoubleOrFloat(asset, "generic_diffuse_image_fade", ref imageFade);
+                    cm.TxtureFadePercent = imageFade;
 
 
                     bool ismetal = false;
@@ -575,87 +575,87 @@ namespace PmOutPutEnt3d
             // takes the first property whose name contains "_color" and has a connected asset.
             if (null == cm)
             {
-                var ftt = ReadSubAssetWithConnectedAssetByContainName(asset, "_color");
-                if (null != ftt)
+                var colorAsset = ReadSubAssetWithConnectedAssetByContainName(asset, "_color");
+                if (null != colorAsset)
                 {
-                    Map texturexx = ReadTexture(ftt);
-                    if (null != texturexx)
+                    Map colorTexture = ReadTexture(colorAsset);
+                    if (null != colorTexture)
                     {
                         tm = new TextureMatrial();
-                        tm.Texture = texturexx;
+                        tm.Texture = colorTexture;
                     }
                 }
             }
 
             //read normal
-            var nmcn = ReadSubAssetWithConnectedAssetByContainName(asset, "_bump_map");
-            if (null != nmcn)
+            var bumpAsset = ReadSubAssetWithConnectedAssetByContainName(asset, "_bump_map");
+            if (null != bumpAsset)
             {
-                Map texture = ReadTexture(nmcn);
+                Map texture = ReadTexture(bumpAsset);
                 if (null != texture)
                 {
                     nm = new NormalMatrial();
                     nm.Texture = texture;
 
                     //normal textureheigh
-                    double valuenumpf = 0;
-                    var rrss = ReadDoubleOrFloat(asset, "generic_bump_amount", ref valuenumpf);
+                    double textureHeight = 0;
+                    var foundBumpAmount = ReadDoubleOrFloat(asset, "generic_bump_amount", ref textureHeight);
                     // When the exact generic name is missing, this falls back to the first
                     // property whose name contains "_bump_amount". The height stays 0 when neither
                     // is found.
-                    if (!rrss)
+                    if (!foundBumpAmount)
                     {
-                        ReadDoubleOrFloatNameWithstr(asset, "_bump_amount", ref valuenumpf);
+                        ReadDoubleOrFloatNameWithstr(asset, "_bump_amount", ref textureHeight);
                     }
-                    nm.NormalTextureHight = valuenumpf;
+                    nm.NormalTextureHight = textureHeight;
                 }
             }
             // The bump map is tried first, then the pattern map, then the pattern shader. Only the
             // first one that yields a resolvable texture becomes the normal layer.
             if (null == nm)
             {
-                var nmcn2 = ReadSubAssetWithConnectedAssetByContainName(asset, "_pattern_map");
-                if (null != nmcn2)
+                var patternMapAsset = ReadSubAssetWithConnectedAssetByContainName(asset, "_pattern_map");
+                if (null != patternMapAsset)
                 {
-                    Map texture = ReadTexture(nmcn2);
+                    Map texture = ReadTexture(patternMapAsset);
                     if (null != texture)
                     {
                         nm = new NormalMatrial();
                         nm.Texture = texture;
 
                         //normal textureheigh
-                        double valuenumpf = 0;
-                        var rrss = ReadDoubleOrFloatNameWithstr(asset, "_pattern_height", ref valuenumpf);
-                        nm.NormalTextureHight = valuenumpf;
+                        double textureHeight = 0;
+                        var rrss = ReadDoubleOrFloatNameWithstr(asset, "_pattern_height", ref textureHeight);
+                        nm.NormalTextureHight = textureHeight;
                     }
                 }
                 if (null == nm)
                 {
-                    var nmcn3 = ReadSubAssetWithConnectedAssetByContainName(asset, "_pattern_shader");
-                    if (null != nmcn3)
+                    var patternShaderAsset = ReadSubAssetWithConnectedAssetByContainName(asset, "_pattern_shader");
+                    if (null != patternShaderAsset)
                     {
-                        Map texture = ReadTexture(nmcn3);
+                        Map texture = ReadTexture(patternShaderAsset);
                         if (null != texture)
                         {
                             nm = new NormalMatrial();
                             nm.Texture = texture;
 
                             //normal textureheigh
-                            double valuenumpf = 0;
-                            var rrss = ReadDoubleOrFloatNameWithstr(asset, "_pattern_height", ref valuenumpf);
-                            nm.NormalTextureHight = valuenumpf;
+                            double textureHeight = 0;
+                            var rrss = ReadDoubleOrFloatNameWithstr(asset, "_pattern_height", ref textureHeight);
+                            nm.NormalTextureHight = textureHeight;
                         }
                     }
                 }
             }
 
             //read transpatency
-            var tmcn = ReadSubWithConnectedAsset(asset, "generic_transparency");
+            var transparencyAsset = ReadSubWithConnectedAsset(asset, "generic_transparency");
             // The transparency values are read only when generic_transparency has a texture. A
             // plain numeric transparency without a map produces no transparency layer.
-            if (null != tmcn)
+            if (null != transparencyAsset)
             {
-                Map textureReal = ReadTexture(tmcn);
+                Map textureReal = ReadTexture(transparencyAsset);
                 if (null != textureReal)
                 {
                     rm = new TransparencyMatrial();
@@ -666,21 +666,21 @@ namespace PmOutPutEnt3d
                     var rr = ReadDoubleOrFloat(asset, "generic_transparency", ref transparency);
 
                     //textyistou
-                    double yiset = 0;
-                    var yisetone = ReadDoubleOrFloat(asset, "generic_transparency_image_fade", ref yiset);
+                    double imageFade = 0;
+                    var yisetone = ReadDoubleOrFloat(asset, "generic_transparency_image_fade", ref imageFade);
 
 
                     //roushe
-                    double valuegloss = 0;
-                    var rrs = ReadDoubleOrFloat(asset, "generic_refraction_translucency_weight", ref valuegloss);
+                    double translucencyWeight = 0;
+                    var rrs = ReadDoubleOrFloat(asset, "generic_refraction_translucency_weight", ref translucencyWeight);
 
                     //refrac
-                    double valuerr = 0;
-                    var refrac = ReadDoubleOrFloat(asset, "generic_refraction_index", ref valuerr);
+                    double refractionIndex = 0;
+                    var refrac = ReadDoubleOrFloat(asset, "generic_refraction_index", ref refractionIndex);
                     rm.Transparency = transparency;
-                    rm.Generic_transparency_image_fade = yiset;
-                    rm.Generic_refraction_translucency_weight = valuegloss;
-                    rm.Generic_refraction_index = valuerr;
+                    rm.Generic_transparency_image_fade = imageFade;
+                    rm.Generic_refraction_translucency_weight = translucencyWeight;
+                    rm.Generic_refraction_index = refractionIndex;
                 }
             }
 
@@ -702,11 +702,11 @@ namespace PmOutPutEnt3d
 
             //read dyeing
             RGB dyeing = null;
-            bool tintesd = false;
-            ReadBool(asset, "common_Tint_toggle", ref tintesd);
+            bool tintToggle = false;
+            ReadBool(asset, "common_Tint_toggle", ref tintToggle);
             // The tint colour is read only when the toggle is present and true. A missing toggle
             // leaves it false.
-            if (tintesd)
+            if (tintToggle)
             {
                 double[] valuered = null;
                 ReadDouble4(asset, "common_Tint_color", ref valuered);

@@ -64,19 +64,19 @@ namespace PmOutPutEnt3d.SkpExport
 
                 // The active view is exported if it is 3D; otherwise a new isometric view is made
                 // inside this transaction.
-                View3D skp = doc.ActiveView as View3D;
-                if (skp == null)
+                View3D view3D = doc.ActiveView as View3D;
+                if (view3D == null)
                 {
                     ElementId m_3DViewTypeId =ViewTypeId;
 
-                    skp = View3D.CreateIsometric(doc, m_3DViewTypeId);
+                    view3D = View3D.CreateIsometric(doc, m_3DViewTypeId);
                 }
                 // Changes are ignored if the view cannot take them, e.g. when locked by a
                 // template.
                 try
                 {
-                    skp.DetailLevel = ViewDetailLevel.Fine;
-                    skp.DisplayStyle = DisplayStyle.FlatColors;
+                    view3D.DetailLevel = ViewDetailLevel.Fine;
+                    view3D.DisplayStyle = DisplayStyle.FlatColors;
                 }
                 catch (Exception)
                 {
@@ -85,7 +85,7 @@ namespace PmOutPutEnt3d.SkpExport
                 //获取符合导出3dm文件的 pbim文件
                 CPMModelExport pExportView = new CPMModelExport();
                 pExportView.uiApp = uiApp;
-                pExportView.m_view3d = skp;
+                pExportView.m_view3d = view3D;
                 pExportView.m_ShowProcessDelegate = showDelgate;
                 // Export writes the intermediate pbim file next to the target skp.
                 pExportView.SetData(uiApp, pbimFile, false, 2, "", false, null, false);
@@ -93,7 +93,7 @@ namespace PmOutPutEnt3d.SkpExport
                 CustomExporter pExportContext = new CustomExporter(doc,pExportView);
                 pExportContext.IncludeGeometricObjects = false;
                 pExportContext.ShouldStopOnError = true;
-                pExportContext.Export(skp);
+                pExportContext.Export(view3D);
                 // Must come after export, so the pbim file is complete before conversion.
                 PMOutPutInterface.FinishOutPut();
 
