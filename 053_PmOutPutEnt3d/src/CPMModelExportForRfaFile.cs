@@ -79,7 +79,7 @@ namespace PmOutPutEnt3d
                     var parm = new PmGJParm();
                     parm.ParmType = 2;//属性没有继承
                     parm.ParmName = pr.FieldName;
-                    parm.ParmValue = ((object)pr.PropertyValue).ToString();
+                    parm.ParmValue = pr.PropertyValue.ToString();
                     gjParamList.Add(parm);
                 }
             }
@@ -186,7 +186,7 @@ namespace PmOutPutEnt3d
                 comTmp.ParmValue = ((int)temComType).ToString();
             }
 
-            paramArchive.AddData((int)parmList.Count);
+            paramArchive.AddData(parmList.Count);
 
             foreach (PmGJParm gjTem in parmList)
             {

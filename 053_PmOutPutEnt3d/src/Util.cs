@@ -555,17 +555,17 @@ namespace PmOutPutEnt3d
                     }
                     //common gloss
                     double valuegloss = 0;
-                    var rr = ReadDoubleOrFloat(asset, "generic_glossiness", ref valuegloss);
+                    ReadDoubleOrFloat(asset, "generic_glossiness", ref valuegloss);
                     cm.GlossPercent = valuegloss;
 
                     //common yisetou
                     double imageFade = 0;
-                    var rrc = ReadDoubleOrFloat(asset, "generic_diffuse_image_fade", ref imageFade);
+                    ReadDoubleOrFloat(asset, "generic_diffuse_image_fade", ref imageFade);
                     cm.TxtureFadePercent = imageFade;
 
 
                     bool ismetal = false;
-                    var rrcc = ReadBool(asset, "generic_is_metal", ref ismetal);
+                    ReadBool(asset, "generic_is_metal", ref ismetal);
                     cm.HightlightType = ismetal ? HightLightType.Metal : HightLightType.Nometal;
 
 
@@ -625,7 +625,7 @@ namespace PmOutPutEnt3d
 
                         //normal textureheigh
                         double textureHeight = 0;
-                        var rrss = ReadDoubleOrFloatNameWithstr(asset, "_pattern_height", ref textureHeight);
+                        ReadDoubleOrFloatNameWithstr(asset, "_pattern_height", ref textureHeight);
                         nm.NormalTextureHight = textureHeight;
                     }
                 }
@@ -642,7 +642,7 @@ namespace PmOutPutEnt3d
 
                             //normal textureheigh
                             double textureHeight = 0;
-                            var rrss = ReadDoubleOrFloatNameWithstr(asset, "_pattern_height", ref textureHeight);
+                            ReadDoubleOrFloatNameWithstr(asset, "_pattern_height", ref textureHeight);
                             nm.NormalTextureHight = textureHeight;
                         }
                     }
@@ -663,20 +663,20 @@ namespace PmOutPutEnt3d
 
                     //transparency
                     double transparency = 0;
-                    var rr = ReadDoubleOrFloat(asset, "generic_transparency", ref transparency);
+                    ReadDoubleOrFloat(asset, "generic_transparency", ref transparency);
 
                     //textyistou
                     double imageFade = 0;
-                    var yisetone = ReadDoubleOrFloat(asset, "generic_transparency_image_fade", ref imageFade);
+                    ReadDoubleOrFloat(asset, "generic_transparency_image_fade", ref imageFade);
 
 
                     //roushe
                     double translucencyWeight = 0;
-                    var rrs = ReadDoubleOrFloat(asset, "generic_refraction_translucency_weight", ref translucencyWeight);
+                    ReadDoubleOrFloat(asset, "generic_refraction_translucency_weight", ref translucencyWeight);
 
                     //refrac
                     double refractionIndex = 0;
-                    var refrac = ReadDoubleOrFloat(asset, "generic_refraction_index", ref refractionIndex);
+                    ReadDoubleOrFloat(asset, "generic_refraction_index", ref refractionIndex);
                     rm.Transparency = transparency;
                     rm.Generic_transparency_image_fade = imageFade;
                     rm.Generic_refraction_translucency_weight = translucencyWeight;
