@@ -56,25 +56,25 @@ namespace CyreFen.MepExportControl
             {
                 try
                 {
-                    EquipmentFamilyData wallFamily = new EquipmentFamilyData();
-                    wallFamily.Name = item.Name;
-                    wallFamily.LevelId = item.LevelId;
+                    EquipmentFamilyData equipmentFamily = new EquipmentFamilyData();
+                    equipmentFamily.Name = item.Name;
+                    equipmentFamily.LevelId = item.LevelId;
 
-                    Autodesk.Revit.DB.FamilyInstance instanceWall = doc.GetElement(item.Id) as Autodesk.Revit.DB.FamilyInstance;
+                    Autodesk.Revit.DB.FamilyInstance equipmentInstance = doc.GetElement(item.Id) as Autodesk.Revit.DB.FamilyInstance;
 
-                    wallFamily.CaragoryName = instanceWall.Category.Name;
-                    wallFamily.FamilyTypeName = instanceWall.Symbol.Name;
+                    equipmentFamily.CaragoryName = equipmentInstance.Category.Name;
+                    equipmentFamily.FamilyTypeName = equipmentInstance.Symbol.Name;
 
-                    wallFamily.Name = instanceWall.Symbol.FamilyName;
-                    wallFamily.Id = instanceWall.Symbol.Id;
-                    wallFamily.IsExport = true;
+                    equipmentFamily.Name = equipmentInstance.Symbol.FamilyName;
+                    equipmentFamily.Id = equipmentInstance.Symbol.Id;
+                    equipmentFamily.IsExport = true;
 
-                    FamilyInstance et = doc.GetElement(item.Id) as FamilyInstance;
+                    FamilyInstance familyInstance = doc.GetElement(item.Id) as FamilyInstance;
                     List<MEPCurve> meps = null;
 
                     try
                     {
-                        meps = RevitCommon.GetConnectedMeps(et).ToList();
+                        meps = RevitCommon.GetConnectedMeps(familyInstance).ToList();
                     }
                     catch (Exception)
                     {
@@ -83,15 +83,15 @@ namespace CyreFen.MepExportControl
 
                     PmComTypeEnum type = PmComTypeEnum.None;
 
-                    if (et != null)
+                    if (familyInstance != null)
                     {
                         // The system type is read from the instance first, then from its type
                         // element. Only when both give None is it taken from the first connected
                         // line; further connected lines never count.
-                        type = (PmComTypeEnum)RevitElementCommon.ReadRarm(et);
+                        type = (PmComTypeEnum)RevitElementCommon.ReadRarm(familyInstance);
                         if (type == PmComTypeEnum.None)
                         {
-                            Element e = doc.GetElement(et.GetTypeId());
+                            Element e = doc.GetElement(familyInstance.GetTypeId());
                             if (e != null)
                             {
                                 type = (PmComTypeEnum)RevitElementCommon.ReadRarm(e);
@@ -101,7 +101,7 @@ namespace CyreFen.MepExportControl
 
                     if (type!= PmComTypeEnum.None)
                     {
-                        wallFamily.ComType = (int)type;
+                        equipmentFamily.ComType = (int)type;
                     }
                     else if (meps.Count > 0)
                     {
@@ -112,45 +112,45 @@ namespace CyreFen.MepExportControl
                             PmComTypeEnum pipeType = RevitElementCommon.GetParmType(meps[0]);
                             if (pipeType == PmComTypeEnum.DrainagePipe)
                             {
-                                wallFamily.ComType = (int)PmComTypeEnum.Drainage;
+                                equipmentFamily.ComType = (int)PmComTypeEnum.Drainage;
                             }
                             else if (pipeType == PmComTypeEnum.WaterPipe)
                             {
-                                wallFamily.ComType = (int)PmComTypeEnum.Water;
+                                equipmentFamily.ComType = (int)PmComTypeEnum.Water;
                             }
                             else if (pipeType == PmComTypeEnum.HeaterPipe)
                             {
-                                wallFamily.ComType = (int)PmComTypeEnum.Heater;
+                                equipmentFamily.ComType = (int)PmComTypeEnum.Heater;
                             }
                         }
                         else if (meps[0] is CableTray)
                         {
                             if (RevitCommon.IsStrongElectricity(meps[0] as CableTray))
                             {
-                                wallFamily.ComType = (int)PmComTypeEnum.PowerCommunication;
+                                equipmentFamily.ComType = (int)PmComTypeEnum.PowerCommunication;
                             }
                             else
                             {
-                                wallFamily.ComType = (int)PmComTypeEnum.Simple;
+                                equipmentFamily.ComType = (int)PmComTypeEnum.Simple;
                             }
                         }
                         else if (meps[0] is Duct)
                         {
-                            wallFamily.ComType = (int)PmComTypeEnum.Air;
+                            equipmentFamily.ComType = (int)PmComTypeEnum.Air;
                         }
                     }
                     else
                     {
                         // With no type and no connected lines only ComId is set to 0. DoMepExport
                         // registers only types whose ComId is 0.
-                        wallFamily.ComId = 0;
+                        equipmentFamily.ComId = 0;
                     }
 
                     // A type that matches an already listed family symbol on the same resolved
                     // level is reused. The instance then points at that shared object, and the
                     // type just built is dropped.
                     currentInstanceId = item.Id;
-                    int count = GetComId_FamilyName(wallFamily);
+                    int count = GetComId_FamilyName(equipmentFamily);
 
                     if (count != -1)
                     {
@@ -158,7 +158,7 @@ namespace CyreFen.MepExportControl
                     }
                     else
                     {
-                        item.EquipmentFamilySymbolData = wallFamily;
+                        item.EquipmentFamilySymbolData = equipmentFamily;
                     }
                 }
                 catch (Exception)
@@ -173,43 +173,43 @@ namespace CyreFen.MepExportControl
 
         /// <summary>
         /// Returns the index of the matching entry in equipmentFamilyDatas, or -1 after appending
-        /// pmDoordata as a new entry. Before matching, LevelId is replaced by the level found from
+        /// familyData as a new entry. Before matching, LevelId is replaced by the level found from
         /// the height, so grouping is by resolved floor.
         /// </summary>
-        private int GetComId_FamilyName(FamilyData pmDoordata)
+        private int GetComId_FamilyName(FamilyData familyData)
         {
             double dHeigth = 0;
             // A LevelId of -1 means no level is attached, so the height is taken from the
             // element's ground height instead.
-            if(pmDoordata.LevelId.IntegerValue != -1)
+            if(familyData.LevelId.IntegerValue != -1)
             {
                 
-                dHeigth=PmEntityData.GetLevelHeight(pmDoordata.LevelId, mainDoc);
+                dHeigth=PmEntityData.GetLevelHeight(familyData.LevelId, mainDoc);
             }
             else
             {
-                dHeigth = PmDotEntData.GetDotEntHeightGround(currentInstanceId ?? pmDoordata.Id, mainDoc);
+                dHeigth = PmDotEntData.GetDotEntHeightGround(currentInstanceId ?? familyData.Id, mainDoc);
             }
            
             int index =revitLevel.GetLevelIndex(dHeigth);
             if (-1 != index)
             {
-                pmDoordata.LevelId = revitLevel.levelDataArr[index].Id;
+                familyData.LevelId = revitLevel.levelDataArr[index].Id;
             }
             for (int j = 0; j < equipmentFamilyDatas.Count; j++)
             {
-                FamilyData wallFamily = equipmentFamilyDatas[j];
+                FamilyData listedFamily = equipmentFamilyDatas[j];
                 // A null LevelId ends the search early, so the type is always added as new.
-                if (pmDoordata.LevelId == null)
+                if (familyData.LevelId == null)
                     break;
 
-                if (wallFamily.LevelId == pmDoordata.LevelId)
+                if (listedFamily.LevelId == familyData.LevelId)
                 {
-                    if (wallFamily.Id == pmDoordata.Id)
+                    if (listedFamily.Id == familyData.Id)
                         return j;
                 }
             }
-            equipmentFamilyDatas.Add(pmDoordata);
+            equipmentFamilyDatas.Add(familyData);
 
             return -1;
         }
@@ -257,11 +257,11 @@ namespace CyreFen.MepExportControl
 
                 #region 获取连接的管线
 
-            FamilyInstance et = doc.GetElement(equipment.Id) as FamilyInstance;
+            FamilyInstance familyInstance = doc.GetElement(equipment.Id) as FamilyInstance;
             List<MEPCurve> meps = null;
             try
             {
-                meps = RevitCommon.GetConnectedMeps(et).ToList();
+                meps = RevitCommon.GetConnectedMeps(familyInstance).ToList();
             }
             catch (Exception)
             {
