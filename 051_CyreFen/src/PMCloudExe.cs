@@ -155,7 +155,7 @@ namespace CyreFen
                         // A white background gives the exported preview a plain backdrop. The
                         // original colour is restored in the cleanup transaction.
                         app.Application.BackgroundColor = new Autodesk.Revit.DB.Color(255, 255, 255);
-                        var vv = app.ActiveUIDocument.ActiveView;
+                        var previousView = app.ActiveUIDocument.ActiveView;
                         var view = new SetAlphaAndSectionBox(app).CreateDefault3DView("PM_云同步_临时视图", DisplayStyle.Shading);
                         app.ActiveUIDocument.ActiveView = view;
                         // Eye at the origin looking down the diagonal: the up vector (-0.408,
@@ -178,7 +178,7 @@ namespace CyreFen
                         app.ActiveUIDocument.Document.ExportImage(iop);
                         // The previous view is made active again before the temporary view is
                         // deleted, because the active view cannot be deleted.
-                        app.ActiveUIDocument.ActiveView = vv;
+                        app.ActiveUIDocument.ActiveView = previousView;
 
                         using (Transaction trans0 = new Transaction(app.ActiveUIDocument.Document, "PM_设回源设置"))
                         {
@@ -264,8 +264,8 @@ namespace CyreFen
                                     var dotLastInd = bkName.LastIndexOf('.');
                                     if (dotLastInd > 0)
                                     {
-                                        var tt = bkName.Substring(dotLastInd, bkName.Length - dotLastInd).Replace(".", "");
-                                        if (int.TryParse(tt, out testNum) && tt.Length > 2)
+                                        var suffix = bkName.Substring(dotLastInd, bkName.Length - dotLastInd).Replace(".", "");
+                                        if (int.TryParse(suffix, out testNum) && suffix.Length > 2)
                                         {
                                             files.Remove(files[j]);
                                         }
@@ -327,13 +327,13 @@ namespace CyreFen
                                 }
                                 try
                                 {
-                                    var aa = @"\VeldeVo.CivilProject.SlCalc20_x64.dll";
+                                    var reportDllName = @"\VeldeVo.CivilProject.SlCalc20_x64.dll";
                                     // The civil report export is loaded from a DLL by reflection.
                                     // Any failure here, including a missing type or method, is
                                     // silently skipped and no question is asked.
-                                    var ass = Assembly.LoadFrom(ApplicationPath.CurrentPath + aa);
-                                    Type ff = ass.GetType("VeldeVo.PMCivilProject.SlCalc.CBimTjReportOpr");
-                                    var method = ff.GetMethod("ExportTjCloud");
+                                    var reportAssembly = Assembly.LoadFrom(ApplicationPath.CurrentPath + reportDllName);
+                                    Type reportOprType = reportAssembly.GetType("VeldeVo.PMCivilProject.SlCalc.CBimTjReportOpr");
+                                    var method = reportOprType.GetMethod("ExportTjCloud");
                                     method.Invoke(null, new object[] { ConfigPathManager.GetCurProjectDB(app.ActiveUIDocument.Document) });
                                     File.Copy(projectPath + @"\report_tj_cloud.pmdb", temp + f);
                                 }
