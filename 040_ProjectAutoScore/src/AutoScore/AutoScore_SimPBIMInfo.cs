@@ -735,10 +735,10 @@ namespace ProjectAutoScore.AutoScore
             // Dividing the smaller by the larger keeps the ratio within 0..1 whichever side is
             // bigger: 8 and 10 give 0.8 in either order. When only one side is 0, the swap leaves
             // 0 over the other value, so the ratio is 0.
-            double dScoreRateVolume = (volumeSumSrc * 1.0) / (double)volumeSumDst;
+            double dScoreRateVolume = (volumeSumSrc * 1.0) / volumeSumDst;
             if (volumeSumSrc > volumeSumDst)
             {
-                dScoreRateVolume = (volumeSumDst * 1.0) / (double)volumeSumSrc;
+                dScoreRateVolume = (volumeSumDst * 1.0) / volumeSumSrc;
             }
             double dScoreRateVolumeTemp = 0.0;
             // The volume ratio only gates the count score. Below 0.2 the whole 0.8 share is lost
@@ -855,10 +855,10 @@ namespace ProjectAutoScore.AutoScore
 
             double volumeSumSrc = dataItemSrc.VolumeSum;
             double volumeSumDst = newDataItem.VolumeSum;
-            double dScoreRateVolume = (volumeSumSrc * 1.0) / (double)volumeSumDst;
+            double dScoreRateVolume = (volumeSumSrc * 1.0) / volumeSumDst;
             if (volumeSumSrc > volumeSumDst)
             {
-                dScoreRateVolume = (volumeSumDst * 1.0) / (double)volumeSumSrc;
+                dScoreRateVolume = (volumeSumDst * 1.0) / volumeSumSrc;
             }
             double dScoreRateVolumeTemp = 0.0;
             if (dScoreRateVolume < 0.2)
@@ -957,10 +957,10 @@ namespace ProjectAutoScore.AutoScore
             double dScoreRateArea = 0.0;
             double areaSrc = dataItemSrc.AreaSum;
             double areaDst = newDataItem.AreaSum;
-            dScoreRateArea = (areaSrc * 1.0) / (double)areaDst;
+            dScoreRateArea = (areaSrc * 1.0) / areaDst;
             if (areaSrc > areaDst)
             {
-                dScoreRateArea = (areaDst * 1.0) / (double)areaSrc;
+                dScoreRateArea = (areaDst * 1.0) / areaSrc;
             }
             // A floor area or volume mismatch lowers the score but adds no error record.
             if (dScoreRateArea < 0.2)
@@ -972,10 +972,10 @@ namespace ProjectAutoScore.AutoScore
             double dScoreRateVolume = 0.0;
             double volumeSumSrc = dataItemSrc.VolumeSum;
             double volumeSumDst = newDataItem.VolumeSum;
-            dScoreRateVolume = (volumeSumSrc * 1.0) / (double)volumeSumDst;
+            dScoreRateVolume = (volumeSumSrc * 1.0) / volumeSumDst;
             if (volumeSumSrc > volumeSumDst)
             {
-                dScoreRateVolume = (volumeSumDst * 1.0) / (double)volumeSumSrc;
+                dScoreRateVolume = (volumeSumDst * 1.0) / volumeSumSrc;
             }
             if (dScoreRateVolume < 0.2)
             {
@@ -1035,10 +1035,10 @@ namespace ProjectAutoScore.AutoScore
             double dScoreRateArea = 0.0;
             double areaSrc = dataItemSrc.AreaSum;
             double areaDst = newDataItem.AreaSum;
-            dScoreRateArea = (areaSrc * 1.0) / (double)areaDst;
+            dScoreRateArea = (areaSrc * 1.0) / areaDst;
             if (areaSrc > areaDst)
             {
-                dScoreRateArea = (areaDst * 1.0) / (double)areaSrc;
+                dScoreRateArea = (areaDst * 1.0) / areaSrc;
             }
             // As with floors, area and volume mismatches add no error record.
             if (dScoreRateArea < 0.2)
@@ -1050,10 +1050,10 @@ namespace ProjectAutoScore.AutoScore
             double dScoreRateVolume = 0.0;
             double volumeSumSrc = dataItemSrc.VolumeSum;
             double volumeSumDst = newDataItem.VolumeSum;
-            dScoreRateVolume = (volumeSumSrc * 1.0) / (double)volumeSumDst;
+            dScoreRateVolume = (volumeSumSrc * 1.0) / volumeSumDst;
             if (volumeSumSrc > volumeSumDst)
             {
-                dScoreRateVolume = (volumeSumDst * 1.0) / (double)volumeSumSrc;
+                dScoreRateVolume = (volumeSumDst * 1.0) / volumeSumSrc;
             }
             if (dScoreRateVolume < 0.2)
             {
@@ -1111,10 +1111,10 @@ namespace ProjectAutoScore.AutoScore
             double areaSrc = dataItemSrc.AreaSum;
             double areaDst = newDataItem.AreaSum;
 
-            dScoreRateArea = (areaSrc * 1.0) / (double)areaDst;
+            dScoreRateArea = (areaSrc * 1.0) / areaDst;
             if (areaSrc > areaDst)
             {
-                dScoreRateArea = (areaDst * 1.0) / (double)areaSrc;
+                dScoreRateArea = (areaDst * 1.0) / areaSrc;
             }
             if (dScoreRateArea < 0.2)
             {
@@ -1525,7 +1525,7 @@ namespace ProjectAutoScore.AutoScore
             double dvalueInt1 = dataItemSrc.VolumeSum;
             double dvalueInt2 = newDataItem.VolumeSum;
             double dScoreRateValueIntVolume = 0.0;
-            dScoreRateValueIntVolume = dvalueInt1 * 1.0f / (double)dvalueInt2;
+            dScoreRateValueIntVolume = dvalueInt1 * 1.0f / dvalueInt2;
             // This guard runs before the swap. A near-zero reference volume keeps 1.0 only when
             // the other side is no larger. If the other side is larger, the swap below replaces it
             // with the smaller-over-larger ratio. Both sides 0 gives 0/0, which this guard turns
@@ -1536,7 +1536,7 @@ namespace ProjectAutoScore.AutoScore
             }
             if (dvalueInt1 > dvalueInt2)
             {
-                dScoreRateValueIntVolume = dvalueInt2 * 1.0f / (double)dvalueInt1;
+                dScoreRateValueIntVolume = dvalueInt2 * 1.0f / dvalueInt1;
             }
             if (dScoreRateValueIntVolume < 0.2)
             {
@@ -1647,10 +1647,10 @@ namespace ProjectAutoScore.AutoScore
             double dvalueInt1 = dataItemSrc.VolumeSum;
             double dvalueInt2 = newDataItem.VolumeSum;
             double dScoreRateValueIntVolume = 0.0;
-            dScoreRateValueIntVolume = dvalueInt1 * 1.0f / (double)dvalueInt2;
+            dScoreRateValueIntVolume = dvalueInt1 * 1.0f / dvalueInt2;
             if (dvalueInt1 > dvalueInt2)
             {
-                dScoreRateValueIntVolume = dvalueInt2 * 1.0f / (double)dvalueInt1;
+                dScoreRateValueIntVolume = dvalueInt2 * 1.0f / dvalueInt1;
             }
             if (dScoreRateValueIntVolume < 0.2)
             {
@@ -1722,10 +1722,10 @@ namespace ProjectAutoScore.AutoScore
             double dvalueInt1 = dataItemSrc.VolumeSum;
             double dvalueInt2 = newDataItem.VolumeSum;
             double dScoreRateValueIntVolume = 0.0;
-            dScoreRateValueIntVolume = dvalueInt1 * 1.0f / (double)dvalueInt2;
+            dScoreRateValueIntVolume = dvalueInt1 * 1.0f / dvalueInt2;
             if (dvalueInt1 > dvalueInt2)
             {
-                dScoreRateValueIntVolume = dvalueInt2 * 1.0f / (double)dvalueInt1;
+                dScoreRateValueIntVolume = dvalueInt2 * 1.0f / dvalueInt1;
             }
             if (dScoreRateValueIntVolume < 0.2)
             {
