@@ -45,7 +45,7 @@ namespace PMProcessCommLib
             int iMessageType = (int)(m_Message.MessageType);
             // The type goes first so the receiver knows which body class to build before reading
             // the rest.
-            archive.AddData((Int32)(iMessageType));
+            archive.AddData(iMessageType);
             if (!m_Message.SerializeTo(ref archive))
             {
                 return false;
