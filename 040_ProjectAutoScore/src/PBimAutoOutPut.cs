@@ -411,24 +411,24 @@ namespace ProjectAutoScore
                 {
                     return 1;
                 }
-                CPMModelExport ex = new AutoSourceExport();
-                ex.m_ShowProcessDelegate = showDelgate;
-                ex.uiApp = uiapp;
-                ex.m_view3d = view3d;
+                CPMModelExport modelExport = new AutoSourceExport();
+                modelExport.m_ShowProcessDelegate = showDelgate;
+                modelExport.uiApp = uiapp;
+                modelExport.m_view3d = view3d;
                 StringBuilder sb_IncludeElementSortType = new StringBuilder();
-                ex.SetData(doc, sPBIMFilePath.ToString(), true, 2, "", false, false);
+                modelExport.SetData(doc, sPBIMFilePath.ToString(), true, 2, "", false, false);
 
 
                 // When DataIni fails, BuildFloorInfo still runs, with null bytes and a count of 0.
-                Export_Axis ax = new Export_Axis(doc);
+                Export_Axis axisExport = new Export_Axis(doc);
                 byte[] bytes = null;
-                int num = 0;
-                if (ax.DataIni())
+                int axisDataLength = 0;
+                if (axisExport.DataIni())
                 {
-                    ax.GetDetailParmMap(ref bytes, ref num);
+                    axisExport.GetDetailParmMap(ref bytes, ref axisDataLength);
                 }
-                ex.BuildFloorInfo(doc, bytes, num);
-                CustomExporter exporter = new CustomExporter(doc, ex);
+                modelExport.BuildFloorInfo(doc, bytes, axisDataLength);
+                CustomExporter exporter = new CustomExporter(doc, modelExport);
                 exporter.IncludeGeometricObjects = false;
                 exporter.ShouldStopOnError = false;
                 if (null != view3d)
