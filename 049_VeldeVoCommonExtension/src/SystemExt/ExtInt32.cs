@@ -72,10 +72,10 @@ namespace VeldeVo.Common.Extension.SystemExt {
 			// Math.Abs throws OverflowException for int.MinValue.
 			source = Math.Abs(source);
 			string numStr = source.ToString();
-			string num = string.Empty;
+			string digit = string.Empty;
 			for (int i = 0; i < numStr.Length; i++) {
-				num = numStr.Substring(i, 1);
-				res.Append(digits[Convert.ToInt32(num)]);
+				digit = numStr.Substring(i, 1);
+				res.Append(digits[Convert.ToInt32(digit)]);
 			}
 			return res.ToString();
 		}
