@@ -40,67 +40,67 @@ namespace PmOutPutEnt3d
         /// values (vertices, face normals, UVs, face list). After these come material, visibility as 1/0,
         /// double-sided as 2/0, data type and selectable as 1/0, then vertex normals and stage counts.
         /// </summary>
-        public bool Serialize(ref CPmArchiveBase chv)
+        public bool Serialize(ref CPmArchiveBase archive)
         {
             int dwVer = Geomery_DataInfoVer;
-            chv.AddData(dwVer);
-            chv.AddData(this.iUid);
+            archive.AddData(dwVer);
+            archive.AddData(this.iUid);
             float fVal = 0.0f;
             int dataNum = this.verticesArr.Count;
-            chv.AddData(dataNum);
+            archive.AddData(dataNum);
             for (int i = 0; i < dataNum; ++i)
             {
                 fVal = this.verticesArr[i];
-                chv.AddData(fVal);
+                archive.AddData(fVal);
             }
             dataNum = this.faceNormals.Count;
-            chv.AddData(dataNum);
+            archive.AddData(dataNum);
             for (int i = 0; i < dataNum; ++i)
             {
                 fVal = this.faceNormals[i];
-                chv.AddData(fVal);
+                archive.AddData(fVal);
             }
             dataNum = this.uvsArr.Count;
-            chv.AddData(dataNum);
+            archive.AddData(dataNum);
             for (int i = 0; i < dataNum; ++i)
             {
                 fVal = this.uvsArr[i];
-                chv.AddData(fVal);
+                archive.AddData(fVal);
             }
             dataNum = this.faceArr.Count;
-            chv.AddData(dataNum);
+            archive.AddData(dataNum);
             for (int i = 0; i < dataNum; ++i)
             {
-                chv.AddData(this.faceArr[i]);
+                archive.AddData(this.faceArr[i]);
             }
-            chv.AddData(this.IMaterial);
+            archive.AddData(this.IMaterial);
 
             if (this.bVisible)
-                chv.AddData(1);
+                archive.AddData(1);
             else
-                chv.AddData(0);
+                archive.AddData(0);
             // Double-sided is stored as 2, not 1; UnSerialize tests for 2.
             if (this.bDoubleSided)
-                chv.AddData(2);
+                archive.AddData(2);
             else
-                chv.AddData(0);
-            chv.AddData(this.m_DataType);
+                archive.AddData(0);
+            archive.AddData(this.m_DataType);
             if (this.canSelect)
-                chv.AddData(1);
+                archive.AddData(1);
             else
-                chv.AddData(0);
+                archive.AddData(0);
             dataNum = this.vertexNormals.Count;
-            chv.AddData(dataNum);
+            archive.AddData(dataNum);
             for (int i = 0; i < dataNum; ++i)
             {
                 fVal = this.vertexNormals[i];
-                chv.AddData(fVal);
+                archive.AddData(fVal);
             }
             dataNum = this.stageArr.Count;
-            chv.AddData(dataNum);
+            archive.AddData(dataNum);
             for (int i = 0; i < dataNum; ++i)
             {
-                chv.AddData(this.stageArr[i]);
+                archive.AddData(this.stageArr[i]);
             }
 
             return true;
@@ -112,45 +112,45 @@ namespace PmOutPutEnt3d
         /// Then 4 adds vertex normals, 5 adds stage counts and 6 adds the data index. A version of
         /// 0 or below returns false after only the version has been read.
         /// </summary>
-        public bool UnSerialize(CPmArchiveBase chv)
+        public bool UnSerialize(CPmArchiveBase archive)
         {
             int dwVer = 0;
-            chv.ReadData(ref dwVer);
+            archive.ReadData(ref dwVer);
             if (1 == dwVer)
             {
-                chv.ReadData(ref this.iUid);
+                archive.ReadData(ref this.iUid);
                 float fVal = 0.0f;
                 int wAryCnt = 0;
-                chv.ReadData(ref wAryCnt);
+                archive.ReadData(ref wAryCnt);
                 for (int i = 0; i < wAryCnt; ++i)
                 {
-                    chv.ReadData(ref fVal);
+                    archive.ReadData(ref fVal);
                     this.verticesArr.Add(fVal);
                 }
                 wAryCnt = 0;
-                chv.ReadData(ref wAryCnt);
+                archive.ReadData(ref wAryCnt);
                 for (int i = 0; i < wAryCnt; ++i)
                 {
-                    chv.ReadData(ref fVal);
+                    archive.ReadData(ref fVal);
                     this.faceNormals.Add(fVal);
                 }
                 wAryCnt = 0;
-                chv.ReadData(ref wAryCnt);
+                archive.ReadData(ref wAryCnt);
                 for (int i = 0; i < wAryCnt; ++i)
                 {
-                    chv.ReadData(ref fVal);
+                    archive.ReadData(ref fVal);
                     this.uvsArr.Add(fVal);
                 }
-                chv.ReadData(ref this.iMaterial);
+                archive.ReadData(ref this.iMaterial);
                 int iVal = 0;
-                chv.ReadData(ref iVal);
+                archive.ReadData(ref iVal);
                 // Only 1 reads as visible; any other stored value reads as hidden.
                 if (1 == iVal)
                     this.bVisible = true;
                 else
                     this.bVisible = false;
                 iVal = 0;
-                chv.ReadData(ref iVal);
+                archive.ReadData(ref iVal);
                 // Only 2 reads as double-sided, so a stored 1 gives single-sided.
                 if (2 == iVal)
                     this.bDoubleSided = true;
@@ -159,46 +159,46 @@ namespace PmOutPutEnt3d
             }
             else if (2 == dwVer)
             {
-                chv.ReadData(ref this.iUid);
+                archive.ReadData(ref this.iUid);
                 float fVal = 0.0f;
                 int iVal = 0;
                 int wAryCnt = 0;
-                chv.ReadData(ref wAryCnt);
+                archive.ReadData(ref wAryCnt);
                 for (int i = 0; i < wAryCnt; ++i)
                 {
-                    chv.ReadData(ref fVal);
+                    archive.ReadData(ref fVal);
                     this.verticesArr.Add(fVal);
                 }
                 wAryCnt = 0;
-                chv.ReadData(ref wAryCnt);
+                archive.ReadData(ref wAryCnt);
                 for (int i = 0; i < wAryCnt; ++i)
                 {
-                    chv.ReadData(ref fVal);
+                    archive.ReadData(ref fVal);
                     this.faceNormals.Add(fVal);
                 }
                 wAryCnt = 0;
-                chv.ReadData(ref wAryCnt);
+                archive.ReadData(ref wAryCnt);
                 for (int i = 0; i < wAryCnt; ++i)
                 {
-                    chv.ReadData(ref fVal);
+                    archive.ReadData(ref fVal);
                     this.uvsArr.Add(fVal);
                 }
                 wAryCnt = 0;
-                chv.ReadData(ref wAryCnt);
+                archive.ReadData(ref wAryCnt);
                 for (int i = 0; i < wAryCnt; ++i)
                 {
-                    chv.ReadData(ref iVal);
+                    archive.ReadData(ref iVal);
                     this.faceArr.Add(iVal);
                 }
-                chv.ReadData(ref this.iMaterial);
+                archive.ReadData(ref this.iMaterial);
                 iVal = 0;
-                chv.ReadData(ref iVal);
+                archive.ReadData(ref iVal);
                 if (1 == iVal)
                     this.bVisible = true;
                 else
                     this.bVisible = false;
                 iVal = 0;
-                chv.ReadData(ref iVal);
+                archive.ReadData(ref iVal);
                 if (2 == iVal)
                     this.bDoubleSided = true;
                 else
@@ -206,53 +206,53 @@ namespace PmOutPutEnt3d
             }
             else if (3 <= dwVer)
             {
-                chv.ReadData(ref this.iUid);
+                archive.ReadData(ref this.iUid);
                 float fVal = 0.0f;
                 int iVal = 0;
                 int wAryCnt = 0;
-                chv.ReadData(ref wAryCnt);
+                archive.ReadData(ref wAryCnt);
                 for (int i = 0; i < wAryCnt; ++i)
                 {
-                    chv.ReadData(ref fVal);
+                    archive.ReadData(ref fVal);
                     this.verticesArr.Add(fVal);
                 }
                 wAryCnt = 0;
-                chv.ReadData(ref wAryCnt);
+                archive.ReadData(ref wAryCnt);
                 for (int i = 0; i < wAryCnt; ++i)
                 {
-                    chv.ReadData(ref fVal);
+                    archive.ReadData(ref fVal);
                     this.faceNormals.Add(fVal);
                 }
                 wAryCnt = 0;
-                chv.ReadData(ref wAryCnt);
+                archive.ReadData(ref wAryCnt);
                 for (int i = 0; i < wAryCnt; ++i)
                 {
-                    chv.ReadData(ref fVal);
+                    archive.ReadData(ref fVal);
                     this.uvsArr.Add(fVal);
                 }
                 wAryCnt = 0;
-                chv.ReadData(ref wAryCnt);
+                archive.ReadData(ref wAryCnt);
                 for (int i = 0; i < wAryCnt; ++i)
                 {
-                    chv.ReadData(ref iVal);
+                    archive.ReadData(ref iVal);
                     this.faceArr.Add(iVal);
                 }
-                chv.ReadData(ref this.iMaterial);
+                archive.ReadData(ref this.iMaterial);
                 iVal = 0;
-                chv.ReadData(ref iVal);
+                archive.ReadData(ref iVal);
                 if (1 == iVal)
                     this.bVisible = true;
                 else
                     this.bVisible = false;
                 iVal = 0;
-                chv.ReadData(ref iVal);
+                archive.ReadData(ref iVal);
                 if (2 == iVal)
                     this.bDoubleSided = true;
                 else
                     this.bDoubleSided = false;
-                chv.ReadData(ref this.m_DataType);
+                archive.ReadData(ref this.m_DataType);
                 iVal = 0;
-                chv.ReadData(ref iVal);
+                archive.ReadData(ref iVal);
                 if (1 == iVal)
                     this.canSelect = true;
                 else
@@ -264,10 +264,10 @@ namespace PmOutPutEnt3d
                 if (4 <= dwVer)
                 {
                     wAryCnt = 0;
-                    chv.ReadData(ref wAryCnt);
+                    archive.ReadData(ref wAryCnt);
                     for (int i = 0; i < wAryCnt; ++i)
                     {
-                        chv.ReadData(ref fVal);
+                        archive.ReadData(ref fVal);
                         this.vertexNormals.Add(fVal);
                     }
                 }
@@ -275,10 +275,10 @@ namespace PmOutPutEnt3d
                 if (5 <= dwVer)
                 {
                     wAryCnt = 0;
-                    chv.ReadData(ref wAryCnt);
+                    archive.ReadData(ref wAryCnt);
                     for (int i = 0; i < wAryCnt; ++i)
                     {
-                        chv.ReadData(ref iVal);
+                        archive.ReadData(ref iVal);
                         this.stageArr.Add(iVal);
                     }
                 }
@@ -287,7 +287,7 @@ namespace PmOutPutEnt3d
                 // reach this branch.
                 if (6 <= dwVer)
                 {
-                    chv.ReadData(ref m_dataIndex);
+                    archive.ReadData(ref m_dataIndex);
                 }
             }
             else return false;
