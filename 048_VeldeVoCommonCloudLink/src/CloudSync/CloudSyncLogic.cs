@@ -154,9 +154,9 @@ namespace VeldeVo.Common.CloudLink.CloudSync
                 {
                     // For example, 512 of 2048 gives 25%. Values over 100 are clamped, and F00
                     // shows no decimals.
-                    double f = (double)current / total * 100;
-                    f = f > 100 ? 100 : f;
-                    baseForm.lblProgressBar.Content = f.ToString("F00") + "%";
+                    double percent = (double)current / total * 100;
+                    percent = percent > 100 ? 100 : percent;
+                    baseForm.lblProgressBar.Content = percent.ToString("F00") + "%";
                     baseForm.lblTime.Content = ExpectedFinishTime;
                     baseForm.lblSpeed.Content = SpeedToShow;
                     // Maximum is set before Value so that Value is not coerced against the

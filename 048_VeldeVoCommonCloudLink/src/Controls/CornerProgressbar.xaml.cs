@@ -241,8 +241,8 @@ namespace VeldeVo.Common.CloudLink.Controls
                                 // message.
                                 if (SyncFailedList != null)
                                 {
-                                    VeldeVo.Common.CloudLink.CloudSync.SyncFailedFilesForm sfff = new VeldeVo.Common.CloudLink.CloudSync.SyncFailedFilesForm(SyncFailedList);
-                                    sfff.ShowDialog();
+                                    VeldeVo.Common.CloudLink.CloudSync.SyncFailedFilesForm failedFilesForm = new VeldeVo.Common.CloudLink.CloudSync.SyncFailedFilesForm(SyncFailedList);
+                                    failedFilesForm.ShowDialog();
                                 }
                                 else
                                 {

@@ -87,8 +87,8 @@ namespace VeldeVo.Common.CloudLink.Controls
         {
             InitializeComponent();
             // Setting the owner by handle keeps this box above that native window.
-            WindowInteropHelper ishwnd = new WindowInteropHelper(this);
-            ishwnd.Owner = baseWindowHandle;
+            WindowInteropHelper interopHelper = new WindowInteropHelper(this);
+            interopHelper.Owner = baseWindowHandle;
             this.msg.Text = msg;
             IniTime(tickTime);
         }

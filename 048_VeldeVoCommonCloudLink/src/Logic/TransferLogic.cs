@@ -71,8 +71,8 @@ namespace VeldeVo.Common.CloudLink.Logic
                 return;
             baseForm.Dispatcher.Invoke((Action)(() =>
             {
-                double f = Math.Min((double)current / total * 100, 100);
-                baseForm.lblProgressBar.Content = f.ToString("F00") + "%";
+                double percent = Math.Min((double)current / total * 100, 100);
+                baseForm.lblProgressBar.Content = percent.ToString("F00") + "%";
                 baseForm.lblTime.Content = expectedFinishTime;
                 baseForm.lblSpeed.Content = speedToShow;
                 baseForm.progressBar.Maximum = total;
