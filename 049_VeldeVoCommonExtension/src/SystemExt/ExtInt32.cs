@@ -92,8 +92,7 @@ namespace VeldeVo.Common.Extension.SystemExt {
 				prefix = "星期";
 			}
 			char[] digits = GetWeekDayArray();
-			string res = prefix + digits[source];
-			return res;
+			return prefix + digits[source];
 		}
 		/// <summary>
 		/// 转为农历日
