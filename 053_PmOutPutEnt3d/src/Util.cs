@@ -463,8 +463,7 @@ namespace PmOutPutEnt3d
                 }
                 if (null != asetpro && asetpro.Name == name && asetpro.NumberOfConnectedProperties >= 1)
                 {
-                    var connectedAsset = asetpro.GetConnectedProperty(0) as Asset;
-                    return connectedAsset;
+                    return asetpro.GetConnectedProperty(0) as Asset;
                 }
             }
             return null;
@@ -480,8 +479,7 @@ namespace PmOutPutEnt3d
                 }
                 if (null != asetpro && asetpro.Name.Contains(name) && asetpro.NumberOfConnectedProperties >= 1)
                 {
-                    var connectedAsset = asetpro.GetConnectedProperty(0) as Asset;
-                    return connectedAsset;
+                    return asetpro.GetConnectedProperty(0) as Asset;
                 }
             }
             return null;
@@ -517,8 +515,7 @@ namespace PmOutPutEnt3d
                     // same result as a material with no appearance asset.
                     try
                     {
-                        var pMtl = ReadAsset2(asset);
-                        return pMtl;
+                        return ReadAsset2(asset);
                     }
                     catch (Exception)
                     {
