@@ -25,10 +25,10 @@ namespace ProjectAutoScore
           
             string message = "";
             AutoScoreCmpCommand comm = new AutoScoreCmpCommand();
-            Result re = comm.DoCommand(app, ref message);
+            Result cmdResult = comm.DoCommand(app, ref message);
             ClientResult curResult = new ClientResult();
             curResult.message = message;
-            if (re == Result.Succeeded)
+            if (cmdResult == Result.Succeeded)
             {
                 // Result codes for the client: 0 means success, 1 means failure.
                 curResult.result = 0;

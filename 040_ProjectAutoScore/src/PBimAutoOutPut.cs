@@ -263,13 +263,13 @@ namespace ProjectAutoScore
             strMaterialList = new List<string>();
             for (int ii = 0; ii < familyInstances.Count; ii++)
             {
-                GeometryElement geoe = familyInstances[ii].get_Geometry(new Autodesk.Revit.DB.Options());
-                if (null == geoe)
+                GeometryElement geomElem = familyInstances[ii].get_Geometry(new Autodesk.Revit.DB.Options());
+                if (null == geomElem)
                     continue;
 
                 // Volumes are summed in cubic feet, counting positive solids only.
                 Double dbSolidVolume = 0;
-                foreach (GeometryObject geo in geoe)
+                foreach (GeometryObject geo in geomElem)
                 {
                     if (geo is Autodesk.Revit.DB.Solid)
                     {

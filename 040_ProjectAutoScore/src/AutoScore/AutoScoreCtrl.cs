@@ -37,24 +37,24 @@ namespace ProjectAutoScore.AutoScore
         protected bool DoCalProjectInfo(ref double dCurScore, ref List<SimErrInfo> errInfoList)
         {
             double dProjectScore = 0;
-            AutoScore_ProjectInfo iProject = new AutoScore_ProjectInfo();
-            iProject.CampProjectInfo(standPBIMInfo.ProjectInfo, newPBIMInfo.ProjectInfo, ref dProjectScore);
-            errInfoList.AddRange(iProject.SimErrInfoArr);
+            AutoScore_ProjectInfo projectInfoScorer = new AutoScore_ProjectInfo();
+            projectInfoScorer.CampProjectInfo(standPBIMInfo.ProjectInfo, newPBIMInfo.ProjectInfo, ref dProjectScore);
+            errInfoList.AddRange(projectInfoScorer.SimErrInfoArr);
 
             double dFloorScore = 0;
-            AutoScore_Floor iFloor = new AutoScore_Floor();
-            iFloor.CampFloor(standPBIMInfo.SimFloorInfoArr, newPBIMInfo.SimFloorInfoArr, ref dFloorScore);
-            errInfoList.AddRange(iFloor.SimErrInfoArr);
+            AutoScore_Floor floorScorer = new AutoScore_Floor();
+            floorScorer.CampFloor(standPBIMInfo.SimFloorInfoArr, newPBIMInfo.SimFloorInfoArr, ref dFloorScore);
+            errInfoList.AddRange(floorScorer.SimErrInfoArr);
 
             double dOtherScore = 0;
-            AutoScore_OtherInfo iOther = new AutoScore_OtherInfo();
-            iOther.CampOtherInfo(standPBIMInfo.OtherInfo, newPBIMInfo.OtherInfo, ref dOtherScore);
-            errInfoList.AddRange(iOther.SimErrInfoArr);
+            AutoScore_OtherInfo otherInfoScorer = new AutoScore_OtherInfo();
+            otherInfoScorer.CampOtherInfo(standPBIMInfo.OtherInfo, newPBIMInfo.OtherInfo, ref dOtherScore);
+            errInfoList.AddRange(otherInfoScorer.SimErrInfoArr);
 
             double dReportScore = 0;
-            AutoScore_ReportInfo iReport = new AutoScore_ReportInfo();
-            iReport.CampReport(standPBIMInfo.ReportInfo, newPBIMInfo.ReportInfo, ref dReportScore);
-            errInfoList.AddRange(iReport.SimErrInfoArr);
+            AutoScore_ReportInfo reportScorer = new AutoScore_ReportInfo();
+            reportScorer.CampReport(standPBIMInfo.ReportInfo, newPBIMInfo.ReportInfo, ref dReportScore);
+            errInfoList.AddRange(reportScorer.SimErrInfoArr);
 
             dCurScore = dProjectScore+ dFloorScore + dOtherScore + dReportScore;
             return true;

@@ -204,9 +204,9 @@ namespace ProjectAutoScore.RvtProject
                 // main type.
                 if (!bFind && sTypeName != null)
                 {
-                    ScoreDataItem noteheadDataNEW = new ScoreDataItem(sTypeName);
-                    AddScoreDataItem(simGJInfo, noteheadDataNEW, sTypeName);
-                    ScoreDataItemListSrc.Add(noteheadDataNEW);
+                    ScoreDataItem newDataItem = new ScoreDataItem(sTypeName);
+                    AddScoreDataItem(simGJInfo, newDataItem, sTypeName);
+                    ScoreDataItemListSrc.Add(newDataItem);
                 }
             }
             else

@@ -43,15 +43,15 @@ namespace ProjectAutoScore.RvtProject.IntermediateLevel
                     dicRule.TryGetValue("结构模型", out dRatio);
                 }
                 // For example, a match of 0.9 with ratio 0.8 and full score 100 gives 72.
-                double dA = dCurScore * dRatio * dFullScore;
+                double dTypeScore = dCurScore * dRatio * dFullScore;
                 // MainType is unique in the standard list, so Add does not collide within one run.
-                dicNameToScore.Add(dataItem.MainType, dA);
+                dicNameToScore.Add(dataItem.MainType, dTypeScore);
                 // Types with a near-zero ratio still count in the total (as 0) but are left out of
                 // the JSON report.
                 if (dRatio > 0.00001)
                 {
                     SimCheckPart temp = new SimCheckPart(dataItem.MainType, dRatio * dFullScore);
-                    temp.score = dA;
+                    temp.score = dTypeScore;
                     temp.errorInfo.AddRange(simErrInfoList);
                     campResultInfo.resultInfo.Add(temp);
                 }
