@@ -169,7 +169,7 @@ namespace FenleVio.QDDE
             //得到5DGJJminfo土建数据表
             TimeLog.Instance().Start("TJGetGJjminfo5D");
             List<Gjjminfo5D> GJjminfoList = projectInfoService.GetGjjminfo();   //IGjjminfo
-            var nogz = from qdde in GJjminfoList
+            var exportGjjminfo = from qdde in GJjminfoList
                        join eleF in listPmExportFloor
                            on System.Convert.ToInt32(qdde.Cadhandle, 16).ToString() equals eleF.Handle
                        select new Gjjminfo5D
@@ -189,7 +189,7 @@ namespace FenleVio.QDDE
             // The join is deferred, so the hex conversion and the "-0" normalisation run here when
             // ToList enumerates it. Rows whose handle matches no export floor are dropped, and a
             // floor matching several rows yields one output row for each pair.
-            ghServicemeTJQDDE.SaveGjjminfo5D(nogz.ToList());    //ISaveGjjminfo
+            ghServicemeTJQDDE.SaveGjjminfo5D(exportGjjminfo.ToList());    //ISaveGjjminfo
         }
 
         public static void ExportQDDECompairsonData(string filename, UIApplication uiApp)
