@@ -1522,21 +1522,21 @@ namespace ProjectAutoScore.AutoScore
             dScoreRateValueInt = dScoreRateValueInt * 0.5f;
 
             //体积
-            double dvalueInt1 = dataItemSrc.VolumeSum;
-            double dvalueInt2 = newDataItem.VolumeSum;
+            double volumeSumSrc = dataItemSrc.VolumeSum;
+            double volumeSumDst = newDataItem.VolumeSum;
             double dScoreRateValueIntVolume = 0.0;
-            dScoreRateValueIntVolume = dvalueInt1 * 1.0f / dvalueInt2;
+            dScoreRateValueIntVolume = volumeSumSrc * 1.0f / volumeSumDst;
             // This guard runs before the swap. A near-zero reference volume keeps 1.0 only when
             // the other side is no larger. If the other side is larger, the swap below replaces it
             // with the smaller-over-larger ratio. Both sides 0 gives 0/0, which this guard turns
             // into 1.0.
-            if (dvalueInt2 < 0.0001)
+            if (volumeSumDst < 0.0001)
             {
                 dScoreRateValueIntVolume = 1.0;
             }
-            if (dvalueInt1 > dvalueInt2)
+            if (volumeSumSrc > volumeSumDst)
             {
-                dScoreRateValueIntVolume = dvalueInt2 * 1.0f / dvalueInt1;
+                dScoreRateValueIntVolume = volumeSumDst * 1.0f / volumeSumSrc;
             }
             if (dScoreRateValueIntVolume < 0.2)
             {
@@ -1546,7 +1546,7 @@ namespace ProjectAutoScore.AutoScore
             {
                 SimErrInfo errInfo = new SimErrInfo();
                 errInfo.CampErrorMode = CampErrorMode.eProject_SumErr;
-                errInfo.ErrInfo = String.Format("台阶体积不一致：{0:f} {1:f},分数：{2:f}", dvalueInt1, dvalueInt2, dScoreRateValueIntVolume);
+                errInfo.ErrInfo = String.Format("台阶体积不一致：{0:f} {1:f},分数：{2:f}", volumeSumSrc, volumeSumDst, dScoreRateValueIntVolume);
                 simErrInfoArr.Add(errInfo);
             }
             // 0.5 + 0.5 gives the 1.0 maximum. Example: area ratio 0.8 and volume ratio 1.0 give
@@ -1644,13 +1644,13 @@ namespace ProjectAutoScore.AutoScore
             }
             dScoreRateValueInt = dScoreRateValueInt * 0.5f;
   
-            double dvalueInt1 = dataItemSrc.VolumeSum;
-            double dvalueInt2 = newDataItem.VolumeSum;
+            double volumeSumSrc = dataItemSrc.VolumeSum;
+            double volumeSumDst = newDataItem.VolumeSum;
             double dScoreRateValueIntVolume = 0.0;
-            dScoreRateValueIntVolume = dvalueInt1 * 1.0f / dvalueInt2;
-            if (dvalueInt1 > dvalueInt2)
+            dScoreRateValueIntVolume = volumeSumSrc * 1.0f / volumeSumDst;
+            if (volumeSumSrc > volumeSumDst)
             {
-                dScoreRateValueIntVolume = dvalueInt2 * 1.0f / dvalueInt1;
+                dScoreRateValueIntVolume = volumeSumDst * 1.0f / volumeSumSrc;
             }
             if (dScoreRateValueIntVolume < 0.2)
             {
@@ -1660,7 +1660,7 @@ namespace ProjectAutoScore.AutoScore
             {
                 SimErrInfo errInfo = new SimErrInfo();
                 errInfo.CampErrorMode = CampErrorMode.eProject_SumErr;
-                errInfo.ErrInfo = String.Format("内建体量体积不一致：{0:f} {1:f},分数：{2:f}", dvalueInt1, dvalueInt2, dScoreRateValueIntVolume);
+                errInfo.ErrInfo = String.Format("内建体量体积不一致：{0:f} {1:f},分数：{2:f}", volumeSumSrc, volumeSumDst, dScoreRateValueIntVolume);
                 simErrInfoArr.Add(errInfo);
             }
             dScoreRateValueIntVolume = dScoreRateValueIntVolume * 0.5f;
@@ -1719,13 +1719,13 @@ namespace ProjectAutoScore.AutoScore
             // Example: area ratio 0.5 scores 0.2 here and records an area mismatch.
             dScoreRateValueInt = dScoreRateValueInt * 0.4;
 
-            double dvalueInt1 = dataItemSrc.VolumeSum;
-            double dvalueInt2 = newDataItem.VolumeSum;
+            double volumeSumSrc = dataItemSrc.VolumeSum;
+            double volumeSumDst = newDataItem.VolumeSum;
             double dScoreRateValueIntVolume = 0.0;
-            dScoreRateValueIntVolume = dvalueInt1 * 1.0f / dvalueInt2;
-            if (dvalueInt1 > dvalueInt2)
+            dScoreRateValueIntVolume = volumeSumSrc * 1.0f / volumeSumDst;
+            if (volumeSumSrc > volumeSumDst)
             {
-                dScoreRateValueIntVolume = dvalueInt2 * 1.0f / dvalueInt1;
+                dScoreRateValueIntVolume = volumeSumDst * 1.0f / volumeSumSrc;
             }
             if (dScoreRateValueIntVolume < 0.2)
             {
@@ -1735,7 +1735,7 @@ namespace ProjectAutoScore.AutoScore
             {
                 SimErrInfo errInfo = new SimErrInfo();
                 errInfo.CampErrorMode = CampErrorMode.eProject_SumErr;
-                errInfo.ErrInfo = String.Format("内建模型体积不一致：{0:f} {1:f},分数：{2:f}", dvalueInt1, dvalueInt2, dScoreRateValueIntVolume);
+                errInfo.ErrInfo = String.Format("内建模型体积不一致：{0:f} {1:f},分数：{2:f}", volumeSumSrc, volumeSumDst, dScoreRateValueIntVolume);
                 simErrInfoArr.Add(errInfo);
             }
             dScoreRateValueIntVolume = dScoreRateValueIntVolume * 0.5f;
