@@ -294,10 +294,10 @@ namespace VeldeVo.Common.CloudLink.Logic
                         // The user id, token and picture url are saved to UIData.ini for the login
                         // form. Null values are written as "", and any write error is ignored so
                         // the login still succeeds.
-                        IniFileHelp iff = new IniFileHelp(CloudFileSavePath + "\\UIData.ini");
-                        iff.WriteValue("LoginFormUIData", "UserId", UserTicket.Current.UserId ?? "");
-                        iff.WriteValue("LoginFormUIData", "Token", UserTicket.Current.Token ?? "");
-                        iff.WriteValue("LoginFormUIData", "UserPicUrl", UserTicket.Current.UserPicUrl ?? "");
+                        IniFileHelp ini = new IniFileHelp(CloudFileSavePath + "\\UIData.ini");
+                        ini.WriteValue("LoginFormUIData", "UserId", UserTicket.Current.UserId ?? "");
+                        ini.WriteValue("LoginFormUIData", "Token", UserTicket.Current.Token ?? "");
+                        ini.WriteValue("LoginFormUIData", "UserPicUrl", UserTicket.Current.UserPicUrl ?? "");
                     }
                     catch { }
 
@@ -417,8 +417,8 @@ namespace VeldeVo.Common.CloudLink.Logic
             // created here.
             if (File.Exists(CloudFileSavePath + @"\UIData.ini"))
             {
-                IniFileHelp iff = new IniFileHelp(CloudFileSavePath + @"\UIData.ini");
-                iff.WriteValue("LoginFormUIData", "UserCompanyId", companyId);
+                IniFileHelp ini = new IniFileHelp(CloudFileSavePath + @"\UIData.ini");
+                ini.WriteValue("LoginFormUIData", "UserCompanyId", companyId);
 
             }
         }
@@ -978,8 +978,8 @@ namespace VeldeVo.Common.CloudLink.Logic
                             // project file's own name. Both checks are case-sensitive.
                             foreach (var item in project.DocumentElement.GetElementsByTagName("SyncFile"))
                             {
-                                var ss = (item as XmlElement).InnerText;
-                                if (ss.EndsWith(".pbim"))
+                                var syncFileName = (item as XmlElement).InnerText;
+                                if (syncFileName.EndsWith(".pbim"))
                                 {
                                     NodeId = (item as XmlElement).GetAttribute("NodeId");
                                     IsExsitModelFile = true;
@@ -991,9 +991,9 @@ namespace VeldeVo.Common.CloudLink.Logic
                             {
                                 foreach (var item in project.DocumentElement.GetElementsByTagName("SyncFile"))
                                 {
-                                    var ss = (item as XmlElement).InnerText;
-                                    if (ss == new FileInfo(ProjectFilePath).Name)
-                                        if (ss.EndsWith(".rvt"))
+                                    var syncFileName = (item as XmlElement).InnerText;
+                                    if (syncFileName == new FileInfo(ProjectFilePath).Name)
+                                        if (syncFileName.EndsWith(".rvt"))
                                         {
                                             NodeId = (item as XmlElement).GetAttribute("NodeId");
                                             IsExsitModelFile = true;
