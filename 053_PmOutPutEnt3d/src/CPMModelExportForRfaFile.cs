@@ -513,7 +513,7 @@ namespace PmOutPutEnt3d
                 return elem.LevelId.IntegerValue;
             }
 
-            var ss = new Autodesk.Revit.DB.BuiltInParameter[]
+            var levelParams = new Autodesk.Revit.DB.BuiltInParameter[]
             {
                 BuiltInParameter.RBS_REFERENCE_LEVEL_PARAM
                 ,BuiltInParameter.HOST_REFERENCE_LEVEL_PARAM
@@ -523,7 +523,7 @@ namespace PmOutPutEnt3d
                 ,BuiltInParameter.INSTANCE_REFERENCE_LEVEL_PARAM
                 ,BuiltInParameter.WALL_BASE_CONSTRAINT
             };
-            foreach (var builtip in ss)
+            foreach (var builtip in levelParams)
             {
                 try
                 {
