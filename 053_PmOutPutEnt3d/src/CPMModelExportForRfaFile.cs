@@ -575,7 +575,7 @@ namespace PmOutPutEnt3d
             CShowEntBuffer temCshowBuffer = m_transElement.EndElement(curFamilyInstance);
             if (!temCshowBuffer.IsEmpty())
             {
-                CEntityStruct entiter = new CEntityStruct();
+                CEntityStruct temEnt = new CEntityStruct();
                 CPmArchiveBase archiveParm = new CPmArchiveBase();
                 // The category and family names come from the element when it has a category,
                 // otherwise they stay "其他", and stairs are then renamed to the family name.
@@ -584,26 +584,26 @@ namespace PmOutPutEnt3d
                     sCategoryName = curFamilyInstance.Category.Name;
                     sFamilyName = curFamilyInstance.Name;
                 }
-                BuildGJParmInfo(curFamilyInstance, sCategoryName, sFamilyName, iLevelId, ref entiter._floorID, ref entiter._comtype, ref entiter._comid, ref entiter._name, ref entiter._handle, ref archiveParm);
+                BuildGJParmInfo(curFamilyInstance, sCategoryName, sFamilyName, iLevelId, ref temEnt._floorID, ref temEnt._comtype, ref temEnt._comid, ref temEnt._name, ref temEnt._handle, ref archiveParm);
                 if (curFamilyInstance is Autodesk.Revit.DB.Architecture.Stairs)
                 {
-                    entiter._name = sFamilyName;
+                    temEnt._name = sFamilyName;
                 }
                 int iDataLen = archiveParm.GetDataLen();
                 byte[] pLayerTableData = new byte[iDataLen];
                 archiveParm.GetSafePtrData(ref pLayerTableData);
                 archiveParm.Dispose();
 
-                entiter._paramBuffer = pLayerTableData;
-                entiter._paramBufferLength = iDataLen;
+                temEnt._paramBuffer = pLayerTableData;
+                temEnt._paramBufferLength = iDataLen;
 
-                entiter._show3dBuffer = temCshowBuffer;
+                temEnt._show3dBuffer = temCshowBuffer;
 
                 // 304.8 converts Revit's internal feet into millimetres (1 ft = 304.8 mm).
                 temCshowBuffer.SetScale(304.8f);
 
                 int idummy = -1;
-                this.m_pbimExportOpr.InsertEntity(entiter, ref idummy);
+                this.m_pbimExportOpr.InsertEntity(temEnt, ref idummy);
                 this.HasShowEnt = true;
             }
             temCshowBuffer.Dispose();

@@ -29,8 +29,8 @@ namespace PmOutPutEnt3d
                 sTextureName = sTextureNames[iLevel - 1];
                 // A colon at index 1 or later marks a rooted drive path such as "C:\...". Such a
                 // path is kept as it is; any other path is joined to the main directory.
-                var fg = sTextureName.IndexOf(':');
-                if (fg <= 0)
+                var colonIndex = sTextureName.IndexOf(':');
+                if (colonIndex <= 0)
                 {
                     // A leading "1\Mats\" prefix, 7 characters, is stripped only when it is at
                     // position 0. The rest is then joined under the main directory with a
@@ -46,8 +46,8 @@ namespace PmOutPutEnt3d
             }
             else
             {
-                var fg = sTextureName.IndexOf(':');
-                if (fg <= 0)
+                var colonIndex = sTextureName.IndexOf(':');
+                if (colonIndex <= 0)
                 {
                     // In the single-path case no separator is inserted, so sTextureMainDir must
                     // already end with a backslash.
