@@ -151,7 +151,7 @@ namespace CyreFen
                     try
                     {
                         tg.Start();
-                        var c = app.Application.BackgroundColor;
+                        var backgroundColor = app.Application.BackgroundColor;
                         // A white background gives the exported preview a plain backdrop. The
                         // original colour is restored in the cleanup transaction.
                         app.Application.BackgroundColor = new Autodesk.Revit.DB.Color(255, 255, 255);
@@ -184,7 +184,7 @@ namespace CyreFen
                         {
                             trans0.Start();
                             app.ActiveUIDocument.Document.Delete(view.Id);
-                            app.Application.BackgroundColor = c;
+                            app.Application.BackgroundColor = backgroundColor;
                             trans0.Commit();
                             trans0.Dispose();
                         }
@@ -294,10 +294,10 @@ namespace CyreFen
                             // copy.
                             if (!File.Exists(projectPath + @"\project.pmdb"))
                             {
-                                var f = ApplicationPath.GetParentPathOfCurrent + @"\SysData\project.pmdb";
+                                var defaultProjectDb = ApplicationPath.GetParentPathOfCurrent + @"\SysData\project.pmdb";
                                 try
                                 {
-                                    File.Copy(f, projectPath + @"\project.pmdb");
+                                    File.Copy(defaultProjectDb, projectPath + @"\project.pmdb");
                                 }
                                 catch
                                 {
@@ -306,11 +306,11 @@ namespace CyreFen
                             }
                             if (data.ExportReportList.Where(p => p == "土建报表").Count() > 0)
                             {
-                                int k = reports.FindIndex(p => p.Name == "土建报表");
+                                int reportIndex = reports.FindIndex(p => p.Name == "土建报表");
                                 // When the report entry is not configured, the default file name
                                 // is used; otherwise the configured FileName becomes the name in
                                 // the staging folder.
-                                string f = k == -1 ? @"\report_tj.pmdb" : @"\" + reports[k].FileName;
+                                string reportFileName = reportIndex == -1 ? @"\report_tj.pmdb" : @"\" + reports[reportIndex].FileName;
                                 ProgressBarUtils.Instance.SetProgressPos("正在导出土建报表，请稍后...", false);
                                 // The old output is deleted first, so a stale file cannot be
                                 // copied if the export below fails to write a new one.
@@ -335,15 +335,15 @@ namespace CyreFen
                                     Type reportOprType = reportAssembly.GetType("VeldeVo.PMCivilProject.SlCalc.CBimTjReportOpr");
                                     var method = reportOprType.GetMethod("ExportTjCloud");
                                     method.Invoke(null, new object[] { ConfigPathManager.GetCurProjectDB(app.ActiveUIDocument.Document) });
-                                    File.Copy(projectPath + @"\report_tj_cloud.pmdb", temp + f);
+                                    File.Copy(projectPath + @"\report_tj_cloud.pmdb", temp + reportFileName);
                                 }
                                 catch { }
                                 ProgressBarUtils.Instance.CloseProgressInfo();
                             }
                             if (data.ExportReportList.Where(p => p == "安装报表").Count() > 0)
                             {
-                                int k = reports.FindIndex(p => p.Name == "安装报表");
-                                string f = k == -1 ? @"\report_cloud.pmdb" : @"\" + reports[k].FileName;
+                                int reportIndex = reports.FindIndex(p => p.Name == "安装报表");
+                                string reportFileName = reportIndex == -1 ? @"\report_cloud.pmdb" : @"\" + reports[reportIndex].FileName;
                                 ProgressBarUtils.Instance.SetProgressPos("正在导出安装报表，请稍后...", false);
                                 if (File.Exists(projectPath + @"\report_cloud.pmdb"))
                                 {
@@ -361,7 +361,7 @@ namespace CyreFen
                                     // GenerateAllReport is expected to write report_cloud.pmdb in
                                     // the project folder, and that file is copied right after.
                                     ReportSet.GenerateAllReport(app);
-                                    File.Copy(projectPath + @"\report_cloud.pmdb", temp + f);
+                                    File.Copy(projectPath + @"\report_cloud.pmdb", temp + reportFileName);
                                 }
                                 catch
                                 {
@@ -416,8 +416,8 @@ namespace CyreFen
                             }
                             if (data.ExportReportList.Where(p => p == "碰撞检查").Count() > 0)
                             {
-                                int k = reports.FindIndex(p => p.Name == "碰撞检查");
-                                string f = k == -1 ? @"\pzjc_result_hibim.xml" : @"\" + reports[k].FileName;
+                                int reportIndex = reports.FindIndex(p => p.Name == "碰撞检查");
+                                string reportFileName = reportIndex == -1 ? @"\pzjc_result_hibim.xml" : @"\" + reports[reportIndex].FileName;
                                 if (File.Exists(projectPath + @"\pzjc_result_hibim.xml"))
                                 {
                                     try
@@ -433,7 +433,7 @@ namespace CyreFen
                                 {
                                     InterferenceCheckInterface iinf = new InterferenceCheckInterface();
                                     iinf.GetProjectResult(commandData);
-                                    File.Copy(projectPath + @"\pzjc_result_hibim.xml", temp + f);
+                                    File.Copy(projectPath + @"\pzjc_result_hibim.xml", temp + reportFileName);
                                 }
                                 catch
                                 {
@@ -449,8 +449,8 @@ namespace CyreFen
                             }
                             if (data.ExportReportList.Where(p => p == "净高分析").Count() > 0)
                             {
-                                int k = reports.FindIndex(p => p.Name == "净高分析");
-                                string f = k == -1 ? @"\HeightReport_hibim.ini" : @"\" + reports[k].FileName;
+                                int reportIndex = reports.FindIndex(p => p.Name == "净高分析");
+                                string reportFileName = reportIndex == -1 ? @"\HeightReport_hibim.ini" : @"\" + reports[reportIndex].FileName;
                                 if (File.Exists(projectPath + @"\HeightReport_hibim.ini"))
                                 {
                                     try
@@ -469,7 +469,7 @@ namespace CyreFen
                                     // the project folder, which is then copied under its
                                     // configured name.
                                     orm.OutReport(app.ActiveUIDocument, null);
-                                    File.Copy(projectPath + @"\HeightReport_hibim.ini", temp + f);
+                                    File.Copy(projectPath + @"\HeightReport_hibim.ini", temp + reportFileName);
                                 }
                                 catch
                                 {
