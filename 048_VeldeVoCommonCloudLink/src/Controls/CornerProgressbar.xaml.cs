@@ -32,8 +32,8 @@ namespace VeldeVo.Common.CloudLink.Controls
             {
                 // Owning the window by the host handle keeps it tied to the host. A failure here
                 // is ignored and the window stays unowned.
-                WindowInteropHelper wih = new WindowInteropHelper(this);
-                wih.Owner = parentWinHandle;
+                WindowInteropHelper interopHelper = new WindowInteropHelper(this);
+                interopHelper.Owner = parentWinHandle;
             }
             catch { }
             this.txtInfo.Text = info;            
