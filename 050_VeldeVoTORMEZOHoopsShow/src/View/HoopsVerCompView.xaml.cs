@@ -479,67 +479,67 @@ namespace VeldeVo.TORMEZO.HoopsShow.View
 				{
 					return;
 				}
-				List<string> list = new List<string>();
-				using (IEnumerator<string> enumerator = diffEnts.Item1.GetEnumerator())
+				List<string> addedHandles = new List<string>();
+				using (IEnumerator<string> addedEnumerator = diffEnts.Item1.GetEnumerator())
 				{
-					while (enumerator.MoveNext())
+					while (addedEnumerator.MoveNext())
 					{
-						string text = enumerator.Current;
-						string[] array = text.Split(new char[]
+						string addedEntry = addedEnumerator.Current;
+						string[] addedParts = addedEntry.Split(new char[]
 						{
 							'_'
 						});
 						// Each entry is read as handle_componentType_floor. The selected floor ids
 						// are divided by FLoorMark before the match, so with a FLoorMark of 1000
 						// the floor id 3005 matches a stored floor part of 3.
-						if (floorids.Select((int floor) => floor / this._viewModel.FLoorMark).Contains(Convert.ToInt32(array[2])) && components.Contains(Convert.ToInt32(array[1])))
+						if (floorids.Select((int floor) => floor / this._viewModel.FLoorMark).Contains(Convert.ToInt32(addedParts[2])) && components.Contains(Convert.ToInt32(addedParts[1])))
 						{
-							if (!list.Contains(array[0]))
+							if (!addedHandles.Contains(addedParts[0]))
 							{
-								list.Add(array[0]);
+								addedHandles.Add(addedParts[0]);
 							}
 						}
 					}
 				}
-				List<string> list2 = new List<string>();
-				using (IEnumerator<string> enumerator2 = diffEnts.Item2.GetEnumerator())
+				List<string> removedHandles = new List<string>();
+				using (IEnumerator<string> removedEnumerator = diffEnts.Item2.GetEnumerator())
 				{
-					while (enumerator2.MoveNext())
+					while (removedEnumerator.MoveNext())
 					{
-						string text2 = enumerator2.Current;
-						string[] array2 = text2.Split(new char[]
+						string removedEntry = removedEnumerator.Current;
+						string[] removedParts = removedEntry.Split(new char[]
 						{
 							'_'
 						});
-						if (floorids.Select((int floor) => floor / this._viewModel.FLoorMark).Contains(Convert.ToInt32(array2[2])) && components.Contains(Convert.ToInt32(array2[1])))
+						if (floorids.Select((int floor) => floor / this._viewModel.FLoorMark).Contains(Convert.ToInt32(removedParts[2])) && components.Contains(Convert.ToInt32(removedParts[1])))
 						{
-							if (!list2.Contains(array2[0]))
+							if (!removedHandles.Contains(removedParts[0]))
 							{
-								list2.Add(array2[0]);
+								removedHandles.Add(removedParts[0]);
 							}
 						}
 					}
 				}
-				List<string> list3 = new List<string>();
-				using (IEnumerator<string> enumerator3 = diffEnts.Item3.GetEnumerator())
+				List<string> changedHandles = new List<string>();
+				using (IEnumerator<string> changedEnumerator = diffEnts.Item3.GetEnumerator())
 				{
-					while (enumerator3.MoveNext())
+					while (changedEnumerator.MoveNext())
 					{
-						string text3 = enumerator3.Current;
-						string[] array3 = text3.Split(new char[]
+						string changedEntry = changedEnumerator.Current;
+						string[] changedParts = changedEntry.Split(new char[]
 						{
 							'_'
 						});
-						if (floorids.Select((int floor) => floor / this._viewModel.FLoorMark).Contains(Convert.ToInt32(array3[2])) && components.Contains(Convert.ToInt32(array3[1])))
+						if (floorids.Select((int floor) => floor / this._viewModel.FLoorMark).Contains(Convert.ToInt32(changedParts[2])) && components.Contains(Convert.ToInt32(changedParts[1])))
 						{
-							if (!list3.Contains(array3[0]))
+							if (!changedHandles.Contains(changedParts[0]))
 							{
-								list3.Add(array3[0]);
+								changedHandles.Add(changedParts[0]);
 							}
 						}
 					}
 				}
-				tuple = new Tuple<List<string>, List<string>, List<string>>(list, list2, list3);
+				tuple = new Tuple<List<string>, List<string>, List<string>>(addedHandles, removedHandles, changedHandles);
 			}
 			// Item3 (changed) is coloured yellow in both viewers, Item1 (added) green only in the
 			// second viewer, and Item2 (removed) red only in the first, because each side holds
