@@ -29,20 +29,20 @@ namespace VeldeVo.TORMEZO.HoopsShow.View
                 return;
             }
 
-            DoubleAnimation a1 = new DoubleAnimation();
-            DoubleAnimation a2 = new DoubleAnimation();
-            a1.From = 0;
-            a2.From = 0;
-            a1.To = 1;
-            a2.To = 1;
+            DoubleAnimation blackStopAnimation = new DoubleAnimation();
+            DoubleAnimation transparentStopAnimation = new DoubleAnimation();
+            blackStopAnimation.From = 0;
+            transparentStopAnimation.From = 0;
+            blackStopAnimation.To = 1;
+            transparentStopAnimation.To = 1;
             Duration d = new Duration(TimeSpan.FromMilliseconds(500));
-            a1.Duration = d;
-            a2.Duration = d;
+            blackStopAnimation.Duration = d;
+            transparentStopAnimation.Duration = d;
 
             // Both stops move 0→1 together, so the hard edge wipes left to right over 500 ms; at
             // 250 ms the left half shows.
-            mask.GradientStops[0].BeginAnimation(GradientStop.OffsetProperty, a1);
-            mask.GradientStops[1].BeginAnimation(GradientStop.OffsetProperty, a2);
+            mask.GradientStops[0].BeginAnimation(GradientStop.OffsetProperty, blackStopAnimation);
+            mask.GradientStops[1].BeginAnimation(GradientStop.OffsetProperty, transparentStopAnimation);
         }
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
