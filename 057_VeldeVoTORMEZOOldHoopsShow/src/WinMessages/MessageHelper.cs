@@ -252,13 +252,13 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
                             break;
                         //右键参数
                         case 48:
-                            string data1 = "";
-                            GetGb2312Data(_archive, ref data1);
+                            string menuData = "";
+                            GetGb2312Data(_archive, ref menuData);
                             // Expects "menu_floor_obj", for example "2_10_305". int.Parse throws
                             // on non-numeric parts. Any other shape leaves messageBody null.
-                            if (!string.IsNullOrEmpty(data1) && data1.Split('_').Length == 3)
+                            if (!string.IsNullOrEmpty(menuData) && menuData.Split('_').Length == 3)
                             {
-                                var arr = data1.Split('_');
+                                var arr = menuData.Split('_');
                                 MessageBodyMenuCommad messageBodyMenuCommad = new MessageBodyMenuCommad();
                                 messageBodyMenuCommad.CommandID = 48;
                                 messageBodyMenuCommad.Menu = (MenuType)int.Parse(arr[0]);
@@ -280,15 +280,15 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
                             }
                             string[] strPart = part.Split('_');
                             int objID = 0;
-                            int floorId1 = 0;
+                            int attributeFloorId = 0;
                             // Expects "floor_obj", for example "10_305", checked with TryParse.
                             // Other input yields null.
-                            if (strPart.Length == 2 && int.TryParse(strPart[0], out floorId1) && int.TryParse(strPart[1], out objID))
+                            if (strPart.Length == 2 && int.TryParse(strPart[0], out attributeFloorId) && int.TryParse(strPart[1], out objID))
                             {
                                 MessageBodyShowEntAttribute mesBodyShowEntAttribute = new MessageBodyShowEntAttribute();
                                 mesBodyShowEntAttribute.CommandID = 49;
                                 mesBodyShowEntAttribute.ObjID = objID;
-                                mesBodyShowEntAttribute.FloorID = floorId1;
+                                mesBodyShowEntAttribute.FloorID = attributeFloorId;
                                 mesBodyShowEntAttribute.MsgId = ProtocelId.eHoops_MSG_ID_COMMAND;
                                 mesBodyShowEntAttribute.MsgLength = length;
 
@@ -304,14 +304,14 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
                                 break;
                             }
                             string[] strPartValue = partValue.Split('_');
-                            int objID2 = 0;
-                            int floorId3 = 0;
-                            if (strPartValue.Length == 2 && int.TryParse(strPartValue[0], out floorId3) && int.TryParse(strPartValue[1], out objID2))
+                            int labelObjID = 0;
+                            int labelFloorId = 0;
+                            if (strPartValue.Length == 2 && int.TryParse(strPartValue[0], out labelFloorId) && int.TryParse(strPartValue[1], out labelObjID))
                             {
                                 MessageBodyShowEntLabel messageBodyShowEntLabel = new MessageBodyShowEntLabel();
                                 messageBodyShowEntLabel.CommandID = 53;
-                                messageBodyShowEntLabel.ObjID = objID2;
-                                messageBodyShowEntLabel.FloorID = floorId3;
+                                messageBodyShowEntLabel.ObjID = labelObjID;
+                                messageBodyShowEntLabel.FloorID = labelFloorId;
                                 messageBodyShowEntLabel.MsgId = ProtocelId.eHoops_MSG_ID_COMMAND;
                                 messageBodyShowEntLabel.MsgLength = length;
 
@@ -1106,10 +1106,10 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
             int ver = 2;
             archive.AddData(ver);
             //软件信息 用于对方线、圆弧、函数曲线的显示
-            var model1 = list.Where(m => m.Key == 40032).FirstOrDefault();
-            if (model1 != null)
+            var axisNetworkBuf = list.Where(m => m.Key == 40032).FirstOrDefault();
+            if (axisNetworkBuf != null)
             {
-                byte[] axisNetwork1Info = model1.BufValue;
+                byte[] axisNetwork1Info = axisNetworkBuf.BufValue;
                 archive.AddData(axisNetwork1Info.Length);
                 archive.AddData(axisNetwork1Info, axisNetwork1Info.Length);
             }
@@ -1118,10 +1118,10 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
                 archive.AddData(0);
             }
             //辅助线信息
-            var model2 = list.Where(m => m.Key == 40028).FirstOrDefault();
-            if (model2 != null)
+            var lineBuf = list.Where(m => m.Key == 40028).FirstOrDefault();
+            if (lineBuf != null)
             {
-                byte[] lineInfo = model2.BufValue;
+                byte[] lineInfo = lineBuf.BufValue;
                 archive.AddData(lineInfo.Length);
                 archive.AddData(lineInfo, lineInfo.Length);
             }
@@ -1130,10 +1130,10 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
                 archive.AddData(0);
             }
             //辅助圆弧信息
-            var model3 = list.Where(m => m.Key == 40029).FirstOrDefault();
-            if (model3 != null)
+            var arcBuf = list.Where(m => m.Key == 40029).FirstOrDefault();
+            if (arcBuf != null)
             {
-                byte[] arcInfo = model3.BufValue;
+                byte[] arcInfo = arcBuf.BufValue;
                 archive.AddData(arcInfo.Length);
                 archive.AddData(arcInfo, arcInfo.Length);
             }
@@ -1142,10 +1142,10 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
                 archive.AddData(0);
             }
             //辅助文字信息
-            var model4 = list.Where(m => m.Key == 40030).FirstOrDefault();
-            if (model4 != null)
+            var textBuf = list.Where(m => m.Key == 40030).FirstOrDefault();
+            if (textBuf != null)
             {
-                byte[] textInfo = model4.BufValue;
+                byte[] textInfo = textBuf.BufValue;
                 archive.AddData(textInfo.Length);
                 archive.AddData(textInfo, textInfo.Length);
             }
@@ -1154,10 +1154,10 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
                 archive.AddData(0);
             }
             //标签文字信息
-            var model5 = list.Where(m => m.Key == 40031).FirstOrDefault();
-            if (model5 != null)
+            var labelBuf = list.Where(m => m.Key == 40031).FirstOrDefault();
+            if (labelBuf != null)
             {
-                byte[] labelInfo = model5.BufValue;
+                byte[] labelInfo = labelBuf.BufValue;
                 archive.AddData(labelInfo.Length);
                 archive.AddData(labelInfo, labelInfo.Length);
             }
@@ -1166,10 +1166,10 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
                 archive.AddData(0);
             }
             //辅助曲线信息
-            var model6 = list.Where(m => m.Key == 40026).FirstOrDefault();
-            if (model6 != null)
+            var curveBuf = list.Where(m => m.Key == 40026).FirstOrDefault();
+            if (curveBuf != null)
             {
-                byte[] pointInfo = model6.BufValue;
+                byte[] pointInfo = curveBuf.BufValue;
                 archive.AddData(pointInfo.Length);
                 archive.AddData(pointInfo, pointInfo.Length);
             }
