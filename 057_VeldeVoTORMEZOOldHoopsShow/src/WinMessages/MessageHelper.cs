@@ -228,11 +228,11 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
                     switch (commandId)
                     {
                         //选中构件
-                        case 44:
+                        case (int)HoopsCommandType.eSelectEnt:
                             string selectData = string.Empty;
                             GetGb2312Data(_archive, ref selectData);
                             MessageBodySelectEnt messageBodySelectEnt = new MessageBodySelectEnt();
-                            messageBodySelectEnt.CommandID = 44;
+                            messageBodySelectEnt.CommandID = (int)HoopsCommandType.eSelectEnt;
                             messageBodySelectEnt.ComObjs = selectData;
                             messageBody = messageBodySelectEnt;
                             messageBody.MsgId = ProtocelId.eHoops_MSG_ID_COMMAND;
@@ -240,18 +240,18 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
                             break;
 
                         //播放到指定时间
-                        case 45:
+                        case (int)HoopsCommandType.eCaturePlayCurTime:
                             string currTime = string.Empty;
                             GetGb2312Data(_archive, ref currTime);
                             MessageBodyCaturePlay messageBodyCaturePlay = new MessageBodyCaturePlay();
-                            messageBodyCaturePlay.CommandID = 45;
+                            messageBodyCaturePlay.CommandID = (int)HoopsCommandType.eCaturePlayCurTime;
                             messageBodyCaturePlay.CurTime = currTime;
                             messageBody = messageBodyCaturePlay;
                             messageBody.MsgId = ProtocelId.eHoops_MSG_ID_COMMAND;
                             messageBody.MsgLength = length;
                             break;
                         //右键参数
-                        case 48:
+                        case (int)HoopsCommandType.eSendDlgInfo:
                             string menuData = "";
                             GetGb2312Data(_archive, ref menuData);
                             // Expects "menu_floor_obj", for example "2_10_305". int.Parse throws
@@ -260,7 +260,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
                             {
                                 var arr = menuData.Split('_');
                                 MessageBodyMenuCommad messageBodyMenuCommad = new MessageBodyMenuCommad();
-                                messageBodyMenuCommad.CommandID = 48;
+                                messageBodyMenuCommad.CommandID = (int)HoopsCommandType.eSendDlgInfo;
                                 messageBodyMenuCommad.Menu = (MenuType)int.Parse(arr[0]);
                                 messageBodyMenuCommad.FloorID = int.Parse(arr[1]);
                                 messageBodyMenuCommad.ObjID = int.Parse(arr[2]);
@@ -271,7 +271,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
                             break;
 
                         //--按构件动效分类显示二三维模型属性 
-                        case 49:
+                        case (int)HoopsCommandType.eSendEntInfo:
                             string part = "";
                             GetGb2312Data(_archive, ref part);
                             if (string.IsNullOrEmpty(part))
@@ -286,7 +286,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
                             if (strPart.Length == 2 && int.TryParse(strPart[0], out attributeFloorId) && int.TryParse(strPart[1], out objID))
                             {
                                 MessageBodyShowEntAttribute mesBodyShowEntAttribute = new MessageBodyShowEntAttribute();
-                                mesBodyShowEntAttribute.CommandID = 49;
+                                mesBodyShowEntAttribute.CommandID = (int)HoopsCommandType.eSendEntInfo;
                                 mesBodyShowEntAttribute.ObjID = objID;
                                 mesBodyShowEntAttribute.FloorID = attributeFloorId;
                                 mesBodyShowEntAttribute.MsgId = ProtocelId.eHoops_MSG_ID_COMMAND;
@@ -296,7 +296,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
                             }
                             break;
                         //获取构件标签字符串
-                        case 53:
+                        case (int)HoopsCommandType.eLabelHandle:
                             string partValue = "";
                             GetGb2312Data(_archive, ref partValue);
                             if (string.IsNullOrEmpty(partValue))
@@ -309,7 +309,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
                             if (strPartValue.Length == 2 && int.TryParse(strPartValue[0], out labelFloorId) && int.TryParse(strPartValue[1], out labelObjID))
                             {
                                 MessageBodyShowEntLabel messageBodyShowEntLabel = new MessageBodyShowEntLabel();
-                                messageBodyShowEntLabel.CommandID = 53;
+                                messageBodyShowEntLabel.CommandID = (int)HoopsCommandType.eLabelHandle;
                                 messageBodyShowEntLabel.ObjID = labelObjID;
                                 messageBodyShowEntLabel.FloorID = labelFloorId;
                                 messageBodyShowEntLabel.MsgId = ProtocelId.eHoops_MSG_ID_COMMAND;
@@ -318,12 +318,12 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
                                 messageBody = messageBodyShowEntLabel;
                             }
                             break;
-                        case 72:
+                        case (int)HoopsCommandType.eSynchronizeOrbit:
                             string commandline = "";
                             GetGb2312Data(_archive, ref commandline);
                             MessageBodySynOrbitCommand MessageBodySynOrbitCommand = new MessageBodySynOrbitCommand()
                             {
-                                CommandID = 72,
+                                CommandID = (int)HoopsCommandType.eSynchronizeOrbit,
                                 CommandLine = commandline,
                                 MsgId = ProtocelId.eHoops_MSG_ID_COMMAND,
                                 MsgLength = length
@@ -331,9 +331,9 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.WinMessages
                             messageBody = MessageBodySynOrbitCommand;
                             break;
                         // Commands 46 and 47 are recognised but produce no message body.
-                        case 46:
+                        case (int)HoopsCommandType.eUpdataWindowPos:
                             break;
-                        case 47:
+                        case (int)HoopsCommandType.eSendLabelInfo:
                             break;
                     }
 
