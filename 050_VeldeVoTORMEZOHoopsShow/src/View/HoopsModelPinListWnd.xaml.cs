@@ -70,7 +70,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.View
 
             // GetWindow gives null while the view is not yet in a window; Owner then stays null
             // and InitEvent skips the owner subscriptions.
-            _ownerWnd = Window.GetWindow(_view) as Window;
+            _ownerWnd = Window.GetWindow(_view);
             this.Owner = _ownerWnd;
 
             _place = place;
