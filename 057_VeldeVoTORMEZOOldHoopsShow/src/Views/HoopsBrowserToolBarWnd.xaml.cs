@@ -177,7 +177,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Views
             // Only component types with ParentType > 0 are passed. Entries with ParentType 0 or
             // less are left out.
             var ComTypes = tcbComTypes.CheckedSelectItems.Where((x) => x.ParentType > 0).Select((x) => x.ItemID);
-            var checkedSegments = tcbWorksegments.CheckedSelectItems as List<ItemObject>;
+            var checkedSegments = tcbWorksegments.CheckedSelectItems;
             _baseViewModel.HoopsStaComInfos(
                 _baseViewModel.CurShowMode,
                 _baseViewModel.CurMajor,
@@ -217,7 +217,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Views
         {
             var Floors = tcbFloors.CheckedSelectItems.Select((x) => x.ItemID);
             var ComTypes = tcbComTypes.CheckedSelectItems.Where((x) => x.ParentType > 0).Select((x) => x.ItemID);
-            var checkedSegments = tcbWorksegments.CheckedSelectItems as List<ItemObject>;
+            var checkedSegments = tcbWorksegments.CheckedSelectItems;
             _baseViewModel.HoopsStaComInfos(
                 _baseViewModel.CurShowMode,
                 _baseViewModel.CurMajor,
@@ -249,7 +249,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Views
         {
             var Floors = tcbFloors.CheckedSelectItems.Select((x) => x.ItemID);
             var ComTypes = tcbComTypes.CheckedSelectItems.Where((x) => x.ParentType > 0).Select((x) => x.ItemID);
-            var checkedSegments = tcbWorksegments.CheckedSelectItems as List<ItemObject>;
+            var checkedSegments = tcbWorksegments.CheckedSelectItems;
             _baseViewModel.HoopsStaComInfos(
                 _baseViewModel.CurShowMode,
                 _baseViewModel.CurMajor,
@@ -282,7 +282,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Views
         {
             var Floors = tcbFloors.CheckedSelectItems.Select((x) => x.ItemID);
             var ComTypes = tcbComTypes.CheckedSelectItems.Where((x) => x.ParentType > 0).Select((x) => x.ItemID);
-            var checkedSegments = tcbWorksegments.CheckedSelectItems as List<ItemObject>;
+            var checkedSegments = tcbWorksegments.CheckedSelectItems;
             _baseViewModel.HoopsStaComInfos(
                 _baseViewModel.CurShowMode,
                 _baseViewModel.CurMajor,

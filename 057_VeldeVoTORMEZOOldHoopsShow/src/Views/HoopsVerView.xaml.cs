@@ -225,8 +225,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Views
         {
             // The filter always covers just the one floor currently picked in tcbFloors.
             var floors = new List<ItemObject>() { this.tcbFloors.CurrentItem as ItemObject };
-            // CheckedItems must be a List<ItemObject>, or the cast throws.
-            _viewModel.FilterHoopsShow(((List<ItemObject>)e.CheckedItems).Select(item => item.ItemID), floors.Select(item => item.ItemID));
+            _viewModel.FilterHoopsShow(e.CheckedItems.Select(item => item.ItemID), floors.Select(item => item.ItemID));
             // Each floor item's Tag must hold a ModelFloor.
             var floorsInfo = floors.Select(item => (ModelFloor)item.Tag).ToList();
             // Axis and work-segment display follow CheckAxis and CheckWorksegment as set at the
@@ -237,7 +236,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Views
             // enumerate them.
             var args = new FilterDataEventArgs(HoopsVerView.FilterDataEvent, this)
             {
-                Components = ((List<ItemObject>)e.CheckedItems).Select(item => item.ItemID),
+                Components = e.CheckedItems.Select(item => item.ItemID),
                 FloorIds = floors.Select(item => item.ItemID)
             };
             Container.RaiseEvent(args);
