@@ -261,7 +261,7 @@ namespace VeldeVo.TORMEZO.Data
             foreach (byte b in Guid.NewGuid().ToByteArray())
             {
                 // Adding 1 to each byte stops a zero byte from forcing the whole product to 0.
-                i *= ((int)b + 1);
+                i *= (b + 1);
             }
             return string.Format("{0:x}", i - DateTime.Now.Ticks);
         }
