@@ -154,8 +154,7 @@ namespace VeldeVo.TORMEZO.Data
                 using (DbCommand cmd = _DbFactory.CreateCommand())
                 {
                     PrepareCommand(cmd, conn, null, cmdType, cmdText, commandParameters);
-                    int val = cmd.ExecuteNonQuery();
-                    return val;
+                    return cmd.ExecuteNonQuery();
                 }
             }
 
@@ -184,8 +183,7 @@ namespace VeldeVo.TORMEZO.Data
                     // touch it.
                     cmd.CommandTimeout = timeout;
                     PrepareCommand(cmd, conn, null, cmdType, cmdText, commandParameters);
-                    int val = cmd.ExecuteNonQuery();
-                    return val;
+                    return cmd.ExecuteNonQuery();
                 }
             }
 
@@ -206,8 +204,7 @@ namespace VeldeVo.TORMEZO.Data
                 // Runs on the transaction's connection so the statement joins that transaction;
                 // the caller commits or rolls back and disposes both.
                 PrepareCommand(cmd, trans.Connection, trans, cmdType, cmdText, commandParameters);
-                int val = cmd.ExecuteNonQuery();
-                return val;
+                return cmd.ExecuteNonQuery();
             }
       
         }
@@ -217,8 +214,7 @@ namespace VeldeVo.TORMEZO.Data
             using (DbCommand cmd = conn.CreateCommand())
             {
                 PrepareCommand(cmd, conn, null, cmdType, cmdText, commandParameters);
-                int val = cmd.ExecuteNonQuery();
-                return val;
+                return cmd.ExecuteNonQuery();
             }
         }
 
@@ -234,8 +230,7 @@ namespace VeldeVo.TORMEZO.Data
                 PrepareCommand(cmd, conn, null, cmdType, cmdText, commandParameters);
                 // Disposing the command at the end of the using block does not close the reader it
                 // produced; the reader stays usable until the caller closes it.
-                DbDataReader val = cmd.ExecuteReader(CommandBehavior.Default);
-                return val;
+                return cmd.ExecuteReader(CommandBehavior.Default);
             }
 
         }
@@ -256,9 +251,8 @@ namespace VeldeVo.TORMEZO.Data
             {
 
                 PrepareCommand(cmd, tran.Connection, tran, cmdType, cmdText, commandParameters);
-                DbDataReader val = cmd.ExecuteReader(CommandBehavior.Default);
 
-                return val;
+                return cmd.ExecuteReader(CommandBehavior.Default);
             }
 
         }
@@ -313,8 +307,7 @@ namespace VeldeVo.TORMEZO.Data
                     DbParameter[] commandParameters = null;
                     // Passing null parameters is allowed; PrepareCommand skips the parameter loop.
                     PrepareCommand(cmd, conn, null, CommandType.Text, cmdText, commandParameters);
-                    object val = cmd.ExecuteScalar();
-                    return val;
+                    return cmd.ExecuteScalar();
                 }
             }
 
@@ -339,8 +332,7 @@ namespace VeldeVo.TORMEZO.Data
                 using (DbCommand cmd = _DbFactory.CreateCommand())
                 {
                     PrepareCommand(cmd, conn, null, cmdType, cmdText, commandParameters);
-                    object val = cmd.ExecuteScalar();
-                    return val;
+                    return cmd.ExecuteScalar();
                 }
             }
 
@@ -361,8 +353,7 @@ namespace VeldeVo.TORMEZO.Data
                 using (DbCommand cmd = _DbFactory.CreateCommand())
                 {
                     PrepareCommand(cmd, conn, null, cmdType, cmdText, commandParameters);
-                    object val = cmd.ExecuteScalar();
-                    return val;
+                    return cmd.ExecuteScalar();
                 }
             }
 
