@@ -67,8 +67,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.Service
         {
 
             string connectionStr = @"Data source=" + modelDbFile;
-            DbHelper db = new DbHelper("System.Data.SQLite", connectionStr);
-            return db;
+            return new DbHelper("System.Data.SQLite", connectionStr);
         }
 
         /// <summary>
@@ -665,8 +664,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.Service
                     comCategoryList.Add(new ItemObject() { ItemID = kk.ItemID, ItemName = kk.ItemName, ParentType = item.ItemID, Checked = true });
                 }
             }
-            List<ItemObject> tempComTypeList = comCategoryList.ToList();
-            return tempComTypeList;
+            return comCategoryList.ToList();
         }
 
         private List<ItemObject> GetComTypeByCategory(int categoryID, List<ItemObject> showComType)
@@ -791,8 +789,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.Service
         protected List<ModelFloor> GetFloors()
         {
             DaoFloor dao = new DaoFloor(_modelDbHelper);
-            List<ModelFloor> floors = dao.GetShowFloors();
-            return floors;
+            return dao.GetShowFloors();
         }
 
         /// <summary>
@@ -804,8 +801,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.Service
             DaoBasementEntX dao = new DaoBasementEntX(_modelDbHelper);
             if (_modelDbHelper.IsExist("BasementEnt_X"))
             {
-                List<ModelBasementEntX> list = dao.GetBasementEntXList();
-                return list;
+                return dao.GetBasementEntXList();
             } else
             {
                 return new List<ModelBasementEntX>();
@@ -821,8 +817,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.Service
             DaoBasementEntX dao = new DaoBasementEntX(_modelDbHelper);
             if (_modelDbHelper.IsExist("BasementEnt_X"))
             {
-                List<ModelBasementEntX> list = dao.GetBasementEntXList(floorIDs, worksegs);
-                return list;
+                return dao.GetBasementEntXList(floorIDs, worksegs);
             }
             else
             {
@@ -1127,8 +1122,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.Service
         public ModelBasementEntX GetBasementEnt(int floorid, int majorType, string comName)
         {
             DaoBasementEntX dao = new DaoBasementEntX(_modelDbHelper);
-            ModelBasementEntX result = dao.GetBasementEntX(floorid,majorType,comName);
-            return result;
+            return dao.GetBasementEntX(floorid,majorType,comName);
         }
 
         /// <summary>
