@@ -17,8 +17,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Common
             }
             else
             {
-                DateTime dtime = DateTime.ParseExact(dateString, GetDatePattern(dateString), System.Globalization.CultureInfo.CurrentCulture);
-                return dtime;
+                return DateTime.ParseExact(dateString, GetDatePattern(dateString), System.Globalization.CultureInfo.CurrentCulture);
             }
         }
 
