@@ -203,7 +203,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.ViewModel
             var floorids = this.CurShowFloors.Where(item => item.Checked).Select(item => item.ItemID).ToList();
 
             List<string> ids = null;
-            int hp = 0;
+            int method = 0;
 
             switch (this._curShowDateType)
             {
@@ -227,9 +227,9 @@ namespace VeldeVo.TORMEZO.HoopsShow.ViewModel
             }
             if (IsNeedProcessShowOption)
             {
-                // hp=1 tells the viewer to count only the returned ids; with hp=0 and null ids it
+                // method=1 tells the viewer to count only the returned ids; with method=0 and null ids it
                 // counts everything loaded.
-                hp = 1;
+                method = 1;
                 // Only checked zones with ParentType above 0 count; type 1 maps to the unzoned key
                 // and every other type to the basement key.
                 var workSegNames = this.CurShowWorkSegments.Where(item => item.Checked && item.ParentType > 0).GroupBy(item => item.ParentType).ToDictionary(item => item.Key == 1 ? HoopsHelper.NotPartitionEntID : HoopsHelper.BasementEntID, item => item.Select(i => i.ItemName).ToList());
@@ -239,7 +239,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.ViewModel
                 ids = this._service.GetEntities(comtypes, CurShowComTypes.Where(item => item.Checked).Select(item => item.ItemID), floorids, floors);
             }
 
-            ((IHoopsBrower)this._view).HoopsStaComInfos(hp, ids, null, null, null);
+            ((IHoopsBrower)this._view).HoopsStaComInfos(method, ids, null, null, null);
         }
     }
 
