@@ -305,7 +305,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Model
                         {
                             int floorID = 0;
                             int numComs = 0;
-                            int fabID1 = 0;
+                            int comType = 0;
                             string labelStr = string.Empty;
                             int tag = 0;
                             int workSegmentID = 0;
@@ -315,7 +315,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Model
                             {
                                 archive.ReadData(ref floorID);
                                 archive.ReadData(ref numComs);
-                                archive.ReadData(ref fabID1);    //组件类型ID
+                                archive.ReadData(ref comType);    //组件类型ID
 
                                 msgHelper.GetGb2312Data(archive, ref labelStr);
 
@@ -500,7 +500,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Model
                         ModelSimFloorEntX model = new ModelSimFloorEntX();
                         int floorID = 0;
                         int numComs = 0;
-                        int fabID1 = 0;
+                        int comType = 0;
                         string labelStr = string.Empty;
                         int tag = 0;
                         int workSegmentID = 0;
@@ -517,7 +517,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Model
                         {
                             archive.ReadData(ref floorID);
                             archive.ReadData(ref numComs);
-                            archive.ReadData(ref fabID1);
+                            archive.ReadData(ref comType);
 
                             msgHelper.GetGb2312Data(archive, ref labelStr);
 
@@ -558,7 +558,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Model
                                 model.Tag = tag;
                                 model.EntInfo = buf2;
                                 model.FloorID = floorID;
-                                model.ComType = fabID1;
+                                model.ComType = comType;
                                 model.ID = maxid;
                                 // Negative segment IDs are stored as 0.
                                 model.WorkSegmentID = workSegmentID <= 0 ? 0 : workSegmentID;

@@ -217,12 +217,12 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.ViewModels
         public bool SetPlayState(bool isPlay, DateTime date)
         {
             // Playback starts only if the seek succeeded; the seek result is returned either way.
-            bool b = _controller.SetHoopsAnmPlayPoint(date);
-            if (b && isPlay)
+            bool seekSucceeded = _controller.SetHoopsAnmPlayPoint(date);
+            if (seekSucceeded && isPlay)
             {
                 _controller.SendCommandMessage(HoopsCommandType.eBeginPlayAnimation);
             }
-            return b;
+            return seekSucceeded;
         }
 
         public void RecordVideo(string videoPath)
