@@ -150,7 +150,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Model
                                 int newcomid = compdao.CopyFloorCom(newcom, newfloorid);
                                 // Entity rows are copied with the old component ID so they can be
                                 // remapped onto the new ID returned by CopyFloorCom.
-                                var c = ents.CopyFloorBasementEntX(curfloorid, curcomid, newcomid, newfloorid);
+                                ents.CopyFloorBasementEntX(curfloorid, curcomid, newcomid, newfloorid);
                             }
                         }
                         trans.Commit();
