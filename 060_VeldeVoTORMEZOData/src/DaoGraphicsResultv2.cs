@@ -114,13 +114,13 @@ namespace VeldeVo.TORMEZO.Data
             StringBuilder strSql = new StringBuilder();
             List<DbParameter> paramList = new List<DbParameter>();
 
-            string tblSql = ComposeCondition(conditions, paramList);
+            string condition = ComposeCondition(conditions, paramList);
 
             //拼接查询基础语句
             strSql.Append("select ID, ComID, CadHandle, Positions, GJLX, GJLB, GJJB, ZJ, ZZ, CD, DJXS, JTGS, FloorId, WorkSegmentName from GraphicsResultv2 where");
             // The condition text is appended directly after "where" with no space, so it must
             // begin with its own separator.
-            strSql.Append(tblSql);
+            strSql.Append(condition);
 
             //拼接排序
             if (sortFields != null)
@@ -160,9 +160,9 @@ namespace VeldeVo.TORMEZO.Data
 
             // Conditions are composed into paramList before the SQL is built, so the parameters
             // and the placeholders stay in step.
-            string tblSql = ComposeCondition(conditions, paramList);
+            string condition = ComposeCondition(conditions, paramList);
             strSql.Append("select count(1) from GraphicsResultv2 where");
-            strSql.Append(tblSql);
+            strSql.Append(condition);
 
             var obj = ExecuteScalar(strSql.ToString(), paramList.ToArray());
             var cmdresult = obj;
@@ -267,10 +267,10 @@ namespace VeldeVo.TORMEZO.Data
             var strSql = new StringBuilder();
             List<DbParameter> paramList = new List<DbParameter>();
 
-            string tblSql = ComposeCondition(conditions, paramList);
+            string condition = ComposeCondition(conditions, paramList);
             // A null or empty condition set would leave nothing after "where".
             strSql.Append("delete from GraphicsResultv2 where ");
-            strSql.Append(tblSql);
+            strSql.Append(condition);
 
             //删除
             return ExecuteNonQuery(strSql.ToString(), paramList.ToArray());

@@ -101,11 +101,11 @@ namespace VeldeVo.TORMEZO.Data
         {
             StringBuilder strSql = new StringBuilder();
             List<DbParameter> parms = new List<DbParameter>();
-            string str1 = ComposeCondition(conditions, parms);
+            string condition = ComposeCondition(conditions, parms);
             // No space follows "where", so the text from ComposeCondition has to begin with its
             // own leading space or the keyword runs into the first condition.
             strSql.Append("select id, proid, floorid, buffer from axisshowinfo where");
-            strSql.Append(str1);
+            strSql.Append(condition);
             if (sortFields != null)
             {
                 // Sorting is added only when a list is given. A null list leaves the row order to
@@ -138,11 +138,11 @@ namespace VeldeVo.TORMEZO.Data
         {
             StringBuilder strSql = new StringBuilder();
             List<DbParameter> parms = new List<DbParameter>();
-            string str1 = ComposeCondition(conditions, parms);
+            string condition = ComposeCondition(conditions, parms);
             // This has the same "where" with no trailing space as the filtered Get, so both rely
             // on the same ComposeCondition output.
             strSql.Append("select count(1) from axisshowinfo where");
-            strSql.Append(str1);
+            strSql.Append(condition);
             object temp = ExecuteScalar(strSql.ToString(), parms.ToArray());
             // ExecuteScalar can return null or DBNull, and both are read as a count of 0 instead
             // of failing in Convert.
@@ -210,13 +210,13 @@ namespace VeldeVo.TORMEZO.Data
             // The condition parameters go into the shared list before the value parameters. If a
             // key appears in both dictionaries, both sides will try to add the same parameter
             // name.
-            string where1 = ComposeCondition(conditions, parms);
-            string values1 = ComposeValue(values, parms);
+            string condition = ComposeCondition(conditions, parms);
+            string value = ComposeValue(values, parms);
             strSql.Append("update axisshowinfo set ");
-            strSql.Append(values1);
+            strSql.Append(value);
             // Unlike the queries above, a space is added after "where" here. An empty condition
             // string would leave a bare "where" and make invalid SQL, not an update of all rows.
-            strSql.Append(" where " + where1);
+            strSql.Append(" where " + condition);
             return ExecuteNonQuery(strSql.ToString(), parms.ToArray());
         }
 
@@ -256,11 +256,11 @@ namespace VeldeVo.TORMEZO.Data
         {
             StringBuilder strSql = new StringBuilder();
             List<DbParameter> parms = new List<DbParameter>();
-            string str1 = ComposeCondition(conditions, parms);
+            string condition = ComposeCondition(conditions, parms);
             // The condition text is appended straight after "where ". An empty conditions
             // dictionary would not mean "delete everything".
             strSql.Append("delete from axisshowinfo where ");
-            strSql.Append(str1);
+            strSql.Append(condition);
             return ExecuteNonQuery(strSql.ToString(), parms.ToArray());
         }
 
