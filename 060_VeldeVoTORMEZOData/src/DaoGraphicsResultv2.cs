@@ -164,8 +164,7 @@ namespace VeldeVo.TORMEZO.Data
             strSql.Append("select count(1) from GraphicsResultv2 where");
             strSql.Append(condition);
 
-            var obj = ExecuteScalar(strSql.ToString(), paramList.ToArray());
-            var cmdresult = obj;
+            var cmdresult = ExecuteScalar(strSql.ToString(), paramList.ToArray());
             // A null or DBNull scalar is reported as a count of 0.
             if (cmdresult == null || cmdresult is DBNull)
             {
