@@ -91,7 +91,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.ViewModel
         {
             switch (_loadMethodType)
             {
-                case 1:
+                case (int)WebViewLoadMethodType.外网文件:
                     // With preprocessing needed, load method 1 is sent to the view as 2; otherwise
                     // the method type passes through unchanged.
                     if (_isNeedPreProcess)//需要预处理
@@ -99,20 +99,20 @@ namespace VeldeVo.TORMEZO.HoopsShow.ViewModel
 
                         // _ver.Value throws if no version has been set, so a version must be
                         // assigned before method 1 or 2 runs.
-                        (_view as IHoopsContainer).LoadComponent((int)CommandType, 2, _FloorMark, _floorid, _ver.Value, _modelDbPath);
+                        (_view as IHoopsContainer).LoadComponent((int)CommandType, (int)ContainerLoadMethodType.编译后的包文件, _FloorMark, _floorid, _ver.Value, _modelDbPath);
                     }
                     else
                     {
                         (_view as IHoopsContainer).LoadComponent((int)CommandType, _loadMethodType, _FloorMark, _floorid, _ver.Value, _modelDbPath);
                     }
                     break;
-                case 2:
+                case (int)WebViewLoadMethodType.本地文件:
                     (_view as IHoopsContainer).LoadComponent((int)CommandType, _loadMethodType, _FloorMark, _floorid, _ver.Value, _modelDbPath);
                     break;
                 // Method types 3 and 4 load nothing here, as does any other value.
-                case 3:
+                case (int)WebViewLoadMethodType.网络访问:
                     break;
-                case 4:
+                case (int)WebViewLoadMethodType.编译后的包文件:
                     break;
             }
         }
