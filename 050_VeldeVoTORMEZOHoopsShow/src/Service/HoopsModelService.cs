@@ -333,8 +333,8 @@ namespace VeldeVo.TORMEZO.HoopsShow.Service
                 {
                     // Types 818 and 5001 are work-segment types. GetShowWorkSegmentsByMajorType
                     // lists them separately, so they are kept out of the type filter.
-                    if(item.ItemID == 818 
-                        || item.ItemID == 5001)
+                    if(item.ItemID == HoopsHelper.NotPartitionEntID 
+                        || item.ItemID == HoopsHelper.BasementEntID)
                     {//根据ID判断，过滤掉工作面类型
                         continue;
                     }
@@ -439,7 +439,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.Service
             // ItemID 0 marks "全部". GetComponentType skips ID 0 when it expands MajorType.All.
             if (containAll && otherItemcounter > 1) {
             //在最上层添加“全部”显示
-                majors.Insert(0, new ItemObject() { ItemID = 0, ItemName = "全部", ParentType = -1 });
+                majors.Insert(0, new ItemObject() { ItemID = (int)MajorType.All, ItemName = "全部", ParentType = -1 });
             }
             // Sorting depends on ItemObject's own ordering. The "全部" entry inserted at index 0 is
             // sorted along with the rest.
@@ -703,19 +703,19 @@ namespace VeldeVo.TORMEZO.HoopsShow.Service
                 case MajorType.All:
                     {
                         //全部 专业下直接增加土建和安装两个专业
-                        majors.Add(new ItemObject() { ItemID = 1, ItemName = "土建", ParentType = 0, Checked = true });
-                        majors.Add(new ItemObject() { ItemID = 3, ItemName = "安装", ParentType = 0, Checked = true });
+                        majors.Add(new ItemObject() { ItemID = (int)MajorType.Civil, ItemName = "土建", ParentType = 0, Checked = true });
+                        majors.Add(new ItemObject() { ItemID = (int)MajorType.Installation, ItemName = "安装", ParentType = 0, Checked = true });
                         int id = 3;
                         ShowWorksegments.ForEach(item =>
                         {
                             ItemObject itemObj = new ItemObject();
                             switch (item.ComType)
                             {
-                                case 818:
-                                    itemObj.ItemName = item.ComName; itemObj.ItemID = ++id; itemObj.ParentType = 1; itemObj.Checked = true;
+                                case HoopsHelper.NotPartitionEntID:
+                                    itemObj.ItemName = item.ComName; itemObj.ItemID = ++id; itemObj.ParentType = (int)MajorType.Civil; itemObj.Checked = true;
                                     break;
-                                case 5001:
-                                    itemObj.ItemName = item.ComName; itemObj.ItemID = ++id; itemObj.ParentType = 3; itemObj.Checked = true;
+                                case HoopsHelper.BasementEntID:
+                                    itemObj.ItemName = item.ComName; itemObj.ItemID = ++id; itemObj.ParentType = (int)MajorType.Installation; itemObj.Checked = true;
                                     break;
                                 default:
                                     return;
@@ -727,15 +727,15 @@ namespace VeldeVo.TORMEZO.HoopsShow.Service
                 case MajorType.Civil:
                     {
                         //土建
-                        majors.Add(new ItemObject() { ItemID = 1, ItemName = "土建", ParentType = 0, Checked = true });
+                        majors.Add(new ItemObject() { ItemID = (int)MajorType.Civil, ItemName = "土建", ParentType = 0, Checked = true });
                         int id = 3;
                         ShowWorksegments.ForEach(item =>
                         {
                             ItemObject itemObj = new ItemObject();
                             switch (item.ComType)
                             {
-                                case 818:
-                                    itemObj.ItemName = item.ComName; itemObj.ItemID = ++id; itemObj.ParentType = 1; itemObj.Checked = true;
+                                case HoopsHelper.NotPartitionEntID:
+                                    itemObj.ItemName = item.ComName; itemObj.ItemID = ++id; itemObj.ParentType = (int)MajorType.Civil; itemObj.Checked = true;
                                     majors.Add(itemObj);
                                     break;
                             }
@@ -745,15 +745,15 @@ namespace VeldeVo.TORMEZO.HoopsShow.Service
                 case MajorType.Installation:
                     {
                         //安装
-                        majors.Add(new ItemObject() { ItemID = 3, ItemName = "安装", ParentType = 0, Checked = true });
+                        majors.Add(new ItemObject() { ItemID = (int)MajorType.Installation, ItemName = "安装", ParentType = 0, Checked = true });
                         int id = 3;
                         ShowWorksegments.ForEach(item =>
                         {
                             ItemObject itemObj = new ItemObject();
                             switch (item.ComType)
                             {
-                                case 5001:
-                                    itemObj.ItemName = item.ComName; itemObj.ItemID = ++id; itemObj.ParentType = 3; itemObj.Checked = true;
+                                case HoopsHelper.BasementEntID:
+                                    itemObj.ItemName = item.ComName; itemObj.ItemID = ++id; itemObj.ParentType = (int)MajorType.Installation; itemObj.Checked = true;
                                     majors.Add(itemObj);
                                     break;
                                 default:
