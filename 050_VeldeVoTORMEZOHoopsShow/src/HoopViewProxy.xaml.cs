@@ -183,7 +183,7 @@ namespace VeldeVo.TORMEZO.HoopsShow
         public void Load(string modelDbPath)
         {
             // A load already in progress is not interrupted; the call is silently dropped.
-            if (LoadStatus == 1)
+            if (LoadStatus == (int)HoopViewLoadStatus.Loading)
                 return;
 
             // The path is stored before the version check because _view_Loaded reads it later to
