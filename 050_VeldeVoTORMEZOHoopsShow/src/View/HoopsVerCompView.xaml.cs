@@ -1035,35 +1035,35 @@ namespace VeldeVo.TORMEZO.HoopsShow.View
 			// The toolbar is rebuilt on every load, so the old combo boxes and their handlers are
 			// cleared first.
 			this.ToolBarPanel.Children.Clear();
-			TreeComboBox treeComboBox = new TreeComboBox();
-			treeComboBox.IsShowCheckBox = false;
-			treeComboBox.Width = 80.0;
-			treeComboBox.Height = 25.0;
-			treeComboBox.Margin = new Thickness(5.0, 0.0, 5.0, 0.0);
-			treeComboBox.SetBinding(TreeComboBox.CurrentItemProperty, new Binding("CurShowFloorItem")
+			TreeComboBox floorsComboBox = new TreeComboBox();
+			floorsComboBox.IsShowCheckBox = false;
+			floorsComboBox.Width = 80.0;
+			floorsComboBox.Height = 25.0;
+			floorsComboBox.Margin = new Thickness(5.0, 0.0, 5.0, 0.0);
+			floorsComboBox.SetBinding(TreeComboBox.CurrentItemProperty, new Binding("CurShowFloorItem")
 			{
 				Source = this._viewModel,
 				Mode = BindingMode.TwoWay
 			});
-			treeComboBox.SetBinding(TreeComboBox.ItemsSourceProperty, new Binding("CurShowFloors")
+			floorsComboBox.SetBinding(TreeComboBox.ItemsSourceProperty, new Binding("CurShowFloors")
 			{
 				Source = this._viewModel
 			});
-			treeComboBox.NodeSelectChanged += new EventHandler<NodeSelectChangedEventArgs>(this.TcbFloors_NodeSelectChanged);
-			this.ToolBarPanel.Children.Add(treeComboBox);
-			TreeComboBox treeComboBox2 = new TreeComboBox();
-			treeComboBox2.Width = 80.0;
-			treeComboBox2.Height = 25.0;
-			treeComboBox2.Margin = new Thickness(0.0, 0.0, 5.0, 0.0);
-			treeComboBox2.AllSelectedShowText = "全部构件";
-			treeComboBox2.MultiSelectShowText = "多构件";
-			treeComboBox2.NullSelectedShowText = "空";
-			treeComboBox2.SetBinding(TreeComboBox.ItemsSourceProperty, new Binding("CurShowComTypes")
+			floorsComboBox.NodeSelectChanged += new EventHandler<NodeSelectChangedEventArgs>(this.TcbFloors_NodeSelectChanged);
+			this.ToolBarPanel.Children.Add(floorsComboBox);
+			TreeComboBox comTypesComboBox = new TreeComboBox();
+			comTypesComboBox.Width = 80.0;
+			comTypesComboBox.Height = 25.0;
+			comTypesComboBox.Margin = new Thickness(0.0, 0.0, 5.0, 0.0);
+			comTypesComboBox.AllSelectedShowText = "全部构件";
+			comTypesComboBox.MultiSelectShowText = "多构件";
+			comTypesComboBox.NullSelectedShowText = "空";
+			comTypesComboBox.SetBinding(TreeComboBox.ItemsSourceProperty, new Binding("CurShowComTypes")
 			{
 				Source = this._viewModel
 			});
-			treeComboBox2.NodeCheckStateChanged += new EventHandler<NodeCheckStateChangedEventArgs>(this.TcbComTypes_NodeCheckStateChanged);
-			this.ToolBarPanel.Children.Add(treeComboBox2);
+			comTypesComboBox.NodeCheckStateChanged += new EventHandler<NodeCheckStateChangedEventArgs>(this.TcbComTypes_NodeCheckStateChanged);
+			this.ToolBarPanel.Children.Add(comTypesComboBox);
 		}
 
 		private void TcbFloors_NodeSelectChanged(object sender, NodeSelectChangedEventArgs e)
