@@ -374,7 +374,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.View
         {
             // The toolbar is shown again when the host reloads only while LoadStatus is 2. Close
             // sets it back to 0.
-            if (LoadStatus == 2)
+            if (LoadStatus == (int)HoopViewLoadStatus.Loaded)
             {
                 ShowToolBar();
 
@@ -765,8 +765,8 @@ namespace VeldeVo.TORMEZO.HoopsShow.View
             }
             // Reset on both the view and the view model, so a later host Loaded does not bring the
             // toolbar back.
-            LoadStatus = 0;
-            (this.DataContext as ViewModel.HoopsAnmViewModel).LoadStatus = 0;
+            LoadStatus = (int)HoopViewLoadStatus.None;
+            (this.DataContext as ViewModel.HoopsAnmViewModel).LoadStatus = (int)HoopViewLoadStatus.None;
             this.CloseHoops();
         }
 

@@ -357,7 +357,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.View
 			// Any change of floor resets LoadStatus to 0, so the viewport windows are not shown
 			// again on Loaded until both viewers have loaded the new floor.
 			HoopsVerCompView.FloorIDProperty = DependencyProperty.Register("FloorID", typeof(int), HoopsVerCompView._typeofThis, new PropertyMetadata(0, (DependencyObject o, DependencyPropertyChangedEventArgs e) => {
-				(o as HoopsVerCompView).LoadStatus = 0;
+				(o as HoopsVerCompView).LoadStatus = (int)HoopViewLoadStatus.None;
 			}));
 			HoopsVerCompView.SelectedObjIDProperty = DependencyProperty.Register("SelectedObjID", typeof(int?), HoopsVerCompView._typeofThis, new PropertyMetadata(null));
 			HoopsVerCompView.HoopsEntAttriMenuClickedEvent = HoopsOperateEventHelper.HoopsEntAttriMenuClickedEvent.AddOwner(HoopsVerCompView._typeofThis);
@@ -372,7 +372,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.View
 
 		public HoopsVerCompView()
 		{
-			this.LoadStatus = 0;
+			this.LoadStatus = (int)HoopViewLoadStatus.None;
 			this._viewPortWndM = null;
 			this._viewPortWndS = null;
 			this._loadindWnd = null;
@@ -573,7 +573,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.View
 			this._parentWnd.Closing += new CancelEventHandler(this._parentWnd_Closing);
 			// When the view is loaded again after a load has already finished, the viewport
 			// windows are shown again, because Unloaded closed them.
-			if (this.LoadStatus == 2)
+			if (this.LoadStatus == (int)HoopViewLoadStatus.Loaded)
 			{
 				this.ShowViewPortWnd();
 			}
@@ -676,7 +676,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.View
 			if (this._loadedCount == 2)
 			{
 				this._loadedCount = 0;
-				this.LoadStatus = 2;
+				this.LoadStatus = (int)HoopViewLoadStatus.Loaded;
 				EventHandler<HoopsViewBaseEventArgs> hoopsLoadDataCompleted = this.HoopsLoadDataCompleted;
 				if (hoopsLoadDataCompleted != null)
 				{

@@ -48,7 +48,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.ViewModel
         /// 0 means idle or failed, 1 means a load is in progress, 2 means the load finished. The
         /// event handlers act only while this is 1.
         /// </summary>
-        protected int _loadStatus = 0;
+        protected int _loadStatus = (int)HoopViewLoadStatus.None;
         protected bool _IsNeedProcessWorkSegment = false;
 
         public bool IsUseHoopsCtrlCache { get; set; } = false;
@@ -197,7 +197,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.ViewModel
         protected void ProcException(Exception ex)
         {
             // Resetting to 0 lets the next Load call get past the in-progress check.
-            _loadStatus = 0;
+            _loadStatus = (int)HoopViewLoadStatus.None;
             (_view as IHoopsContainer).ProcLoadException(ex);
         }
 
@@ -271,7 +271,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.ViewModel
             }
             // Status 2 is set and pushed to the view before the after-load hooks run, so they see
             // the load as done.
-            _loadStatus = 2;
+            _loadStatus = (int)HoopViewLoadStatus.Loaded;
             (_view as IHoopsContainer).LoadStatus = _loadStatus;
             try
             {
@@ -299,7 +299,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.ViewModel
             (_view as IHoopsContainer).IsStarted = true;
             // Components load only if this start belongs to a running Load. A start seen when no
             // load is in progress is ignored.
-            if (_loadStatus == 1)
+            if (_loadStatus == (int)HoopViewLoadStatus.Loading)
             {
                 BeforeLoad();
                 //重载数据模式
@@ -311,7 +311,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.ViewModel
         {
             // After the control has been created during a load, Hoops is started next.
             // HoopsStarted then continues the load.
-            if (_loadStatus == 1)
+            if (_loadStatus == (int)HoopViewLoadStatus.Loading)
             {
                 (_view as IHoopsContainer).StartHoops();
             }
@@ -325,13 +325,13 @@ namespace VeldeVo.TORMEZO.HoopsShow.ViewModel
         private void HoopsBaseViewModel_HoopsClosed(object sender, HoopsViewBaseEventArgs e)
         {
             (_view as IHoopsContainer).HoopsClosed -= HoopsBaseViewModel_HoopsClosed;
-            if (_loadStatus == 1)
+            if (_loadStatus == (int)HoopViewLoadStatus.Loading)
                 (_view as IHoopsContainer).StartHoops();
         }
 
         private void HoopsBaseViewModel_HoopsException(object sender, HoopsViewBaseEventArgs e)
         {
-            _loadStatus = 0;
+            _loadStatus = (int)HoopViewLoadStatus.None;
         }
 
         #endregion 加载流程方法
@@ -685,11 +685,11 @@ namespace VeldeVo.TORMEZO.HoopsShow.ViewModel
             // during a running load returns at once.
             lock (lockobj)
             {
-                if (_loadStatus == 1)
+                if (_loadStatus == (int)HoopViewLoadStatus.Loading)
                 {
                     return;
                 }
-                _loadStatus = 1;
+                _loadStatus = (int)HoopViewLoadStatus.Loading;
             }
 
             (_view as IHoopsContainer).LoadStatus = _loadStatus;
@@ -702,7 +702,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.ViewModel
             // A false result stops the load here, before any database is opened.
             if (!PreviewLoading(ver, curSubProjectSeq, floorid))
             {
-                _loadStatus = 0;
+                _loadStatus = (int)HoopViewLoadStatus.None;
                 (_view as IHoopsContainer).LoadStatus = _loadStatus;
                 return;
             }
