@@ -73,7 +73,7 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.ViewModels
         protected AppTypeDef _appId = AppTypeDef.BIM5D;
         private static object lockobj = new object();
         //-1:表示Hoops未创建，0:表示Hoops空闲，1：表示hoops正在正在加载，2：表示Hoops加载完成
-        protected int _hoopsStatus = -1;
+        protected int _hoopsStatus = (int)LoadState.Close;
         protected bool _isHoopsFirstLoad = true;
 
         protected List<ItemObject> _showMajorTypes;
