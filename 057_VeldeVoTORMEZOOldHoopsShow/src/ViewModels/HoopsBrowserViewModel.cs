@@ -393,11 +393,9 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.ViewModels
                         switch (CurShowMode)
                         {
                             case ShowModeType.ShowOnDate:
-                                var datas = dsims.GetComEntsOnDate(CurSubProjectSeq, 1, DateTime.Now, projCoordinatesInfo, floorIds, components);
-                                return datas;
+                                return dsims.GetComEntsOnDate(CurSubProjectSeq, 1, DateTime.Now, projCoordinatesInfo, floorIds, components);
                             case ShowModeType.ShowAll:
-                                var comEnts = dsims.GetComAllEnts(projCoordinatesInfo, floorIds, components);
-                                return comEnts;
+                                return dsims.GetComAllEnts(projCoordinatesInfo, floorIds, components);
                             default:
                                 return new List<string>();
                         }
