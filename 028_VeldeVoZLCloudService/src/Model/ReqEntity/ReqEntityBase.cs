@@ -1,3 +1,9 @@
 namespace VeldeVo.ZL.CloudService.Model.ReqEntity
 {
+    /// <summary>
+    /// 请求参数实体类
+    /// </summary>
+    public class ReqEntityBase
+    {
+    }
 }
