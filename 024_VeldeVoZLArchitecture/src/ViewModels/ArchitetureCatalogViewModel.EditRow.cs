@@ -20,77 +20,77 @@ namespace VeldeVo.ZL.Architecture.ViewModels
 	{
 		private void DoEditRowData(Part model)
 		{
-			var xParentId = string.Empty;
-			var xPPID = model?.ProjectId;
-			var xPackId = default(string);
+			var parentId = string.Empty;
+			var projectId = model?.ProjectId;
+			var packId = default(string);
 			// The pack id is taken from the first template catalog entity. It is null when there
 			// are none.
-			xPackId = TemplateMge.ArchitectureCatalogMge.Entities.Select(x => x.TemplatePackId).FirstOrDefault();
-			var xTypeId = 30;
-			var xTempId = string.Empty;
-			var xSetId = string.Empty;
+			packId = TemplateMge.ArchitectureCatalogMge.Entities.Select(x => x.TemplatePackId).FirstOrDefault();
+			var typeId = 30;
+			var tempId = string.Empty;
+			var setId = string.Empty;
 			if (model != null && CurrColumn != null)
 			{
-				var xSectionClassifyView = default(UpdateItemView);
+				var sectionClassifyView = default(UpdateItemView);
 				// The dialog is created before the field branch is known. The type-33 and part
 				// branches never show it.
-				xSectionClassifyView = WindowsLoadManager.CreateWindow<UpdateItemView>(View);
-				var xFieldName = CurrColumn.FieldName;
-				if (xFieldName == "")
+				sectionClassifyView = WindowsLoadManager.CreateWindow<UpdateItemView>(View);
+				var fieldName = CurrColumn.FieldName;
+				if (fieldName == "")
 				{
 					// 章编辑
-					xTypeId = 30;
-					var xNodes = default(List<NodeTypeSelectDto>);
-					xNodes = TemplateMge.NodeMge.Entities.Where(x => x.TypeId == xTypeId).Select(x => new NodeTypeSelectDto
+					typeId = 30;
+					var nodes = default(List<NodeTypeSelectDto>);
+					nodes = TemplateMge.NodeMge.Entities.Where(x => x.TypeId == typeId).Select(x => new NodeTypeSelectDto
 					{
 						NodeId = x.NodeId,
 						ParentId = x.ParentId,
 						TempId = x.Id,
 						NodeName = x.NodeName
 					}).ToList();
-					var xItems = new ObservableCollection<NodeTypeSelectDto>();
-					foreach (var item in xNodes)
+					var items = new ObservableCollection<NodeTypeSelectDto>();
+					foreach (var item in nodes)
 					{
-						xItems.Add(item);
+						items.Add(item);
 					}
-					xSectionClassifyView.ViewModel.SectionClassifyItems = xItems;
+					sectionClassifyView.ViewModel.SectionClassifyItems = items;
 					// Missing ids are normalized to the Guid.Empty string, which later steps treat
 					// as "not bound". The skip-lookup checks and the insert-or-set choice depend
 					// on it.
-					xParentId = (model.CldProId == null ? Guid.Empty.ToString() : model.CldProId);
-					xTempId = (model.SectionId == null ? Guid.Empty.ToString() : model.SectionId);
-					xSetId = (model.SectionId == null ? Guid.Empty.ToString() : model.SectionId);
-					if (xParentId != Guid.Empty.ToString())
+					parentId = (model.CldProId == null ? Guid.Empty.ToString() : model.CldProId);
+					tempId = (model.SectionId == null ? Guid.Empty.ToString() : model.SectionId);
+					setId = (model.SectionId == null ? Guid.Empty.ToString() : model.SectionId);
+					if (parentId != Guid.Empty.ToString())
 					{
 						// This turns the parent catalog row Id into that row's NodeId, which
 						// GetSelectModel receives. SingleOrDefault throws if two rows share the Id
 						// and yields null if none match.
-						xParentId = ProjectMge.ArchitectureCatalogMge.Entities.Where(x => x.Id == xParentId).Select(x => x.NodeId).SingleOrDefault();
+						parentId = ProjectMge.ArchitectureCatalogMge.Entities.Where(x => x.Id == parentId).Select(x => x.NodeId).SingleOrDefault();
 					}
-					if (xTempId != Guid.Empty.ToString())
+					if (tempId != Guid.Empty.ToString())
 					{
 						// This reads the template node the current row is bound to, so the dialog
 						// opens with that node preselected. If nothing matches, the selection
 						// stays null.
-						xTempId = ProjectMge.ArchitectureCatalogMge.Entities.Where(x => x.Id == xTempId).Select(x => x.BindingNodeId).SingleOrDefault();
-						xSectionClassifyView.ViewModel.SelectedSectionClassifyItem = xNodes.Where(x => x.TempId == xTempId).FirstOrDefault();
+						tempId = ProjectMge.ArchitectureCatalogMge.Entities.Where(x => x.Id == tempId).Select(x => x.BindingNodeId).SingleOrDefault();
+						sectionClassifyView.ViewModel.SelectedSectionClassifyItem = nodes.Where(x => x.TempId == tempId).FirstOrDefault();
 					}
 				}
-				else if (xFieldName == "")
+				else if (fieldName == "")
 				{
 					// 节编辑
-					xTypeId = 31;
-					var xNodes = default(List<SubSectionClassifySelectDto>);
-					var xNodesSelect = new List<SubSectionClassifySelectDto>();
+					typeId = 31;
+					var nodes = default(List<SubSectionClassifySelectDto>);
+					var nodesSelect = new List<SubSectionClassifySelectDto>();
 					{
-						xNodes = TemplateMge.NodeMge.Entities.Where(x => x.TypeId == 30).Select(x => new SubSectionClassifySelectDto
+						nodes = TemplateMge.NodeMge.Entities.Where(x => x.TypeId == 30).Select(x => new SubSectionClassifySelectDto
 						{
 							NodeId = x.NodeId,
 							ParentId = x.ParentId,
 							TempId = x.Id,
 							NodeName = x.NodeName
 						}).ToList();
-						xNodesSelect = TemplateMge.NodeMge.Entities.Where(x => x.TypeId == xTypeId).Select(x => new SubSectionClassifySelectDto
+						nodesSelect = TemplateMge.NodeMge.Entities.Where(x => x.TypeId == typeId).Select(x => new SubSectionClassifySelectDto
 						{
 							NodeId = x.NodeId,
 							ParentId = x.ParentId,
@@ -98,240 +98,240 @@ namespace VeldeVo.ZL.Architecture.ViewModels
 							NodeName = x.NodeName
 						}).ToList();
 					}
-					var xItems = new ObservableCollection<SubSectionClassifySelectDto>();
-					var xNodesKeyValue = new Dictionary<int, string>();
-					foreach (var item in xNodes)
+					var items = new ObservableCollection<SubSectionClassifySelectDto>();
+					var nodesKeyValue = new Dictionary<int, string>();
+					foreach (var item in nodes)
 					{
 						// On a duplicate NodeId the first node wins, and Dictionary.Add would
 						// throw without this check.
-						if (xNodesKeyValue.Keys.Contains(item.NodeId) == false)
+						if (nodesKeyValue.Keys.Contains(item.NodeId) == false)
 						{
-							xNodesKeyValue.Add(item.NodeId, item.NodeName);
+							nodesKeyValue.Add(item.NodeId, item.NodeName);
 						}
 					}
-					foreach (var xItem in xNodesSelect)
+					foreach (var item in nodesSelect)
 					{
 						// A node whose parent is not a type-30 node stays in the list, but without
 						// a group.
-						if (xNodesKeyValue.Keys.Contains(xItem.ParentId))
+						if (nodesKeyValue.Keys.Contains(item.ParentId))
 						{
-							xItem.GroupSectionClassify = xItem.ParentId;
-							xItem.GroupName = xNodesKeyValue[xItem.ParentId];
+							item.GroupSectionClassify = item.ParentId;
+							item.GroupName = nodesKeyValue[item.ParentId];
 						}
-						xItems.Add(xItem);
+						items.Add(item);
 					}
-					xSectionClassifyView.ViewModel.SubSectionClassifyItems = xItems;
-					xParentId = model.SectionId;
-					xTempId = (model.SubSectionId == null ? Guid.Empty.ToString() : model.SubSectionId);
-					xSetId = (model.SubSectionId == null ? Guid.Empty.ToString() : model.SubSectionId);
-					if (xParentId != Guid.Empty.ToString())
+					sectionClassifyView.ViewModel.SubSectionClassifyItems = items;
+					parentId = model.SectionId;
+					tempId = (model.SubSectionId == null ? Guid.Empty.ToString() : model.SubSectionId);
+					setId = (model.SubSectionId == null ? Guid.Empty.ToString() : model.SubSectionId);
+					if (parentId != Guid.Empty.ToString())
 					{
-						xParentId = ProjectMge.ArchitectureCatalogMge.Entities.Where(x => x.Id == xParentId).Select(x => x.NodeId).SingleOrDefault();
+						parentId = ProjectMge.ArchitectureCatalogMge.Entities.Where(x => x.Id == parentId).Select(x => x.NodeId).SingleOrDefault();
 					}
-					if (xTempId != Guid.Empty.ToString())
+					if (tempId != Guid.Empty.ToString())
 					{
-						xTempId = ProjectMge.ArchitectureCatalogMge.Entities.Where(x => x.Id == xTempId).Select(x => x.BindingNodeId).SingleOrDefault();
-						xSectionClassifyView.ViewModel.SelectSubSectionClassifyItem = xNodesSelect.Where(x => x.TempId == xTempId).FirstOrDefault();
+						tempId = ProjectMge.ArchitectureCatalogMge.Entities.Where(x => x.Id == tempId).Select(x => x.BindingNodeId).SingleOrDefault();
+						sectionClassifyView.ViewModel.SelectSubSectionClassifyItem = nodesSelect.Where(x => x.TempId == tempId).FirstOrDefault();
 					}
 				}
-				else if (xFieldName == "")
+				else if (fieldName == "")
 				{
 					// 节条目编辑
-					xTypeId = 489;
-					var xListType = new List<int>()
+					typeId = 489;
+					var listType = new List<int>()
 					{
 						30,
 						31
 					};
-					var xNodes = default(List<SubentryCollectSelectDto>);
-					xNodes = TemplateMge.NodeMge.Entities.Where(x => xListType.Contains(x.TypeId)).Select(x => new SubentryCollectSelectDto
+					var nodes = default(List<SubentryCollectSelectDto>);
+					nodes = TemplateMge.NodeMge.Entities.Where(x => listType.Contains(x.TypeId)).Select(x => new SubentryCollectSelectDto
 					{
 						NodeId = x.NodeId,
 						ParentId = x.ParentId,
 						TempId = x.Id,
 						NodeName = x.NodeName
 					}).ToList();
-					var xNodesSelect = default(List<SubentryCollectSelectDto>);
-					xNodesSelect = TemplateMge.NodeMge.Entities.Where(x => x.TypeId == xTypeId).Select(x => new SubentryCollectSelectDto
+					var nodesSelect = default(List<SubentryCollectSelectDto>);
+					nodesSelect = TemplateMge.NodeMge.Entities.Where(x => x.TypeId == typeId).Select(x => new SubentryCollectSelectDto
 					{
 						NodeId = x.NodeId,
 						ParentId = x.ParentId,
 						TempId = x.Id,
 						NodeName = x.NodeName
 					}).ToList();
-					var xItems = new ObservableCollection<SubentryCollectSelectDto>();
-					var xNodesKeyValue = new Dictionary<int, SubentryCollectSelectDto>();
-					foreach (var item in xNodes)
+					var items = new ObservableCollection<SubentryCollectSelectDto>();
+					var nodesKeyValue = new Dictionary<int, SubentryCollectSelectDto>();
+					foreach (var item in nodes)
 					{
-						if (xNodesKeyValue.Keys.Contains(item.NodeId) == false)
+						if (nodesKeyValue.Keys.Contains(item.NodeId) == false)
 						{
-							xNodesKeyValue.Add(item.NodeId, item);
+							nodesKeyValue.Add(item.NodeId, item);
 						}
 					}
-					foreach (var xItem in xNodesSelect)
+					foreach (var item in nodesSelect)
 					{
-						if (xNodesKeyValue.Keys.Contains(xItem.ParentId))
+						if (nodesKeyValue.Keys.Contains(item.ParentId))
 						{
-							xItem.GroupSubSectionClassify = xItem.ParentId;
-							xItem.SubSectiongroupName = xNodesKeyValue[xItem.ParentId].NodeName;
+							item.GroupSubSectionClassify = item.ParentId;
+							item.SubSectiongroupName = nodesKeyValue[item.ParentId].NodeName;
 							// The group comes from the parent's parent. The indexer on the next
 							// line throws KeyNotFoundException unless that grandparent NodeId is
 							// also among the type 30/31 nodes.
-							xItem.GroupSectionClassify = xNodesKeyValue[xItem.ParentId].ParentId;
-							xItem.GroupName = xNodesKeyValue[xItem.GroupSectionClassify].NodeName;
+							item.GroupSectionClassify = nodesKeyValue[item.ParentId].ParentId;
+							item.GroupName = nodesKeyValue[item.GroupSectionClassify].NodeName;
 						}
-						xItems.Add(xItem);
+						items.Add(item);
 					}
-					xSectionClassifyView.ViewModel.SubentryCollectSelectItems = xItems;
-					xParentId = model.SubSectionId;
-					xTempId = (model.SubentryId == null ? Guid.Empty.ToString() : model.SubentryId);
-					xSetId = (model.SubentryId == null ? Guid.Empty.ToString() : model.SubentryId);
-					if (xParentId != Guid.Empty.ToString())
+					sectionClassifyView.ViewModel.SubentryCollectSelectItems = items;
+					parentId = model.SubSectionId;
+					tempId = (model.SubentryId == null ? Guid.Empty.ToString() : model.SubentryId);
+					setId = (model.SubentryId == null ? Guid.Empty.ToString() : model.SubentryId);
+					if (parentId != Guid.Empty.ToString())
 					{
-						xParentId = ProjectMge.ArchitectureCatalogMge.Entities.Where(x => x.Id == xParentId).Select(x => x.NodeId).SingleOrDefault();
+						parentId = ProjectMge.ArchitectureCatalogMge.Entities.Where(x => x.Id == parentId).Select(x => x.NodeId).SingleOrDefault();
 					}
-					if (xTempId != Guid.Empty.ToString())
+					if (tempId != Guid.Empty.ToString())
 					{
-						xTempId = ProjectMge.ArchitectureCatalogMge.Entities.Where(x => x.Id == xTempId).Select(x => x.BindingNodeId).SingleOrDefault();
-						xSectionClassifyView.ViewModel.SelectSubentryCollectItem = xNodesSelect.Where(x => x.TempId == xTempId).FirstOrDefault();
+						tempId = ProjectMge.ArchitectureCatalogMge.Entities.Where(x => x.Id == tempId).Select(x => x.BindingNodeId).SingleOrDefault();
+						sectionClassifyView.ViewModel.SelectSubentryCollectItem = nodesSelect.Where(x => x.TempId == tempId).FirstOrDefault();
 					}
 				}
-				else if (xFieldName == "")
+				else if (fieldName == "")
 				{
 					// 条文编辑
-					xTypeId = 33;
-					xParentId = model.SubentryId;
-					xSetId = (model.SubentryPartId == null ? Guid.Empty.ToString() : model.SubentryPartId);
+					typeId = 33;
+					parentId = model.SubentryId;
+					setId = (model.SubentryPartId == null ? Guid.Empty.ToString() : model.SubentryPartId);
 				}
-				else if (xFieldName == "")
+				else if (fieldName == "")
 				{
-					xSetId = model.PartId;
-					var xModifyTreeMessage = new ArchitetureModifyMessage();
-					xModifyTreeMessage.PartId = xSetId;
-					xModifyTreeMessage.PartName = model.PartName;
+					setId = model.PartId;
+					var modifyTreeMessage = new ArchitetureModifyMessage();
+					modifyTreeMessage.PartId = setId;
+					modifyTreeMessage.PartName = model.PartName;
 					// A part edit only broadcasts the new name so other views can update. It
 					// returns before any dialog or catalog change.
-					Messenger.Default.Send(xModifyTreeMessage, Constant.MessageTokens.ArchitetureModifyToken);
+					Messenger.Default.Send(modifyTreeMessage, Constant.MessageTokens.ArchitetureModifyToken);
 					return;
 				}
 
-				if (xTypeId == 33)
+				if (typeId == 33)
 				{
-					var xTreeModels = new List<CatalogTreeModel>();
-					var xCatalog = ProjectMge.ArchitectureCatalogMge.Entities.Where(x => x.Id == xSetId).FirstOrDefault();
-					var xListTypes = new List<int>()
+					var treeModels = new List<CatalogTreeModel>();
+					var catalog = ProjectMge.ArchitectureCatalogMge.Entities.Where(x => x.Id == setId).FirstOrDefault();
+					var listTypes = new List<int>()
 					{
 						30,
 						31,
 						33,
 						489
 					};
-					var xTemplateNodes = TemplateMge.NodeMge.Entities.Where(x => xListTypes.Contains(x.TypeId)).ToList();
-					var xNodeGuids = new Dictionary<int, Guid>();
+					var templateNodes = TemplateMge.NodeMge.Entities.Where(x => listTypes.Contains(x.TypeId)).ToList();
+					var nodeGuids = new Dictionary<int, Guid>();
 					// Nodes are sorted by OrderId before Guids are assigned, so on a duplicate
 					// NodeId the lowest-ordered node keeps the key. A fresh Guid is made for every
 					// node on each call, so tree ids are not stable between calls.
-					var xOrderedNodes = xTemplateNodes.OrderBy(x => x.OrderId).ToList();
-					foreach (var item in xOrderedNodes)
+					var orderedNodes = templateNodes.OrderBy(x => x.OrderId).ToList();
+					foreach (var item in orderedNodes)
 					{
-						var xGuid = Guid.NewGuid();
-						if (xNodeGuids.Keys.Contains(item.NodeId) == false)
+						var guid = Guid.NewGuid();
+						if (nodeGuids.Keys.Contains(item.NodeId) == false)
 						{
-							xNodeGuids.Add(item.NodeId, xGuid);
+							nodeGuids.Add(item.NodeId, guid);
 						}
 					}
-					foreach (var xNode in xOrderedNodes)
+					foreach (var node in orderedNodes)
 					{
-						var xNodeGuid = xNodeGuids[xNode.NodeId];
-						var xParentGuid = Guid.Empty;
-						if (xNode.TypeId == 30)
+						var nodeGuid = nodeGuids[node.NodeId];
+						var parentGuid = Guid.Empty;
+						if (node.TypeId == 30)
 						{
-							xParentGuid = Guid.Empty;
+							parentGuid = Guid.Empty;
 						}
-						else if (xNode.TypeId == 33)
+						else if (node.TypeId == 33)
 						{
-							// Both paths resolve to xNode.ParentId. The xNodeGuids indexer throws
+							// Both paths resolve to node.ParentId. The nodeGuids indexer throws
 							// KeyNotFoundException if that parent NodeId is not among the loaded
 							// type 30/31/33/489 nodes.
-							var xParentNodeId = xOrderedNodes.Where(x => x.NodeId == xNode.ParentId).Select(x => x.NodeId).FirstOrDefault();
-							if (xParentNodeId != 0)
+							var parentNodeId = orderedNodes.Where(x => x.NodeId == node.ParentId).Select(x => x.NodeId).FirstOrDefault();
+							if (parentNodeId != 0)
 							{
-								xParentGuid = xNodeGuids[xParentNodeId];
+								parentGuid = nodeGuids[parentNodeId];
 							}
 							else
 							{
-								xParentGuid = xNodeGuids[xNode.ParentId];
+								parentGuid = nodeGuids[node.ParentId];
 							}
 						}
 						else
 						{
 							// Types 31 and 489 also require their parent NodeId to be present in
-							// xNodeGuids.
-							xParentGuid = xNodeGuids[xNode.ParentId];
+							// nodeGuids.
+							parentGuid = nodeGuids[node.ParentId];
 						}
-						var xTreeModel = new CatalogTreeModel()
+						var treeModel = new CatalogTreeModel()
 						{
-							NodeId = xNodeGuid,
-							PackId = (xPackId == null ? Guid.Empty : new Guid(xPackId)),
-							NodeName = xNode.NodeName,
-							OrderId = xNode.OrderId,
-							ParentId = xParentGuid,
-							StructId = CommonHelp.GetStructIdByNode(xNode),
-							BindingNode = xNode.Id,
-							TemplateNodeId = new Guid(xNode.Id),
-							TypeId = xNode.TypeId,
+							NodeId = nodeGuid,
+							PackId = (packId == null ? Guid.Empty : new Guid(packId)),
+							NodeName = node.NodeName,
+							OrderId = node.OrderId,
+							ParentId = parentGuid,
+							StructId = CommonHelp.GetStructIdByNode(node),
+							BindingNode = node.Id,
+							TemplateNodeId = new Guid(node.Id),
+							TypeId = node.TypeId,
 							IsSelected = false
 						};
 						// The node already bound to the edited row starts out checked in the tree.
-						if (xCatalog?.BindingNodeId == xNode.Id)
+						if (catalog?.BindingNodeId == node.Id)
 						{
-							xTreeModel.IsSelected = true;
+							treeModel.IsSelected = true;
 						}
-						xTreeModels.Add(xTreeModel);
+						treeModels.Add(treeModel);
 					}
-					var xSelectView = WindowsLoadManager.CreateWindow<SelectCldNodesView>(View);
-					xSelectView._listCatalogTreeModels = xTreeModels;
-					xSelectView.ViewModel.IsSet = true;
-					var xFilterTypes = new List<int>();
-					xFilterTypes.Add(33);
+					var selectView = WindowsLoadManager.CreateWindow<SelectCldNodesView>(View);
+					selectView._listCatalogTreeModels = treeModels;
+					selectView.ViewModel.IsSet = true;
+					var filterTypes = new List<int>();
+					filterTypes.Add(33);
 					// Only type-33 nodes are offered for selection in the tree dialog.
-					xSelectView.mFilterTypes = xFilterTypes;
-					var xSelectedModels = new List<CatalogTreeModel>();
-					if (xSelectView.ShowDialog() == true)
+					selectView.mFilterTypes = filterTypes;
+					var selectedModels = new List<CatalogTreeModel>();
+					if (selectView.ShowDialog() == true)
 					{
-						var xListTypeIds = new List<int>();
-						xListTypeIds.Add(33);
-						xSelectedModels = xSelectView._listCatalogTreeModels.Where(x => x.IsSelected == true && xListTypeIds.Contains(x.TypeId)).ToList();
+						var listTypeIds = new List<int>();
+						listTypeIds.Add(33);
+						selectedModels = selectView._listCatalogTreeModels.Where(x => x.IsSelected == true && listTypeIds.Contains(x.TypeId)).ToList();
 						// Exactly one selected type-33 node is accepted. Zero or several
 						// selections show a warning and change nothing.
-						if (xSelectedModels.Count != 1)
+						if (selectedModels.Count != 1)
 						{
 							CommonHelp.ShowConfirmBox(MessageBoxType.Warning, "");
 							return;
 						}
-						SetCatalog(xSelectedModels[0], xSetId);
+						SetCatalog(selectedModels[0], setId);
 					}
 				}
 				else
 				{
 					// The dialog uses this type to decide which of its item lists the selection is
 					// read from.
-					xSectionClassifyView.ViewModel.CurrentTemplateNodeType = xTypeId;
-					if (xSectionClassifyView.ShowDialog() == true)
+					sectionClassifyView.ViewModel.CurrentTemplateNodeType = typeId;
+					if (sectionClassifyView.ShowDialog() == true)
 					{
-						var xSelectModel = GetSelectModel(xTypeId, xParentId, xSectionClassifyView.ViewModel);
-						// An empty-Guid xSetId means the row had no binding at this level, so a
-						// new catalog node is inserted; otherwise the existing catalog row xSetId
+						var selectModel = GetSelectModel(typeId, parentId, sectionClassifyView.ViewModel);
+						// An empty-Guid setId means the row had no binding at this level, so a
+						// new catalog node is inserted; otherwise the existing catalog row setId
 						// is rebound to the chosen template node.
-						if (xSetId.Equals(Guid.Empty.ToString()))
+						if (setId.Equals(Guid.Empty.ToString()))
 						{
-							var xInsertModels = new List<CatalogTreeModel>();
-							xInsertModels.Add(xSelectModel);
-							InsertCatalog(xInsertModels, xPPID, xPackId, null, xSelectModel);
+							var insertModels = new List<CatalogTreeModel>();
+							insertModels.Add(selectModel);
+							InsertCatalog(insertModels, projectId, packId, null, selectModel);
 						}
 						else
 						{
-							SetCatalog(xSelectModel, xSetId);
+							SetCatalog(selectModel, setId);
 						}
 					}
 				}
