@@ -26,7 +26,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
 			// The pack id is taken from the first template catalog entity. It is null when there
 			// are none.
 			packId = TemplateMge.ArchitectureCatalogMge.Entities.Select(x => x.TemplatePackId).FirstOrDefault();
-			var typeId = 30;
+			var typeId = Constant.NodeType.SectionClassifyNode;
 			var tempId = string.Empty;
 			var setId = string.Empty;
 			if (model != null && CurrColumn != null)
@@ -39,7 +39,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
 				if (fieldName == "")
 				{
 					// 章编辑
-					typeId = 30;
+					typeId = Constant.NodeType.SectionClassifyNode;
 					var nodes = default(List<NodeTypeSelectDto>);
 					nodes = TemplateMge.NodeMge.Entities.Where(x => x.TypeId == typeId).Select(x => new NodeTypeSelectDto
 					{
@@ -79,11 +79,11 @@ namespace VeldeVo.ZL.Architecture.ViewModels
 				else if (fieldName == "")
 				{
 					// 节编辑
-					typeId = 31;
+					typeId = Constant.NodeType.SubSectionClassifyNode;
 					var nodes = default(List<SubSectionClassifySelectDto>);
 					var nodesSelect = new List<SubSectionClassifySelectDto>();
 					{
-						nodes = TemplateMge.NodeMge.Entities.Where(x => x.TypeId == 30).Select(x => new SubSectionClassifySelectDto
+						nodes = TemplateMge.NodeMge.Entities.Where(x => x.TypeId == Constant.NodeType.SectionClassifyNode).Select(x => new SubSectionClassifySelectDto
 						{
 							NodeId = x.NodeId,
 							ParentId = x.ParentId,
@@ -137,11 +137,11 @@ namespace VeldeVo.ZL.Architecture.ViewModels
 				else if (fieldName == "")
 				{
 					// 节条目编辑
-					typeId = 489;
+					typeId = Constant.NodeType.SubentryClassifyNode;
 					var listType = new List<int>()
 					{
-						30,
-						31
+						Constant.NodeType.SectionClassifyNode,
+						Constant.NodeType.SubSectionClassifyNode
 					};
 					var nodes = default(List<SubentryCollectSelectDto>);
 					nodes = TemplateMge.NodeMge.Entities.Where(x => listType.Contains(x.TypeId)).Select(x => new SubentryCollectSelectDto
@@ -199,7 +199,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
 				else if (fieldName == "")
 				{
 					// 条文编辑
-					typeId = 33;
+					typeId = Constant.NodeType.ParSubentryNode;
 					parentId = model.SubentryId;
 					setId = (model.SubentryPartId == null ? Guid.Empty.ToString() : model.SubentryPartId);
 				}
@@ -215,16 +215,16 @@ namespace VeldeVo.ZL.Architecture.ViewModels
 					return;
 				}
 
-				if (typeId == 33)
+				if (typeId == Constant.NodeType.ParSubentryNode)
 				{
 					var treeModels = new List<CatalogTreeModel>();
 					var catalog = ProjectMge.ArchitectureCatalogMge.Entities.Where(x => x.Id == setId).FirstOrDefault();
 					var listTypes = new List<int>()
 					{
-						30,
-						31,
-						33,
-						489
+						Constant.NodeType.SectionClassifyNode,
+						Constant.NodeType.SubSectionClassifyNode,
+						Constant.NodeType.ParSubentryNode,
+						Constant.NodeType.SubentryClassifyNode
 					};
 					var templateNodes = TemplateMge.NodeMge.Entities.Where(x => listTypes.Contains(x.TypeId)).ToList();
 					var nodeGuids = new Dictionary<int, Guid>();
@@ -244,11 +244,11 @@ namespace VeldeVo.ZL.Architecture.ViewModels
 					{
 						var nodeGuid = nodeGuids[node.NodeId];
 						var parentGuid = Guid.Empty;
-						if (node.TypeId == 30)
+						if (node.TypeId == Constant.NodeType.SectionClassifyNode)
 						{
 							parentGuid = Guid.Empty;
 						}
-						else if (node.TypeId == 33)
+						else if (node.TypeId == Constant.NodeType.ParSubentryNode)
 						{
 							// Both paths resolve to node.ParentId. The nodeGuids indexer throws
 							// KeyNotFoundException if that parent NodeId is not among the loaded
@@ -293,14 +293,14 @@ namespace VeldeVo.ZL.Architecture.ViewModels
 					selectView._listCatalogTreeModels = treeModels;
 					selectView.ViewModel.IsSet = true;
 					var filterTypes = new List<int>();
-					filterTypes.Add(33);
+					filterTypes.Add(Constant.NodeType.ParSubentryNode);
 					// Only type-33 nodes are offered for selection in the tree dialog.
 					selectView.mFilterTypes = filterTypes;
 					var selectedModels = new List<CatalogTreeModel>();
 					if (selectView.ShowDialog() == true)
 					{
 						var listTypeIds = new List<int>();
-						listTypeIds.Add(33);
+						listTypeIds.Add(Constant.NodeType.ParSubentryNode);
 						selectedModels = selectView._listCatalogTreeModels.Where(x => x.IsSelected == true && listTypeIds.Contains(x.TypeId)).ToList();
 						// Exactly one selected type-33 node is accepted. Zero or several
 						// selections show a warning and change nothing.
