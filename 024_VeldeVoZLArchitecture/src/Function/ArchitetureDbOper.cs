@@ -127,7 +127,7 @@ namespace VeldeVo.ZL.Architecture.Function
                 foreach (var tmp in list)
                 {
                     //30代表节段分类节点类型
-                    if (tmp.TypeId == 30)
+                    if (tmp.TypeId == (int)TreeNodeType.SectionClassify)
                     {
                         // The search stops at the first type-30 node found at any depth.
                         return true;

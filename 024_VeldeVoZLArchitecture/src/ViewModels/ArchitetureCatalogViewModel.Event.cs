@@ -43,7 +43,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                 switch (CurrColumn.FieldName)
                 {
                     case "Parts":
-                        typeId = 30;
+                        typeId = (int)TreeNodeType.SectionClassify;
                         // Sorting by ParentId and then OrderId keeps template siblings together
                         // and in template order inside the dialog.
                         var sectionClassifyItems = TemplateMge.NodeMge.Entities.Where(r => r.TypeId == typeId).Select(r => new NodeTypeSelectDto()
@@ -75,11 +75,11 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                         }
                         else
                         {
-                            parentId = ProjectMge.ArchitectureCatalogMge.Entities.Where(r => r.TypeId == 1).Select(r => r.NodeId).SingleOrDefault();
+                            parentId = ProjectMge.ArchitectureCatalogMge.Entities.Where(r => r.TypeId == (int)TreeNodeType.Project).Select(r => r.NodeId).SingleOrDefault();
                         }
                         break;
                     case "SubSectionClassify":
-                        typeId = 31;
+                        typeId = (int)TreeNodeType.SubSectionClassify;
                         // The subsection choices are limited to template children of the row's
                         // section template node.
                         var listsectionClassify = GetTemplateTypeNodes(model.SectionId);
@@ -124,7 +124,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                         }
                         break;
                     case "SubentryCollect":
-                        typeId = 489;
+                        typeId = (int)TreeNodeType.Subentry;
                         var sectionModel = GetTemplateTypeNodes(model.SectionId);
                         if (sectionModel == null)
                         {
@@ -139,7 +139,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                         }
                         // Entry groups (489) are listed from the template children of the
                         // subsection template node.
-                        var subInfo = GetTemplateCldNodes(sunSectionModel.NodeId, 489);
+                        var subInfo = GetTemplateCldNodes(sunSectionModel.NodeId, (int)TreeNodeType.Subentry);
                         var sectionClassifyItems2 = new List<SubentryCollectSelectDto>();
                         sectionClassifyItems2.Add(sectionModel);
                         sectionClassifyItems2.Add(sunSectionModel);
@@ -177,7 +177,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                         }
                         break;
                     case "SubentryPart":
-                        typeId = 33;
+                        typeId = (int)TreeNodeType.ParSubentry;
                         parentId = model.SubentryId;
                         if (parentId != Guid.Empty.ToString())
                         {
@@ -200,7 +200,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                 //類型33：分冊目録層次
                 //类型34：分冊目录ー部件条目层次
                 #region 多选结构
-                if (typeId == 33)
+                if (typeId == (int)TreeNodeType.ParSubentry)
                 {
                     // For entries (33) the section, subsection, entry and its template parts are
                     // rebuilt as a temporary tree. The user then picks which type-33 nodes to copy
@@ -229,7 +229,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                     }
                     // The entry template parts join the same list as the nodes above, so every
                     // item needs a NodeId to get a new id.
-                    var fourthNode = GetTemplateCldNodes(thirdNode.NodeId, 33);
+                    var fourthNode = GetTemplateCldNodes(thirdNode.NodeId, (int)TreeNodeType.ParSubentry);
                     var dtos = new List<SubentryCollectSelectDto>();
                     dtos.Add(firstNode);
                     dtos.Add(secondNode);
@@ -246,7 +246,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                         {
                             newIds.Add(item.NodeId, newId);
                         }
-                        if (item.TypeId == 489) collectId = newId;
+                        if (item.TypeId == (int)TreeNodeType.Subentry) collectId = newId;
                     }
                     foreach (var item in dtos)
                     {
@@ -255,8 +255,8 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                         // In this temporary tree sections are roots, and type-33 nodes always hang
                         // under the collected entry group. Anything else must find its parent's
                         // NodeId in newIds or the indexer throws.
-                        if (item.TypeId == 30) parentId2 = Guid.Empty;
-                        else if (item.TypeId == 33) parentId2 = collectId;
+                        if (item.TypeId == (int)TreeNodeType.SectionClassify) parentId2 = Guid.Empty;
+                        else if (item.TypeId == (int)TreeNodeType.ParSubentry) parentId2 = collectId;
                         else parentId2 = newIds[item.ParentId];
                         var treeModel = new CatalogTreeModel()
                         {
@@ -277,7 +277,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                     var selectView = WindowsLoadManager.CreateWindow<SelectCldNodesView>(View);
                     selectView._listCatalogTreeModels = models;
                     var filterTypes = new List<int>();
-                    filterTypes.Add(33);
+                    filterTypes.Add((int)TreeNodeType.ParSubentry);
                     selectView.ViewModel.IsSet = false;
                     // Only type 33 nodes are offered for ticking in the selection dialog.
                     selectView.mFilterTypes = filterTypes;
@@ -287,7 +287,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                     if (r == true)
                     {
                         var listTypeIds = new List<int>();
-                        listTypeIds.Add(33);
+                        listTypeIds.Add((int)TreeNodeType.ParSubentry);
                         linkModel = selectView._listCatalogTreeModels.Where(p => listTypeIds.Contains(p.TypeId)).ToList();
                         var listAdd = linkModel.Select(p => p.TemplateNodeId.ToString()).ToList();
                         // Template nodes already present under the same parent are skipped, so an
@@ -376,19 +376,19 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                     // Type 2 and type 3 catalogue nodes, together with the main node (type 1), are
                     // offered as projects to copy from, but only when they already hold sections
                     // (type 30).
-                    List<ProjectSelectDto> otherselectData = ProjectMge.ArchitectureCatalogMge.Entities.Where(r => r.TypeId == 2).Select(r => new ProjectSelectDto()
+                    List<ProjectSelectDto> otherselectData = ProjectMge.ArchitectureCatalogMge.Entities.Where(r => r.TypeId == (int)TreeNodeType.UnitProject).Select(r => new ProjectSelectDto()
                     {
                         Id = r.NodeId,
                         ProjectName = r.NodeName,
                     }).ToList();
 
-                    List<ProjectSelectDto> allselectData = ProjectMge.ArchitectureCatalogMge.Entities.Where(r => r.TypeId == 3).Select(r => new ProjectSelectDto()
+                    List<ProjectSelectDto> allselectData = ProjectMge.ArchitectureCatalogMge.Entities.Where(r => r.TypeId == (int)TreeNodeType.SubUnitProject).Select(r => new ProjectSelectDto()
                     {
                         Id = r.NodeId,
                         ProjectName = r.NodeName,
                     }).ToList();
 
-                    var mainSelect = ProjectMge.ArchitectureCatalogMge.Entities.Where(r => r.TypeId == 1).Select(r => new ProjectSelectDto()
+                    var mainSelect = ProjectMge.ArchitectureCatalogMge.Entities.Where(r => r.TypeId == (int)TreeNodeType.Project).Select(r => new ProjectSelectDto()
                         {
                             Id = r.NodeId,
                             ProjectName = r.NodeName
@@ -398,13 +398,13 @@ namespace VeldeVo.ZL.Architecture.ViewModels
 
                     // mainSelect is null when the project has no type 1 node, and reading
                     // mainSelect.Id then throws.
-                    if (ProjectMge.ArchitectureCatalogMge.Entities.Where(r => r.ParentId == mainSelect.Id && r.TypeId == 30).Count() > 0)
+                    if (ProjectMge.ArchitectureCatalogMge.Entities.Where(r => r.ParentId == mainSelect.Id && r.TypeId == (int)TreeNodeType.SectionClassify).Count() > 0)
                     {
                         selectData.Add(mainSelect);
                     }
                     foreach (var item in otherselectData)
                     {
-                        if (ProjectMge.ArchitectureCatalogMge.Entities.Where(r => r.ParentId == item.Id && r.TypeId == 30).Count() > 0)
+                        if (ProjectMge.ArchitectureCatalogMge.Entities.Where(r => r.ParentId == item.Id && r.TypeId == (int)TreeNodeType.SectionClassify).Count() > 0)
                         {
                             selectData.Add(item);
                         }
@@ -412,7 +412,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
 
                     foreach (var item in allselectData)
                     {
-                        if (ProjectMge.ArchitectureCatalogMge.Entities.Where(r => r.ParentId == item.Id && r.TypeId == 30).Count() > 0)
+                        if (ProjectMge.ArchitectureCatalogMge.Entities.Where(r => r.ParentId == item.Id && r.TypeId == (int)TreeNodeType.SectionClassify).Count() > 0)
                         {
                             selectData.Add(item);
                         }
@@ -478,22 +478,22 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                                         allSelect.AddRange(oper.GetExampleCatalogs(selectCatlog.NodeId));
                                         foreach (var item in allSelect)
                                         {
-                                            int type = 30;
+                                            int type = (int)TreeNodeType.SectionClassify;
                                             // Sample catalogue types 1 to 4 map to project types
                                             // 30, 31, 489 and 33. Any other type stays 30.
                                             switch (item.TypeId)
                                             {
                                                 case 1:
-                                                    type = 30;
+                                                    type = (int)TreeNodeType.SectionClassify;
                                                     break;
                                                 case 2:
-                                                    type = 31;
+                                                    type = (int)TreeNodeType.SubSectionClassify;
                                                     break;
                                                 case 3:
-                                                    type = 489;
+                                                    type = (int)TreeNodeType.Subentry;
                                                     break;
                                                 case 4:
-                                                    type = 33;
+                                                    type = (int)TreeNodeType.ParSubentry;
                                                     break;
                                                 default:
                                                     break;

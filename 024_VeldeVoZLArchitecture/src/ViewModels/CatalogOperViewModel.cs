@@ -137,15 +137,15 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                 // other value leaves the previous texts in place.
                 switch (_currentTemplateNodeType)
                 {
-                    case 30:
+                    case (int)TreeNodeType.SectionClassify:
                         ItemTitle = "分部";
                         SelectButtonContent = "选择分部";
                         break;
-                    case 31:
+                    case (int)TreeNodeType.SubSectionClassify:
                         ItemTitle = "分项";
                         SelectButtonContent = "选择分项";
                         break;
-                    case 489:
+                    case (int)TreeNodeType.Subentry:
                         ItemTitle = "子分项";
                         SelectButtonContent = "选择子分项";
                         break;
@@ -317,8 +317,8 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                 SelectMark = true;
 
                 var listTempNode = new List<DbTemplateNodes>();
-                var selectNodeTypeId = 30;
-                if (_currentTemplateNodeType == 30)
+                var selectNodeTypeId = (int)TreeNodeType.SectionClassify;
+                if (_currentTemplateNodeType == (int)TreeNodeType.SectionClassify)
                 {
                     if (SelectedSectionClassifyItem == null)
                     {
@@ -333,7 +333,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                     listTempNode.AddRange(catalog.GetCldTemplateNodes(SelectedSectionClassifyItem.NodeId));
                 }
 
-                if (_currentTemplateNodeType == 31)
+                if (_currentTemplateNodeType == (int)TreeNodeType.SubSectionClassify)
                 {
                     if (SelectSubSectionClassifyItem == null)
                     {
@@ -345,10 +345,10 @@ namespace VeldeVo.ZL.Architecture.ViewModels
 
                     listTempNode.AddRange(catalog.GetCldTemplateNodes(SelectSubSectionClassifyItem.NodeId));
 
-                    selectNodeTypeId = 31;
+                    selectNodeTypeId = (int)TreeNodeType.SubSectionClassify;
                 }
 
-                if (_currentTemplateNodeType == 489)
+                if (_currentTemplateNodeType == (int)TreeNodeType.Subentry)
                 {
                     if (SelectSubentryCollectItem == null)
                     {
@@ -360,7 +360,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
 
                     listTempNode.AddRange(catalog.GetCldTemplateNodes(SelectSubentryCollectItem.NodeId));
 
-                    selectNodeTypeId = 489;
+                    selectNodeTypeId = (int)TreeNodeType.Subentry;
                 }
 
                 // Template nodes carry integer ids, while the tree uses Guids. Every NodeId gets
@@ -398,13 +398,13 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                         // Section, SubSection and Subentry. A null SubSection and an empty one
                         // count as equal. If there is no such node, the node's own ParentId is
                         // used.
-                        if (model.TypeId == 33)
+                        if (model.TypeId == (int)TreeNodeType.ParSubentry)
                         {
                             var parentNodeId = listTemplateNodes
                                 .Where(m => m.Section == model.Section
                                     && (string.IsNullOrEmpty(model.SubSection) ? string.IsNullOrEmpty(m.SubSection) : m.SubSection == model.SubSection)
                                     && m.Subentry == model.Subentry
-                                    && m.TypeId == 489)
+                                    && m.TypeId == (int)TreeNodeType.Subentry)
                                 .Select(m => m.NodeId)
                                 .FirstOrDefault();
 
@@ -448,9 +448,9 @@ namespace VeldeVo.ZL.Architecture.ViewModels
             else if (CopyPlan == CopyPlan.Example)
             {
                 SelectMark = true;
-                var selectNodeTypeId = 30;
+                var selectNodeTypeId = (int)TreeNodeType.SectionClassify;
                 var listExampleCatalog = new List<DbTemplateArchitectureCatalog>();
-                if (_currentTemplateNodeType == 30)
+                if (_currentTemplateNodeType == (int)TreeNodeType.SectionClassify)
                 {
                     if (SelectedSectionClassifyItem == null)
                     {
@@ -466,7 +466,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                     }
                 }
 
-                if (_currentTemplateNodeType == 31)
+                if (_currentTemplateNodeType == (int)TreeNodeType.SubSectionClassify)
                 {
                     if (SelectSubSectionClassifyItem == null)
                     {
@@ -479,11 +479,11 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                     {
                         listExampleCatalog.Add(data);
                         listExampleCatalog.AddRange(catalog.GetExampleCatalogs(data.NodeId));
-                        selectNodeTypeId = 31;
+                        selectNodeTypeId = (int)TreeNodeType.SubSectionClassify;
                     }
                 }
 
-                if (_currentTemplateNodeType == 489)
+                if (_currentTemplateNodeType == (int)TreeNodeType.Subentry)
                 {
                     if (SelectSubentryCollectItem == null)
                     {
@@ -496,7 +496,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                     {
                         listExampleCatalog.Add(data);
                         listExampleCatalog.AddRange(catalog.GetExampleCatalogs(data.NodeId));
-                        selectNodeTypeId = 489;
+                        selectNodeTypeId = (int)TreeNodeType.Subentry;
                     }
                 }
 
@@ -505,20 +505,20 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                 // 30.
                 foreach (var model in listExampleCatalog)
                 {
-                    var templateType = 30;
+                    var templateType = (int)TreeNodeType.SectionClassify;
                     switch (model.TypeId)
                     {
                         case 1:
-                            templateType = 30;
+                            templateType = (int)TreeNodeType.SectionClassify;
                             break;
                         case 2:
-                            templateType = 31;
+                            templateType = (int)TreeNodeType.SubSectionClassify;
                             break;
                         case 3:
-                            templateType = 489;
+                            templateType = (int)TreeNodeType.Subentry;
                             break;
                         case 4:
-                            templateType = 33;
+                            templateType = (int)TreeNodeType.ParSubentry;
                             break;
                     }
 
@@ -553,7 +553,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                 SelectMark = true;
                 var listDbCatalogs = new List<DbProjectArchitectureCatalog>();
 
-                if (_currentTemplateNodeType == 30)
+                if (_currentTemplateNodeType == (int)TreeNodeType.SectionClassify)
                 {
                     if (SelectedSectionClassifyItem == null)
                     {
@@ -575,7 +575,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                     }
                 }
 
-                if (_currentTemplateNodeType == 31)
+                if (_currentTemplateNodeType == (int)TreeNodeType.SubSectionClassify)
                 {
                     if (SelectSubSectionClassifyItem == null)
                     {
@@ -595,7 +595,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                     }
                 }
 
-                if (_currentTemplateNodeType == 489)
+                if (_currentTemplateNodeType == (int)TreeNodeType.Subentry)
                 {
                     if (SelectSubentryCollectItem == null)
                     {
@@ -644,17 +644,17 @@ namespace VeldeVo.ZL.Architecture.ViewModels
             // type 31 offers 489 and 33 nodes. The section node itself is never offered.
             switch (CurrentTemplateNodeType)
             {
-                case 30:
-                    listTypeIds.Add(31);
-                    listTypeIds.Add(489);
-                    listTypeIds.Add(33);
+                case (int)TreeNodeType.SectionClassify:
+                    listTypeIds.Add((int)TreeNodeType.SubSectionClassify);
+                    listTypeIds.Add((int)TreeNodeType.Subentry);
+                    listTypeIds.Add((int)TreeNodeType.ParSubentry);
                     break;
-                case 31:
-                    listTypeIds.Add(489);
-                    listTypeIds.Add(33);
+                case (int)TreeNodeType.SubSectionClassify:
+                    listTypeIds.Add((int)TreeNodeType.Subentry);
+                    listTypeIds.Add((int)TreeNodeType.ParSubentry);
                     break;
-                case 489:
-                    listTypeIds.Add(33);
+                case (int)TreeNodeType.Subentry:
+                    listTypeIds.Add((int)TreeNodeType.ParSubentry);
                     break;
             }
 
@@ -667,17 +667,17 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                 var listTypeIds2 = new List<int>();
                 switch (CurrentTemplateNodeType)
                 {
-                    case 30:
-                        listTypeIds2.Add(31);
-                        listTypeIds2.Add(489);
-                        listTypeIds2.Add(33);
+                    case (int)TreeNodeType.SectionClassify:
+                        listTypeIds2.Add((int)TreeNodeType.SubSectionClassify);
+                        listTypeIds2.Add((int)TreeNodeType.Subentry);
+                        listTypeIds2.Add((int)TreeNodeType.ParSubentry);
                         break;
-                    case 31:
-                        listTypeIds2.Add(489);
-                        listTypeIds2.Add(33);
+                    case (int)TreeNodeType.SubSectionClassify:
+                        listTypeIds2.Add((int)TreeNodeType.Subentry);
+                        listTypeIds2.Add((int)TreeNodeType.ParSubentry);
                         break;
-                    case 489:
-                        listTypeIds2.Add(33);
+                    case (int)TreeNodeType.Subentry:
+                        listTypeIds2.Add((int)TreeNodeType.ParSubentry);
                         break;
                 }
                 // IsSelected null is the partly ticked state of a parent whose children are only

@@ -174,7 +174,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
             foreach (var model in list)
             {
                 //部位
-                if (model.TypeId == 30)
+                if (model.TypeId == (int)TreeNodeType.SectionClassify)
                 {
                     continue;
                 }
@@ -188,7 +188,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                     isSelect = true;
                 }
                 List<ArchitectureCatalogModelExt> cldList = new List<ArchitectureCatalogModelExt>();
-                var listCld = list.Where(m => m.ParentId == model.NodeId && m.TypeId == 30).OrderBy(m => m.OrderId)
+                var listCld = list.Where(m => m.ParentId == model.NodeId && m.TypeId == (int)TreeNodeType.SectionClassify).OrderBy(m => m.OrderId)
                     .ToList();
                 if (listCld != null)
                 {
@@ -246,12 +246,12 @@ namespace VeldeVo.ZL.Architecture.ViewModels
         private void GetAllSectionByRoot(ArchitectureCatalogModel model, ref List<ArchitectureCatalogModel> list)
         {
             //第二层分部
-            var listCld = this._projectTreeFromCatalog.Where(m =>m.ParentId == model.NodeId && (m.TypeId == 1 || m.TypeId == 2 || m.TypeId == 3)).OrderBy(m => m.OrderId)
+            var listCld = this._projectTreeFromCatalog.Where(m =>m.ParentId == model.NodeId && (m.TypeId == (int)TreeNodeType.Project || m.TypeId == (int)TreeNodeType.UnitProject || m.TypeId == (int)TreeNodeType.SubUnitProject)).OrderBy(m => m.OrderId)
                     .ToList() ?? new List<ArchitectureCatalogModel>();
 
             //部位
             var listCells= this._projectTreeFromCatalog.Where(m => m.ParentId == model.NodeId 
-            && m.TypeId == 30).OrderBy(m => m.OrderId).ToList() ?? new List<ArchitectureCatalogModel>();
+            && m.TypeId == (int)TreeNodeType.SectionClassify).OrderBy(m => m.OrderId).ToList() ?? new List<ArchitectureCatalogModel>();
 
             // Locations are added before the child sections, so each location follows its parent
             // in the flat list, which SetProjectTree relies on when it looks up children by

@@ -100,8 +100,8 @@ namespace VeldeVo.ZL.Architecture.ViewModels
             {
                 // Nodes of types 31, 489 and 33 are not taken as the selection; the search climbs
                 // to the parent and repeats until it reaches another type or finds no parent.
-                if (model.TypeId == 31 || model.TypeId == 489 ||
-                    model.TypeId == 33)
+                if (model.TypeId == (int)TreeNodeType.SubSectionClassify || model.TypeId == (int)TreeNodeType.Subentry ||
+                    model.TypeId == (int)TreeNodeType.ParSubentry)
                 {
                     var pNode = ProjectTree.FirstOrDefault(m => m.NodeId == model.ParentId);
                     return this.GetSelectModel(pNode);
