@@ -29,8 +29,7 @@ namespace VeldeVo.ZL.Architecture.Converter
                                 || model.TypeId == (int)TreeNodeType.Subentry
                                 || model.TypeId == (int)TreeNodeType.InspectionLot)
             {
-                // TypeId is cast to int here, while the other selector passes it directly.
-                return VeldeVo.ZL.GARTEREL.Pack.TreeListOper.Functions.GetNodeImgeByTypeId((int)model.TypeId);
+                return VeldeVo.ZL.GARTEREL.Pack.TreeListOper.Functions.GetNodeImgeByTypeId(model.TypeId);
             }
 
             return null;

@@ -45,7 +45,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
             // The template catalog is searched by the converted type id and the node name. When
             // several entries match, the first one is used.
             var node = TemplateMge.ArchitectureCatalogMge.Entities.FirstOrDefault(
-                w => (int) w.TypeId == rid && w.NodeName == nName);
+                w => w.TypeId == rid && w.NodeName == nName);
             if (node != null)
             {
                 // Every new Guid(...) here throws a FormatException when its string is not a GUID,
