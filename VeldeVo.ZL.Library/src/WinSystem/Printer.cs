@@ -29,7 +29,7 @@ namespace VeldeVo.ZL.Library.WinSystem
         /// <summary>
         /// 保存的打印机仍已安装时用它，否则用默认打印机
         /// </summary>
-        public static string GetGetEffectivePrinter(string printerName)
+        public static string GetEffectivePrinter(string printerName)
         {
             return !string.IsNullOrEmpty(printerName) && GetSystemPrinters().Contains(printerName) ? printerName : GetDefaultPrinter();
         }
@@ -39,7 +39,7 @@ namespace VeldeVo.ZL.Library.WinSystem
         /// </summary>
         public static PaperSize GetPaper(string printerName, string paperName)
         {
-            var settings = new PrinterSettings { PrinterName = GetGetEffectivePrinter(printerName) };
+            var settings = new PrinterSettings { PrinterName = GetEffectivePrinter(printerName) };
             return settings.PaperSizes.Cast<PaperSize>().FirstOrDefault(p => p.PaperName == paperName)
                 ?? settings.DefaultPageSettings.PaperSize;
         }

@@ -1741,7 +1741,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             // flags.
             if (basePrintSet != null && printSet != null)
             {
-                printSet.Printer = Printer.GetGetEffectivePrinter(basePrintSet.Printer);
+                printSet.Printer = Printer.GetEffectivePrinter(basePrintSet.Printer);
                 printSet.HeaderAndFooterValid = basePrintSet.ActivateHeaderAndFooter;
                 printSet.MarginValid = basePrintSet.ActivateMargin;
                 // Margins and header or footer text are copied only when they are switched on in

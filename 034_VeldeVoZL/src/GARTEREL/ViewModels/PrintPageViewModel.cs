@@ -265,9 +265,9 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 				SystemDbContextFactory.UserInstance.PrintOptions.FirstOrDefault();
 			if(systemSetting != null)
 			{
-				// A stored printer name is passed through GetGetEffectivePrinter before use,
+				// A stored printer name is passed through GetEffectivePrinter before use,
 				// replacing the default set above.
-				printSet.Printer = VeldeVo.ZL.Library.WinSystem.Printer.GetGetEffectivePrinter(systemSetting.Printer);
+				printSet.Printer = VeldeVo.ZL.Library.WinSystem.Printer.GetEffectivePrinter(systemSetting.Printer);
 				printSet.Margin = new PrintMargin
 				{
 					Bottom = systemSetting.MarginBottom,
