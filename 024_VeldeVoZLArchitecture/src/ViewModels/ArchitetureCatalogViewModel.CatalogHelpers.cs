@@ -261,8 +261,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
             {
                 strIndex.Append(list.IndexOf(node));
             }
-            string result = strIndex.ToString();
-            return result;
+            return strIndex.ToString();
         }
 
         /// <summary>

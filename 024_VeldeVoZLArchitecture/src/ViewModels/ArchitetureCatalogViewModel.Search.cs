@@ -475,8 +475,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
             // The cell path is resolved against the template database file before the
             // configuration is opened.
             string dataPath = CommonHelp.GetDataPath(TemplateMge.DbFile, cellPath);
-            CellConfigOper config = new CellConfigOper(dataPath);
-            return config;
+            return new CellConfigOper(dataPath);
         }
 
         /// <summary>
@@ -493,8 +492,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                 // Only the default mapping is used. When several default mappings exist, the first
                 // one is taken; when none exists, dataId is null and the lookup below yields null.
                 string dataId = TemplateMge.NodeMappeMge.Entities.Where(n => n.NodeId == tempNodeId && n.IsDefault).Select(n => n.DataId).FirstOrDefault();
-                string cellPath = TemplateMge.DataMge.Entities.Where(a => a.Id == dataId).Select(a => a.CellPath).SingleOrDefault();
-                return cellPath;
+                return TemplateMge.DataMge.Entities.Where(a => a.Id == dataId).Select(a => a.CellPath).SingleOrDefault();
             }
             return string.Empty;
         }

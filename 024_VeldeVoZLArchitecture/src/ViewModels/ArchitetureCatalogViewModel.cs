@@ -272,8 +272,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
             Guid tId = new Guid(id);
             // Only the top level of ProjectTree is searched, so a node found here must be an item
             // of that collection for GetNodeByContent to locate it.
-            ArchitectureCatalogModel model = ProjectTree.Where(p => p.Id == tId).FirstOrDefault();
-            return model;
+            return ProjectTree.Where(p => p.Id == tId).FirstOrDefault();
         }
 
         #endregion
