@@ -45,8 +45,7 @@ namespace VeldeVo.ZL.CloudService.Common
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string JsonSerializer(object obj)
         {
-            string jsonString = JsonConvert.SerializeObject(obj, TimeFormat);
-            return jsonString;
+            return JsonConvert.SerializeObject(obj, TimeFormat);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

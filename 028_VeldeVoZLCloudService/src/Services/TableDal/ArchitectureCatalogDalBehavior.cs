@@ -44,8 +44,7 @@ namespace VeldeVo.ZL.CloudService.Services.TableDal
         {
             // Both changed catalog rows and deletion markers come back in one list of mixed types.
             List<object> tableDatas = projectMge.GetUpdateTableData(tableName, typeof(TableEntityArchitectureCatalog), typeof(TableEntityDelete));
-            List<EntityBase<string>> rtnData = tableDatas.ConvertAll(m => (EntityBase<string>)m );
-            return rtnData;
+            return tableDatas.ConvertAll(m => (EntityBase<string>)m );
         }
 
         public List<EntityBase<string>> GetAllData(IProjectMge projectMge, string tableName)

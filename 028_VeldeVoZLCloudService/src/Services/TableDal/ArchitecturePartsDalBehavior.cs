@@ -44,8 +44,7 @@ namespace VeldeVo.ZL.CloudService.Services.TableDal
             List<object> tableDatas = projectMge.GetUpdateTableData(tableName, typeof(TableEntityArchitectureParts), typeof(TableEntityDelete));
             // The cast throws InvalidCastException if any returned row does not derive from
             // EntityBase<string>.
-            List<EntityBase<string>> rtnData = tableDatas.ConvertAll(m => (EntityBase<string>)m);
-            return rtnData;
+            return tableDatas.ConvertAll(m => (EntityBase<string>)m);
         }
 
         public List<EntityBase<string>> GetAllData(IProjectMge projectMge, string tableName)
