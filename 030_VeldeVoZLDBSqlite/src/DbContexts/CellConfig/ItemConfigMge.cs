@@ -36,8 +36,7 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.CellConfig
             // table returns 0, as in AssConfigMge.
             if (this._Entities.Count() > 0)
             {
-                var value = this._Entities.Max(p => p.Id);
-                return value;
+                return this._Entities.Max(p => p.Id);
             }
             return 0;
         }

@@ -18,8 +18,7 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project {
 			var sqlQuery = Database.SqlQuery<DbProjectDatas>( sql , projectId );
 
 			// This blocks the calling thread until all rows are read.
-			var retResult = sqlQuery.ToListAsync().Result;
-			return retResult;
+			return sqlQuery.ToListAsync().Result;
 		}
 
 		[ MethodImpl(MethodImplOptions.NoInlining) ]
@@ -41,8 +40,7 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project {
 
 			var sqlQuery = Database.SqlQuery<DbProjectDatas>( sql );
 
-			var retResult = sqlQuery.ToListAsync().Result;
-			return retResult;
+			return sqlQuery.ToListAsync().Result;
 		}
 
 		[ MethodImpl(MethodImplOptions.NoInlining) ]

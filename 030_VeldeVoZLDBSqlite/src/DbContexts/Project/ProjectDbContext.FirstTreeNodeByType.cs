@@ -12,8 +12,7 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
         {
             // A null child collection from GetCldTreeNodes yields null here rather than throwing;
             // with several matches, the first in enumeration order wins.
-            var node = GetCldTreeNodes(parentId)?.FirstOrDefault(a => a.TypeId == typeId);
-            return node;
+            return GetCldTreeNodes(parentId)?.FirstOrDefault(a => a.TypeId == typeId);
         }
     }
 }

@@ -51,8 +51,7 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
             IEnumerable<DbProjectTreeNode> ts = t1.SelectMany(SelectParentNodes);
             // Both sides are read into one list, so the caller gets a list that doesn't change
             // under it.
-            List<DbProjectTreeNode> t2 = t1.Concat(ts).ToList();
-            return t2;
+            return t1.Concat(ts).ToList();
         }
 
         /// <summary>

@@ -219,8 +219,7 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
             // Result blocks the calling thread until the query completes.
             List<DbProjectNodes> nodesAll = nodes.ToListAsync().Result;
             // The result is always an array, empty when there are no rows.
-            DbProjectNodes[] nodesArray = nodesAll?.ToArray() ?? new List<DbProjectNodes>().ToArray();
-            return nodesArray;
+            return nodesAll?.ToArray() ?? new List<DbProjectNodes>().ToArray();
         }
 
         /// <summary>

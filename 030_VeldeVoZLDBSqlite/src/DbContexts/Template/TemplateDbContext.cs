@@ -333,8 +333,7 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Template
             // A null templateId is sent as DBNull, so the comparison in SQL matches no rows and an
             // empty list comes back.
             var query = Database.SqlQuery<DbTemplateTreeNodeInfor>(sql, new SQLiteParameter("@templateId", (object)templateId ?? DBNull.Value));
-            var lst = query.ToListAsync().Result;
-            return lst;
+            return query.ToListAsync().Result;
         }
         #endregion
         #endregion
