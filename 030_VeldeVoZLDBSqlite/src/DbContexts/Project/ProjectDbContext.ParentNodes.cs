@@ -26,24 +26,24 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
             var query = Nodes
                 .Where(b => b.NodeId == nodeId)
                 .GroupJoin(Datas, a => a.Id, b => b.NodeId, (n, secjoin) => new { n, secjoin })
-                .SelectMany(n => n.secjoin.DefaultIfEmpty(), (n, DbProjectDatas) => new DbProjectTreeNode
+                .SelectMany(n => n.secjoin.DefaultIfEmpty(), (n, data) => new DbProjectTreeNode
                 {
                     Id = n.n == null ? Guid.Empty.ToString() : n.n.Id,
                     NodeId = n.n == null ? string.Empty : n.n.NodeId,
                     ParentId = n.n == null ? string.Empty : n.n.ParentId,
                     ProjectId = n.n == null ? string.Empty : n.n.ProjectId,
                     TypeId = n.n == null ? 0 : n.n.TypeId,
-                    DataId = DbProjectDatas == null ? Guid.Empty.ToString() : DbProjectDatas.Id,
-                    DataUpdateType = DbProjectDatas == null ? 0 : (int)DbProjectDatas.DataUpdateType,
+                    DataId = data == null ? Guid.Empty.ToString() : data.Id,
+                    DataUpdateType = data == null ? 0 : (int)data.DataUpdateType,
                     NodeName = n.n == null ? string.Empty : n.n.NodeName,
                     OrderId = n.n == null ? 0 : n.n.OrderId,
                     TemplateId = n.n == null ? Guid.Empty.ToString() : n.n.TemplateId,
-                    DataType = DbProjectDatas == null ? 0 : DbProjectDatas.DataType,
+                    DataType = data == null ? 0 : data.DataType,
                     IsPrint = n.n != null && n.n.Print,
                     TemplatePackGuid = n.n == null ? Guid.Empty.ToString() : n.n.PackId,
-                    ExplainPath = DbProjectDatas == null ? string.Empty : DbProjectDatas.ExplainPath,
-                    CellPath = DbProjectDatas == null ? string.Empty : DbProjectDatas.CellPath,
-                    TraitId = DbProjectDatas == null ? 0 : DbProjectDatas.TraitId
+                    ExplainPath = data == null ? string.Empty : data.ExplainPath,
+                    CellPath = data == null ? string.Empty : data.CellPath,
+                    TraitId = data == null ? 0 : data.TraitId
                 });
             // Running the query here keeps the per-node SelectParentNodes calls out of the SQL
             // translation.
