@@ -23,7 +23,7 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Project
             var sqlQuery = Database.SqlQuery<DbProjectTreeNode>(sql, new SQLiteParameter("@parentId", (object)parentId ?? DBNull.Value));
             // Blocks on the async query. This method recurses, so a subtree n levels deep makes n
             // nested queries per branch.
-            var list = sqlQuery.ToListAsync().Result as List<DbProjectTreeNode>;
+            var list = sqlQuery.ToListAsync().Result;
             if (list.Count > 0)
             {
                 var nlist = new List<DbProjectTreeNode>();
