@@ -251,12 +251,12 @@ namespace VeldeVo.ZL.GARTEREL.Pack
 		private bool IsZipStream(Stream stream)
 		{
 			stream.Position = 0L;
-			string confile = string.Empty;
+			string header = string.Empty;
 			try
 			{
-				confile = stream.ReadByte().ToString();
-				int aa = stream.ReadByte();
-				confile += aa.ToString();
+				header = stream.ReadByte().ToString();
+				int secondByte = stream.ReadByte();
+				header += secondByte.ToString();
 			}
 			catch(Exception e)
 			{
@@ -266,7 +266,7 @@ namespace VeldeVo.ZL.GARTEREL.Pack
 			}
 
 			stream.Position = 0L;
-			return confile == "8075";
+			return header == "8075";
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

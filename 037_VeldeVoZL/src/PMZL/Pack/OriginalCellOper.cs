@@ -98,16 +98,16 @@ namespace VeldeVo.ZL.GARTEREL.Pack
             dto.ConstructionPeriod = Read(nameof(dto.ConstructionPeriod), r => dto.ConstructionPeriodRow = r);
             dto.SupervisorPeriod = Read(nameof(dto.SupervisorPeriod), r => dto.SupervisorPeriodRow = r);
             dto.Note = Read(nameof(dto.Note), r => dto.NoteRow = r);
-            int d = PmPack.RowDifferenceNew;
+            int rowDifference = PmPack.RowDifferenceNew;
             dto.ReportLetterAuthKeyPeople = Read(nameof(dto.ReportLetterAuthKeyPeople), r => dto.ReportLetterAuthKeyPeopleRow = dto.ReportLetterAuthKeyPeopleRowIndex = r);
-            dto.ReportLetterUnitPeople = Read(nameof(dto.ReportLetterUnitPeople), r => { dto.ReportLetterUnitPeopleRow = r; dto.ReportLetterUnitPeopleRowNew = r + d; });
-            dto.ApplicstionUnit = Read(nameof(dto.ApplicstionUnit), r => { dto.ApplicstionUnitRow = r; dto.ApplicstionUnitRowNew = r + d; });
-            dto.ApplicationPosition = Read(nameof(dto.ApplicationPosition), r => { dto.ApplicationPositionRow = r; dto.ApplicationPositionRowNew = r + d; });
-            dto.ApplicationStartTime = Read(nameof(dto.ApplicationStartTime), r => { dto.ApplicationStartTimeRow = r; dto.ApplicationStartTimeRowNew = r + d; });
-            dto.ApplicationEndTime = Read(nameof(dto.ApplicationEndTime), r => { dto.ApplicationEndTimeRow = r; dto.ApplicationEndTimeRowNew = r + d; });
-            dto.FillUnit = Read(nameof(dto.FillUnit), r => { dto.FillUnitRow = r; dto.FillUnitRowNew = r + d; });
-            dto.FillPosition = Read(nameof(dto.FillPosition), r => { dto.FillPositionRow = r; dto.FillPositionRowNew = r + d; });
-            dto.FillPeople = Read(nameof(dto.FillPeople), r => { dto.FillPeopleRow = r; dto.FillPeopleRowNew = r + d; });
+            dto.ReportLetterUnitPeople = Read(nameof(dto.ReportLetterUnitPeople), r => { dto.ReportLetterUnitPeopleRow = r; dto.ReportLetterUnitPeopleRowNew = r + rowDifference; });
+            dto.ApplicstionUnit = Read(nameof(dto.ApplicstionUnit), r => { dto.ApplicstionUnitRow = r; dto.ApplicstionUnitRowNew = r + rowDifference; });
+            dto.ApplicationPosition = Read(nameof(dto.ApplicationPosition), r => { dto.ApplicationPositionRow = r; dto.ApplicationPositionRowNew = r + rowDifference; });
+            dto.ApplicationStartTime = Read(nameof(dto.ApplicationStartTime), r => { dto.ApplicationStartTimeRow = r; dto.ApplicationStartTimeRowNew = r + rowDifference; });
+            dto.ApplicationEndTime = Read(nameof(dto.ApplicationEndTime), r => { dto.ApplicationEndTimeRow = r; dto.ApplicationEndTimeRowNew = r + rowDifference; });
+            dto.FillUnit = Read(nameof(dto.FillUnit), r => { dto.FillUnitRow = r; dto.FillUnitRowNew = r + rowDifference; });
+            dto.FillPosition = Read(nameof(dto.FillPosition), r => { dto.FillPositionRow = r; dto.FillPositionRowNew = r + rowDifference; });
+            dto.FillPeople = Read(nameof(dto.FillPeople), r => { dto.FillPeopleRow = r; dto.FillPeopleRowNew = r + rowDifference; });
             dto.PageRow = PmPack.COriginCellPagePosition;
         }
 

@@ -217,13 +217,13 @@ namespace VeldeVo.ZL.GARTEREL.Pack.TreeListOper
         public void MoveNode(List<TreeListNode> snodes, TreeListNode dnode, MoveType type)
         {
             TreeListNode node;
-            int hh = snodes.Count - 1;
-            while (hh >= 0)
+            int remaining = snodes.Count - 1;
+            while (remaining >= 0)
             {
                 switch (type)
                 {
                     case MoveType.Up:
-                        node = snodes[snodes.Count - hh - 1];
+                        node = snodes[snodes.Count - remaining - 1];
                         if (node != null && node.ParentNode != null && dnode.ParentNode != null)
                         {
                             // Skips the node when it already sits at dnode's position under the
@@ -242,7 +242,7 @@ namespace VeldeVo.ZL.GARTEREL.Pack.TreeListOper
                         }
                         break;
                     case MoveType.Down:
-                        node = snodes[hh];
+                        node = snodes[remaining];
                         if (node != null && node.ParentNode != null && dnode.ParentNode != null)
                         {
                             if (node.ParentNode.Id == dnode.ParentNode.Id &&
@@ -261,7 +261,7 @@ namespace VeldeVo.ZL.GARTEREL.Pack.TreeListOper
                     // Appends each node as the last child of dnode. A root-level node in snodes
                     // has no ParentNode, so this case throws for it.
                     case MoveType.In:
-                        node = snodes[snodes.Count - hh - 1];
+                        node = snodes[snodes.Count - remaining - 1];
                         node.ParentNode.Nodes.Remove(node);
                         int idx = 0;
                         int count = dnode.Nodes.Count;
@@ -272,7 +272,7 @@ namespace VeldeVo.ZL.GARTEREL.Pack.TreeListOper
                         dnode.Nodes.Insert(idx, node);
                         break;
                 }
-                hh--;
+                remaining--;
             }
         }
         public void ReflashNode(TreeListNode node, ProjectTreeNode nodeinfo)
