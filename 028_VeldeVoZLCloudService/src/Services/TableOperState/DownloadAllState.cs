@@ -64,7 +64,7 @@ namespace VeldeVo.ZL.CloudService.Services.TableOperState
                     _needUpdateDataList.Clear();
                     resp.content.DataList.ForEach(x =>
                     {
-                        ((ITableEntity)x).OptType = 1;
+                        ((ITableEntity)x).OptType = OptType.Add;
                         _needUpdateDataList.Add(x);
                     });
 

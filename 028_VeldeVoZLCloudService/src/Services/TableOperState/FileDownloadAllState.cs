@@ -65,7 +65,7 @@ namespace VeldeVo.ZL.CloudService.Services.TableOperState
                                throw new SyncException($"同步包解析失败,[{"附件与实际不符!"}]");
                            }
 
-                           ((ITableEntity)tef).OptType = 1;
+                           ((ITableEntity)tef).OptType = OptType.Add;
                            if (tef.fileType == 1)//图片直接存储，其它类型的待会获得地址后再下载.
                            {
                                _needUpdateDataList.Add(tef);//此处下载到的一定是新增的数据

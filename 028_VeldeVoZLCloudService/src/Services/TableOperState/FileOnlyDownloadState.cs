@@ -71,7 +71,7 @@ namespace VeldeVo.ZL.CloudService.Services.TableOperState
             //先删除远程数据变为空的文件绑定信息(如.pm文件的附件都删除了，那么.pm文件要删除附件绑定信息)
             foreach (EntityBase<string> x in _needUpdateDataList)
             {
-                if (x is TableEntityFile tef && tef.OptType == 4)//已删除的文件绑定要删除本地数据
+                if (x is TableEntityFile tef && tef.OptType == OptType.Del)//已删除的文件绑定要删除本地数据
                 {
                     _tableDal.Del(_projectMge, tef.localFileId);//删除(避免后面的操作转换和拆包产生错误)
                 }

@@ -107,7 +107,7 @@ namespace VeldeVo.ZL.CloudService.Services.TableOperState
                 TableEntityFile tbFile;
                 // Only file records with OptType 1 or 2 are fetched; all others are skipped
                 // without counting.
-                if ((tbFile = (entityBase as TableEntityFile)) != null && (tbFile.OptType == 1 || tbFile.OptType == 2))
+                if ((tbFile = (entityBase as TableEntityFile)) != null && (tbFile.OptType == OptType.Add || tbFile.OptType == OptType.Upd))
                 {
                     if (i > 0 && i % GETFILEURL_REQ_DATA_RECORD_NUM == 0)
                     {
@@ -332,7 +332,7 @@ namespace VeldeVo.ZL.CloudService.Services.TableOperState
 
                 // Add and update records need a local file for size and MD5. A missing file
                 // silently drops the record from upload.
-                if (item.optType == 1 || item.optType == 2)
+                if (item.optType == OptType.Add || item.optType == OptType.Upd)
                 {
                     string filePath = ProjectOper.GetDataPath(_projectMge.DbFile, item.localFileId, item.fileType);
                     if (System.IO.File.Exists(filePath))
@@ -437,7 +437,7 @@ namespace VeldeVo.ZL.CloudService.Services.TableOperState
                 {
                     // Only entries returned with an empty fileKey and not marked as deletions
                     // (optType 4) are queued for the actual upload.
-                    if (string.IsNullOrEmpty(x.fileKey) && x.optType != 4)
+                    if (string.IsNullOrEmpty(x.fileKey) && x.optType != OptType.Del)
                     {
                         var fileInfo = new FileUploadInfo();
                         fileInfo.BucketName = retModel.Content.bucket;
@@ -568,7 +568,7 @@ namespace VeldeVo.ZL.CloudService.Services.TableOperState
                 reqEntityUploadFileInfo.optType = ((ITableEntity)a).OptType;
                 // For deletions, the id carries one leading character that is stripped to get the
                 // local file id.
-                if (reqEntityUploadFileInfo.optType == 4)
+                if (reqEntityUploadFileInfo.optType == OptType.Del)
                 {
                     reqEntityUploadFileInfo.localFileId = a.Id.Substring(1);
                 }
@@ -597,7 +597,7 @@ namespace VeldeVo.ZL.CloudService.Services.TableOperState
                 ReqEntityUploadFileInfo reqEntityUploadFileInfo = new ReqEntityUploadFileInfo();
                 reqEntityUploadFileInfo.optType = ((ITableEntity)a).OptType;
                 reqEntityUploadFileInfo.localFileId = a.Id;
-                if (reqEntityUploadFileInfo.optType != 4)
+                if (reqEntityUploadFileInfo.optType != OptType.Del)
                 {
                     TableEntityDataAttach tableEntityDataAttach;
                     if ((tableEntityDataAttach = (a as TableEntityDataAttach)) != null)
