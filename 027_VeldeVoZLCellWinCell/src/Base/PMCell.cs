@@ -1782,7 +1782,7 @@ namespace VeldeVo.ZL.Cell.WinCell.Base
         {
             int iSh = mCell.GetCurSheet();
             int iGridLineState = mCell.GetGridLineState(iSh);
-            ShowGridLine(iGridLineState == 0 ? true : false);
+            ShowGridLine(iGridLineState == 0);
         }
 
         /// <summary>
