@@ -14,7 +14,7 @@ namespace VeldeVo.ZL.Core.EventArgsConverter
         [MethodImpl(MethodImplOptions.NoInlining)]
 public override object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return base.Convert(value == null ? false : true, targetType, parameter, culture);
+            return base.Convert(value != null, targetType, parameter, culture);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
 public override object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
