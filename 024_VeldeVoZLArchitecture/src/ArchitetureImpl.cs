@@ -88,7 +88,7 @@ namespace VeldeVo.ZL.Architecture
                 TreeListNode curNode = window.TlcGeneral.View.GetNodeByContent(curModel);
                 curOper.FocusNode(curNode, true);
             }
-            window.ViewModel.ProjectName = project.NodesMge.Entities.Where(r => r.TypeId == 1).Select(m => m.NodeName).FirstOrDefault();
+            window.ViewModel.ProjectName = project.NodesMge.Entities.Where(r => r.TypeId == (int)TreeNodeType.Project).Select(m => m.NodeName).FirstOrDefault();
             // Holds the same collection as ProjectPart, not a copy made here.
             window.ViewModel.StandardProjectPart = window.ViewModel.ProjectPart;
 
@@ -118,13 +118,13 @@ namespace VeldeVo.ZL.Architecture
         {
             // Takes the first match at each level; the order is that of the list. Returns null
             // only when there is no type 1 node.
-            var main = list.Where(m => m.TypeId == 1).FirstOrDefault();
+            var main = list.Where(m => m.TypeId == (int)TreeNodeType.Project).FirstOrDefault();
             if (main != null)
             {
-                var project = list.Where(m => m.ParentId == main.NodeId && m.TypeId == 2).FirstOrDefault();
+                var project = list.Where(m => m.ParentId == main.NodeId && m.TypeId == (int)TreeNodeType.UnitProject).FirstOrDefault();
                 if (project != null)
                 {
-                    var pro = list.Where(m => m.ParentId == project.NodeId && m.TypeId == 3).FirstOrDefault();
+                    var pro = list.Where(m => m.ParentId == project.NodeId && m.TypeId == (int)TreeNodeType.SubUnitProject).FirstOrDefault();
                     if (pro != null)
                     {
                         return pro;
@@ -153,14 +153,14 @@ namespace VeldeVo.ZL.Architecture
             // Only node types 1, 2 and 3 are mirrored into the catalog. Part nodes are left out.
             var opreator = new ArchitetureDbOper(project);
             //排除掉Part
-            var listTypes = new List<int> { 1, 2, 3 };
+            var listTypes = new List<int> { (int)TreeNodeType.Project, (int)TreeNodeType.UnitProject, (int)TreeNodeType.SubUnitProject };
             //查找所有类型
             var projectId = project.NodesMge.Entities.Select(r => r.ProjectId).FirstOrDefault();
             var TmpNodes = project.NodesMge.Entities.Where(r => listTypes.Contains(r.TypeId)).ToList();
             //主工程Node
-            var mainNodes = TmpNodes.Where(m => m.TypeId == 1).FirstOrDefault();
-            var project1s = TmpNodes.Where(m => m.TypeId == 2).ToList();
-            var pros = TmpNodes.Where(m => m.TypeId == 3).ToList();
+            var mainNodes = TmpNodes.Where(m => m.TypeId == (int)TreeNodeType.Project).FirstOrDefault();
+            var project1s = TmpNodes.Where(m => m.TypeId == (int)TreeNodeType.UnitProject).ToList();
+            var pros = TmpNodes.Where(m => m.TypeId == (int)TreeNodeType.SubUnitProject).ToList();
             //获取需要更新的5E项目数据
             //package不可更新
             //1主工程2经济专业3其他专业
@@ -196,14 +196,14 @@ namespace VeldeVo.ZL.Architecture
             //5E项目ids
             var listProIds = project1s.Select(m => m.Id).ToList();
             //架构目录删除掉的5E数据
-            var delPro = _listcatalogs.Where(m => m.TypeId == 2 && !listProIds.Contains(m.TemplateNodeId)).Select(r => r.Id).ToList();
+            var delPro = _listcatalogs.Where(m => m.TypeId == (int)TreeNodeType.UnitProject && !listProIds.Contains(m.TemplateNodeId)).Select(r => r.Id).ToList();
             foreach (var item in delPro)
             {
                 opreator.DeleteCatalog(item);
             }
             //counts
             var listCldIds = pros.Select(m => m.Id).ToList();
-            var delChild = _listcatalogs.Where(m => m.TypeId == 3 && !listCldIds.Contains(m.TemplateNodeId)).Select(r => r.Id).ToList();
+            var delChild = _listcatalogs.Where(m => m.TypeId == (int)TreeNodeType.SubUnitProject && !listCldIds.Contains(m.TemplateNodeId)).Select(r => r.Id).ToList();
             foreach (var child in delChild)
             {
                 opreator.DeleteCatalog(child);
@@ -211,7 +211,7 @@ namespace VeldeVo.ZL.Architecture
 
             //------------------------存在5E的项目时-------------
             //5E存在的ids
-            var listProCatalogExistsIds = _listcatalogs.Where(m => m.TypeId == 2).Select(m => m.TemplateNodeId).ToList();
+            var listProCatalogExistsIds = _listcatalogs.Where(m => m.TypeId == (int)TreeNodeType.UnitProject).Select(m => m.TemplateNodeId).ToList();
             //获取目录中尚不存在的5E数据
             var existPro = project1s.Where(m => !listProCatalogExistsIds.Contains(m.Id)).ToList();
             List<DbProjectArchitectureCatalog> AddListCatalog = new List<DbProjectArchitectureCatalog>();
@@ -254,12 +254,12 @@ namespace VeldeVo.ZL.Architecture
             }
             //------------------------存在count-------------------------------
             //存在的counts
-            var listCldCatalogExistsIds = _listcatalogs.Where(m => m.TypeId == 3).Select(m => m.TemplateNodeId).ToList();
+            var listCldCatalogExistsIds = _listcatalogs.Where(m => m.TypeId == (int)TreeNodeType.SubUnitProject).Select(m => m.TemplateNodeId).ToList();
             //获取目录中尚不存在的counts节点
-            var existCld = TmpNodes.Where(m => m.TypeId == 3).Where(m => !listCldCatalogExistsIds.Contains(m.Id)).ToList();
+            var existCld = TmpNodes.Where(m => m.TypeId == (int)TreeNodeType.SubUnitProject).Where(m => !listCldCatalogExistsIds.Contains(m.Id)).ToList();
             // Unlike type 2, the next number is taken from the largest OrderId across all type 3
             // entries, not only those under one parent.
-            var maxCld = (listCldCatalogExistsIds.Count > 0) ? _listcatalogs.Where(m => m.TypeId == 3).Max(m => m.OrderId) + 1 : 1;
+            var maxCld = (listCldCatalogExistsIds.Count > 0) ? _listcatalogs.Where(m => m.TypeId == (int)TreeNodeType.SubUnitProject).Max(m => m.OrderId) + 1 : 1;
             //构架目录增加Counts
             foreach (var cld in existCld)
             {
@@ -387,14 +387,14 @@ namespace VeldeVo.ZL.Architecture
             // Picks where template type 1 entries are attached: the first type 3 entry under the
             // lowest-ordered type 2 entry. If that is missing, it falls back to that type 2 entry,
             // then to the main entry.
-            var mainNode = _listcatalogs.Where(m => m.TypeId == 1).FirstOrDefault();
+            var mainNode = _listcatalogs.Where(m => m.TypeId == (int)TreeNodeType.Project).FirstOrDefault();
             if (mainNode != null)
             {
-                var firstProNode = _listcatalogs.Where(m => m.TypeId == 2 && m.ParentId == mainNode.NodeId).OrderBy(m => m.OrderId).FirstOrDefault();
+                var firstProNode = _listcatalogs.Where(m => m.TypeId == (int)TreeNodeType.UnitProject && m.ParentId == mainNode.NodeId).OrderBy(m => m.OrderId).FirstOrDefault();
                 if (firstProNode != null)
                 {
                     //查找是否存在Count节点
-                    var fistcountNode = _listcatalogs.Where(m => m.TypeId == 3 && m.ParentId == firstProNode.NodeId).OrderBy(m => m.OrderId).FirstOrDefault();
+                    var fistcountNode = _listcatalogs.Where(m => m.TypeId == (int)TreeNodeType.SubUnitProject && m.ParentId == firstProNode.NodeId).OrderBy(m => m.OrderId).FirstOrDefault();
                     if (fistcountNode != null)
                     {
                         return fistcountNode.NodeId;
@@ -429,15 +429,15 @@ namespace VeldeVo.ZL.Architecture
             _listcatalogs = new List<DbProjectArchitectureCatalog>();
 
             //排除掉Part
-            var listTypes = new List<int> { 1, 2, 3 };
+            var listTypes = new List<int> { (int)TreeNodeType.Project, (int)TreeNodeType.UnitProject, (int)TreeNodeType.SubUnitProject };
             //查找所有类型
             var TmpNodes = project.NodesMge.Entities.Where(r => listTypes.Contains(r.TypeId)).ToList();
             //主工程Node
-            var mainNodes = TmpNodes.Where(m => m.TypeId == 1).FirstOrDefault();
+            var mainNodes = TmpNodes.Where(m => m.TypeId == (int)TreeNodeType.Project).FirstOrDefault();
             //project下项目
-            var projectProNodes = TmpNodes.Where(m => m.TypeId == 2).ToList();
+            var projectProNodes = TmpNodes.Where(m => m.TypeId == (int)TreeNodeType.UnitProject).ToList();
             //项目下设备（辅助工程）
-            var counterProNodes = TmpNodes.Where(m => m.TypeId == 3).ToList();
+            var counterProNodes = TmpNodes.Where(m => m.TypeId == (int)TreeNodeType.SubUnitProject).ToList();
 
             //------------------主工程目录-----------------
             //项目id
@@ -576,13 +576,13 @@ namespace VeldeVo.ZL.Architecture
             {
                 // Template types are mapped to catalog type ids: 1 to 30, 2 to 31, 3 to 489 and 4
                 // to 33. Any other type also gets 30.
-                int typeIdTmp = 30;
+                int typeIdTmp = (int)TreeNodeType.SectionClassify;
                 switch (item.TypeId)
                 {
-                    case 1: typeIdTmp = 30; break;
-                    case 2: typeIdTmp = 31; break;
-                    case 3: typeIdTmp = 489; break;
-                    case 4: typeIdTmp = 33; break;
+                    case 1: typeIdTmp = (int)TreeNodeType.SectionClassify; break;
+                    case 2: typeIdTmp = (int)TreeNodeType.SubSectionClassify; break;
+                    case 3: typeIdTmp = (int)TreeNodeType.Subentry; break;
+                    case 4: typeIdTmp = (int)TreeNodeType.ParSubentry; break;
                 }
                 DbProjectArchitectureCatalog pmsocatalog = new DbProjectArchitectureCatalog()
                 {
