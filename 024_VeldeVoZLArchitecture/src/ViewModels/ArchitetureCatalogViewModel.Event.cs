@@ -498,7 +498,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                                                 default:
                                                     break;
                                             }
-                                            var list = new CatalogTreeModel()
+                                            var catalogModel = new CatalogTreeModel()
                                             {
                                                 NodeId = new Guid(item.NodeId),
                                                 PackId = new Guid(item.TemplatePackId),
@@ -511,7 +511,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                                                 TypeId = type,
                                                 IsSelected = true
                                             };
-                                            listModels.Add(list);
+                                            listModels.Add(catalogModel);
                                         }
 
                                         // Sample parts are keyed by the template node id, so that
@@ -553,7 +553,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                                     }
                                     foreach (var item in allSelect)
                                     {
-                                        var list = new CatalogTreeModel()
+                                        var catalogModel = new CatalogTreeModel()
                                         {
                                             Id = item.Id,
                                             NodeId = new Guid(item.NodeId),
@@ -567,7 +567,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                                             TypeId = item.TypeId,
                                             IsSelected = true
                                         };
-                                        listModels.Add(list);
+                                        listModels.Add(catalogModel);
                                     }
                                     // Project parts are keyed by the catalogue row Id, which is
                                     // kept on each copied model for this match.
