@@ -20,14 +20,13 @@ namespace VeldeVo.ZL.Cell.WinCell.Base
             {
                 return false;
             }
-            bool flag = true;
             RegistryKey key = Registry.ClassesRoot.OpenSubKey(string.Format(@"{Z}\{0}\{i}\{L}\{3}", guid));
             if (key == null)
             {
                 // No registry entry exists for this guid yet, so the library is registered
                 // unconditionally.
                 Register(filename);
-                return flag;
+                return true;
             }
             // The TypeLib subkey's default value holds the registered file path; only its folder
             // is compared, so a same-folder copy is left alone.
@@ -37,7 +36,7 @@ namespace VeldeVo.ZL.Cell.WinCell.Base
                 Register(filename);
             }
             key.Dispose();
-            return flag;
+            return true;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
