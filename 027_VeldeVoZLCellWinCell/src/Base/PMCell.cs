@@ -997,7 +997,7 @@ namespace VeldeVo.ZL.Cell.WinCell.Base
             CellSign cPos = new CellSign();
             if (cellSign?.Trim() != "" && !string.IsNullOrEmpty(cellSign))
             {
-                int iti = mCell.GetCurSheet();
+                int curSheet = mCell.GetCurSheet();
                 int tempCol = -1, tempRow = -1, tempSheet = -1;
 
                 cellSign = string.Format("({0})", cellSign);
@@ -1023,9 +1023,9 @@ namespace VeldeVo.ZL.Cell.WinCell.Base
                             cPos.Sheet = -1;
                         }
                     }
-                    if (iti != tempSheet)
+                    if (curSheet != tempSheet)
                     {
-                        mCell.SetCurSheet(iti);
+                        mCell.SetCurSheet(curSheet);
                     }
                     return cPos;
                 }
