@@ -192,8 +192,8 @@ namespace VeldeVo.ZL.CloudService.Services
                }
                // Ticks are 100 ns, so dividing by 10,000,000 gives whole seconds; the first
                // heartbeat goes out after more than 60 s, about 61 s after start.
-               var ddd = (DateTime.Now.Ticks - lastTime) / 10000000;
-               if (ddd > 60)
+               var elapsedSeconds = (DateTime.Now.Ticks - lastTime) / 10000000;
+               if (elapsedSeconds > 60)
                {
                   lastTime = DateTime.Now.Ticks;
                   var webReq = new WebReqBehavior();
