@@ -243,12 +243,12 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Template
             var query = Database.SqlQuery<DbTemplateTreeNode>(sql);
             // Blocking on Result turns the async list into a synchronous call; the method waits
             // for the whole query before filtering.
-            var tolst = query.ToListAsync();
-            List<DbTemplateTreeNode> rlst = tolst.Result;
+            var listTask = query.ToListAsync();
+            List<DbTemplateTreeNode> nodes = listTask.Result;
             // The query returns the node's own rows together with its parents; removing entries
             // whose NodeId equals nodeId leaves only the parent entries.
-            rlst.RemoveAll((x) => x.NodeId == nodeId);
-            return rlst.ToArray();
+            nodes.RemoveAll((x) => x.NodeId == nodeId);
+            return nodes.ToArray();
         }
 
         public List<DbTemplatePackInfo> GetAllPackInfo()

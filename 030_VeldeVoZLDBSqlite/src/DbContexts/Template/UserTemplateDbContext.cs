@@ -130,7 +130,7 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Template
                 .Where(mapper => mapper.NodeId == nodeId);
             // This is a left join from the node's links to the examples. Each link yields one row,
             // so one example linked twice to the node appears twice.
-            var les = mapperStart.GroupJoin(examples,
+            var groupJoin = mapperStart.GroupJoin(examples,
                 mapper => mapper.ExampleId, example => example.Id
                 , (mapper, tem) => new
                 {
@@ -141,7 +141,7 @@ namespace VeldeVo.ZL.DBSqlite.DbContexts.Template
             // construct a mapped entity type inside a query. The returned objects are new and not
             // tracked by this context, so changing them saves nothing. Sorting by OrderId happens
             // in memory.
-            list = les.SelectMany(mapper => mapper.e.DefaultIfEmpty()
+            list = groupJoin.SelectMany(mapper => mapper.e.DefaultIfEmpty()
             , (v1, tem) => new
             {
                 ExamplePath = tem.ExamplePath,
