@@ -591,20 +591,20 @@ namespace VeldeVo.ZL.GARTEREL.Pack
         public static string ImportExcelFile(string excelfile)
         {
             bool bRet = false;
-            string tadocItem = string.Empty;
+            string packFile = string.Empty;
             IPMCell pmCell = AopClassBuilder.GetInstance().ResolveNamed<IPMCell>("PmCell");
             // For an input such as "a.xlsx", this gives "a.red" in the same folder.
-            string sredfile = Path.ChangeExtension(excelfile, ".red");
-            bRet = pmCell.ConvertExcelToSpreadFile(excelfile, sredfile);
+            string spreadFile = Path.ChangeExtension(excelfile, ".red");
+            bRet = pmCell.ConvertExcelToSpreadFile(excelfile, spreadFile);
             if (bRet)
             {
-                tadocItem = CellPack.Create(sredfile);
+                packFile = CellPack.Create(spreadFile);
                 // If CellPack.Create throws, this line is never reached and the temporary file
                 // stays on disk.
-                if (File.Exists(sredfile))
-                    File.Delete(sredfile);
+                if (File.Exists(spreadFile))
+                    File.Delete(spreadFile);
             }
-            return tadocItem;
+            return packFile;
         }
 
         public void SelectedCellInsertCol()
