@@ -337,12 +337,12 @@ namespace VeldeVo.ZL.CloudService.Services.TableOperState
                     string filePath = ProjectOper.GetDataPath(_projectMge.DbFile, item.localFileId, item.fileType);
                     if (System.IO.File.Exists(filePath))
                     { 
-                        string md = string.Empty;
+                        string md5 = string.Empty;
                         long size = 0;
-                        FileHelper.GetFileMd5AndSize(filePath, ref md, ref size);
+                        FileHelper.GetFileMd5AndSize(filePath, ref md5, ref size);
 
                         item.fileSize = size;
-                        item.md5 = md;
+                        item.md5 = md5;
                         value.Add(item);
                         i++;
                     }
