@@ -157,13 +157,13 @@ namespace VeldeVo.ZL.GARTEREL.Document
         /// </summary>
         public bool LoadFile(string fileName, bool readOnly)
         {
-            var b = CellOper.Open(fileName);
-            if (b)
+            var opened = CellOper.Open(fileName);
+            if (opened)
             {
                 CellOper.SetCellReadOnly(readOnly);
             }
             ReadOnly = readOnly;
-            return b;
+            return opened;
         }
 
         /// <summary>
