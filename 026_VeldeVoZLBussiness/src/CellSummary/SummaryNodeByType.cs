@@ -79,13 +79,13 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                                 // because CreateCell only reports the new id through an out
                                 // parameter that is not used here.
                                 DbProjectNodes ret10 = projectMge.NodesMge.GetChildNodes(node.NodeId.ToString())
-                                    .FirstOrDefault(m => m.TypeId == 513);
+                                    .FirstOrDefault(m => m.TypeId == Constant.NodeType.MainProjectCollectState);
                                 if (ret10 == null)
                                 {
                                     string newId;
-                                    this.CreateCell(projectMge, copier, node, (node.NodeName + "统计"), 513, null, null, true, true, 0, out newId);
+                                    this.CreateCell(projectMge, copier, node, (node.NodeName + "统计"), Constant.NodeType.MainProjectCollectState, null, null, true, true, 0, out newId);
                                     ret10 = projectMge.NodesMge.GetChildNodes(node.NodeId.ToString())
-                                     .FirstOrDefault(m => m.TypeId == 513);
+                                     .FirstOrDefault(m => m.TypeId == Constant.NodeType.MainProjectCollectState);
                                 }
                                 if (ret10 != null)
                                 {
@@ -93,10 +93,10 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                                     // a renamed parent, e.g. parent "A" gives "A统计".
                                     projectMge.UpdateProjectNode(ret10.Id.ToString(), node.NodeName + "统计");
                                     var ret11 = projectMge.NodesMge.GetChildNodes(ret10.NodeId.ToString())
-                                        .FirstOrDefault(m => m.TypeId == 501);
+                                        .FirstOrDefault(m => m.TypeId == Constant.NodeType.MainProjectSummaryNode);
                                     if (ret11 == null)
                                     {
-                                        this.CreateCellNode(projectMge, copier, ret10, 501, "总表");
+                                        this.CreateCellNode(projectMge, copier, ret10, Constant.NodeType.MainProjectSummaryNode, "总表");
                                     }
                                 }
                                 // The chosen node itself is handled by the switch above;
@@ -110,7 +110,7 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                                 // The node's own summary is built only when its type matches the
                                 // level; SummaryNode is still called so matching descendants are
                                 // handled even when it does not.
-                                if (node.TypeId == 2)
+                                if (node.TypeId == Constant.NodeType.ProjectNodeType)
                                 {
                                     this.CreatedProjectSummaryNode(projectMge, copier, node);
                                 }
@@ -119,7 +119,7 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                                 break;
                             case SummaryType.SubProjectSummarize:
                                 #region 子项汇总
-                                if (node.TypeId == 3)
+                                if (node.TypeId == Constant.NodeType.SubProjectNodeType)
                                 {
                                     this.CreatedSubProjectSummaryNode(projectMge, copier, node);
                                 }
@@ -128,7 +128,7 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                                 break;
                             case SummaryType.SectionSummarize:
                                 #region 区段总表
-                                if (node.TypeId == 30)
+                                if (node.TypeId == Constant.NodeType.SectionClassifyNode)
                                 {
                                     this.CreatedSummaryNode(projectMge, copier, node, SummaryCellType.Section);
                                 }
@@ -137,7 +137,7 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                                 break;
                             case SummaryType.SubSectionSummarize:
                                 #region 子区段总表
-                                if (node.TypeId == 31)
+                                if (node.TypeId == Constant.NodeType.SubSectionClassifyNode)
                                 {
                                     this.CreatedSummaryNode(projectMge, copier, node, SummaryCellType.SubSection);
                                 }
@@ -146,7 +146,7 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                                 break;
                             case SummaryType.SubentrySummarize:
                                 #region 分项总表 
-                                if (node.TypeId == 489)
+                                if (node.TypeId == Constant.NodeType.SubentryClassifyNode)
                                 {
                                     this.CreatedSummaryNode(projectMge, copier, node, SummaryCellType.Subentry);
                                 }
@@ -220,82 +220,82 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                     // sub-entry summaries, while a sub-entry run builds only sub-entry ones.
                     if (type == SummaryType.AllSummarize || type == SummaryType.ProjectSummarize)
                     {
-                        if (node.TypeId == 2)
+                        if (node.TypeId == Constant.NodeType.ProjectNodeType)
                         {
                             this.CreatedProjectSummaryNode(ProjectMge, _copier, node);
                         }
-                        else if (node.TypeId == 3)
+                        else if (node.TypeId == Constant.NodeType.SubProjectNodeType)
                         {
                             this.CreatedSubProjectSummaryNode(ProjectMge, _copier, node);
                         }
-                        else if (node.TypeId == 30)
+                        else if (node.TypeId == Constant.NodeType.SectionClassifyNode)
                         {
                             this.CreatedSummaryNode(ProjectMge, _copier, node, SummaryCellType.Section);
                         }
-                        else if (node.TypeId == 31)
+                        else if (node.TypeId == Constant.NodeType.SubSectionClassifyNode)
                         {
                             this.CreatedSummaryNode(ProjectMge, _copier, node, SummaryCellType.SubSection);
                         }
-                        else if (node.TypeId == 489)
+                        else if (node.TypeId == Constant.NodeType.SubentryClassifyNode)
                         {
                             this.CreatedSummaryNode(ProjectMge, _copier, node, SummaryCellType.Subentry);
                         }
                     }
                     else if (type == SummaryType.SubProjectSummarize)
                     {
-                        if (node.TypeId == 3)
+                        if (node.TypeId == Constant.NodeType.SubProjectNodeType)
                         {
                             this.CreatedSubProjectSummaryNode(ProjectMge, _copier, node);
                         }
-                        else if (node.TypeId == 30)
+                        else if (node.TypeId == Constant.NodeType.SectionClassifyNode)
                         {
                             this.CreatedSummaryNode(ProjectMge, _copier, node, SummaryCellType.Section);
                         }
-                        else if (node.TypeId == 31)
+                        else if (node.TypeId == Constant.NodeType.SubSectionClassifyNode)
                         {
                             this.CreatedSummaryNode(ProjectMge, _copier, node, SummaryCellType.SubSection);
                         }
-                        else if (node.TypeId == 489)
+                        else if (node.TypeId == Constant.NodeType.SubentryClassifyNode)
                         {
                             this.CreatedSummaryNode(ProjectMge, _copier, node, SummaryCellType.Subentry);
                         }
                     }
                     else if (type == SummaryType.SectionSummarize)
                     {
-                        if (node.TypeId == 30)
+                        if (node.TypeId == Constant.NodeType.SectionClassifyNode)
                         {
                             this.CreatedSummaryNode(ProjectMge, _copier, node, SummaryCellType.Section);
                         }
-                        else if (node.TypeId == 31)
+                        else if (node.TypeId == Constant.NodeType.SubSectionClassifyNode)
                         {
                             this.CreatedSummaryNode(ProjectMge, _copier, node, SummaryCellType.SubSection);
                         }
-                        else if (node.TypeId == 489)
+                        else if (node.TypeId == Constant.NodeType.SubentryClassifyNode)
                         {
                             this.CreatedSummaryNode(ProjectMge, _copier, node, SummaryCellType.Subentry);
                         }
                     }
                     else if (type == SummaryType.SubSectionSummarize)
                     {
-                        if (node.TypeId == 31)
+                        if (node.TypeId == Constant.NodeType.SubSectionClassifyNode)
                         {
                             this.CreatedSummaryNode(ProjectMge, _copier, node, SummaryCellType.SubSection);
                         }
-                        else if (node.TypeId == 489)
+                        else if (node.TypeId == Constant.NodeType.SubentryClassifyNode)
                         {
                             this.CreatedSummaryNode(ProjectMge, _copier, node, SummaryCellType.Subentry);
                         }
                     }
                     else if (type == SummaryType.SubentrySummarize)
                     {
-                        if (node.TypeId == 489)
+                        if (node.TypeId == Constant.NodeType.SubentryClassifyNode)
                         {
                             this.CreatedSummaryNode(ProjectMge, _copier, node, SummaryCellType.Subentry);
                         }
                     }
                     // Children of type 33 are never descended into, so nothing beneath such a node
                     // gets a summary.
-                    if (node.TypeId != 33)
+                    if (node.TypeId != Constant.NodeType.ParSubentryNode)
                     {
                         DbProjectNodes[] Cld = ProjectMge.NodesMge.GetChildNodes(node.NodeId);
                         this.SummaryNode(ProjectMge, _copier, Cld, type);
@@ -317,7 +317,7 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
             if (node != null && ProjectMge != null && !this.lostTemplate)
             {
                 var ret2 = ProjectMge.NodesMge.GetChildNodes(node.NodeId.ToString())
-                    .FirstOrDefault(m => m.TypeId == 514);
+                    .FirstOrDefault(m => m.TypeId == Constant.NodeType.ProjectCollectState);
                 if (ret2 != null)
                 {
                     ProjectMge.UpdateProjectNode(ret2.Id.ToString(), node.NodeName + "统计");
@@ -325,25 +325,25 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                     // call are not seen again; each of 502 to 505 is created only if it was absent
                     // at the start.
                     var ret8 = ProjectMge.NodesMge.GetChildNodes(ret2.NodeId);
-                    var ret3 = ret8?.FirstOrDefault(m => m.TypeId == 502);
+                    var ret3 = ret8?.FirstOrDefault(m => m.TypeId == Constant.NodeType.ProjectSummaryOneNode);
                     if (ret3 == null)
                     {
-                        this.CreateCellNode(ProjectMge, _copier, ret2, 502, null);
+                        this.CreateCellNode(ProjectMge, _copier, ret2, Constant.NodeType.ProjectSummaryOneNode, null);
                     }
-                    var ret4 = ret8?.FirstOrDefault(m => m.TypeId == 503);
+                    var ret4 = ret8?.FirstOrDefault(m => m.TypeId == Constant.NodeType.ProjectSummaryTwoNode);
                     if (ret4 == null)
                     {
-                        this.CreateCellNode(ProjectMge, _copier, ret2, 503, null);
+                        this.CreateCellNode(ProjectMge, _copier, ret2, Constant.NodeType.ProjectSummaryTwoNode, null);
                     }
-                    var ret5 = ret8?.FirstOrDefault(m => m.TypeId == 504);
+                    var ret5 = ret8?.FirstOrDefault(m => m.TypeId == Constant.NodeType.ProjectSummaryThreeNode);
                     if (ret5 == null)
                     {
-                        this.CreateCellNode(ProjectMge, _copier, ret2, 504, null);
+                        this.CreateCellNode(ProjectMge, _copier, ret2, Constant.NodeType.ProjectSummaryThreeNode, null);
                     }
-                    var ret6 = ret8?.FirstOrDefault(m => m.TypeId == 505);
+                    var ret6 = ret8?.FirstOrDefault(m => m.TypeId == Constant.NodeType.ProjectSummaryFourNode);
                     if (ret6 == null)
                     {
-                        this.CreateCellNode(ProjectMge, _copier, ret2, 505, null);
+                        this.CreateCellNode(ProjectMge, _copier, ret2, Constant.NodeType.ProjectSummaryFourNode, null);
                     }
                 }
                 else
@@ -352,15 +352,15 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                     // A new 514 container is created and then found again by type, because the id
                     // from CreateCell is not used; its four tables are then always created, since
                     // a fresh container has none.
-                    this.CreateCell(ProjectMge, _copier, node, (node.NodeName + "统计"), 514, null, null, true, true, 0, out newId);
+                    this.CreateCell(ProjectMge, _copier, node, (node.NodeName + "统计"), Constant.NodeType.ProjectCollectState, null, null, true, true, 0, out newId);
                     ret2 = ProjectMge.NodesMge.GetChildNodes(node.NodeId.ToString())
-                      .FirstOrDefault(m => m.TypeId == 514);
+                      .FirstOrDefault(m => m.TypeId == Constant.NodeType.ProjectCollectState);
                     if (ret2 != null)
                     {
-                        this.CreateCellNode(ProjectMge, _copier, ret2, 502, null);
-                        this.CreateCellNode(ProjectMge, _copier, ret2, 503, null);
-                        this.CreateCellNode(ProjectMge, _copier, ret2, 504, null);
-                        this.CreateCellNode(ProjectMge, _copier, ret2, 505, null);
+                        this.CreateCellNode(ProjectMge, _copier, ret2, Constant.NodeType.ProjectSummaryOneNode, null);
+                        this.CreateCellNode(ProjectMge, _copier, ret2, Constant.NodeType.ProjectSummaryTwoNode, null);
+                        this.CreateCellNode(ProjectMge, _copier, ret2, Constant.NodeType.ProjectSummaryThreeNode, null);
+                        this.CreateCellNode(ProjectMge, _copier, ret2, Constant.NodeType.ProjectSummaryFourNode, null);
                     }
                 }
             }
@@ -378,44 +378,44 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
             if (node != null && ProjectMge != null && !this.lostTemplate)
             {
                 var ret2 = ProjectMge.NodesMge.GetChildNodes(node.NodeId.ToString())
-                    .FirstOrDefault(m => m.TypeId == 515);
+                    .FirstOrDefault(m => m.TypeId == Constant.NodeType.SubProjectCollectState);
                 if (ret2 != null)
                 {
                     ProjectMge.UpdateProjectNode(ret2.Id.ToString(), node.NodeName + "统计");
                     var ret8 = ProjectMge.NodesMge.GetChildNodes(ret2.NodeId);
-                    var ret3 = ret8?.FirstOrDefault(m => m.TypeId == 506);
+                    var ret3 = ret8?.FirstOrDefault(m => m.TypeId == Constant.NodeType.SubProjectSummaryOneNode);
                     if (ret3 == null)
                     {
-                        this.CreateCellNode(ProjectMge, _copier, ret2, 506, null);
+                        this.CreateCellNode(ProjectMge, _copier, ret2, Constant.NodeType.SubProjectSummaryOneNode, null);
                     }
-                    var ret4 = ret8?.FirstOrDefault(m => m.TypeId == 507);
+                    var ret4 = ret8?.FirstOrDefault(m => m.TypeId == Constant.NodeType.SubProjectSummaryTwoNode);
                     if (ret4 == null)
                     {
-                        this.CreateCellNode(ProjectMge, _copier, ret2, 507, null);
+                        this.CreateCellNode(ProjectMge, _copier, ret2, Constant.NodeType.SubProjectSummaryTwoNode, null);
                     }
-                    var ret5 = ret8?.FirstOrDefault(m => m.TypeId == 508);
+                    var ret5 = ret8?.FirstOrDefault(m => m.TypeId == Constant.NodeType.SubProjectSummaryThreeNode);
                     if (ret5 == null)
                     {
-                        this.CreateCellNode(ProjectMge, _copier, ret2, 508, null);
+                        this.CreateCellNode(ProjectMge, _copier, ret2, Constant.NodeType.SubProjectSummaryThreeNode, null);
                     }
-                    var ret6 = ret8?.FirstOrDefault(m => m.TypeId == 509);
+                    var ret6 = ret8?.FirstOrDefault(m => m.TypeId == Constant.NodeType.SubProjectSummaryFourNode);
                     if (ret6 == null)
                     {
-                        this.CreateCellNode(ProjectMge, _copier, ret2, 509, null);
+                        this.CreateCellNode(ProjectMge, _copier, ret2, Constant.NodeType.SubProjectSummaryFourNode, null);
                     }
                 }
                 else
                 {
                     string newId;
-                    this.CreateCell(ProjectMge, _copier, node, (node.NodeName + "统计"), 515, null, null, true, true, 0, out newId);
+                    this.CreateCell(ProjectMge, _copier, node, (node.NodeName + "统计"), Constant.NodeType.SubProjectCollectState, null, null, true, true, 0, out newId);
                     ret2 = ProjectMge.NodesMge.GetChildNodes(node.NodeId.ToString())
-                        .FirstOrDefault(m => m.TypeId == 515);
+                        .FirstOrDefault(m => m.TypeId == Constant.NodeType.SubProjectCollectState);
                     if (ret2 != null)
                     {
-                        this.CreateCellNode(ProjectMge, _copier, ret2, 506, null);
-                        this.CreateCellNode(ProjectMge, _copier, ret2, 507, null);
-                        this.CreateCellNode(ProjectMge, _copier, ret2, 508, null);
-                        this.CreateCellNode(ProjectMge, _copier, ret2, 509, null);
+                        this.CreateCellNode(ProjectMge, _copier, ret2, Constant.NodeType.SubProjectSummaryOneNode, null);
+                        this.CreateCellNode(ProjectMge, _copier, ret2, Constant.NodeType.SubProjectSummaryTwoNode, null);
+                        this.CreateCellNode(ProjectMge, _copier, ret2, Constant.NodeType.SubProjectSummaryThreeNode, null);
+                        this.CreateCellNode(ProjectMge, _copier, ret2, Constant.NodeType.SubProjectSummaryFourNode, null);
                     }
                 }
             }
@@ -450,13 +450,13 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                     int headerOrderId = ProjectMge.NodesMge.GetMaxOrderId(sectionNode.NodeId);
 
                     DbProjectNodes ret17 = ProjectMge.NodesMge.GetChildNodes(sectionNode.NodeId.ToString())
-                                 .FirstOrDefault(m => m.TypeId == 60);
+                                 .FirstOrDefault(m => m.TypeId == Constant.NodeType.CollectSateNode);
                     if (ret17 == null)
                     {
                         var tempNode = this._templateOperation?.GetTemplateTreeNodeById(sectionNode.TemplateId, sectionNode.PackId);
                         if (tempNode != null)
                         {
-                            DbTemplateTreeNode shedule = tempNode.TemplateMge.GetFirstTreeNodeByTypeAndParentId(tempNode.NodeId, 60);
+                            DbTemplateTreeNode shedule = tempNode.TemplateMge.GetFirstTreeNodeByTypeAndParentId(tempNode.NodeId, Constant.NodeType.CollectSateNode);
                             String id;
                             if (shedule != null)
                             {
@@ -464,14 +464,14 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                                 // When the template has a type 60 node it is copied from the
                                 // template and placed at headerOrderId + 1; otherwise an empty
                                 // node named after the section is created with order 1.
-                                this.CreateCell(ProjectMge, _copier, sectionNode, shedule.NodeName, 60, node17, tempNode.TemplateMge, true, false, headerOrderId + 1, out id);
+                                this.CreateCell(ProjectMge, _copier, sectionNode, shedule.NodeName, Constant.NodeType.CollectSateNode, node17, tempNode.TemplateMge, true, false, headerOrderId + 1, out id);
                             }
                             else
                             {
-                                this.CreateCell(ProjectMge, _copier, sectionNode, (sectionNode.NodeName + "统计"), 60, null, tempNode.TemplateMge, true, true, 1, out id);
+                                this.CreateCell(ProjectMge, _copier, sectionNode, (sectionNode.NodeName + "统计"), Constant.NodeType.CollectSateNode, null, tempNode.TemplateMge, true, true, 1, out id);
                             }
                             ret17 = ProjectMge.NodesMge.GetChildNodes(sectionNode.NodeId.ToString())
-                                 .FirstOrDefault(m => m.TypeId == 60);
+                                 .FirstOrDefault(m => m.TypeId == Constant.NodeType.CollectSateNode);
                         }
                     }
                     if (ret17 != null)
@@ -505,7 +505,7 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
         {
             if (curNode != null && ProjectMge != null)
             {
-                if (curNode.TypeId == 30)
+                if (curNode.TypeId == Constant.NodeType.SectionClassifyNode)
                 {
                     return curNode;
                 }
@@ -513,7 +513,7 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                 DbProjectNodes parentNode = ProjectMge.NodesMge.GetParentNode(curNode.ParentId.ToString());
                 if (parentNode != null)
                 {
-                    if (parentNode.TypeId == 30)
+                    if (parentNode.TypeId == Constant.NodeType.SectionClassifyNode)
                     {
                         return parentNode;
                     }
@@ -568,7 +568,7 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                             {
                                 if (type == SummaryCellType.Section)
                                 {
-                                    if (tempNode.TypeId == 61)
+                                    if (tempNode.TypeId == Constant.NodeType.SectionCollectNode)
                                     {
                                         isHaveBindNode = true;
                                         break;
@@ -576,7 +576,7 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                                 }
                                 else if (type == SummaryCellType.SubSection)
                                 {
-                                    if (tempNode.TypeId == 62)
+                                    if (tempNode.TypeId == Constant.NodeType.SubSectionCollectNode)
                                     {
                                         isHaveBindNode = true;
                                         break;
@@ -584,7 +584,7 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                                 }
                                 else if (type == SummaryCellType.Subentry)
                                 {
-                                    if (tempNode.TypeId == 63)
+                                    if (tempNode.TypeId == Constant.NodeType.SubentryCollectNode)
                                     {
                                         isHaveBindNode = true;
                                         break;
@@ -600,14 +600,14 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                             // clears that flag again.
                             if (type == SummaryCellType.Section || type == SummaryCellType.SubSection || type == SummaryCellType.Subentry)
                             {
-                                if (bindingNode.TypeId == 61 || bindingNode.TypeId == 62 || bindingNode.TypeId == 63)
+                                if (bindingNode.TypeId == Constant.NodeType.SectionCollectNode || bindingNode.TypeId == Constant.NodeType.SubSectionCollectNode || bindingNode.TypeId == Constant.NodeType.SubentryCollectNode)
                                 {
                                     int newTypeId = 0;
                                     isHaveBindNode = false;
                                     var tempNode = _templateOperation?.GetTemplateTreeNodeById(bindingNode.TemplateId, bindingNode.PackId);
                                     newTypeId = Functions.GetCldNodeType((short)bindingNode.TypeId);
                                     string nodeName = string.Empty;
-                                    if (bindingNode.TypeId == 61)
+                                    if (bindingNode.TypeId == Constant.NodeType.SectionCollectNode)
                                     {
                                         // The display name comes from the pack's building
                                         // structure entry whose id equals the node's Section,
@@ -615,7 +615,7 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                                         // is null.
                                         nodeName = buildingStructs.FirstOrDefault(m => m.Id.ToString() == node.Section)?.NodeName;
                                     }
-                                    else if (bindingNode.TypeId == 62)
+                                    else if (bindingNode.TypeId == Constant.NodeType.SubSectionCollectNode)
                                     {
                                         nodeName = buildingStructs.FirstOrDefault(m => m.Id.ToString() == node.SubSection)?.NodeName;
                                     }
@@ -661,17 +661,17 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                                 {
                                     if (nodeTemplCld != null)
                                     {
-                                        if (nodeTemplCld.TypeId == 61 || nodeTemplCld.TypeId == 62 || nodeTemplCld.TypeId == 63)
+                                        if (nodeTemplCld.TypeId == Constant.NodeType.SectionCollectNode || nodeTemplCld.TypeId == Constant.NodeType.SubSectionCollectNode || nodeTemplCld.TypeId == Constant.NodeType.SubentryCollectNode)
                                         {
                                             string newBindingId = string.Empty;
                                             String nodeName = string.Empty;
                                             String nameTemp = string.Empty;
-                                            if (nodeTemplCld.TypeId == 61)
+                                            if (nodeTemplCld.TypeId == Constant.NodeType.SectionCollectNode)
                                             {
                                                 nodeName = buildingStructs.FirstOrDefault(m => m.Id.ToString() == node.Section)?.NodeName;
                                                 nameTemp = nodeName + ("统计");
                                             }
-                                            else if (nodeTemplCld.TypeId == 62)
+                                            else if (nodeTemplCld.TypeId == Constant.NodeType.SubSectionCollectNode)
                                             {
                                                 nodeName = buildingStructs.FirstOrDefault(m => m.Id.ToString() == node.SubSection)?.NodeName;
                                                 nameTemp = nodeName + ("统计");
@@ -727,11 +727,11 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                         for (int i = 0; i < bindingNodeList.Count; i++)
                         {
                             var tplCldNode = _templateOperation?.GetTemplateTreeNodeById(bindingNodeList[i], curNode.PackId);
-                            if (tplCldNode != null && ((curNode.TypeId == 61
-                                && tplCldNode.TypeId == 61)
-                                || (curNode.TypeId == 62 && tplCldNode.TypeId ==
-                                62)
-                                || (curNode.TypeId == 63 && tplCldNode.TypeId == 63)))
+                            if (tplCldNode != null && ((curNode.TypeId == Constant.NodeType.SectionCollectNode
+                                && tplCldNode.TypeId == Constant.NodeType.SectionCollectNode)
+                                || (curNode.TypeId == Constant.NodeType.SubSectionCollectNode && tplCldNode.TypeId ==
+                                Constant.NodeType.SubSectionCollectNode)
+                                || (curNode.TypeId == Constant.NodeType.SubentryCollectNode && tplCldNode.TypeId == Constant.NodeType.SubentryCollectNode)))
                             {
                                 var node17 = tempNode.TemplateMge.NodeMge.Get(tplCldNode.Id.ToString());
                                 this.CreateCell(ProjectMge, _copier, curNode, (nodeName + "统计"), typeId, node17, tplCldNode.TemplateMge, false, false, 2, out newBindingId);
@@ -816,23 +816,23 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                     // Fixed slots inside each container: the total table and the first tables
                     // (501, 502, 506) get 1, then 2, 3 and 4 for the other tables of the project
                     // (503 to 505) and sub-project (507 to 509) sets; any other type gets 0.
-                    if (typeId == 501 || typeId == 502 ||
-                        typeId == 506)
+                    if (typeId == Constant.NodeType.MainProjectSummaryNode || typeId == Constant.NodeType.ProjectSummaryOneNode ||
+                        typeId == Constant.NodeType.SubProjectSummaryOneNode)
                     {
                         orderId = 1;
                     }
-                    else if (typeId == 503 || typeId ==
-    507)
+                    else if (typeId == Constant.NodeType.ProjectSummaryTwoNode || typeId ==
+    Constant.NodeType.SubProjectSummaryTwoNode)
                     {
                         orderId = 2;
                     }
-                    else if (typeId == 504 || typeId ==
-    508)
+                    else if (typeId == Constant.NodeType.ProjectSummaryThreeNode || typeId ==
+    Constant.NodeType.SubProjectSummaryThreeNode)
                     {
                         orderId = 3;
                     }
-                    else if (typeId == 505 || typeId ==
-    509)
+                    else if (typeId == Constant.NodeType.ProjectSummaryFourNode || typeId ==
+    Constant.NodeType.SubProjectSummaryFourNode)
                     {
                         orderId = 4;
                     }
@@ -919,10 +919,10 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                         // The siblings of the statistics node, excluding itself (type 60), decide
                         // the layout: a sub-section (31) among them means sub-section mode,
                         // otherwise only sub-entries (489) are listed.
-                        DbProjectNodes[] summary = ProjectMge.NodesMge.GetChildNodes(collectSate.ParentId)?.Where(m => m.TypeId != 60)?.ToArray();
+                        DbProjectNodes[] summary = ProjectMge.NodesMge.GetChildNodes(collectSate.ParentId)?.Where(m => m.TypeId != Constant.NodeType.CollectSateNode)?.ToArray();
 
                         int order = 1;
-                        if (summary.FirstOrDefault(m => m.TypeId == 31) != null)
+                        if (summary.FirstOrDefault(m => m.TypeId == Constant.NodeType.SubSectionClassifyNode) != null)
                         {
                             DbProjectNodes[] subProject = summary;
                             for (curSectionId = 0; curSectionId < subProject.Length; curSectionId++)
@@ -934,7 +934,7 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                                 if (vocation.Count() > 0)
                                 {
                                     DbProjectNodes[] subentryCollectNodes = ProjectMge.NodesMge.GetAllCldNodesByNodeIdDbHelper(item.NodeId);
-                                    DbProjectNodes[] subentryNodes = vocation?.Where(m => m.TypeId == 489)?.ToArray();
+                                    DbProjectNodes[] subentryNodes = vocation?.Where(m => m.TypeId == Constant.NodeType.SubentryClassifyNode)?.ToArray();
                                     if (subentryNodes != null)
                                     {
                                         foreach (var subentryCollectNode in subentryNodes)
@@ -970,7 +970,7 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                                         subentryCollectItem.OrderId = order;
                                         sorted.Add(subentryCollectItem);
                                         order++;
-                                        if (item.TypeId == 31)
+                                        if (item.TypeId == Constant.NodeType.SubSectionClassifyNode)
                                         {
                                             this.AddSummaryCalculateList(writeCellTwo, this.CurSectionId, SummaryCalculateType.SubSection, subentryCellList.ToArray(), subentryCollectItem);
                                         }
@@ -980,8 +980,8 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                         }
                         else
                         {
-                            DbProjectNodes[] sectionColect = summary?.Where(m => m.TypeId == 489)?.ToArray();
-                            var summarySum = ProjectMge.NodesMge.GetAllCldNodesByNodeIdAndFirstCldNotContainTypeId(collectSate.ParentId, 60);
+                            DbProjectNodes[] sectionColect = summary?.Where(m => m.TypeId == Constant.NodeType.SubentryClassifyNode)?.ToArray();
+                            var summarySum = ProjectMge.NodesMge.GetAllCldNodesByNodeIdAndFirstCldNotContainTypeId(collectSate.ParentId, Constant.NodeType.CollectSateNode);
                             DbProjectNodes[] sectionNodes = sectionColect;
                             for (curSectionId = 0; curSectionId < sectionNodes.Length; curSectionId++)
                             {
@@ -1000,7 +1000,7 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                             }
                         }
 
-                        DbProjectNodes projectSummarySum = Cld.FirstOrDefault(m => m.TypeId == 61);
+                        DbProjectNodes projectSummarySum = Cld.FirstOrDefault(m => m.TypeId == Constant.NodeType.SectionCollectNode);
                         if (projectSummarySum != null)
                         {
                             // The section total table (61) is always put last, at child count + 1,
@@ -1026,7 +1026,7 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                             for (int i = 0; i < remaind.Count; i++)
                             {
                                 List<DbProjectDatas> datas = new List<DbProjectDatas>();
-                                if (remaind[i].TypeId == 489)
+                                if (remaind[i].TypeId == Constant.NodeType.SubentryClassifyNode)
                                 {
                                     // Sub-entry nodes (489) pass true to the data query, other
                                     // nodes false.
