@@ -78,25 +78,25 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                                 // node for a full summary; it is looked up again after CreateCell
                                 // because CreateCell only reports the new id through an out
                                 // parameter that is not used here.
-                                DbProjectNodes ret10 = projectMge.NodesMge.GetChildNodes(node.NodeId.ToString())
+                                DbProjectNodes summaryContainer = projectMge.NodesMge.GetChildNodes(node.NodeId.ToString())
                                     .FirstOrDefault(m => m.TypeId == Constant.NodeType.MainProjectCollectState);
-                                if (ret10 == null)
+                                if (summaryContainer == null)
                                 {
                                     string newId;
                                     this.CreateCell(projectMge, copier, node, (node.NodeName + "统计"), Constant.NodeType.MainProjectCollectState, null, null, true, true, 0, out newId);
-                                    ret10 = projectMge.NodesMge.GetChildNodes(node.NodeId.ToString())
+                                    summaryContainer = projectMge.NodesMge.GetChildNodes(node.NodeId.ToString())
                                      .FirstOrDefault(m => m.TypeId == Constant.NodeType.MainProjectCollectState);
                                 }
-                                if (ret10 != null)
+                                if (summaryContainer != null)
                                 {
                                     // The name is rewritten on every run so the container follows
                                     // a renamed parent, e.g. parent "A" gives "A统计".
-                                    projectMge.UpdateProjectNode(ret10.Id.ToString(), node.NodeName + "统计");
-                                    var ret11 = projectMge.NodesMge.GetChildNodes(ret10.NodeId.ToString())
+                                    projectMge.UpdateProjectNode(summaryContainer.Id.ToString(), node.NodeName + "统计");
+                                    var mainSummaryNode = projectMge.NodesMge.GetChildNodes(summaryContainer.NodeId.ToString())
                                         .FirstOrDefault(m => m.TypeId == Constant.NodeType.MainProjectSummaryNode);
-                                    if (ret11 == null)
+                                    if (mainSummaryNode == null)
                                     {
-                                        this.CreateCellNode(projectMge, copier, ret10, Constant.NodeType.MainProjectSummaryNode, "总表");
+                                        this.CreateCellNode(projectMge, copier, summaryContainer, Constant.NodeType.MainProjectSummaryNode, "总表");
                                     }
                                 }
                                 // The chosen node itself is handled by the switch above;
@@ -204,16 +204,16 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
         /// </summary>
         /// <param name="ProjectMge"></param>
         /// <param name="_copier"></param>
-        /// <param name="ret"></param>
+        /// <param name="nodes"></param>
         /// <param name="type"></param>
-        private void SummaryNode(IProjectMge ProjectMge, FileCopier _copier, DbProjectNodes[] ret,
+        private void SummaryNode(IProjectMge ProjectMge, FileCopier _copier, DbProjectNodes[] nodes,
             SummaryType type)
         {
             // Recursion stops on an empty child array; a null array from GetChildNodes would throw
             // here, and that is caught by Summary's handler and rolls back.
-            if (ret.Length > 0 && ProjectMge != null)
+            if (nodes.Length > 0 && ProjectMge != null)
             {
-                foreach (DbProjectNodes node in ret)
+                foreach (DbProjectNodes node in nodes)
                 {
                     // Each level builds its own kind of summary and every kind below it: a
                     // project-level run also builds sub-project, section, sub-section and
@@ -316,34 +316,34 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
             // are created in a pass that will be rolled back.
             if (node != null && ProjectMge != null && !this.lostTemplate)
             {
-                var ret2 = ProjectMge.NodesMge.GetChildNodes(node.NodeId.ToString())
+                var summaryContainer = ProjectMge.NodesMge.GetChildNodes(node.NodeId.ToString())
                     .FirstOrDefault(m => m.TypeId == Constant.NodeType.ProjectCollectState);
-                if (ret2 != null)
+                if (summaryContainer != null)
                 {
-                    ProjectMge.UpdateProjectNode(ret2.Id.ToString(), node.NodeName + "统计");
+                    ProjectMge.UpdateProjectNode(summaryContainer.Id.ToString(), node.NodeName + "统计");
                     // The children are read once, before any creation, so tables created in this
                     // call are not seen again; each of 502 to 505 is created only if it was absent
                     // at the start.
-                    var ret8 = ProjectMge.NodesMge.GetChildNodes(ret2.NodeId);
-                    var ret3 = ret8?.FirstOrDefault(m => m.TypeId == Constant.NodeType.ProjectSummaryOneNode);
-                    if (ret3 == null)
+                    var summaryTables = ProjectMge.NodesMge.GetChildNodes(summaryContainer.NodeId);
+                    var summaryOneNode = summaryTables?.FirstOrDefault(m => m.TypeId == Constant.NodeType.ProjectSummaryOneNode);
+                    if (summaryOneNode == null)
                     {
-                        this.CreateCellNode(ProjectMge, _copier, ret2, Constant.NodeType.ProjectSummaryOneNode, null);
+                        this.CreateCellNode(ProjectMge, _copier, summaryContainer, Constant.NodeType.ProjectSummaryOneNode, null);
                     }
-                    var ret4 = ret8?.FirstOrDefault(m => m.TypeId == Constant.NodeType.ProjectSummaryTwoNode);
-                    if (ret4 == null)
+                    var summaryTwoNode = summaryTables?.FirstOrDefault(m => m.TypeId == Constant.NodeType.ProjectSummaryTwoNode);
+                    if (summaryTwoNode == null)
                     {
-                        this.CreateCellNode(ProjectMge, _copier, ret2, Constant.NodeType.ProjectSummaryTwoNode, null);
+                        this.CreateCellNode(ProjectMge, _copier, summaryContainer, Constant.NodeType.ProjectSummaryTwoNode, null);
                     }
-                    var ret5 = ret8?.FirstOrDefault(m => m.TypeId == Constant.NodeType.ProjectSummaryThreeNode);
-                    if (ret5 == null)
+                    var summaryThreeNode = summaryTables?.FirstOrDefault(m => m.TypeId == Constant.NodeType.ProjectSummaryThreeNode);
+                    if (summaryThreeNode == null)
                     {
-                        this.CreateCellNode(ProjectMge, _copier, ret2, Constant.NodeType.ProjectSummaryThreeNode, null);
+                        this.CreateCellNode(ProjectMge, _copier, summaryContainer, Constant.NodeType.ProjectSummaryThreeNode, null);
                     }
-                    var ret6 = ret8?.FirstOrDefault(m => m.TypeId == Constant.NodeType.ProjectSummaryFourNode);
-                    if (ret6 == null)
+                    var summaryFourNode = summaryTables?.FirstOrDefault(m => m.TypeId == Constant.NodeType.ProjectSummaryFourNode);
+                    if (summaryFourNode == null)
                     {
-                        this.CreateCellNode(ProjectMge, _copier, ret2, Constant.NodeType.ProjectSummaryFourNode, null);
+                        this.CreateCellNode(ProjectMge, _copier, summaryContainer, Constant.NodeType.ProjectSummaryFourNode, null);
                     }
                 }
                 else
@@ -353,14 +353,14 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                     // from CreateCell is not used; its four tables are then always created, since
                     // a fresh container has none.
                     this.CreateCell(ProjectMge, _copier, node, (node.NodeName + "统计"), Constant.NodeType.ProjectCollectState, null, null, true, true, 0, out newId);
-                    ret2 = ProjectMge.NodesMge.GetChildNodes(node.NodeId.ToString())
+                    summaryContainer = ProjectMge.NodesMge.GetChildNodes(node.NodeId.ToString())
                       .FirstOrDefault(m => m.TypeId == Constant.NodeType.ProjectCollectState);
-                    if (ret2 != null)
+                    if (summaryContainer != null)
                     {
-                        this.CreateCellNode(ProjectMge, _copier, ret2, Constant.NodeType.ProjectSummaryOneNode, null);
-                        this.CreateCellNode(ProjectMge, _copier, ret2, Constant.NodeType.ProjectSummaryTwoNode, null);
-                        this.CreateCellNode(ProjectMge, _copier, ret2, Constant.NodeType.ProjectSummaryThreeNode, null);
-                        this.CreateCellNode(ProjectMge, _copier, ret2, Constant.NodeType.ProjectSummaryFourNode, null);
+                        this.CreateCellNode(ProjectMge, _copier, summaryContainer, Constant.NodeType.ProjectSummaryOneNode, null);
+                        this.CreateCellNode(ProjectMge, _copier, summaryContainer, Constant.NodeType.ProjectSummaryTwoNode, null);
+                        this.CreateCellNode(ProjectMge, _copier, summaryContainer, Constant.NodeType.ProjectSummaryThreeNode, null);
+                        this.CreateCellNode(ProjectMge, _copier, summaryContainer, Constant.NodeType.ProjectSummaryFourNode, null);
                     }
                 }
             }
@@ -377,45 +377,45 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
             // Same shape as the project case, using container 515 and tables 506 to 509.
             if (node != null && ProjectMge != null && !this.lostTemplate)
             {
-                var ret2 = ProjectMge.NodesMge.GetChildNodes(node.NodeId.ToString())
+                var summaryContainer = ProjectMge.NodesMge.GetChildNodes(node.NodeId.ToString())
                     .FirstOrDefault(m => m.TypeId == Constant.NodeType.SubProjectCollectState);
-                if (ret2 != null)
+                if (summaryContainer != null)
                 {
-                    ProjectMge.UpdateProjectNode(ret2.Id.ToString(), node.NodeName + "统计");
-                    var ret8 = ProjectMge.NodesMge.GetChildNodes(ret2.NodeId);
-                    var ret3 = ret8?.FirstOrDefault(m => m.TypeId == Constant.NodeType.SubProjectSummaryOneNode);
-                    if (ret3 == null)
+                    ProjectMge.UpdateProjectNode(summaryContainer.Id.ToString(), node.NodeName + "统计");
+                    var summaryTables = ProjectMge.NodesMge.GetChildNodes(summaryContainer.NodeId);
+                    var summaryOneNode = summaryTables?.FirstOrDefault(m => m.TypeId == Constant.NodeType.SubProjectSummaryOneNode);
+                    if (summaryOneNode == null)
                     {
-                        this.CreateCellNode(ProjectMge, _copier, ret2, Constant.NodeType.SubProjectSummaryOneNode, null);
+                        this.CreateCellNode(ProjectMge, _copier, summaryContainer, Constant.NodeType.SubProjectSummaryOneNode, null);
                     }
-                    var ret4 = ret8?.FirstOrDefault(m => m.TypeId == Constant.NodeType.SubProjectSummaryTwoNode);
-                    if (ret4 == null)
+                    var summaryTwoNode = summaryTables?.FirstOrDefault(m => m.TypeId == Constant.NodeType.SubProjectSummaryTwoNode);
+                    if (summaryTwoNode == null)
                     {
-                        this.CreateCellNode(ProjectMge, _copier, ret2, Constant.NodeType.SubProjectSummaryTwoNode, null);
+                        this.CreateCellNode(ProjectMge, _copier, summaryContainer, Constant.NodeType.SubProjectSummaryTwoNode, null);
                     }
-                    var ret5 = ret8?.FirstOrDefault(m => m.TypeId == Constant.NodeType.SubProjectSummaryThreeNode);
-                    if (ret5 == null)
+                    var summaryThreeNode = summaryTables?.FirstOrDefault(m => m.TypeId == Constant.NodeType.SubProjectSummaryThreeNode);
+                    if (summaryThreeNode == null)
                     {
-                        this.CreateCellNode(ProjectMge, _copier, ret2, Constant.NodeType.SubProjectSummaryThreeNode, null);
+                        this.CreateCellNode(ProjectMge, _copier, summaryContainer, Constant.NodeType.SubProjectSummaryThreeNode, null);
                     }
-                    var ret6 = ret8?.FirstOrDefault(m => m.TypeId == Constant.NodeType.SubProjectSummaryFourNode);
-                    if (ret6 == null)
+                    var summaryFourNode = summaryTables?.FirstOrDefault(m => m.TypeId == Constant.NodeType.SubProjectSummaryFourNode);
+                    if (summaryFourNode == null)
                     {
-                        this.CreateCellNode(ProjectMge, _copier, ret2, Constant.NodeType.SubProjectSummaryFourNode, null);
+                        this.CreateCellNode(ProjectMge, _copier, summaryContainer, Constant.NodeType.SubProjectSummaryFourNode, null);
                     }
                 }
                 else
                 {
                     string newId;
                     this.CreateCell(ProjectMge, _copier, node, (node.NodeName + "统计"), Constant.NodeType.SubProjectCollectState, null, null, true, true, 0, out newId);
-                    ret2 = ProjectMge.NodesMge.GetChildNodes(node.NodeId.ToString())
+                    summaryContainer = ProjectMge.NodesMge.GetChildNodes(node.NodeId.ToString())
                         .FirstOrDefault(m => m.TypeId == Constant.NodeType.SubProjectCollectState);
-                    if (ret2 != null)
+                    if (summaryContainer != null)
                     {
-                        this.CreateCellNode(ProjectMge, _copier, ret2, Constant.NodeType.SubProjectSummaryOneNode, null);
-                        this.CreateCellNode(ProjectMge, _copier, ret2, Constant.NodeType.SubProjectSummaryTwoNode, null);
-                        this.CreateCellNode(ProjectMge, _copier, ret2, Constant.NodeType.SubProjectSummaryThreeNode, null);
-                        this.CreateCellNode(ProjectMge, _copier, ret2, Constant.NodeType.SubProjectSummaryFourNode, null);
+                        this.CreateCellNode(ProjectMge, _copier, summaryContainer, Constant.NodeType.SubProjectSummaryOneNode, null);
+                        this.CreateCellNode(ProjectMge, _copier, summaryContainer, Constant.NodeType.SubProjectSummaryTwoNode, null);
+                        this.CreateCellNode(ProjectMge, _copier, summaryContainer, Constant.NodeType.SubProjectSummaryThreeNode, null);
+                        this.CreateCellNode(ProjectMge, _copier, summaryContainer, Constant.NodeType.SubProjectSummaryFourNode, null);
                     }
                 }
             }
@@ -449,9 +449,9 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                     //标头原顺序
                     int headerOrderId = ProjectMge.NodesMge.GetMaxOrderId(sectionNode.NodeId);
 
-                    DbProjectNodes ret17 = ProjectMge.NodesMge.GetChildNodes(sectionNode.NodeId.ToString())
+                    DbProjectNodes statisticsNode = ProjectMge.NodesMge.GetChildNodes(sectionNode.NodeId.ToString())
                                  .FirstOrDefault(m => m.TypeId == Constant.NodeType.CollectSateNode);
-                    if (ret17 == null)
+                    if (statisticsNode == null)
                     {
                         var tempNode = this._templateOperation?.GetTemplateTreeNodeById(sectionNode.TemplateId, sectionNode.PackId);
                         if (tempNode != null)
@@ -460,36 +460,36 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                             String id;
                             if (shedule != null)
                             {
-                                var node17 = tempNode.TemplateMge.NodeMge.Get(shedule.Id.ToString());
+                                var templateNode = tempNode.TemplateMge.NodeMge.Get(shedule.Id.ToString());
                                 // When the template has a type 60 node it is copied from the
                                 // template and placed at headerOrderId + 1; otherwise an empty
                                 // node named after the section is created with order 1.
-                                this.CreateCell(ProjectMge, _copier, sectionNode, shedule.NodeName, Constant.NodeType.CollectSateNode, node17, tempNode.TemplateMge, true, false, headerOrderId + 1, out id);
+                                this.CreateCell(ProjectMge, _copier, sectionNode, shedule.NodeName, Constant.NodeType.CollectSateNode, templateNode, tempNode.TemplateMge, true, false, headerOrderId + 1, out id);
                             }
                             else
                             {
                                 this.CreateCell(ProjectMge, _copier, sectionNode, (sectionNode.NodeName + "统计"), Constant.NodeType.CollectSateNode, null, tempNode.TemplateMge, true, true, 1, out id);
                             }
-                            ret17 = ProjectMge.NodesMge.GetChildNodes(sectionNode.NodeId.ToString())
+                            statisticsNode = ProjectMge.NodesMge.GetChildNodes(sectionNode.NodeId.ToString())
                                  .FirstOrDefault(m => m.TypeId == Constant.NodeType.CollectSateNode);
                         }
                     }
-                    if (ret17 != null)
+                    if (statisticsNode != null)
                     {
                         // The node is moved whenever its order differs from the maximum, so it
                         // ends up at max + 1; e.g. with children ordered 1 to 5 it gets 6.
-                        if (ret17.OrderId != headerOrderId)
+                        if (statisticsNode.OrderId != headerOrderId)
                         {
-                            ProjectMge.UpdateProjectNodeOrderId(ret17.Id, headerOrderId + 1);
+                            ProjectMge.UpdateProjectNodeOrderId(statisticsNode.Id, headerOrderId + 1);
                         }
                         // It is read fresh by id so the list holds the stored row;
                         // AddCollectSateNodeList skips ids already present, so a section reached
                         // from many descendants is sorted only once.
-                        DbProjectNodes collectSateNode = ProjectMge.NodesMge.GetProjectNodeById(ret17.Id.ToString());
+                        DbProjectNodes collectSateNode = ProjectMge.NodesMge.GetProjectNodeById(statisticsNode.Id.ToString());
                         this.AddCollectSateNodeList(collectSateNode);
-                        DbProjectNodes[] ret12 = ProjectMge.NodesMge.GetChildNodes(ret17.NodeId.ToString());
+                        DbProjectNodes[] statisticsChildren = ProjectMge.NodesMge.GetChildNodes(statisticsNode.NodeId.ToString());
 
-                        this.CreatedBindingNode(ProjectMge, _copier, ret17, node, ret12,
+                        this.CreatedBindingNode(ProjectMge, _copier, statisticsNode, node, statisticsChildren,
                             type);
                     }
 
@@ -733,8 +733,8 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                                 Constant.NodeType.SubSectionCollectNode)
                                 || (curNode.TypeId == Constant.NodeType.SubentryCollectNode && tplCldNode.TypeId == Constant.NodeType.SubentryCollectNode)))
                             {
-                                var node17 = tempNode.TemplateMge.NodeMge.Get(tplCldNode.Id.ToString());
-                                this.CreateCell(ProjectMge, _copier, curNode, (nodeName + "统计"), typeId, node17, tplCldNode.TemplateMge, false, false, 2, out newBindingId);
+                                var templateNode = tempNode.TemplateMge.NodeMge.Get(tplCldNode.Id.ToString());
+                                this.CreateCell(ProjectMge, _copier, curNode, (nodeName + "统计"), typeId, templateNode, tplCldNode.TemplateMge, false, false, 2, out newBindingId);
                                 collectCellNode = ProjectMge.NodesMge.GetChildNodes(curNode.NodeId.ToString())
                                 .FirstOrDefault(m => m.TypeId == typeId);
                                 break;
@@ -748,12 +748,12 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                     newBindingId = collectCellNode.Id;
                 }
 
-                int newId17 = Functions.GetCldNodeType(51);
+                int auditChildTypeId = Functions.GetCldNodeType(51);
 
                 // If a child of the type derived from 51 already exists, the extra type 51 cell is
                 // not added again, which keeps repeated runs from duplicating it.
                 if (ProjectMge.NodesMge.GetChildNodes(curNode.NodeId.ToString())
-                    .FirstOrDefault(m => m.TypeId == newId17) != null)
+                    .FirstOrDefault(m => m.TypeId == auditChildTypeId) != null)
                 {
                     isAdd = false;
                 }
@@ -775,8 +775,8 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                             {
 
                                 int newTypeId = Functions.GetCldNodeType(51);
-                                var node17 = tplCldNode.TemplateMge.NodeMge.Get(tplCldNode.Id.ToString());
-                                this.CreateCell(ProjectMge, _copier, curNode, (nodeName + "统计"), newTypeId, node17, tplCldNode.TemplateMge, false, false, 1, out newBindingId);
+                                var templateNode = tplCldNode.TemplateMge.NodeMge.Get(tplCldNode.Id.ToString());
+                                this.CreateCell(ProjectMge, _copier, curNode, (nodeName + "统计"), newTypeId, templateNode, tplCldNode.TemplateMge, false, false, 1, out newBindingId);
                             }
                         }
 
@@ -805,7 +805,7 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
 
                 if (tempTreeNode != null)
                 {
-                    var node17 = tempTreeNode.TemplateMge.NodeMge.Get(tempTreeNode.Id.ToString());
+                    var templateNode = tempTreeNode.TemplateMge.NodeMge.Get(tempTreeNode.Id.ToString());
                     string newNodeName = tempTreeNode.NodeName;
                     if (!string.IsNullOrEmpty(addName))
                     {
@@ -837,7 +837,7 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                         orderId = 4;
                     }
                     String newCellId;
-                    return this.CreateCell(ProjectMge, _copier, parentNode, newNodeName, typeId, node17, tempTreeNode.TemplateMge, false, false, orderId, out newCellId);
+                    return this.CreateCell(ProjectMge, _copier, parentNode, newNodeName, typeId, templateNode, tempTreeNode.TemplateMge, false, false, orderId, out newCellId);
                 }
             }
             return false;
