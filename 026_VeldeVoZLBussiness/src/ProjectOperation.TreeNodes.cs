@@ -29,9 +29,7 @@ namespace VeldeVo.ZL.Bussiness
             DataSourceType type)
         {
             CldProjectOperation oper = new CldProjectOperation(_projectMge);
-            bool flag = oper.AddCldProjectTree(newProjects, parentProject, source, type);
-
-            return flag;
+            return oper.AddCldProjectTree(newProjects, parentProject, source, type);
         }
 
         /// <summary>
@@ -43,9 +41,7 @@ namespace VeldeVo.ZL.Bussiness
             DataSourceType type)
         {
             CldProjectOperation oper = new CldProjectOperation(_projectMge);
-            bool flag = oper.AddProjectTree(newProjects, parentProject, source, type);
-
-            return flag;
+            return oper.AddProjectTree(newProjects, parentProject, source, type);
         }
 
         

@@ -194,8 +194,7 @@ namespace VeldeVo.ZL.Bussiness.AutoCADEdit
         {
             // The native integer result is passed back unchanged. Its meaning is defined by the
             // native library.
-            var _rs = AutoCADHelper.OpenDwg(fdwgFile, appOleId);
-            return _rs;
+            return AutoCADHelper.OpenDwg(fdwgFile, appOleId);
         }
         /// <summary>
         /// 新建一张图纸
@@ -205,8 +204,7 @@ namespace VeldeVo.ZL.Bussiness.AutoCADEdit
         /// <returns></returns>
         public int OnNewDwg(string fdwgFile, string appOleId)
         {
-            var _rs = AutoCADHelper.NewDwg(fdwgFile, appOleId);
-            return _rs;
+            return AutoCADHelper.NewDwg(fdwgFile, appOleId);
         }
         /// <summary>
         /// 捕捉图片
@@ -216,8 +214,7 @@ namespace VeldeVo.ZL.Bussiness.AutoCADEdit
         public bool OnCatchImage(string wfmgFile)
         {
             // The bool comes straight from the native call, and no exception is raised on failure.
-            var _rs = AutoCADHelper.CatchImage(wfmgFile);
-            return _rs;
+            return AutoCADHelper.CatchImage(wfmgFile);
         }
         /// <summary>
         /// 关闭CAD
@@ -225,8 +222,7 @@ namespace VeldeVo.ZL.Bussiness.AutoCADEdit
         /// <returns></returns>
         public bool OnCloseCad()
         {
-            var _rs = AutoCADHelper.CloseCad();
-            return _rs;
+            return AutoCADHelper.CloseCad();
         }
         #endregion Method
     }

@@ -533,8 +533,7 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper
                 if (signs != null && signs.Count > 0)
                 {
                     var pos = _cellOper.GetCellPos(signs[0].CellVar);
-                    var str = _cellOper.GetCellString(pos);
-                    return str;
+                    return _cellOper.GetCellString(pos);
                 }
 
                 return string.Empty;
