@@ -36,7 +36,7 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
         int _CurEnQueueDbCount;
         Exception _WorkError = null;
 
-        object obj = null;
+        object countLock = null;
         /// <summary>
         /// The counter is read and written under its own lock because producers increment it while
         /// others compare it to the total.
@@ -44,14 +44,14 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
         int CurEnQueueDbCount
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { lock (obj) { return _CurEnQueueDbCount; } }
+            get { lock (countLock) { return _CurEnQueueDbCount; } }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { lock (obj) { _CurEnQueueDbCount = value; } }
+            set { lock (countLock) { _CurEnQueueDbCount = value; } }
         }
 
         private bool _FinishEnQueue;
 
-        object objTwo = null;
+        object finishLock = null;
         /// <summary>
         /// The finish flag is shared between producer and consumer threads, so every access goes
         /// through the lock.
@@ -59,19 +59,19 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
         private bool FinishEnQueue
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { lock (objTwo) { return _FinishEnQueue; } }
+            get { lock (finishLock) { return _FinishEnQueue; } }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { lock (objTwo) { _FinishEnQueue = value; } }
+            set { lock (finishLock) { _FinishEnQueue = value; } }
         }
 
-        object objThree = null;
+        object dbQueueLock = null;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ThreadParSubentry(IProjectMge projectMge)
         {
-            obj = new object();
-            objTwo = new object();
-            objThree = new object();
+            countLock = new object();
+            finishLock = new object();
+            dbQueueLock = new object();
 
             ProjectMge = projectMge;
             FinishEnQueue = false;
@@ -149,7 +149,7 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                 SummaryCellData summary = null;
                 try
                 {
-                    lock (objThree)
+                    lock (dbQueueLock)
                     {
                         if (_QueueDb.TryDequeue(out summary) && summary != null)
                         {

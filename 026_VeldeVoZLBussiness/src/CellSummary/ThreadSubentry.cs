@@ -26,9 +26,9 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
     /// </summary>
     public class ThreadSubentry : ThreadBaseSummary
     {
-        private object obj = new object();
-        private object objTwo = new object();
-        private object objThree = new object();
+        private object countLock = new object();
+        private object finishLock = new object();
+        private object dbQueueLock = new object();
         private static IProjectMge ProjectMge;
         private List<SummarySubentryModel> _slists;
         private ConcurrentQueue<SummaryCellData> _Queue;
@@ -43,14 +43,14 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
         {
             get
             {
-                lock (obj)
+                lock (countLock)
                 {
                     return _CurEnQueueDbCount;
                 }
             }
             set
             {
-                lock (obj)
+                lock (countLock)
                 {
                     _CurEnQueueDbCount = value;
                 }
@@ -61,14 +61,14 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
         {
             get
             {
-                lock (objTwo)
+                lock (finishLock)
                 {
                     return _FinishEnQueue;
                 }
             }
             set
             {
-                lock (objTwo)
+                lock (finishLock)
                 {
                     _FinishEnQueue = value;
                 }
@@ -138,7 +138,7 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                 // together.
                 try
                 {
-                    lock (objThree)
+                    lock (dbQueueLock)
                     {
                         if (_QueueDb.TryDequeue(out summaryCellData))
                         {

@@ -270,15 +270,15 @@ namespace VeldeVo.ZL.Bussiness.ConfigOper
                 dbProjectInfoStorelist.ForEach(
                     i => companyIds.AddRange(CommonHelper.SplitString(i.Content, ConstClient.MultCompanySplitStr)));
 
-                DbProjectComanyItem[] list2;
+                DbProjectComanyItem[] companyItems;
                 if (isBatch)
                 {
-                    list2 = _AllComanyItems.Where(
+                    companyItems = _AllComanyItems.Where(
                     x => companyIds.Contains(x.CompanyId) && !string.IsNullOrEmpty(x.Content))?.ToArray();
                 }
                 else
                 {
-                    list2 = projectMge.CompanyItemMge.Get(
+                    companyItems = projectMge.CompanyItemMge.Get(
                     x => companyIds.Contains(x.CompanyId) && !string.IsNullOrEmpty(x.Content));
                 }
                 for (int i = 0; i < list.Length; i++)
@@ -286,7 +286,7 @@ namespace VeldeVo.ZL.Bussiness.ConfigOper
                     // Company items are matched to template items through RefrenceId, not through
                     // ItemName. The distinct values become the options, and the first value
                     // becomes the shown text.
-                    var itemList = list2.Where(m => m.RefrenceId == list[i].ItemName).ToList();
+                    var itemList = companyItems.Where(m => m.RefrenceId == list[i].ItemName).ToList();
                     if (itemList.Count > 0)
                     {
                         var contentList = new List<string>();

@@ -172,8 +172,8 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
                     string assObjectValue = string.Empty;
                     if (!string.IsNullOrEmpty(gb.AssObject))
                     {
-                        var list1 = Converter<List<string>>.JsonDeserialize(gb.AssObject);
-                        foreach (var itemi in list1)
+                        var assObjectCellVars = Converter<List<string>>.JsonDeserialize(gb.AssObject);
+                        foreach (var itemi in assObjectCellVars)
                         {
                             CellSign cs = pMCell.GetCellPos(itemi);
                             assObjectValue = pMCell.GetCellString(cs);
@@ -513,8 +513,8 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
                         string assObjectValue = string.Empty;
                         if (!string.IsNullOrEmpty(gbConfig.AssObject))
                         {
-                            var list1 = Converter<List<string>>.JsonDeserialize(gbConfig.AssObject);
-                            foreach (var itemi in list1)
+                            var assObjectCellVars = Converter<List<string>>.JsonDeserialize(gbConfig.AssObject);
+                            foreach (var itemi in assObjectCellVars)
                             {
                                 CellSign cs = pMCell.GetCellPos(itemi);
                                 assObjectValue = pMCell.GetCellString(cs);
