@@ -24,17 +24,17 @@ namespace VeldeVo.ZL.Bussiness.ContextMenu
         /// <summary>
         /// 简易菜单1实例
         /// </summary>
-        private System.Windows.Controls.ContextMenu _summaryMenu1 = null;
+        private System.Windows.Controls.ContextMenu _tempTreeMenu = null;
 
         /// <summary>
         /// 简易菜单2实例
         /// </summary>
-        private System.Windows.Controls.ContextMenu _summaryMenu2 = null;
+        private System.Windows.Controls.ContextMenu _moveNodeMenu = null;
 
         /// <summary>
         /// 简易菜单3实例
         /// </summary>
-        private System.Windows.Controls.ContextMenu _summaryMenu3 = null;
+        private System.Windows.Controls.ContextMenu _multiselectTreeMenu = null;
 
         /// <summary>
         /// 目标节点
@@ -59,17 +59,17 @@ namespace VeldeVo.ZL.Bussiness.ContextMenu
         /// <summary>
         /// 简易菜单1
         /// </summary>
-        public System.Windows.Controls.ContextMenu TempTreeMenu { get => _summaryMenu1; set => _summaryMenu1 = value; }
+        public System.Windows.Controls.ContextMenu TempTreeMenu { get => _tempTreeMenu; set => _tempTreeMenu = value; }
 
         /// <summary>
         /// 简易菜单2
         /// </summary>
-        public System.Windows.Controls.ContextMenu MoveNodeMenu { get => _summaryMenu2; set => _summaryMenu2 = value; }
+        public System.Windows.Controls.ContextMenu MoveNodeMenu { get => _moveNodeMenu; set => _moveNodeMenu = value; }
 
         /// <summary>
         /// 简易菜单3
         /// </summary>
-        public System.Windows.Controls.ContextMenu MultiselectTreeMenu { get => _summaryMenu3; set => _summaryMenu3 = value; }
+        public System.Windows.Controls.ContextMenu MultiselectTreeMenu { get => _multiselectTreeMenu; set => _multiselectTreeMenu = value; }
 
         /// <summary>
         /// 目标节点

@@ -26,7 +26,7 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
         /// <summary>
         /// 单元格数据包
         /// </summary>
-        private CellPack _cellPack_1;
+        private CellPack _cellPackValue;
         /// <summary>
         /// 单元格数据包
         /// </summary>
@@ -35,12 +35,12 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return _cellPack_1;
+                return _cellPackValue;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                _cellPack_1 = value;
+                _cellPackValue = value;
             }
         }
 
