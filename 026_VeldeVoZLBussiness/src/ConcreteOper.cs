@@ -13,12 +13,12 @@ namespace VeldeVo.ZL.Bussiness
         /// <summary>
         /// 混凝土设计强度等级坐标
         /// </summary>
-        public CellSign PosConcreteDesFuckLevel { get; set; }
+        public CellSign PosConcreteDesFcukLevel { get; set; }
 
         /// <summary>
         /// 混凝土设计强度等级
         /// </summary>
-        public int ConcreteDesFuckLeve { get; set; }
+        public int ConcreteDesFcukLevel { get; set; }
 
         /// <summary>
         /// 填充一般试验数据至同龄
@@ -87,16 +87,16 @@ namespace VeldeVo.ZL.Bussiness
         /// <summary>
         /// 共用部分非统计法 0.95fcu,k
         /// </summary>
-        public CellSign PosConcreteUnStatisticalFuck4 { get; set; }
+        public CellSign PosConcreteUnStatisticalFcuk4 { get; set; }
 
-        public double ValConcreteUnStatisticalFuck4 { get; set; }
+        public double ValConcreteUnStatisticalFcuk4 { get; set; }
 
         /// <summary>
         /// 共用部分非统计法 1.15fcu,k 或 1.1fcu,k
         /// </summary>
-        public CellSign PosConcreteUnStatisticalFuck3 { get; set; }
+        public CellSign PosConcreteUnStatisticalFcuk3 { get; set; }
 
-        public double ValConcreteUnStatisticalFuck3 { get; set; }
+        public double ValConcreteUnStatisticalFcuk3 { get; set; }
 
         /// <summary>
         /// 共用部分非统计法 fcu,min
@@ -198,16 +198,16 @@ namespace VeldeVo.ZL.Bussiness
             ConcreteTestDatasPosition = new List<CellSign>();
 
             string posTitle = listPreConifgs.Where(m => m.ItemName.Equals("Concrete.fcu_k")).Select(m => m.CellSigns).FirstOrDefault();
-            PosConcreteDesFuckLevel = GetPosition(posTitle);
+            PosConcreteDesFcukLevel = GetPosition(posTitle);
 
             // Only the first number in the design-grade cell is used, e.g. a grade label reading
             // 30 gives 30. If no number parses, the grade stays 0, and every limit derived from it
             // is then 0.
-            string strFuckLevel = _cellOper.GetCellString(PosConcreteDesFuckLevel).GetFirstStringNumber();
-            int fuckLevel = 0;
-            int.TryParse(strFuckLevel, out fuckLevel);
+            string strFcukLevel = _cellOper.GetCellString(PosConcreteDesFcukLevel).GetFirstStringNumber();
+            int fcukLevel = 0;
+            int.TryParse(strFcukLevel, out fcukLevel);
 
-            ConcreteDesFuckLeve = fuckLevel;
+            ConcreteDesFcukLevel = fcukLevel;
 
             int totalSheet = _cellOper.GetTotalSheets();
             //初始化所有固定坐标
@@ -280,13 +280,13 @@ namespace VeldeVo.ZL.Bussiness
             ListJudgePosition.Add(PosConcreteJudgeResult);
 
 
-            string posConcreteUnStatisticalFuck4 = listPreConifgs.Where(m => m.ItemName.Equals("Concrete.fuk4")).Select(m => m.CellSigns).FirstOrDefault();
-            PosConcreteUnStatisticalFuck4 = GetPosition(posConcreteUnStatisticalFuck4);
-            ListJudgePosition.Add(PosConcreteUnStatisticalFuck4);
+            string posConcreteUnStatisticalFcuk4 = listPreConifgs.Where(m => m.ItemName.Equals("Concrete.fuk4")).Select(m => m.CellSigns).FirstOrDefault();
+            PosConcreteUnStatisticalFcuk4 = GetPosition(posConcreteUnStatisticalFcuk4);
+            ListJudgePosition.Add(PosConcreteUnStatisticalFcuk4);
 
-            string posConcreteUnStatisticalFuck3 = listPreConifgs.Where(m => m.ItemName.Equals("Concrete.fuk3")).Select(m => m.CellSigns).FirstOrDefault();
-            PosConcreteUnStatisticalFuck3 = GetPosition(posConcreteUnStatisticalFuck3);
-            ListJudgePosition.Add(PosConcreteUnStatisticalFuck3);
+            string posConcreteUnStatisticalFcuk3 = listPreConifgs.Where(m => m.ItemName.Equals("Concrete.fuk3")).Select(m => m.CellSigns).FirstOrDefault();
+            PosConcreteUnStatisticalFcuk3 = GetPosition(posConcreteUnStatisticalFcuk3);
+            ListJudgePosition.Add(PosConcreteUnStatisticalFcuk3);
 
             string posConcreteUnStatisticalMin = listPreConifgs.Where(m => m.ItemName.Equals("Concrete.fuMin1")).Select(m => m.CellSigns).FirstOrDefault();
             PosConcreteUnStatisticalMin = GetPosition(posConcreteUnStatisticalMin);
@@ -523,14 +523,14 @@ namespace VeldeVo.ZL.Bussiness
             ValConcreteFcuMin = calculator.GetMinData(ListTestDatas);
             _cellOper.SetCellString(PosConcreteFcuMin,ValConcreteFcuMin.ToString("f1"));
 
-            _cellOper.SetCellString(PosConcreteFcuk,ConcreteDesFuckLeve.ToString());
+            _cellOper.SetCellString(PosConcreteFcuk,ConcreteDesFcukLevel.ToString());
 
             bool judgeRes = true;
 
             //非统计法
             if (ListTestDatas.Count < 10)
             {
-                if(ConcreteDesFuckLeve < 60)
+                if(ConcreteDesFcukLevel < 60)
                 {
                     ValConcreteSymbol3 = 1.15;
                 }
@@ -547,18 +547,18 @@ namespace VeldeVo.ZL.Bussiness
                 _cellOper.SetCellString(PosConcreteUnStatisticalAvg,ValConcreteAvg.ToString("f1"));
                 _cellOper.SetCellString(PosConcreteUnStatisticalMin,ValConcreteFcuMin.ToString("f1"));
 
-                ValConcreteUnStatisticalFuck3 = ValConcreteSymbol3 * ConcreteDesFuckLeve;
-                _cellOper.SetCellString(PosConcreteUnStatisticalFuck3,ValConcreteUnStatisticalFuck3.ToString("f1"));
-                ValConcreteUnStatisticalFuck4 = ValConcreteSymbol4 * ConcreteDesFuckLeve;
-                _cellOper.SetCellString(PosConcreteUnStatisticalFuck4,ValConcreteUnStatisticalFuck4.ToString("f1"));
+                ValConcreteUnStatisticalFcuk3 = ValConcreteSymbol3 * ConcreteDesFcukLevel;
+                _cellOper.SetCellString(PosConcreteUnStatisticalFcuk3,ValConcreteUnStatisticalFcuk3.ToString("f1"));
+                ValConcreteUnStatisticalFcuk4 = ValConcreteSymbol4 * ConcreteDesFcukLevel;
+                _cellOper.SetCellString(PosConcreteUnStatisticalFcuk4,ValConcreteUnStatisticalFcuk4.ToString("f1"));
 
                 // A comparison that comes out equal writes "=" and still passes; only a strict "<"
                 // fails the verdict.
-                if (ValConcreteAvg > ValConcreteUnStatisticalFuck3)
+                if (ValConcreteAvg > ValConcreteUnStatisticalFcuk3)
                 {
                     _cellOper.SetCellString(PosConcreteUnStatisticalJudgeSymbol1, ">");
                 }
-                else if (ValConcreteAvg < ValConcreteUnStatisticalFuck3)
+                else if (ValConcreteAvg < ValConcreteUnStatisticalFcuk3)
                 {
                     judgeRes = false;
                     _cellOper.SetCellString(PosConcreteUnStatisticalJudgeSymbol1, "<");
@@ -568,11 +568,11 @@ namespace VeldeVo.ZL.Bussiness
                     _cellOper.SetCellString(PosConcreteUnStatisticalJudgeSymbol1, "=");
                 }
 
-                if (ValConcreteFcuMin > ValConcreteUnStatisticalFuck4)
+                if (ValConcreteFcuMin > ValConcreteUnStatisticalFcuk4)
                 {
                     _cellOper.SetCellString(PosConcreteUnStatisticalJudgeSymbol2, ">");
                 }
-                else if (ValConcreteFcuMin < ValConcreteUnStatisticalFuck4)
+                else if (ValConcreteFcuMin < ValConcreteUnStatisticalFcuk4)
                 {
                     judgeRes = false;
                     _cellOper.SetCellString(PosConcreteUnStatisticalJudgeSymbol2, "<");
@@ -615,7 +615,7 @@ namespace VeldeVo.ZL.Bussiness
 
                 // Mean limit is grade plus the coefficient times the standard deviation, e.g.
                 // grade 30 with SD 4.0 and 12 values gives 30 + 1.15 × 4.0 = 34.6.
-                ValConcreteStatisticalFcuSfcu = ValConcreteSymbol1 * ValConcreteSfcuStd + ConcreteDesFuckLeve;
+                ValConcreteStatisticalFcuSfcu = ValConcreteSymbol1 * ValConcreteSfcuStd + ConcreteDesFcukLevel;
                 _cellOper.SetCellString(PosConcreteStatisticalFcuSfcu,ValConcreteStatisticalFcuSfcu.ToString("f1"));
                 if (ValConcreteAvg > ValConcreteStatisticalFcuSfcu)
                 {
@@ -632,7 +632,7 @@ namespace VeldeVo.ZL.Bussiness
                 }
 
                 // Minimum limit is the second coefficient times the grade, e.g. 0.90 × 30 = 27.0.
-                ValConcreteStatisticalFcuk = ValConcreteSymbol2 * ConcreteDesFuckLeve;
+                ValConcreteStatisticalFcuk = ValConcreteSymbol2 * ConcreteDesFcukLevel;
                 _cellOper.SetCellString(PosConcreteStatisticalFcuk, ValConcreteStatisticalFcuk.ToString("f1"));
                 if (ValConcreteFcuMin > ValConcreteStatisticalFcuk)
                 {
