@@ -552,7 +552,7 @@ namespace VeldeVo.ZL.Bussiness
             }
             // The children are read with a fixed filter that excludes TypeId 33 and nodes whose
             // DataId is the empty Guid. The filter argument is not applied.
-            TemplateTreeNode[] templateTreeNodes = Mapper.Map<DbTemplateTreeNode[], TemplateTreeNode[]>(parentNode.TemplateMge.GetCldTreeNodes(parentNode.NodeId, x => x.TypeId != 33 && !x.DataId.Equals(Guid.Empty.ToString())));
+            TemplateTreeNode[] templateTreeNodes = Mapper.Map<DbTemplateTreeNode[], TemplateTreeNode[]>(parentNode.TemplateMge.GetCldTreeNodes(parentNode.NodeId, x => x.TypeId != Constant.NodeType.ParSubentryNode && !x.DataId.Equals(Guid.Empty.ToString())));
             templateTreeNodes.ForEach(x => { x.TemplateMge = parentNode.TemplateMge; x.UserTemplateMge = parentNode.UserTemplateMge; });
             return templateTreeNodes;
         }
@@ -600,7 +600,7 @@ namespace VeldeVo.ZL.Bussiness
             if (childNodes != null && childNodes.Count > 0)
             {
                 // Nodes with TypeId 16 are never shown as expandable children.
-                childNodes?.RemoveAll(x => x.TypeId == 16);
+                childNodes?.RemoveAll(x => x.TypeId == Constant.NodeType.BackStateNode);
                 if (tempNode.IsExpanded)
                 {
                     if (tempNode.Nodes.Count != childNodes.Count)
@@ -650,7 +650,7 @@ namespace VeldeVo.ZL.Bussiness
             // Only nodes with a non-empty, non-zero-Guid DataId, a DataType of 0 or 2, and a
             // TypeId other than 16 are searched. Results come grouped by ParentId and then in
             // OrderId order within each parent.
-            foreach (var item in allNodes.Where(x => x.TypeId != 16 && (x.DataType == 0 ||
+            foreach (var item in allNodes.Where(x => x.TypeId != Constant.NodeType.BackStateNode && (x.DataType == 0 ||
                                                                             x.DataType == 2) && !string.IsNullOrEmpty(x.DataId) && x.DataId != Guid.Empty.ToString()).OrderBy(x => x.ParentId).ThenBy(x => x.OrderId))
             {
                 // A node is also dropped when any ancestor below the top node has TypeId 16. Such
@@ -678,7 +678,7 @@ namespace VeldeVo.ZL.Bussiness
                 .FirstOrDefault(x => x.NodeId == currentNode.ParentId);
             while (parentNode.ParentId != -1)
             {
-                if (parentNode.TypeId == 16)
+                if (parentNode.TypeId == Constant.NodeType.BackStateNode)
                 {
                     return true;
                 }
@@ -863,7 +863,7 @@ namespace VeldeVo.ZL.Bussiness
             if (content?.TemplateMge != null)
             {
                 List<TemplateTreeNode> childNodes = GetChildNodes(content);
-                childNodes?.RemoveAll(x => x.TypeId == 16);
+                childNodes?.RemoveAll(x => x.TypeId == Constant.NodeType.BackStateNode);
                 if (childNodes != null && childNodes.Count > 0)
                 {
                     TemplateTree.LoadTree(node, childNodes);
@@ -895,11 +895,11 @@ namespace VeldeVo.ZL.Bussiness
             List<TemplateTreeNode> returnNodes = new List<TemplateTreeNode>();
             if (dbContext != null)
             {
-                returnNodes = Mapper.Map<DbTemplateTreeNode[], List<TemplateTreeNode>>(dbContext.GetCldTreeNodes(parentId, x => string.IsNullOrEmpty(x.DataId) || x.DataId == Guid.Empty.ToString() || (!string.IsNullOrEmpty(x.DataId) && x.DataId != Guid.Empty.ToString() && x.TypeId == 33)));
+                returnNodes = Mapper.Map<DbTemplateTreeNode[], List<TemplateTreeNode>>(dbContext.GetCldTreeNodes(parentId, x => string.IsNullOrEmpty(x.DataId) || x.DataId == Guid.Empty.ToString() || (!string.IsNullOrEmpty(x.DataId) && x.DataId != Guid.Empty.ToString() && x.TypeId == Constant.NodeType.ParSubentryNode)));
                 // Types listed in the back-state and collect filters, and TypeId 60, are removed
                 // after the query. The query keeps nodes without table data, plus table nodes of
                 // TypeId 33.
-                returnNodes.RemoveAll(x => Variable.BackStateNodeFilter.Contains(x.TypeId) || Variable.CollectNodeFilter.Contains(x.TypeId) | x.TypeId == 60);
+                returnNodes.RemoveAll(x => Variable.BackStateNodeFilter.Contains(x.TypeId) || Variable.CollectNodeFilter.Contains(x.TypeId) | x.TypeId == Constant.NodeType.CollectSateNode);
                 foreach (var item in returnNodes)
                 {
                     item.TemplateMge = dbContext;
@@ -909,7 +909,7 @@ namespace VeldeVo.ZL.Bussiness
                     // A child counts as expandable if it has a grandchild without a default
                     // mapping, or one with a default mapping whose TypeId is 33. This matches the
                     // kinds of nodes this loader returns.
-                    item.HasChildren = dbContext.NodeMge.GetChildCount(item.NodeId, x => !dbContext.NodeMappeMge.Entities.Any(m => m.NodeId == x.Id && m.IsDefault) || (dbContext.NodeMappeMge.Entities.Any(m => m.NodeId == x.Id && m.IsDefault) && x.TypeId == 33)) > 0;
+                    item.HasChildren = dbContext.NodeMge.GetChildCount(item.NodeId, x => !dbContext.NodeMappeMge.Entities.Any(m => m.NodeId == x.Id && m.IsDefault) || (dbContext.NodeMappeMge.Entities.Any(m => m.NodeId == x.Id && m.IsDefault) && x.TypeId == Constant.NodeType.ParSubentryNode)) > 0;
                 }
             }
             return returnNodes;
@@ -1032,7 +1032,7 @@ namespace VeldeVo.ZL.Bussiness
                 var projectNode = GetCldTreeNodes(templateMge, templates[0].NodeId);
                 if (projectNode != null)
                 {
-                    var fctNode = projectNode.FirstOrDefault(x => x.TypeId == 16);
+                    var fctNode = projectNode.FirstOrDefault(x => x.TypeId == Constant.NodeType.BackStateNode);
                     if(fctNode != null)
                     {
                         var targetNodes = GetCldTreeNodes(templateMge, fctNode.NodeId);
@@ -1142,7 +1142,7 @@ namespace VeldeVo.ZL.Bussiness
             // For TypeId 33, the selected nodes come from BindingNode, a comma-separated list of
             // node ids with empty entries skipped. For example, "a,,b" gives the ids a and b. For
             // other types, the child table nodes are used.
-            if (templateTreeNode.TypeId == 33)
+            if (templateTreeNode.TypeId == Constant.NodeType.ParSubentryNode)
             {
                 var id = templateTreeNode.TemplateMge.NodeMge.Get(templateTreeNode.Id.ToString()).BindingNode;
                 string[] templateTreeNodes = id?.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
@@ -1155,7 +1155,7 @@ namespace VeldeVo.ZL.Bussiness
             }
             else
             {
-                var childNodes = GetCldTreeNodes(templateTreeNode, m => m.TypeId != 33 && m.DataId != Guid.Empty.ToString());
+                var childNodes = GetCldTreeNodes(templateTreeNode, m => m.TypeId != Constant.NodeType.ParSubentryNode && m.DataId != Guid.Empty.ToString());
                 if (childNodes.Length > 0)
                 {
                     foreach (var item in childNodes)

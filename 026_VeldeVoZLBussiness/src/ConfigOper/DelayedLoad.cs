@@ -621,19 +621,19 @@ namespace VeldeVo.ZL.Bussiness.ConfigOper
                         // When no attribute is configured, the cell shows the name of the level
                         // that matches the parent node's TypeId. If the TypeId matches none of
                         // them, the cell is left unchanged.
-                        if (parentNode.TypeId == 490)
+                        if (parentNode.TypeId == Constant.NodeType.ParSubentryPartNode)
                         {
                             cellPack.Container.SetCellString(cellSign, buildingStructName.SubentryPart);
                         }
-                        else if (parentNode.TypeId == 63)
+                        else if (parentNode.TypeId == Constant.NodeType.SubentryCollectNode)
                         {
                             cellPack.Container.SetCellString(cellSign, buildingStructName.Subentry);
                         }
-                        else if (parentNode.TypeId == 62)
+                        else if (parentNode.TypeId == Constant.NodeType.SubSectionCollectNode)
                         {
                             cellPack.Container.SetCellString(cellSign, buildingStructName.SubSection);
                         }
-                        else if (parentNode.TypeId == 61)
+                        else if (parentNode.TypeId == Constant.NodeType.SectionCollectNode)
                         {
                             cellPack.Container.SetCellString(cellSign, buildingStructName.Section);
                         }
@@ -817,21 +817,21 @@ namespace VeldeVo.ZL.Bussiness.ConfigOper
             // inspection-lot rows within the same pack. Each level must also match all of the keys
             // of the levels above it. These queries always run live, even in batch mode.
             section = (from nodes in projectMge.NodesMge.Entities
-                       where nodes.Section.ToString() == node.Section && nodes.TypeId == 30 && nodes.PackId == node.PackId
+                       where nodes.Section.ToString() == node.Section && nodes.TypeId == Constant.NodeType.SectionClassifyNode && nodes.PackId == node.PackId
                        select nodes).FirstOrDefault();
             subSection = (from nodes in projectMge.NodesMge.Entities
                           where nodes.Section.ToString() == node.Section && nodes.SubSection == node.SubSection
-                       && nodes.TypeId == 31 && nodes.PackId == node.PackId
+                       && nodes.TypeId == Constant.NodeType.SubSectionClassifyNode && nodes.PackId == node.PackId
                           select nodes).FirstOrDefault();
             subentry = (from nodes in projectMge.NodesMge.Entities
                         where nodes.Section.ToString() == node.Section && nodes.SubSection == node.SubSection
-                           && nodes.Subentry == node.Subentry && nodes.TypeId == 489 && nodes.PackId == node.PackId
+                           && nodes.Subentry == node.Subentry && nodes.TypeId == Constant.NodeType.SubentryClassifyNode && nodes.PackId == node.PackId
                         select nodes).FirstOrDefault();
 
             subentryPart = (from nodes in projectMge.NodesMge.Entities
                             where nodes.Section.ToString() == node.Section && nodes.SubSection == node.SubSection
                              && nodes.Subentry == node.Subentry && nodes.InspectionLot == node.InspectionLot
-                            && nodes.TypeId == 33 && nodes.PackId == node.PackId
+                            && nodes.TypeId == Constant.NodeType.ParSubentryNode && nodes.PackId == node.PackId
                             select nodes).FirstOrDefault();
             res.SectionNumber = section?.InspectionLotNumber;
             res.SubSectionNumber = subSection?.InspectionLotNumber;
