@@ -110,13 +110,13 @@ namespace VeldeVo.ZL.Bussiness.AutoCADEdit
                                         // DisplayName is read only at the third level,
                                         // SOFTWARE\Autodesk\<product>\<version>. Values on the
                                         // product key itself are ignored.
-                                        var keyPath1 = versionKey.GetValue("DisplayName")?.ToString();
+                                        var displayName = versionKey.GetValue("DisplayName")?.ToString();
                                         // Names are trimmed before the duplicate check and before
                                         // adding, so "X " and "X" count as one entry. Empty or
                                         // missing names are skipped.
-                                        if (!string.IsNullOrEmpty(keyPath1) && !reg.Contains(keyPath1.Trim()))
+                                        if (!string.IsNullOrEmpty(displayName) && !reg.Contains(displayName.Trim()))
                                         {
-                                            reg.Add(keyPath1.Trim());
+                                            reg.Add(displayName.Trim());
                                         }
                                     }
                                 }

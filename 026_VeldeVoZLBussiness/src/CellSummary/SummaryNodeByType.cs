@@ -681,9 +681,9 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
                                                 // A sub-entry table is named after both the
                                                 // sub-section and the sub-entry, e.g. "B" and "C"
                                                 // give "B、C统计".
-                                                var nodeName1 = buildingStructs.FirstOrDefault(m => m.Id.ToString() == node.SubSection)?.NodeName;
+                                                var subSectionName = buildingStructs.FirstOrDefault(m => m.Id.ToString() == node.SubSection)?.NodeName;
                                                 nodeName = buildingStructs.FirstOrDefault(m => m.Id.ToString() == node.Subentry)?.NodeName;
-                                                nameTemp = nodeName1 + "、" + nodeName + "统计";
+                                                nameTemp = subSectionName + "、" + nodeName + "统计";
                                             }
                                             this.CreateCell(ProjectMge, _copier, collectSateNode, nameTemp, nodeTemplCld.TypeId, templateNode, nodeTemplate.TemplateMge, true, false, 0, out newBindingId);
                                             curExistNode = ProjectMge.NodesMge.GetProjectNodeById(newBindingId);

@@ -42,7 +42,7 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
             // The inlet block checks this outlet-config sign but writes the temperature to the
             // inlet-config cell, so both configs feed each step.
             var cellSignExts = Converter<List<CellSignExt>>.JsonDeserialize(dbPreConfigOut.CellSigns).FirstOrDefault();
-            var cellSignExts1 = Converter<List<CellSignExt>>.JsonDeserialize(dbPreConfig.CellSigns);
+            var inletCellSigns = Converter<List<CellSignExt>>.JsonDeserialize(dbPreConfig.CellSigns);
             string checkRange= EvaluateConfigService.Current.Config.EvaluateResultRange;
             OperationResult result = new OperationResult(OperationResultType.Query);
             List<string> msgs = new List<string>();
@@ -67,7 +67,7 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
                             if (cellDataExt != null)
                             {
                                 var tem = cellDataExt.Value.SplitString().FirstOrDefault();
-                                _cellOper.SetCellString(_cellOper.GetCellPos(cellSignExts1.FirstOrDefault().CellVar), tem);
+                                _cellOper.SetCellString(_cellOper.GetCellPos(inletCellSigns.FirstOrDefault().CellVar), tem);
                                 InPipeTemperatureMsg = string.Format("设置进气管单元格值成功,温度值:{0}", tem);
                             }
                         }
@@ -82,24 +82,24 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
 
             if (checkRange == "打点+判定" || checkRange == "巡检+判定")
             {
-                if (cellSignExts1 != null && cellSignExts1.Count > 0)
+                if (inletCellSigns != null && inletCellSigns.Count > 0)
                 {
                     // Marks the same inlet-config cell that the inlet block may have already
                     // filled, so when both blocks run, this value replaces it.
-                    _cellOper.SetCellString(_cellOper.GetCellPos(cellSignExts1.FirstOrDefault().CellVar), "1");
+                    _cellOper.SetCellString(_cellOper.GetCellPos(inletCellSigns.FirstOrDefault().CellVar), "1");
                     OutPipeTemperatureMsg = string.Format("设置出气管单元格值成功,温度值:{0}", "1");
                     if (!string.IsNullOrEmpty(dbPreConfig.CellDatas))
                     {
-                        var cellData1 = Converter<List<CellDataExt>>.JsonDeserialize(dbPreConfig.CellDatas);
-                        if (cellData1 != null)
+                        var inletCellData = Converter<List<CellDataExt>>.JsonDeserialize(dbPreConfig.CellDatas);
+                        if (inletCellData != null)
                         {
-                            var cellDataExt1 = cellData1.FirstOrDefault(m => m.TypeId == 0);
-                            if (cellDataExt1 != null)
+                            var inletCellDataExt = inletCellData.FirstOrDefault(m => m.TypeId == 0);
+                            if (inletCellDataExt != null)
                             {
                                 // The outlet message takes its temperature from the inlet config's
                                 // data, written to the inlet-config cell.
-                                var tem = cellDataExt1.Value.SplitString().FirstOrDefault();
-                                _cellOper.SetCellString(_cellOper.GetCellPos(cellSignExts1.FirstOrDefault().CellVar), tem);
+                                var tem = inletCellDataExt.Value.SplitString().FirstOrDefault();
+                                _cellOper.SetCellString(_cellOper.GetCellPos(inletCellSigns.FirstOrDefault().CellVar), tem);
                                 OutPipeTemperatureMsg = string.Format("设置出气管单元格值成功,温度值:{0}", tem);
                             }
                         }

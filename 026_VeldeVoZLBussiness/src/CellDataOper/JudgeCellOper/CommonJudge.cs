@@ -676,13 +676,13 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
                     }
                     if (!string.IsNullOrEmpty(gbConfig.GoodRate))
                     {
-                        var goodStr1 = Converter<List<string>>.JsonDeserialize(gbConfig.GoodRate);
+                        var goodRateCellVars = Converter<List<string>>.JsonDeserialize(gbConfig.GoodRate);
                         // The pass rate is good points over filled points, for example 8/10,
                         // written as "80%".
                         double goodValue = (double)unRangeCount / (double)dataTypeCount;
                         goodRateCount += goodValue;
                         goodRateCountInt++;
-                        pMCell.SetCellString(pMCell.GetCellPos(goodStr1.FirstOrDefault()), $"{Math.Round(goodValue * 100, 2)}%");
+                        pMCell.SetCellString(pMCell.GetCellPos(goodRateCellVars.FirstOrDefault()), $"{Math.Round(goodValue * 100, 2)}%");
                     }
                 }
 
