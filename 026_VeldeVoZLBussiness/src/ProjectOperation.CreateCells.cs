@@ -29,8 +29,8 @@ namespace VeldeVo.ZL.Bussiness
         {
             string lastId = string.Empty;
             _projectMge.BeginTransation();
-            var _copier = new FileCopier();
-            _copier.BeginTask();
+            var copier = new FileCopier();
+            copier.BeginTask();
             try
             {
                 // Only synced project trees are loaded. When any exist, every selected template
@@ -49,7 +49,7 @@ namespace VeldeVo.ZL.Bussiness
                             {
                                 projectTrees.ForEach(p =>
                                 {
-                                    _projectMge.ProjectTreeMge.QuickAdd(_copier,
+                                    _projectMge.ProjectTreeMge.QuickAdd(copier,
                                         p.ScrProjectId,
                                         VeldeVo.ZL.SystemParame.GetPackFileContainer.GetTempFileFullDbPath(),
                                         p.TemplateId, projectId);
@@ -63,7 +63,7 @@ namespace VeldeVo.ZL.Bussiness
                                 // The builder comes from the node's TypeId and may be null. The
                                 // null-conditional then yields null and dataModels.Count() throws,
                                 // which rolls back everything.
-                                var dataModels = CellNodeBuilder.CellNodeBuilderFactory.Create(nodeObj.TypeId, _projectMge, _copier, projectNode)?
+                                var dataModels = CellNodeBuilder.CellNodeBuilderFactory.Create(nodeObj.TypeId, _projectMge, copier, projectNode)?
                                     .Build(node, nodeObj.TemplateMge, cellNode.Parts);
                                 if (dataModels.Count() > 0)
                                 {
@@ -81,12 +81,12 @@ namespace VeldeVo.ZL.Bussiness
                 // The project database and the file copier commit or roll back together. On
                 // failure the error is logged and false is returned with the last Id reached.
                 _projectMge.Commit();
-                _copier.Commit();
+                copier.Commit();
                 return new Tuple<bool, string>(true, lastId);
             }
             catch (Exception ex)
             {
-                _copier.RollBack();
+                copier.RollBack();
                 _projectMge.RollBack();
                 PmLogFactory.Instance.Fatal(ex.Message, ex);
                 return new Tuple<bool, string>(false, lastId);
@@ -98,8 +98,8 @@ namespace VeldeVo.ZL.Bussiness
         {
             var lastId = string.Empty;
             ProjectMge.BeginTransation();
-            var _copier = new FileCopier();
-            _copier.BeginTask();
+            var copier = new FileCopier();
+            copier.BeginTask();
             try
             {
                 var projectNode = ProjectMge.NodesMge.GetProjectRootById(projectId);
@@ -111,7 +111,7 @@ namespace VeldeVo.ZL.Bussiness
                         {
                             // Part subentries always use PartSubentryNodeBuilder and attach under
                             // curProjectNode, whatever the TypeId.
-                            var dataModels = new PartSubentryNodeBuilder(ProjectMge, _copier, projectNode)?.BuildPart(node, nodeObj.TemplateMge, curProjectNode);
+                            var dataModels = new PartSubentryNodeBuilder(ProjectMge, copier, projectNode)?.BuildPart(node, nodeObj.TemplateMge, curProjectNode);
                             if (dataModels.Count() > 0)
                             {
                                 lastId = dataModels.ToList()[dataModels.Count() - 1].Id;
@@ -120,13 +120,13 @@ namespace VeldeVo.ZL.Bussiness
                     }
                 }
                 ProjectMge.Commit();
-                _copier.Commit();
+                copier.Commit();
                 return new Tuple<bool, string>(true, lastId);
             }
             catch (Exception ex)
             {
                 //如果出现异常，需要回滚，前提项目数据库要支持回滚
-                _copier.RollBack();
+                copier.RollBack();
                 ProjectMge.RollBack();
                 PmLogFactory.Instance.Fatal(ex.Message, ex);
                 return new Tuple<bool, string>(false, lastId);
@@ -137,8 +137,8 @@ namespace VeldeVo.ZL.Bussiness
         {
             string lastId = string.Empty;
             ProjectMge.BeginTransation();
-            var _copier = new FileCopier();
-            _copier.BeginTask();
+            var copier = new FileCopier();
+            copier.BeginTask();
             try
             {
                 var projectNode = ProjectMge.NodesMge.GetProjectRootById(projectId);
@@ -146,7 +146,7 @@ namespace VeldeVo.ZL.Bussiness
                 {
                     if (node.Node is TemplateTreeNode nodeObj)
                     {
-                        var dataModel = CellNodeBuilderFactory.Create(nodeObj.TypeId, _projectMge, _copier, projectNode)?
+                        var dataModel = CellNodeBuilderFactory.Create(nodeObj.TypeId, _projectMge, copier, projectNode)?
                             .BuildFromPlan(node, nodeObj.TemplateMge, cellNode.Parts, excludeSameIsCheck, capacity, capacityJson);
                         // A null result leaves lastId unchanged, so the method can succeed with an
                         // empty Id.
@@ -158,12 +158,12 @@ namespace VeldeVo.ZL.Bussiness
                     
                 }
                 ProjectMge.Commit();
-                _copier.Commit();
+                copier.Commit();
                 return new Tuple<bool, string>(true, lastId);
             }
             catch (Exception ex)
             {
-                _copier.RollBack();
+                copier.RollBack();
                 ProjectMge.RollBack();
                 PmLogFactory.Instance.Fatal(ex.Message, ex);
                 return new Tuple<bool, string>(false, lastId);

@@ -15,13 +15,13 @@ namespace VeldeVo.ZL.Bussiness
         public string QuickAddCell(string nodeId, string parentId, string nodeName)
         {
             string lastId = string.Empty;
-            var _copier = new FileCopier(); //初始化拷贝助手  
+            var copier = new FileCopier(); //初始化拷贝助手  
             try
             {
                 // The database and the file copier open together so a failure rolls both back; the
                 // copier's file tasks take effect only at its Commit.
                 this.ProjectMge.BeginTransation();
-                _copier.BeginTask(); //启动事务
+                copier.BeginTask(); //启动事务
                 // A missing node gives null here, which throws and ends in the rollback.
                 var parentNodes = _projectMge.NodesMge.Get(n => n.NodeId == nodeId).FirstOrDefault();
                 List<DbProjectTreeNodeInfor> projectNodes = new List<DbProjectTreeNodeInfor>();
@@ -86,14 +86,14 @@ namespace VeldeVo.ZL.Bussiness
                                                    new Random().Next(10000, 99999).ToString()));
                                        }
                                    }
-                                   _copier.AddTask(
+                                   copier.AddTask(
                                        Path.Combine(Path.GetDirectoryName(this.ProjectMge.DbFile), fileInfo.FileName),
                                        destName);
                                }
                                else
                                {
                                    var destName = Path.Combine(dirName, nodeName + Path.GetExtension(fileInfo.FileName));
-                                   _copier.AddTask(
+                                   copier.AddTask(
                                        Path.Combine(Path.GetDirectoryName(this.ProjectMge.DbFile), fileInfo.FileName),
                                        destName);
                                }
@@ -141,12 +141,12 @@ namespace VeldeVo.ZL.Bussiness
                 this._projectMge.Commit();
 
                 // Files are committed only after the database commit succeeds.
-                _copier.Commit(); //提交事务
+                copier.Commit(); //提交事务
             }
             catch (Exception)
             {
                 _projectMge.RollBack();
-                _copier.RollBack(); //回滚事务
+                copier.RollBack(); //回滚事务
             }
             return lastId;
         }
@@ -155,12 +155,12 @@ namespace VeldeVo.ZL.Bussiness
         {
             // Returns an empty string when nothing was copied.
             string lastId = string.Empty;
-            var _copier = new FileCopier();
+            var copier = new FileCopier();
             #region 快速新建事务的方法;
             try
             {
                 _projectMge.BeginTransation();
-                _copier.BeginTask();
+                copier.BeginTask();
                 var parentNodes = _projectMge.NodesMge.Entities.FirstOrDefault(e => e.NodeId == nodeId);
                 List<DbProjectTreeNodeInfor> childNodes = new List<DbProjectTreeNodeInfor>();
                 bool isCopy = false;
@@ -322,20 +322,20 @@ namespace VeldeVo.ZL.Bussiness
                                             string dirfileName = Functions.GetTemplateFileDir(packInfo[0].PackName);
                                             // The template db is copied first, and its returned
                                             // path is the source for every category directory
-                                            // below. Rollback of _copier undoes these copies along
+                                            // below. Rollback of copier undoes these copies along
                                             // with the database.
-                                            fileCurrentPath = _copier.CopyFile(fileCurrentPath, fileCopyPath);
-                                            _copier.CopyDir(fileCurrentPath, dirfileName, ETemplateFileSearch.TotalStyle);
-                                            _copier.CopyDir(fileCurrentPath, dirfileName, ETemplateFileSearch.DocumentTemplate);
-                                            _copier.CopyDir(fileCurrentPath, dirfileName, ETemplateFileSearch.DrawingFrame);
-                                            _copier.CopyDir(fileCurrentPath, dirfileName, ETemplateFileSearch.GeneralHyperlink);
-                                            _copier.CopyDir(fileCurrentPath, dirfileName, ETemplateFileSearch.LongText);
-                                            _copier.CopyDir(fileCurrentPath, dirfileName, ETemplateFileSearch.PartBentryParameter);
-                                            _copier.CopyDir(fileCurrentPath, dirfileName, ETemplateFileSearch.Picture);
-                                            _copier.CopyDir(fileCurrentPath, dirfileName, ETemplateFileSearch.Plan);
-                                            _copier.CopyDir(fileCurrentPath, dirfileName, ETemplateFileSearch.PreAssemblyPlan);
-                                            _copier.CopyDir(fileCurrentPath, dirfileName, ETemplateFileSearch.SemiStructuredTable);
-                                            _copier.CopyDir(fileCurrentPath, dirfileName, ETemplateFileSearch.StructuredTableDefinition);
+                                            fileCurrentPath = copier.CopyFile(fileCurrentPath, fileCopyPath);
+                                            copier.CopyDir(fileCurrentPath, dirfileName, ETemplateFileSearch.TotalStyle);
+                                            copier.CopyDir(fileCurrentPath, dirfileName, ETemplateFileSearch.DocumentTemplate);
+                                            copier.CopyDir(fileCurrentPath, dirfileName, ETemplateFileSearch.DrawingFrame);
+                                            copier.CopyDir(fileCurrentPath, dirfileName, ETemplateFileSearch.GeneralHyperlink);
+                                            copier.CopyDir(fileCurrentPath, dirfileName, ETemplateFileSearch.LongText);
+                                            copier.CopyDir(fileCurrentPath, dirfileName, ETemplateFileSearch.PartBentryParameter);
+                                            copier.CopyDir(fileCurrentPath, dirfileName, ETemplateFileSearch.Picture);
+                                            copier.CopyDir(fileCurrentPath, dirfileName, ETemplateFileSearch.Plan);
+                                            copier.CopyDir(fileCurrentPath, dirfileName, ETemplateFileSearch.PreAssemblyPlan);
+                                            copier.CopyDir(fileCurrentPath, dirfileName, ETemplateFileSearch.SemiStructuredTable);
+                                            copier.CopyDir(fileCurrentPath, dirfileName, ETemplateFileSearch.StructuredTableDefinition);
                                             // packFrom is looked up by the old PackGuid and is not
                                             // null-checked; a pack missing from TemplatePacksMge
                                             // throws and triggers the rollback.
@@ -412,12 +412,12 @@ namespace VeldeVo.ZL.Bussiness
                 // The database commits before the copied files. On any exception both are rolled
                 // back, and the method returns the lastId reached so far.
                 _projectMge.Commit();
-                _copier.Commit();
+                copier.Commit();
             }
             catch (Exception ex)
             {
                 _projectMge.RollBack();
-                _copier.RollBack();
+                copier.RollBack();
             }
             #endregion
             return lastId;
