@@ -1965,7 +1965,7 @@ namespace VeldeVo.ZL.Bussiness
         {
             StringBuilder firstInput = new StringBuilder();
 
-            bool flag = false;
+            bool inNumber = false;
 
             if (!string.IsNullOrEmpty(input))
             {
@@ -1976,14 +1976,14 @@ namespace VeldeVo.ZL.Bussiness
                     if (item.Equals('.'))
                     {
                         firstInput.Append(item);
-                        flag = true;
+                        inNumber = true;
                     }
                     else if (Convert.ToInt32(item) >= 48 && Convert.ToInt32(item) <= 57)
                     {
                         firstInput.Append(item);
-                        flag = true;
+                        inNumber = true;
                     }
-                    else if (flag)
+                    else if (inNumber)
                     {
                         break;
                     }

@@ -596,7 +596,7 @@ namespace VeldeVo.ZL.Bussiness
 
         public void ExpandTemplateTreeChildNodes(TreeListNode tempNode, List<TemplateTreeNode> childNodes)
         {
-            bool flag = false;
+            bool needReload = false;
             if (childNodes != null && childNodes.Count > 0)
             {
                 // Nodes with TypeId 16 are never shown as expandable children.
@@ -605,17 +605,17 @@ namespace VeldeVo.ZL.Bussiness
                 {
                     if (tempNode.Nodes.Count != childNodes.Count)
                     {
-                        flag = true;
+                        needReload = true;
                     }
                 }
                 else
                 {
-                    flag = true;
+                    needReload = true;
                 }
                 // Children are reloaded only when the node is collapsed or the visible child count
                 // differs from the fresh list. This avoids rebuilding an already expanded node
                 // whose children are unchanged.
-                if (childNodes.Count > 0 & flag)
+                if (childNodes.Count > 0 & needReload)
                 {
                     TemplateTree.LoadTree(tempNode, childNodes);
                 }
@@ -805,21 +805,21 @@ namespace VeldeVo.ZL.Bussiness
                 // first root is expanded instead.
                 if (TemplateTree.TreeList.View.Nodes.Count > 0)
                 {
-                    bool flag = false;
+                    bool packFound = false;
                     foreach (var item in TemplateTree.TreeList.View.Nodes)
                     {
                         if ((item as TreeListNode)?.Content is TemplateTreeNode content)
                         {
                             if (content.PackGuid == packGuid)
                             {
-                                flag = true;
+                                packFound = true;
                                 (item as TreeListNode).IsExpanded = true;
                                 TemplateTree.FocusNode(item, true);
                                 break;
                             }
                         }
                     }
-                    if (!flag)
+                    if (!packFound)
                     {
                         (TemplateTree.TreeList.View.Nodes[0] as TreeListNode).IsExpanded = true;
                     }
