@@ -151,11 +151,11 @@ namespace VeldeVo.ZL.Bussiness
             return otherRowNodes.GroupJoin(_templateMge.LinkPacksMge.TableSource, m => m.PackId, m => m.TemplateGuid, (m, n) =>
             {
                 // Only the first matching pack link is used when several share a TemplateGuid.
-                var gg = n.FirstOrDefault();
+                var packLink = n.FirstOrDefault();
                 return new ProjectTreeNode
                 {
                     Data = m,
-                    TemplatePackGuid = gg == null ? "" : gg.TemplatePackGuid,
+                    TemplatePackGuid = packLink == null ? "" : packLink.TemplatePackGuid,
                 };
             }).ToList();
         }
