@@ -486,7 +486,7 @@ namespace VeldeVo.ZL.Bussiness
                 // the database is queried directly. Both paths return only direct children.
                 return AllTemplateTreeNodes[templateMge].Where(i => i.ParentId == parentId).ToArray();
             }
-            return templateMge.GetCldTreeNodes((int)parentId);
+            return templateMge.GetCldTreeNodes(parentId);
         }
 
         /// <summary>
@@ -564,7 +564,7 @@ namespace VeldeVo.ZL.Bussiness
             var userTemplateMge = ConvertToUserTemplateMge(templateMge);
             if (templateMge != null)
             {
-                returnNodes = Mapper.Map<DbTemplateTreeNode[], List<TemplateTreeNode>>(GetCldTreeNodes(templateMge, (int)parentId));
+                returnNodes = Mapper.Map<DbTemplateTreeNode[], List<TemplateTreeNode>>(GetCldTreeNodes(templateMge, parentId));
                 foreach (var item in returnNodes)
                 {
                     item.TemplateMge = templateMge;
