@@ -47,7 +47,7 @@ namespace VeldeVo.ZL.Bussiness
             get
             {
                 if (ProjectRootNode == null) return string.Empty;
-                string rootId = ((TreeNode)_projectTree.GetNodeInfo(ProjectRootNode)).NodeId;
+                string rootId = _projectTree.GetNodeInfo(ProjectRootNode).NodeId;
                 return string.Format(@"{0}\{1}\{2}", Variable.UserDefaultNodePathFloder, rootId, Variable.UserDefaultNodeFileExtText);
             }
         }
@@ -59,7 +59,7 @@ namespace VeldeVo.ZL.Bussiness
             get
             {
                 if (ProjectRootNode == null) return string.Empty;
-                string rootId = ((TreeNode)_projectTree.GetNodeInfo(ProjectRootNode)).NodeId;
+                string rootId = _projectTree.GetNodeInfo(ProjectRootNode).NodeId;
                 return string.Format(@"{0}\{1}\{2}", Variable.UserDefaultNodePathFloder, rootId, Variable.UserDefaultNodeFileExtJson);
             }
         }
