@@ -77,7 +77,7 @@ namespace VeldeVo.ZL.Bussiness
             {
                 // The earlier context is replaced without being closed.
                 _projectMge = new ProjectDbContext(projectFile);
-                ((ISqliteOperation)_projectMge).Open();
+                _projectMge.Open();
                 return 1;
             }
             return -2;

@@ -2314,75 +2314,75 @@ namespace VeldeVo.ZL.Bussiness
                 ext = ext.ToLower();
                 if (ext == GlobalConfigVariable.OFFICE_DOC)
                 {
-                    fileType = (int)NodeType.Doc;
+                    fileType = NodeType.Doc;
                 }
                 else if (ext == GlobalConfigVariable.OFFICE_DOCX)
                 {
-                    fileType = (int)NodeType.Docx;
+                    fileType = NodeType.Docx;
                 }
                 else if (ext == GlobalConfigVariable.OFFICE_DWFX)
                 {
-                    fileType = (int)NodeType.Dwfx;
+                    fileType = NodeType.Dwfx;
                 }
                 else if (ext == GlobalConfigVariable.OFFICE_GIF)
                 {
-                    fileType = (int)NodeType.Gif;
+                    fileType = NodeType.Gif;
                 }
                 else if (ext == GlobalConfigVariable.OFFICE_JPEG)
                 {
-                    fileType = (int)NodeType.Jpeg;
+                    fileType = NodeType.Jpeg;
                 }
                 else if (ext == GlobalConfigVariable.OFFICE_JPG)
                 {
-                    fileType = (int)NodeType.Jpg;
+                    fileType = NodeType.Jpg;
                 }
                 else if (ext == GlobalConfigVariable.OFFICE_PNG)
                 {
-                    fileType = (int)NodeType.Png;
+                    fileType = NodeType.Png;
                 }
                 else if (ext == GlobalConfigVariable.OFFICE_RAR)
                 {
-                    fileType = (int)NodeType.Rar;
+                    fileType = NodeType.Rar;
                 }
                 else if (ext == GlobalConfigVariable.OFFICE_TXT)
                 {
-                    fileType = (int)NodeType.Txt;
+                    fileType = NodeType.Txt;
                 }
                 else if (ext == GlobalConfigVariable.OFFICE_WPS)
                 {
-                    fileType = (int)NodeType.Wps;
+                    fileType = NodeType.Wps;
                 }
                 else if (ext == GlobalConfigVariable.OFFICE_XLS)
                 {
-                    fileType = (int)NodeType.Xls;
+                    fileType = NodeType.Xls;
                 }
                 else if (ext == GlobalConfigVariable.OFFICE_XLSX)
                 {
-                    fileType = (int)NodeType.Xlsx;
+                    fileType = NodeType.Xlsx;
                 }
                 else if (ext == GlobalConfigVariable.OFFICE_XML)
                 {
-                    fileType = (int)NodeType.Xml;
+                    fileType = NodeType.Xml;
                 }
                 else if (ext == GlobalConfigVariable.OFFICE_ZIP)
                 {
-                    fileType = (int)NodeType.Zip;
+                    fileType = NodeType.Zip;
                 }
                 else if (ext == GlobalConfigVariable.OFFICE_PDF)
                 {
-                    fileType = (int)NodeType.Pdf;
+                    fileType = NodeType.Pdf;
                 }
                 else if (ext == GlobalConfigVariable.OFFICE_PPT)
                 {
-                    fileType = (int)NodeType.Ppt;
+                    fileType = NodeType.Ppt;
                 }
                 else if (ext == GlobalConfigVariable.OFFICE_PPTX)
                 {
-                    fileType = (int)NodeType.Pptx;
+                    fileType = NodeType.Pptx;
                 }
                 else if (ext == GlobalConfigVariable.OFFICE_BMP)
                 {
-                    fileType = (int)NodeType.Bmp;
+                    fileType = NodeType.Bmp;
                 }
             }
 
@@ -2399,92 +2399,92 @@ namespace VeldeVo.ZL.Bussiness
             string ext = string.Empty;
             switch (dataType)
             {
-                case (int)NodeType.Doc:
+                case NodeType.Doc:
                     {
                         ext = GlobalConfigVariable.OFFICE_DOC;
                     }
                     break;
-                case (int)NodeType.Docx:
+                case NodeType.Docx:
                     {
                         ext = GlobalConfigVariable.OFFICE_DOCX;
                     }
                     break;
-                case (int)NodeType.Dwfx:
+                case NodeType.Dwfx:
                     {
                         ext = GlobalConfigVariable.OFFICE_DWFX;
                     }
                     break;
-                case (int)NodeType.Gif:
+                case NodeType.Gif:
                     {
                         ext = GlobalConfigVariable.OFFICE_GIF;
                     }
                     break;
-                case (int)NodeType.Jpeg:
+                case NodeType.Jpeg:
                     {
                         ext = GlobalConfigVariable.OFFICE_JPEG;
                     }
                     break;
-                case (int)NodeType.Jpg:
+                case NodeType.Jpg:
                     {
                         ext = GlobalConfigVariable.OFFICE_JPG;
                     }
                     break;
-                case (int)NodeType.Png:
+                case NodeType.Png:
                     {
                         ext = GlobalConfigVariable.OFFICE_PNG;
                     }
                     break;
-                case (int)NodeType.Rar:
+                case NodeType.Rar:
                     {
                         ext = GlobalConfigVariable.OFFICE_RAR;
                     }
                     break;
-                case (int)NodeType.Txt:
+                case NodeType.Txt:
                     {
                         ext = GlobalConfigVariable.OFFICE_TXT;
                     }
                     break;
-                case (int)NodeType.Wps:
+                case NodeType.Wps:
                     {
                         ext = GlobalConfigVariable.OFFICE_WPS;
                     }
                     break;
-                case (int)NodeType.Xls:
+                case NodeType.Xls:
                     {
                         ext = GlobalConfigVariable.OFFICE_XLS;
                     }
                     break;
-                case (int)NodeType.Xlsx:
+                case NodeType.Xlsx:
                     {
                         ext = GlobalConfigVariable.OFFICE_XLSX;
                     }
                     break;
-                case (int)NodeType.Xml:
+                case NodeType.Xml:
                     {
                         ext = GlobalConfigVariable.OFFICE_XML;
                     }
                     break;
-                case (int)NodeType.Zip:
+                case NodeType.Zip:
                     {
                         ext = GlobalConfigVariable.OFFICE_ZIP;
                     }
                     break;
-                case (int)NodeType.Pdf:
+                case NodeType.Pdf:
                     {
                         ext = GlobalConfigVariable.OFFICE_PDF;
                     }
                     break;
-                case (int)NodeType.Ppt:
+                case NodeType.Ppt:
                     {
                         ext = GlobalConfigVariable.OFFICE_PPT;
                     }
                     break;
-                case (int)NodeType.Pptx:
+                case NodeType.Pptx:
                     {
                         ext = GlobalConfigVariable.OFFICE_PPTX;
                     }
                     break;
-                case (int)NodeType.Bmp:
+                case NodeType.Bmp:
                     {
                         ext = GlobalConfigVariable.OFFICE_BMP;
                     }
@@ -2762,7 +2762,7 @@ namespace VeldeVo.ZL.Bussiness
                 return JsonHelper.DeserializeObject<T>(content);
             }
 
-            return (T)Activator.CreateInstance<T>();
+            return Activator.CreateInstance<T>();
         }
 
         /// <summary>

@@ -722,7 +722,7 @@ namespace VeldeVo.ZL.Bussiness
             {
                 if (tempNode.Nodes.Count == 0)//加载树孩子节点
                 {
-                    TemplateTreeNode indexContent = (tempNode as TreeListNode).Content as TemplateTreeNode;
+                    TemplateTreeNode indexContent = tempNode.Content as TemplateTreeNode;
                     var cldNodes = allNodes.Where(item => item.ParentId == indexContent.NodeId).ToList();
                     if (cldNodes.Count > 0)
                     {
@@ -774,7 +774,7 @@ namespace VeldeVo.ZL.Bussiness
             {
                 if (IsParentNode(parentNodeList, tempNode))
                 {
-                    (tempNode as TreeListNode).IsExpanded = true;
+                    tempNode.IsExpanded = true;
                     isParentNode = true;
                     return tempNode;
                 }
@@ -787,7 +787,7 @@ namespace VeldeVo.ZL.Bussiness
         /// </summary>
         private bool IsParentNode(DbTemplateTreeNode[] parentNodeList, TreeListNode node)
         {
-            TemplateTreeNode content = (node as TreeListNode).Content as TemplateTreeNode;
+            TemplateTreeNode content = node.Content as TemplateTreeNode;
             return parentNodeList.Any(item => item.NodeId == content.NodeId);
         }
 
@@ -799,7 +799,7 @@ namespace VeldeVo.ZL.Bussiness
         {
             if (TemplateTree.TreeList != null)
             {
-                List<TemplateTreeNode> templatetree = GetChildNodes((int)-1, packGuid);
+                List<TemplateTreeNode> templatetree = GetChildNodes(-1, packGuid);
                 TemplateTree.LoadTree(null, templatetree);
                 // The root belonging to packGuid is expanded and focused. If none is found, the
                 // first root is expanded instead.
@@ -821,7 +821,7 @@ namespace VeldeVo.ZL.Bussiness
                     }
                     if (!packFound)
                     {
-                        (TemplateTree.TreeList.View.Nodes[0] as TreeListNode).IsExpanded = true;
+                        TemplateTree.TreeList.View.Nodes[0].IsExpanded = true;
                     }
                 }
                 TreeListBestFitColumns.BestFitColumns(TemplateTree.TreeList);
@@ -841,7 +841,7 @@ namespace VeldeVo.ZL.Bussiness
                 if (TemplateTree.TreeList.View.Nodes.Count > 0)
                 {
                     TemplateTree.TreeList.SelectItem(TemplateTree.TreeList.View.Nodes[0]);
-                    (TemplateTree.TreeList.View.Nodes[0] as TreeListNode).IsExpanded = true;
+                    TemplateTree.TreeList.View.Nodes[0].IsExpanded = true;
                 }
             }
 

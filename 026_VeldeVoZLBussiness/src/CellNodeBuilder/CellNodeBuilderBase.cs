@@ -79,7 +79,7 @@ namespace VeldeVo.ZL.Bussiness.CellNodeBuilder
             res.CreatedTime = DateTime.Now.ToString("yyyy-MM-dd");
             res.ModifyTime = DateTime.Now.ToString("yyyy-MM-dd");
             // The update types depend on whether the node is a subentry table or a summary table.
-            res.DataUpdateType = Functions.GetAllDataUpdateTypes(sourceNode.TypeId == (int)NodeType.SubentryTable, sourceNode.TypeId == (int)NodeType.SummaryTable);
+            res.DataUpdateType = Functions.GetAllDataUpdateTypes(sourceNode.TypeId == NodeType.SubentryTable, sourceNode.TypeId == NodeType.SummaryTable);
             // Links the data to the node's Id, which on the template paths is the same value as
             // NodeId.
             res.NodeId = sourceNode.Id;

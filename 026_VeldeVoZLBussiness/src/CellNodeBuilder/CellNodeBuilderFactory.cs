@@ -18,7 +18,7 @@ namespace VeldeVo.ZL.Bussiness.CellNodeBuilder
         /// <returns></returns>
         public static ICellNodeBuilder Create(int typeId, IProjectMge projectMge, FileCopier copier, DbProjectNodes projectNode)
         {
-            if (typeId == (int)NodeType.Subentry)
+            if (typeId == NodeType.Subentry)
             {
                 return new PartSubentryNodeBuilder(projectMge, copier, projectNode);
             }
@@ -30,7 +30,7 @@ namespace VeldeVo.ZL.Bussiness.CellNodeBuilder
         /// </summary>
         public static ICellNodeBuilder CreateFrom(int typeId, IProjectMge projectMge,  FileCopier copier, DbProjectNodes projectNode)
         {
-            if (typeId == (int)NodeType.Subentry)
+            if (typeId == NodeType.Subentry)
             {
                 return new PartSubentryNodeBuilder(projectMge, copier, projectNode);
             }

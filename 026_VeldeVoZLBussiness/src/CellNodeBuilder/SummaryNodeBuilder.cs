@@ -148,7 +148,7 @@ namespace VeldeVo.ZL.Bussiness.CellNodeBuilder
                             }
                             var pd = CreateDatas(tpn, tData);
                             //传递文本数据
-                            if (parentNode.TypeId == (int)NodeType.Subentry)
+                            if (parentNode.TypeId == NodeType.Subentry)
                             {
                                 List<CellDataConfig> list = new List<CellDataConfig>();
                                 list.Add(new CellDataConfig()

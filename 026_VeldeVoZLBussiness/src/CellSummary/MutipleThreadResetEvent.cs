@@ -50,7 +50,7 @@ namespace VeldeVo.ZL.Bussiness.CellSummary
 
         public void Dispose()
         {
-            ((IDisposable)done).Dispose();
+            done.Dispose();
         }
     }
 }
