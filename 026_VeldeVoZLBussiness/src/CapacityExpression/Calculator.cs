@@ -25,16 +25,16 @@ namespace VeldeVo.ZL.Bussiness.CapacityExpression
 
             // Subtracts standard squared times the count, so this equals the sum of squared
             // deviations only when standard is the list mean.
-            double rtn = squareSum - standard * standard * list.Count;
+            double deviationSum = squareSum - standard * standard * list.Count;
 
             // Divides by count minus one, so a single-item list divides by zero; results below 2.5
             // are raised to 2.5.
-            double str = Math.Sqrt(double.Parse(Math.Abs(rtn).ToString()) / (list.Count - 1));
-            if (double.IsNaN(str) || str < 2.5)
+            double sd = Math.Sqrt(double.Parse(Math.Abs(deviationSum).ToString()) / (list.Count - 1));
+            if (double.IsNaN(sd) || sd < 2.5)
             {
-                str = 2.5;
+                sd = 2.5;
             }
-            return str;
+            return sd;
         }
 
         public double GetMinData(List<double> list)

@@ -546,10 +546,10 @@ namespace VeldeVo.ZL.Bussiness.PDFCreator
 
         private string GetSystemDefPrinter()
         {
-            System.Drawing.Printing.PrintDocument pd = new System.Drawing.Printing.PrintDocument();
-            string str = pd.PrinterSettings.PrinterName;
-            pd.Dispose();
-            return str;
+            System.Drawing.Printing.PrintDocument printDocument = new System.Drawing.Printing.PrintDocument();
+            string printerName = printDocument.PrinterSettings.PrinterName;
+            printDocument.Dispose();
+            return printerName;
         }
 
         private void SetSystemDefPrinter(string printer)
