@@ -65,23 +65,23 @@ namespace VeldeVo.ZL.Bussiness.CellNodeBuilder
 
             noExistNodes.ForEach(x =>
             {
-                var projectNode1 = AutoMapper.Mapper.Map<Model.DbTemplateNodes, DbProjectNodes>(x.TemplateMge.NodeMge.Get(x.Id.ToString()));
-                projectNode1.PackId = packInfo.PackGuid;
-                projectNode1.ProjectId = projectNode.ProjectId;
-                projectNode1.NodeId = nodeIdMapper[x.NodeId.ToString()];
-                projectNode1.Id = projectNode1.NodeId;
+                var newProjectNode = AutoMapper.Mapper.Map<Model.DbTemplateNodes, DbProjectNodes>(x.TemplateMge.NodeMge.Get(x.Id.ToString()));
+                newProjectNode.PackId = packInfo.PackGuid;
+                newProjectNode.ProjectId = projectNode.ProjectId;
+                newProjectNode.NodeId = nodeIdMapper[x.NodeId.ToString()];
+                newProjectNode.Id = newProjectNode.NodeId;
                 // A parent that maps to a known template node takes that node's project id; any
                 // other parent falls back to the project root, so nodes must be ordered
                 // parent-first before this point.
-                projectNode1.ParentId = nodeIdMapper.ContainsKey(projectNode1.ParentId) ? nodeIdMapper[projectNode1.ParentId] : projectNode.NodeId;
-                projectNodes.Add(projectNode1);
+                newProjectNode.ParentId = nodeIdMapper.ContainsKey(newProjectNode.ParentId) ? nodeIdMapper[newProjectNode.ParentId] : projectNode.NodeId;
+                projectNodes.Add(newProjectNode);
 
                 // An empty DataId means the node has no form data, so no data row is made and no
                 // file is copied.
                 if (!x.DataId.Equals(Guid.Empty))
                 {
                     var childData = x.TemplateMge.DataMge.Get(x.DataId.ToString());
-                    var mappeData = this.CreateDatas(projectNode1, childData);
+                    var mappeData = this.CreateDatas(newProjectNode, childData);
                     mappeDatas.Add(mappeData);
 
                     // The cell file is copied with Replace, so a file already at the project path

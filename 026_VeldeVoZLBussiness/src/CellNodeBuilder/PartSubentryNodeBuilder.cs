@@ -539,7 +539,7 @@ namespace VeldeVo.ZL.Bussiness.CellNodeBuilder
                     tmporder = cldNodes.Max(m => m.OrderId);
                 // The type 34 children are kept aside so they can be renumbered after the new
                 // ones.
-                var cldNodes1 = cldNodes.Where(m => m.TypeId == 34).ToArray();
+                var cellNodes = cldNodes.Where(m => m.TypeId == 34).ToArray();
                 bindingChildrenNodes.OrderBy(q => q.Key.TypeId, new SubentryComparer()).ForEach(n =>
                 {
                     var bindingNode = Mapper.Map<DbTemplateNodes, DbProjectNodes>(n.Key);
@@ -588,17 +588,17 @@ namespace VeldeVo.ZL.Bussiness.CellNodeBuilder
                 var reorder = false;
                 // Renumbering happens only when something new was added. For example, with new
                 // children at 4 and 5, two type 34 children become 6 and 7.
-                if (tmp.Count > 0 && cldNodes1.Length > 0)
+                if (tmp.Count > 0 && cellNodes.Length > 0)
                 {
                     reorder = true;
-                    foreach (var node in cldNodes1)
+                    foreach (var node in cellNodes)
                     {
                         node.OrderId = tmporder++;
                     }
                 }
                 ProjectMge.NodesMge.AddRange(tmp.ToArray());
                 if (reorder)
-                    ProjectMge.NodesMge.UpdateRange(cldNodes1);
+                    ProjectMge.NodesMge.UpdateRange(cellNodes);
                 ProjectMge.DatasMge.AddRange(mappeDatas.ToArray());
                 result.AddRange(tmp);
                 // The new nodes returned by GetDelayedNodeList have their data update type set to

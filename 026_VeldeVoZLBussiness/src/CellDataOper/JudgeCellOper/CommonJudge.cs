@@ -570,11 +570,11 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
                                             {
                                                 if (isRandomSection)
                                                 {
-                                                    List<double> doubleList1 = new List<double>();
-                                                    doubleList1.Add(Convert.ToDouble(doubleList[0]));
-                                                    doubleList1.Add(Convert.ToDouble(doubleList[1]));
-                                                    double lowLimit = doubleList1[1] > 0 ? doubleList1[1] * maxValue : doubleList1[1] / maxValue;
-                                                    double upperLimit = doubleList1[0] > 0 ? doubleList1[0] / maxValue : doubleList1[0] * maxValue;
+                                                    List<double> limitValues = new List<double>();
+                                                    limitValues.Add(Convert.ToDouble(doubleList[0]));
+                                                    limitValues.Add(Convert.ToDouble(doubleList[1]));
+                                                    double lowLimit = limitValues[1] > 0 ? limitValues[1] * maxValue : limitValues[1] / maxValue;
+                                                    double upperLimit = limitValues[0] > 0 ? limitValues[0] / maxValue : limitValues[0] * maxValue;
                                                     // The names are swapped here: lowLimit holds the
                                                     // widened upper bound and upperLimit holds the
                                                     // widened lower bound, so the test is "outside the
@@ -715,8 +715,8 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
                     {
                         if (isBetterCellConfigInfo != null && (evaluateResultRange == "全部" || evaluateResultRange == "首次"))
                         {
-                            CellSign cellSign3 = CellOperFunction.GetPosition(isBetterCellConfigInfo.CellSigns);
-                            pMCell.SetCellString(cellSign3, "符合要求");
+                            CellSign configCell = CellOperFunction.GetPosition(isBetterCellConfigInfo.CellSigns);
+                            pMCell.SetCellString(configCell, "符合要求");
                             if (isJudge)
                             {
                                 returnListMsg.Add(string.Format("{0}", "符合要求"));
@@ -727,8 +727,8 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
                     {
                         if (isBetterCellConfigInfo != null && (evaluateResultRange == "全部" || evaluateResultRange == "首次"))
                         {
-                            CellSign cellSign3 = CellOperFunction.GetPosition(isBetterCellConfigInfo.CellSigns);
-                            pMCell.SetCellString(cellSign3, "不符合要求");
+                            CellSign configCell = CellOperFunction.GetPosition(isBetterCellConfigInfo.CellSigns);
+                            pMCell.SetCellString(configCell, "不符合要求");
                             if (isJudge)
                             {
                                 returnListMsg.Add(string.Format("{0}", "不符合要求"));
@@ -740,8 +740,8 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
                     {
                         if (isDemageCellConfigInfo != null && (evaluateResultRange == "全部" || evaluateResultRange == "复现"))
                         {
-                            CellSign cellSign3 = CellOperFunction.GetPosition(isDemageCellConfigInfo.CellSigns);
-                            pMCell.SetCellString(cellSign3, "符合要求");
+                            CellSign configCell = CellOperFunction.GetPosition(isDemageCellConfigInfo.CellSigns);
+                            pMCell.SetCellString(configCell, "符合要求");
                             if (isJudge)
                             {
                                 returnListMsg.Add(string.Format("{0}", "符合要求"));
@@ -752,8 +752,8 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
                     {
                         if (isDemageCellConfigInfo != null && (evaluateResultRange == "全部" || evaluateResultRange == "复现"))
                         {
-                            CellSign cellSign3 = CellOperFunction.GetPosition(isDemageCellConfigInfo.CellSigns);
-                            pMCell.SetCellString(cellSign3, "不符合要求");
+                            CellSign configCell = CellOperFunction.GetPosition(isDemageCellConfigInfo.CellSigns);
+                            pMCell.SetCellString(configCell, "不符合要求");
                             if (isJudge)
                             {
                                 returnListMsg.Add(string.Format("{0}", "不符合要求"));
@@ -767,13 +767,13 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
                 {
                     if (isDemageCellConfigInfo != null)
                     {
-                        CellSign cellSign3 = CellOperFunction.GetPosition(isDemageCellConfigInfo.CellSigns);
-                        pMCell.SetCellString(cellSign3, string.Empty);
+                        CellSign configCell = CellOperFunction.GetPosition(isDemageCellConfigInfo.CellSigns);
+                        pMCell.SetCellString(configCell, string.Empty);
                     }
                     if (isBetterCellConfigInfo != null)
                     {
-                        CellSign cellSign3 = CellOperFunction.GetPosition(isBetterCellConfigInfo.CellSigns);
-                        pMCell.SetCellString(cellSign3, string.Empty);
+                        CellSign configCell = CellOperFunction.GetPosition(isBetterCellConfigInfo.CellSigns);
+                        pMCell.SetCellString(configCell, string.Empty);
                     }
                 }
             }
