@@ -1784,21 +1784,21 @@ namespace VeldeVo.ZL.Bussiness
                     // evenly.
                     if (count > list.Count)
                     {
-                        var count1 = count - list.Count;
-                        for (int i = 0; i < count1; i++)
+                        var missingCount = count - list.Count;
+                        for (int i = 0; i < missingCount; i++)
                         {
-                            var c1 = dcount % minnum;
-                            var c2 = chrcount % minchar;
-                            var tempInt1 = c2 == 0 ? minindex : maxindex - c2;
-                            list.AddRange(BuildArea(isNumFirst, 1, c1 == 0 ? min : max - c1, max, lowerconstant[tempInt1], lowerconstant[maxindex], spacer));
+                            var numberRemainder = dcount % minnum;
+                            var charRemainder = chrcount % minchar;
+                            var startCharIndex = charRemainder == 0 ? minindex : maxindex - charRemainder;
+                            list.AddRange(BuildArea(isNumFirst, 1, numberRemainder == 0 ? min : max - numberRemainder, max, lowerconstant[startCharIndex], lowerconstant[maxindex], spacer));
                         }
                     }
                     else if (count < list.Count)
                     {
                         // Tiling produced too many areas. The surplus is dropped from the front,
                         // so exactly count areas come back.
-                        var count1 = list.Count - count;
-                        for (int i = 0; i < count1; i++)
+                        var surplusCount = list.Count - count;
+                        for (int i = 0; i < surplusCount; i++)
                         {
                             list.RemoveAt(0);
                         }
@@ -1826,19 +1826,19 @@ namespace VeldeVo.ZL.Bussiness
                     }
                     if (count > list.Count)
                     {
-                        var count1 = count - list.Count;
-                        for (int i = 0; i < count1; i++)
+                        var missingCount = count - list.Count;
+                        for (int i = 0; i < missingCount; i++)
                         {
-                            var c1 = dcount % minnum;
-                            var c2 = chrcount % minchar;
-                            var tempInt1 = c2 == 0 ? minindex : maxindex - c2;
-                            list.AddRange(BuildArea(isNumFirst, 1, c1 == 0 ? min : max - c1, max, upperconstant[tempInt1], upperconstant[maxindex], spacer));
+                            var numberRemainder = dcount % minnum;
+                            var charRemainder = chrcount % minchar;
+                            var startCharIndex = charRemainder == 0 ? minindex : maxindex - charRemainder;
+                            list.AddRange(BuildArea(isNumFirst, 1, numberRemainder == 0 ? min : max - numberRemainder, max, upperconstant[startCharIndex], upperconstant[maxindex], spacer));
                         }
                     }
                     else if (count < list.Count)
                     {
-                        var count1 = list.Count - count;
-                        for (int i = 0; i < count1; i++)
+                        var surplusCount = list.Count - count;
+                        for (int i = 0; i < surplusCount; i++)
                         {
                             list.RemoveAt(0);
                         }
