@@ -92,15 +92,15 @@ namespace VeldeVo.MainModel.StartUI
 		{
 			string userName = Environment.UserName;
 			// Only the 2016 add-in folder of the current user is cleared.
-			string text = "C:\\Users\\" + userName + "\\AppData\\Roaming\\Autodesk\\Revit\\Addins\\2016\\ZenveBexBim_Revit.addin";
-			string text2 = "C:\\Users\\" + userName + "\\AppData\\Roaming\\Autodesk\\Revit\\Addins\\2016\\PMModelExport.addin";
-			if (File.Exists(text))
+			string zenveAddinFile = "C:\\Users\\" + userName + "\\AppData\\Roaming\\Autodesk\\Revit\\Addins\\2016\\ZenveBexBim_Revit.addin";
+			string modelExportAddinFile = "C:\\Users\\" + userName + "\\AppData\\Roaming\\Autodesk\\Revit\\Addins\\2016\\PMModelExport.addin";
+			if (File.Exists(zenveAddinFile))
 			{
-				File.Delete(text);
+				File.Delete(zenveAddinFile);
 			}
-			if (File.Exists(text2))
+			if (File.Exists(modelExportAddinFile))
 			{
-				File.Delete(text2);
+				File.Delete(modelExportAddinFile);
 			}
 		}
 
@@ -126,16 +126,15 @@ namespace VeldeVo.MainModel.StartUI
 				string[] getSupportRevitVersion = SettingPath.GetSupportRevitVersion;
 				try
 				{
-                    string text2 = Path.Combine(SettingPath.GetSysDataPath, $"AddIn/HiBIM.addin");
-                    if (File.Exists(text2))
+                    string addinFile = Path.Combine(SettingPath.GetSysDataPath, $"AddIn/HiBIM.addin");
+                    if (File.Exists(addinFile))
 					{
-						string[] array = getSupportRevitVersion;
-						foreach (string text3 in array)
+						foreach (string revitVersion in getSupportRevitVersion)
 						{
 							// Path.Combine with one argument returns it unchanged, so
 							// GetRevitAddminPath must already end with a separator for this to
 							// form a valid folder.
-							if (!Directory.Exists(Path.Combine(SettingPath.GetRevitAddminPath + text3)))
+							if (!Directory.Exists(Path.Combine(SettingPath.GetRevitAddminPath + revitVersion)))
 							{
 								continue;
 							}
@@ -143,7 +142,7 @@ namespace VeldeVo.MainModel.StartUI
 							// A null resolver stops the loader from fetching external DTDs or
 							// entities.
 							xmlDocument.XmlResolver = null;
-							xmlDocument.Load(text2);
+							xmlDocument.Load(addinFile);
 							XmlElement documentElement = xmlDocument.DocumentElement;
 							XmlNodeList xmlNodeList = documentElement.SelectNodes("/RevitAddIns/AddIn");
 							foreach (XmlElement item in xmlNodeList)
@@ -153,14 +152,14 @@ namespace VeldeVo.MainModel.StartUI
 								// re-rooted under the data path plus the version folder. For
 								// example, "D:\x\2019\A.dll" for version "2019" becomes
 								// "<data>\2019\A.dll".
-								string text4 = innerText.Substring(innerText.LastIndexOf("\\") + 1);
-                                item.GetElementsByTagName("Assembly")[0].InnerText = Path.Combine(SettingPath.GetSysDataPath, $"{text3}\\" + text4);
+								string assemblyFileName = innerText.Substring(innerText.LastIndexOf("\\") + 1);
+                                item.GetElementsByTagName("Assembly")[0].InnerText = Path.Combine(SettingPath.GetSysDataPath, $"{revitVersion}\\" + assemblyFileName);
                             }
                             // The shared manifest is rewritten in place for each version and then
                             // copied. The save must come before the copy, or a version folder
                             // would receive the previous version's assembly paths.
-                            xmlDocument.Save(text2);
-							File.Copy(text2, Path.Combine(SettingPath.GetRevitAddminPath + text3, "HiBIM.addin"), overwrite: true);
+                            xmlDocument.Save(addinFile);
+							File.Copy(addinFile, Path.Combine(SettingPath.GetRevitAddminPath + revitVersion, "HiBIM.addin"), overwrite: true);
 						}
 					}
 					else
@@ -183,24 +182,24 @@ namespace VeldeVo.MainModel.StartUI
 			{
 				try
 				{
-                    string text = Path.Combine(SettingPath.GetSysDataPath, $"AddIn/HiBIM.addin");
-                    if (File.Exists(text))
+                    string addinFile = Path.Combine(SettingPath.GetSysDataPath, $"AddIn/HiBIM.addin");
+                    if (File.Exists(addinFile))
 					{
 						if (Directory.Exists(Path.Combine(SettingPath.GetRevitAddminPath + revitNum)))
 						{
 							XmlDocument xmlDocument = new XmlDocument();
 							xmlDocument.XmlResolver = null;
-							xmlDocument.Load(text);
+							xmlDocument.Load(addinFile);
 							XmlElement documentElement = xmlDocument.DocumentElement;
 							XmlNodeList xmlNodeList = documentElement.SelectNodes("/RevitAddIns/AddIn");
 							foreach (XmlElement item in xmlNodeList)
 							{
 								string innerText = item.GetElementsByTagName("Assembly")[0].InnerText;
-								string text2 = innerText.Substring(innerText.LastIndexOf("\\") + 1);
-                                item.GetElementsByTagName("Assembly")[0].InnerText = Path.Combine(SettingPath.GetSysDataPath, $"{revitNum}\\" + text2);
+								string assemblyFileName = innerText.Substring(innerText.LastIndexOf("\\") + 1);
+                                item.GetElementsByTagName("Assembly")[0].InnerText = Path.Combine(SettingPath.GetSysDataPath, $"{revitNum}\\" + assemblyFileName);
                             }
-                            xmlDocument.Save(text);
-							File.Copy(text, Path.Combine(SettingPath.GetRevitAddminPath + revitNum, "HiBIM.addin"), overwrite: true);
+                            xmlDocument.Save(addinFile);
+							File.Copy(addinFile, Path.Combine(SettingPath.GetRevitAddminPath + revitNum, "HiBIM.addin"), overwrite: true);
 						}
 					}
 					else
@@ -222,12 +221,11 @@ namespace VeldeVo.MainModel.StartUI
 			try
 			{
 				string revitAddminPath = SettingPath.GetRevitAddminPath;
-				string[] array = getSupportRevitVersion;
-				foreach (string path in array)
+				foreach (string revitVersion in getSupportRevitVersion)
 				{
-                    if (File.Exists(Path.Combine(revitAddminPath + path + "\\HiBIM.addin")))
+                    if (File.Exists(Path.Combine(revitAddminPath + revitVersion + "\\HiBIM.addin")))
 					{
-						File.Delete(Path.Combine(revitAddminPath + path + "\\HiBIM.addin"));
+						File.Delete(Path.Combine(revitAddminPath + revitVersion + "\\HiBIM.addin"));
 					}
 				}
 			}
@@ -309,12 +307,12 @@ namespace VeldeVo.MainModel.StartUI
 
 		public void CheckOpenFile(string fileName, string strRevitNum, Window win)
 		{
-			int num = fileName.LastIndexOf(".");
-			if (!string.IsNullOrWhiteSpace(fileName) && 0 < num)
+			int dotIndex = fileName.LastIndexOf(".");
+			if (!string.IsNullOrWhiteSpace(fileName) && 0 < dotIndex)
 			{
 				// The extension keeps its dot and is matched case-sensitively, so ".RVT" is
 				// rejected. A name whose only dot is at index 0 is ignored silently.
-				string value = fileName.Substring(num, fileName.Length - num);
+				string value = fileName.Substring(dotIndex, fileName.Length - dotIndex);
 				if (_fileType.Contains(value))
 				{
 					SaveOpenFileSet(isNewProject: false, fileName, "2", isRevitLoadMenu: true, strRevitNum, win);
@@ -342,12 +340,12 @@ namespace VeldeVo.MainModel.StartUI
 			}
 			templateFile = selectRteForm.TemplateFile;
 
-			string text = Path.Combine(SettingPath.GetSysDataPath, $"工程库\\Revit{strRevitNum}");
-			IniDirectory(text);
+			string projectLibraryFolder = Path.Combine(SettingPath.GetSysDataPath, $"工程库\\Revit{strRevitNum}");
+			IniDirectory(projectLibraryFolder);
 			SaveFileDialog saveFileDialog = new SaveFileDialog();
 			saveFileDialog.Title = "选择存储地址";
 			saveFileDialog.Filter = "项目文件|*.rvt;";
-			saveFileDialog.InitialDirectory = text;
+			saveFileDialog.InitialDirectory = projectLibraryFolder;
 			if (saveFileDialog.ShowDialog() == DialogResult.OK)
 			{
 				string fileName = saveFileDialog.FileName;
@@ -424,38 +422,38 @@ namespace VeldeVo.MainModel.StartUI
 			{
 				Dictionary<string, string> revitShortcuts = GetRevitShortcuts(uiXmlName);
 				string userName = Environment.UserName;
-				string text = string.Format("{0}\\Autodesk\\Revit\\Autodesk Revit {1}\\KeyboardShortcuts.xml", Environment.GetEnvironmentVariable("appdata"), strRevitNum);
-				if (File.Exists(text))
+				string shortcutsFile = string.Format("{0}\\Autodesk\\Revit\\Autodesk Revit {1}\\KeyboardShortcuts.xml", Environment.GetEnvironmentVariable("appdata"), strRevitNum);
+				if (File.Exists(shortcutsFile))
 				{
 					XmlDocument xmlDocument = new XmlDocument();
 					xmlDocument.XmlResolver = null;
-					xmlDocument.Load(text);
+					xmlDocument.Load(shortcutsFile);
 					XmlElement documentElement = xmlDocument.DocumentElement;
 					XmlNodeList xmlNodeList = documentElement.SelectNodes("/Shortcuts/ShortcutItem");
 					foreach (XmlElement item in xmlNodeList)
 					{
-						string attribute = item.GetAttribute("CommandId");
-						if (!revitShortcuts.ContainsKey(attribute))
+						string commandId = item.GetAttribute("CommandId");
+						if (!revitShortcuts.ContainsKey(commandId))
 						{
 							continue;
 						}
-						string attribute2 = item.GetAttribute("Shortcuts");
-						if (!string.IsNullOrEmpty(attribute2))
+						string shortcutKeys = item.GetAttribute("Shortcuts");
+						if (!string.IsNullOrEmpty(shortcutKeys))
 						{
 							// This is a substring test, so an existing "AB" already counts as
 							// containing "A". New keys are appended with '#' and existing ones are
 							// kept.
-							if (!attribute2.Contains(revitShortcuts[attribute]))
+							if (!shortcutKeys.Contains(revitShortcuts[commandId]))
 							{
-								item.SetAttribute("Shortcuts", attribute2 + "#" + revitShortcuts[attribute]);
+								item.SetAttribute("Shortcuts", shortcutKeys + "#" + revitShortcuts[commandId]);
 							}
 						}
 						else
 						{
-							item.SetAttribute("Shortcuts", revitShortcuts[attribute]);
+							item.SetAttribute("Shortcuts", revitShortcuts[commandId]);
 						}
 					}
-					xmlDocument.Save(text);
+					xmlDocument.Save(shortcutsFile);
 				}
 			}
 			catch (Exception ex)
@@ -477,11 +475,11 @@ namespace VeldeVo.MainModel.StartUI
 				XmlNodeList xmlNodeList = documentElement.SelectNodes("/Shortcuts/ShortcutItem");
 				foreach (XmlElement item in xmlNodeList)
 				{
-					string attribute = item.GetAttribute("CommandId");
-					string attribute2 = item.GetAttribute("Shortcuts");
+					string commandId = item.GetAttribute("CommandId");
+					string shortcutKeys = item.GetAttribute("Shortcuts");
 					// Add throws on a repeated CommandId. The exception propagates through
 					// SetRevitShortcuts to SetKeyBoardXml's catch.
-					dictionary.Add(attribute, attribute2);
+					dictionary.Add(commandId, shortcutKeys);
 				}
 			}
 			return dictionary;
@@ -489,8 +487,8 @@ namespace VeldeVo.MainModel.StartUI
 
 		private static string GetFileNameOfAbsolutePath(string absolutePath)
 		{
-			int num = absolutePath.LastIndexOf("\\");
-			return absolutePath.Substring(num + 1);
+			int lastSeparatorIndex = absolutePath.LastIndexOf("\\");
+			return absolutePath.Substring(lastSeparatorIndex + 1);
 		}
 
 		public void SaveOpenFileSet(bool isNewProject, string fileName, string openRevitMode, bool isRevitLoadMenu, string strRevitNum, Window win, string strTemplate = null)
@@ -508,14 +506,14 @@ namespace VeldeVo.MainModel.StartUI
 				string dllName = "THSware_uniBIMForRevit.addin;BIMCloud.RAC.addin;CreateUI.addin;HiBIMFamily.addin";
 				string path = "";
 				AddinFileManager.MoveFile(dllName, path, strRevitNum);
-				bool flag = !string.IsNullOrEmpty(strTemplate);
-				bool flag2 = File.Exists(fileName);
+				bool hasTemplate = !string.IsNullOrEmpty(strTemplate);
+				bool fileExists = File.Exists(fileName);
 				SettingPath.TemplateFile = strTemplate;
 				SettingPath.IsHiBIMOpen = true;
 				SettingPath.SoftName = SoftName;
 				// A file is passed on the command line only when it exists and no template is set.
 				// A template is handed over through SettingPath.TemplateFile instead.
-				if (flag2 && !flag)
+				if (fileExists && !hasTemplate)
 				{
 					OpenRevitFile(fileName);
 				}
@@ -544,17 +542,17 @@ namespace VeldeVo.MainModel.StartUI
 		{
 			try
 			{
-				string text = $"{Environment.GetEnvironmentVariable("appdata")}\\Autodesk\\Revit\\Autodesk Revit {strRevitNum}";
-				string text2 = $"{Environment.GetEnvironmentVariable("appdata")}\\Autodesk\\Revit\\Autodesk Revit {strRevitNum}\\KeyboardShortcuts.xml";
-				if (!Directory.Exists(text))
+				string revitUserFolder = $"{Environment.GetEnvironmentVariable("appdata")}\\Autodesk\\Revit\\Autodesk Revit {strRevitNum}";
+				string shortcutsFile = $"{Environment.GetEnvironmentVariable("appdata")}\\Autodesk\\Revit\\Autodesk Revit {strRevitNum}\\KeyboardShortcuts.xml";
+				if (!Directory.Exists(revitUserFolder))
 				{
-					Directory.CreateDirectory(text);
+					Directory.CreateDirectory(revitUserFolder);
 				}
 				// A missing user file is seeded from the default and merged. An existing file is
 				// merged only once, while the per-version flag is set.
-				if (!File.Exists(text2))
+				if (!File.Exists(shortcutsFile))
 				{
-					File.Copy(SettingPath.KeyboardShortcutsPath, text2, overwrite: true);
+					File.Copy(SettingPath.KeyboardShortcutsPath, shortcutsFile, overwrite: true);
 					SetRevitShortcuts(strRevitNum, "RevitShortcutsSetting.xml");
 				}
 				else if (SettingPath.GetLoadPMShortcutsSetting(strRevitNum))
