@@ -15,9 +15,9 @@ namespace VeldeVo.Common.CADBase
         /// </summary>
         public unsafe double length(double fromParam, double toParam, double dTol)
         {
-            var num = Module1.AcGeCurve3dLength(m_pImp, fromParam, toParam, dTol);
+            var arcLength = Module1.AcGeCurve3dLength(m_pImp, fromParam, toParam, dTol);
             System.GC.KeepAlive(this);
-            return num;
+            return arcLength;
         }
 
         /// <summary>
@@ -27,10 +27,10 @@ namespace VeldeVo.Common.CADBase
         public unsafe double paramAtLength(double datumParam, double dLength, [MarshalAs(UnmanagedType.U1)] bool posParamDir,
             double dTol)
         {
-            var num = Module1.AcGeCurve3dParamAtLength(m_pImp, datumParam, dLength, posParamDir,
+            var param = Module1.AcGeCurve3dParamAtLength(m_pImp, datumParam, dLength, posParamDir,
                 dTol);
             System.GC.KeepAlive(this);
-            return num;
+            return param;
         }
 
         /// <summary>
@@ -40,17 +40,17 @@ namespace VeldeVo.Common.CADBase
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool hasStartPoint(CPoint3d startPnt)
         {
-            var flag = Module1.AcGeCurve3dHasStartPoint(m_pImp, startPnt.m_pImp);
+            var hasPoint = Module1.AcGeCurve3dHasStartPoint(m_pImp, startPnt.m_pImp);
             System.GC.KeepAlive(this);
-            return flag;
+            return hasPoint;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool hasEndPoint(CPoint3d endPnt)
         {
-            var flag = Module1.AcGeCurve3dHasEndPoint(m_pImp, endPnt.m_pImp);
+            var hasPoint = Module1.AcGeCurve3dHasEndPoint(m_pImp, endPnt.m_pImp);
             System.GC.KeepAlive(this);
-            return flag;
+            return hasPoint;
         }
 
         public unsafe void transformBy(CMatrix3d xfm)

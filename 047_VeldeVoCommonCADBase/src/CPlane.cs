@@ -141,9 +141,9 @@ namespace VeldeVo.Common.CADBase
         /// </summary>
         public unsafe double signedDistanceTo(CPoint3d pnt)
         {
-            var num = Module1.AcGePlaneSignedDistanceTo(m_pImp, pnt.m_pImp);
+            var signedDistance = Module1.AcGePlaneSignedDistanceTo(m_pImp, pnt.m_pImp);
             GC.KeepAlive(this);
-            return num;
+            return signedDistance;
         }
 
         /// <summary>
@@ -159,9 +159,9 @@ namespace VeldeVo.Common.CADBase
         public unsafe bool isNormalReversed()
         {
             // A plane is a surface in the AcGe hierarchy, so the base-class call applies to it.
-            var flag = Module1.AcGeSurfaceIsNormalReversed((AcGeSurface*)m_pImp);
+            var isReversed = Module1.AcGeSurfaceIsNormalReversed((AcGeSurface*)m_pImp);
             GC.KeepAlive(this);
-            return flag;
+            return isReversed;
         }
 
         public unsafe void reverseNormal()

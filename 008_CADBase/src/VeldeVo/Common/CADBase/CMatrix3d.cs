@@ -21,37 +21,37 @@ public partial class CMatrix3d : IDisposable
 
 	public unsafe CMatrix3d()
 	{
-		AcGeMatrix3d* ptr = null;
-		AcGeMatrix3d* ptr2 = null;
-		// The flag marks that allocation and construction finished; if matrix3dCTOR throws,
+		AcGeMatrix3d* matrix = null;
+		AcGeMatrix3d* block = null;
+		// constructed marks that allocation and construction finished; if matrix3dCTOR throws,
 		// finally frees the raw block so it does not leak.
-		bool flag = false;
+		bool constructed = false;
 		try
 		{
-			ptr2 = (AcGeMatrix3d*)Module1.@new(128uL);
-			if (ptr2 != null)
+			block = (AcGeMatrix3d*)Module1.@new(128uL);
+			if (block != null)
 			{
-				ptr = Module1.matrix3dCTOR(ptr2);
-				flag = true;
+				matrix = Module1.matrix3dCTOR(block);
+				constructed = true;
 			}
 			else
 			{
 				// When allocation returns null, the pointer stays null and setToIdentity below
 				// receives null.
-				ptr = null;
-				flag = true;
+				matrix = null;
+				constructed = true;
 			}
 		}
 		finally
 		{
-			if (!flag)
+			if (!constructed)
 			{
-				Module1.delete(ptr2, 128uL);
+				Module1.delete(block, 128uL);
 			}
 		}
-		m_pImp = ptr;
+		m_pImp = matrix;
 		// Forces the identity state regardless of what the native constructor left.
-		Module1.matrix3dSetToIdentity(ptr);
+		Module1.matrix3dSetToIdentity(matrix);
 	}
 
 	private unsafe void ReleaseImp()
