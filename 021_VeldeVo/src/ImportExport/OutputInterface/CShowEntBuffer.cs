@@ -85,12 +85,12 @@ namespace VeldeVo.ImportExport.OutputInterface
         /// </summary>
         public unsafe void SetDebugTag(string name)
         {
-            IntPtr intPtr = Marshal.StringToHGlobalAnsi(name);
-            sbyte* sbytePtr = (sbyte*)intPtr.ToPointer();
+            IntPtr nameMemory = Marshal.StringToHGlobalAnsi(name);
+            sbyte* sbytePtr = (sbyte*)nameMemory.ToPointer();
             // If this call throws, the string memory is never freed, because no finally is used.
             Module1.aff(this.m_buffer, sbytePtr);
-            IntPtr intPtr1 = new IntPtr((void*)sbytePtr);
-            Marshal.FreeHGlobal(intPtr1);
+            IntPtr namePointer = new IntPtr((void*)sbytePtr);
+            Marshal.FreeHGlobal(namePointer);
         }
 
         public CShowEntBuffer(string name)

@@ -194,15 +194,15 @@ namespace VeldeVo.ImportExport.OutputInterface
         protected unsafe CTopologyFace(HCTopologyFace* imp)
             : base((HCTopology*)imp)
         {
-            bool flag = false;
+            bool listCreated = false;
             try
             {
                 m_boundingWires = new List<CTopologyWire>();
-                flag = true;
+                listCreated = true;
             }
             finally
             {
-                if (!flag)
+                if (!listCreated)
                 {
                     base.Dispose(true);
                 }
