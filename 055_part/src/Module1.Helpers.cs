@@ -13,7 +13,7 @@ internal partial class Module1
 	{
 		// A null range, or one whose HasOffSet is false, leaves both values unchanged. The offset
 		// fields are then never read, even if they are nonzero.
-		if ((object)fileRang != null && fileRang.HasOffSet)
+		if (fileRang != null && fileRang.HasOffSet)
 		{
 			// Both axes are updated together. Calling this twice on the same values adds the
 			// offset twice.
@@ -30,7 +30,7 @@ internal partial class Module1
 	{
 		// The guard is the same as in AddOffset, so the add and the remove always pair up for a
 		// given range.
-		if ((object)fileRang != null && fileRang.HasOffSet)
+		if (fileRang != null && fileRang.HasOffSet)
 		{
 			*dXValue = *dXValue - fileRang.OffSetX;
 			*dYValue = *dYValue - fileRang.OffSetY;
