@@ -555,17 +555,17 @@ internal unsafe partial class Module1
     /// <summary>
     /// Rounds half away from zero to num decimals.
     /// </summary>
-    internal static double gnr(double src, int num)
+    internal static double RoundHalfAwayFromZero(double src, int num)
     {
         double p = Math.Pow(10.0, num);
         return Math.Sign(src) * Math.Floor(Math.Abs(src) * p + 0.5) / p;
     }
 
-    internal static int gnr(double src) => (int)gnr(src, 0);
+    internal static int RoundHalfAwayFromZero(double src) => (int)RoundHalfAwayFromZero(src, 0);
 
-    internal static double gnq(double src) => Math.Abs(src);
+    internal static double AbsoluteValue(double src) => Math.Abs(src);
 
-    internal static long gno(int num)
+    internal static long PowerOfTen(int num)
     {
         long r = 1;
         for (int i = 0; i < num; i++) r *= 10;
@@ -577,18 +577,18 @@ internal unsafe partial class Module1
     /// </summary>
     internal const double kCompareTol = 1.0e-6;
 
-    internal static int gnh(double src1, double src2, double tol)
+    internal static int CompareWithTolerance(double src1, double src2, double tol)
     {
         if (Math.Abs(src1 - src2) <= tol) return 0;
         return src1 > src2 ? 1 : -1;
     }
 
-    internal static int gnh(double src1, double src2) => gnh(src1, src2, kCompareTol);
+    internal static int CompareWithTolerance(double src1, double src2) => CompareWithTolerance(src1, src2, kCompareTol);
 
     /// <summary>
     /// Perpendicular when the cosine of the angle between the vectors is within tol of zero.
     /// </summary>
-    internal static byte gnd(AcGeVector3d* v1, AcGeVector3d* v2, double tol)
+    internal static byte IsPerpendicularImp(AcGeVector3d* v1, AcGeVector3d* v2, double tol)
     {
         double l = Len(*v1) * Len(*v2);
         if (l < kTol) return 0;
@@ -598,7 +598,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// Degrees onto [0, 360).
     /// </summary>
-    internal static double gna(double angle)
+    internal static double NormalizeDegrees(double angle)
     {
         double a = angle % 360.0;
         if (a < 0) a += 360.0;
@@ -609,7 +609,7 @@ internal unsafe partial class Module1
     /// True when the two ranges overlap by more than kTol; when containment has priority
     /// (bInsectPriority 0), one range lying inside the other counts as containment, not as a cross.
     /// </summary>
-    internal static byte gmu(double xDes1, double xDes2, double xSrc1, double xSrc2, byte bInsectPriority, double kTol)
+    internal static byte IsRangeInsectImp(double xDes1, double xDes2, double xSrc1, double xSrc2, byte bInsectPriority, double kTol)
     {
         double d1 = Math.Min(xDes1, xDes2), d2 = Math.Max(xDes1, xDes2);
         double s1 = Math.Min(xSrc1, xSrc2), s2 = Math.Max(xSrc1, xSrc2);

@@ -22,7 +22,7 @@ namespace VeldeVo.Common.CADBase
             {
                 // If native initialisation throws, the raw block is freed and the exception
                 // rethrown, so no memory leaks.
-                m_pImp = (ptr == null ? null : Module1.gis(ptr));
+                m_pImp = (ptr == null ? null : Module1.InitAreaAnalyseOpr(ptr));
             }
             catch
             {
@@ -39,7 +39,7 @@ namespace VeldeVo.Common.CADBase
         {
             // Both polylines are handed over by native pointer, so neither may be released while
             // this call runs.
-            return Module1.gir(m_pImp, des.m_pImp, src.m_pImp);
+            return Module1.GetAreaRelationImp(m_pImp, des.m_pImp, src.m_pImp);
         }
         /// <summary>
         /// 设置自适应方式，开启时，将边界等距偏移后与边界线段求交，求得分离的边界层
@@ -48,7 +48,7 @@ namespace VeldeVo.Common.CADBase
         /// </summary>
         public unsafe void SetSelfSuitOfSplit([MarshalAs(UnmanagedType.U1)] bool bSelfSuit, double suitTol)
         {
-            Module1.gih(m_pImp, Convert.ToByte(bSelfSuit), suitTol);
+            Module1.SetSelfSuitOfSplitImp(m_pImp, Convert.ToByte(bSelfSuit), suitTol);
         }
 
 

@@ -56,7 +56,7 @@ namespace VeldeVo.Common.CADBase
             // The native integer is cast straight to SHAPETYPE with no range check, so a value
             // outside the enum passes through unchanged; callers should allow for values not
             // listed.
-            return (SHAPETYPE)Module1.gqo(area.m_pImp);
+            return (SHAPETYPE)Module1.GetShapeLxImp(area.m_pImp);
         }
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace VeldeVo.Common.CADBase
         {
             // The native call takes the source outline first and the destination second, the
             // reverse of this method's parameters, so keep this order when editing.
-            return Module1.gxd(areaSrc.m_pImp, areaDes.m_pImp, matMatch.m_pImp);
+            return Module1.MatchAreaImp(areaSrc.m_pImp, areaDes.m_pImp, matMatch.m_pImp);
         }
         [return: MarshalAs(UnmanagedType.U1)]
         public static unsafe bool MatchArea(CArea areaDes, CArea areaSrc, ref CMatrix3d matMatch)
@@ -119,7 +119,7 @@ namespace VeldeVo.Common.CADBase
         /// </summary>
         public static unsafe SHAPETYPE GetShapeLx_Dwh(CPolyline area)
         {
-            return (SHAPETYPE)Module1.gqm(area.m_pImp);
+            return (SHAPETYPE)Module1.GetShapeLxDwhImp(area.m_pImp);
         }
         /// <summary>
         /// This feeds the same polyline through the _Dwh overload and drops its transformation.

@@ -11,7 +11,7 @@ namespace VeldeVo.Common.CADBase
         /// </summary>
         static public double GetNear(double src1, int num)
         {
-            return Module1.gnr(src1, num);
+            return Module1.RoundHalfAwayFromZero(src1, num);
         }
         /// <summary>
         /// 取整
@@ -21,7 +21,7 @@ namespace VeldeVo.Common.CADBase
         static public int GetNear(double src1)
         {
             // Rounds to a whole number; num in the other overload sets the precision kept.
-            return Module1.gnr(src1);
+            return Module1.RoundHalfAwayFromZero(src1);
         }
 
         /// <summary>
@@ -29,7 +29,7 @@ namespace VeldeVo.Common.CADBase
         /// </summary>
         static public double GetAbs(double src)
         {
-            return Module1.gnq(src);
+            return Module1.AbsoluteValue(src);
         }
 
 
@@ -38,7 +38,7 @@ namespace VeldeVo.Common.CADBase
         /// </summary>
         static public long PowTen(int num)
         {
-            return Module1.gno(num);
+            return Module1.PowerOfTen(num);
         }
 
         /// <summary>
@@ -49,7 +49,7 @@ namespace VeldeVo.Common.CADBase
         {
             // Returns 0 when the two values count as equal within dTol, 1 when src1 is greater, -1
             // when it is smaller.
-            return Module1.gnh(src1, src2, dTol);
+            return Module1.CompareWithTolerance(src1, src2, dTol);
         }
 
 
@@ -59,7 +59,7 @@ namespace VeldeVo.Common.CADBase
         /// </summary>
         static public int CompareDbl(double src1, double src2)
         {
-            return Module1.gnh(src1, src2);
+            return Module1.CompareWithTolerance(src1, src2);
         }
 
 
@@ -74,7 +74,7 @@ namespace VeldeVo.Common.CADBase
             {
                 // The vectors' native pointers are passed straight through; any nonzero native
                 // result means perpendicular.
-                return Convert.ToBoolean(Module1.gnd(v1.m_pImp, v2.m_pImp, tol));
+                return Convert.ToBoolean(Module1.IsPerpendicularImp(v1.m_pImp, v2.m_pImp, tol));
             }
         }
 
@@ -85,7 +85,7 @@ namespace VeldeVo.Common.CADBase
         static public double GetRationalAngle(double angle)
         {
             // Maps an angle in the -180 to +180 range onto 0 up to, but not including, 360.
-            return Module1.gna(angle);
+            return Module1.NormalizeDegrees(angle);
         }
 
         /// <summary>
@@ -96,7 +96,7 @@ namespace VeldeVo.Common.CADBase
         {
             // The flag crosses to native code as one byte (0 or 1), and the native result is
             // turned back into a bool.
-            return Convert.ToBoolean(Module1.gmu(xDes1, xDes2, xSrc1, xSrc2, Convert.ToByte(bInsectPriority), kTol));
+            return Convert.ToBoolean(Module1.IsRangeInsectImp(xDes1, xDes2, xSrc1, xSrc2, Convert.ToByte(bInsectPriority), kTol));
         }
     }
 }

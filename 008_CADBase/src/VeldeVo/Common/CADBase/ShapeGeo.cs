@@ -168,7 +168,7 @@ internal unsafe partial class Module1
         return SHAPETYPE.GT_UNKNOW;
     }
 
-    internal static int gqo(PolylineImp area)
+    internal static int GetShapeLxImp(PolylineImp area)
     {
         List<AcGePoint3d> p; List<double> b; bool cw;
         Normalize(area, out p, out b, out cw);
@@ -178,7 +178,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// The same outline read as one of the machine border shapes (GT_MC_*).
     /// </summary>
-    internal static int gqm(PolylineImp area)
+    internal static int GetShapeLxDwhImp(PolylineImp area)
     {
         List<AcGePoint3d> p; List<double> b; bool cw;
         Normalize(area, out p, out b, out cw);
@@ -208,7 +208,7 @@ internal unsafe partial class Module1
     {
         List<AcGePoint3d> p; List<double> b; bool cw;
         Normalize(area, out p, out b, out cw);
-        int type = dwh ? gqm(area) : gqo(area);
+        int type = dwh ? GetShapeLxDwhImp(area) : GetShapeLxImp(area);
         SetIdentity(mat);
         arrParm = new double[0];
         if (p.Count < 2) return type;
@@ -244,7 +244,7 @@ internal unsafe partial class Module1
     /// Matrix that lays src onto des (turned and moved, mirrored if need be); false when the two
     /// outlines differ.
     /// </summary>
-    internal static bool gxd(PolylineImp src, PolylineImp des, AcGeMatrix3d* mat)
+    internal static bool MatchAreaImp(PolylineImp src, PolylineImp des, AcGeMatrix3d* mat)
     {
         List<AcGePoint3d> dp, sp; List<double> db, sb; bool cw;
         Normalize(des, out dp, out db, out cw);
@@ -283,14 +283,14 @@ internal unsafe partial class Module1
         return Math.Atan2(e0.x * e1.y - e0.y * e1.x, Dot(e0, e1));
     }
 
-    internal static CAreaAnalyseOpr* gis(CAreaAnalyseOpr* p)
+    internal static CAreaAnalyseOpr* InitAreaAnalyseOpr(CAreaAnalyseOpr* p)
     {
         p->selfSuit = 0;
         p->suitTol = kLenTol;
         return p;
     }
 
-    internal static void gih(CAreaAnalyseOpr* p, byte selfSuit, double suitTol)
+    internal static void SetSelfSuitOfSplitImp(CAreaAnalyseOpr* p, byte selfSuit, double suitTol)
     {
         p->selfSuit = selfSuit;
         p->suitTol = suitTol;
@@ -300,7 +300,7 @@ internal unsafe partial class Module1
     /// Relation of des to src: 0 apart (touching counts as apart), 1 des inside src, 2 des holds
     /// src, 3 the two overlap. With self-suit on, suitTol is the distance that counts as touching.
     /// </summary>
-    internal static int gir(CAreaAnalyseOpr* p, PolylineImp des, PolylineImp src)
+    internal static int GetAreaRelationImp(CAreaAnalyseOpr* p, PolylineImp des, PolylineImp src)
     {
         double tol = p->selfSuit != 0 ? Math.Max(p->suitTol, kLenTol) : kLenTol;
         var d = Flatten(des);
