@@ -88,7 +88,7 @@ namespace VeldeVo.ImportExport.OutputInterface
             IntPtr nameMemory = Marshal.StringToHGlobalAnsi(name);
             sbyte* sbytePtr = (sbyte*)nameMemory.ToPointer();
             // If this call throws, the string memory is never freed, because no finally is used.
-            Module1.aff(this.m_buffer, sbytePtr);
+            Module1.SetBufferTag(this.m_buffer, sbytePtr);
             IntPtr namePointer = new IntPtr((void*)sbytePtr);
             Marshal.FreeHGlobal(namePointer);
         }
@@ -111,7 +111,7 @@ namespace VeldeVo.ImportExport.OutputInterface
         {
             if (disposing)
             {
-                ans();
+                ReleaseBuffer();
             }
         }
         public void Dispose()

@@ -49,7 +49,7 @@ namespace VeldeVo.ImportExport.OutputInterface
     {
         public unsafe void SetPitch(double pitch)
         {
-            Module1.ago((HCTopologyHelix*)GetImp(), pitch);
+            Module1.SetHelixPitch((HCTopologyHelix*)GetImp(), pitch);
         }
 
         protected override void Dispose(bool disposing)
@@ -61,11 +61,11 @@ namespace VeldeVo.ImportExport.OutputInterface
     {
         public unsafe void SetRadiu(double major, double minor)
         {
-            Module1.agj((HCTopologyEllipse*)GetImp(), major, minor);
+            Module1.SetEllipseRadii((HCTopologyEllipse*)GetImp(), major, minor);
         }
         public unsafe void SetAngle(double startAngle, double endAngle)
         {
-            Module1.agi((HCTopologyEllipse*)GetImp(), startAngle, endAngle);
+            Module1.SetEllipseAngles((HCTopologyEllipse*)GetImp(), startAngle, endAngle);
         }
 
         protected override void Dispose(bool disposing)
@@ -77,7 +77,7 @@ namespace VeldeVo.ImportExport.OutputInterface
     {
         public unsafe void SetDegree(int degree)
         {
-            Module1.agg((HCTopologyNurbSpline*)GetImp(), degree);
+            Module1.SetNurbSplineDegree((HCTopologyNurbSpline*)GetImp(), degree);
         }
 
         protected override void Dispose(bool disposing)
@@ -89,7 +89,7 @@ namespace VeldeVo.ImportExport.OutputInterface
     {
         public unsafe void SetPeriod(bool flag)
         {
-            Module1.afy((HCTopologyHermiteSpline*)GetImp(), flag);
+            Module1.SetHermiteSplinePeriod((HCTopologyHermiteSpline*)GetImp(), flag);
         }
 
         protected override void Dispose(bool disposing)
@@ -123,7 +123,7 @@ namespace VeldeVo.ImportExport.OutputInterface
           
             // Unlike the face version, this does not check for a null pointer, so it runs even
             // after DetachMemory.
-            Module1.aif(this.GetWire(), false);
+            Module1.SetWireOwnsEdges(this.GetWire(), false);
             int i;
             for (i = 0; i < this.m_edges.Count; i++)
             {
@@ -171,7 +171,7 @@ namespace VeldeVo.ImportExport.OutputInterface
             // Skips the native call once the pointer has been detached or is null.
             if (face != null)
             {
-                Module1.ahy(face, false);
+                Module1.SetFaceOwnsWires(face, false);
             }
             int i;
             for (i = 0; i < this.m_boundingWires.Count; i++)
@@ -241,11 +241,11 @@ namespace VeldeVo.ImportExport.OutputInterface
     {
         public unsafe void SetHalfAngle(double angle)
         {
-            Module1.ahs((HCTopologyConicalFace*)GetImp(), angle);
+            Module1.SetConicalFaceHalfAngle((HCTopologyConicalFace*)GetImp(), angle);
         }
         public unsafe void SetLength(double startLength, double endLength)
         {
-            Module1.ahr((HCTopologyConicalFace*)GetImp(), startLength, endLength);
+            Module1.SetConicalFaceLength((HCTopologyConicalFace*)GetImp(), startLength, endLength);
         }
 
         protected override void Dispose(bool disposing)
@@ -268,7 +268,7 @@ namespace VeldeVo.ImportExport.OutputInterface
         {
             // Clears the native profile link first so the profile is released only once, through
             // m_profile below.
-            Module1.ahl((HCTopologyRevolveFace *)this.GetImp(), (HCTopologyEdge *)0);
+            Module1.SetRevolveFaceProfile((HCTopologyRevolveFace *)this.GetImp(), (HCTopologyEdge *)0);
             if (this.m_profile != null)
             {
                 this.m_profile.ReleaseMemory();
@@ -292,13 +292,13 @@ namespace VeldeVo.ImportExport.OutputInterface
                 prof = null;
             }
             // Passing null clears the profile on both the native and managed sides.
-            Module1.ahl((HCTopologyRevolveFace *)this.GetImp(), prof);
+            Module1.SetRevolveFaceProfile((HCTopologyRevolveFace *)this.GetImp(), prof);
             this.m_profile = profile;
         }
         public unsafe void SetAngle(double startAngle, double endAngle)
         {
 
-            Module1.ahj((HCTopologyRevolveFace *)this.GetImp(), startAngle, endAngle);
+            Module1.SetRevolveFaceAngles((HCTopologyRevolveFace *)this.GetImp(), startAngle, endAngle);
         }
 
         protected override void Dispose(bool disposing)

@@ -40,7 +40,7 @@ namespace VeldeVo.ImportExport.OutputInterface
     {
         public unsafe void setTag(int iTag)
         {
-            Module1.aez(GetImp(), iTag);
+            Module1.SetShowEntTag(GetImp(), iTag);
         }
 
         public unsafe HCShellStruct* GetShell()
@@ -58,7 +58,7 @@ namespace VeldeVo.ImportExport.OutputInterface
     public partial class CPBimExportOpr : IDisposable
         {
             /// <summary>
-            /// Freed through anu() only when Dispose is called explicitly.
+            /// Freed through ReleaseTimingArray() only when Dispose is called explicitly.
             /// </summary>
             protected unsafe dq* m_pTimingArr;
 
@@ -66,7 +66,7 @@ namespace VeldeVo.ImportExport.OutputInterface
             {
                 if (disposing)
                 {
-                    anu();
+                    ReleaseTimingArray();
                 }
             }
 

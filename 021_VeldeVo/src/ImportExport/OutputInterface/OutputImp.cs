@@ -72,24 +72,24 @@ internal unsafe partial class Module1
 
     private static HCShowEntStruct* S(void* p) => (HCShowEntStruct*)p;
 
-    internal static void aez(HCShowEntStruct* p, int tag) => p->tag = tag;
-    internal static void ago(HCTopologyHelix* p, double pitch) => S(p)->d0 = pitch;
-    internal static void agj(HCTopologyEllipse* p, double major, double minor) { S(p)->d0 = major; S(p)->d1 = minor; }
-    internal static void agi(HCTopologyEllipse* p, double startAngle, double endAngle) { S(p)->d0 = startAngle; S(p)->d1 = endAngle; }
-    internal static void agg(HCTopologyNurbSpline* p, int degree) => S(p)->flag = degree;
-    internal static void afy(HCTopologyHermiteSpline* p, bool period) => S(p)->flag = period ? 1 : 0;
-    internal static void ahs(HCTopologyConicalFace* p, double angle) => S(p)->d2 = angle;
-    internal static void ahr(HCTopologyConicalFace* p, double startLength, double endLength) { S(p)->d0 = startLength; S(p)->d1 = endLength; }
-    internal static void ahl(HCTopologyRevolveFace* p, HCTopologyEdge* profile) => S(p)->link = profile;
-    internal static void ahj(HCTopologyRevolveFace* p, double startAngle, double endAngle) { S(p)->d0 = startAngle; S(p)->d1 = endAngle; }
+    internal static void SetShowEntTag(HCShowEntStruct* p, int tag) => p->tag = tag;
+    internal static void SetHelixPitch(HCTopologyHelix* p, double pitch) => S(p)->d0 = pitch;
+    internal static void SetEllipseRadii(HCTopologyEllipse* p, double major, double minor) { S(p)->d0 = major; S(p)->d1 = minor; }
+    internal static void SetEllipseAngles(HCTopologyEllipse* p, double startAngle, double endAngle) { S(p)->d0 = startAngle; S(p)->d1 = endAngle; }
+    internal static void SetNurbSplineDegree(HCTopologyNurbSpline* p, int degree) => S(p)->flag = degree;
+    internal static void SetHermiteSplinePeriod(HCTopologyHermiteSpline* p, bool period) => S(p)->flag = period ? 1 : 0;
+    internal static void SetConicalFaceHalfAngle(HCTopologyConicalFace* p, double angle) => S(p)->d2 = angle;
+    internal static void SetConicalFaceLength(HCTopologyConicalFace* p, double startLength, double endLength) { S(p)->d0 = startLength; S(p)->d1 = endLength; }
+    internal static void SetRevolveFaceProfile(HCTopologyRevolveFace* p, HCTopologyEdge* profile) => S(p)->link = profile;
+    internal static void SetRevolveFaceAngles(HCTopologyRevolveFace* p, double startAngle, double endAngle) { S(p)->d0 = startAngle; S(p)->d1 = endAngle; }
 
     /// <summary>
     /// Whether the wire (face) owns its edges (wires); a detached (null) block is skipped.
     /// </summary>
-    internal static void aif(HCTopologyWire* p, bool own) { if (p != null) S(p)->flag = own ? 1 : 0; }
-    internal static void ahy(HCTopologyFace* p, bool own) { if (p != null) S(p)->flag = own ? 1 : 0; }
+    internal static void SetWireOwnsEdges(HCTopologyWire* p, bool own) { if (p != null) S(p)->flag = own ? 1 : 0; }
+    internal static void SetFaceOwnsWires(HCTopologyFace* p, bool own) { if (p != null) S(p)->flag = own ? 1 : 0; }
 
-    internal static void aff(HEntBuffer* p, sbyte* name)
+    internal static void SetBufferTag(HEntBuffer* p, sbyte* name)
     {
         if (p == null) return;
         if (p->tag != IntPtr.Zero) Marshal.FreeHGlobal(p->tag);
@@ -223,7 +223,7 @@ namespace VeldeVo.ImportExport.OutputInterface
         /// <summary>
         /// Releases the structs and the buffer's own blocks (none once detached).
         /// </summary>
-        private unsafe void ans()
+        private unsafe void ReleaseBuffer()
         {
             if (m_buffer != null)
             {
@@ -344,7 +344,7 @@ namespace VeldeVo.ImportExport.OutputInterface
             Write("LOG", ms, str);
         }
 
-        private unsafe void anu()
+        private unsafe void ReleaseTimingArray()
         {
             Module1.FreeBlock(m_pTimingArr);
             m_pTimingArr = null;
