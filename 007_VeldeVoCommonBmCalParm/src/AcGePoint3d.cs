@@ -12,6 +12,6 @@ internal struct AcGePoint3d
     [SpecialName]
     public static unsafe void CopyFrom(AcGePoint3d* A_0, AcGePoint3d* A_1)
     {
-        Module1.frt(A_0, A_1);
+        Module1.CopyPoint3d(A_0, A_1);
     }
 }

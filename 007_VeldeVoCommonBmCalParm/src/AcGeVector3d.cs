@@ -12,6 +12,6 @@ internal struct AcGeVector3d
     [SpecialName]
     public static unsafe void CopyFrom(AcGeVector3d* A_0, AcGeVector3d* A_1)
     {
-        Module1.frv(A_0, A_1);
+        Module1.CopyVector3d(A_0, A_1);
     }
 }

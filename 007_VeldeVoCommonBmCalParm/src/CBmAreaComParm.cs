@@ -78,11 +78,11 @@ namespace VeldeVo.Common.BmCalParm
             base.Init();
             // Each field is copied from the native object once, so this must run only after m_pImp
             // points at a CAreaComParm, never while it is null.
-            this.m_area = Module1.frl((CAreaComParm*) this.m_pImp);
-            this.m_length = Module1.frk((CAreaComParm*) this.m_pImp);
-            this.m_actype = Module1.frj((CAreaComParm*) this.m_pImp);
-            this.m_radiusA = Module1.fri((CAreaComParm*) this.m_pImp);
-            this.m_ringWid = Module1.frh((CAreaComParm*) this.m_pImp);
+            this.m_area = Module1.GetArea((CAreaComParm*) this.m_pImp);
+            this.m_length = Module1.GetLength((CAreaComParm*) this.m_pImp);
+            this.m_actype = Module1.GetAcType((CAreaComParm*) this.m_pImp);
+            this.m_radiusA = Module1.GetRadiusA((CAreaComParm*) this.m_pImp);
+            this.m_ringWid = Module1.GetRingWid((CAreaComParm*) this.m_pImp);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
@@ -96,13 +96,13 @@ namespace VeldeVo.Common.BmCalParm
             }
             // The fields are written back in the same order Init reads them; keep the two lists in
             // step when adding a field.
-            Module1.frg((CAreaComParm*) pParm, this.m_area);
-            Module1.frf((CAreaComParm*) pParm, this.m_length);
+            Module1.SetArea((CAreaComParm*) pParm, this.m_area);
+            Module1.SetLength((CAreaComParm*) pParm, this.m_length);
             // Actype is truncated to a byte for the native side, so values outside 0 to 255 wrap
             // on write; for example 257 is stored as 1.
-            Module1.fre((CAreaComParm*) pParm, (byte) this.m_actype);
-            Module1.frd((CAreaComParm*) pParm, this.m_radiusA);
-            Module1.frc((CAreaComParm*) pParm, this.m_ringWid);
+            Module1.SetAcType((CAreaComParm*) pParm, (byte) this.m_actype);
+            Module1.SetRadiusA((CAreaComParm*) pParm, this.m_radiusA);
+            Module1.SetRingWid((CAreaComParm*) pParm, this.m_ringWid);
             return true;
         }
 

@@ -219,18 +219,18 @@ namespace VeldeVo.Common.BmCalParm
             base.Init();
             // The wall type is copied unchecked, so values outside the documented 0 to 4 pass
             // straight through.
-            this.m_dwhType = Module1.fzc((CDwhEntParm*) this.m_pImp);
+            this.m_dwhType = Module1.GetDwhType((CDwhEntParm*) this.m_pImp);
             // The native flag is a byte, and any nonzero value counts as true.
-            this.m_isHost = Module1.fzb((CDwhEntParm*) this.m_pImp) != 0;
-            this.m_bulge = Module1.fza((CDwhEntParm*) this.m_pImp);
-            this.m_buttomBG = Module1.fyz((CDwhEntParm*) this.m_pImp);
-            this.m_insertPtBG = Module1.fyy((CDwhEntParm*) this.m_pImp);
-            this.m_qh = Module1.fyx((CDwhEntParm*) this.m_pImp);
-            this.m_area = Module1.fyw((CDwhEntParm*) this.m_pImp);
+            this.m_isHost = Module1.GetIsHost((CDwhEntParm*) this.m_pImp) != 0;
+            this.m_bulge = Module1.GetBulge((CDwhEntParm*) this.m_pImp);
+            this.m_buttomBG = Module1.GetButtomBG((CDwhEntParm*) this.m_pImp);
+            this.m_insertPtBG = Module1.GetInsertPtBG((CDwhEntParm*) this.m_pImp);
+            this.m_qh = Module1.GetQH((CDwhEntParm*) this.m_pImp);
+            this.m_area = Module1.GetArea((CDwhEntParm*) this.m_pImp);
             // Valid values are 0, 1 and -1, and a caller must treat -1 as the case where the
             // element is not a wall.
-            this.m_isXQiang = Module1.fyv((CDwhEntParm*) this.m_pImp);
-            this.m_topQH = Module1.fyu((CDwhEntParm*) this.m_pImp);
+            this.m_isXQiang = Module1.GetIsXQiang((CDwhEntParm*) this.m_pImp);
+            this.m_topQH = Module1.GetTopQH((CDwhEntParm*) this.m_pImp);
         }
 
         /// <summary>

@@ -46,7 +46,7 @@ namespace VeldeVo.Common.BmCalParm
             base.Init();
             // This casts m_pImp to CGJ_DwhParm, so it requires that the attached native object
             // really is of that type.
-            this.m_insertPtBG = Module1.fyd((CGJ_DwhParm*) this.m_pImp);
+            this.m_insertPtBG = Module1.GetInsertPtBG((CGJ_DwhParm*) this.m_pImp);
         }
 
         /// <summary>

@@ -63,13 +63,13 @@ namespace VeldeVo.Common.BmCalParm
         {
             // Base fields are filled before this class reads its own.
             base.Init();
-            this.m_downBG = Module1.ghk((CGJ_MkqParm* ) this.m_pImp);
-            this.m_topBG = Module1.ghj((CGJ_MkqParm* ) this.m_pImp);
-            this.m_width = Module1.ghi((CGJ_MkqParm* ) this.m_pImp);
-            this.m_height = Module1.ghh((CGJ_MkqParm* ) this.m_pImp);
-            this.m_jmDirc = Module1.ghg((CGJ_MkqParm* ) this.m_pImp);
+            this.m_downBG = Module1.GetDownBG((CGJ_MkqParm* ) this.m_pImp);
+            this.m_topBG = Module1.GetTopBG((CGJ_MkqParm* ) this.m_pImp);
+            this.m_width = Module1.GetWidth((CGJ_MkqParm* ) this.m_pImp);
+            this.m_height = Module1.GetHeight((CGJ_MkqParm* ) this.m_pImp);
+            this.m_jmDirc = Module1.GetJmDirc((CGJ_MkqParm* ) this.m_pImp);
             // Any nonzero native value counts as mirrored.
-            this.m_isMirror = Module1.ghf((CGJ_MkqParm* ) this.m_pImp) != 0;
+            this.m_isMirror = Module1.GetIsMirror((CGJ_MkqParm* ) this.m_pImp) != 0;
         }
         /// <summary>
         /// Lets this method's finally block run even when the call before it raises a

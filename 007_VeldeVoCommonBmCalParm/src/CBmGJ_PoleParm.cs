@@ -62,11 +62,11 @@ namespace VeldeVo.Common.BmCalParm
             base.Init();
 
             // Integer flags map to bool: zero is false, nonzero is true.
-            m_bIsSymmetrical = Module1.gnz((CGJ_PoleParm*)this.m_pImp) == 0 ? false : true;
+            m_bIsSymmetrical = Module1.GetIsSymmetrical((CGJ_PoleParm*)this.m_pImp) == 0 ? false : true;
             // Column type code copied unchanged; whether it was set by hand is tracked separately
             // by the next flag.
-            m_zhuLx = Module1.gny((CGJ_PoleParm*)this.m_pImp);
-            m_IsManual = Module1.gnx((CGJ_PoleParm*)this.m_pImp) == 0 ? false : true;
+            m_zhuLx = Module1.GetZhuLx((CGJ_PoleParm*)this.m_pImp);
+            m_IsManual = Module1.GetIsManual((CGJ_PoleParm*)this.m_pImp) == 0 ? false : true;
         }
 
         #region CDispose基类虚函数重载

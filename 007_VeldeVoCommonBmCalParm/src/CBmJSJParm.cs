@@ -16,11 +16,11 @@ namespace VeldeVo.Common.BmCalParm
             base.Init();
             // Uses the untyped native pointer, not the CJSJParm cast. Any nonzero native value
             // counts as true.
-            this.IsMirror = Module1.fxz(m_pImp) != 0;
-            this.Dibg = Module1.gds((CJSJParm*) m_pImp);
-            this.Dingbg = Module1.gdr((CJSJParm*) m_pImp);
-            this.Area = Module1.gdq((CJSJParm*) m_pImp);
-            this.IsSymmetrical = Module1.gdp((CJSJParm*) m_pImp) != 0;
+            this.IsMirror = Module1.GetIsMirror(m_pImp) != 0;
+            this.Dibg = Module1.GetDibg((CJSJParm*) m_pImp);
+            this.Dingbg = Module1.GetDingbg((CJSJParm*) m_pImp);
+            this.Area = Module1.GetArea((CJSJParm*) m_pImp);
+            this.IsSymmetrical = Module1.GetIsSymmetrical((CJSJParm*) m_pImp) != 0;
         }
 
         /// <summary>

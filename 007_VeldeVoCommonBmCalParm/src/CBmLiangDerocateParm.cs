@@ -14,7 +14,7 @@ namespace VeldeVo.Common.BmCalParm
         {
             base.Init();
             // Any nonzero native value counts as true.
-            this.IsTop = Module1.gdz((CLiangDerocateParm*) m_pImp) != 0;
+            this.IsTop = Module1.GetIsTop((CLiangDerocateParm*) m_pImp) != 0;
         }
 
         /// <summary>

@@ -14,29 +14,29 @@ namespace VeldeVo.Common.BmCalParm
         protected unsafe void Init()
         {
             base.Init();
-            this.GJ_StartGZ = Module1.gfw((CLiangParm*) m_pImp);
-            this.GL_EndGZ = Module1.gfv((CLiangParm*) m_pImp);
+            this.GJ_StartGZ = Module1.GetGJ_StartGZ((CLiangParm*) m_pImp);
+            this.GL_EndGZ = Module1.GetGL_EndGZ((CLiangParm*) m_pImp);
             // Boolean properties are taken as "native value != 0", so any nonzero value means
             // true.
-            this.IsGLiang = Module1.gfu((CLiangParm*) m_pImp) != 0;
-            this.GongGao = Module1.gft((CLiangParm*) m_pImp);
-            this.OutFloor = Module1.gfs((CLiangParm*) m_pImp);
-            this.IsHost = Module1.gfr((CLiangParm*) m_pImp) != 0;
-            this.Bulge = Module1.gfq((CLiangParm*) m_pImp);
+            this.IsGLiang = Module1.GetIsGLiang((CLiangParm*) m_pImp) != 0;
+            this.GongGao = Module1.GetGongGao((CLiangParm*) m_pImp);
+            this.OutFloor = Module1.GetOutFloor((CLiangParm*) m_pImp);
+            this.IsHost = Module1.GetIsHost((CLiangParm*) m_pImp) != 0;
+            this.Bulge = Module1.GetBulge((CLiangParm*) m_pImp);
             // HasChangeJM and NeedCalLiangBan keep the raw native integer rather than a bool, so
             // values other than 0 and 1 survive.
-            this.HasChangeJM = Module1.gfp((CLiangParm*) m_pImp);
-            this.JMWidth = Module1.gfo((CLiangParm*) m_pImp);
-            this.JMHeight = Module1.gfn((CLiangParm*) m_pImp);
-            this.NeedCalLiangBan = Module1.gfm((CLiangParm*) m_pImp);
-            this.LeftXTheight = Module1.gfl((CLiangParm*) m_pImp);
-            this.RightXTheight = Module1.gfk((CLiangParm*) m_pImp);
-            this.XTFS = Module1.gfj((CLiangParm*) m_pImp);
-            this.IsLeftXT = Module1.gfi((CLiangParm*) m_pImp) != 0;
-            this.IsRightXT = Module1.gfh((CLiangParm*) m_pImp) != 0;
+            this.HasChangeJM = Module1.GetHasChangeJM((CLiangParm*) m_pImp);
+            this.JMWidth = Module1.GetJMWidth((CLiangParm*) m_pImp);
+            this.JMHeight = Module1.GetJMHeight((CLiangParm*) m_pImp);
+            this.NeedCalLiangBan = Module1.GetNeedCalLiangBan((CLiangParm*) m_pImp);
+            this.LeftXTheight = Module1.GetLeftXTheight((CLiangParm*) m_pImp);
+            this.RightXTheight = Module1.GetRightXTheight((CLiangParm*) m_pImp);
+            this.XTFS = Module1.GetXTFS((CLiangParm*) m_pImp);
+            this.IsLeftXT = Module1.GetIsLeftXT((CLiangParm*) m_pImp) != 0;
+            this.IsRightXT = Module1.GetIsRightXT((CLiangParm*) m_pImp) != 0;
             // Reads through the untyped pointer, using the same getter CBmJSJParm uses for its
             // mirror flag.
-            this.IsMirror = Module1.fxz(m_pImp) != 0;
+            this.IsMirror = Module1.GetIsMirror(m_pImp) != 0;
         }
 
         public double GJ_StartGZ { get; set; }

@@ -31,7 +31,7 @@ namespace VeldeVo.Common.BmCalParm
             {
                 // When the allocation returns null, the constructor is skipped and m_pImp becomes
                 // null.
-                pImp = nativePtr != null ? Module1.gkn(nativePtr) : null;
+                pImp = nativePtr != null ? Module1.ConstructCalParmJoined(nativePtr) : null;
                 constructed = true;
             }
             finally
@@ -56,7 +56,7 @@ namespace VeldeVo.Common.BmCalParm
             if (pParmImp != null)
             {
                 this.m_pImp = null;
-                Module1.gkm(pParmImp);
+                Module1.DestructCalParmJoined(pParmImp);
                 Module1.delete((void*) pParmImp, 0x38UL);
             }
         }
@@ -67,22 +67,22 @@ namespace VeldeVo.Common.BmCalParm
         /// </summary>
         public unsafe int GetComId()
         {
-            return Module1.gkl(this.m_pImp);
+            return Module1.GetComId(this.m_pImp);
         }
 
         public unsafe void SetComId(int nComId)
         {
-            Module1.gkk(this.m_pImp, nComId);
+            Module1.SetComId(this.m_pImp, nComId);
         }
 
         public unsafe int GetComType()
         {
-            return Module1.gkj(this.m_pImp);
+            return Module1.GetComType(this.m_pImp);
         }
 
         public unsafe void SetComtype(int nComType)
         {
-            Module1.gki(this.m_pImp, nComType);
+            Module1.SetComType(this.m_pImp, nComType);
         }
 
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)

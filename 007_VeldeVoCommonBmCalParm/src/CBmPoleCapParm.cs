@@ -95,14 +95,14 @@ namespace VeldeVo.Common.BmCalParm
 
                 
             // The native value is an integer flag; any nonzero result counts as mirrored.
-            m_bMirror = Module1.fxz(this.m_pImp) == 0 ? false : true;
+            m_bMirror = Module1.GetIsMirror(this.m_pImp) == 0 ? false : true;
             // Both elevations are read as given; the code does not check that the top is above the
             // floor.
-            m_dDibg = Module1.gmm((CPoleCapParm*)this.m_pImp);
-            m_dDingbg = Module1.gml((CPoleCapParm*)this.m_pImp);
-            m_dArea = Module1.gmk((CPoleCapParm*)this.m_pImp);
+            m_dDibg = Module1.GetDibg((CPoleCapParm*)this.m_pImp);
+            m_dDingbg = Module1.GetDingbg((CPoleCapParm*)this.m_pImp);
+            m_dArea = Module1.GetArea((CPoleCapParm*)this.m_pImp);
             // Nonzero means symmetrical, the same convention as the mirror flag.
-            m_bIsSymmetrical = Module1.gmj((CPoleCapParm*)this.m_pImp) == 0 ? false : true;
+            m_bIsSymmetrical = Module1.GetIsSymmetrical((CPoleCapParm*)this.m_pImp) == 0 ? false : true;
         }
         #endregion
 

@@ -212,21 +212,21 @@ namespace VeldeVo.Common.BmCalParm
             // provides.
             base.Init();
 
-            m_dBugle = Module1.gnr((CPoleDerocateParm*)this.m_pImp);
+            m_dBugle = Module1.GetBugle((CPoleDerocateParm*)this.m_pImp);
             // Each native flag below follows the same rule: zero is false, anything else is true.
-            m_bIsFreedomDraw = Module1.gnq((CPoleDerocateParm*)this.m_pImp) == 0 ? false : true;
-            m_dDibg = Module1.gnp((CPoleDerocateParm*)this.m_pImp);
-            N_bTopbg = Module1.gno((CPoleDerocateParm*)this.m_pImp) == 0 ? false : true;
-            N_bDibg = Module1.gnn((CPoleDerocateParm*)this.m_pImp) == 0 ? false : true;
+            m_bIsFreedomDraw = Module1.GetIsFreedomDraw((CPoleDerocateParm*)this.m_pImp) == 0 ? false : true;
+            m_dDibg = Module1.GetDibg((CPoleDerocateParm*)this.m_pImp);
+            N_bTopbg = Module1.GetNbTopbg((CPoleDerocateParm*)this.m_pImp) == 0 ? false : true;
+            N_bDibg = Module1.GetNbDibg((CPoleDerocateParm*)this.m_pImp) == 0 ? false : true;
             // The four edge elevations are copied one by one in this order; swapping getters would
             // silently mix up the start and end values.
-            m_dStartTopBg = Module1.gnm((CPoleDerocateParm*)this.m_pImp);
-            m_dEndTopBg = Module1.gnl((CPoleDerocateParm*)this.m_pImp);
-            m_dStartDibg = Module1.gnk((CPoleDerocateParm*)this.m_pImp);
-            m_dEndDibg = Module1.gnj((CPoleDerocateParm*)this.m_pImp);
+            m_dStartTopBg = Module1.GetStartTopBg((CPoleDerocateParm*)this.m_pImp);
+            m_dEndTopBg = Module1.GetEndTopBg((CPoleDerocateParm*)this.m_pImp);
+            m_dStartDibg = Module1.GetStartDibg((CPoleDerocateParm*)this.m_pImp);
+            m_dEndDibg = Module1.GetEndDibg((CPoleDerocateParm*)this.m_pImp);
             // Copied as is; an unknown code is not rejected here.
-            m_roomComId = Module1.gni((CPoleDerocateParm*)this.m_pImp);
-            m_nIsXQiang = Module1.gnh((CPoleDerocateParm*)this.m_pImp) == 0 ? false : true;
+            m_roomComId = Module1.GetRoomComId((CPoleDerocateParm*)this.m_pImp);
+            m_nIsXQiang = Module1.GetIsXQiang((CPoleDerocateParm*)this.m_pImp) == 0 ? false : true;
 
         }
 

@@ -131,14 +131,14 @@ namespace VeldeVo.Common.BmCalParm
 
 
             // Nonzero native value means mirrored.
-            m_bMirror = Module1.fxz(this.m_pImp) == 0 ? false : true;
+            m_bMirror = Module1.GetIsMirror(this.m_pImp) == 0 ? false : true;
             // The floor and top elevations are copied without checking their order.
-            m_dDibg = Module1.goq((CPoleParm*)this.m_pImp);
-            m_dDingbg = Module1.gop((CPoleParm*)this.m_pImp);
-            m_dArea = Module1.goo((CPoleParm*)this.m_pImp);
+            m_dDibg = Module1.GetDibg((CPoleParm*)this.m_pImp);
+            m_dDingbg = Module1.GetDingbg((CPoleParm*)this.m_pImp);
+            m_dArea = Module1.GetArea((CPoleParm*)this.m_pImp);
             // Nonzero means symmetrical.
-            m_bIsSymmetrical = Module1.gon((CPoleParm*)this.m_pImp) == 0 ? false : true;
-            m_IsXZhu = Module1.gom((CPoleParm*)this.m_pImp);
+            m_bIsSymmetrical = Module1.GetIsSymmetrical((CPoleParm*)this.m_pImp) == 0 ? false : true;
+            m_IsXZhu = Module1.GetIsXZhu((CPoleParm*)this.m_pImp);
         }
 
 

@@ -48,8 +48,8 @@ namespace VeldeVo.Common.BmCalParm
 
             // Radius and height difference are copied without range checks; zero or negative
             // values pass through unchanged.
-            m_dRadius = Module1.gpe((CQBanParm*)this.m_pImp);
-            m_dGG = Module1.gpd((CQBanParm*)this.m_pImp);
+            m_dRadius = Module1.GetRadius((CQBanParm*)this.m_pImp);
+            m_dGG = Module1.GetGG((CQBanParm*)this.m_pImp);
         }
 
         #region CDispose基类虚函数重载

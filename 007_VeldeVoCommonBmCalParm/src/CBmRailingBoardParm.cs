@@ -57,7 +57,7 @@ namespace VeldeVo.Common.BmCalParm
 
 
             // Only the insert-point elevation is read from the native object.
-            m_Blinsertbg = Module1.gps((CRailingBoardParm*)this.m_pImp);
+            m_Blinsertbg = Module1.GetBlInsertBG((CRailingBoardParm*)this.m_pImp);
 
         }
 

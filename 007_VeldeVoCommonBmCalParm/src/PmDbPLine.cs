@@ -13,13 +13,13 @@ internal struct PmDbPLine
     [SpecialName]
     public static unsafe void CopyFrom(PmDbPLine* A_0, PmDbPLine* A_1)
     {
-        Module1.frr(A_0, A_1);
+        Module1.CopyDbPLine(A_0, A_1);
     }
 
     [SpecialName]
     public static unsafe void Destroy(PmDbPLine* A_0)
     {
-        Module1.frq(A_0);
+        Module1.ReleaseDbPLine(A_0);
     }
 
     /// <summary>

@@ -37,15 +37,15 @@ namespace VeldeVo.Common.BmCalParm
                 CRoofSubParm* pCls = (CRoofSubParm*) Module1.@new(400ul);
                 try
                 {
-                    // gqo initialises the raw block in place and its result becomes the owned
+                    // ConstructRoofSubParm initialises the raw block in place and its result becomes the owned
                     // pointer; if it throws, the block is freed before the exception is rethrown,
                     // so a failed construction leaks nothing.
-                    m_pImp = (null != pCls) ? Module1.gqo(pCls) 
+                    m_pImp = (null != pCls) ? Module1.ConstructRoofSubParm(pCls) 
                       : (CRoofSubParm*) 0L;
                 }
                 catch
                 {
-                    // Only the raw memory is freed here, not torn down with gqn, because
+                    // Only the raw memory is freed here, not torn down with DestructRoofSubParm, because
                     // initialisation did not complete.
                     Module1.delete((void*) pCls, 400ul);
                     throw;
@@ -54,7 +54,7 @@ namespace VeldeVo.Common.BmCalParm
         }
         
         /// <summary>
-        /// Releases the native object in two steps: gqn first tears down its contents, then delete
+        /// Releases the native object in two steps: DestructRoofSubParm first tears down its contents, then delete
         /// returns the 400-byte block. Reversing these would run the teardown on freed memory.
         /// </summary>
         private unsafe void _dtor()
@@ -64,7 +64,7 @@ namespace VeldeVo.Common.BmCalParm
                 CRoofSubParm* pImp = m_pImp;
                 if ((CRoofSubParm*) 0L != pImp)
                 {
-                    Module1.gqn(pImp);
+                    Module1.DestructRoofSubParm(pImp);
                     Module1.delete((void*) pImp, 400ul);
                     // Clearing the pointer makes a second Dispose a no-op instead of a double
                     // free.
@@ -544,7 +544,7 @@ namespace VeldeVo.Common.BmCalParm
             base.Init();
             // Only TopBG is read from the native object; PtBase, Poly and Vect stay at their
             // defaults until assigned.
-            m_TopBG = Module1.gri((CSSParm*) m_pImp);
+            m_TopBG = Module1.GetTopBG((CSSParm*) m_pImp);
         }
         
         [HandleProcessCorruptedStateExceptions()]
@@ -716,7 +716,7 @@ namespace VeldeVo.Common.BmCalParm
             base.Init();
             // Only Length is copied from the native object; the polylines, vector and height list
             // are left for the caller.
-            m_Length = Module1.grt((CStepExParm*) m_pImp);
+            m_Length = Module1.GetLength((CStepExParm*) m_pImp);
         }
         
         [HandleProcessCorruptedStateExceptions()]
@@ -816,7 +816,7 @@ namespace VeldeVo.Common.BmCalParm
         {
             base.Init();
             // Only Bg is copied here; PtBase and Vect are not filled by Init.
-            m_Bg = Module1.grz((CStepParm*) m_pImp);
+            m_Bg = Module1.GetBg((CStepParm*) m_pImp);
         }
         
         [HandleProcessCorruptedStateExceptions()]
@@ -894,7 +894,7 @@ namespace VeldeVo.Common.BmCalParm
                   ) Module1.@new(240ul);
                 try
                 {
-                    m_pImp = (null != pCls) ? Module1.gsl(pCls) 
+                    m_pImp = (null != pCls) ? Module1.ConstructSimSTJSJParm(pCls) 
                       : (CSTJSJParm.CSimSTJSJParm*) 0L;
                 }
                 catch
@@ -903,13 +903,13 @@ namespace VeldeVo.Common.BmCalParm
                     throw;
                 }
             }
-            // Init runs even when allocation returned null, so gsj then receives a null pointer;
+            // Init runs even when allocation returned null, so GetDepht then receives a null pointer;
             // keep this call after the pointer is assigned.
             Init();
         }
         
         /// <summary>
-        /// gsk tears down the contents before delete frees the block; m_pImp is cleared so
+        /// DestructSimSTJSJParm tears down the contents before delete frees the block; m_pImp is cleared so
         /// disposing twice is harmless.
         /// </summary>
         private unsafe void _dtor()
@@ -919,7 +919,7 @@ namespace VeldeVo.Common.BmCalParm
                 CSTJSJParm.CSimSTJSJParm* pImp = m_pImp;
                 if ((CSTJSJParm.CSimSTJSJParm*) 0L != pImp)
                 {
-                    Module1.gsk(pImp);
+                    Module1.DestructSimSTJSJParm(pImp);
                     Module1.delete((void*) pImp, 240ul);
                     m_pImp = null;
                 }
@@ -980,7 +980,7 @@ namespace VeldeVo.Common.BmCalParm
         /// </summary>
         internal unsafe void Init()
         {
-            m_Depht = Module1.gsj(m_pImp);
+            m_Depht = Module1.GetDepht(m_pImp);
         }
         
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
@@ -1278,14 +1278,14 @@ namespace VeldeVo.Common.BmCalParm
         protected unsafe new void Init()
         {
             base.Init();
-            m_ZxBulge = Module1.gti((CTcqParm*) m_pImp);
-            m_StartDingBg = Module1.gth((CTcqParm*) m_pImp);
-            m_EndDingBg = Module1.gtg((CTcqParm*) m_pImp);
-            m_StartDibg = Module1.gtf((CTcqParm*) m_pImp);
-            m_EndDibg = Module1.gte((CTcqParm*) m_pImp);
+            m_ZxBulge = Module1.GetZxBulge((CTcqParm*) m_pImp);
+            m_StartDingBg = Module1.GetStartDingBg((CTcqParm*) m_pImp);
+            m_EndDingBg = Module1.GetEndDingBg((CTcqParm*) m_pImp);
+            m_StartDibg = Module1.GetStartDibg((CTcqParm*) m_pImp);
+            m_EndDibg = Module1.GetEndDibg((CTcqParm*) m_pImp);
             // The wall bound polyline, the four borders and the centre-line points are not read
             // here and stay at their defaults.
-            m_Area = Module1.gtd((CTcqParm*) m_pImp);
+            m_Area = Module1.GetArea((CTcqParm*) m_pImp);
         }
         
         [HandleProcessCorruptedStateExceptions()]
@@ -1544,13 +1544,13 @@ namespace VeldeVo.Common.BmCalParm
         protected unsafe new void Init()
         {
             base.Init();
-            m_ZxBulge = Module1.gud((CTiaoJiParm*) m_pImp);
+            m_ZxBulge = Module1.GetZxBulge((CTiaoJiParm*) m_pImp);
             // TJMode and PxSe come back as integers while the rest are doubles; keep the field
             // types in line with the native getters.
-            m_TJMode = Module1.guc((CTiaoJiParm*) m_pImp);
-            m_Jdbg = Module1.gub((CTiaoJiParm*) m_pImp);
-            m_PxSe = Module1.gua((CTiaoJiParm*) m_pImp);
-            m_BlInsertPtBG = Module1.gtz((CTiaoJiParm*) m_pImp);
+            m_TJMode = Module1.GetTJMode((CTiaoJiParm*) m_pImp);
+            m_Jdbg = Module1.GetJdbg((CTiaoJiParm*) m_pImp);
+            m_PxSe = Module1.GetPxSe((CTiaoJiParm*) m_pImp);
+            m_BlInsertPtBG = Module1.GetBlInsertPtBG((CTiaoJiParm*) m_pImp);
         }
         
         [HandleProcessCorruptedStateExceptions()]
@@ -1652,7 +1652,7 @@ namespace VeldeVo.Common.BmCalParm
         protected unsafe new void Init()
         {
             base.Init();
-            m_RotateAngle = Module1.guj((CTiBanParm*) m_pImp);
+            m_RotateAngle = Module1.GetRotateAngle((CTiBanParm*) m_pImp);
         }
         
         [HandleProcessCorruptedStateExceptions()]
@@ -1755,7 +1755,7 @@ namespace VeldeVo.Common.BmCalParm
         protected unsafe new void Init()
         {
             base.Init();
-            m_BlHeight = Module1.gup((CTWindowParm*) m_pImp);
+            m_BlHeight = Module1.GetBlHeight((CTWindowParm*) m_pImp);
         }
         
         [HandleProcessCorruptedStateExceptions()]

@@ -15,13 +15,13 @@ namespace ATL
         [SpecialName]
         public static unsafe void Destroy(CopyableValue* A_0)
         {
-            Module1.fqy(A_0);
+            Module1.ReleaseCopyableValue(A_0);
         }
 
         [SpecialName]
         public static unsafe void CopyFrom(CopyableValue* A_0, CopyableValue* A_1)
         {
-            Module1.fql(A_0, A_1);
+            Module1.CopyCopyableValue(A_0, A_1);
         }
     }
 }
