@@ -20,9 +20,7 @@ namespace VeldeVo.Common.MFCDll
             if (str->IsEmpty())
                 return string.Empty;
 
-            string old_char = new string(str->GetString());
-
-            return old_char;
+            return new string(str->GetString());
         }
     }
 }
