@@ -80,13 +80,13 @@ namespace VeldeVo.Common.MFCDll
             {
                 // Reads the first double of the native block as x, which relies on the point
                 // storing x first.
-                double* element_pXointer = (double*)m_pImp;
-                return element_pXointer[0];
+                double* coordinates = (double*)m_pImp;
+                return coordinates[0];
             }
             set
             {
-                double* element_pXointer = (double*)m_pImp;
-                element_pXointer[0] = value;
+                double* coordinates = (double*)m_pImp;
+                coordinates[0] = value;
             }
         }
         /// <summary>
