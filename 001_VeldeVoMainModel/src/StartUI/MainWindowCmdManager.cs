@@ -42,8 +42,7 @@ namespace VeldeVo.MainModel.StartUI
 			get
 			{
 				string location = Assembly.GetExecutingAssembly().Location;
-				string fileNameWithoutExtension = Path.GetFileNameWithoutExtension(location);
-				return fileNameWithoutExtension;
+				return Path.GetFileNameWithoutExtension(location);
 			}
 		}
 
