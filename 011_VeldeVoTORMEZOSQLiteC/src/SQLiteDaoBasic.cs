@@ -186,8 +186,7 @@ namespace VeldeVo.TORMEZO.SQLiteC
                 {
                     return this.SQLiteConn.Table<T>();
                 }
-                TableQuery<T> _teble = new TableQuery<T>(this.dbPath);
-                return _teble;
+                return new TableQuery<T>(this.dbPath);
             }
             catch (Exception) { throw; }
         }
