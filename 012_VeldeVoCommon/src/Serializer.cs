@@ -16,8 +16,7 @@ namespace VeldeVo.Common
         public static string SerializeObject<T>(T obj)
         {
             byte[] rawBuf = SerializeObjectToByteArray(obj);
-            string base64String = Convert.ToBase64String(rawBuf);
-            return base64String;
+            return Convert.ToBase64String(rawBuf);
         }
 
         /// <summary>
@@ -29,8 +28,7 @@ namespace VeldeVo.Common
         public static T DeserializeObject<T>(string str)
         {
             byte[] objBytes = Convert.FromBase64String(str);
-            T data = DeserializeObject<T>(objBytes);
-            return data;
+            return DeserializeObject<T>(objBytes);
         }
 
         /// <summary>
