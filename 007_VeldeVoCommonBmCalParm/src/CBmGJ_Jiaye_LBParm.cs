@@ -28,9 +28,9 @@ namespace VeldeVo.Common.BmCalParm
         /// Lets corrupted-state exceptions from native release reach this handler.
         /// </summary>
         [HandleProcessCorruptedStateExceptions]
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 // The finally block guarantees base cleanup after ReleaseImp.
                 try

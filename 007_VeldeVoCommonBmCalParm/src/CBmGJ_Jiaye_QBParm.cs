@@ -28,9 +28,9 @@ namespace VeldeVo.Common.BmCalParm
         /// Corrupted-state exceptions from native cleanup can reach this method.
         /// </summary>
         [HandleProcessCorruptedStateExceptions]
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 // ReleaseImp runs only on explicit dispose, and base disposal always runs after
                 // it.
