@@ -251,11 +251,11 @@ namespace VeldeVo.Common.CADBase
         }
 
         /// <summary>
-        /// A_0 is true only when called from Dispose().
+        /// disposing is true only when called from Dispose().
         /// </summary>
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
                 DestroyNative();
         }
 
