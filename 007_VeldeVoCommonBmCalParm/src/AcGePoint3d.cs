@@ -10,8 +10,8 @@ internal struct AcGePoint3d
 {
     private double x;
     [SpecialName]
-    public static unsafe void CopyFrom(AcGePoint3d* A_0, AcGePoint3d* A_1)
+    public static unsafe void CopyFrom(AcGePoint3d* target, AcGePoint3d* source)
     {
-        Module1.CopyPoint3d(A_0, A_1);
+        Module1.CopyPoint3d(target, source);
     }
 }

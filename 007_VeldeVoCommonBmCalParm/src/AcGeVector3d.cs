@@ -10,8 +10,8 @@ internal struct AcGeVector3d
 {
     private double x;
     [SpecialName]
-    public static unsafe void CopyFrom(AcGeVector3d* A_0, AcGeVector3d* A_1)
+    public static unsafe void CopyFrom(AcGeVector3d* target, AcGeVector3d* source)
     {
-        Module1.CopyVector3d(A_0, A_1);
+        Module1.CopyVector3d(target, source);
     }
 }

@@ -11,15 +11,15 @@ internal struct PmDbPLine
     private long value;
 
     [SpecialName]
-    public static unsafe void CopyFrom(PmDbPLine* A_0, PmDbPLine* A_1)
+    public static unsafe void CopyFrom(PmDbPLine* target, PmDbPLine* source)
     {
-        Module1.CopyDbPLine(A_0, A_1);
+        Module1.CopyDbPLine(target, source);
     }
 
     [SpecialName]
-    public static unsafe void Destroy(PmDbPLine* A_0)
+    public static unsafe void Destroy(PmDbPLine* target)
     {
-        Module1.ReleaseDbPLine(A_0);
+        Module1.ReleaseDbPLine(target);
     }
 
     /// <summary>

@@ -13,15 +13,15 @@ namespace ATL
         private long value;
 
         [SpecialName]
-        public static unsafe void Destroy(CopyableValue* A_0)
+        public static unsafe void Destroy(CopyableValue* target)
         {
-            Module1.ReleaseCopyableValue(A_0);
+            Module1.ReleaseCopyableValue(target);
         }
 
         [SpecialName]
-        public static unsafe void CopyFrom(CopyableValue* A_0, CopyableValue* A_1)
+        public static unsafe void CopyFrom(CopyableValue* target, CopyableValue* source)
         {
-            Module1.CopyCopyableValue(A_0, A_1);
+            Module1.CopyCopyableValue(target, source);
         }
     }
 }
