@@ -15,14 +15,14 @@ namespace ATL
 #pragma warning restore 169
         #region !构造函数
         /// <summary>
-        /// 赋值函数，将A_1的内容复制到A_0。
+        /// 赋值函数，将source的内容复制到target。
         /// </summary>
         [SpecialName]
-        public static void op_Assign(CPmStr* A_0, CPmStr* A_1)
+        public static void op_Assign(CPmStr* target, CPmStr* source)
 		{
 			// Copies content rather than sharing, so both objects must still be destructed
 			// separately.
-			NativeAssign(A_0, A_1);
+			NativeAssign(target, source);
 		}
 
 
@@ -30,10 +30,10 @@ namespace ATL
         /// 析构函数，所有对象在使用完毕前必须调用。
         /// </summary>
         [SpecialName]
-        public static void op_Destruct(CPmStr* A_0)
+        public static void op_Destruct(CPmStr* target)
 		{
 			// Must run once per object before its memory is released, or the native buffer leaks.
-			NativeDestruct(A_0);
+			NativeDestruct(target);
 		}
         #endregion
     }

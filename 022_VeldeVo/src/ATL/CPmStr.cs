@@ -9,18 +9,18 @@ namespace ATL
     /// </summary>
     public unsafe partial struct CPmStr
     {
-        private static void NativeAssign(CPmStr* A_0, CPmStr* A_1)
+        private static void NativeAssign(CPmStr* target, CPmStr* source)
         {
-            // The copy is taken before A_0's buffer is freed, so assigning a string to itself works.
-            Int64 copy = A_1->IsEmpty() ? 0 : (Int64)Marshal.StringToHGlobalUni(new string(A_1->GetString()));
-            NativeDestruct(A_0);
-            A_0->ptr = copy;
+            // The copy is taken before target's buffer is freed, so assigning a string to itself works.
+            Int64 copy = source->IsEmpty() ? 0 : (Int64)Marshal.StringToHGlobalUni(new string(source->GetString()));
+            NativeDestruct(target);
+            target->ptr = copy;
         }
 
-        private static void NativeDestruct(CPmStr* A_0)
+        private static void NativeDestruct(CPmStr* target)
         {
-            NativeModule.FreeMemory((void*)A_0->ptr);
-            A_0->ptr = 0;
+            NativeModule.FreeMemory((void*)target->ptr);
+            target->ptr = 0;
         }
 
         public bool IsEmpty()

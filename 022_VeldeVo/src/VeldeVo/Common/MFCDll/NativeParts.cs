@@ -15,18 +15,18 @@ namespace VeldeVo.Common.MFCDll
             return p;
         }
 
-        public static void op_Delete(CGePoint2d* A_0)
+        public static void op_Delete(CGePoint2d* target)
         {
-            NativeModule.FreeMemory(A_0);
+            NativeModule.FreeMemory(target);
         }
 
-        private static void NativeCopy(CGePoint2d* A_0, CGePoint2d* A_1)
+        private static void NativeCopy(CGePoint2d* target, CGePoint2d* source)
         {
-            *A_0 = *A_1;
+            *target = *source;
         }
 
         //点不占其他资源
-        private static void NativeDestruct(CGePoint2d* A_0)
+        private static void NativeDestruct(CGePoint2d* target)
         {
         }
     }

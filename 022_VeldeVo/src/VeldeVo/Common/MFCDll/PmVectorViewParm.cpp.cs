@@ -19,13 +19,13 @@ namespace VeldeVo.Common.MFCDll
 #pragma warning restore 169
         #region !构造函数
         /// <summary>
-        /// 赋值函数，将A_1的内容复制到A_0。
+        /// 赋值函数，将source的内容复制到target。
         /// </summary>
         [SpecialName]
-        public static void op_Assign(CGePoint2d* A_0, CGePoint2d* A_1)
+        public static void op_Assign(CGePoint2d* target, CGePoint2d* source)
         {
-            // Copies the native point from A_1 into A_0.
-            NativeCopy(A_0, A_1);
+            // Copies the native point from source into target.
+            NativeCopy(target, source);
         }
 
 
@@ -33,10 +33,10 @@ namespace VeldeVo.Common.MFCDll
         /// 析构函数，所有对象在使用完毕前必须调用。
         /// </summary>
         [SpecialName]
-        public static void op_Destruct(CGePoint2d* A_0)
+        public static void op_Destruct(CGePoint2d* target)
         {
             // Must run before op_Delete on the same pointer.
-            NativeDestruct(A_0);
+            NativeDestruct(target);
         }
         #endregion
     }
