@@ -246,10 +246,10 @@ namespace VeldeVo.MainModel.StartUI
 		{
 			List<string> list = new List<string>();
 			// Split keeps empty pieces, so "" gives one empty entry and "a;;b" gives three.
-			string[] array = str.Split(';');
-			for (int i = 0; i < array.Length; i++)
+			string[] pieces = str.Split(';');
+			for (int i = 0; i < pieces.Length; i++)
 			{
-				list.Add(array[i]);
+				list.Add(pieces[i]);
 			}
 			return list;
 		}
@@ -350,15 +350,15 @@ namespace VeldeVo.MainModel.StartUI
 				string fileName = saveFileDialog.FileName;
 				string absolutePath = GetFileNameOfAbsolutePath(fileName);
 				// Split('.')[0] keeps the text up to the first dot, so "A.v2.rvt" gives "A".
-				string fileName2 = absolutePath.Split('.')[0];
+				string projectName = absolutePath.Split('.')[0];
 				DirectoryInfo parent = new DirectoryInfo(saveFileDialog.FileName).Parent;
 				// Each new project gets its own folder named after the file, unless it was already
 				// saved in one. "D:\P\A.rvt" becomes "D:\P\A\A.rvt", while "D:\A\A.rvt" stays as
 				// it is.
-				if (!string.IsNullOrEmpty(parent.Name) && parent.Name != fileName2)
+				if (!string.IsNullOrEmpty(parent.Name) && parent.Name != projectName)
 				{
-					Directory.CreateDirectory(Path.Combine(parent.FullName, fileName2));
-					savePath = Path.Combine(parent.FullName, $"{fileName2}\\{absolutePath}");
+					Directory.CreateDirectory(Path.Combine(parent.FullName, projectName));
+					savePath = Path.Combine(parent.FullName, $"{projectName}\\{absolutePath}");
 				}
 				else
 				{
