@@ -31,8 +31,8 @@ namespace VeldeVo.Common.WindowsAPI
             try
             {
                 IntPtr[] phicon = new IntPtr[1];
-                IntPtr[] phicon2 = new IntPtr[1];
-                NativeMethods.ExtractIconEx(gs[0], int.Parse(gs[1]), phicon, phicon2, 1);
+                IntPtr[] phiconSmall = new IntPtr[1];
+                NativeMethods.ExtractIconEx(gs[0], int.Parse(gs[1]), phicon, phiconSmall, 1);
                 return Icon.FromHandle(phicon[0]);
             }
             catch
@@ -64,10 +64,10 @@ namespace VeldeVo.Common.WindowsAPI
                 RegistryKey regVersionInfo = Registry.ClassesRoot.OpenSubKey(k, false);
                 if (regVersionInfo != null)
                 {
-                    string title2 = regVersionInfo.GetValue("") as string;
+                    string progId = regVersionInfo.GetValue("") as string;
                     regVersionInfo.Close();
 
-                    regVersionInfo = Registry.ClassesRoot.OpenSubKey(title2 + "\\DefaultIcon", false);
+                    regVersionInfo = Registry.ClassesRoot.OpenSubKey(progId + "\\DefaultIcon", false);
                     if (regVersionInfo != null)
                     {
                         regIconString = regVersionInfo.GetValue("") as string;
