@@ -26,17 +26,17 @@ namespace VeldeVo.MepProject.SupportHanger.HangerCalc.Calculate.Valid.RigidWeldi
             var d = (NumExp)CData.d;
             var h = (NumExp)CData.h;
 
-            var molecular = (b - hf) * d * 0.5 * d + (h - d - hf) * d * (d + 0.5 * (h - d - hf));
+            var numerator = (b - hf) * d * 0.5 * d + (h - d - hf) * d * (d + 0.5 * (h - d - hf));
             var denominator = d * (b + h - d - hf);
 
             // y1 is read back through Calc() below, so it must be assigned before y2.
-            CData.y1 = molecular / denominator;
+            CData.y1 = numerator / denominator;
             CData.y2 = h - hf - CData.y1.Calc();
             // First-moment sum of the weld strips of throat he about the reference edge;
             // denominator2 is their total area.
-            var molecular2 = (b - hf) * he * (he + 0.5 * (b - hf)) + (h + he - hf) * he * 0.5 * he + (b - d - he - hf) * he * 0.5 * (b + 3 * he + d - hf) + he * (h - d - hf) * (1.5 * he + d);
+            var numerator2 = (b - hf) * he * (he + 0.5 * (b - hf)) + (h + he - hf) * he * 0.5 * he + (b - d - he - hf) * he * 0.5 * (b + 3 * he + d - hf) + he * (h - d - hf) * (1.5 * he + d);
             var denominator2 = he * (2 * h + 2 * b - 2 * d - 4 * hf);
-            CData.x1 = molecular2 / denominator2;
+            CData.x1 = numerator2 / denominator2;
             CData.x2 = b - hf - CData.x1.Calc();
         }
 
@@ -85,9 +85,9 @@ namespace VeldeVo.MepProject.SupportHanger.HangerCalc.Calculate.Valid.RigidWeldi
             var d = (NumExp)CData.d;
             var a = (NumExp)CData.a;
 
-            var molecular = ((he * (b + 2 * he)) * 0.5 * he + (2 * he) * (a - hf) * (0.5 * (a - hf) + he));
+            var numerator = ((he * (b + 2 * he)) * 0.5 * he + (2 * he) * (a - hf) * (0.5 * (a - hf) + he));
             var denominator = ((b + 2 * he) * he + (2 * he) * (a - hf));
-            CData.x1 = molecular / denominator;
+            CData.x1 = numerator / denominator;
             CData.x2 = a + he - hf - CData.x1.Calc();
             // The y distances are set equal to the x distances.
             CData.y1 = CData.x1;
