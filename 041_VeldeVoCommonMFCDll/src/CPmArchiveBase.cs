@@ -337,7 +337,7 @@ namespace VeldeVo.Common.MFCDll
             // pData is only filled when the pointer read succeeds.
             IntPtr p = Marshal.AllocHGlobal((int)len);
             if (ReadData(p.ToPointer(), len))
-                Marshal.Copy(p, (Byte[])pData, 0, (int)len);
+                Marshal.Copy(p, pData, 0, (int)len);
             Marshal.FreeHGlobal(p);
         }
 
