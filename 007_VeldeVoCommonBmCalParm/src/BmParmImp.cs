@@ -122,7 +122,7 @@ namespace VeldeVo.Common.BmCalParm
 
     public partial class CBmGJ_MkqParm
     {
-        private void hxg()
+        private void ReleaseMkqImp()
         {
             this.DestroyImp();
         }

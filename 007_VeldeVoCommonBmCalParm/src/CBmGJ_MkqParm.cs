@@ -84,7 +84,7 @@ namespace VeldeVo.Common.BmCalParm
                 {
                     // Runs only on explicit disposal; the finally still hands off to the base if
                     // this call throws.
-                    this.hxg();
+                    this.ReleaseMkqImp();
                 }
                 finally
                 {
