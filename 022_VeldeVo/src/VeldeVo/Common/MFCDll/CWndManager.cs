@@ -85,7 +85,7 @@ namespace VeldeVo.Common.MFCDll
             if (pWnd != null)
             {                
                 // 0xF5 is BM_CLICK and is sent only when the handle maps to a window.
-                VeldeVo.General.MFCDll.Wrapper.SendMessageW((HWND__*)hwnd.ToPointer(), (uint)0xF5, 0, 0);
+                VeldeVo.General.MFCDll.Wrapper.SendMessageW((HWND__*)hwnd.ToPointer(), 0xF5, 0, 0);
             }
         }
         //设置窗体消息
