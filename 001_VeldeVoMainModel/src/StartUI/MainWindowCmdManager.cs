@@ -557,7 +557,7 @@ namespace VeldeVo.MainModel.StartUI
 				else if (SettingPath.GetLoadPMShortcutsSetting(strRevitNum))
 				{
 					SetRevitShortcuts(strRevitNum, "RevitShortcutsSetting.xml");
-					SettingPath.SetLoadPMShortcutsSetting(strRevitNum, flag: false);
+					SettingPath.SetLoadPMShortcutsSetting(strRevitNum, loadShortcuts: false);
 				}
 			}
 			catch (Exception ex)

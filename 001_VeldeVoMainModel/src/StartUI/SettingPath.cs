@@ -185,9 +185,9 @@ namespace VeldeVo.MainModel.StartUI
             return ReadBool(kShortcutsSection, strRevitNum, true);
         }
 
-        public static void SetLoadPMShortcutsSetting(string strRevitNum, bool flag)
+        public static void SetLoadPMShortcutsSetting(string strRevitNum, bool loadShortcuts)
         {
-            Config.Write(kShortcutsSection, strRevitNum, flag);
+            Config.Write(kShortcutsSection, strRevitNum, loadShortcuts);
         }
         #endregion
 
