@@ -24,8 +24,7 @@ namespace ConvertResultMQ
         {
             try
             {
-                Apache.NMS.ActiveMQ.ConnectionFactory connFac = new Apache.NMS.ActiveMQ.ConnectionFactory(brokerUrl);
-                this._connFac = connFac;
+                this._connFac = new Apache.NMS.ActiveMQ.ConnectionFactory(brokerUrl);
 
             }
             catch (Exception ex)
@@ -67,8 +66,7 @@ namespace ConvertResultMQ
                 // created on it.
                 this.Session = this._connection.CreateSession(AcknowledgementMode.ClientAcknowledge);
 
-                string topicName = TopicName;
-                this.Producer = Session.CreateProducer(Apache.NMS.Util.SessionUtil.GetTopic(Session, topicName));
+                this.Producer = Session.CreateProducer(Apache.NMS.Util.SessionUtil.GetTopic(Session, TopicName));
                 // Persistent delivery keeps results across a broker restart, but plain topic
                 // subscribers still miss messages sent while disconnected.
                 this.Producer.DeliveryMode = MsgDeliveryMode.Persistent;
@@ -109,8 +107,7 @@ namespace ConvertResultMQ
                 }
                 this.Session = this._connection.CreateSession(AcknowledgementMode.AutoAcknowledge);
 
-                string topicName = TopicName;
-                this.Consumer = Session.CreateConsumer(Apache.NMS.Util.SessionUtil.GetTopic(Session, topicName));
+                this.Consumer = Session.CreateConsumer(Apache.NMS.Util.SessionUtil.GetTopic(Session, TopicName));
                 // The listener must be attached before Start, otherwise messages could be
                 // delivered with no handler.
                 this.Consumer.Listener += new MessageListener(consumer_Listener);
