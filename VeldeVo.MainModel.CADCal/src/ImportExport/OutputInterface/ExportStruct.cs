@@ -60,7 +60,7 @@ namespace VeldeVo.ImportExport.OutputInterface
             /// <summary>
             /// Freed through ReleaseTimingArray() only when Dispose is called explicitly.
             /// </summary>
-            protected unsafe dq* m_pTimingArr;
+            protected unsafe TimingArray* m_pTimingArr;
 
             protected virtual void Dispose(bool disposing)
             {

@@ -43,7 +43,7 @@ public struct HEntBufArray { public int count; }
 /// <summary>
 /// The export timing array: when the output was opened (ticks).
 /// </summary>
-public struct dq { public long startTicks; }
+public struct TimingArray { public long startTicks; }
 
 internal unsafe partial class Module1
 {
@@ -251,7 +251,7 @@ namespace VeldeVo.ImportExport.OutputInterface
 
         public unsafe CPBimExportOpr()
         {
-            m_pTimingArr = (dq*)Module1.NewBlock(sizeof(dq));
+            m_pTimingArr = (TimingArray*)Module1.NewBlock(sizeof(TimingArray));
         }
 
         public List<CEntityStruct> Entities => m_entities;
