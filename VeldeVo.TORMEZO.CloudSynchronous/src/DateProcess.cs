@@ -189,7 +189,7 @@ namespace VeldeVo.TORMEZO.CloudSynchronous
         /// <returns>秒</returns>
         public static int DateDiffToSecond(DateTime dateBegin, DateTime dateEnd)
         {
-            TimeSpan timeSpan = dateBegin.Subtract(dateEnd);
+            TimeSpan timeSpan = dateEnd.Subtract(dateBegin);
             return Convert.ToInt32(timeSpan.TotalSeconds);
         }
 
