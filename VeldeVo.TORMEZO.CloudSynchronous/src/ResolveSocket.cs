@@ -76,7 +76,7 @@ namespace VeldeVo.TORMEZO.CloudSynchronous
         {
             this.FormalDbPath = dbPath;
             this.localVer = localver;
-            this.deleteList = new Dictionary<string, List<string>>();
+            this.deleteList = new Dictionary<string, List<string>>(StringComparer.CurrentCultureIgnoreCase);
             this._SynchHandle = _SynchSuccessHandle;
             this.dal = dal;
             this.WaitTimeOut = waitTimeOut;
@@ -425,9 +425,8 @@ namespace VeldeVo.TORMEZO.CloudSynchronous
             {
                 int insertOffset = 0;
                 int updateOffset = 0;
-                // deleteList is keyed by the table name exactly as the server sent it, while this
-                // lookup lowercases the name. A key that differs in case from its lowercased form
-                // is not found, and an empty list is used instead.
+                // deleteList ignores case in its keys, so the lowercased name finds the table
+                // however the server cased it. A table without server deletions gets an empty list.
                 List<string> delList = deleteList.Keys.Contains(tableInfo.tableName.ToLower()) ? deleteList[tableInfo.tableName.ToLower()] : new List<string>();
                 var con = constraintTableInfos.Find(s => string.Equals(s.tableName, tableInfo.tableName, StringComparison.CurrentCultureIgnoreCase));
                 do

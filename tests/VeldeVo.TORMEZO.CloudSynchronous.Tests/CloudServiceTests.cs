@@ -153,6 +153,24 @@ namespace VeldeVo.TORMEZO.CloudSynchronous.Tests
         }
 
         [Fact]
+        public void ARowDeletedOnBothSidesIsNotSentUpAgain()
+        {
+            server.Projects["p1"] = new Project();
+            string db = NewDb();
+            Sync(db, "token-1", 0);
+            server.Projects["p1"].Version = 2;
+            server.Projects["p1"].Changes.Add(new Change { Version = 2, Table = "Item", Type = OperType.Delete, DataKey = "3" });
+            Sql(db, "delete from Item where Id = 3;");
+            results.Clear();
+
+            Sync(db, "token-1", 1);
+
+            // The server already holds the delete, so there is nothing new to upload and no new version.
+            Assert.Equal(Tuple.Create(SynchResult.UpAndDown, 2), results.First());
+            Assert.Single(server.Projects["p1"].Changes);
+        }
+
+        [Fact]
         public void ARowDeletedAndInsertedAgainGoesUpAsItsLatestRow()
         {
             server.Projects["p1"] = new Project();
