@@ -501,12 +501,12 @@ namespace VeldeVo.TORMEZO.CloudSynchronous
                     }
                     // Keys the server has already deleted are not uploaded as deletes again.
                     result = result.Except(delList).ToList();
-                    // An empty result after the filter ends this table's remove phase, even if
-                    // later pages could still hold other keys.
+                    // An empty result after the filter sends nothing, so no response is awaited:
+                    // the wait handle is set here and the next page is read.
                     if (result.Count == 0)//处理失败的和要删除的一样
                     {
-                        _UpDelSucWaitHandle.Set();
-                        return;
+                        _UpDelWaitHandle.Set();
+                        continue;
                     }
                     if (result.Count > 0)
                     {

@@ -53,13 +53,13 @@ namespace VeldeVo.TORMEZO.CloudSynchronous.Tests
             }
         }
 
-        void Sync(string db, string token, int localVer)
+        void Sync(string db, string token, int localVer, int pageSize = 100)
         {
             var service = CloudService.CurrentClass();
             service.RegisterDalInterface(new SqliteSync());
             service.RegisterTriggerInterface(new SqliteSync());
             reported.Reset();
-            var run = Task.Run(() => service.StartProcess(db, server.RootUrl, "u1", token, "p1", "1.0", localVer, 1.0, 5000, dir, new List<string> { "SyncRecord" }, 100));
+            var run = Task.Run(() => service.StartProcess(db, server.RootUrl, "u1", token, "p1", "1.0", localVer, 1.0, 5000, dir, new List<string> { "SyncRecord" }, pageSize));
             Assert.True(run.Wait(30000), "sync did not end");
             Assert.True(reported.Wait(5000), "no result");
         }
@@ -168,6 +168,24 @@ namespace VeldeVo.TORMEZO.CloudSynchronous.Tests
             // The server already holds the delete, so there is nothing new to upload and no new version.
             Assert.Equal(Tuple.Create(SynchResult.UpAndDown, 2), results.First());
             Assert.Single(server.Projects["p1"].Changes);
+        }
+
+        [Fact]
+        public void DeletesAfterAPageTheServerAlreadyDeletedStillGoUp()
+        {
+            server.Projects["p1"] = new Project();
+            string db = NewDb();
+            Sync(db, "token-1", 0);
+            server.Projects["p1"].Version = 2;
+            server.Projects["p1"].Changes.Add(new Change { Version = 2, Table = "Item", Type = OperType.Delete, DataKey = "1" });
+            Sql(db, "delete from Item where Id in (1, 3);");
+            results.Clear();
+
+            // One key a page: the first page holds only the key the server deleted.
+            Sync(db, "token-1", 1, 1);
+
+            Assert.Equal(Tuple.Create(SynchResult.UpAndDown, 3), results.First());
+            Assert.Equal("3", server.Projects["p1"].Changes.Single(c => c.Version == 3).DataKey);
         }
 
         [Fact]
