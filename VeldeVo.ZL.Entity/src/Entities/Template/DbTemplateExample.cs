@@ -58,16 +58,14 @@ namespace VeldeVo.ZL.Entity.Entities.Template
         /// <summary>
         /// 保存模板的类型信息。
         /// </summary>
-        private static bool _isSystemTemplate;
+        private bool _isSystemTemplate;
 
         /// <summary>
         /// 确定模板类型是系统预置模板还是用户模板。
         /// </summary>
         public bool IsSysTemplate()
         {
-            // The flag is a static field, so every DbTemplateExample instance in the process
-            // reports the same value, namely whatever the most recent SetSysTempalte call on any
-            // instance stored. It starts as false until some instance sets it.
+            // The flag belongs to this instance and starts as false until SetSysTempalte sets it.
             return _isSystemTemplate;
         }
 
@@ -77,9 +75,9 @@ namespace VeldeVo.ZL.Entity.Entities.Template
         /// <param name="isSystemTemplate">系统预置模板为true;否则为false。</param>
         public void SetSysTempalte(bool isSystemTemplate)
         {
-            // Writing here changes the answer of IsSysTemplate for all instances at once, not only
-            // this one. Entity Framework does not map static fields, so this value is never saved
-            // to or loaded from the Example table.
+            // Writing here changes the answer of IsSysTemplate for this instance only. Entity
+            // Framework does not map fields, so this value is never saved to or loaded from the
+            // Example table.
             _isSystemTemplate = isSystemTemplate;
         }
     }
