@@ -1,8 +1,13 @@
+using System;
+using System.IO;
 using System.Linq;
 using VeldeVo.ZL.Architecture.Function;
+using VeldeVo.ZL.Cell.WinCell.Base;
+using VeldeVo.ZL.Core.AOP;
 using VeldeVo.ZL.DBSqlite.DbContexts.Project;
 using VeldeVo.ZL.DBSqlite.Tests;
 using VeldeVo.ZL.Entity.Entities.Project;
+using VeldeVo.ZL.GARTEREL.Pack;
 using Xunit;
 
 namespace VeldeVo.ZL.Architecture.Tests
@@ -34,6 +39,34 @@ namespace VeldeVo.ZL.Architecture.Tests
                 Assert.Equal(new[] { "root", "s2" }, db.ArchitectureCatalogMge.Entities.Select(c => c.Id).OrderBy(i => i));
                 Assert.Equal(new[] { "part2" }, db.ArchitecturePartsMge.Entities.Select(p => p.Id));
             }
+        }
+
+        /// <summary>
+        /// The capacity commands open a template's cell configuration and release it when done; the
+        /// working copy unpacked beside the cell file goes with it.
+        /// </summary>
+        [Fact]
+        public void CellConfig_ReleasesTheUnpackedCopyOfItsCellFile()
+        {
+            var builder = AopClassBuilder.GetInstance();
+            builder.RegisterTypeAsImplement<PMCell, IPMCell>("WinCell");
+            builder.Build();
+            string dir = Path.Combine(Path.GetDirectoryName(TestDb.NewFile()), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            var cell = new PMCell();
+            using (var stream = new MemoryStream())
+            {
+                cell.New(stream);
+                cell.LoadData(stream.ToArray());
+            }
+            cell.Save(Path.Combine(dir, "t.cll"));
+            string packFile = CellPack.Create(Path.Combine(dir, "t.cll"));
+
+            using (new CellConfigOper(packFile))
+            {
+                Assert.True(Directory.Exists(Path.Combine(dir, ".celldata", "t")));
+            }
+            Assert.False(Directory.Exists(Path.Combine(dir, ".celldata", "t")));
         }
     }
 }

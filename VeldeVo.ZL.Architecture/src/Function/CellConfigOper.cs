@@ -12,7 +12,7 @@ using VeldeVo.ZL.Cell.WinCell.Base;
 
 namespace VeldeVo.ZL.Architecture.Function
 {
-    public class CellConfigOper
+    public class CellConfigOper : IDisposable
     {
         private CellPack _cellPack;
 
@@ -23,6 +23,14 @@ namespace VeldeVo.ZL.Architecture.Function
             // on the given database file with it.
             IPMCell resolveNamed = AopClassBuilder.GetInstance().ResolveNamed<IPMCell>("WinCell");
             _cellPack.Open(dbfile, resolveNamed, true,true);
+        }
+
+        /// <summary>
+        /// Disposes the pack, which deletes the working copy it unpacked beside the database file.
+        /// </summary>
+        public void Dispose()
+        {
+            _cellPack?.Dispose();
         }
 
         public List<AssFormulaDto> GetCapacityGroupFormulas()

@@ -69,6 +69,15 @@ namespace VeldeVo.ZL.Architecture.ViewModels
             var dataPath = CommonHelp.GetDataPath(TemplateMge.DbFile, cellPath);
             cellConfigOper = new CellConfigOper(dataPath);
         }
+
+        /// <summary>
+        /// Releases the cell configuration InitCellConfig opened; called once the dialog has closed.
+        /// </summary>
+        public override void Cleanup()
+        {
+            cellConfigOper?.Dispose();
+            base.Cleanup();
+        }
         /// <summary>
         /// Appends the incoming part names after the current highest OrderId, numbering them
         /// consecutively; with existing max 4 and three names, the new rows get 5, 6 and 7, and an

@@ -352,6 +352,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                             partview.ViewModel.ArchitecturePartSource = part;
                             partview.ViewModel.InitCellConfig(cellPath);
                             var result = partview.ShowDialog();
+                            partview.ViewModel.Cleanup();
                             if (result == true)
                             {
                                 // A confirmed dialog starts an empty background task, so nothing

@@ -237,7 +237,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                         VeldeVo.ZL.Architecture.Function.CommonHelp.ShowConfirmBox(VeldeVo.ZL.Entity.Enum.MessageBoxType.Error, "未能获取当前行的单元格路径！");
                         return;
                     }
-                    CellConfigOper cellConfig = GetCellConfig(data);
+                    using CellConfigOper cellConfig = GetCellConfig(data);
 
                     CapacityOper capacityOper = new CapacityOper();
                     // The new and old cell values are passed as strings (null when the cell is
@@ -280,7 +280,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                     VeldeVo.ZL.Architecture.Function.CommonHelp.ShowConfirmBox(VeldeVo.ZL.Entity.Enum.MessageBoxType.Error, "未能获取当前行的单元格路径！");
                     return;
                 }
-                CellConfigOper cellConfig = GetCellConfig(data);
+                using CellConfigOper cellConfig = GetCellConfig(data);
 
                 List<FormulaNoteDto> list = new List<FormulaNoteDto>();
                 // note is overwritten by the out parameter of SelectCapacity, so this starting
