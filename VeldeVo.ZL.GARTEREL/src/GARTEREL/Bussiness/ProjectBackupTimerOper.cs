@@ -347,24 +347,44 @@ namespace VeldeVo.ZL.GARTEREL.Bussiness
                     });
                 }
                 // Compression runs through a delegate's BeginInvoke on a pool thread, so this
-                // method returns before the archive is written and asyncCallback fires after.
+                // method returns before the archive is written and asyncCallback fires after. A
+                // failure there is logged and closes a still open progress view; the flag is
+                // released either way.
                 new Action<string>(t =>
                 {
-                    var result = zipHelper.CompressDirectory(tempDir, destFilePath);
-                    IsZipProjecting = false;
-                    PmLogFactory.Instance.Debug("备份成功:" + destFilePath);
-
-                    //记录到信息文件中
-                    if (result > 0 & isBackup)
+                    try
                     {
-                        ProjectBackupService.Current.SaveProjectBackup(new ProjectBackupInfo()
+                        var result = zipHelper.CompressDirectory(tempDir, destFilePath);
+                        PmLogFactory.Instance.Debug("备份成功:" + destFilePath);
+
+                        //记录到信息文件中
+                        if (result > 0 & isBackup)
                         {
-                            CreateDate = currentTime,
-                            IsSystemAutoCreate = isSystemAutoBackup,
-                            ProjectPath = currentProjectFile,
-                            ProjectBackupName = destFileName,
-                            ProjectBackupPath = destFilePath
-                        });
+                            ProjectBackupService.Current.SaveProjectBackup(new ProjectBackupInfo()
+                            {
+                                CreateDate = currentTime,
+                                IsSystemAutoCreate = isSystemAutoBackup,
+                                ProjectPath = currentProjectFile,
+                                ProjectBackupName = destFileName,
+                                ProjectBackupPath = destFilePath
+                            });
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        PmLogFactory.Instance.Error("备份失败" + currentProjectFile, ex);
+                        if (processView != null && processView.IsInProgress)
+                        {
+                            Application.Current.Dispatcher.Invoke(new Action(() =>
+                            {
+                                processView.IsInProgress = false;
+                                processView.Close();
+                            }));
+                        }
+                    }
+                    finally
+                    {
+                        IsZipProjecting = false;
                     }
                 }).BeginInvoke(destFilePath, asyncCallback, total);
             }
