@@ -210,21 +210,22 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 
                 Messenger.Default.Send(new UnloadTemplateMessage(), Constant.MessageTokens.UnloadTemplateMessageToken);
 
-                // The load runs on a background task and is not awaited, so this method returns
-                // before the project is open.
+                // The load is started from a background task and is not awaited, so this method
+                // returns before the project is open. LoadProject itself creates windows, so the
+                // task hands it to the UI thread.
                 Task.Factory.StartNew(() =>
                 {
                     ProjectPackViewModel._isSaveTreeNodePath = true;
 
                     // Only this branch forwards IsCreatedProject; the other branch leaves it at
                     // its default.
-                    LoadProject(new LoadPackMessage()
+                    System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => LoadProject(new LoadPackMessage()
                     {
                         PackGuid = message.PackGuid,
                         PackFile = message.PackFile,
                         TemplateOperation = _templateOperation,
                         IsCreatedProject = message.IsCreatedProject
-                    });
+                    })));
                 });
             }
             else
@@ -233,12 +234,12 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 {
                     ProjectPackViewModel._isSaveTreeNodePath = true;
 
-                    LoadProject(new LoadPackMessage()
+                    System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => LoadProject(new LoadPackMessage()
                     {
                         PackGuid = message.PackGuid,
                         PackFile = message.PackFile,
                         TemplateOperation = _templateOperation
-                    });
+                    })));
                 });
             }
         }
