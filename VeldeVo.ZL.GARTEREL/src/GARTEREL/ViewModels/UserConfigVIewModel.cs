@@ -223,8 +223,8 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             set
             {
                 Set(ref _evaluateRangeSelect, value);
-                // This has the same null rule as SelectItem: an EvaluateResultRange that matches
-                // no list entry makes the constructor throw.
+                // This has the same null rule as SelectItem, so the constructor falls back to the
+                // first entry when EvaluateResultRange matches none.
                 EvaluateSummConfig.EvaluateResultRange = _evaluateRangeSelect.Name;
             }
         }
@@ -303,8 +303,8 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 new LearnDataSelect(){Name = "大于87%"},
             };
             // The list entries must exactly match the saved DataGenerationRange text. Otherwise
-            // this passes null to SelectItem, which throws.
-            this.SelectItem = this.LearnDataSelect.FirstOrDefault(item => item.Name == this.LearnConfig.DataGenerationRange);
+            // the first entry, the config's default, is taken.
+            this.SelectItem = this.LearnDataSelect.FirstOrDefault(item => item.Name == this.LearnConfig.DataGenerationRange) ?? this.LearnDataSelect[0];
             #endregion
 
             #region 评定段
@@ -315,7 +315,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 new EvaluateRangeSelect(){Name = "不低于合格"}
             };
             this.EvaluateRangeSelect =
-                this.EvaluateRangeSelectList.FirstOrDefault(item => item.Name == this.EvaluateSummConfig.EvaluateResultRange);
+                this.EvaluateRangeSelectList.FirstOrDefault(item => item.Name == this.EvaluateSummConfig.EvaluateResultRange) ?? this.EvaluateRangeSelectList[0];
             #endregion
 
             // This must run after EvaluateSummConfig is loaded because the setter writes the value
