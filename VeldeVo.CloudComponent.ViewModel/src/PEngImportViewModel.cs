@@ -227,7 +227,7 @@ namespace VeldeVo.CloudComponent.ViewModel
                             //获取子节点
                             var chilist = NodeBll.Instance.GetSubProjectFiles(v.SubProjectId.Value
                                 , v.ProjectId.Value
-                                , null
+                                , vc.SubProjectRevisionId
                                 , string.Format("{0},{1}", (int)eFileType.ModelFile, (int)eFileType.ProjectModelFile));
 
                             // A revision without any file node adds nothing to the tree.
