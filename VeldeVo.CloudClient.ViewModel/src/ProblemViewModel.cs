@@ -203,6 +203,7 @@ namespace VeldeVo.CloudClient.ViewModel
             }
             catch (Exception ex)
             {
+                Busy = false;
                 PmLog.Instance.Error(typeof(ProblemViewModel), ex.Message);
             }
         }
@@ -244,6 +245,7 @@ namespace VeldeVo.CloudClient.ViewModel
             }
             catch (Exception ex)
             {
+                Busy = false;
                 PmLog.Instance.Error(typeof(ProblemViewModel), ex.Message);
             }
         }
