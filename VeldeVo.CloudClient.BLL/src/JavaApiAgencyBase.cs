@@ -44,10 +44,12 @@ namespace VeldeVo.CloudClient.BLL
         protected static T GethttpSource<T, U>(string route, string serverAddress, HttpMethod method, U content = null) where T : class, new()
             where U : HttpContent
         {
-            HttpClient client = new HttpClient();
-            client.Timeout = RequestTimeOut;
-            client.BaseAddress = new Uri(string.IsNullOrEmpty(serverAddress) ? GlobalClientObject.CloudClientConfig.LoadNetUrl : serverAddress);
-            return InnnerGetRemoteSource<T, U>(handle: () => method == HttpMethod.Get ? client.GetAsync(route) : client.PostAsync(route, content));
+            using (HttpClient client = new HttpClient())
+            {
+                client.Timeout = RequestTimeOut;
+                client.BaseAddress = new Uri(string.IsNullOrEmpty(serverAddress) ? GlobalClientObject.CloudClientConfig.LoadNetUrl : serverAddress);
+                return InnnerGetRemoteSource<T, U>(handle: () => method == HttpMethod.Get ? client.GetAsync(route) : client.PostAsync(route, content));
+            }
         }
 
         /// <summary>

@@ -73,8 +73,11 @@ namespace VeldeVo.CloudClient.BLL
 
             // The prebuilt request goes to the "api" client; the null url and method tell
             // GetRemoteSource to use this delegate.
-            Func<Task<HttpResponseMessage>> act = () => Client("api").SendAsync(request);
-            return GetRemoteSource<mResult<string>, object>(null, null, null, act);
+            using (HttpClient client = Client("api"))
+            {
+                Func<Task<HttpResponseMessage>> act = () => client.SendAsync(request);
+                return GetRemoteSource<mResult<string>, object>(null, null, null, act);
+            }
 
 
         }

@@ -299,6 +299,7 @@ namespace VeldeVo.CloudClient.BLL
             where U : class
         {
             Task<HttpResponseMessage> task = null;
+            HttpClient client = null;
             if (method == null && handle == null) method = HttpMethod.Get;
             if (method != null)
             {
@@ -306,22 +307,22 @@ namespace VeldeVo.CloudClient.BLL
                 {
                     case "GET":
                         {
-                            task = WebApiAgencyBase.Client(apiRouterName).GetAsync(url);
+                            task = (client = WebApiAgencyBase.Client(apiRouterName)).GetAsync(url);
                             break;
                         }
                     case "POST":
                         {
-                            task = WebApiAgencyBase.Client(apiRouterName).PostAsJsonAsync(url, data);
+                            task = (client = WebApiAgencyBase.Client(apiRouterName)).PostAsJsonAsync(url, data);
                             break;
                         }
                     case "PUT":
                         {
-                            task = WebApiAgencyBase.Client(apiRouterName).PutAsJsonAsync(url, data);
+                            task = (client = WebApiAgencyBase.Client(apiRouterName)).PutAsJsonAsync(url, data);
                             break;
                         }
                     case "DELETE":
                         {
-                            task = WebApiAgencyBase.Client(apiRouterName).DeleteAsync(url);
+                            task = (client = WebApiAgencyBase.Client(apiRouterName)).DeleteAsync(url);
                             break;
                         }
                     default:
@@ -334,8 +335,6 @@ namespace VeldeVo.CloudClient.BLL
             {
                 task = handle != null ? handle() : null;
             }
-
-            WebApiAgencyBase.Client(apiRouterName).Dispose();
 
             if (task == null)
                 throw new ArgumentException("HttpMethod无效");
@@ -365,6 +364,10 @@ namespace VeldeVo.CloudClient.BLL
             {
                 PmLog.Instance.Error(typeof(UserApiAgency), e1);
                 throw new TaskTimeOutException("从服务端获取数据超时取消！");
+            }
+            finally
+            {
+                client?.Dispose();
             }
 
         }

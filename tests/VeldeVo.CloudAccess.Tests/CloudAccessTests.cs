@@ -346,5 +346,19 @@ namespace VeldeVo.CloudAccess.Tests
             Assert.Equal(CloudFixture.SoftId, stored.AppId);
             cloud.LogOut(null);
         }
+
+        [Fact]
+        public void RemoteCallsLeaveNoConnectionOpen()
+        {
+            CloudAccess cloud = LoggedIn();
+            // Client sockets to the stand-in server that are still connected (state 01 of /proc/net/tcp).
+            string port = ":" + new Uri(_fx.Server.BaseUrl).Port.ToString("X4");
+            Func<int> open = () => File.ReadAllLines("/proc/self/net/tcp").Skip(1).Select(l => l.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)).Count(c => c[2].EndsWith(port) && c[3] == "01");
+            int before = open();
+            for (int i = 0; i < 3; i++)
+                Assert.NotEmpty(ProjectBll.Instance.GetProjectList(CloudFixture.SoftId));
+            Assert.InRange(open(), 0, before);
+            cloud.LogOut(null);
+        }
     }
 }
