@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper;
 using VeldeVo.ZL.Bussiness.Message;
 using VeldeVo.ZL.Cell.WinCell.Base;
+using VeldeVo.ZL.DBSqlite.DbContexts.CellConfig;
 using VeldeVo.ZL.GARTEREL.Pack;
+using VeldeVo.ZL.Objects.Convert;
 using VeldeVo.ZL.Service.Configuration.UserConfigService;
 using Xunit;
 
@@ -43,6 +45,47 @@ namespace VeldeVo.ZL.Bussiness.Tests
             }
             Assert.Equal("合格", pack.Container.GetCellString(new CellSign(1, 1, 0)));
             Assert.Equal("合格", pack.Container.GetCellString(new CellSign(2, 1, 0)));
+            pack.Dispose();
+        }
+
+        /// <summary>
+        /// The aeration judge (standard Sample_GY_2014) with the range that runs both of its blocks:
+        /// each pipe temperature goes to the cell of its own pre-config.
+        /// </summary>
+        [Fact]
+        public void AerationTemperatures_AreWrittenToTheirOwnCells()
+        {
+            var cells = new Dictionary<string, Tuple<CellSign, string>>
+            {
+                { "in", Tuple.Create(new CellSign(1, 1, 0), "") },
+                { "out", Tuple.Create(new CellSign(2, 1, 0), "") },
+            };
+            string packFile = CellPack.Create(TestFiles.NewSheetFile(TestFiles.NewDir(), cells));
+            TestFiles.AddPreConfigs(packFile, Tuple.Create("4号曝气进气管温度", new[] { "in" }), Tuple.Create("4号曝气出气管温度", new[] { "out" }));
+            var pack = new CellPack();
+            pack.Open(packFile, new PMCell());
+            using (var db = new CellConfigDbContext(pack.CellConfig.DbFile))
+            {
+                foreach (var item in db.PreConfigMge.Get(m => true))
+                {
+                    item.CellDatas = Converter<List<CellDataExt>>.JsonSerialize(new List<CellDataExt> { new CellDataExt { TypeId = 0, Value = item.Id == 1 ? "20" : "35" } });
+                    db.PreConfigMge.Update(item);
+                }
+            }
+
+            var config = EvaluateConfigService.Current.Config;
+            string range = config.EvaluateResultRange;
+            config.EvaluateResultRange = "打点+判定";
+            try
+            {
+                new AerationJudge { _cellPack = pack }.JudgeCell(new JudgeCellMessage(), true);
+            }
+            finally
+            {
+                config.EvaluateResultRange = range;
+            }
+            Assert.Equal("20", pack.Container.GetCellString(new CellSign(1, 1, 0)));
+            Assert.Equal("35", pack.Container.GetCellString(new CellSign(2, 1, 0)));
             pack.Dispose();
         }
     }

@@ -39,15 +39,15 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
 
             string InPipeTemperatureMsg = string.Empty;
             string OutPipeTemperatureMsg = string.Empty;
-            // The inlet block checks this outlet-config sign but writes the temperature to the
-            // inlet-config cell, so both configs feed each step.
+            // The first block marks and fills this outlet-config cell from the outlet config's data;
+            // the second block does the same for the inlet-config cell.
             var cellSignExts = Converter<List<CellSignExt>>.JsonDeserialize(dbPreConfigOut.CellSigns).FirstOrDefault();
             var inletCellSigns = Converter<List<CellSignExt>>.JsonDeserialize(dbPreConfig.CellSigns);
             string checkRange= EvaluateConfigService.Current.Config.EvaluateResultRange;
             OperationResult result = new OperationResult(OperationResultType.Query);
             List<string> msgs = new List<string>();
-            // Only the two ranges named here fill the inlet; the outlet check below accepts the
-            // first one plus a third, so the first range fills both cells.
+            // Only the two ranges named here run this block; the check below accepts the first one
+            // plus a third, so the first range fills both cells.
             if (checkRange == "打点+判定" || checkRange == "抽检+判定")
             {
                 if (cellSignExts != null)
@@ -67,7 +67,7 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
                             if (cellDataExt != null)
                             {
                                 var tem = cellDataExt.Value.SplitString().FirstOrDefault();
-                                _cellOper.SetCellString(_cellOper.GetCellPos(inletCellSigns.FirstOrDefault().CellVar), tem);
+                                _cellOper.SetCellString(_cellOper.GetCellPos(cellSignExts.CellVar), tem);
                                 InPipeTemperatureMsg = string.Format("设置进气管单元格值成功,温度值:{0}", tem);
                             }
                         }
@@ -84,8 +84,7 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
             {
                 if (inletCellSigns != null && inletCellSigns.Count > 0)
                 {
-                    // Marks the same inlet-config cell that the inlet block may have already
-                    // filled, so when both blocks run, this value replaces it.
+                    // Marks the inlet-config cell, which the first block leaves alone.
                     _cellOper.SetCellString(_cellOper.GetCellPos(inletCellSigns.FirstOrDefault().CellVar), "1");
                     OutPipeTemperatureMsg = string.Format("设置出气管单元格值成功,温度值:{0}", "1");
                     if (!string.IsNullOrEmpty(dbPreConfig.CellDatas))
