@@ -209,6 +209,7 @@ namespace VeldeVo.ZL.Bussiness
                             var time = DateTime.Now;
                             var newNode = new DbProjectNodes();
                             newNode.NodeId = Guid.NewGuid().ToString();
+                            newNode.Id = newNode.NodeId;
                             newNode.PackId = oldNode.PackId;
                             newNode.ParentNodeId = oldNode.ParentNodeId;
                             newNode.PackGuid = oldNode.PackGuid;
@@ -356,10 +357,6 @@ namespace VeldeVo.ZL.Bussiness
                                 }
                             }
                             _projectMge.NodesMge.Add(newNode);
-                            // The source entity's Id is overwritten with the new Id. This is the
-                            // value recorded as OldId below and used to remap later children's
-                            // parent fields.
-                            oldNode.Id = newNode.Id;
                             lastId = newNode.Id;
                             foreach (var item in oldData)
                             {
@@ -384,7 +381,8 @@ namespace VeldeVo.ZL.Bussiness
                             listProjectNodes.Add(new DbProjectNodes
                             {
                                 NodeId = newNode.NodeId,
-                                OldId = oldNode.Id,
+                                // The source's NodeId, which its children's ParentId holds.
+                                OldId = oldNode.NodeId,
                                 PackId = newNode.PackId,
                                 PackGuid = newNode.PackGuid,
                                 PackFromPackGuid = newNode.PackFromPackGuid,
@@ -393,12 +391,12 @@ namespace VeldeVo.ZL.Bussiness
 
                         }
                         childNodes.ForEach(node => handle(node));
-                        // After all nodes of this name are copied, the entity keyed by each OldId
+                        // After all nodes of this name are copied, each copy (its Id is its NodeId)
                         // is updated with the final pack fields. This keeps pack ids in line when
                         // a pack root got a fresh PackGuid.
                         listProjectNodes.ForEach(node =>
                         {
-                            _projectMge.NodesMge.Update(node.OldId, new
+                            _projectMge.NodesMge.Update(node.NodeId, new
                             {
                                 PackId = node.PackId,
                                 PackGuid = node.PackGuid,
