@@ -272,6 +272,7 @@ internal static unsafe class NativeImp
     internal static void* New(int size) => Module1.@new((ulong)size);
     internal static void Delete(void* p, int size) => Module1.delete(p, (ulong)size);
     internal static CMtjcParm.CXMjParm* ConstructXMjParm(CMtjcParm.CXMjParm* p) => p;
+    internal static void DestructXMjParm(CMtjcParm.CXMjParm* p) { }
     internal static CAreaEntParm.CLxParm* ConstructLxParm(CAreaEntParm.CLxParm* p) => p;
     internal static CMtjcBjm* ConstructMtjcBjm(CMtjcBjm* p) => p;
     internal static void DestructMtjcBjm(CMtjcBjm* p) { }

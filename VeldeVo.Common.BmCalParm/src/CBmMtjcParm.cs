@@ -324,9 +324,14 @@ namespace VeldeVo.Common.BmCalParm
 			//释放非托管内存
 			private unsafe void DisposeImp()
 			{
-				// Unlike MtjcBjmItem, no native destructor runs before the block is freed, and
-				// m_pImp is not cleared, so a second Dispose frees it again.
-				NativeImp.Delete(m_pImp, 120);
+				// As in MtjcBjmItem, the native destructor runs before the block is freed, and
+				// m_pImp is cleared so a second Dispose frees nothing.
+				if(m_pImp != null)
+				{
+					NativeImp.DestructXMjParm(m_pImp);
+					NativeImp.Delete(m_pImp, 120);
+					m_pImp = null;
+				}
 			}
 
 			public CPoint3d PtPlane1
@@ -569,7 +574,8 @@ namespace VeldeVo.Common.BmCalParm
 		//释放非托管内存
 		private unsafe void DisposeImp()
 		{
-			// A local copy is checked so a null pointer from a failed allocation is skipped.
+			// A local copy is checked so a null pointer, from a failed allocation or an earlier
+			// Dispose, is skipped.
 			var h = m_pImp;
 			if(h!= null)
 			{
@@ -577,6 +583,7 @@ namespace VeldeVo.Common.BmCalParm
 				// freed memory.
 				NativeImp.DestructMtjcBjm(h);
 				NativeImp.Delete(h, 24);
+				m_pImp = null;
 			}
 		}
 

@@ -53,5 +53,16 @@ namespace VeldeVo.Common.BmCalParm.Tests
             joined.Dispose();
             joined.Dispose();
         }
+
+        [Fact]
+        public void DisposingPlaneBoundsOrABjmItemTwiceFreesItOnce()
+        {
+            var bounds = new MtjcJointParm.PlaneBoundsParm();
+            bounds.Dispose();
+            bounds.Dispose();
+            var item = new MtjcBjmItem();
+            item.Dispose();
+            item.Dispose();
+        }
     }
 }
