@@ -23,9 +23,14 @@ namespace VeldeVo.Common.BmCalParm
         int m_roomComId ;
         /// <summary>
         /// This starts as an empty list, so callers can add to it without a null check unless it is
-        /// replaced with null.
+        /// replaced with null. The constructor hands it to the base, which holds the list.
         /// </summary>
         List<CPolyline> m_arrBD = new List<CPolyline>();
+
+        public CBmFloorParm()
+        {
+            base.ArrBD = m_arrBD;
+        }
         
         public CPolyline Pl_Pl
         { get { return m_plPl; } set { m_plPl = value; } }
@@ -49,10 +54,11 @@ namespace VeldeVo.Common.BmCalParm
         public int S_roomComId
         { get { return m_roomComId; } set { m_roomComId = value; } }
         /// <summary>
-        /// The setter accepts null, which would undo the empty-list default.
+        /// The base's list, which base code and Serialize read. The setter accepts null, which
+        /// would undo the empty-list default.
         /// </summary>
         public List<CPolyline> ArrBD
-        { get { return m_arrBD; } set { m_arrBD = value; } }
+        { get { return base.ArrBD; } set { base.ArrBD = value; } }
 
         protected unsafe void Init()
         {

@@ -1,4 +1,5 @@
 using VeldeVo.Common.BmCalParm;
+using VeldeVo.Common.CADBase;
 using Xunit;
 
 namespace VeldeVo.Common.BmCalParm.Tests
@@ -63,6 +64,17 @@ namespace VeldeVo.Common.BmCalParm.Tests
             var item = new MtjcBjmItem();
             item.Dispose();
             item.Dispose();
+        }
+
+        [Fact]
+        public void StripsAddedThroughTheFloorAreTheOnesTheBaseHolds()
+        {
+            using (var floor = new CBmFloorParm())
+            {
+                var strip = new CPolyline();
+                floor.ArrBD.Add(strip);
+                Assert.Equal(new[] { strip }, ((CBmEntParm)floor).ArrBD);
+            }
         }
     }
 }
