@@ -332,13 +332,17 @@ namespace VeldeVo.Common.MFCDll
             return  this.m_pCurNode.ReadData(pData, len);
         }
 
-        public virtual unsafe void ReadData(byte[] pData, uint len)
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual unsafe bool ReadData(byte[] pData, uint len)
         {
-            // pData is only filled when the pointer read succeeds.
+            // pData is only filled when the pointer read succeeds; as with the pointer read, false
+            // tells the caller that nothing was read.
             IntPtr p = Marshal.AllocHGlobal((int)len);
-            if (ReadData(p.ToPointer(), len))
+            bool bRead = ReadData(p.ToPointer(), len);
+            if (bRead)
                 Marshal.Copy(p, pData, 0, (int)len);
             Marshal.FreeHGlobal(p);
+            return bRead;
         }
 
         public CPmArchiveBase.CArchiveNode GetArchiveRootNode()

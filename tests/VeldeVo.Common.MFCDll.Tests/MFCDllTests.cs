@@ -55,6 +55,20 @@ namespace VeldeVo.Common.MFCDll.Tests
             archive.Dispose();
             copy.Dispose();
         }
+
+        [Fact]
+        public void AByteReadPastTheEndSaysItFailed()
+        {
+            using (var archive = new CPmArchiveBase())
+            {
+                byte[] read = new byte[4];
+                Assert.False(archive.ReadData(read, 4));
+                archive.AddData(new byte[] { 1, 2, 3 }, 3);
+                archive.SeekToStart();
+                Assert.False(archive.ReadData(read, 4));
+                Assert.True(archive.ReadData(read, 3));
+            }
+        }
     }
 
     public class LicenceTests

@@ -331,13 +331,16 @@ namespace VeldeVo.Common.MFCDll
         }
 
         //获取数据
-        public virtual unsafe void ReadData(byte[] pData, uint len)
+        public virtual unsafe bool ReadData(byte[] pData, uint len)
         {
-            // pData is only filled when the raw read succeeds.
+            // pData is only filled when the raw read succeeds; as with the pointer read, false
+            // tells the caller that nothing was read.
             IntPtr p = Marshal.AllocHGlobal((int)len);
-            if (ReadData(p.ToPointer(), len))
+            bool bRead = ReadData(p.ToPointer(), len);
+            if (bRead)
                 Marshal.Copy(p, pData, 0, (int)len);
             Marshal.FreeHGlobal(p);
+            return bRead;
         }
 
         //获取根节点
