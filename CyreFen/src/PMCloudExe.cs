@@ -243,42 +243,54 @@ namespace CyreFen
                             //2开启子线程
                             ManualResetEvent mre = new ManualResetEvent(false);
                             ManualResetEvent mre1 = new ManualResetEvent(false);
+                            bool copyFailed = false;
                             // This worker copies the model files while the reports below are
-                            // generated on the Revit thread; it signals mre when it finishes.
+                            // generated on the Revit thread; it signals mre when it finishes, also
+                            // when a copy fails, which it notes in copyFailed.
                             Thread t = new Thread((p) =>
                             {
-                                // File.Copy is called without overwrite, so the target must not
-                                // exist yet; the temp folder is cleared first for that reason.
-                                File.Copy(rvtPath, temp + @"\" + app.ActiveUIDocument.Document.Title);
-                                var files = Directory.GetFiles(projectPath, "*.rvt").ToList();
-                                // The active model was already copied under its document title, so
-                                // its own path is removed to avoid copying it a second time.
-                                files.Remove(app.ActiveUIDocument.Document.PathName);
-                                // The loop walks backwards because matching entries are removed
-                                // from the same list while it is being indexed.
-                                for (int j = files.Count - 1; j > -1; j--)
+                                try
                                 {
-                                    FileInfo fi = new FileInfo(files[j]);
-                                    var bkName = fi.Name.Replace(fi.Extension, "");
-                                    int testNum;
-                                    var dotLastInd = bkName.LastIndexOf('.');
-                                    if (dotLastInd > 0)
+                                    // File.Copy is called without overwrite, so the target must not
+                                    // exist yet; the temp folder is cleared first for that reason.
+                                    File.Copy(rvtPath, temp + @"\" + app.ActiveUIDocument.Document.Title);
+                                    var files = Directory.GetFiles(projectPath, "*.rvt").ToList();
+                                    // The active model was already copied under its document title, so
+                                    // its own path is removed to avoid copying it a second time.
+                                    files.Remove(app.ActiveUIDocument.Document.PathName);
+                                    // The loop walks backwards because matching entries are removed
+                                    // from the same list while it is being indexed.
+                                    for (int j = files.Count - 1; j > -1; j--)
                                     {
-                                        var suffix = bkName.Substring(dotLastInd, bkName.Length - dotLastInd).Replace(".", "");
-                                        if (int.TryParse(suffix, out testNum) && suffix.Length > 2)
+                                        FileInfo fi = new FileInfo(files[j]);
+                                        var bkName = fi.Name.Replace(fi.Extension, "");
+                                        int testNum;
+                                        var dotLastInd = bkName.LastIndexOf('.');
+                                        if (dotLastInd > 0)
                                         {
-                                            files.Remove(files[j]);
+                                            var suffix = bkName.Substring(dotLastInd, bkName.Length - dotLastInd).Replace(".", "");
+                                            if (int.TryParse(suffix, out testNum) && suffix.Length > 2)
+                                            {
+                                                files.Remove(files[j]);
+                                            }
+                                        }
+                                    }
+                                    if (files.Count > 0)
+                                    {
+                                        foreach (var file in files)
+                                        {
+                                            File.Copy(file, temp + @"\" + new FileInfo(file).Name);
                                         }
                                     }
                                 }
-                                if (files.Count > 0)
+                                catch
                                 {
-                                    foreach (var file in files)
-                                    {
-                                        File.Copy(file, temp + @"\" + new FileInfo(file).Name);
-                                    }
+                                    copyFailed = true;
                                 }
-                                (p as ManualResetEvent).Set();
+                                finally
+                                {
+                                    (p as ManualResetEvent).Set();
+                                }
                             })
                             {
                                 IsBackground = true
@@ -547,10 +559,13 @@ namespace CyreFen
                             }
                             catch { }
                             // Both copy threads must finish before the folder is treated as
-                            // complete; mre is only set when the model-copy thread ends without an
-                            // exception.
+                            // complete.
                             mre1.WaitOne();
                             mre.WaitOne();
+                            if (copyFailed && VeldeVo.Common.Controls.PMMessageBox.ShowQuestion(new RvtHandle(), "复制工程文件出错，是否继续上传？") == System.Windows.Forms.DialogResult.Cancel)
+                            {
+                                return;
+                            }
                             // The P-BIM export runs after the copy thread may already have checked
                             // for this file, so it is copied again here if it is still missing.
                             if (File.Exists(projectPath + @"\SubProjectModelData.pbim") && !File.Exists(temp + @"\SubProjectModelData.pbim"))
