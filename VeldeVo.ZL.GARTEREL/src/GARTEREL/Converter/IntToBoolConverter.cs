@@ -44,13 +44,20 @@ namespace VeldeVo.ZL.GARTEREL.Converter
             object parameter,
             CultureInfo culture)
         {
-            // Back-conversion parses the parameter as a number, so "Stakeout" or "Scope" throw
-            // here; unchecking gives -1.
+            // A checked box gives the parameter's number, named as in Convert; an unchecked one
+            // leaves the source to the box of the group that is checked.
             if ((bool)value)
             {
+                switch (parameter.ToString())
+                {
+                    case "Stakeout":
+                        return 0;
+                    case "Scope":
+                        return 1;
+                }
                 return System.Convert.ToInt32(parameter);
             }
-            return -1;
+            return Binding.DoNothing;
         }
         #endregion
     }
