@@ -182,7 +182,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 var explainPath = _templateOperation.GetExplainPathByTemplateNode(node);
                 if (!string.IsNullOrEmpty(explainPath))
                 {
-                    explainPath = GetFullPath(explainPath);
+                    explainPath = GetFullPath(explainPath, node);
                 }
                 LoadExlainMessage(explainPath);
             }
@@ -210,12 +210,12 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         /// <summary>
         /// 获取说明文件路径
         /// </summary>
-        private string GetFullPath(string explainPath)
+        private string GetFullPath(string explainPath, TemplateTreeNode templateNode = null)
         {
-            var node = _projectOperation.ProjectMge.NodesMge.Get(_currentNode.Id.ToString());
-            var parent = _projectOperation.ProjectMge.TemplatePacksMge.Get(e => e.PackGuid == node.PackId).FirstOrDefault();
+            // A template node names its own pack; otherwise the pack is _currentNode's PackId.
+            var packId = templateNode != null ? templateNode.PackGuid : _projectOperation.ProjectMge.NodesMge.Get(_currentNode.Id.ToString()).PackId;
+            var parent = _projectOperation.ProjectMge.TemplatePacksMge.Get(e => e.PackGuid == packId).FirstOrDefault();
             var templatePack = Functions.GetTemplateDataFolder(parent);
-            // The pack is looked up through _currentNode's PackId, not through the template node.
             // The relative prefix is stripped before joining, so "..\数据模板\a.pdf" becomes "<pack
             // data folder>\a.pdf".
             return Path.Combine(templatePack, explainPath.Replace(@"..\数据模板\", @""));
