@@ -844,9 +844,16 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
                 }
                 _excuteing = true;
 
-                // The document load runs off the UI thread so focus changes stay responsive. The
-                // example flag is computed beforehand on the calling thread and passed in.
-                Task.Factory.StartNew(() => { DoFocusedRowHandle(node, isChangeDocumentLoadExample); });
+                // The document load is queued from a task back to the UI thread (it works on the
+                // tree, the document and the example window), so the focus change returns first.
+                // The example flag is computed beforehand and passed in.
+                Task.Factory.StartNew(() =>
+                {
+                    System.Windows.Application.Current.Dispatcher.Invoke(new Action(() =>
+                    {
+                        DoFocusedRowHandle(node, isChangeDocumentLoadExample);
+                    }));
+                });
             }
         }
 
