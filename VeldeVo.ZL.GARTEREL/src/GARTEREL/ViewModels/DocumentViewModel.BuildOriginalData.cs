@@ -51,8 +51,8 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         /// Builds the raw-data worksheets: copies project info into configured cells, expands each
         /// selected check item into one row per measurement, fills rows sheet by sheet between the
         /// configured start and end rows, and optionally stores allowed ranges and runs evaluation.
-        /// Any exception is logged and swallowed, so a failure leaves whatever sheets were already
-        /// written.
+        /// Any exception is logged and shown to the user; a failure leaves whatever sheets were
+        /// already written.
         /// </summary>
         private void BuildOriginalData()
         {
@@ -661,6 +661,7 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
             catch (Exception exception)
             {
                 PmLogFactory.Instance.Fatal(exception.Message, exception);
+                PmShowBox.ShowConfirmBox(MessageBoxType.Error, "生成原始数据时出现错误，请检查数据库或模板");
             }
             finally
             {
