@@ -846,12 +846,14 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
 
                 // The document load is queued from a task back to the UI thread (it works on the
                 // tree, the document and the example window), so the focus change returns first.
-                // The example flag is computed beforehand and passed in.
+                // The example flag is computed beforehand and passed in. Clicks that come while
+                // it runs are filtered out; the flag is cleared when it is done.
                 Task.Factory.StartNew(() =>
                 {
                     System.Windows.Application.Current.Dispatcher.Invoke(new Action(() =>
                     {
                         DoFocusedRowHandle(node, isChangeDocumentLoadExample);
+                        _excuteing = false;
                     }));
                 });
             }
