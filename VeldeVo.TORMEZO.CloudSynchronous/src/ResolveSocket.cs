@@ -557,9 +557,10 @@ namespace VeldeVo.TORMEZO.CloudSynchronous
                         else
                             uploadData.Add(new Tuple<int, List<List<object>>>((int)OperType.Update, DataTableToValueList(recoveyTableResult)));
                     }
-                    // The remaining rows are sent under the original operType.
+                    // The remaining rows are sent under the original operType; none remain when
+                    // every row was recovered.
                     var synTable = recoveyTableResult != null ? sourceTable.AsEnumerable().Except(recoveyTableResult.AsEnumerable(), DataRowComparer.Default) : sourceTable.AsEnumerable();
-                    var commonTable = synTable?.CopyToDataTable();
+                    var commonTable = synTable.Any() ? synTable.CopyToDataTable() : null;
                     if (commonTable != null)
                         uploadData.Add(new Tuple<int, List<List<object>>>((int)operType, DataTableToValueList(commonTable)));
                 }

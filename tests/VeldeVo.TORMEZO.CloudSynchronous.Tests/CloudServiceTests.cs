@@ -189,6 +189,26 @@ namespace VeldeVo.TORMEZO.CloudSynchronous.Tests
         }
 
         [Fact]
+        public void APageOfRowsAllDeletedOnTheServerGoesUpAsUpdates()
+        {
+            server.Projects["p1"] = new Project();
+            string db = NewDb();
+            Sync(db, "token-1", 0);
+            server.Projects["p1"].Version = 2;
+            server.Projects["p1"].Changes.Add(new Change { Version = 2, Table = "Item", Type = OperType.Delete, DataKey = "3" });
+            Sql(db, "update Item set Name = 'beam-2' where Id = 3;");
+            results.Clear();
+
+            Sync(db, "token-1", 1);
+
+            // The row changed here survives the server's delete and goes up for the server to take back.
+            Assert.Equal(Tuple.Create(SynchResult.UpAndDown, 3), results.First());
+            var change = server.Projects["p1"].Changes.Single(c => c.Version == 3);
+            Assert.Equal(OperType.Update, change.Type);
+            Assert.Equal(new object[] { 3L, "beam-2" }, change.Row);
+        }
+
+        [Fact]
         public void ARowDeletedAndInsertedAgainGoesUpAsItsLatestRow()
         {
             server.Projects["p1"] = new Project();
