@@ -546,23 +546,30 @@ namespace VeldeVo.TORMEZO.CloudSynchronous
                         temp = string.Join("|", con.constraintFileds.Select(x => r[x]))
                     }).Where(p => recoveryDelData.Select(rr => rr).Contains(p.temp)).Select(p => p.r);
                     // Rows the server deleted but that changed locally are sent as Update, so the
-                    // server takes them back. They join an existing group of operType if one
-                    // exists; otherwise a new Update group is added.
+                    // server takes them back. They join the page's Update group if one exists;
+                    // otherwise a new Update group is added.
                     DataTable recoveyTableResult = recoveryTable == null || !recoveryTable.Any() ? null : recoveryTable.CopyToDataTable();
                     if (recoveyTableResult != null)
                     {
-                        var updateData = uploadData.Find(s => s.Item1 == (int)operType);
+                        var updateData = uploadData.Find(s => s.Item1 == (int)OperType.Update);
                         if (updateData != null)
                             updateData.Item2.AddRange(DataTableToValueList(recoveyTableResult));
                         else
                             uploadData.Add(new Tuple<int, List<List<object>>>((int)OperType.Update, DataTableToValueList(recoveyTableResult)));
                     }
-                    // The remaining rows are sent under the original operType; none remain when
-                    // every row was recovered.
+                    // The remaining rows are sent under the original operType, joining its group
+                    // if the page has one (recovered inserts begin the Update group); none remain
+                    // when every row was recovered.
                     var synTable = recoveyTableResult != null ? sourceTable.AsEnumerable().Except(recoveyTableResult.AsEnumerable(), DataRowComparer.Default) : sourceTable.AsEnumerable();
                     var commonTable = synTable.Any() ? synTable.CopyToDataTable() : null;
                     if (commonTable != null)
-                        uploadData.Add(new Tuple<int, List<List<object>>>((int)operType, DataTableToValueList(commonTable)));
+                    {
+                        var commonData = uploadData.Find(s => s.Item1 == (int)operType);
+                        if (commonData != null)
+                            commonData.Item2.AddRange(DataTableToValueList(commonTable));
+                        else
+                            uploadData.Add(new Tuple<int, List<List<object>>>((int)operType, DataTableToValueList(commonTable)));
+                    }
                 }
             }
             catch (Exception ex)

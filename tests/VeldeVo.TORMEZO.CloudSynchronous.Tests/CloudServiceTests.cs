@@ -209,6 +209,26 @@ namespace VeldeVo.TORMEZO.CloudSynchronous.Tests
         }
 
         [Fact]
+        public void InsertsTheServerDeletedJoinThePagesUpdates()
+        {
+            server.Projects["p1"] = new Project();
+            string db = NewDb();
+            Sync(db, "token-1", 0);
+            server.Projects["p1"].Version = 2;
+            server.Projects["p1"].Changes.Add(new Change { Version = 2, Table = "Item", Type = OperType.Delete, DataKey = "1" });
+            // One page: inserts 1 (deleted on the server) and 4, update 3.
+            Sql(db, "delete from Item where Id = 1; insert into Item values(1, 'one again'), (4, 'slab'); update Item set Name = 'beam-2' where Id = 3;");
+            results.Clear();
+
+            Sync(db, "token-1", 1);
+
+            Assert.Equal(Tuple.Create(SynchResult.UpAndDown, 3), results.First());
+            var changes = server.Projects["p1"].Changes.Where(c => c.Version == 3).ToList();
+            Assert.Equal(new[] { OperType.Update, OperType.Insert, OperType.Update }, new[] { 1L, 4L, 3L }.Select(id => changes.Single(c => id.Equals(c.Row[0])).Type).ToArray());
+            Assert.Equal(new object[] { 1L, "one again" }, changes.Single(c => 1L.Equals(c.Row[0])).Row);
+        }
+
+        [Fact]
         public void ARowDeletedAndInsertedAgainGoesUpAsItsLatestRow()
         {
             server.Projects["p1"] = new Project();
