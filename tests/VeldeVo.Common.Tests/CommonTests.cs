@@ -4,10 +4,13 @@ using System.Data;
 using System.Data.SQLite;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
+using System.Threading.Tasks;
 using VeldeVo.Common;
 using VeldeVo.Common.Extension.SystemExt;
 using VeldeVo.Common.Extension.TextExt;
@@ -170,6 +173,32 @@ namespace VeldeVo.Common.Tests
 
                 cmd.CommandText = q.GenerateCountSql();
                 Assert.Equal(5L, Convert.ToInt64(cmd.ExecuteScalar()));
+            }
+        }
+
+        [Fact]
+        public void RequestHelperReturnsTheBodyAsSent()
+        {
+            // Base64 and JSON text hold plus signs and percent sequences.
+            const string sent = "{\"data\":\"a+b/c==\",\"rate\":\"5%25\"}";
+            var port = new TcpListener(IPAddress.Loopback, 0);
+            port.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)port.LocalEndpoint).Port + "/";
+            port.Stop();
+            using (var listener = new HttpListener())
+            {
+                listener.Prefixes.Add(url);
+                listener.Start();
+                var served = Task.Run(() =>
+                {
+                    var context = listener.GetContext();
+                    byte[] body = Encoding.UTF8.GetBytes(sent);
+                    context.Response.OutputStream.Write(body, 0, body.Length);
+                    context.Response.Close();
+                });
+
+                Assert.Equal(sent, RequestHelper.Get(url));
+                served.Wait();
             }
         }
 

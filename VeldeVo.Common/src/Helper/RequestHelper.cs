@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Text;
-using System.Web;
 
 namespace VeldeVo.Common.Helper
 {
@@ -13,9 +12,8 @@ namespace VeldeVo.Common.Helper
     public class RequestHelper
     {
         /// <summary>
-        /// Reads the body as UTF-8 and URL-decodes it, so a literal "+" or "%" in the response is
-        /// changed. Any error, including a non-2xx status, is logged and returned as an empty
-        /// string.
+        /// Reads the body as UTF-8 and returns it as sent. Any error, including a non-2xx status,
+        /// is logged and returned as an empty string.
         /// </summary>
         private static string GetResponceString(HttpWebRequest request)
         {
@@ -31,7 +29,7 @@ namespace VeldeVo.Common.Helper
                         reader.Close();
                         responseStream.Close();
 
-                        return HttpUtility.UrlDecode(result);
+                        return result;
                     }
                 }
             }
