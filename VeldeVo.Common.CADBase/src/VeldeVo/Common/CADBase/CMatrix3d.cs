@@ -67,12 +67,16 @@ public partial class CMatrix3d : IDisposable
 
 	/// <summary>
 	/// Returns a new matrix equal to mat1 times mat2; neither operand is changed, and the result
-	/// must be disposed.
+	/// should be disposed. One that cannot be, such as the unnamed a * b in a * b * c, is freed by
+	/// the finalizer.
 	/// </summary>
 	public static unsafe CMatrix3d operator *(CMatrix3d mat1, CMatrix3d mat2)
 	{
 		CMatrix3d cMatrix3d = new CMatrix3d();
 		Module1.matrix3dSetToProduct(cMatrix3d.m_pImp, mat1.m_pImp, mat2.m_pImp);
+		// An unnamed operand must not be finalized while its native matrix is read.
+		GC.KeepAlive(mat1);
+		GC.KeepAlive(mat2);
 		return cMatrix3d;
 	}
 
@@ -192,20 +196,22 @@ public partial class CMatrix3d : IDisposable
 	}
 
 	/// <summary>
-	/// Native memory is freed only when disposing is true, so each matrix, including every
-	/// kIdentity and product, needs an explicit Dispose.
+	/// Native memory is freed on both paths: by Dispose, or by the finalizer for a matrix that was
+	/// never disposed, such as an unnamed product.
 	/// </summary>
 	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		if (disposing)
-		{
-			ReleaseImp();
-		}
+		ReleaseImp();
 	}
 
 	public void Dispose()
 	{
 		Dispose(disposing: true);
 		GC.SuppressFinalize(this);
+	}
+
+	~CMatrix3d()
+	{
+		Dispose(disposing: false);
 	}
 }
