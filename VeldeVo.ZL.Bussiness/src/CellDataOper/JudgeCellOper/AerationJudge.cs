@@ -25,8 +25,8 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
         }
 
         /// <summary>
-        /// Both presets must exist and have cell signs, since their signs are deserialized before
-        /// any null check. Messages are collected only when isJudge is true.
+        /// A missing cell config, preset or sign leaves its block out, so nothing is reported for it.
+        /// Messages are collected only when isJudge is true.
         /// </summary>
         public OperationResult JudgeCell(JudgeCellMessage message, bool isJudge)
         {
@@ -39,15 +39,15 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
 
             string InPipeTemperatureMsg = string.Empty;
             string OutPipeTemperatureMsg = string.Empty;
-            // The first block marks and fills this outlet-config cell from the outlet config's data;
-            // the second block does the same for the inlet-config cell.
-            var cellSignExts = Converter<List<CellSignExt>>.JsonDeserialize(dbPreConfigOut.CellSigns).FirstOrDefault();
-            var inletCellSigns = Converter<List<CellSignExt>>.JsonDeserialize(dbPreConfig.CellSigns);
+            // The inlet block marks and fills this inlet-config cell from the inlet config's data;
+            // the outlet block does the same for the outlet-config cell.
+            var cellSignExts = Converter<List<CellSignExt>>.JsonDeserialize(dbPreConfig?.CellSigns ?? string.Empty)?.FirstOrDefault();
+            var outletCellSigns = Converter<List<CellSignExt>>.JsonDeserialize(dbPreConfigOut?.CellSigns ?? string.Empty);
             string checkRange= EvaluateConfigService.Current.Config.EvaluateResultRange;
             OperationResult result = new OperationResult(OperationResultType.Query);
             List<string> msgs = new List<string>();
-            // Only the two ranges named here run this block; the check below accepts the first one
-            // plus a third, so the first range fills both cells.
+            // Only the two ranges named here run the inlet block; the outlet check below accepts the
+            // first one plus a third, so the first range fills both cells.
             if (checkRange == "打点+判定" || checkRange == "抽检+判定")
             {
                 if (cellSignExts != null)
@@ -56,9 +56,9 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
                     // temperature data is found.
                     _cellOper.SetCellString(_cellOper.GetCellPos(cellSignExts.CellVar), "1");
                     InPipeTemperatureMsg = string.Format("设置进气管单元格值成功,温度值:{0}", "1");
-                    if (!string.IsNullOrEmpty(dbPreConfigOut.CellDatas))
+                    if (!string.IsNullOrEmpty(dbPreConfig.CellDatas))
                     {
-                        var cellData = Converter<List<CellDataExt>>.JsonDeserialize(dbPreConfigOut.CellDatas);
+                        var cellData = Converter<List<CellDataExt>>.JsonDeserialize(dbPreConfig.CellDatas);
                         if (cellData != null)
                         {
                             // Only the data entry with TypeId 0 supplies the temperature, and only
@@ -82,23 +82,23 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper.JudgeCellOper
 
             if (checkRange == "打点+判定" || checkRange == "巡检+判定")
             {
-                if (inletCellSigns != null && inletCellSigns.Count > 0)
+                if (outletCellSigns != null && outletCellSigns.Count > 0)
                 {
-                    // Marks the inlet-config cell, which the first block leaves alone.
-                    _cellOper.SetCellString(_cellOper.GetCellPos(inletCellSigns.FirstOrDefault().CellVar), "1");
+                    // Marks the outlet-config cell, which the inlet block leaves alone.
+                    _cellOper.SetCellString(_cellOper.GetCellPos(outletCellSigns.FirstOrDefault().CellVar), "1");
                     OutPipeTemperatureMsg = string.Format("设置出气管单元格值成功,温度值:{0}", "1");
-                    if (!string.IsNullOrEmpty(dbPreConfig.CellDatas))
+                    if (!string.IsNullOrEmpty(dbPreConfigOut.CellDatas))
                     {
-                        var inletCellData = Converter<List<CellDataExt>>.JsonDeserialize(dbPreConfig.CellDatas);
-                        if (inletCellData != null)
+                        var outletCellData = Converter<List<CellDataExt>>.JsonDeserialize(dbPreConfigOut.CellDatas);
+                        if (outletCellData != null)
                         {
-                            var inletCellDataExt = inletCellData.FirstOrDefault(m => m.TypeId == 0);
-                            if (inletCellDataExt != null)
+                            var outletCellDataExt = outletCellData.FirstOrDefault(m => m.TypeId == 0);
+                            if (outletCellDataExt != null)
                             {
-                                // The outlet message takes its temperature from the inlet config's
-                                // data, written to the inlet-config cell.
-                                var tem = inletCellDataExt.Value.SplitString().FirstOrDefault();
-                                _cellOper.SetCellString(_cellOper.GetCellPos(inletCellSigns.FirstOrDefault().CellVar), tem);
+                                // The outlet message takes its temperature from the outlet config's
+                                // data, written to the outlet-config cell.
+                                var tem = outletCellDataExt.Value.SplitString().FirstOrDefault();
+                                _cellOper.SetCellString(_cellOper.GetCellPos(outletCellSigns.FirstOrDefault().CellVar), tem);
                                 OutPipeTemperatureMsg = string.Format("设置出气管单元格值成功,温度值:{0}", tem);
                             }
                         }
