@@ -147,6 +147,7 @@ namespace VeldeVo.ZL.Bussiness
             {
                 _projectMge.RollBack();
                 copier.RollBack(); //回滚事务
+                lastId = string.Empty;
             }
             return lastId;
         }
@@ -281,12 +282,16 @@ namespace VeldeVo.ZL.Bussiness
                                 // The \d+$ check decides whether ParentTotalStyleGuid is remapped.
                                 // A value ending in digits is looked up among the nodes already
                                 // copied in this pass; a missing match throws and rolls back the
-                                // whole quick-add.
-                                newNode.ParentTotalStyleGuid = (reg.IsMatch(newNode.ParentTotalStyleGuid)) ? listProjectNodes.FirstOrDefault(p => p.OldId == newNode.ParentTotalStyleGuid).NodeId : newNode.ParentTotalStyleGuid;
-                                // Parents must be handled before their children. The lookup by
-                                // OldId only finds parents that were copied earlier in this loop,
-                                // so childNodes order matters.
-                                newNode.ParentNodeId = listProjectNodes.FirstOrDefault(p => p.OldId == newNode.ParentNodeId).NodeId;
+                                // whole quick-add. An unset value (it is not stored) stays unset.
+                                newNode.ParentTotalStyleGuid = (reg.IsMatch(newNode.ParentTotalStyleGuid ?? string.Empty)) ? listProjectNodes.FirstOrDefault(p => p.OldId == newNode.ParentTotalStyleGuid).NodeId : newNode.ParentTotalStyleGuid;
+                                // Direct children keep parentId; deeper nodes take their parent's
+                                // copy. Parents must be handled before their children: the lookup
+                                // by OldId only finds parents copied earlier in this loop, so
+                                // childNodes order matters.
+                                if (node.pid != nodeId)
+                                {
+                                    newNode.ParentNodeId = listProjectNodes.FirstOrDefault(p => p.OldId == newNode.ParentNodeId).NodeId;
+                                }
                                 if (_projectMge.TemplatePacksMge.GetModels().Any(p => p.PackId == oldNode.PackId))
                                 {
                                     var packInfo = _projectMge.TemplatePacksMge.GetModels().FirstOrDefault(p => p.PackId == oldNode.PackId);
@@ -408,7 +413,7 @@ namespace VeldeVo.ZL.Bussiness
                     }
                 }
                 // The database commits before the copied files. On any exception both are rolled
-                // back, and the method returns the lastId reached so far.
+                // back, and the method returns an empty string, as when nothing was copied.
                 _projectMge.Commit();
                 copier.Commit();
             }
@@ -416,6 +421,7 @@ namespace VeldeVo.ZL.Bussiness
             {
                 _projectMge.RollBack();
                 copier.RollBack();
+                lastId = string.Empty;
             }
             #endregion
             return lastId;
