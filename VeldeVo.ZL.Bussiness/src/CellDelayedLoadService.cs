@@ -108,11 +108,9 @@ namespace VeldeVo.ZL.Bussiness
             }
             cancelFlag = false;
 
-            // The loop runs inside Dispatcher.Invoke, so the work executes on the UI thread even
-            // though it starts from a task. The task is not awaited, so the check of cancelFlag
-            // below runs straight away and normally still sees false.
-            Task.Factory.StartNew(() =>
-            {
+            // The loop runs inside Dispatcher.Invoke on the UI thread and this method waits for
+            // it, so the check of cancelFlag below sees whether the user cancelled through the
+            // progress view (its cancel button runs on the splash screen's own thread).
                 Application.Current.Dispatcher.Invoke(() =>
                 {
                     ProgressView.Show("正在批量计算报文......");
@@ -166,7 +164,6 @@ namespace VeldeVo.ZL.Bussiness
                     // close the view itself.
                     ProgressView.SetBtnCancelVisibility(Visibility.Hidden);
                 });
-            });
             if (!cancelFlag)
             { return TaskExecuteResult.OK; }
             else
