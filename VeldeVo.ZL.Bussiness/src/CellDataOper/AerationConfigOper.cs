@@ -215,8 +215,8 @@ namespace VeldeVo.ZL.Bussiness.CellDataOper
                         SetDictionPositionValue(firstDictionary, signRow.Sheet, row, "0");
                         //平均值
                         SetDictionPositionValue(averageDictionary, signRow.Sheet, row, "0");
-                        //检出限
-                        SetDictionPositionValue(absoluteDictionary, signRow.Sheet, row, "=A1+B1+C1");
+                        //检出限: the sum of this row's first (0), second and third data
+                        SetDictionPositionValue(absoluteDictionary, signRow.Sheet, row, (firstCount + secondCount).ToString());
                     }
                     else
                     {
