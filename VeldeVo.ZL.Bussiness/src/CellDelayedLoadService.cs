@@ -111,59 +111,59 @@ namespace VeldeVo.ZL.Bussiness
             // The loop runs inside Dispatcher.Invoke on the UI thread and this method waits for
             // it, so the check of cancelFlag below sees whether the user cancelled through the
             // progress view (its cancel button runs on the splash screen's own thread).
-                Application.Current.Dispatcher.Invoke(() =>
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                ProgressView.Show("正在批量计算报文......");
+                ProgressView.SetCancelDelegete(() =>
                 {
-                    ProgressView.Show("正在批量计算报文......");
-                    ProgressView.SetCancelDelegete(() =>
+                    cancelFlag = true;
+                });
+
+                CellPack cellPacket = new CellPack();
+                int i = 0;
+                StaticCommon.ReflashDirBatchDelayed();
+
+                ConfigOper.DelayedLoad.InitBatchDatas(projectMge);
+
+                foreach (var n in allNodes)
+                {
+                    if (cancelFlag) break;
+
+                    //计算方法
+                    var path = ProjectOper.GetDataPath(projectMge.DbFile, n.CellPath);
+                    if (File.Exists(path))
                     {
-                        cancelFlag = true;
-                    });
-
-                    CellPack cellPacket = new CellPack();
-                    int i = 0;
-                    StaticCommon.ReflashDirBatchDelayed();
-
-                    ConfigOper.DelayedLoad.InitBatchDatas(projectMge);
-
-                    foreach (var n in allNodes)
-                    {
-                        if (cancelFlag) break;
-
-                        //计算方法
-                        var path = ProjectOper.GetDataPath(projectMge.DbFile, n.CellPath);
-                        if (File.Exists(path))
+                        // A fresh CellPack and operator are created for each node. The
+                        // previous pack is released only when DelayedLoading returned true for
+                        // it.
+                        cellPacket = new CellPack();
+                        var oper = AopClassBuilder.GetInstance().ResolveNamed<IPMCell>("RedCell");
+                        if (cellPacket.Open(path, oper, false, true))
                         {
-                            // A fresh CellPack and operator are created for each node. The
-                            // previous pack is released only when DelayedLoading returned true for
-                            // it.
-                            cellPacket = new CellPack();
-                            var oper = AopClassBuilder.GetInstance().ResolveNamed<IPMCell>("RedCell");
-                            if (cellPacket.Open(path, oper, false, true))
+                            //执行延迟加载
+                            if (ConfigOper.DelayedLoad.DelayedLoading(projectMge, cellPacket, n.DataId, n.ProjectId, true))
                             {
-                                //执行延迟加载
-                                if (ConfigOper.DelayedLoad.DelayedLoading(projectMge, cellPacket, n.DataId, n.ProjectId, true))
-                                {
-                                    cellPacket.Dispose();
-                                    cellPacket = null;
-                                    // Collecting after each successful item keeps memory bounded
-                                    // while many spreadsheets are loaded one after another.
-                                    GC.Collect();
-                                }
+                                cellPacket.Dispose();
+                                cellPacket = null;
+                                // Collecting after each successful item keeps memory bounded
+                                // while many spreadsheets are loaded one after another.
+                                GC.Collect();
                             }
                         }
-
-                        i++;
-                        // The caption shows the count done and the total, for example "3/10",
-                        // followed by the text from RemainMessage.
-                        ProgressView.SetCaption(i + "/" + allNodes.Count + Functions.RemainMessage(allNodes.Count, i));
-                        ProgressView.SetProgress(i, allNodes.Count);
                     }
 
-                    ConfigOper.DelayedLoad.ClearBatchDatas();
-                    // Hiding the cancel button marks the end of the run. This method does not
-                    // close the view itself.
-                    ProgressView.SetBtnCancelVisibility(Visibility.Hidden);
-                });
+                    i++;
+                    // The caption shows the count done and the total, for example "3/10",
+                    // followed by the text from RemainMessage.
+                    ProgressView.SetCaption(i + "/" + allNodes.Count + Functions.RemainMessage(allNodes.Count, i));
+                    ProgressView.SetProgress(i, allNodes.Count);
+                }
+
+                ConfigOper.DelayedLoad.ClearBatchDatas();
+                // Hiding the cancel button marks the end of the run. This method does not
+                // close the view itself.
+                ProgressView.SetBtnCancelVisibility(Visibility.Hidden);
+            });
             if (!cancelFlag)
             { return TaskExecuteResult.OK; }
             else
