@@ -1,6 +1,9 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
 using VeldeVo.ZL.Cell.WinCell.Base;
+using VeldeVo.ZL.Cell.WinCell.Events;
 using Xunit;
 
 namespace VeldeVo.ZL.Cell.WinCell.Tests
@@ -10,9 +13,9 @@ namespace VeldeVo.ZL.Cell.WinCell.Tests
         /// <summary>
         /// A sheet made by New (the default layout) and opened by LoadData, as a document is.
         /// </summary>
-        private static PMCell NewSheet()
+        private static PMCell NewSheet(PMCell cell = null)
         {
-            var cell = new PMCell();
+            cell = cell ?? new PMCell();
             using (var stream = new MemoryStream())
             {
                 Assert.True(cell.New(stream));
@@ -77,6 +80,35 @@ namespace VeldeVo.ZL.Cell.WinCell.Tests
             loaded.DeleteOriginalSheet();
             Assert.Equal(1, loaded.GetTotalSheets());
             Assert.False(loaded.CheckOriginalSheet());
+        }
+
+        [Fact]
+        public void CopySheetToFile_WritesTheRequestedSheet()
+        {
+            var cell = NewSheet();
+            cell.AddOriginalSheet(1, "附页");
+            cell.SetCellString(new CellSign(2, 3, 1), "second");
+
+            var file = Path.Combine(Path.GetTempPath(), "pmcell-" + System.Guid.NewGuid() + ".cll");
+            Assert.True(cell.CopySheetToFile(file, 1, 0));
+            var copy = new PMCell();
+            Assert.True(copy.LoadData(File.ReadAllBytes(file)));
+            File.Delete(file);
+            Assert.Equal(1, copy.GetTotalSheets());
+            Assert.Equal("second", copy.GetCellString(new CellSign(2, 3, 0)));
+        }
+
+        [Fact]
+        public void RightClick_GivesTheMenuTheClickedColumnAndRow()
+        {
+            var parent = new Panel();
+            var cell = NewSheet(new PMCell(parent));
+            CellRClickEventArgs args = null;
+            cell.OnCellRClickMenu += (s, e) => args = e;
+            // Columns are 30 wide and rows 26 high: (75, 140) lies in column 2, row 5.
+            typeof(System.Windows.Forms.Control).GetMethod("OnMouseClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(parent.Controls[0], new object[] { new MouseEventArgs(MouseButtons.Right, 1, 75, 140, 0) });
+            Assert.Equal(new[] { 2, 5 }, new[] { args.Col, args.Row });
         }
     }
 }

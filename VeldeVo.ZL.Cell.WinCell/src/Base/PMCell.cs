@@ -300,8 +300,7 @@ namespace VeldeVo.ZL.Cell.WinCell.Base
             }
             if (!this.mCell.WorkbookReadonly && this.OnCellRClickMenu != null)
             {
-                // The column is passed as both the first and second argument.
-                this.OnCellRClickMenu(this, new CellRClickEventArgs(e.col, e.col, e.section));
+                this.OnCellRClickMenu(this, new CellRClickEventArgs(e.col, e.row, e.section));
             }
         }
         /// <summary>
@@ -2568,17 +2567,17 @@ namespace VeldeVo.ZL.Cell.WinCell.Base
         }
 
         /// <summary>
-        /// 从当前sheet表复制到指定的文件下
+        /// 把sheetFrom表复制到指定的文件下，插在该文件的sheetTo位置
         /// </summary>
         /// <param name="fileName"></param>
-        /// <param name="sheetFrom"></param>
-        /// <param name="sheetTo"></param>
+        /// <param name="sheetFrom">要复制的sheet表</param>
+        /// <param name="sheetTo">在文件中插入的位置</param>
         /// <returns></returns>
         [Log]
         [Exception(false)]
         public bool CopySheetToFile(string fileName, int sheetFrom, int sheetTo)
         {
-            mCell.InsertSheetToFile(0, 1, fileName, (short)0);
+            mCell.InsertSheetToFile(sheetFrom, 1, fileName, (short)sheetTo);
             return true;
         }
 
