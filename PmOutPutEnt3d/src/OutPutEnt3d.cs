@@ -118,7 +118,7 @@ namespace PmOutPutEnt3d
                 {
                     string executableLocation = System.Reflection.Assembly.GetExecutingAssembly().Location;
                     string dicPath = System.IO.Path.GetDirectoryName(executableLocation);
-                    System.IO.DirectoryInfo CivilRevit = new System.IO.DirectoryInfo(dicPath + "..\\..\\");
+                    System.IO.DirectoryInfo CivilRevit = new System.IO.DirectoryInfo(System.IO.Path.Combine(dicPath, "..\\..\\"));
                     string sConfigFile = System.IO.Path.Combine(CivilRevit.FullName, "config\\config.ini");
 
                     if (System.IO.File.Exists(sConfigFile))
