@@ -82,10 +82,6 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Views
             // The same view model object is also kept in _viewModel and later given to the toolbar
             // window as its DataContext.
             this.DataContext = _viewModel = HoopsBrowserViewModel.Create();
-
-            // The registration is removed in the Unloaded handler, so after an unload the control
-            // no longer reacts to toolbar messages.
-            Messenger.Default.Register<HoopsViewShowToolbarWndMessage>(this, OperateToolBar);
         }
         public override void OnApplyTemplate()
         {
@@ -309,6 +305,8 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Views
         private void ucHoopsBrowser_Loaded(object sender, RoutedEventArgs e)
         {
             _parentWnd = Window.GetWindow(this);
+            // Registered on each load, as the Unloaded handler removes the registration.
+            Messenger.Default.Register<HoopsViewShowToolbarWndMessage>(this, OperateToolBar);
             ((HoopsBrowserViewModel)_viewModel).LoadedView(this);
 
             // Loaded can fire more than once, and each time adds another SizeChanged handler.
