@@ -42,6 +42,8 @@ namespace CyreFen
         UploadExternalEvent upload;
         Autodesk.Revit.UI.ExternalEvent modelReUseExEvent;
         ModelReUseExternalEvent modelReUse;
+        Autodesk.Revit.UI.ExternalEvent openExEvent;
+        OpenExternalEvent open;
         #endregion
 
         public Autodesk.Revit.UI.Result Execute(Autodesk.Revit.UI.ExternalCommandData commandData, ref string message, Autodesk.Revit.DB.ElementSet elements)
@@ -76,6 +78,8 @@ namespace CyreFen
                 uploadExEvent = Autodesk.Revit.UI.ExternalEvent.Create(upload);
                 modelReUse = new ModelReUseExternalEvent(commandData);
                 modelReUseExEvent = Autodesk.Revit.UI.ExternalEvent.Create(modelReUse);
+                open = new OpenExternalEvent();
+                openExEvent = Autodesk.Revit.UI.ExternalEvent.Create(open);
 
 
                 return Autodesk.Revit.UI.Result.Succeeded;
@@ -244,6 +248,9 @@ namespace CyreFen
                             ManualResetEvent mre = new ManualResetEvent(false);
                             ManualResetEvent mre1 = new ManualResetEvent(false);
                             bool copyFailed = false;
+                            // The worker must not call the Revit API, so the document's title and
+                            // path are read here, on the Revit thread, before it starts.
+                            string title = app.ActiveUIDocument.Document.Title, pathName = app.ActiveUIDocument.Document.PathName;
                             // This worker copies the model files while the reports below are
                             // generated on the Revit thread; it signals mre when it finishes, also
                             // when a copy fails, which it notes in copyFailed.
@@ -253,11 +260,11 @@ namespace CyreFen
                                 {
                                     // File.Copy is called without overwrite, so the target must not
                                     // exist yet; the temp folder is cleared first for that reason.
-                                    File.Copy(rvtPath, temp + @"\" + app.ActiveUIDocument.Document.Title);
+                                    File.Copy(rvtPath, temp + @"\" + title);
                                     var files = Directory.GetFiles(projectPath, "*.rvt").ToList();
                                     // The active model was already copied under its document title, so
                                     // its own path is removed to avoid copying it a second time.
-                                    files.Remove(app.ActiveUIDocument.Document.PathName);
+                                    files.Remove(pathName);
                                     // The loop walks backwards because matching entries are removed
                                     // from the same list while it is being indexed.
                                     for (int j = files.Count - 1; j > -1; j--)
@@ -644,15 +651,40 @@ namespace CyreFen
             try
             {
                 // Only .rvt files are opened. Any other download, or a command other than Open, is
-                // ignored.
+                // ignored. The open runs in Revit's API context through the external event; the
+                // path is stored before Raise.
                 if (data.Command == UICommand.Open && Path.GetExtension(data.Path) == ".rvt")
                 {
-                    app.OpenAndActivateDocument(data.Path);
+                    open.Ini(data.Path);
+                    openExEvent.Raise();
                 }
             }
             catch
             {
                 PMMessageBox.ShowInfomation(new RvtHandle(), "打开工程失败！请手动打开！");
+            }
+        }
+        class OpenExternalEvent : IExternalEventHandler
+        {
+            private string path;
+            public void Ini(string path)
+            {
+                this.path = path;
+            }
+            public void Execute(Autodesk.Revit.UI.UIApplication app)
+            {
+                try
+                {
+                    app.OpenAndActivateDocument(path);
+                }
+                catch
+                {
+                    PMMessageBox.ShowInfomation(new RvtHandle(), "打开工程失败！请手动打开！");
+                }
+            }
+            public String GetName()
+            {
+                return "协同云";
             }
         }
         #endregion
