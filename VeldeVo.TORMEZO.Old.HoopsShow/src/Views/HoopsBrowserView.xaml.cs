@@ -22,26 +22,22 @@ namespace VeldeVo.TORMEZO.Old.HoopsShow.Views
         private bool _hoopsHidden = false;
 
         #region 依赖属性
-        /// <summary>
-        /// These properties are registered with HoopsView as their owner type, not
-        /// HoopsBrowserView.
-        /// </summary>
         public static readonly DependencyProperty AlloShowSettingBtnProperty =
-           DependencyProperty.Register("AlloShowSettingBtn", typeof(bool), typeof(HoopsView), new PropertyMetadata(true));
+           DependencyProperty.Register("AlloShowSettingBtn", typeof(bool), typeof(HoopsBrowserView), new PropertyMetadata(true));
         public static readonly DependencyProperty AllowShowPropertyMenuProperty =
-          DependencyProperty.Register("AllowShowPropertyMenu", typeof(bool), typeof(HoopsView), new PropertyMetadata(true));
+          DependencyProperty.Register("AllowShowPropertyMenu", typeof(bool), typeof(HoopsBrowserView), new PropertyMetadata(true));
         public static readonly DependencyProperty AllowShowDatumMenuProperty =
-         DependencyProperty.Register("AllowShowDatumMenu", typeof(bool), typeof(HoopsView), new PropertyMetadata(true));
+         DependencyProperty.Register("AllowShowDatumMenu", typeof(bool), typeof(HoopsBrowserView), new PropertyMetadata(true));
         public static readonly DependencyProperty AllowShowCostMenuProperty =
-         DependencyProperty.Register("AllowShowCostMenu", typeof(bool), typeof(HoopsView), new PropertyMetadata(true));
+         DependencyProperty.Register("AllowShowCostMenu", typeof(bool), typeof(HoopsBrowserView), new PropertyMetadata(true));
         /// <summary>
         /// The registered name ends in "Property", so it differs from the CLR wrapper name
         /// IsProcessWorksegment.
         /// </summary>
         public static readonly DependencyProperty IsProcessWorksegmentProperty =
-      DependencyProperty.Register("IsProcessWorksegmentProperty", typeof(bool), typeof(HoopsView), new PropertyMetadata(false));
+      DependencyProperty.Register("IsProcessWorksegmentProperty", typeof(bool), typeof(HoopsBrowserView), new PropertyMetadata(false));
         public static readonly DependencyProperty AllowShowFullScreenBtnProperty =
-        DependencyProperty.Register("AllowShowFullScreenBtn", typeof(bool), typeof(HoopsView), new PropertyMetadata(true));
+        DependencyProperty.Register("AllowShowFullScreenBtn", typeof(bool), typeof(HoopsBrowserView), new PropertyMetadata(true));
 
         public bool AlloShowSettingBtn
         {
