@@ -99,7 +99,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.View
         }
 
         public static readonly DependencyProperty AllowShowPropertyMenuProperty =
-          DependencyProperty.Register("AllowShowPropertyMenu", typeof(bool), typeof(HoopsView), new PropertyMetadata(true));
+          DependencyProperty.Register("AllowShowPropertyMenu", typeof(bool), _typeofThis, new PropertyMetadata(true));
 
         public bool AllowShowPropertyMenu
         {
@@ -108,7 +108,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.View
         }
 
         public static readonly DependencyProperty AllowShowDatumMenuProperty =
-          DependencyProperty.Register("AllowShowDatumMenu", typeof(bool), typeof(HoopsView), new PropertyMetadata(true));
+          DependencyProperty.Register("AllowShowDatumMenu", typeof(bool), _typeofThis, new PropertyMetadata(true));
         public bool AllowShowDatumMenu
         {
             get { return (bool)GetValue(AllowShowDatumMenuProperty); }
@@ -116,7 +116,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.View
         }
 
         public static readonly DependencyProperty AllowShowCostMenuProperty =
-          DependencyProperty.Register("AllowShowCostMenu", typeof(bool), typeof(HoopsView), new PropertyMetadata(true));
+          DependencyProperty.Register("AllowShowCostMenu", typeof(bool), _typeofThis, new PropertyMetadata(true));
         public bool AllowShowCostMenu
         {
             get { return (bool)GetValue(AllowShowCostMenuProperty); }
@@ -124,7 +124,7 @@ namespace VeldeVo.TORMEZO.HoopsShow.View
         }
 
         public static readonly DependencyProperty AllowShowQrCodeMenuProperty =
-            DependencyProperty.Register("AllowShowQrCodeMenu", typeof(bool), typeof(HoopsView),new PropertyMetadata(true));
+            DependencyProperty.Register("AllowShowQrCodeMenu", typeof(bool), _typeofThis,new PropertyMetadata(true));
         public bool AllowShowQrCodeMenu
         {
             get { return (bool)GetValue(AllowShowQrCodeMenuProperty); }
