@@ -55,35 +55,8 @@ namespace VeldeVo.ZL.Bussiness.Tests
         [Fact]
         public void AerationTemperatures_AreWrittenToTheirOwnCells()
         {
-            var cells = new Dictionary<string, Tuple<CellSign, string>>
-            {
-                { "in", Tuple.Create(new CellSign(1, 1, 0), "") },
-                { "out", Tuple.Create(new CellSign(2, 1, 0), "") },
-            };
-            string packFile = CellPack.Create(TestFiles.NewSheetFile(TestFiles.NewDir(), cells));
-            TestFiles.AddPreConfigs(packFile, Tuple.Create("4号曝气进气管温度", new[] { "in" }), Tuple.Create("4号曝气出气管温度", new[] { "out" }));
-            var pack = new CellPack();
-            pack.Open(packFile, new PMCell());
-            using (var db = new CellConfigDbContext(pack.CellConfig.DbFile))
-            {
-                foreach (var item in db.PreConfigMge.Get(m => true))
-                {
-                    item.CellDatas = Converter<List<CellDataExt>>.JsonSerialize(new List<CellDataExt> { new CellDataExt { TypeId = 0, Value = item.Id == 1 ? "20" : "35" } });
-                    db.PreConfigMge.Update(item);
-                }
-            }
-
-            var config = EvaluateConfigService.Current.Config;
-            string range = config.EvaluateResultRange;
-            config.EvaluateResultRange = "打点+判定";
-            try
-            {
-                new AerationJudge { _cellPack = pack }.JudgeCell(new JudgeCellMessage(), true);
-            }
-            finally
-            {
-                config.EvaluateResultRange = range;
-            }
+            var pack = OpenAerationPack(Tuple.Create("4号曝气进气管温度", new[] { "in" }), Tuple.Create("4号曝气出气管温度", new[] { "out" }));
+            JudgeAeration(pack, "打点+判定");
             Assert.Equal("20", pack.Container.GetCellString(new CellSign(1, 1, 0)));
             Assert.Equal("35", pack.Container.GetCellString(new CellSign(2, 1, 0)));
             pack.Dispose();
