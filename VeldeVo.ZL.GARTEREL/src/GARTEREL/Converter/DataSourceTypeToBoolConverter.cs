@@ -41,8 +41,8 @@ namespace VeldeVo.ZL.GARTEREL.Converter
             {
                 return parameter;
             }
-            // Unchecking yields the enum's default member, not the previous value.
-            return default(DataSourceType);
+            // An unchecked option leaves the source to the option of the group that is checked.
+            return Binding.DoNothing;
         }
 
         #endregion
