@@ -259,7 +259,7 @@ namespace VeldeVo.CloudClient.BLL
                 if (p.Name == "TotalCount")
                     count = (int)p.GetValue(model, null);
                 if (p.Name == "Msg")
-                    msg = p.GetValue(model, null).ToString();
+                    msg = p.GetValue(model, null)?.ToString();
             }
 
             switch (code)
