@@ -56,10 +56,10 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                     //开始搜索初始化
                     _listProSearched = new List<Guid>();
                     _searchValues = new Dictionary<Guid, List<string>>();
-                    // With no selection the start index is 0, so only rows with Index above 0 can
-                    // match first. _startIndex and _startColoum record where the search began, so
+                    // With no selection the start index is -1, so the first row (Index 0) can
+                    // match too. _startIndex and _startColoum record where the search began, so
                     // the selection can be put back once the whole catalogue has been passed.
-                    int index = CurSelectItem == null ? 0 : CurSelectItem.Index;
+                    int index = CurSelectItem == null ? -1 : CurSelectItem.Index;
                     _startIndex = index;
                     _startColoum = GridControl.CurrentColumn == null ? string.Empty : GridControl.CurrentColumn.FieldName;
                     // This takes the next row after the current one that contains the text in
@@ -202,13 +202,13 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                     }
                     else
                     {
-                        // Nothing follows the selection. The first time, the selection moves to
-                        // the first row and the search runs again; _isLoop keeps this restart to a
-                        // single pass.
+                        // Nothing follows the selection. The first time, the selection is cleared
+                        // so the search runs again from the first row; _isLoop keeps this restart
+                        // to a single pass.
                         if (!_isLoop)  //往后搜索找不到且没有循环过
                         {
                             _isLoop = true;
-                            CurSelectItem = ProjectPart.FirstOrDefault();
+                            CurSelectItem = null;
                             // _searchValue is still different from SearchText here, so this call
                             // re-enters the first-search branch starting from the first row.
                             DoSearchCatalog();
@@ -222,8 +222,8 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                 else  //搜索字符串相同
                 {
                     // In repeat mode the search continues after the row chosen by the previous
-                    // call.
-                    int index = CurSelectItem == null ? 0 : CurSelectItem.Index;
+                    // call, or from the first row when there is none.
+                    int index = CurSelectItem == null ? -1 : CurSelectItem.Index;
                     Part searchPart = ProjectPart.Where(p => p.Index > index).FirstOrDefault();
                     if (searchPart != null)  //往后有搜索内容
                     {
@@ -388,7 +388,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                                 if (!_isLoop)  //第一次搜索循环
                                 {
                                     _isLoop = true;
-                                    CurSelectItem = ProjectPart.FirstOrDefault();
+                                    CurSelectItem = null;
                                     DoSearchCatalog();
                                     return;
                                 }
@@ -427,7 +427,7 @@ namespace VeldeVo.ZL.Architecture.ViewModels
                         if (!_isLoop)
                         {
                             _isLoop = true;
-                            CurSelectItem = ProjectPart.FirstOrDefault();
+                            CurSelectItem = null;
                             DoSearchCatalog();
                         }
                         else
