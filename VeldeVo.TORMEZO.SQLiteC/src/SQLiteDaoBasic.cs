@@ -983,8 +983,8 @@ namespace VeldeVo.TORMEZO.SQLiteC
         }
 
         /// <summary>
-        /// In path mode act receives no connection. Other calls on this object inside act open
-        /// their own connections and run outside this transaction.
+        /// In path mode the other calls on this object inside act share the transaction's
+        /// connection while act runs, so their writes are rolled back with it.
         /// </summary>
         public void RunInTransaction(Action act)
         {
@@ -995,7 +995,17 @@ namespace VeldeVo.TORMEZO.SQLiteC
             else
                 using (var conn = new SQLiteConnection(this.dbPath))
             {
-                conn.RunInTransaction(act);
+                this.SQLiteConn = conn;
+                this._isShareConnection = true;
+                try
+                {
+                    conn.RunInTransaction(act);
+                }
+                finally
+                {
+                    this.SQLiteConn = null;
+                    this._isShareConnection = false;
+                }
             }
         }
 

@@ -64,5 +64,20 @@ namespace VeldeVo.TORMEZO.SQLiteC.Tests
             Assert.Equal(0L, dao.ExecuteScalar<long>("select count(*) from Drawing"));
             dao.Dispose();
         }
+
+        [Fact]
+        public void OnAPathAFailedTransactionUndoesTheDaosOwnWrites()
+        {
+            var dao = new SQLiteDaoBasic(NewPath());
+            dao.CreateTable<Drawing>();
+
+            Assert.ThrowsAny<Exception>(() => dao.RunInTransaction(() =>
+            {
+                dao.InsertAll(new[] { new Drawing { Name = "A1" } });
+                dao.Execute("insert into Missing values(1)");
+            }));
+
+            Assert.Equal(0L, dao.ExecuteScalar<long>("select count(*) from Drawing"));
+        }
     }
 }
