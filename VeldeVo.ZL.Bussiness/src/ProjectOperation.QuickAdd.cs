@@ -250,6 +250,11 @@ namespace VeldeVo.ZL.Bussiness
                                         }
                                     }
                                 }
+                                else if (node.id == nodeId)
+                                {
+                                    // The copied node itself takes the requested name.
+                                    newNode.Name = nodename;
+                                }
                             }
                             newNode.ParentTotalStyleGuid = oldNode.ParentTotalStyleGuid;
                             newNode.EngineeringCode = oldNode.EngineeringCode;
