@@ -286,9 +286,9 @@ namespace VeldeVo.ZL.Bussiness
                             {
                                 // The \d+$ check decides whether ParentTotalStyleGuid is remapped.
                                 // A value ending in digits is looked up among the nodes already
-                                // copied in this pass; a missing match throws and rolls back the
-                                // whole quick-add. An unset value (it is not stored) stays unset.
-                                newNode.ParentTotalStyleGuid = (reg.IsMatch(newNode.ParentTotalStyleGuid ?? string.Empty)) ? listProjectNodes.FirstOrDefault(p => p.OldId == newNode.ParentTotalStyleGuid).NodeId : newNode.ParentTotalStyleGuid;
+                                // copied in this pass; one not among them is kept. An unset value
+                                // (it is not stored) stays unset.
+                                newNode.ParentTotalStyleGuid = (reg.IsMatch(newNode.ParentTotalStyleGuid ?? string.Empty)) ? listProjectNodes.FirstOrDefault(p => p.OldId == newNode.ParentTotalStyleGuid)?.NodeId ?? newNode.ParentTotalStyleGuid : newNode.ParentTotalStyleGuid;
                                 // Direct children keep parentId; deeper nodes take their parent's
                                 // copy. Parents must be handled before their children: the lookup
                                 // by OldId only finds parents copied earlier in this loop, so
