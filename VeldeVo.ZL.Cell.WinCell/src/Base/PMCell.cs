@@ -2255,7 +2255,9 @@ namespace VeldeVo.ZL.Cell.WinCell.Base
                     adjusted = true;//需打印预览一次，强制刷新pages才能获取到最新结果。
                 }
                 // Runs only when the sheet already fits: it grows by 1.02 until it spills to a
-                // second page, then goes back to the last scale that fitted.
+                // second page, then goes back to the last scale that fitted. A sheet that never
+                // spills, such as an empty one, stops growing once the scale would pass 10, the
+                // inverse of the 0.1 floor above.
                 if (!turnDirection)
                 {
                     while (mCell.PrintGetPages(sheet) <= 1)
@@ -2263,6 +2265,10 @@ namespace VeldeVo.ZL.Cell.WinCell.Base
                         scale0 = originChangedScale;
                         scale = originChangedScale * 1.02;
                         originChangedScale = scale;
+                        if (scale - 10 > 0.00001)
+                        {
+                            break;
+                        }
                         mCell.PrintSetScale(scale);
                     }
                     // scale0 holds the last scale that still fit on one page.
