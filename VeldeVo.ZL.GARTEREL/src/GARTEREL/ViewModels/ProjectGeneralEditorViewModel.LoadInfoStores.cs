@@ -127,9 +127,10 @@ namespace VeldeVo.ZL.GARTEREL.ViewModels
         {
             infoStoreModels?.ForEach(model =>
             {
-                // Every entry's content is set to the project name; later steps overwrite the
-                // content of company and project-type entries.
-                model.Content = source.ProjectName;//项目名称
+                // Only the name entries, those a project rename also updates, take the project
+                // name; the other entries keep their template content.
+                if (model.NodeName == "工程名称" || model.NodeName == "项目名称" || model.NodeName == "Name")
+                    model.Content = source.ProjectName;//项目名称
             });
         }
 
