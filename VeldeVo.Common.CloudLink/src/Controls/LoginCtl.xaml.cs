@@ -114,7 +114,8 @@ namespace VeldeVo.Common.CloudLink.Controls
             }
             catch
             {
-   
+                // A control whose set-up failed is not handed to its host half-built.
+                throw;
             }
         }
         /// <summary>
