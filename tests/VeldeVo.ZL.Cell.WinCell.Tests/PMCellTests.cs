@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using VeldeVo.ZL.Cell.WinCell.Base;
 using VeldeVo.ZL.Cell.WinCell.Events;
@@ -109,6 +110,16 @@ namespace VeldeVo.ZL.Cell.WinCell.Tests
             typeof(System.Windows.Forms.Control).GetMethod("OnMouseClick", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(parent.Controls[0], new object[] { new MouseEventArgs(MouseButtons.Right, 1, 75, 140, 0) });
             Assert.Equal(new[] { 2, 5 }, new[] { args.Col, args.Row });
+        }
+
+        [Fact]
+        public void AdaptPrintPage_EndsOnASheetThatNeverSpillsToASecondPage()
+        {
+            // A workbook with no rows or columns prints on one page at any scale.
+            var cell = new PMCell();
+            var fit = Task.Run(() => cell.AdaptPrintPage());
+            Assert.True(fit.Wait(10000));
+            Assert.True(fit.Result);
         }
     }
 }
