@@ -3,6 +3,8 @@ using System.IO;
 using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using PMCellU.Interface;
+using PMCellU.PMCellU;
 using VeldeVo.ZL.Cell.WinCell.Base;
 using VeldeVo.ZL.Cell.WinCell.Events;
 using Xunit;
@@ -115,8 +117,11 @@ namespace VeldeVo.ZL.Cell.WinCell.Tests
         [Fact]
         public void AdaptPrintPage_EndsOnASheetThatNeverSpillsToASecondPage()
         {
-            // A workbook with no rows or columns prints on one page at any scale.
-            var cell = new PMCell();
+            // A sheet with no rows or columns prints on one page at any scale.
+            PMCellUFactory.CreatePMCell(out IPMCellU workbook, out IPMCellUEvent events);
+            workbook.SetRows(0, 0);
+            workbook.SetCols(0, 0);
+            var cell = new PMCell(workbook);
             var fit = Task.Run(() => cell.AdaptPrintPage());
             Assert.True(fit.Wait(10000));
             Assert.True(fit.Result);
