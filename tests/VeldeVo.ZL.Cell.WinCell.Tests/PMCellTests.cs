@@ -125,6 +125,8 @@ namespace VeldeVo.ZL.Cell.WinCell.Tests
             var fit = Task.Run(() => cell.AdaptPrintPage());
             Assert.True(fit.Wait(10000));
             Assert.True(fit.Result);
+            // The last scale set is the last one below the cap that still fitted.
+            Assert.InRange(workbook.PrintGetScale(), 9.8, 10.0);
         }
     }
 }
